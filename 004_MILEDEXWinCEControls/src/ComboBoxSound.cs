@@ -1,0 +1,92 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using MILEDEX.Utilities;
+
+namespace MILEDEX.WinCEControls
+{
+    /// <summary>
+    /// Standard combo box that can play a click on tap, press and selection change, and that draws
+    /// a numbered circle.
+    /// </summary>
+    public class ComboBoxSound : ComboBox
+    {
+        private bool _silent = true;
+
+        public bool Silent
+        {
+            get { return _silent; }
+            set { _silent = value; }
+        }
+
+        public ComboBoxSound()
+        {
+     
+        }
+
+        protected override void OnKeyPress(KeyPressEventArgs e)
+        {
+            base.OnKeyPress(e);
+        }
+
+        protected override void OnKeyUp(KeyEventArgs e)
+        {
+            base.OnKeyUp(e);
+        }
+
+
+        private void ComboBoxSound_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
+        {
+
+        }
+
+  
+        protected override void OnClick(EventArgs e)
+        {
+            if (!_silent)
+            {
+                Sound.PlayClick();
+            }
+            base.OnClick(e);
+        }
+
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            if (!_silent)
+            {
+                Sound.PlayClick();
+            }
+            base.OnMouseDown(e);
+        }
+
+        protected override void OnSelectedIndexChanged(EventArgs e)
+        {
+            if (!_silent)
+            {
+                Sound.PlayClick();
+            }
+            base.OnSelectedIndexChanged(e);
+        }
+
+   
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+
+            // A circle as wide as the control is high, holding the 1-based selection number; with
+            // no selection it shows 0.
+            e.Graphics.FillEllipse(new SolidBrush(Color.Yellow), 0, 0, this.Height, this.Height);
+            e.Graphics.DrawString((this.SelectedIndex + 1).ToString(), new Font("Verdana", this.Font.Size, this.Font.Style), new SolidBrush(Color.Black), 2, 2);
+        }
+
+        protected override void OnPaintBackground(PaintEventArgs e)
+        {
+            base.OnPaintBackground(e);
+            Brush b = new SolidBrush(BackColor);
+            // Insets the fill by 5 pixels on each side, leaving a band of the base background as a
+            // frame.
+            e.Graphics.FillRectangle(b, 5, 5, this.Width - 10, this.Height - 10);
+        }
+    }
+}

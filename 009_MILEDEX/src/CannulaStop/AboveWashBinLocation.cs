@@ -1,0 +1,20 @@
+using MILEDEX.IscusErrors;
+using Common_Iscus;
+
+namespace MILEDEX.CannulaStop
+{
+    /// <summary>
+    /// Sensor position over the wash bin; adds nothing to SensorPosition.
+    /// </summary>
+    class AboveWashBinLocation : SensorPosition
+    {
+        #region IPosition Members
+
+        public AboveWashBinLocation()
+            : base()
+        {
+        }
+        #endregion
+
+    }
+}

@@ -1,0 +1,9 @@
+namespace MILEDEX.CoreLibrary
+{
+    /// <summary>
+    /// Location type that blank samples require.
+    /// </summary>
+    internal class WashBinLocation : SensorPosition
+    {
+    }
+}

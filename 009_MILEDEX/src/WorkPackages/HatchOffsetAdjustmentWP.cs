@@ -1,0 +1,82 @@
+using MILEDEX.Commands;
+using MILEDEX.Common;
+using MILEDEX.CoreLibrary;
+using MILEDEX.CannulaStop;
+using MILEDEX.Devices;
+using MILEDEX.ViewLibrary.Enumerations;
+using MILEDEX.RunInformation;
+using MILEDEX.Services;
+using MILEDEX.Service.MessageBox;
+namespace MILEDEX.WorkPackages
+{
+    /// <summary>
+    /// Performs the initial calibration. Needs to be executed on its own
+    /// </summary>
+    internal class HatchOffsetAdjustmentWP : RackOffsetAdjustmentWP
+    {
+        /// <summary>
+        /// Pending operator delta, shared between DoMoveDelta and the DoExecute loop under a lock
+        /// on this object.
+        /// </summary>
+        private int deltaStepsToMove;
+
+        /// <summary>
+        /// Queues the delta for the cannula; this is needed as we may interrupt the call to the cannula within this thread and can take some time.
+        /// </summary>
+        /// <param name="delta_uSteps"></param>
+        protected override void DoMoveDelta(int delta_uSteps)
+        {
+            // Only queues the value so the caller never blocks on the hatch motor move.
+            lock (this) deltaStepsToMove += delta_uSteps;
+        }
+
+        /// <summary>
+        /// Overloaded DoExecute function.
+        /// Starts the corresponding calibration algorithm.
+        /// </summary>
+        protected override void DoExecute()
+        {
+            theMachine.theCannula.GotoAirPosition();
+            theMachine.theCannula.ReleaseXZ();
+            theMachine.theCannula.GotoPosition(theRackPosition);
+
+            StepperMotorPositionReadyToAdjustRI ri = new StepperMotorPositionReadyToAdjustRI();
+            // The view is told the hatch is opened so the operator can adjust it.
+            ri.theMotorPosition = StepperMotorPosition.HatchOpended;
+            ViewFacade.GetUniqueInstance().DispatchRunInformation(ri);
+         
+            while (!_aborted)
+            {
+                lock (this)
+                {
+                    if (deltaStepsToMove != 0)
+                    {
+                        // If the move throws, the cannula goes back to the rack position, and the
+                        // offset built so far becomes the pending delta and is replayed on the
+                        // next pass.
+                        try
+                        {
+                            theMachine.theCannula.AdjustMotorPos(deltaStepsToMove, MovementDirection.AdvanceHatch);
+                            // Accumulated only after a successful move, so MeasuredOffset matches
+                            // the hardware.
+                            MeasuredOffset += deltaStepsToMove;
+                            deltaStepsToMove = 0;
+                        }
+                        catch  
+                        {
+                            theMachine.theCannula.GotoPosition(theRackPosition);
+                            deltaStepsToMove = MeasuredOffset;
+                            MeasuredOffset = 0;
+                        }
+                    }
+                }
+                System.Threading.Thread.Sleep(100);
+            }
+   
+            // Always reset and park at the wash bin when the operator aborts.
+            theMachine.theCannula.Reset();
+            theMachine.theCannula.GotoWashbinPosition(false);
+
+        }
+    }
+}

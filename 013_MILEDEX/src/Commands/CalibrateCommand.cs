@@ -1,0 +1,4 @@
+namespace MILEDEX.Commands {
+	public class CalibrateCommand : ControlCommand {
+	}
+}

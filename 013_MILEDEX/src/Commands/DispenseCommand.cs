@@ -1,0 +1,44 @@
+using System;
+
+namespace MILEDEX.Commands {
+	public class DispenseCommand : RunMotorCommand {
+		public SyringeMotor theSyringeMotor;
+		public uint Steps;
+        public static double Factor_Pipettor_ul_To_uStep = 7256.692914; // uStep/ul
+        public static double Factor_Wash_ul_To_uStep = 3628.346457;   // uStep/ul
+		public double Debug_uL {
+			get {
+				switch (theSyringeMotor) {
+					case SyringeMotor.pipettingSyringe:
+						return Math.Round(Steps / Factor_Pipettor_ul_To_uStep, 4);
+					case SyringeMotor.washSyringe:
+						return Math.Round(Steps / Factor_Wash_ul_To_uStep, 4);
+					default:
+						return double.NaN;
+				}
+			}
+			set { }
+		}
+
+		protected override void AssignTo(Command dest) {
+			((dest as DispenseCommand)).theSyringeMotor = this.theSyringeMotor;
+			((dest as DispenseCommand)).Steps = this.Steps;
+			base.AssignTo(dest);
+		}
+
+		/// <summary>
+		/// Special handling of decode XML field modifications
+		/// Handles SyringeMotor enum
+		/// </summary>
+		/// <param name="fieldName"></param>
+		/// <param name="theValue"></param>
+		internal override void DecodeSpecial(string fieldName, string theValue) {
+			if (fieldName == "theSyringeMotor") {
+				this.theSyringeMotor =
+					SyringeMotorDecoder.DecodeSyringeMotor(theValue);
+				return;
+			}
+			base.DecodeSpecial(fieldName, theValue);
+		}
+	}
+}

@@ -1,0 +1,6 @@
+using MILEDEX.Instrument;
+
+namespace MILEDEX.Commands {
+	public class InitializeCommand : ControlCommand {
+	}
+}

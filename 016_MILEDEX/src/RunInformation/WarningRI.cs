@@ -1,0 +1,18 @@
+using MILEDEX.MILEDEXSerialNumber;
+
+namespace MILEDEX.RunInformation
+{
+    /// <summary>
+    /// Base class representing a warning log.
+    /// </summary>
+	public abstract class WarningRI:RunInfo
+	{
+		//--------------------------------------------------------------
+		// CONSTRUCTORS
+		//--------------------------------------------------------------
+		protected WarningRI():base()
+		{			
+		}
+		
+	}
+}

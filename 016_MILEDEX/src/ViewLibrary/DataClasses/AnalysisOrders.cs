@@ -1,0 +1,21 @@
+namespace MILEDEX.ViewLibrary.DataClasses
+{
+	/// <summary>
+	/// Abstract marker type; the concrete subclass chosen selects how samples are ordered for
+	/// processing.
+	/// </summary>
+	public abstract class AnalysisOrder
+	{
+	}
+
+	/// <summary>
+	/// Define a normal order of a list of samples to be processed, i.e. a simple FIFO order.
+	/// </summary>
+	public class AnalysisOrder_Normal : AnalysisOrder
+	{
+	}
+
+  public class AnalysisOrder_Randomized : AnalysisOrder
+  {
+  }
+}

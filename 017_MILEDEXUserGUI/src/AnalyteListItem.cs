@@ -1,0 +1,37 @@
+namespace MILEDEX.UserGUI
+{
+	public class AnalyteListItem
+	{
+		public string StorageName;
+		public string ToStringName;
+		public string Unit;
+		public string TranslatedUnit;
+		public override string ToString()
+		{
+			// Only an empty unit is omitted from the display text; a null unit still adds
+			// brackets, e.g. "Glucose ()".
+			if (this.TranslatedUnit == "")
+			{
+				return this.ToStringName;
+			}
+			return this.ToStringName + " (" + this.TranslatedUnit + ")";
+		}
+		/// <summary>
+		/// Both units start empty, so the name shows without brackets.
+		/// </summary>
+		public AnalyteListItem(string storageName, string toStringName)
+		{
+			this.StorageName = storageName;
+			this.ToStringName = toStringName;
+			this.Unit = "";
+			this.TranslatedUnit = "";
+		}
+		public AnalyteListItem(string storageName, string toStringName, string aUnit, string translatedUnit)
+		{
+			this.StorageName = storageName;
+			this.ToStringName = toStringName;
+			this.Unit = aUnit;
+			this.TranslatedUnit = translatedUnit;
+		}
+	}
+}
