@@ -1,0 +1,19 @@
+#!/usr/bin/env bash
+# Builds the solution and runs every test project under Mono and Xvfb; closes with "N passed, N failed".
+set -uo pipefail
+cd "$(dirname "$0")/.."
+dotnet build MILEDEX.sln -nologo -v q -clp:ErrorsOnly || exit 1
+runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
+export MONO_IOMAP=all
+passed=0; failed=0
+for dll in tests/*/bin/Debug/*.Tests.dll; do
+  out=$(xvfb-run -a -s "-screen 0 1024x768x24" mono "$runner" "$dll" -parallel none -noshadow 2>&1)
+  echo "$out" | grep -vE '^\s*$' | tail -n 40
+  line=$(echo "$out" | grep -E 'Total: [0-9]+' | tail -n 1)
+  if [ -z "$line" ]; then failed=$((failed + 1)); continue; fi
+  t=$(echo "$line" | sed -E 's/.*Total: ([0-9]+).*/\1/'); e=$(echo "$line" | sed -E 's/.*Errors: ([0-9]+).*/\1/')
+  f=$(echo "$line" | sed -E 's/.*Failed: ([0-9]+).*/\1/'); s=$(echo "$line" | sed -E 's/.*Skipped: ([0-9]+).*/\1/')
+  passed=$((passed + t - f - s)); failed=$((failed + f + e))
+done
+echo "$passed passed, $failed failed"
+[ "$failed" -eq 0 ]
