@@ -1,7 +1,5 @@
 using MILEDEX.Commands;
 using MILEDEX.CoreLibrary;
-using MILEDEX.DevicesEngine;
-using MILEDEX.Measurements.Sharedcs.Enums;
 using MILEDEX.RunInformation;
 using System;
 

@@ -7,10 +7,8 @@ using MILEDEX.ViewLibrary.Enumerations;
 using MILEDEX.OSAccess;
 using MILEDEX.CannulaStop;
 using MILEDEX.SeriesBase;
-using MILEDEX.Communication;
 using MILEDEX.Chemistry;
 using MILEDEX.CoreLibrary;
-using MILEDEX.MILEDEXSeriesLibrary;
 
 namespace MILEDEX.AutoControlSamples
 

@@ -1,7 +1,5 @@
 using MILEDEX.AdapterLibrary;
-using MILEDEX.Loggers;
 using MILEDEX.CoreLibrary;
-using MILEDEX.Device;
 
 namespace MILEDEX.Calculations
 {

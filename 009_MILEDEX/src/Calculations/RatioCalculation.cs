@@ -3,7 +3,6 @@
 using System;
 using System.Text;
 using MILEDEX.Chemistry;
-using MILEDEX.DataHandler;
 using MILEDEX.Common;
 using MILEDEX.CoreLibrary;
 using MILEDEX.IscusErrors;

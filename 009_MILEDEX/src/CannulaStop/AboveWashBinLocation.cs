@@ -1,5 +1,4 @@
 using MILEDEX.IscusErrors;
-using Common_Iscus;
 
 namespace MILEDEX.CannulaStop
 {

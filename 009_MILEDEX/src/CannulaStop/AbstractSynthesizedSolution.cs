@@ -3,7 +3,6 @@ using MILEDEX.CoreLibrary;
 using MILEDEX.Commands;
 using MILEDEX.ViewLibrary.DataClasses;
 using MILEDEX.AdapterLibrary;
-using MILEDEX.DbLibrary;
 using MILEDEX.IscusErrors;
 using MILEDEX.CannulaStop;
 

@@ -2,7 +2,6 @@ using System;
 using MILEDEX.ViewLibrary.DataClasses;
 using MILEDEX.CoreLibrary;
 using MILEDEX.Exceptions;
-using MILEDEX.Events;
 
 namespace MILEDEX.CannulaStop
 {

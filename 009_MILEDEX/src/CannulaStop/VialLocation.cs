@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using MILEDEX.Chemistry;
 using MILEDEX.Common;
-using MILEDEX.Configuration;
 using MILEDEX.Data;
 using MILEDEX.DeviceProxies;
 

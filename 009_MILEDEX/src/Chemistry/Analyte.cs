@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using MILEDEX.CoreLibrary;
-using MILEDEX.Synthesis;
 
 namespace MILEDEX.Chemistry
 {

@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using MILEDEX.DataHandler;
 using MILEDEX.Data;
 using MILEDEX.SeriesBase;
-using MILEDEX.UtilityClasses;
 using System.Xml;
 using System.IO;
-using System.Data.SqlServerCe;
 using System.Threading;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MILEDEX.EventsLibrary.Configuration;
 
 namespace MILEDEX.CoreLibrary
 {

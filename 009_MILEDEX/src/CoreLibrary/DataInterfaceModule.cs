@@ -5,9 +5,6 @@ using MILEDEX.CoreLibrary;
 using MILEDEX.Data;
 using MILEDEX.SeriesBase;
 using MILEDEX.AdapterLibrary;
-using MILEDEX.DataBaseLib;
-using MILEDEX.Device;
-using MILEDEX.Interfaces;
 using MILEDEX.ViewLibrary.Enumerations;
 using System.Net.Sockets;
 

@@ -7,7 +7,6 @@ using System.IO;
 using MILEDEX.Common;
 using MILEDEX.Data;
 using System.Windows.Forms;
-using MILEDEX.Bluebox;
 using MILEDEX.ViewLibrary;
 using MILEDEX.ViewLibrary.Enumerations;
 

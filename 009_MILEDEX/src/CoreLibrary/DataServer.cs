@@ -7,7 +7,6 @@ using MILEDEX.Common;
 using System.Threading;
 using MILEDEX.Data;
 using System.Windows.Forms;
-using MILEDEX.Bluebox;
 using MILEDEX.ViewLibrary;
 using MILEDEX.ViewLibrary.Enumerations;
 using MILEDEX.SeriesBase;

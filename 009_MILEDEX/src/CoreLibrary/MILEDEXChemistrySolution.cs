@@ -1,4 +1,3 @@
-using MILEDEX.EventsLibrary.Configuration;
 
 namespace MILEDEX.CoreLibrary
 {

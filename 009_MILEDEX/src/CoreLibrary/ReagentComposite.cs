@@ -1,7 +1,6 @@
 using System;
 using MILEDEX.DeviceProxies;
 using MILEDEX.Scheduling;
-using MILEDEX.Hardware;
 using MILEDEX.RunInformation;
 
 namespace MILEDEX.CoreLibrary

@@ -6,7 +6,6 @@ using MILEDEX.AdapterLibrary;
 using MILEDEX.IscusErrors;
 using MILEDEX.Common;
 
-using MILEDEX.Analysis;
 
 namespace MILEDEX.DeviceProxies
 {

@@ -4,7 +4,6 @@ using MILEDEX.CoreLibrary;
 using MILEDEX.Commands;
 using MILEDEX.Common;
 using MILEDEX.AdapterLibrary;
-using MILEDEX.LoggerLibrary;
 using MILEDEX.RunInformation;
 
 namespace MILEDEX.DeviceProxies

@@ -4,7 +4,6 @@ using System.Text;
 
 using MILEDEX.CannulaStop;
 
-using MILEDEX.Tubes;
 
 using MILEDEX.Commands;
 

@@ -1,8 +1,6 @@
 using MILEDEX.AdapterLibrary;
 using MILEDEX.CoreLibrary;
-using MILEDEX.Device;
 using MILEDEX.RunInformation;
-using MILEDEX.Loggers;
 using MILEDEX.WorkPackages;
 using MILEDEX.Calculations;
 using MILEDEX.SeriesBase;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using MILEDEX.ViewLibrary.Enumerations;
 using System.Data;
-using System.Data.SqlServerCe;
 using MILEDEX.CoreLibrary;
 using MILEDEX.CannulaStop;
 using MILEDEX.Common;

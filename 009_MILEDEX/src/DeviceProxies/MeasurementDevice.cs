@@ -1,9 +1,7 @@
 using System;
 
-using MILEDEX.Tracing;
 using MILEDEX.CoreLibrary;
 using MILEDEX.Commands;
-using MILEDEX.AdapterLibrary.MachineParameters;
 
 namespace MILEDEX.DeviceProxies
 {

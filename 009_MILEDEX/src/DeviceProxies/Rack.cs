@@ -4,11 +4,7 @@ using MILEDEX.CoreLibrary;
 using MILEDEX.AutoControlSamples;
 using MILEDEX.RunInformation;
 using MILEDEX.CannulaStop;
-using MILEDEX.FilterReplacementLibrary;
-using MILEDEX.DetachAccessoryLibrary;
-using MILEDEX.ChangeReagentRackLibrary;
 using MILEDEX.Commands ;
-using MILEDEX.Textbase;
 using MILEDEX.Common;
 
 namespace MILEDEX.DeviceProxies

@@ -3,11 +3,8 @@ using MILEDEX.CannulaStop;
 using MILEDEX.Calculations;
 using MILEDEX.CoreLibrary;
 using MILEDEX.Data;
-using MILEDEX.Device;
-using MILEDEX.Loggers;
 using MILEDEX.RunInformation;
 using MILEDEX.WorkPackages;
-using MILEDEX.DataInterfaceModule;
 namespace MILEDEX.DeviceProxies
 {
 	internal delegate void DispatchRackInjectedInformationDelegate(Rack aRack);

@@ -1,18 +1,12 @@
 using System;
 using System.Text;
 using MILEDEX.CoreLibrary;
-using MILEDEX.FilterReplacementLibrary;
-using MILEDEX.DetachAccessoryLibrary;
-using MILEDEX.ChangeReagentRackLibrary;
 using MILEDEX.Commands;
 using MILEDEX.CannulaStop;
-using MILEDEX.InterruptedLineLibrary;
 using MILEDEX.Scheduling;
 using MILEDEX.Common;
-using MILEDEX.SPR_Service;
 using MILEDEX.AdapterLibrary;
 using System.Windows.Forms;
-using MILEDEX.AreasLibrary;
 
 namespace MILEDEX.DeviceProxies
 {

@@ -8,7 +8,6 @@ using MILEDEX.IscusErrors;
 using MILEDEX.Common;
 using MILEDEX.Commands;
 using MILEDEX.AdapterLibrary;
-using MILEDEX.DeviceProxies.Abstract;
 
 namespace MILEDEX.DeviceProxies
 {

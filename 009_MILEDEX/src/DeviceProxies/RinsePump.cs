@@ -6,11 +6,8 @@ using MILEDEX.RunInformation;
 using MILEDEX.Common;
 using MILEDEX.Exceptions;
 using MILEDEX.AdapterLibrary;
-using MILEDEX.DBLibrary.DAO;
 
 using MILEDEX.Commands;
-using MILEDEX.Global_Constants;
-using MILEDEX.DeviceProxies.Abstract;
 
 namespace MILEDEX.DeviceProxies
 {

@@ -1,4 +1,3 @@
-using MILEDEX.SupportLibrary;
 using MILEDEX.Commands;
 using MILEDEX.CoreLibrary;
 

@@ -1,21 +1,11 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO.IsolatedStorage;
-using System.Data.SqlServerCe;
 
-using MILEDEX.Common.Behaviour;
 using MILEDEX.CoreLibrary;
 using MILEDEX.Data;
-using MILEDEX.DataBaseLib;
-using MILEDEX.Production.GUI;
 using MILEDEX.SeriesBase;
-using MILEDEX.Common.Variables;
 using MILEDEX.ViewLibrary.Enumerations;
-using MILEDEX.Reporting;
-using MILEDEX.Data.Utilities;
-using MILEDEX.Common.Production;
-using MILEDEX.DataInterfaceModule;
-using MILEDEX.Analytes.Blood.ProductionCUPAnalytes;
 
 namespace MILEDEX.Production
 {

@@ -1,7 +1,6 @@
 using System;
 using MILEDEX.Commands;
 using MILEDEX.Common;
-using MILEDEX.LoggerLibrary;
 using MILEDEX.RunInformation;
 using MILEDEX.AdapterLibrary;
 using Core_Iscus.Calculations;

@@ -7,7 +7,6 @@ using MILEDEX.CoreLibrary;
 using MILEDEX.Commands;
 using MILEDEX.Common;
 using MILEDEX.DeviceProxies;
-using MILEDEX.Infrastructure;
 using MILEDEX.Production;
 using MILEDEX.RunInformation;
 using MILEDEX.ViewLibrary.Enumerations;

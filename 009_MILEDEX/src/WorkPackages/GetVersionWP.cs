@@ -2,7 +2,6 @@ using System.Reflection;
 using MILEDEX.Commands;
 using MILEDEX.CoreLibrary;
 using MILEDEX.DeviceProxies;
-using MILEDEX.ErrorHandling;
 using MILEDEX.RunInformation;
 
 namespace MILEDEX.WorkPackages

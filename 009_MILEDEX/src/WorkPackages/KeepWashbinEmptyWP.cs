@@ -1,5 +1,4 @@
 using MILEDEX.DeviceProxies;
-using MILEDEX.ErrorHandling;
 
 namespace MILEDEX.WorkPackages
 {

@@ -5,7 +5,6 @@ using MILEDEX.CoreLibrary;
 using MILEDEX.DeviceProxies;
 using MILEDEX.RunInformation;
 using MILEDEX.ViewLibrary.Enumerations;
-using MILEDEX.ErrorHandling;
 using MILEDEX.Commands;
 using MILEDEX.CannulaStop;
 

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 
 using MILEDEX.DeviceProxies;
 using MILEDEX.CoreLibrary;
-using MILEDEX.Tracing;
-using MILEDEX.Constants;
 using MILEDEX.IscusErrors;
 
 namespace MILEDEX.WorkPackages

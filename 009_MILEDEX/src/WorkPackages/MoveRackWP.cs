@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using MILEDEX.DeviceProxies;
 using MILEDEX.CoreLibrary;
 using MILEDEX.CannulaStop;
-using MILEDEX.Tracing;
 using MILEDEX.AdapterLibrary;
 
 namespace MILEDEX.WorkPackages

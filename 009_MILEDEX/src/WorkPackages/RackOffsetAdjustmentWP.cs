@@ -4,7 +4,6 @@ using MILEDEX.CoreLibrary;
 using MILEDEX.DeviceProxies;
 using MILEDEX.RunInformation;
 using MILEDEX.ViewLibrary.Enumerations;
-using MILEDEX.ErrorHandling;
 
 namespace MILEDEX.WorkPackages
 {

@@ -6,7 +6,6 @@ using MILEDEX.Exceptions;
 using MILEDEX.CannulaStop;
 using MILEDEX.DeviceProxies;
 using MILEDEX.CoreLibrary;
-using MILEDEX.Diluter;
 using MILEDEX.RunInformation;
 using MILEDEX.Common;
 

@@ -2,7 +2,6 @@ using System.Security.Principal;
 
 using MILEDEX.CoreLibrary;
 using MILEDEX.Data;
-using MILEDEX.Loggers;
 using MILEDEX.WorkPackages;
 
 namespace MILEDEX.WorkPackages

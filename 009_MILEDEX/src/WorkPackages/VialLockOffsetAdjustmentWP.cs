@@ -5,8 +5,6 @@ using MILEDEX.CoreLibrary;
 using MILEDEX.CannulaStop;
 using MILEDEX.DeviceProxies;
 using MILEDEX.RunInformation;
-using MILEDEX.Services;
-using MILEDEX.Service.MessageBox;
 using System.Runtime;
 using MILEDEX.ViewLibrary.Enumerations;
 

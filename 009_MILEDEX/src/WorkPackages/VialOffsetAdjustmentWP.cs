@@ -2,11 +2,8 @@ using MILEDEX.Commands;
 using MILEDEX.Common;
 using MILEDEX.CoreLibrary;
 using MILEDEX.CannulaStop;
-using MILEDEX.Devices;
 using MILEDEX.ViewLibrary.Enumerations;
 using MILEDEX.RunInformation;
-using MILEDEX.Service.MessageBox;
-using MILEDEX.Services;
 
 namespace MILEDEX.WorkPackages
 {

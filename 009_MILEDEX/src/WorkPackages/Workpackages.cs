@@ -1,9 +1,7 @@
 using MILEDEX.AdapterLibrary;
 using MILEDEX.Calculations;
 using MILEDEX.CannulaStop;
-using MILEDEX.MiledexResult;
 using MILEDEX.CoreLibrary;
-using MILEDEX.DataBaseLib;
 using MILEDEX.DeviceProxies;
 using MILEDEX.RunInformation;
 using MILEDEX.ViewLibrary.Enumerations;

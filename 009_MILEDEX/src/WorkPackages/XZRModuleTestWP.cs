@@ -1,5 +1,4 @@
 using MILEDEX.DeviceProxies;
-using MILEDEX.Loggers;
 using System;
 using System.Collections.Generic;
 using System.Threading;

@@ -1,6 +1,5 @@
 using MILEDEX.CannulaStop;
 using MILEDEX.CoreLibrary;
-using MILEDEX.Devices;
 using MILEDEX.RunInformation;
 using MILEDEX.ViewLibrary.Enumerations;
 using System.Collections.Generic;
