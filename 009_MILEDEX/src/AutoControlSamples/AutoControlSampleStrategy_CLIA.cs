@@ -180,14 +180,14 @@ namespace MILEDEX.AutoControlSamples
             // First, does the result fall outside the response constraints?
             if (crc.Max < measuredConc)
             {
-                LogMaster.AddToLog(LogFlagType.GeneralBits, String.Format("Auto-control for {0} HIGH - FAILED, {1} not within limits ({2} - {3})",
+                LogMaster.AddToLog(LogMaster.Filter_AutoControl, String.Format("Auto-control for {0} HIGH - FAILED, {1} not within limits ({2} - {3})",
                     theAnalyte.Code, measuredConc, crc.Min, crc.Max));
                 return AutoControlResultEnum.AboveSetLimits;
             }
             // Equal to Min or Max counts as inside the limits.
             if (measuredConc < crc.Min)
             {
-                LogMaster.AddToLog(LogFlagType.GeneralBits, String.Format("Auto-control for {0} LOW - FAILED, {1} not within limits ({2} - {3})",
+                LogMaster.AddToLog(LogMaster.Filter_AutoControl, String.Format("Auto-control for {0} LOW - FAILED, {1} not within limits ({2} - {3})",
                     theAnalyte.Code, measuredConc, crc.Min, crc.Max));
                 return AutoControlResultEnum.BelowSetLimits;
             }
@@ -253,13 +253,13 @@ namespace MILEDEX.AutoControlSamples
             {
                 // The log shows the raw value and the hard limits, not the user levels that
                 // decided the result.
-                LogMaster.AddToLog(LogFlagType.GeneralBits, String.Format("Auto-control for {0} was successful, {1} within limits ({2} - {3})",
+                LogMaster.AddToLog(LogMaster.Filter_AutoControl, String.Format("Auto-control for {0} was successful, {1} within limits ({2} - {3})",
                     theAnalyte.Code, measuredConc, crc.Min, crc.Max));
                 return AutoControlResultEnum.SuccessCode;
             }
             else
             {
-                LogMaster.AddToLog(LogFlagType.GeneralBits, String.Format("Auto-control for {0} FAILED, {1} not within limits ({2} - {3})",
+                LogMaster.AddToLog(LogMaster.Filter_AutoControl, String.Format("Auto-control for {0} FAILED, {1} not within limits ({2} - {3})",
                     theAnalyte.Code, measuredConc, crc.Min, crc.Max));
                 return AutoControlResultEnum.FailedCode;
             }

@@ -197,19 +197,19 @@ namespace MILEDEX.AutoControlSamples
             {
                 if (rc.Max < measuredConc)
                 {
-                    LogMaster.AddToLog(LogEnum.LE_AC_REPEAT, "Auto-control for " + theAnalyte.Code + " HIGH - FAILED, " + measuredConc + " not within limits (" + rc.Min + " - " + rc.Max + ")");
+                    LogMaster.AddToLog(LogMaster.Filter_AutoControl, "Auto-control for " + theAnalyte.Code + " HIGH - FAILED, " + measuredConc + " not within limits (" + rc.Min + " - " + rc.Max + ")");
                     return AutoControlResultEnum.CONTROL_FAILED_HIGH;
                 }
                 else
                 {
                     if (measuredConc < rc.Min)
                     {
-                        LogMaster.AddToLog(LogEnum.LE_AC_REPEAT, "Auto-control for " + theAnalyte.Code + " LOW - FAILED, " + measuredConc + " not within limits (" + rc.Min + " - " + rc.Max + ")");
+                        LogMaster.AddToLog(LogMaster.Filter_AutoControl, "Auto-control for " + theAnalyte.Code + " LOW - FAILED, " + measuredConc + " not within limits (" + rc.Min + " - " + rc.Max + ")");
                         return AutoControlResultEnum.CONTROL_FAILED_LOW;
                     }
                     else
                     {
-                        LogMaster.AddToLog(LogEnum.LE_AC_REPEAT, "Auto-control for " + theAnalyte.Code + " was successful, " + measuredConc + " within limits (" + rc.Min + " - " + rc.Max + ")");
+                        LogMaster.AddToLog(LogMaster.Filter_AutoControl, "Auto-control for " + theAnalyte.Code + " was successful, " + measuredConc + " within limits (" + rc.Min + " - " + rc.Max + ")");
                         return AutoControlResultEnum.CONTROL_SUCCESSFUL;
                     }
                 }

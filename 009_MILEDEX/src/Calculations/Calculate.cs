@@ -161,9 +161,9 @@ namespace MILEDEX.Calculations
                 n++;
             }
             if (n > 0) { sum /= n; }
-            if (LogMaster.FilterIsActive(LogEventType.DataHandlerMinimal))
+            if (LogMaster.FilterIsActive(LogMaster.Filter_Calculation))
             {
-                LogMaster.AddToLog(LogEventType.CalculationLog, string.Format("AddRepeatabilityMeasurement item {0}={1}", repeatabilityValues.Count.ToString(), sum.ToString()));
+                LogMaster.AddToLog(LogMaster.Filter_Calculation, string.Format("AddRepeatabilityMeasurement item {0}={1}", repeatabilityValues.Count.ToString(), sum.ToString()));
             }
             repeatabilityValues.Add(sum);
         }
@@ -251,16 +251,16 @@ namespace MILEDEX.Calculations
                 std = Math.Sqrt((repeatabilityValues.Count * totalSumSquared - totalSum * totalSum) / repeatabilityValues.Count / (repeatabilityValues.Count - 1));
             }
             std = std / averageValue * 100;
-            if (LogMaster.FilterIsActive(LogEventType.CalculationLog))
+            if (LogMaster.FilterIsActive(LogMaster.Filter_Calculation))
             {
                 StringBuilder sb = new StringBuilder();
                 foreach (double val in repeatabilityValues)
                 {
                     sb.Append(string.Format("{0}\r\n", val));
                 }
-                LogMaster.AddToLog(LogEventType.CalculationLog, string.Format("RepeatabilityOK based on values:\r\n{0}", sb.ToString()));
+                LogMaster.AddToLog(LogMaster.Filter_Calculation, string.Format("RepeatabilityOK based on values:\r\n{0}", sb.ToString()));
             }
-            LogMaster.AddToLog(LogEventType.CalculationLog, string.Format("Repeatability: average={0}, stdev%={1}, level={2}", averageValue, std, limit));
+            LogMaster.AddToLog(LogMaster.Filter_Calculation, string.Format("Repeatability: average={0}, stdev%={1}, level={2}", averageValue, std, limit));
             return (std < limit);
         }
 
@@ -285,9 +285,9 @@ namespace MILEDEX.Calculations
                 n++;
             }
             if (n > 0) { sum /= n; }
-            if (LogMaster.FilterIsActive(LogEventType.DataHandlerMinimal))
+            if (LogMaster.FilterIsActive(LogMaster.Filter_Calculation))
             {
-                LogMaster.AddToLog(LogEventType.CalculationLog, string.Format("Adding Carry over value #{1} = {0}", sum.ToString(), carryOverValues.Count.ToString()));
+                LogMaster.AddToLog(LogMaster.Filter_Calculation, string.Format("Adding Carry over value #{1} = {0}", sum.ToString(), carryOverValues.Count.ToString()));
             }
             carryOverValues.Add(sum);
         }
@@ -358,9 +358,9 @@ namespace MILEDEX.Calculations
             carryOver = ((double)carryOverValues[9] - a2_avg) / (10 * b3 - a2_avg);
             if (carryOver >= 0.001)   //limit is 0,1%
             {
-                if (LogMaster.FilterIsActive(LogEventType.DataHandlerMinimal))
+                if (LogMaster.FilterIsActive(LogMaster.Filter_Calculation))
                 {
-                    LogMaster.AddToLog(LogEventType.CalculationLog, "Carryover 1 blanks before failed");
+                    LogMaster.AddToLog(LogMaster.Filter_Calculation, "Carryover 1 blanks before failed");
                 }
                 return false;
             }
@@ -424,11 +424,11 @@ namespace MILEDEX.Calculations
 
             if (Math.Abs(average - 5.55) > 5.55 * CONTROLS_DEVIATION_LIMIT)
             {
-                if (LogMaster.FilterIsActive(LogEventType.DataHandlerMinimal))
+                if (LogMaster.FilterIsActive(LogMaster.Filter_Calculation))
                 {
-                    LogMaster.AddToLog(LogEventType.CalculationLog, string.Format("Nr of control samples = {0}", controlValues.Count));
-                    LogMaster.AddToLog(LogEventType.CalculationLog, string.Format("Deviation {0} > {1}", Math.Abs((average - 5.55) / 5.55).ToString(), CONTROLS_DEVIATION_LIMIT.ToString("F0")));
-                    LogMaster.AddToLog(LogEventType.CalculationLog, "Controls failed");
+                    LogMaster.AddToLog(LogMaster.Filter_Calculation, string.Format("Nr of control samples = {0}", controlValues.Count));
+                    LogMaster.AddToLog(LogMaster.Filter_Calculation, string.Format("Deviation {0} > {1}", Math.Abs((average - 5.55) / 5.55).ToString(), CONTROLS_DEVIATION_LIMIT.ToString("F0")));
+                    LogMaster.AddToLog(LogMaster.Filter_Calculation, "Controls failed");
                 }
                 failReason = string.Format("Deviation {0} > {1}", Math.Abs((average - 5.55) / 5.55).ToString(), CONTROLS_DEVIATION_LIMIT.ToString());
                 return false;
@@ -436,18 +436,18 @@ namespace MILEDEX.Calculations
 
             if (stdev / average * 100 > CONTROLS_REL_DEV_LIMIT)
             {
-                if (LogMaster.FilterIsActive(LogEventType.DataHandlerMinimal))
+                if (LogMaster.FilterIsActive(LogMaster.Filter_Calculation))
                 {
-                    LogMaster.AddToLog(LogEventType.CalculationLog, string.Format("Nr of control samples = {0}", controlValues.Count));
-                    LogMaster.AddToLog(LogEventType.CalculationLog, string.Format("Stdev% {0} > {1}", (stdev / average * 100).ToString(), CONTROLS_REL_DEV_LIMIT.ToString("F0")));
-                    LogMaster.AddToLog(LogEventType.CalculationLog, "Controls failed");
+                    LogMaster.AddToLog(LogMaster.Filter_Calculation, string.Format("Nr of control samples = {0}", controlValues.Count));
+                    LogMaster.AddToLog(LogMaster.Filter_Calculation, string.Format("Stdev% {0} > {1}", (stdev / average * 100).ToString(), CONTROLS_REL_DEV_LIMIT.ToString("F0")));
+                    LogMaster.AddToLog(LogMaster.Filter_Calculation, "Controls failed");
                 }
                 failReason = string.Format("SD% {0} > {1}", (stdev / average * 100).ToString("F4"), CONTROLS_REL_DEV_LIMIT.ToString());
                 return false;
             }
-            if (LogMaster.FilterIsActive(LogEventType.DataHandlerMinimal))
+            if (LogMaster.FilterIsActive(LogMaster.Filter_Calculation))
             {
-                LogMaster.AddToLog(LogEventType.CalculationLog, "Controls OK");
+                LogMaster.AddToLog(LogMaster.Filter_Calculation, "Controls OK");
             }
             failReason = "";
             return true;
@@ -478,7 +478,7 @@ namespace MILEDEX.Calculations
                 n++;
             }
             if (n > 0) { sum /= n; }
-            if (LogMaster.FilterIsActive(LogEventType.DataHandlerMinimal))
+            if (LogMaster.FilterIsActive(LogMaster.Filter_Calculation))
             {
                 // Log all channels
                 StringBuilder vals = new StringBuilder();
@@ -487,10 +487,10 @@ namespace MILEDEX.Calculations
                 {
                     vals.Append(string.Format("{0}\r\n", val));
                 }
-                LogMaster.AddToLog(LogEventType.CalculationLog, string.Format("{0} values = {1}", n.ToString(), vals.ToString()));
+                LogMaster.AddToLog(LogMaster.Filter_Calculation, string.Format("{0} values = {1}", n.ToString(), vals.ToString()));
 
                 // Log averaged measurements
-                LogMaster.AddToLog(LogEventType.CalculationLog, string.Format("AddCellRepeatabilityMeasurement item {0}={1}", cellRepeatabilityValues.Count.ToString(), sum.ToString()));
+                LogMaster.AddToLog(LogMaster.Filter_Calculation, string.Format("AddCellRepeatabilityMeasurement item {0}={1}", cellRepeatabilityValues.Count.ToString(), sum.ToString()));
             }
             cellRepeatabilityValues.Add(sum);
         }
@@ -527,17 +527,17 @@ namespace MILEDEX.Calculations
             double avg, sd;
             // With fewer than two values sd stays 0, so the test passes.
             AverageAndSD(cellRepeatabilityValues, 0, cellRepeatabilityValues.Count - 1, out avg, out sd);
-            if (LogMaster.FilterIsActive(LogEventType.DataHandlerMinimal))
+            if (LogMaster.FilterIsActive(LogMaster.Filter_Calculation))
             {
                 StringBuilder sb = new StringBuilder();
                 foreach (double val in cellRepeatabilityValues)
                 {
                     sb.Append(string.Format("{0}\r\n", val));
                 }
-                LogMaster.AddToLog(LogEventType.CalculationLog, string.Format("RepeatabilityOK based on values:\r\n{0}", sb.ToString()));
+                LogMaster.AddToLog(LogMaster.Filter_Calculation, string.Format("RepeatabilityOK based on values:\r\n{0}", sb.ToString()));
             }
 
-            LogMaster.AddToLog(LogEventType.CalculationLog, string.Format("Repeatability: average={0}, stdev%={1}, level={2}", avg, sd, CELL_REPEATABILITY_SD_LIMIT));
+            LogMaster.AddToLog(LogMaster.Filter_Calculation, string.Format("Repeatability: average={0}, stdev%={1}, level={2}", avg, sd, CELL_REPEATABILITY_SD_LIMIT));
                 return (sd < CELL_REPEATABILITY_SD_LIMIT);
             }
 

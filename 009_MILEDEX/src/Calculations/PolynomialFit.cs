@@ -140,11 +140,11 @@ namespace MILEDEX.Calculations
 
                     if (levelResult > MMRC_LEVEL_PF)
                     {
-                        LogMaster.AddToLog(LogFilter.CalibrationAssayMethodRule,
+                        LogMaster.AddToLog(LogMaster.Filter_Calibration,
                             string.Format("ErrorSumsOK failed due to MaxMinSlopeRatio (Abs({0}/{1})-1 = {2} > {3:F1}))",
                                                         MaxMinSlopeRatio, mmrc, Math.Abs(MaxMinSlopeRatio / mmrc - 1), MMRC_LEVEL_PF));
 
-						LogMaster.AddToLog(LogFilter.CalibrationAssayMethodRule,
+						LogMaster.AddToLog(LogMaster.Filter_Calibration,
 							string.Format("MaxMinSlopeRatio alternative criterion ({0}/{1} = {2}))",
 							optima[0], optima[1],
 							MaxMinSlopeRatio, MMRC_LEVEL_PF));
@@ -154,10 +154,10 @@ namespace MILEDEX.Calculations
                     }
                     else
                     {
-                        LogMaster.AddToLog(LogFilter.CalibrationAssayMethodRule,
+                        LogMaster.AddToLog(LogMaster.Filter_Calibration,
                             string.Format("MaxMinSlopeRatio (Abs({0}/{1})-1 = {2} < {3:F1}) is OK)",
                             MaxMinSlopeRatio, mmrc, Math.Abs(MaxMinSlopeRatio / mmrc - 1), MMRC_LEVEL_PF));
-						LogMaster.AddToLog(LogFilter.CalibrationAssayMethodRule,
+						LogMaster.AddToLog(LogMaster.Filter_Calibration,
 							string.Format("MaxMinSlopeRatio alternative criterion ({0}/{1} = {2}))",
 							optima[0], optima[1],
 							MaxMinSlopeRatio, MMRC_LEVEL_PF));
@@ -169,13 +169,13 @@ namespace MILEDEX.Calculations
             // high level it fails.
             if (Res2Sum < RES2SUM_LEVEL)
             {
-                LogMaster.AddToLog(LogFilter.CalibrationAssayMethodRule,
+                LogMaster.AddToLog(LogMaster.Filter_Calibration,
                      string.Format("Res2Sum {0}<{1}", Res2Sum.ToString(), RES2SUM_LEVEL.ToString()));
                 Res2SumIsBad = true;
             }
             else if (Res2Sum < RES2SUM_LEVEL_HIGH)
             {
-                LogMaster.AddToLog(LogFilter.CalibrationAssayMethodRule,
+                LogMaster.AddToLog(LogMaster.Filter_Calibration,
                     string.Format("Res2Sum {0}<{1} (HIGH)", Res2Sum.ToString(), RES2SUM_LEVEL_HIGH.ToString()));
                 Res2SumIsHigh = true;
                 Res2SumIsBad = true;
@@ -189,7 +189,7 @@ namespace MILEDEX.Calculations
             // message set above.
             if (Res2SumNorm < RES2SUMNORM_LEVEL)
             {
-                LogMaster.AddToLog(LogFilter.CalibrationAssayMethodRule,
+                LogMaster.AddToLog(LogMaster.Filter_Calibration,
                      string.Format("Res2SumNorm {0}<{1}", Res2SumNorm.ToString(), RES2SUMNORM_LEVEL.ToString()));
                 Res2SumIsBad = true;
                 Res2SumIsHigh = false;
@@ -209,7 +209,7 @@ namespace MILEDEX.Calculations
             }
             if (!Res2SumIsBad && !belowCriticalMinMax)
             {
-                LogMaster.AddToLog(LogFilter.CalibrationAssayMethodRule,
+                LogMaster.AddToLog(LogMaster.Filter_Calibration,
                     string.Format("ErrorSums failed as Res2Sum {0}>{1} and Res2SumNorm {2}>{3}", 
                     Res2Sum.ToString(), RES2SUM_LEVEL.ToString(), Res2SumNorm.ToString(), RES2SUMNORM_LEVEL));
             }
@@ -392,9 +392,9 @@ namespace MILEDEX.Calculations
             else
                 coeffs.CopyTo(Blanks);
 
-            if (LogMaster.FilterIsActive(LogFilter.Calibration))
+            if (LogMaster.FilterIsActive(LogMaster.Filter_Calibration))
             {
-                LogMaster.AddToLog(LogFilter.CalibrationAssayMethodRule, 
+                LogMaster.AddToLog(LogMaster.Filter_Calibration, 
                     string.Format("Blank coefficients set to A={0}, B={1}, C={2}, D={3}",
                             Blanks.A.ToString(), Blanks.B.ToString(), Blanks.C.ToString(), Blanks.D.ToString()));
             }
@@ -586,8 +586,8 @@ namespace MILEDEX.Calculations
             }
             Res2SumNorm = Math.Abs(Res2SumNorm);
 
-            if (LogMaster.FilterIsActive(LogFilter.Calibration))
-                            LogMaster.AddToLog(LogFilter.CalibrationAssayMethodRule, 
+            if (LogMaster.FilterIsActive(LogMaster.Filter_Calibration))
+                            LogMaster.AddToLog(LogMaster.Filter_Calibration, 
                                 string.Format("Optimum = {0}", optima[(int)optimum].ToString()));
 
             return optima[(int)optimum];

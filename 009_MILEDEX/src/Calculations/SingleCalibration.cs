@@ -54,9 +54,9 @@ namespace MILEDEX.Calculations
                     mean = 0;
             }
 
-            if (LogMaster.FilterIsActive(LogFilter.Calibration))
+            if (LogMaster.FilterIsActive(LogMaster.Filter_Calibration))
             {
-                LogMaster.AddToLog(LogFilter.CalibrationAssayMethodRule,
+                LogMaster.AddToLog(LogMaster.Filter_Calibration,
                     string.Format("Calculated average = {0}, dev = {1}", mean.ToString(), dev.ToString()));
             }
 

@@ -57,11 +57,11 @@ namespace MILEDEX.Calculations
             optimum = aReagent.theReagentType.UseExtremeMax == true ? OptimumEnum.SearchEnd : OptimumEnum.SearchMin;
             if (optimum == OptimumEnum.SearchEnd)
 	        {
-	            MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.Information, "Searching for maximum");
+	            MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_General, "Searching for maximum");
 	        }
             else if (optimum == OptimumEnum.SearchMin)
 	        {
-                MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.Information, "Searching for minimum");
+                MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_General, "Searching for minimum");
 	        }
  
 			// The constructor throws unless the calibrator lists the reagent's analyte. Only the
@@ -73,7 +73,7 @@ namespace MILEDEX.Calculations
 					CalibratorConcentration = ac.Concentration;
 					System.Text.StringBuilder sb = new System.Text.StringBuilder();
 					sb.Append(String.Format("Calibrator concentration for {1} is {0,6:f3}\n", CalibratorConcentration, theReagent.theReagentType.theAnalyte.Code));
-                    MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.CalibrationInformation, sb.ToString());
+                    MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calibration, sb.ToString());
 					return;
 				}
 			}
@@ -133,7 +133,7 @@ namespace MILEDEX.Calculations
                 }
                 catch
                 {
-                    MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.Exceptions, "Initial blank absorbance problem");
+                    MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calibration, "Initial blank absorbance problem");
                 }
 				if (coeffA < rt.GetInitialAbsorbanceBlankMin(theLinearityInterval))
 				{
@@ -153,7 +153,7 @@ namespace MILEDEX.Calculations
                 }
                 catch
                 {
-                    MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.Exceptions, "Blank slope problems");
+                    MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calibration, "Blank slope problems");
                 }
 				CalibrationStatus = ViewLibrary.Enumerations.CalibrationOutcome.MaxAbsorbanceTooLow;
 			}
@@ -166,7 +166,7 @@ namespace MILEDEX.Calculations
                 }
                 catch
                 {
-                    MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.Exceptions, "Blank slope problems");
+                    MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calibration, "Blank slope problems");
                 }
 				CalibrationStatus = ViewLibrary.Enumerations.CalibrationOutcome.MaxAbsorbanceTooHigh;
 			}
@@ -181,7 +181,7 @@ namespace MILEDEX.Calculations
                 }
                 catch
                 {
-                    MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.Exceptions, "Blank injection approved problem");
+                    MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calibration, "Blank injection approved problem");
                 }
 			}
 			else
@@ -193,10 +193,10 @@ namespace MILEDEX.Calculations
                 }
                 catch
                 {
-                    MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.Exceptions, "Blank injection not approved problem");
+                    MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calibration, "Blank injection not approved problem");
                 }
 			}
-            MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.CalibrationInformation, sb.ToString());
+            MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calibration, sb.ToString());
 			if (CalibrationStatus == ViewLibrary.Enumerations.CalibrationOutcome.Approved)
 			{
 				return;
@@ -218,7 +218,7 @@ namespace MILEDEX.Calculations
         {
             uint startIndex = 29;
 
-            if (Common.LogMaster.FilterIsActive(Common.Filter.CalibrationInformation))
+            if (Common.LogMaster.FilterIsActive(Common.LogMaster.Filter_Calibration))
             {
                 System.Text.StringBuilder sb2 = new System.Text.StringBuilder();
                 sb2.Append(String.Format("Blank for {0} ({1} values):\r\n", theReagent.theReagentType.theAnalyte.Code, values.Length.ToString()));
@@ -227,12 +227,12 @@ namespace MILEDEX.Calculations
                     sb2.Append(values[i].ToString());
                     sb2.Append("\r\n");
                 }
-                MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.CalibrationInformation, sb2.ToString());
+                MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calibration, sb2.ToString());
             }
             // Only the readings inside the time window are fitted. The log text says "Last", but
             // these are the first startIndex values.
             startIndex = CalculateNrOfPointsFromTime(timeValues, NrOfADs);
-            MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.CalibrationInformation, "Last " + startIndex.ToString() + " values used");
+            MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calibration, "Last " + startIndex.ToString() + " values used");
             double[] sendValues = new double[startIndex];
             for (int i = 0; i < startIndex; i++)
             {
@@ -280,7 +280,7 @@ namespace MILEDEX.Calculations
                     }
                     catch
                     {
-                        MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.Exceptions, "Blank slope problems");
+                        MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calibration, "Blank slope problems");
                     }
                     CalibrationStatus = ViewLibrary.Enumerations.CalibrationOutcome.MaxAbsorbanceTooLow;
                 }
@@ -293,7 +293,7 @@ namespace MILEDEX.Calculations
                     }
                     catch
                     {
-                        MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.Exceptions, "Blank slope problems");
+                        MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calibration, "Blank slope problems");
                     }
                     CalibrationStatus = ViewLibrary.Enumerations.CalibrationOutcome.MaxAbsorbanceTooHigh;
                 }
@@ -310,7 +310,7 @@ namespace MILEDEX.Calculations
                 sb.Append(String.Format("{0} blank injection no {1} NOT approved\n", theReagent.theReagentType.theAnalyte.Code, BlankInjectionResults.Count));
                 approved = false;
             }
-            MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.CalibrationInformation, sb.ToString());
+            MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calibration, sb.ToString());
             if (CalibrationStatus == ViewLibrary.Enumerations.CalibrationOutcome.Approved)
             {
                 return;
@@ -669,12 +669,12 @@ namespace MILEDEX.Calculations
 						}
 					}
 				}
-				MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.CalibrationInformation, sb.ToString());
+				MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calibration, sb.ToString());
 			}
 			else
 			{
 				sb.Append(String.Format("Calibrator injection for {0} wasn't approved\n", theReagent.theReagentType.theAnalyte.Code));
-				MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.CalibrationInformation, sb.ToString());
+				MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calibration, sb.ToString());
 			}
 			if (CalibrationStatus == ViewLibrary.Enumerations.CalibrationOutcome.Approved)
 			{
@@ -709,7 +709,7 @@ namespace MILEDEX.Calculations
             StringBuilder  sb;
             int i;
 
-            if (Common.LogMaster.FilterIsActive(Common.Filter.CalibrationInformation))
+            if (Common.LogMaster.FilterIsActive(Common.LogMaster.Filter_Calibration))
             {
                 sb = new StringBuilder();
                 sb.Append(String.Format("Calibrator Injection for {0} ({1} values):\r\n",
@@ -719,10 +719,10 @@ namespace MILEDEX.Calculations
                     sb.Append(values[i].ToString());
                     sb.Append("\r\n");
                 }
-                MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.CalibrationInformation, sb.ToString());
+                MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calibration, sb.ToString());
             }
             startIndex = CalculateNrOfPointsFromTime(timeValues, NrOfADs);
-            MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.CalibrationInformation, "Last " + startIndex.ToString() + " values used");
+            MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calibration, "Last " + startIndex.ToString() + " values used");
             approved = false;
             double aValue;
 
@@ -752,7 +752,7 @@ namespace MILEDEX.Calculations
             coeffC = pf.theCoefficients.C;
             coeffD = pf.theCoefficients.D;
             Res2Sum = pf.Res2Sum;
-            MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.Information,
+            MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_General,
                 String.Format("{4} calibration coefficients set to A={0}, B={1}, C={2}, D={3}",
                     coeffA.ToString(), coeffB.ToString(), coeffC.ToString(), coeffD.ToString(), theReagent.theReagentType.theAnalyte.Code));
 
@@ -869,22 +869,22 @@ namespace MILEDEX.Calculations
 						}
 					}
 				}
-				MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.CalibrationInformation, sb.ToString());
+				MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calibration, sb.ToString());
 			}
 			else
 			{
 				approved = false;
 				sb.Append(String.Format("Calibrator injection for {1} gave Res2Sum = {0,6:f3}\n", pf.Res2Sum.ToString(), theReagent.theReagentType.theAnalyte.Code));
-				MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.CalibrationInformation, sb.ToString());
+				MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calibration, sb.ToString());
 				sb = new System.Text.StringBuilder();
 				sb.Append(String.Format("Calibrator injection for {1} gave Res2SumNorm = {0,6:f3}\n", pf.Res2SumNorm.ToString(), theReagent.theReagentType.theAnalyte.Code));
-				MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.CalibrationInformation, sb.ToString());
+				MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calibration, sb.ToString());
                 string valStr = "";
                 for (int valI = sendValues.GetLowerBound(0); valI <= sendValues.GetUpperBound(0); valI++)
                 {
                     valStr += sendValues[valI].ToString() + ",";
                 }
-                MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.CalibrationInformation | MILEDEX.Common.Filter.Concentrations, "Array = " + valStr.ToString());
+                MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calibration | MILEDEX.Common.LogMaster.Filter_Results, "Array = " + valStr.ToString());
 			}
 			if (CalibrationStatus == ViewLibrary.Enumerations.CalibrationOutcome.Approved)
 			{
@@ -931,11 +931,11 @@ namespace MILEDEX.Calculations
 			max = infl + delta;
 			if (delta != 0)
 			{
-                MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.Calculation, string.Format("Curve fit: Inflection point = {0}, Local min. = {1}, max. = {2}", infl, min, max));
+                MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calculation, string.Format("Curve fit: Inflection point = {0}, Local min. = {1}, max. = {2}", infl, min, max));
 			}
 			else
 			{
-                MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.Calculation, String.Format("Curve fit: Terrace point = {0}",
+                MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calculation, String.Format("Curve fit: Terrace point = {0}",
 					infl));
 			}
 			if (delta == 0)
@@ -965,7 +965,7 @@ namespace MILEDEX.Calculations
 
             uint startIndex = CalculateNrOfPointsFromTime(timeValues, NrOfADs);
 
-            if (MILEDEX.Common.LogMaster.FilterIsActive(MILEDEX.Common.Filter.Calculation))
+            if (MILEDEX.Common.LogMaster.FilterIsActive(MILEDEX.Common.LogMaster.Filter_Calculation))
             {
                 System.Text.StringBuilder sb = new System.Text.StringBuilder();
                 sb.Append(String.Format("Sample for {0} ({1} values):\r\n", theReagent.theReagentType.theAnalyte.Code, startIndex.ToString()));
@@ -973,10 +973,10 @@ namespace MILEDEX.Calculations
                 {
                     sb.Append(String.Format("{0}\r\n", values[i]));
                 }
-                MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.Calculation, sb.ToString());
+                MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calculation, sb.ToString());
             }
 
-            MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.CalibrationInformation, "Last " + startIndex.ToString() + " values used");
+            MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calibration, "Last " + startIndex.ToString() + " values used");
 
             PolynomialFit pf;
             double[] sendValues = new double[startIndex];
@@ -998,7 +998,7 @@ namespace MILEDEX.Calculations
             B = pf.theCoefficients.B;
             C = pf.theCoefficients.C;
             D = pf.theCoefficients.D;
-            MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.Information,
+            MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_General,
                 String.Format("{4} injection coefficients set to A={0}, B={1}, C={2}, D={3}",
                     A.ToString(), B.ToString(), C.ToString(), D.ToString(), theReagent.theReagentType.theAnalyte.Code));
 
@@ -1016,26 +1016,26 @@ namespace MILEDEX.Calculations
 				if (TimeZeroOffsetOKForSample(pf) == ViewLibrary.Enumerations.CalibrationOutcome.TimeZeroOffsetError)
 				{
 					CalibrationStatus = ViewLibrary.Enumerations.CalibrationOutcome.TimeZeroOffsetError;
-                    MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.Calculation,
+                    MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calculation,
                         String.Format("{0} sample response outside TimeZeroOffset interval\r\n", theReagent.theReagentType.theAnalyte.Code));
 					return SampleStatusCode.MeasurementFailed;
 				}
 				bool hasMinMax = MinMaxInInterval(pf);
-                MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.Calculation, String.Format("{0} sample injection response is {1,6:f3}",
+                MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calculation, String.Format("{0} sample injection response is {1,6:f3}",
                     theReagent.theReagentType.theAnalyte.Code, response));
-                MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.Calculation, String.Format("Res2Sum = {0,6:f3}", pf.Res2Sum));
-                MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.Calculation, String.Format("Res2SumNorm = {0,6:f3}", pf.Res2SumNorm));
+                MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calculation, String.Format("Res2Sum = {0,6:f3}", pf.Res2Sum));
+                MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calculation, String.Format("Res2SumNorm = {0,6:f3}", pf.Res2SumNorm));
 				StringBuilder sb = new StringBuilder();
 				sb.Append(String.Format("Calibration factor for {1} is {0,6:f3}\n", CalibrationFactor, theReagent.theReagentType.theAnalyte.Code));
-				MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.CalibrationInformation, sb.ToString());
+				MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calibration, sb.ToString());
 				// Range checks run in a fixed order: detection limit, linearity, the min/max shape
 				// check, then the reportable range for non-control samples. The first check that
 				// fails decides the status.
 				if (concentration < theReagent.theReagentType.GetDetectionLimit(theLinearityInterval))
 				{
-					if (MILEDEX.Common.LogMaster.FilterIsActive(MILEDEX.Common.Filter.Concentrations))
+					if (MILEDEX.Common.LogMaster.FilterIsActive(MILEDEX.Common.LogMaster.Filter_Results))
 					{
-                        MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.Calculation,
+                        MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calculation,
                             string.Format("Concentration = {0} is under detection limit {1}",
                                 concentration.ToString(), theReagent.theReagentType.GetDetectionLimit(theLinearityInterval).ToString()));
 					}
@@ -1043,9 +1043,9 @@ namespace MILEDEX.Calculations
 				}
 				else if (concentration > theReagent.theReagentType.GetLinearityLimit(theLinearityInterval))
 				{
-					if (MILEDEX.Common.LogMaster.FilterIsActive(MILEDEX.Common.Filter.Concentrations))
+					if (MILEDEX.Common.LogMaster.FilterIsActive(MILEDEX.Common.LogMaster.Filter_Results))
 					{
-                        MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.Calculation,
+                        MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calculation,
                             String.Format("Concentration = {0} is above linearity interval {1}",
                                 concentration.ToString(), theReagent.theReagentType.GetLinearityLimit(theLinearityInterval).ToString()));
 					}
@@ -1053,11 +1053,11 @@ namespace MILEDEX.Calculations
 				}
 				else if (hasMinMax)
 				{
-					MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.Calculation, String.Format("{0} sample response polynomial fit has both local min and max values in X interval (0-30)", theReagent.theReagentType.theAnalyte.Code));
+					MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calculation, String.Format("{0} sample response polynomial fit has both local min and max values in X interval (0-30)", theReagent.theReagentType.theAnalyte.Code));
                     if (minMaxCheck)
                     {
                         CalibrationStatus = ViewLibrary.Enumerations.CalibrationOutcome.MinMaxCheckFails;
-                        MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.Calculation, String.Format("{0} sample injection response is {1,6:f3} but failing as MinMaxCheck is ON\r\n", theReagent.theReagentType.theAnalyte.Code, response));
+                        MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calculation, String.Format("{0} sample injection response is {1,6:f3} but failing as MinMaxCheck is ON\r\n", theReagent.theReagentType.theAnalyte.Code, response));
                         return SampleStatusCode.MeasurementFailed;
                     }
 				}
@@ -1071,9 +1071,9 @@ namespace MILEDEX.Calculations
 					correctionFactor = MILEDEX.Chemistry.Unit.Convert(reportableRangeAnalyte.StorageUnit, reportableRangeAnalyte.PresentationUnit, reportableRangeAnalyte);
 					if (concentration < MILEDEX.OSAccess.CLIA.reportableRanges.GetEvaluatedMin(analytecode) / correctionFactor)
 					{
-						if (MILEDEX.Common.LogMaster.FilterIsActive(MILEDEX.Common.Filter.Concentrations))
+						if (MILEDEX.Common.LogMaster.FilterIsActive(MILEDEX.Common.LogMaster.Filter_Results))
 						{
-                            MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.Calculation,
+                            MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calculation,
                                 String.Format("Concentration = {0} is below reportable range {1}",
                                     concentration.ToString(), theReagent.theReagentType.theAnalyte.Code).ToString());
 						}
@@ -1081,18 +1081,18 @@ namespace MILEDEX.Calculations
 					}
 					else if (concentration > MILEDEX.OSAccess.CLIA.reportableRanges.GetEvaluatedMax(theReagent.theReagentType.theAnalyte.Code) / correctionFactor)
 					{
-						if (MILEDEX.Common.LogMaster.FilterIsActive(MILEDEX.Common.Filter.Concentrations))
+						if (MILEDEX.Common.LogMaster.FilterIsActive(MILEDEX.Common.LogMaster.Filter_Results))
 						{
-                            MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.Calculation,
+                            MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calculation,
                                 String.Format("Concentration = {0} is above reportable range {1}",
                                     concentration.ToString(), theReagent.theReagentType.theAnalyte.Code).ToString());
 						}
 						return SampleStatusCode.OverReportableRange;
 					}
 				}
-				if (MILEDEX.Common.LogMaster.FilterIsActive(MILEDEX.Common.Filter.Concentrations))
+				if (MILEDEX.Common.LogMaster.FilterIsActive(MILEDEX.Common.LogMaster.Filter_Results))
 				{
-                    MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.Calculation, 
+                    MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calculation, 
                         String.Format("Concentration is within limits (>{0} and <{1})",
                             theReagent.theReagentType.GetDetectionLimit(theLinearityInterval), 
                             theReagent.theReagentType.GetLinearityLimit(theLinearityInterval)));
@@ -1102,9 +1102,9 @@ namespace MILEDEX.Calculations
 			else
 			{
 				concentration = 0;
-				if (MILEDEX.Common.LogMaster.FilterIsActive(MILEDEX.Common.Filter.Concentrations))
+				if (MILEDEX.Common.LogMaster.FilterIsActive(MILEDEX.Common.LogMaster.Filter_Results))
 				{
-					MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.Filter.Calculation, "Measurement failed");
+					MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calculation, "Measurement failed");
 				}
 				return SampleStatusCode.MeasurementFailed;
 			}

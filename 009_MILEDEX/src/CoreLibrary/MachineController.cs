@@ -28,9 +28,9 @@ namespace MILEDEX.CoreLibrary
         private void RunCommand(Command aCommand)
         {
             this.HardwareAdapter.RunCommand(aCommand);
-            if ((LogMaster.fFilterMask & (ulong)LogMaster.FilterCode.LowLevelLogging) > 0)
+            if ((LogMaster.fFilterMask & LogMaster.Filter_Echo_Commands) > 0)
             {
-                LogMaster.AddToLogXml((ulong)LogMaster.FilterCode.LowLevelLogging, aCommand.CreateLogEntryXml());
+                LogMaster.AddToLogXml(LogMaster.Filter_Echo_Commands, aCommand.CreateLogEntryXml());
             }
         }
         /// <summary>
@@ -53,7 +53,7 @@ namespace MILEDEX.CoreLibrary
                     return;
                 }
                 // Log it
-                LogMaster.AddToLogXml((ulong)LogMaster.FilterCode.LogHardwareCommandFailures,
+                LogMaster.AddToLogXml(LogMaster.Filter_COMMAND_ERROR,
                                                     aCommand.CreateLogEntryXml());
                 if (aCommand.AddErrorToServiceLog())
                 {

@@ -97,7 +97,7 @@ namespace MILEDEX.WorkPackages
                     if (_ageLimitDataReduction != DateTime.MinValue)
                     {
                         aDateTime = DateTime.Now;
-                        LogMaster.AddToLog(LogFilter.theDevelopmentFilter, string.Format("DeleteOldMDMeasurementPoints limit= {0}", _ageLimitDataReduction));
+                        LogMaster.AddToLog(LogMaster.Filter_Database, string.Format("DeleteOldMDMeasurementPoints limit= {0}", _ageLimitDataReduction));
                         theDBController.DeleteOldMDMeasurementPoints(_ageLimitDataReduction, MAX_NO_OF_CURVEFORMS_TO_DELETE);
                         theDBController.DeleteOldControlSamplePoints(_ageLimitDataReduction, MAX_NO_OF_CURVEFORMS_TO_DELETE);
                         // This call uses the removal limit, not the reduction limit, even though
@@ -105,7 +105,7 @@ namespace MILEDEX.WorkPackages
                         theDBController.DeleteEventsWithEmptyAdmission(_ageLimitDataRemoval, MAX_NO_OF_EVENTS_TO_DELETE);
 
                         theDBController.DeleteOldCalibrationInjectionPoints(_ageLimitDataReduction);
-                        LogMaster.AddToLog(LogFilter.theDevelopmentFilter, string.Format("DeleteOldMDMeasurementPoints took {0} seconds", DateTime.Now.Subtract(aDateTime).TotalSeconds));
+                        LogMaster.AddToLog(LogMaster.Filter_Database, string.Format("DeleteOldMDMeasurementPoints took {0} seconds", DateTime.Now.Subtract(aDateTime).TotalSeconds));
 
                         int tempNumberOfDeletedControlSamples = theDBController.DeleteOldControlSamples(_ageLimitDataReduction);
 
@@ -127,7 +127,7 @@ namespace MILEDEX.WorkPackages
                         if (_ageLimitDataRemoval != DateTime.MinValue)
                         {
                             aDateTime = DateTime.Now;
-                            LogMaster.AddToLog(LogFilter.theDevelopmentFilter, string.Format("DeleteOldMDMeasurements limit= {0}", _ageLimitDataRemoval));
+                            LogMaster.AddToLog(LogMaster.Filter_Database, string.Format("DeleteOldMDMeasurements limit= {0}", _ageLimitDataRemoval));
 
                             theDBController.DeleteOldMDMeasurements(_ageLimitDataRemoval, MAX_NO_OF_CURVEFORMS_TO_DELETE);
                             theDBController.DeleteOldProductionTests(_ageLimitDataRemoval);
@@ -135,7 +135,7 @@ namespace MILEDEX.WorkPackages
 
                             BackgroundDataHandler.GetUniqueInstance().Cleanup(_ageLimitDataRemoval);
 
-                            LogMaster.AddToLog(LogFilter.theDevelopmentFilter, string.Format("DeleteOldMDMeasurements took {0} seconds", DateTime.Now.Subtract(aDateTime)
+                            LogMaster.AddToLog(LogMaster.Filter_Database, string.Format("DeleteOldMDMeasurements took {0} seconds", DateTime.Now.Subtract(aDateTime)
                                 .TotalSeconds));
                         }
                         // Runs after the age-based deletes, so admissions emptied by them are
@@ -159,7 +159,7 @@ namespace MILEDEX.WorkPackages
             }
             catch (Exception exc)
             {
-                LogMaster.AddToLog(LogFilter.theError, string.Format("Could not delete old data. {0}", exc.Message));
+                LogMaster.AddToLog(LogMaster.Filter_Database, string.Format("Could not delete old data. {0}", exc.Message));
                 // The error is logged, then passed on to the caller.
                 throw exc;
             }

@@ -86,7 +86,7 @@ namespace MILEDEX.WorkPackages
 			// The converter is released right after the reading, before the result is logged and
 			// dispatched, so other work can use it sooner.
 			LockMechanism.UnlockItem(theMachine.theADConverter, this);
-            LogMaster.AddToLog(LogFilter.theError, string.Format("Measurement Cell Temp = {0}", theMachine.MeasurementCellTemperature));
+            LogMaster.AddToLog(LogMaster.Filter_Measurements, string.Format("Measurement Cell Temp = {0}", theMachine.MeasurementCellTemperature));
 
             CellTemperatureRI aRI = new CellTemperatureRI(theMachine.MeasurementCellTemperature, GetState(theMachine.MeasurementCellTemperature));
 

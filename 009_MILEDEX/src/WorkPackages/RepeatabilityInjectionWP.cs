@@ -206,7 +206,7 @@ namespace MILEDEX.WorkPackages
 
             String overallFinishUpResult = FinishUp(SampleVolume + H2OVolume);
 
-            LogMaster.AddToLog((ulong)LogsInUse.DEBUG_INFO_LOG, String.Format("WaterValue\t{0}\n", WaterLevel.ToString()));
+            LogMaster.AddToLog(LogMaster.Filter_ProductionTest, String.Format("WaterValue\t{0}\n", WaterLevel.ToString()));
 
             StringBuilder sb = new StringBuilder();
             sb.Append("Compensated Values\r\n");
@@ -217,7 +217,7 @@ namespace MILEDEX.WorkPackages
             {
                 sb.Append(String.Format("{0}\t{1}\r\n", Times[j] - Times[0], CompensatedValues[j]));
             }
-            LogMaster.AddToLog((ulong)LogsInUse.DEBUG_INFO_LOG, sb.ToString());
+            LogMaster.AddToLog(LogMaster.Filter_ProductionTest, sb.ToString());
             // FinishUp reports problems as text; an empty string means no air gap issue. The log
             // is written first so the data is kept even on failure.
             if (overallFinishUpResult != "")

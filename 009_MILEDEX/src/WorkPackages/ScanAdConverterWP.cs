@@ -36,7 +36,7 @@ namespace MILEDEX.WorkPackages
         {
             ADConverter theADC = Machine.GetUniqueInstance().theADConverter;
             
-            LogMaster.AddToLog((UInt64)LogsInUse.ADC_MEASUREMENT_LOG, "Date-Time (yyyy-MM-dd HH:mm:ss)\tA/D Counts");
+            LogMaster.AddToLog(LogMaster.Filter_Measurements, "Date-Time (yyyy-MM-dd HH:mm:ss)\tA/D Counts");
     
             UInt32 aSample = 0;
             
@@ -44,7 +44,7 @@ namespace MILEDEX.WorkPackages
             {
                 theADC.MeasureSingle(theMeasurementSource, ref aSample,theTimeSlot);
                 string time = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-                MILEDEX.Common.LogMaster.AddToLog((UInt64)MILEDEX.Common.LogsInUse.ADC_MEASUREMENT_LOG, (time + "\t" + aSample.ToString()));
+                MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Measurements, (time + "\t" + aSample.ToString()));
 
                 // Skips the final sleep so an abort takes effect at once.
                 if (!_abort)
