@@ -171,7 +171,7 @@ namespace MILEDEX.AutoControlSamples
             //
             // If there was any measurement issue, fail the auto-control
             // no matter what
-            if (measurementStatus != SampleStatusCode.SuccessCode)
+            if (measurementStatus != SampleStatusCode.measurement_OK)
             {
                 return AutoControlResultEnum.FailedCode;
             }

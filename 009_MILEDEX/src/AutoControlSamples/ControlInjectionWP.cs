@@ -179,7 +179,7 @@ namespace MILEDEX.AutoControlSamples
 
 
         /// <summary>
-        /// Only a status of SAMPLE_UNPARSIBLE_NO_ERROR is judged against the limits; any other
+        /// Only a status of measurement_OK is judged against the limits; any other
         /// status gives CONTROL_UNKNOWN. Values equal to Min or Max count as successful.
         /// </summary>
         internal override AutoControlResultEnum CheckAutoControlResponse(CalibratorType aCalibratorType, Analyte theAnalyte, uint attemptNo, SampleStatusCode measurementStatus, double measuredConc)
@@ -189,7 +189,7 @@ namespace MILEDEX.AutoControlSamples
             // Limits come from the first reagent type of the analyte and its linearity interval.
             CalibratorResponseConstraint rc = aCalibratorType.GetCalibratorResponseConstraintFromReagentType(rt, rt.theLinearityInterval);
 
-            if (measurementStatus != SampleStatusCode.SAMPLE_UNPARSIBLE_NO_ERROR)
+            if (measurementStatus != SampleStatusCode.measurement_OK)
             {
                 return AutoControlResultEnum.CONTROL_UNKNOWN;
             }

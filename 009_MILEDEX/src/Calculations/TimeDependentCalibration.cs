@@ -1018,7 +1018,7 @@ namespace MILEDEX.Calculations
 					CalibrationStatus = ViewLibrary.Enumerations.CalibrationOutcome.TimeZeroOffsetError;
                     MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calculation,
                         String.Format("{0} sample response outside TimeZeroOffset interval\r\n", theReagent.theReagentType.theAnalyte.Code));
-					return SampleStatusCode.MeasurementFailed;
+					return SampleStatusCode.measurement_failed;
 				}
 				bool hasMinMax = MinMaxInInterval(pf);
                 MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calculation, String.Format("{0} sample injection response is {1,6:f3}",
@@ -1039,7 +1039,7 @@ namespace MILEDEX.Calculations
                             string.Format("Concentration = {0} is under detection limit {1}",
                                 concentration.ToString(), theReagent.theReagentType.GetDetectionLimit(theLinearityInterval).ToString()));
 					}
-					return SampleStatusCode.BelowDetectionLimit;
+					return SampleStatusCode.under_detection_limit;
 				}
 				else if (concentration > theReagent.theReagentType.GetLinearityLimit(theLinearityInterval))
 				{
@@ -1049,7 +1049,7 @@ namespace MILEDEX.Calculations
                             String.Format("Concentration = {0} is above linearity interval {1}",
                                 concentration.ToString(), theReagent.theReagentType.GetLinearityLimit(theLinearityInterval).ToString()));
 					}
-					return SampleStatusCode.OutsideLinearity;
+					return SampleStatusCode.above_linearity_limit;
 				}
 				else if (hasMinMax)
 				{
@@ -1058,7 +1058,7 @@ namespace MILEDEX.Calculations
                     {
                         CalibrationStatus = ViewLibrary.Enumerations.CalibrationOutcome.MinMaxCheckFails;
                         MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calculation, String.Format("{0} sample injection response is {1,6:f3} but failing as MinMaxCheck is ON\r\n", theReagent.theReagentType.theAnalyte.Code, response));
-                        return SampleStatusCode.MeasurementFailed;
+                        return SampleStatusCode.measurement_failed;
                     }
 				}
 				if (!isControlSample)
@@ -1077,7 +1077,7 @@ namespace MILEDEX.Calculations
                                 String.Format("Concentration = {0} is below reportable range {1}",
                                     concentration.ToString(), theReagent.theReagentType.theAnalyte.Code).ToString());
 						}
-						return SampleStatusCode.BelowReportableRange;
+						return SampleStatusCode.below_reportable_range;
 					}
 					else if (concentration > MILEDEX.OSAccess.CLIA.reportableRanges.GetEvaluatedMax(theReagent.theReagentType.theAnalyte.Code) / correctionFactor)
 					{
@@ -1087,7 +1087,7 @@ namespace MILEDEX.Calculations
                                 String.Format("Concentration = {0} is above reportable range {1}",
                                     concentration.ToString(), theReagent.theReagentType.theAnalyte.Code).ToString());
 						}
-						return SampleStatusCode.OverReportableRange;
+						return SampleStatusCode.above_reportable_range;
 					}
 				}
 				if (MILEDEX.Common.LogMaster.FilterIsActive(MILEDEX.Common.LogMaster.Filter_Results))
@@ -1097,7 +1097,7 @@ namespace MILEDEX.Calculations
                             theReagent.theReagentType.GetDetectionLimit(theLinearityInterval), 
                             theReagent.theReagentType.GetLinearityLimit(theLinearityInterval)));
 				}
-				return SampleStatusCode.Ok;
+				return SampleStatusCode.measurement_OK;
 			}
 			else
 			{
@@ -1106,7 +1106,7 @@ namespace MILEDEX.Calculations
 				{
 					MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calculation, "Measurement failed");
 				}
-				return SampleStatusCode.MeasurementFailed;
+				return SampleStatusCode.measurement_failed;
 			}
 		}
 

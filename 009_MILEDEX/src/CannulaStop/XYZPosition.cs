@@ -287,13 +287,13 @@ namespace MILEDEX.CannulaStop
         {
             switch (direction)
             {
-                case MovementDirection.X:
+                case MovementDirection.DirectionX:
                     return this.XPosition;
-                case MovementDirection.Z:
+                case MovementDirection.DirectionZ:
                     return this.ZPosition;
-                case MovementDirection.Rea:
+                case MovementDirection.DirectionReaMotor:
                     return this.ReaPosition;
-                case MovementDirection.Hatch:
+                case MovementDirection.DirectionHatchMotor:
                     return this.HatchPosition;
                 default:
                     throw new System.ArgumentOutOfRangeException();
@@ -307,16 +307,16 @@ namespace MILEDEX.CannulaStop
         {
             switch (direction)
             {
-                case MovementDirection.X:
+                case MovementDirection.DirectionX:
                     this.XPosition = newValue;
                     break;
-                case MovementDirection.Z:
+                case MovementDirection.DirectionZ:
                     this.ZPosition = newValue;
                     break;
-                case MovementDirection.Rea:
+                case MovementDirection.DirectionReaMotor:
                     this.ReaPosition = newValue;
                     break;
-                case MovementDirection.Hatch:
+                case MovementDirection.DirectionHatchMotor:
                     this.HatchPosition = newValue;
                     break;
                 default:

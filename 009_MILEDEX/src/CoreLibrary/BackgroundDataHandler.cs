@@ -442,22 +442,22 @@ namespace MILEDEX.CoreLibrary
                                             case SampleStatusCode.undefined:
                                                 theWriter.WriteElementString("Status", "undefined");
                                                 break;
-                                            case SampleStatusCode.underDetectionLimit:
+                                            case SampleStatusCode.under_detection_limit:
                                                 theWriter.WriteElementString("Status", "under detection limit");
                                                 break;
-                                            case SampleStatusCode.aboveLinearityInterval:
+                                            case SampleStatusCode.above_linearity_limit:
                                                 theWriter.WriteElementString("Status", "above linearity interval");
                                                 break;
-                                            case SampleStatusCode.failed:
+                                            case SampleStatusCode.measurement_failed:
                                                 theWriter.WriteElementString("Status", "failed");
                                                 break;
-                                            case SampleStatusCode.belowReportableRange:
+                                            case SampleStatusCode.below_reportable_range:
                                                 theWriter.WriteElementString("Status", "below reportable range");
                                                 break;
-                                            case SampleStatusCode.aboveReportableRange:
+                                            case SampleStatusCode.above_reportable_range:
                                                 theWriter.WriteElementString("Status", "above reportable range");
                                                 break;
-                                            case SampleStatusCode.outsideReportableRange:
+                                            case SampleStatusCode.outside_reportable_range:
                                                 theWriter.WriteElementString("Status", "outside reportable range");
                                                 break;
                                         }

@@ -179,7 +179,7 @@ namespace MILEDEX.CoreLibrary
         B = 0;
         C = 0;
         D = 0;
-        return SampleStatusCode.failed;
+        return SampleStatusCode.measurement_failed;
     }
 
     protected virtual SampleStatusCode DoSampleInjection(double[] values, uint[] timeValues, out double concentration, out double A, out double B, out double C, out double D,
@@ -190,7 +190,7 @@ namespace MILEDEX.CoreLibrary
         B = 0;
         C = 0;
         D = 0;
-        return SampleStatusCode.failed;
+        return SampleStatusCode.measurement_failed;
     }
     #endregion Internal Methods
 

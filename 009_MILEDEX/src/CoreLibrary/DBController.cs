@@ -918,11 +918,11 @@ namespace MILEDEX.CoreLibrary
                         // true means success, false means fail.
                         if (rdr.IsDBNull(4))
                         {
-                            pci.Success = DataClasses.ProductionTestCaseInfo.Result.noResult;
+                            pci.Success = DataClasses.ProductionTestCaseInfo.Result.nil;
                         }
                         else if (rdr.GetBoolean(COLUMN_success))
                         {
-                            pci.Success = DataClasses.ProductionTestCaseInfo.Result.success;
+                            pci.Success = DataClasses.ProductionTestCaseInfo.Result.OK;
                         }
                         else
                         {
@@ -931,11 +931,11 @@ namespace MILEDEX.CoreLibrary
 
                         if (rdr.IsDBNull(COLUMN_postAnalysisOK))
                         {
-                            pci.PostAnalysisOK = DataClasses.ProductionTestCaseInfo.Result.noResult;
+                            pci.PostAnalysisOK = DataClasses.ProductionTestCaseInfo.Result.nil;
                         }
                         else if (rdr.GetBoolean(COLUMN_postAnalysisOK))
                         {
-                            pci.PostAnalysisOK = DataClasses.ProductionTestCaseInfo.Result.success;
+                            pci.PostAnalysisOK = DataClasses.ProductionTestCaseInfo.Result.OK;
                         }
                         else
                         {
@@ -1283,11 +1283,11 @@ namespace MILEDEX.CoreLibrary
                             bool wavelengthIsVisibleDB = rdr.GetBoolean(rdr.GetOrdinal("WavelengthVIS"));
                             if (wavelengthIsVisibleDB == true)
                             {
-                                current.usedWavelength = Commands.WavelengthNames.visibleWL;
+                                current.usedWavelength = Commands.WavelengthNames.WavelengthVIS;
                             }
                             else
                             {
-                                current.usedWavelength = Commands.WavelengthNames.uvWL;
+                                current.usedWavelength = Commands.WavelengthNames.WavelengthUV;
                             }
                             // CalibrationInterval and MaxAllowedCalibrationInterval are stored as
                             // ticks.
@@ -3857,12 +3857,12 @@ namespace MILEDEX.CoreLibrary
         {
             switch (wavelength)
             {
-                case Commands.WavelengthNames.visibleWL:
+                case Commands.WavelengthNames.WavelengthVIS:
                     {
                         theIscusDBAdmin.UpdateMachine(Machine.GetUniqueInstance().SerialNo, "OffsetVIS", SqlDbType.Int, newOffset);
                         break;
                     }
-                case Commands.WavelengthNames.uvWL:
+                case Commands.WavelengthNames.WavelengthUV:
                     {
                         theIscusDBAdmin.UpdateMachine(Machine.GetUniqueInstance().SerialNo, "OffsetUV", SqlDbType.Int, newOffset);
                         break;

@@ -468,9 +468,9 @@ namespace MILEDEX.CoreLibrary
                                         List<XYPointMD> pl = theDBController.GetMDMeasurements(rec.IdentityDB);
                                         foreach (XYPointMD xyp in pl)
                                         {
-                                            // Points with status FormulaOut or raw status -1 are
-                                            // never loaded into a series.
-                                            if (xyp.SampleStatus != SampleStatusCode.FormulaOut && (int)(xyp.SampleStatus) != -1)
+                                            // Points with raw status -1 are never loaded into a
+                                            // series.
+                                            if ((int)(xyp.SampleStatus) != -1)
                                             {
                                                 if (conversionFactor != 1.0)
                                                 {

@@ -158,49 +158,45 @@ namespace MILEDEX.CoreLibrary {
 				// out.
 				if (deviceVialID != null && deviceVialID.Length > 0)
 					xWtr.WriteElementString("VialID", deviceVialID);
-				// SAMPLE_OK, SAMPLE_MARGINAL and any unlisted code write no Status element. The
+				// measurement_OK and any unlisted code write no Status element. The
 				// receiver sees those cases only as a missing Status.
 				switch (measurementStatus)
 				{
-					case SampleStatusCode.SAMPLE_UNDEFINED:  
+					case SampleStatusCode.undefined:  
 						{
 							xWtr.WriteElementString("Status", "undefined");
 							break;
 						}
-					case SampleStatusCode.SAMPLE_OK:  
+					case SampleStatusCode.measurement_OK:  
 						{
 							break;
 						}
-					case SampleStatusCode.SAMPLE_UNDER_DETECTION_LIMIT:  
+					case SampleStatusCode.under_detection_limit:  
 						{
 							xWtr.WriteElementString("Status", "under detection limit");
 							break;
 						}
-					case SampleStatusCode.SAMPLE_OVER_UPPER_LIMIT:  
+					case SampleStatusCode.above_linearity_limit:  
 						{
 							xWtr.WriteElementString("Status", "above linearity interval");
 							break;
 						}
-					case SampleStatusCode.SAMPLE_FAILED:  
+					case SampleStatusCode.measurement_failed:  
 						{
 							xWtr.WriteElementString("Status", "failed");
 							break;
 						}
-					case SampleStatusCode.SAMPLE_MARGINAL:  
-						{
-							break;
-						}
-					case SampleStatusCode.SAMPLE_BELOW_REPORTABLE_RANGE:  
+					case SampleStatusCode.below_reportable_range:  
 						{
 							xWtr.WriteElementString("Status", "below reportable range");
 							break;
 						}
-					case SampleStatusCode.SAMPLE_ABOVE_REPORTABLE_RANGE:  
+					case SampleStatusCode.above_reportable_range:  
 						{
 							xWtr.WriteElementString("Status", "above reportable range");
 							break;
 						}
-					case SampleStatusCode.SAMPLE_OUTSIDE_REPORTABLE_RANGE:  
+					case SampleStatusCode.outside_reportable_range:  
 						{
 							xWtr.WriteElementString("Status", "outside reportable range");
 							break;
@@ -276,45 +272,41 @@ namespace MILEDEX.CoreLibrary {
 				xWtr.WriteElementString("AttemptNo", XmlConvert.ToString(attempt));
 				switch (measurementStatus)
 				{
-					case SampleStatusCode.SAMPLE_UNDEFINED:  
+					case SampleStatusCode.undefined:  
 						{
 							xWtr.WriteElementString("Status", "undefined");
 							break;
 						}
-					case SampleStatusCode.SAMPLE_OK:  
+					case SampleStatusCode.measurement_OK:  
 						{
 							break;
 						}
-					case SampleStatusCode.SAMPLE_UNDER_DETECTION_LIMIT:  
+					case SampleStatusCode.under_detection_limit:  
 						{
 							xWtr.WriteElementString("Status", "under detection limit");
 							break;
 						}
-					case SampleStatusCode.SAMPLE_OVER_UPPER_LIMIT:  
+					case SampleStatusCode.above_linearity_limit:  
 						{
 							xWtr.WriteElementString("Status", "above linearity interval");
 							break;
 						}
-					case SampleStatusCode.SAMPLE_FAILED:  
+					case SampleStatusCode.measurement_failed:  
 						{
 							xWtr.WriteElementString("Status", "failed");
 							break;
 						}
-					case SampleStatusCode.SAMPLE_MARGINAL:  
-						{
-							break;
-						}
-					case SampleStatusCode.SAMPLE_BELOW_REPORTABLE_RANGE:  
+					case SampleStatusCode.below_reportable_range:  
 						{
 							xWtr.WriteElementString("Status", "below reportable range");
 							break;
 						}
-					case SampleStatusCode.SAMPLE_ABOVE_REPORTABLE_RANGE:  
+					case SampleStatusCode.above_reportable_range:  
 						{
 							xWtr.WriteElementString("Status", "above reportable range");
 							break;
 						}
-					case SampleStatusCode.SAMPLE_OUTSIDE_REPORTABLE_RANGE:  
+					case SampleStatusCode.outside_reportable_range:  
 						{
 							xWtr.WriteElementString("Status", "outside reportable range");
 							break;
@@ -374,32 +366,28 @@ namespace MILEDEX.CoreLibrary {
 				// write no Status here.
 				switch (measurementStatus)
 				{
-					case SampleStatusCode.SAMPLE_UNDEFINED:  
+					case SampleStatusCode.undefined:  
 						{
 							xWtr.WriteElementString("Status", "undefined");
 							break;
 						}
-					case SampleStatusCode.SAMPLE_OK:  
+					case SampleStatusCode.measurement_OK:  
 						{
 							break;
 						}
-					case SampleStatusCode.SAMPLE_UNDER_DETECTION_LIMIT:  
+					case SampleStatusCode.under_detection_limit:  
 						{
 							xWtr.WriteElementString("Status", "under detection limit");
 							break;
 						}
-					case SampleStatusCode.SAMPLE_OVER_UPPER_LIMIT:  
+					case SampleStatusCode.above_linearity_limit:  
 						{
 							xWtr.WriteElementString("Status", "above linearity interval");
 							break;
 						}
-					case SampleStatusCode.SAMPLE_FAILED:  
+					case SampleStatusCode.measurement_failed:  
 						{
 							xWtr.WriteElementString("Status", "failed");
-							break;
-						}
-					case SampleStatusCode.SAMPLE_MARGINAL:  
-						{
 							break;
 						}
 					default:  break;

@@ -92,7 +92,7 @@ namespace MILEDEX.CoreLibrary
                                     // Walks back one hour per sample from the patient's start
                                     // time.
                                     theDBController.AddMDMeasurement(recordingId, null, patientStartTime.AddHours(-k), 1, rnd.NextDouble() * 30.0 + 6.0,
-                                        SampleStatusCode.scOK, 3000000, 100, measurements, null);
+                                        SampleStatusCode.measurement_OK, 3000000, 100, measurements, null);
                                     realMeasurementsForPatient++;
                                     ViewFacade.GetUniqueInstance().DispatchRunInformation(new RunInformation.RemovableMediaProgressRI(currentSampleNo++, totalNoOfsamples));
                                     LogMaster.AddToLog(1, string.Format("Added one MD sample. Faked time {0}", patientStartTime.AddHours(-k)));

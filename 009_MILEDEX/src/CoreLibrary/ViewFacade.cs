@@ -2025,9 +2025,9 @@ namespace MILEDEX.CoreLibrary
         {
 			// true selects VIS, and false selects UV.
 			if (visibleLight)
-				this.theMachine.theProductionManager.LedAmplificationTest( WavelengthNames.VIS, active );
+				this.theMachine.theProductionManager.LedAmplificationTest( WavelengthNames.WavelengthVIS, active );
 			else
-				this.theMachine.theProductionManager.LedAmplificationTest( WavelengthNames.UV, active );
+				this.theMachine.theProductionManager.LedAmplificationTest( WavelengthNames.WavelengthUV, active );
 		}
 
 
@@ -2705,8 +2705,8 @@ namespace MILEDEX.CoreLibrary
 				double A_2 = cf.D;
 				OptimumEnum optEnum = 
 					rt.UseExtremeMax ?
-					OptimumEnum.maximum :
-					OptimumEnum.minimum;
+					OptimumEnum.SearchMax :
+					OptimumEnum.SearchMin;
 
 				cf.theCalibrationFactor =  
 					PolynomialFit.FindOptimum(A_0, A_1, A_2, optEnum);

@@ -102,7 +102,7 @@ namespace MILEDEX.DeviceProxies
         // GotoPosition stop treating the last target as reached.
         performedXYZPosition.SetReaPosition(UInt32.MaxValue);
       }
-      currentXYZPosition.SetOneDimensionPosition(MovementDirection.MdRea, 0);
+      currentXYZPosition.SetOneDimensionPosition(MovementDirection.DirectionReaMotor, 0);
     }
 
     private bool UpdateCurrentPosition(MovementDirection direction)
@@ -112,17 +112,17 @@ namespace MILEDEX.DeviceProxies
 
       switch (direction)
       {
-        case MovementDirection.MdX:
-          theCommand.motor = Motors.MOTOR_CANNULA_X;
+        case MovementDirection.DirectionX:
+          theCommand.motor = Motors.DirectionXMotor;
           break;
-        case MovementDirection.MdZ:
-          theCommand.motor = Motors.MOTOR_CANNULA_Z;
+        case MovementDirection.DirectionZ:
+          theCommand.motor = Motors.DirectionZMotor;
           break;
-        case MovementDirection.MdRea:
-          theCommand.motor = Motors.MOTOR_REAGENT;
+        case MovementDirection.DirectionReaMotor:
+          theCommand.motor = Motors.ReagentHolderMotor;
           break;
-        case MovementDirection.MdHatch:
-          theCommand.motor = Motors.MOTOR_REAGENTHATCH;
+        case MovementDirection.DirectionHatchMotor:
+          theCommand.motor = Motors.VialHolderMotor;
           break;
         default:
           throw new Exception("Error in call. Code kanm8913");
@@ -149,7 +149,7 @@ namespace MILEDEX.DeviceProxies
 
       HardwareCommandResult result = HardwareCommandResult.All_OK;
 
-      if (direction == MovementDirection.MdZ)
+      if (direction == MovementDirection.DirectionZ)
       {
         // Homing Z makes the offset from the cannula sensor stale until DoGotoSensor sets it
         // again.
@@ -164,19 +164,19 @@ namespace MILEDEX.DeviceProxies
       theCommand.direction = direction;
       switch (direction)
       {
-        case MovementDirection.MdX:
+        case MovementDirection.DirectionX:
           theCommand.Speed = this.SpeedX;
           theCommand.Ramp = this.RampX;
           break;
-        case MovementDirection.MdZ:
+        case MovementDirection.DirectionZ:
           theCommand.Speed = this.SpeedZ;
           theCommand.Ramp = this.RampZ;
           break;
-        case MovementDirection.MdRea:
+        case MovementDirection.DirectionReaMotor:
           theCommand.Speed = this.SpeedRea;
           theCommand.Ramp = this.RampRea;
           break;
-        case MovementDirection.MdHatch:
+        case MovementDirection.DirectionHatchMotor:
           theCommand.Speed = this.SpeedHatch;
           theCommand.Ramp = this.RampHatch;
           break;
@@ -185,7 +185,7 @@ namespace MILEDEX.DeviceProxies
       }
       theMachineController.RunCommand(theCommand, 1, ref result);
 
-      if (direction == MovementDirection.MdZ)
+      if (direction == MovementDirection.DirectionZ)
       {
         // The Z home command can finish without error while the top sensor is still off, or the
         // cannula sensor is still on. A cannula left down here would collide with the later X and
@@ -234,7 +234,7 @@ namespace MILEDEX.DeviceProxies
     internal HardwareCommandResult ReadZPosition(out uint position)
     {
       GetMotorPositionCommand theCommand = new GetMotorPositionCommand();
-      theCommand.motor = Motors.MOTOR_CANNULA_Z;
+      theCommand.motor = Motors.DirectionZMotor;
       HardwareCommandResult result = HardwareCommandResult.All_OK;
       theMachineController.RunCommand(theCommand, 1, ref result);
       position = theCommand.Position;
@@ -244,7 +244,7 @@ namespace MILEDEX.DeviceProxies
     private HardwareCommandResult ReadXPosition(out uint position)
     {
       GetMotorPositionCommand theCommand = new GetMotorPositionCommand();
-      theCommand.motor = Motors.MOTOR_CANNULA_X;
+      theCommand.motor = Motors.DirectionXMotor;
       HardwareCommandResult result = HardwareCommandResult.All_OK;
       theMachineController.RunCommand(theCommand, 1, ref result);
       position = theCommand.Position;
@@ -313,7 +313,7 @@ namespace MILEDEX.DeviceProxies
 
         MoveCannulaRelativeCommand theCommand = new MoveCannulaRelativeCommand();
         theCommand.Distance = desiredZ;
-        theCommand.direction = MovementDirection.MdZ;
+        theCommand.direction = MovementDirection.DirectionZ;
         theCommand.Speed = this.SpeedZ;
         theCommand.Ramp = this.RampZ;
         try
@@ -333,7 +333,7 @@ namespace MILEDEX.DeviceProxies
             throw exc;
           }
 
-          this.GoHome(MovementDirection.MdZ);
+          this.GoHome(MovementDirection.DirectionZ);
           resultCode |= 1; //warn
           continue;
         }
@@ -379,21 +379,21 @@ namespace MILEDEX.DeviceProxies
         theCommand.direction = direction;
         switch (direction)
         {
-          case MovementDirection.MdX:
+          case MovementDirection.DirectionX:
             theCommand.Speed = this.SpeedX;
             theCommand.Ramp = this.RampX;
             break;
-          case MovementDirection.MdZ:
+          case MovementDirection.DirectionZ:
             // Any Z move not referenced to the sensor makes the sensor offset meaningless.
             currentStepsAfterCannulaSensor = STEPS_AFTER_CANNULA_SENSOR_UNKNOWN; // must be unknown
             theCommand.Speed = this.SpeedZ;
             theCommand.Ramp = this.RampZ;
             break;
-          case MovementDirection.MdRea:
+          case MovementDirection.DirectionReaMotor:
             theCommand.Speed = this.SpeedRea;
             theCommand.Ramp = this.RampRea;
             break;
-          case MovementDirection.MdHatch:
+          case MovementDirection.DirectionHatchMotor:
             theCommand.Speed = this.SpeedHatch;
             theCommand.Ramp = this.RampHatch;
             break;
@@ -412,10 +412,10 @@ namespace MILEDEX.DeviceProxies
           // in case of a rack error we handle it ourselfs
           switch (theCommand.direction)
           {
-            case MovementDirection.MdRea:
-            case MovementDirection.MdHatch:
+            case MovementDirection.DirectionReaMotor:
+            case MovementDirection.DirectionHatchMotor:
               uint rackHld;
-              if (theCommand.direction == MovementDirection.MdRea)
+              if (theCommand.direction == MovementDirection.DirectionReaMotor)
               {
                 rackHld = 1;
               }
@@ -507,12 +507,12 @@ namespace MILEDEX.DeviceProxies
         }
 
         // update x position
-        if (!UpdateCurrentPosition(MovementDirection.MdX))
+        if (!UpdateCurrentPosition(MovementDirection.DirectionX))
         {
-          GoHome(MovementDirection.MdZ);
-          GoHome(MovementDirection.MdX);
+          GoHome(MovementDirection.DirectionZ);
+          GoHome(MovementDirection.DirectionX);
 
-          if (!UpdateCurrentPosition(MovementDirection.MdX))
+          if (!UpdateCurrentPosition(MovementDirection.DirectionX))
           {
             throw new ApplicationException("X Motor probably moved");
           }
@@ -533,14 +533,14 @@ namespace MILEDEX.DeviceProxies
             // need to move cannula up first, but only if it is down
             while (CannulaIsUp() == false)
             {
-              resultCode |= (int)GoHome(MovementDirection.MdZ);
+              resultCode |= (int)GoHome(MovementDirection.DirectionZ);
             }
           }
 
           // check whether rea and hatch have moved
           if (position.ReaPositionActive)
           {
-            if (!UpdateCurrentPosition(MovementDirection.MdRea))
+            if (!UpdateCurrentPosition(MovementDirection.DirectionReaMotor))
             {
               //if rack error is not active (since this is no move error)
               if (!Machine.GetUniqueInstance().GetSensor(Parameters.RACK_NOT_OK_PATTERN))
@@ -552,12 +552,12 @@ namespace MILEDEX.DeviceProxies
                 try
                 {
                   //drive rea sensor
-                  GoHome(MovementDirection.MdRea);
+                  GoHome(MovementDirection.DirectionReaMotor);
                 }
                 catch //sensor not hit --> fail
                 {
                 }
-                if (!Machine.GetUniqueInstance().GetSensor(Parameters.RACK_NOT_OK_PATTERN) && !UpdateCurrentPosition(MovementDirection.MdRea))
+                if (!Machine.GetUniqueInstance().GetSensor(Parameters.RACK_NOT_OK_PATTERN) && !UpdateCurrentPosition(MovementDirection.DirectionReaMotor))
                 {
                   throw new ApplicationException("Rea Motor probably moved");
                 }
@@ -567,10 +567,10 @@ namespace MILEDEX.DeviceProxies
 
           if (position.HatchPositionActive)
           {
-            if (!UpdateCurrentPosition(MovementDirection.MdHatch))
+            if (!UpdateCurrentPosition(MovementDirection.DirectionHatchMotor))
             {
-              GoHome(MovementDirection.MdHatch);
-              if (!UpdateCurrentPosition(MovementDirection.MdHatch))
+              GoHome(MovementDirection.DirectionHatchMotor);
+              if (!UpdateCurrentPosition(MovementDirection.DirectionHatchMotor))
               {
                 throw new ApplicationException("Hatch Motor probably moved");
               }
@@ -582,11 +582,11 @@ namespace MILEDEX.DeviceProxies
           {
             if (position.HatchPositionActive)
             {
-              resultCode |= (int)DoGotoPosition(MovementDirection.MdHatch, position.HatchPosition);
+              resultCode |= (int)DoGotoPosition(MovementDirection.DirectionHatchMotor, position.HatchPosition);
             }
             if (position.ReaPositionActive)
             {
-              resultCode |= (int)DoGotoPosition(MovementDirection.MdRea, position.ReaPosition);
+              resultCode |= (int)DoGotoPosition(MovementDirection.DirectionReaMotor, position.ReaPosition);
               // The Rea encoder is captured right after the carousel move, so later X and Z moves
               // can be checked for disturbing it.
               rdRet = GetReaEncoderPos(out reaPos);
@@ -597,12 +597,12 @@ namespace MILEDEX.DeviceProxies
           {
             if (position.ReaPositionActive)
             {
-              resultCode |= (int)DoGotoPosition(MovementDirection.MdRea, position.ReaPosition);
+              resultCode |= (int)DoGotoPosition(MovementDirection.DirectionReaMotor, position.ReaPosition);
               rdRet = GetReaEncoderPos(out reaPos);
             }
             if (position.HatchPositionActive)
             {
-              resultCode |= (int)DoGotoPosition(MovementDirection.MdHatch, position.HatchPosition, setHatchIdle);
+              resultCode |= (int)DoGotoPosition(MovementDirection.DirectionHatchMotor, position.HatchPosition, setHatchIdle);
             }
           }
         } // if (((position.HatchPositionActive) && (position.HatchPosition != currentXYZPosition.HatchPosition))) || 
@@ -616,10 +616,10 @@ namespace MILEDEX.DeviceProxies
           // we need to move cannulaX, make sure that we have to move Z only below the cannula sensor
           while (CannulaIsUp() == false)
           {
-            resultCode |= (int)GoHome(MovementDirection.MdZ);
+            resultCode |= (int)GoHome(MovementDirection.DirectionZ);
           }
 
-          resultCode |= (int)DoGotoPosition(MovementDirection.MdX, position.XPosition);
+          resultCode |= (int)DoGotoPosition(MovementDirection.DirectionX, position.XPosition);
         }
         if (rdRet != UInt32.MaxValue)
         {
@@ -639,7 +639,7 @@ namespace MILEDEX.DeviceProxies
         {
           if (position.ZPositionActive)
           {
-            resultCode |= (int)DoGotoPosition(MovementDirection.MdZ, position.ZPosition);
+            resultCode |= (int)DoGotoPosition(MovementDirection.DirectionZ, position.ZPosition);
           }
         }
 
@@ -662,7 +662,7 @@ namespace MILEDEX.DeviceProxies
 
     internal HardwareCommandResult GotoAirPosition()
     {
-      return GoHome(MovementDirection.MdZ);
+      return GoHome(MovementDirection.DirectionZ);
     }
 
 
@@ -720,11 +720,11 @@ namespace MILEDEX.DeviceProxies
         theCommand.direction = direction;
         switch (direction)
         {
-          case MovementDirection.MdX:
+          case MovementDirection.DirectionX:
             theCommand.Speed = this.SpeedX;
             theCommand.Ramp = this.RampX;
             break;
-          case MovementDirection.MdZ:
+          case MovementDirection.DirectionZ:
             currentStepsAfterCannulaSensor = STEPS_AFTER_CANNULA_SENSOR_UNKNOWN; // must be unknown
             theCommand.Speed = this.SpeedZ;
             theCommand.Ramp = this.RampZ;
@@ -745,17 +745,17 @@ namespace MILEDEX.DeviceProxies
 
     internal void ShakeX(int amplitude)
     {
-      Shake(MovementDirection.MdX, amplitude);
+      Shake(MovementDirection.DirectionX, amplitude);
     }
 
 
     internal HardwareCommandResult Reset()
     {
       // Z is homed first so the needle is up before X, the carousel and the hatch move.
-      int result = (int)GoHome(MovementDirection.MdZ);
-      result |= (int)GoHome(MovementDirection.MdX);
-      result |= (int)GoHome(MovementDirection.MdRea);
-      result |= (int)GoHome(MovementDirection.MdHatch);
+      int result = (int)GoHome(MovementDirection.DirectionZ);
+      result |= (int)GoHome(MovementDirection.DirectionX);
+      result |= (int)GoHome(MovementDirection.DirectionReaMotor);
+      result |= (int)GoHome(MovementDirection.DirectionHatchMotor);
       return (HardwareCommandResult)result;
     }
 
@@ -765,7 +765,7 @@ namespace MILEDEX.DeviceProxies
       // The cannula is parked in the wash bin before the carousel is homed. This avoids the Z lift
       // that GotoPosition would otherwise need.
       GotoWashbinPosition(false);
-      int result = (int)GoHome(MovementDirection.MdRea);
+      int result = (int)GoHome(MovementDirection.DirectionReaMotor);
       return (HardwareCommandResult)result;
     }
 
@@ -778,14 +778,14 @@ namespace MILEDEX.DeviceProxies
       MotorSetIdleCommand theCommand = new MotorSetIdleCommand();
 
       // release X
-      theCommand.motor = Motors.MOTOR_CANNULA_X;
+      theCommand.motor = Motors.DirectionXMotor;
       theMachineController.RunCommand(theCommand, 1, ref subResult);
       result |= (int)subResult;
 
       // release Z
       theCommand = new MotorSetIdleCommand();
 
-      theCommand.motor = Motors.MOTOR_CANNULA_Z;
+      theCommand.motor = Motors.DirectionZMotor;
       // An idle Z motor can move freely, so its offset from the sensor is no longer known.
       currentStepsAfterCannulaSensor = STEPS_AFTER_CANNULA_SENSOR_UNKNOWN;
       theMachineController.RunCommand(theCommand, 1, ref subResult);
@@ -799,7 +799,7 @@ namespace MILEDEX.DeviceProxies
       HardwareCommandResult result = HardwareCommandResult.All_OK;
       MoveCannulaRelativeCommand theCommand = new MoveCannulaRelativeCommand();
       theCommand.Distance = deltaZ;
-      theCommand.direction = MovementDirection.MdZ;
+      theCommand.direction = MovementDirection.DirectionZ;
       theCommand.Speed = this.SpeedZ;
       theCommand.Ramp = this.RampZ;
       currentStepsAfterCannulaSensor = STEPS_AFTER_CANNULA_SENSOR_UNKNOWN;
@@ -826,20 +826,20 @@ namespace MILEDEX.DeviceProxies
       theCommand.direction = direction;
       switch (direction)
       {
-        case MovementDirection.MdX:
+        case MovementDirection.DirectionX:
           theCommand.Speed = this.SpeedX;
           theCommand.Ramp = this.RampX;
           break;
-        case MovementDirection.MdZ:
+        case MovementDirection.DirectionZ:
           currentStepsAfterCannulaSensor = STEPS_AFTER_CANNULA_SENSOR_UNKNOWN; // must be unknown
           theCommand.Speed = this.SpeedZ;
           theCommand.Ramp = this.RampZ;
           break;
-        case MovementDirection.MdRea:
+        case MovementDirection.DirectionReaMotor:
           theCommand.Speed = this.SpeedRea;
           theCommand.Ramp = this.RampRea;
           break;
-        case MovementDirection.MdHatch:
+        case MovementDirection.DirectionHatchMotor:
           theCommand.Speed = this.SpeedHatch;
           theCommand.Ramp = this.RampHatch;
           break;
@@ -872,7 +872,7 @@ namespace MILEDEX.DeviceProxies
       HardwareCommandResult result = HardwareCommandResult.All_OK;
       GetMotorPositionCommand theCommand = new GetMotorPositionCommand();
 
-      theCommand.motor = Motors.MOTOR_REAGENT;
+      theCommand.motor = Motors.ReagentHolderMotor;
 
       theMachineController.RunCommand(theCommand, 0, ref result, false);
 
@@ -899,7 +899,7 @@ namespace MILEDEX.DeviceProxies
         {
           theCommand.Distance--;
         }
-        theCommand.direction = MovementDirection.MdRea;
+        theCommand.direction = MovementDirection.DirectionReaMotor;
         theCommand.Speed = this.SpeedRea;
         theCommand.Ramp = this.RampRea;
         try
@@ -947,7 +947,7 @@ namespace MILEDEX.DeviceProxies
           {
             theCommand.Distance--;
           }
-          theCommand.direction = MovementDirection.MdRea;
+          theCommand.direction = MovementDirection.DirectionReaMotor;
           theCommand.Speed = this.SpeedRea;
           theCommand.Ramp = this.RampRea;
 
@@ -993,7 +993,7 @@ namespace MILEDEX.DeviceProxies
     internal HardwareCommandResult GotoPositionXOffsetAdjust(SensorPosition newPosition)
     {
       // Homing repeats until the X encoder agrees with the step count. There is no retry limit.
-      while (!UpdateCurrentPosition(MovementDirection.MdX))
+      while (!UpdateCurrentPosition(MovementDirection.DirectionX))
       {
         Reset();
       }

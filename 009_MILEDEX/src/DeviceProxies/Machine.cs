@@ -721,7 +721,7 @@ namespace MILEDEX.DeviceProxies
                 case ISCUSHardwareVersion._ISCUS:
                     uint measurement = 0;
                     HardwareCommandResult retval = this.theADConverter.MeasureSingle(
-                        Commands.MeasurementSource.Temperature_Chassis,
+                        Commands.MeasurementSource.chassis_temperature_sensor,
                         ref measurement,
                         100);
                     this.ChassisTemperature = ((double)measurement) / 10.0;
@@ -742,7 +742,7 @@ namespace MILEDEX.DeviceProxies
                 case ISCUSHardwareVersion._FORSCUS:
                     uint measurement = 0;
                     HardwareCommandResult retval = this.theADConverter.MeasureSingle(
-                        Commands.MeasurementSource.Temperature_Chassis,
+                        Commands.MeasurementSource.chassis_temperature_sensor,
                         ref measurement,
                         100);
                     this.MeasurementCellTemperature = (((double)measurement) / 100.0) + this.CellTemperatureOffset;

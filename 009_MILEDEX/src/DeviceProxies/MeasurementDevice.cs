@@ -137,8 +137,8 @@ namespace MILEDEX.DeviceProxies
                 int wait = WAIT_TIME_IN_SEC_AFTER_IGNITION_UV;
                 switch (this.fActiveWavelength)
                 {
-                    case WavelengthNames.UV:			 wait = WAIT_TIME_IN_SEC_AFTER_IGNITION_UV;    break;
-                    case WavelengthNames.VIS:			 wait = WAIT_TIME_IN_SEC_AFTER_IGNITION_VIS;    break;
+                    case WavelengthNames.WavelengthUV:			 wait = WAIT_TIME_IN_SEC_AFTER_IGNITION_UV;    break;
+                    case WavelengthNames.WavelengthVIS:			 wait = WAIT_TIME_IN_SEC_AFTER_IGNITION_VIS;    break;
                 }
                 // Clamp guards against the clock going backwards, which would otherwise delay
                 // readiness indefinitely.
@@ -177,7 +177,7 @@ namespace MILEDEX.DeviceProxies
             internal HardwareCommandResult InitiateMeasurement(uint aTimeSlot)
             {
                 ConfigMeasureCommand command = new ConfigMeasureCommand();
-                command.aMeasurementSource = MeasurementSource.ms_registers_17channels; //E.g. all measurements of the MD, including offset
+                command.aMeasurementSource = MeasurementSource.detector_signal_sensor; //E.g. all measurements of the MD, including offset
                 command.TimeSlot = aTimeSlot;
                 HardwareCommandResult result = HardwareCommandResult.All_OK;
                 theMachineController.RunCommand(command, 1, ref result);

@@ -124,9 +124,9 @@ namespace MILEDEX.DeviceProxies
             switch( MotorCode )
             {
                 case 1:
-                    return Motors.REA ;
+                    return Motors.ReagentHolderMotor ;
                 case 2 :
-                    return Motors.HATCH ;
+                    return Motors.VialHolderMotor ;
                 default :
                     throw new Exception("No motor for this rack holder");
             }

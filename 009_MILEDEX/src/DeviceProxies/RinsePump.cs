@@ -78,7 +78,7 @@ namespace MILEDEX.DeviceProxies
         internal HardwareCommandResult DoGotoHome(Boolean reducePlay)
         {
             GoToHomeSyringeCommand mp_GoToHome = new GoToHomeSyringeCommand();
-            mp_GoToHome.theSyringeMotor = SyringeMotor.stWashSyringe;
+            mp_GoToHome.theSyringeMotor = SyringeMotor.washSyringe;
             SetSpeedAndRampDispense(mp_GoToHome);
             mp_GoToHome.AllowErrorCheck = AllowErrorCheck;
             HardwareCommandResult theResult = HardwareCommandResult.All_OK;
@@ -92,7 +92,7 @@ namespace MILEDEX.DeviceProxies
             else
             {
                 MotorSetIdleCommand theCommand = new MotorSetIdleCommand();
-                theCommand.motor = Motors.washSyringe;
+                theCommand.motor = Motors.WashSyringeMotor;
                 theCommand.errorcode = (UInt32)CommandErrors.OK;
                 theMachineController.RunCommand(theCommand, 0, ref theResult);
                 returnResult |= (Int32)theResult;
@@ -108,7 +108,7 @@ namespace MILEDEX.DeviceProxies
         {
             AspirateCommand mp_Aspirate = new AspirateCommand();
             SetSpeedAndRampAspirate(mp_Aspirate);
-            mp_Aspirate.theSyringeMotor = SyringeMotor.stWashSyringe;
+            mp_Aspirate.theSyringeMotor = SyringeMotor.washSyringe;
             mp_Aspirate.Steps = Steps(aVolume);
             mp_Aspirate.AllowErrorCheck = AllowErrorCheck;
             HardwareCommandResult theResult = HardwareCommandResult.All_OK;
@@ -205,7 +205,7 @@ namespace MILEDEX.DeviceProxies
             {
                 SetSpeedAndRampAspirate(mp_Aspirate);
             }
-            mp_Aspirate.theSyringeMotor = SyringeMotor.stWashSyringe;
+            mp_Aspirate.theSyringeMotor = SyringeMotor.washSyringe;
             mp_Aspirate.Steps = Steps(aVolume);
             mp_Aspirate.AllowErrorCheck = AllowErrorCheck;
             HardwareCommandResult theResult = HardwareCommandResult.All_OK;
@@ -237,7 +237,7 @@ namespace MILEDEX.DeviceProxies
             {
                 SetSpeedAndRampDispense(mp_Dispense);
             }
-            mp_Dispense.theSyringeMotor = SyringeMotor.stWashSyringe;
+            mp_Dispense.theSyringeMotor = SyringeMotor.washSyringe;
             mp_Dispense.Steps = Steps(aVolume);
             HardwareCommandResult theResult = HardwareCommandResult.All_OK;
 

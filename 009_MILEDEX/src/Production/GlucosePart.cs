@@ -127,7 +127,7 @@ namespace MILEDEX.Production
                     // uses vial index 0 again.
                     tempMeas = scheduler.ForceAnalyzeSynchronous(_vials[(_iteration - 1) % VIALS_NEEDED_FOR_TEST], _reagent.actualReagent, 
                         _reagent.actualReagent.theReagentType.theLinearityInterval, out meas, out scode);
-                    tempResult = (scode == SampleStatusCode.OK) ;
+                    tempResult = (scode == SampleStatusCode.measurement_OK) ;
 
                     theDBController.AddProductionTestCase(_currentProductionTest, PRODUCTION_TEST_MINOR_Glucose_Sample, _batch, _iteration, tempMeas, tempResult, meas);
 

@@ -401,7 +401,7 @@ namespace MILEDEX.Production
 
             // Return the work stray light work package with one iteration
             return new WorkPackage[] { 
-                new OpticalTestWP(_vis == true ? WavelengthNames.VIS : WavelengthNames.Max, _composite)
+                new OpticalTestWP(_vis == true ? WavelengthNames.WavelengthVIS : WavelengthNames.WavelengthUV, _composite)
             };
         }
 

@@ -120,7 +120,7 @@ namespace MILEDEX.Scheduling
             }
 
             wp.theReagent = null;
-            wp.measurementStatus = SampleStatusCode.NotDone;
+            wp.measurementStatus = SampleStatusCode.undefined;
             wp.MeasuredConcentration = Double.NaN;
 
             // After reordering, every waiting package's priority is sent to the scheduler again,
@@ -257,7 +257,7 @@ namespace MILEDEX.Scheduling
                     }
 
                     // check if no sample reaction from instrument done
-                    if ((aWorkPackage as MDSampleInjectionWP).measurementStatus == SampleStatusCode.NoResult)
+                    if ((aWorkPackage as MDSampleInjectionWP).measurementStatus == SampleStatusCode.measurement_failed)
                     {
                         if ((aWorkPackage as MDSampleInjectionWP).AttemptNo >= MAXIMUM_ALLOWED_NO_OF_FAILS_FOR_ANALYSIS + (aWorkPackage as MDSampleInjectionWP).theAnalyte.AnalysisInjections - 1)
                         {

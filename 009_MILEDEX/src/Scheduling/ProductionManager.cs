@@ -1512,7 +1512,7 @@ namespace MILEDEX.Scheduling
         {
             if (active && scanAdWP == null)
             {
-                scanAdWP = new ScanAdConverterWP(MeasurementSource.InternalAd, timeSlot, sleepTimeInMs);
+                scanAdWP = new ScanAdConverterWP(MeasurementSource.detector_signal_sensor, timeSlot, sleepTimeInMs);
                 DoRequestWork(scanAdWP);
             }
             else if (scanAdWP != null)

@@ -517,7 +517,7 @@ namespace MILEDEX.Scheduling
                         // addition it is queued again, up to the same attempt limit as exceptions.
                         // Past that limit an error is reported and the method returns before the
                         // plot point is sent.
-                        if ((aWorkPackage as ControlSampleInjectionWP).measurementStatus == SampleStatusCode.OutsidePhotometricLimits)
+                        if ((aWorkPackage as ControlSampleInjectionWP).measurementStatus == SampleStatusCode.above_linearity_limit)
                         {
                             if ((aWorkPackage as ControlSampleInjectionWP).AttemptNo > MAXIMUM_ALLOWED_NO_OF_TRIES_FOR_ANALYSIS)
                             {

@@ -46,7 +46,7 @@ namespace MILEDEX.WorkPackages
       }
 
       // Turn the light source on to be able to do RevoMove, first measurement is wrong if lamp was used before
-      theMachine.measurementDevice.theLightSource.ActiveWavelength = WavelengthNames.LambdaFilter1;
+      theMachine.measurementDevice.theLightSource.ActiveWavelength = WavelengthNames.WavelengthVIS;
       // The result is passed by ref but not checked afterwards.
       HardwareCommandResult hardwareCommandResult = HardwareCommandResult.All_OK;
 

@@ -21,7 +21,7 @@ namespace MILEDEX.WorkPackages
 
     protected override void DoExecute()
     {
-      this.Prepare(WavelengthNames.WAV_DUMMY, 1);
+      this.Prepare(WavelengthNames.WavelengthBlack, 1);
       Int32 errnum=0;
       errnum |= (Int32) theCannula.GotoPosition(theSample);
       errnum |= (Int32)thePipettingPump.Aspirate((UInt32)CELL_TEST_INJECTION_VOLUME, PipettingPump.Speed.sLow, 3000);

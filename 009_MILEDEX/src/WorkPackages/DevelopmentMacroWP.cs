@@ -47,7 +47,7 @@ namespace MILEDEX.WorkPackages
 
         protected override void DoExecute()
         {
-            Prepare(WavelengthNames.VIS, 1);
+            Prepare(WavelengthNames.WavelengthVIS, 1);
             theLogger.SendText(String.Format("WaterLevel\t{0}\n", WaterLevel));
 
             theCannula.GotoWashbinPosition(false);

@@ -90,7 +90,7 @@ namespace MILEDEX.WorkPackages
             int result = 0;
 
             //Pipette water into cell until centervolume is filled and verify partly (small part less and more)
-            Prepare(WavelengthNames.VIS, 1);
+            Prepare(WavelengthNames.WavelengthVIS, 1);
 
             // The threshold is midway between the water level and the VIS detector offset; above
             // it means liquid, below it air.
@@ -127,7 +127,7 @@ namespace MILEDEX.WorkPackages
 
             theViewFacade.DispatchRunInformation(new SimpleFeedbackRI(string.Format("Verifying center volume - 10% ({0:F1} µL) with water", (centerVolume - totalStepDifference) / 10.0)));
 
-            Prepare(WavelengthNames.VIS, 1);
+            Prepare(WavelengthNames.WavelengthVIS, 1);
 
             result = (int)theCannula.GotoWashbinPosition(false);
             result |= (int)thePipettingPump.Aspirate(SAMPLE_AND_REAGENT_VOLUME, PipettingPump.Speed.sLow, 3000);
@@ -160,7 +160,7 @@ namespace MILEDEX.WorkPackages
 
             theViewFacade.DispatchRunInformation(new SimpleFeedbackRI(string.Format("Verifying center volume + 10% ({0:F1} µL) with water", (centerVolume + totalStepDifference) / 10.0)));
 
-            Prepare(WavelengthNames.VIS, 1);
+            Prepare(WavelengthNames.WavelengthVIS, 1);
 
             result = (int)theCannula.GotoWashbinPosition(false);
             result |= (int)thePipettingPump.Aspirate(SAMPLE_AND_REAGENT_VOLUME, PipettingPump.Speed.sLow, 3000);
@@ -212,7 +212,7 @@ namespace MILEDEX.WorkPackages
 
                 theViewFacade.DispatchRunInformation(new SimpleFeedbackRI("Turning on LED and preparing air bubble for Find Center Volume"));
 
-                Prepare(WavelengthNames.VIS, 1);
+                Prepare(WavelengthNames.WavelengthVIS, 1);
 
                 result = (int)theCannula.GotoWashbinPosition(false);
                 result |= (int)thePipettingPump.Aspirate(SAMPLE_AND_REAGENT_VOLUME, PipettingPump.Speed.sLow, 3000);

@@ -53,7 +53,7 @@ namespace MILEDEX.WorkPackages
                         // next pass.
                         try
                         {
-                            theMachine.theCannula.AdjustMotorPos(deltaStepsToMove, MovementDirection.AdvanceHatch);
+                            theMachine.theCannula.AdjustMotorPos(deltaStepsToMove, MovementDirection.DirectionHatchMotor);
                             // Accumulated only after a successful move, so MeasuredOffset matches
                             // the hardware.
                             MeasuredOffset += deltaStepsToMove;

@@ -146,8 +146,8 @@ namespace MILEDEX.WorkPackages
             // unchanged.
             switch (aWavelength)
             {
-                case WavelengthNames.wnWL340: { Offset = Machine.GetUniqueInstance().measurementDevice.theDetector.OffsetUV; break; }
-                case WavelengthNames.wnWL520: { Offset = Machine.GetUniqueInstance().measurementDevice.theDetector.OffsetVIS; break; }
+                case WavelengthNames.WavelengthUV: { Offset = Machine.GetUniqueInstance().measurementDevice.theDetector.OffsetUV; break; }
+                case WavelengthNames.WavelengthVIS: { Offset = Machine.GetUniqueInstance().measurementDevice.theDetector.OffsetVIS; break; }
             }
 
             CheckForAbortAndThrowIfSo();

@@ -73,7 +73,7 @@ namespace MILEDEX.WorkPackages
 					{
 						try
 						{
-							theCannula.AdjustMotorPos(this.deltaStepsToMove_Reagent, MovementDirection.md_X_forward);
+							theCannula.AdjustMotorPos(this.deltaStepsToMove_Reagent, MovementDirection.DirectionReaMotor);
 							// The offset grows only after a move succeeds. For example, +20 and
 							// then -5 gives 15.
 							this.MeasuredOffset_Rea += this.deltaStepsToMove_Reagent;
@@ -86,7 +86,7 @@ namespace MILEDEX.WorkPackages
 							theCannula.ReleaseXZ();
 							// After a reset, goes back to the start and reapplies the whole offset
 							// so far, since the failed step is not counted.
-							theCannula.AdjustMotorPos(this.MeasuredOffset_Rea, MovementDirection.md_X_forward);
+							theCannula.AdjustMotorPos(this.MeasuredOffset_Rea, MovementDirection.DirectionReaMotor);
 						}
 						deltaStepsToMove_Reagent = 0;
 					}
@@ -94,7 +94,7 @@ namespace MILEDEX.WorkPackages
 					{
 						try
 						{
-							theCannula.AdjustMotorPos(this.deltaStepsToMove_Hatch, MovementDirection.md_Z_down);
+							theCannula.AdjustMotorPos(this.deltaStepsToMove_Hatch, MovementDirection.DirectionHatchMotor);
 							this.MeasuredOffset_Hatch += this.deltaStepsToMove_Hatch;
 						}
 						catch
@@ -103,7 +103,7 @@ namespace MILEDEX.WorkPackages
 							theCannula.Reset();
 							theCannula.GotoPosition(theRackPosition);
 							theCannula.ReleaseXZ();
-							theCannula.AdjustMotorPos(this.MeasuredOffset_Hatch, MovementDirection.md_Z_down);
+							theCannula.AdjustMotorPos(this.MeasuredOffset_Hatch, MovementDirection.DirectionHatchMotor);
 						}
 
 						deltaStepsToMove_Hatch = 0;

@@ -52,7 +52,7 @@ namespace MILEDEX.WorkPackages
         /// this parameter shows any messages stemming from a miss during 
         /// the measurement and is communicated to the View.
         /// </summary>
-        internal MILEDEX.SeriesBase.SampleStatusCode measurementStatus = MILEDEX.SeriesBase.SampleStatusCode.SAMPLE_UNDEFINED;
+        internal MILEDEX.SeriesBase.SampleStatusCode measurementStatus = MILEDEX.SeriesBase.SampleStatusCode.undefined;
 
 
         internal MDSampleInjectionWP(double ammrc_level, bool aMinMaxCheck)
@@ -161,8 +161,8 @@ namespace MILEDEX.WorkPackages
                         // Signal errors also count as under-detection. On the 10th in a row one
                         // empty-vials warning is sent and the count restarts at zero, so the next
                         // warning needs another 10.
-                        case SampleStatusCode.SAMPLE_UNDER_THE_DETECTION_LIMIT:
-                        case SampleStatusCode.SAMPLE_SIGNAL_ERROR:
+                        case SampleStatusCode.under_detection_limit:
+                        case SampleStatusCode.measurement_failed:
                             //Increment counter of consecutive under detection results)
                             this.IncrementUnderDetectionCounter();
 
@@ -175,7 +175,6 @@ namespace MILEDEX.WorkPackages
                             }
 
                             break;
-                        case SampleStatusCode.SAMPLE_CHECK:
                         default:
                             //Reset counter of consecutive under detection results)
                             this.ResetUnderDetectionCounter();
@@ -184,7 +183,7 @@ namespace MILEDEX.WorkPackages
 
                     // Signal errors still store the concentration; only under-detection results
                     // are left out.
-                    if (measurementStatus != SampleStatusCode.SAMPLE_UNDER_THE_DETECTION_LIMIT)
+                    if (measurementStatus != SampleStatusCode.under_detection_limit)
                     {
                         theSample.AddAnalyteConcentration(theAnalyte, MeasuredConcentration);
                     }

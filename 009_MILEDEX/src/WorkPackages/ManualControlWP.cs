@@ -78,14 +78,14 @@ namespace MILEDEX.WorkPackages
 		{
 			lock (_requests)
 			{
-				_requests.Enqueue(new MechRequest_Loop(Motors.mZAxis, count));
+				_requests.Enqueue(new MechRequest_Loop(Motors.DirectionZMotor, count));
 			}
 		}
 		internal void ManualControl_LoopX(int count)
 		{
 			lock (_requests)
 			{
-				_requests.Enqueue(new MechRequest_Loop(Motors.mXAxis, count));
+				_requests.Enqueue(new MechRequest_Loop(Motors.DirectionXMotor, count));
 			}
 		}
 
@@ -258,7 +258,7 @@ namespace MILEDEX.WorkPackages
 						MechRequest_Loop loop = mr as MechRequest_Loop;
 						switch (loop.theMotor)
 						{
-							case Motors.mZAxis:
+							case Motors.DirectionZMotor:
 							{
 								// Zero or negative counts make no moves.
 								for (int i = 0; i < loop.LoopCount; i++)
@@ -268,7 +268,7 @@ namespace MILEDEX.WorkPackages
 								}
 								break;
 							}
-							case Motors.mXAxis:
+							case Motors.DirectionXMotor:
 							{
 								// X travel is taken only from the custom reagent bottle numbered
 								// 1; without that bottle the loop just keeps returning above the

@@ -46,15 +46,15 @@ namespace MILEDEX.WorkPackages
             theViewFacade.DispatchRunInformation(new MILEDEX.RunInformation.SimpleFeedbackRI("Measuring offset"));
             // Measured at the fifty-fifty mixture, and the same reading is stored as both the UV
             // and the VIS offset.
-            theMachine.measurementDevice.theLightSource.ActiveWavelength = MILEDEX.Commands.WavelengthNames.FiftyFiftyMixture;
+            theMachine.measurementDevice.theLightSource.ActiveWavelength = MILEDEX.Commands.WavelengthNames.WavelengthBlack;
             theMachine.measurementDevice.theLightSource.WaitUntilLedReady();
             
             // Measure Single
             uint signal=MeasureOne();
            
             // Stored in the database before being applied to the detector.
-            MILEDEX.CoreLibrary.DBController.GetUniqueInstance().UpdateOffset(MILEDEX.Commands.WavelengthNames.UV, (int)signal);
-            MILEDEX.CoreLibrary.DBController.GetUniqueInstance().UpdateOffset(MILEDEX.Commands.WavelengthNames.VIS, (int)signal);
+            MILEDEX.CoreLibrary.DBController.GetUniqueInstance().UpdateOffset(MILEDEX.Commands.WavelengthNames.WavelengthUV, (int)signal);
+            MILEDEX.CoreLibrary.DBController.GetUniqueInstance().UpdateOffset(MILEDEX.Commands.WavelengthNames.WavelengthVIS, (int)signal);
                        
             theMachine.measurementDevice.theDetector.OffsetUV = signal;
             theMachine.measurementDevice.theDetector.OffsetVIS = signal;

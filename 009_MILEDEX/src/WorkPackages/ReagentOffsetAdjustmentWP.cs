@@ -51,7 +51,7 @@ namespace MILEDEX.WorkPackages
 					{
 						try
 						{
-							theMachine.theCannula.AdjustMotorPos(deltaStepsToMove, MovementDirection.Down);
+							theMachine.theCannula.AdjustMotorPos(deltaStepsToMove, MovementDirection.DirectionReaMotor);
 							MeasuredOffset +=  deltaStepsToMove;
 						}
 						catch
@@ -59,7 +59,7 @@ namespace MILEDEX.WorkPackages
 							theMachine.theCannula.Reset();
 							theMachine.theCannula.GotoPosition(theRackPosition);
 							theMachine.theCannula.ReleaseXZ();
-							theMachine.theCannula.AdjustMotorPos(MeasuredOffset, MovementDirection.Down);
+							theMachine.theCannula.AdjustMotorPos(MeasuredOffset, MovementDirection.DirectionReaMotor);
 						}
 						deltaStepsToMove = 0;
 					}

@@ -164,11 +164,11 @@ namespace MILEDEX.WorkPackages
 
                 if (NO2Repeatability)
                 {
-                    Prepare(WavelengthNames.wvlNO2, 1);
+                    Prepare(WavelengthNames.WavelengthUV, 1);
                 }
                 else
                 {
-                    Prepare(WavelengthNames.wvlVIS, 1); // Prepare without injection!
+                    Prepare(WavelengthNames.WavelengthVIS, 1); // Prepare without injection!
                 }
                 // When tries run out the loop ends without a good blank and the injection still
                 // goes ahead.
