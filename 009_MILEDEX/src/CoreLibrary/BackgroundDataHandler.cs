@@ -359,8 +359,8 @@ namespace MILEDEX.CoreLibrary
                 try
                 {
                     theWriter.WriteStartDocument();
-                    theWriter.WriteStartElement("Iscus", Schema.TargetNamespace);
-                    theWriter.WriteAttributeString("version", Schema.Version);
+                    theWriter.WriteStartElement("Iscus", XML_MILEDEX_NAMESPACE_ISCUS_FLEX);
+                    theWriter.WriteAttributeString("version", FILE_VERSION_1_0);
                     theWriter.WriteStartElement("Admission");
                     theWriter.WriteAttributeString("final", _patientAdmission.Closed ? "Yes" : "No");
                     // With Unknown the dataHasBeenReduced attribute is left out altogether, and is

@@ -6,6 +6,12 @@ using MILEDEX.CoreLibrary;
 namespace MILEDEX.DeviceProxies
 {
 	/// <summary>
+	/// Device class that the fan hands to MachineController.RunCommand in the place of its
+	/// retry count.
+	/// </summary>
+	internal enum DeviceClass { InstrumentControllerDevice }
+
+	/// <summary>
 	/// Encapsulate the Fan functionality
 	/// </summary>
 	internal class Fan: DeviceProxy

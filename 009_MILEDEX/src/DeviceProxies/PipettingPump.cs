@@ -6,6 +6,12 @@ using System.Threading;
 namespace MILEDEX.DeviceProxies
 {
     /// <summary>
+    /// Execution flag that EmptySyringe hands to MachineController.RunCommand in the place of
+    /// its retry count.
+    /// </summary>
+    internal enum CommandExecutionFlag { NoNewTipFlag }
+
+    /// <summary>
     /// This class represents the proxy class of the hardware pipetting syringe.
     /// It allows all high-level syringe functionalities, which are translated into
     /// syringe commands.

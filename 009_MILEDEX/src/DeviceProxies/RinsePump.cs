@@ -93,7 +93,7 @@ namespace MILEDEX.DeviceProxies
             {
                 MotorSetIdleCommand theCommand = new MotorSetIdleCommand();
                 theCommand.motor = Motors.WashSyringeMotor;
-                theCommand.errorcode = (UInt32)CommandErrors.OK;
+                theCommand.errorcode = Command.NO_ERROR;
                 theMachineController.RunCommand(theCommand, 0, ref theResult);
                 returnResult |= (Int32)theResult;
             }

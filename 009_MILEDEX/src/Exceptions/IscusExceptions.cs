@@ -28,6 +28,11 @@ namespace MILEDEX.Exceptions
         public uint MethodNo = 999999;
         public uint ErrorCode = 999999;
 
+        public HardwareException(string debugString)
+            : base(debugString)
+        {
+        }
+
         public HardwareException(string debugString, uint methodNo, uint errCode)
             : base(debugString)
         {
