@@ -11,6 +11,7 @@ using MILEDEX.DeviceProxies;
 using MILEDEX.RunInformation;
 using MILEDEX.ViewLibrary.DataClasses;
 using MILEDEX.Scheduling;
+using MILEDEX.SeriesBase;
 
 #endregion Using directives
 
@@ -70,6 +71,50 @@ namespace MILEDEX.Calculations
         public int GetTimeWindow()
         {
             return theTimeWindow;
+        }
+
+        /// <summary>
+        /// Pairs each measured numerator point with the nearest measured denominator point at
+        /// most the time window (in seconds) away and gives their quotient, the denominator first
+        /// converted to the numerator's display unit. Hidden points, points that are not
+        /// measurement_OK and zero denominators give no ratio point.
+        /// </summary>
+        public Series Calculate(Series numerator, Series denominator)
+        {
+            Series ratio = new Series();
+            ratio.AnalyteCode = theRatioCode;
+            ratio.CatheterLocation = numerator.CatheterLocation;
+            ratio.thePatientIdentifier = numerator.thePatientIdentifier;
+            double factor = GetConversionFactor(denominator.DisplayUnit, numerator.DisplayUnit, theDenominatorAnalyteName);
+            numerator.BeginLock();
+            denominator.BeginLock();
+            try
+            {
+                foreach (XYPoint n in numerator.theXYPoints)
+                {
+                    if (n.Hidden || n.SampleStatus != SampleStatusCode.measurement_OK)
+                        continue;
+                    XYPoint nearest = null;
+                    foreach (XYPoint d in denominator.theXYPoints)
+                    {
+                        if (d.Hidden || d.SampleStatus != SampleStatusCode.measurement_OK || d.Concentration == 0)
+                            continue;
+                        double distance = Math.Abs((d.Time - n.Time).TotalSeconds);
+                        if (distance <= theTimeWindow && (nearest == null || distance < Math.Abs((nearest.Time - n.Time).TotalSeconds)))
+                            nearest = d;
+                    }
+                    if (nearest != null)
+                    {
+                        ratio.theXYPoints.Add(new XYPoint(n.Time, n.Concentration / (factor * nearest.Concentration), n.AttemptNo, SampleStatusCode.measurement_OK));
+                    }
+                }
+            }
+            finally
+            {
+                denominator.EndLock();
+                numerator.EndLock();
+            }
+            return ratio;
         }
 
         /// <summary>

@@ -290,6 +290,9 @@ namespace MILEDEX.CoreLibrary
                     OnSendCalibration -= new SendCalibrationDelegate(theDataServerTcp.SendCalibration);
                     OnSendNewAdmission -= new SendNewAdmissionDelegate(theDataServerTcp.SendNewAdmission);
                     OnSendAllEvents -= new SendAllEventsDelegate(theDataServerTcp.SendAllEvents);
+                    OnSendEvent -= new SendEventDelegate(theDataServerTcp.SendEvent);
+                    OnSendEventDelete -= new SendEventDelegate(theDataServerTcp.SendEventDelete);
+                    OnSendEventModify -= new SendEventModifyDelegate(theDataServerTcp.SendEventModify);
                     OnSendTextToRemote -= new SendMDVialMeasurements(theDataServerTcp.SendTextToRemote);
                 }
 
@@ -323,6 +326,9 @@ namespace MILEDEX.CoreLibrary
                 OnSendCalibration += new SendCalibrationDelegate(theDataServerTcp.SendCalibration);
                 OnSendNewAdmission += new SendNewAdmissionDelegate(theDataServerTcp.SendNewAdmission);
                 OnSendAllEvents += new SendAllEventsDelegate(theDataServerTcp.SendAllEvents);
+                OnSendEvent += new SendEventDelegate(theDataServerTcp.SendEvent);
+                OnSendEventDelete += new SendEventDelegate(theDataServerTcp.SendEventDelete);
+                OnSendEventModify += new SendEventModifyDelegate(theDataServerTcp.SendEventModify);
                 OnSendTextToRemote += new SendMDVialMeasurements(theDataServerTcp.SendTextToRemote);
             }
             theMachine.theDBController.UpdateRemoteDataClient(remoteClient, port, eProt);
@@ -376,6 +382,21 @@ namespace MILEDEX.CoreLibrary
                 }
             }
             return retVal;
+        }
+
+        /// <summary>
+        /// The ratio of two analytes at one catheter location, worked out by a RatioCalculation
+        /// from their two series. Returns null while either series is not loaded.
+        /// </summary>
+        internal Series GetRatio(PatientIdentifier patientIdentifier, string catheterLocation, string ratioCode, string analyteName1, string analyteName2, int timeWindow)
+        {
+            Series numerator = GetSeries(patientIdentifier, catheterLocation, analyteName1);
+            Series denominator = GetSeries(patientIdentifier, catheterLocation, analyteName2);
+            if (numerator == null || denominator == null)
+            {
+                return null;
+            }
+            return new RatioCalculation(ratioCode, analyteName1, analyteName2, timeWindow).Calculate(numerator, denominator);
         }
 
 
@@ -1128,6 +1149,98 @@ namespace MILEDEX.CoreLibrary
         }
 
         /// <summary>
+        /// Like AddEvent: the event is changed in the database only when an active admission has
+        /// this patient ID, and sent only in that case. The remote side finds the event by its
+        /// time and old text.
+        /// </summary>
+        internal void ModifyEvent(PatientIdentifier patIdent, DateTime timestamp, string text, DateTime newTimestamp, string newText)
+        {
+            updateSemaphore.WaitOne();
+            try
+            {
+                PatientAdmission patAdm = null;
+                foreach (PatientAdmission pa in ActivePatientAdmissions)
+                {
+                    if (patIdent.Equals(pa.PatientID))
+                    {
+                        DBController.GetUniqueInstance().ModifyEvent(pa.IdentityDB, timestamp, text, newTimestamp, newText);
+                        patAdm = pa;
+                        break;
+                    }
+                }
+
+                foreach (EventSeries es in theEventSeries)
+                {
+                    if (es.thePatientIdentifier.Equals(patIdent))
+                    {
+                        es.BeginLock();
+                        int ix = es.theEventPoints.IndexOf(new EventPoint(timestamp, text));
+                        if (ix >= 0)
+                        {
+                            es.theEventPoints[ix] = new EventPoint(newTimestamp, newText);
+                            es.Sort();
+                        }
+                        es.EndLock();
+                        break;
+                    }
+                }
+
+                if (OnSendEventModify != null && patAdm != null)
+                {
+                    OnSendEventModify(null, patAdm, timestamp, text, newText);
+                }
+            }
+            finally
+            {
+                updateSemaphore.ReleaseMutex();
+            }
+        }
+
+        /// <summary>
+        /// Like AddEvent. Returns false when no active admission has this patient ID or the
+        /// database holds no such event.
+        /// </summary>
+        internal bool DeleteEvent(PatientIdentifier patIdent, DateTime timestamp, string text)
+        {
+            updateSemaphore.WaitOne();
+            try
+            {
+                bool deleted = false;
+                PatientAdmission patAdm = null;
+                foreach (PatientAdmission pa in ActivePatientAdmissions)
+                {
+                    if (patIdent.Equals(pa.PatientID))
+                    {
+                        deleted = DBController.GetUniqueInstance().DeleteEvent(pa.IdentityDB, timestamp, text);
+                        patAdm = pa;
+                        break;
+                    }
+                }
+
+                foreach (EventSeries es in theEventSeries)
+                {
+                    if (es.thePatientIdentifier.Equals(patIdent))
+                    {
+                        es.BeginLock();
+                        es.theEventPoints.Remove(new EventPoint(timestamp, text));
+                        es.EndLock();
+                        break;
+                    }
+                }
+
+                if (OnSendEventDelete != null && patAdm != null)
+                {
+                    OnSendEventDelete(null, patAdm, timestamp, text);
+                }
+                return deleted;
+            }
+            finally
+            {
+                updateSemaphore.ReleaseMutex();
+            }
+        }
+
+        /// <summary>
         /// Reuses the open recording for this admission, analyte and location. The location is
         /// compared ignoring case. Otherwise a new recording is created in the database. A closed
         /// admission throws.
@@ -1218,6 +1331,75 @@ namespace MILEDEX.CoreLibrary
                 if (OnSendTextToRemote != null)
                 {
                     OnSendTextToRemote(line);
+                }
+            }
+        }
+
+
+        /// <summary>
+        /// Every sample result goes through here. It is stored in the database with its curve, added
+        /// to the series of its recording when the recording's admission is active, and then sent.
+        /// The concentration comes in the analyte's storage unit (analyteUnit); the series holds it
+        /// in the presentation unit, as RefreshSeriesFromDB loads it.
+        /// </summary>
+        internal void AddMDMeasurement(int recordingIdentityDB, Calibration theCalibration, string analyteCode, string analyteUnit,
+            DateTime measurementTime, DateTime injectionTime, uint attempt, string vialID, int vialNr, string operatorIdentity,
+            double concentration, SampleStatusCode measurementStatus, uint waterValue, uint offset,
+            double A, double B, double C, double D, uint[] points, uint[] times)
+        {
+            theDBController.AddMDMeasurement(recordingIdentityDB, theCalibration, measurementTime, injectionTime, attempt, vialID, concentration,
+                measurementStatus, waterValue, offset, A, B, C, D, points, times);
+
+            Patient pat = null;
+            PatientAdmission patAdm = null;
+            Recording rec = null;
+            updateSemaphore.WaitOne();
+            try
+            {
+                rec = InternalGetRecording(recordingIdentityDB);
+                if (rec != null)
+                {
+                    patAdm = GetActivePatientAdmissionFromIdentityDB(rec.AdmissionCodeDB);
+                }
+                if (patAdm != null)
+                {
+                    foreach (Patient p in activePatients)
+                    {
+                        if (p.PatientID.Equals(patAdm.PatientID))
+                        {
+                            pat = p;
+                            break;
+                        }
+                    }
+                    // Raw status -1 is left out of the series, as when loading from the database.
+                    if ((int)measurementStatus != -1)
+                    {
+                        ConcreteSeries cs = GetSeriesCreateIfNeeded(CreatePatientIdentifier(patAdm), rec.CatheterLocation, rec.AnalyteCode);
+                        cs.BeginLock();
+                        try
+                        {
+                            double conversionFactor = Unit.Convert(cs.theAnalyte.StorageUnit, cs.theAnalyte.PresentationUnit, cs.theAnalyte);
+                            cs.theXYPoints.Add(new XYPointMD(measurementTime, conversionFactor * concentration, "mM", attempt, measurementStatus, recordingIdentityDB, vialID));
+                            cs.Sort();
+                        }
+                        finally
+                        {
+                            cs.EndLock();
+                        }
+                    }
+                }
+            }
+            finally
+            {
+                updateSemaphore.ReleaseMutex();
+            }
+
+            lock (this)
+            {
+                if (OnSendMDMeasurement != null && patAdm != null)
+                {
+                    OnSendMDMeasurement(pat, patAdm, analyteCode, analyteUnit, Analyte.GetAnalyteFromCode(analyteCode).PresentationUnit.Name, rec.CatheterLocation,
+                        measurementTime, attempt, false, vialID, vialNr, operatorIdentity, concentration, measurementStatus, waterValue, offset, points);
                 }
             }
         }

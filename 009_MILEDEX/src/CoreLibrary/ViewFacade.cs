@@ -1759,6 +1759,14 @@ namespace MILEDEX.CoreLibrary
 		}
 
 
+		public Series GetRatio(PatientIdentifier patIdent, string catheter, string ratioCode,
+			string analyteName1, string analyteName2, int timeWindow)
+		{
+			return this.theMachine.theDataHandler.GetRatio(patIdent, catheter, ratioCode,
+				analyteName1, analyteName2, timeWindow);
+		}
+
+
 		public void AddRatioCalculator(string ratioCode, string analyteName1, 
 			string analyteName2, int timeWindow)
 		{
