@@ -229,7 +229,7 @@ namespace MILEDEX.DeviceProxies
 
 						// Some residual air in tip remains 20071025
 						// Trying to connect to fluid at the end
-						retValue |= (int)thePipettingPump.Aspirate(theMachine.measurementDevice.theCell.CenterVolume, PipettingPump.Speed.sNormal);
+						retValue |= (int)thePipettingPump.Aspirate(theMachine.measurementDevice.theCell.CenterVolume, PipettingPump.Speed.sNormal, 0);
 
 
 						for (int count = 0; count < SWEEP_CYCLES; count++)
@@ -237,7 +237,7 @@ namespace MILEDEX.DeviceProxies
 							CheckForAbortAndThrowIfSo();
 
 							retValue |= (int)thePipettingPump.Dispense(SWEEP_VOLUME, PipettingPump.Speed.sNormal);
-							retValue |= (int)thePipettingPump.Aspirate(SWEEP_VOLUME, PipettingPump.Speed.sNormal);
+							retValue |= (int)thePipettingPump.Aspirate(SWEEP_VOLUME, PipettingPump.Speed.sNormal, 0);
 						}
 
 						// Additional fluid, to be able to empty syringe

@@ -212,7 +212,7 @@ namespace MILEDEX.WorkPackages
             sb.Append("Compensated Values\r\n");
             sb.Append("Time (ms)\tA/D Counts\r\n");
             // Times[0] must exist; an empty measurement would throw here before the air gap check.
-            DateTime aStartTime = Times[0];
+            uint aStartTime = Times[0];
             for (int j = 0; j < CompensatedValues.Length; j++)
             {
                 sb.Append(String.Format("{0}\t{1}\r\n", Times[j] - Times[0], CompensatedValues[j]));

@@ -14,7 +14,7 @@ namespace MILEDEX.WorkPackages
     /// WP to do the lock offset adjustment for renovated MILEDEX V2.8
     /// A stand alone version of WP HWFactoryAdjustmentWP which can be used in repair and maintenance mode
     /// </summary>
-    internal class VialLockOffsetAdjustmentWP : RackOffsetAdjustmentWP
+    internal class VialLockOffsetAdjustmentWP : VialOffsetAdjustmentWP
     {
         /// <summary>
         /// Unlike the other offset steps this one queues no operator deltas; it only positions the
