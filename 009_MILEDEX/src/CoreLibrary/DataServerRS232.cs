@@ -21,7 +21,7 @@ namespace MILEDEX.CoreLibrary
         /// Sends the close message before closing the port. Setting the sender to null makes a
         /// second call do nothing.
         /// </summary>
-        internal override void Close()
+        public override void Close()
         {
             if (theSender != null)
             {

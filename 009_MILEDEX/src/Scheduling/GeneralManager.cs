@@ -219,7 +219,7 @@ namespace MILEDEX.Scheduling
 				// or ending.
 				if ((theReplaceSyringeWP == null) || 
 					(theReplaceSyringeWP.CurrentState == ReplaceSyringeWP.WorkpackageState.wpsPreparingAdjust) ||
-                    (theReplaceSyringeWP.CurrentState == ReplaceSyringeWP.WorkpackageState.wpsPreparing) ||
+                    (theReplaceSyringeWP.CurrentState == ReplaceSyringeWP.WorkpackageState.wpsPreparingReplace) ||
 					(theReplaceSyringeWP.CurrentState == ReplaceSyringeWP.WorkpackageState.wpsEnding))
 				{
 					return false;
