@@ -110,7 +110,7 @@ namespace MILEDEX.CoreLibrary {
 			DoSendText(xmlDoc.OuterXml);
 		}
 
-		private void DoBuildMDMeasurementMessage(XmlTextWriter xWtr, object[] args) 
+		protected virtual void DoBuildMDMeasurementMessage(XmlTextWriter xWtr, object[] args) 
 		{
 			// Value-type arguments are unboxed, so each must be boxed as exactly its declared
 			// type. An int passed where a uint is expected throws InvalidCastException.
