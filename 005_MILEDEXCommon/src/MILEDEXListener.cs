@@ -21,7 +21,6 @@ namespace MILEDEX.Common
 
 		#region Public events
 		// Event in which the listener reports async when it receive data
-		public delegate void OnDataDelegate(string s, IPEndPoint remoteEP, int referencePort);
 		private OnDataDelegate onDataHandlers;
 		public event OnDataDelegate OnData
 		{

@@ -209,9 +209,9 @@ namespace MILEDEX.Common
 						IPEndPoint tmpRemoteEP = new IPEndPoint(ip, Port);
 						DoClose ();
 						IPAddress localHost = Dns.GetHostEntry (Dns.GetHostName()).AddressList[0];
-						// The local socket is bound to the same port number as the remote one, so
-						// two dispatchers that use the same port on one machine will fail to bind.
-						IPEndPoint localEndPoint = new IPEndPoint(localHost, Port);
+						// Local port 0 lets the system pick a free port, so a listener on the same
+						// port number on this machine (the command tunnel's) does not block the bind.
+						IPEndPoint localEndPoint = new IPEndPoint(localHost, 0);
 						fTcpClient = new TcpClient(localEndPoint);
 						fTcpClient.NoDelay = true;
 						fTcpClient.Connect(tmpRemoteEP);

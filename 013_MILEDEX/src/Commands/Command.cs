@@ -4,7 +4,6 @@ using System.Xml;
 using System.IO;
 using System.Text;
 using System.Reflection;
-using Common.Containers;
 
 
 namespace MILEDEX.Commands {

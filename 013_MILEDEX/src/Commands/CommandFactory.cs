@@ -2,8 +2,6 @@ using System;
 using System.Xml;
 using System.IO;
 using System.Reflection;
-using Common.Containers;
-using MILEDEX.Instrument;
 
 namespace MILEDEX.Commands {
 	public class CommandFactory {
@@ -63,6 +61,8 @@ namespace MILEDEX.Commands {
 					return new SetWashValveCommand();
 				case "SetWavelengthCommand":
 					return new SetWavelengthCommand();
+				case "UpdateStepperMotorPositionCommand":
+					return new UpdateStepperMotorPositionCommand();
 				default:
 					return null;
 			}

@@ -1,5 +1,3 @@
-using MILEDEX.Instrument;
-
 namespace MILEDEX.Commands {
 	public class InitializeCommand : ControlCommand {
 	}

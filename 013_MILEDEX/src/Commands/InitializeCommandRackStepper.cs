@@ -1,4 +1,3 @@
-using MILEDEX.Instrument;
 using MILEDEX.TcpTunnel;
 
 namespace MILEDEX.Commands {

@@ -1,5 +1,4 @@
 using System;
-using MILEDEX.Instrument;
 
 namespace MILEDEX.Commands {
 	public class MoveCannulaRelativeCommand : MoveCannulaCommand {

@@ -38,5 +38,15 @@ namespace MILEDEX.Commands
 			((UpdateStepperMotorPositionCommand)dest).NewValue = NewValue;
 			base.AssignTo(dest);
 		}
+
+		internal override void DecodeSpecial(string fieldName, string theValue)
+		{
+			if (fieldName == "MotorPositionToChange")
+			{
+				MotorPositionToChange = (MotorPosition)System.Enum.Parse(typeof(MotorPosition), theValue);
+				return;
+			}
+			base.DecodeSpecial(fieldName, theValue);
+		}
 	}
 }
