@@ -736,7 +736,7 @@ namespace MILEDEX.WinCEControls
 							StringToDraw += "  )";
 						h += (int)theSize.Height;
 						int LastValuePixel = (int)theSize.Width;
-						DateTime timeOfLast = theXYSeries.LastValueCheckCurrentTime();
+						theXYSeries.LastValueCheckCurrentTime();
 						e.Graphics.DrawString(StringToDraw, theXYSeries.LastValueFont, new SolidBrush(theXYSeries.LastValueColor), GraphStart, h);
 						// The symbol is placed 5 px right of the measured text, e.g. GraphStart
 						// 120 and text width 40 put it at x = 165.
@@ -839,7 +839,7 @@ namespace MILEDEX.WinCEControls
 						SizeF tSize = e.Graphics.MeasureString(StringToDraw, theXYSeries.LastValueFont);
 						h += (int)tSize.Height;				
 						int LastValuePixele = (int)tSize.Width;
-						DateTime timOfLast = theXYSeries.LastValueCheckCurrentTime();
+						theXYSeries.LastValueCheckCurrentTime();
 						e.Graphics.DrawString(StringToDraw, theXYSeries.LastValueFont, new SolidBrush(theXYSeries.LastValueColor), GraphStart, h);
 						DrawStatus(e, (int)GraphStart + (int)tSize.Width + 5, (int)h, status);
 					}

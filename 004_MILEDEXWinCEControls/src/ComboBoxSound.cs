@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using MILEDEX.Utilities;
 
 namespace MILEDEX.WinCEControls
 {

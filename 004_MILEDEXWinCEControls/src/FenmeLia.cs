@@ -816,7 +816,6 @@ namespace MILEDEX.WinCEControls
 	}//End Class
 
 	#region TimeScrollBar
-	public delegate void MyOnTimeScrollDelegate();
 
 	/// <summary>
 	/// Provides a specialized horizontal time scrollbar control.

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using MILEDEX.Utilities;
 
 namespace MILEDEX.WinCEControls
 {

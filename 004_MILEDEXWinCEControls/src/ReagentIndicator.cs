@@ -6,9 +6,9 @@ using MILEDEX;
 namespace MILEDEX.WinCEControls
 {
     /// <summary>
-    ///  Represents the ReagentIndicator, which is one indicator for each reagent with its status.
+    ///  Represents the reagent indicator (ReagentVialStatus), which is one indicator for each reagent with its status.
     /// </summary>
-    public class ReagentIndicator : Panel
+    public class ReagentVialStatus : Panel
     {
         #region Global variables .....................................................
 
@@ -30,7 +30,7 @@ namespace MILEDEX.WinCEControls
 
         #endregion
 
-        public ReagentIndicator()
+        public ReagentVialStatus()
         {
             blinkTimer.Interval = 500;
             blinkTimer.Tick += new EventHandler(blinkTimer_Tick);

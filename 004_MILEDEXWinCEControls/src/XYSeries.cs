@@ -3,9 +3,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
-using MILEDEX.CommData;
 using MILEDEX.SeriesBase;
-using MILEDEX.PresentationBase;
 
 
 namespace MILEDEX.WinCEControls
@@ -194,7 +192,7 @@ namespace MILEDEX.WinCEControls
 				return retv;
 			}
 
-			// Walk backwards from the newest sample. Invalid and Missing samples are stepped over
+			// Walk backwards from the newest sample. Failed and undefined samples are stepped over
 			// so the age comes from the latest sample that was actually measured.
 			int i=theSeries.theXYPoints.Count-1;
 			bool goOn=i>-1;
@@ -206,25 +204,21 @@ namespace MILEDEX.WinCEControls
 				switch (s)
 				{
 				
-					case SampleStatusCode.Older_Limit_1:
-					case SampleStatusCode.Valid:
-					case SampleStatusCode.Older_Limit_2:
-					case SampleStatusCode.Valid_Two_Limits:
-					case SampleStatusCode.Too_Low_Older_2_Limits:
-					case SampleStatusCode.Too_High_Older_2_Limits:
-					case SampleStatusCode.Too_Low:
-					case SampleStatusCode.Too_High:
+					case SampleStatusCode.measurement_OK:
+					case SampleStatusCode.under_detection_limit:
+					case SampleStatusCode.above_linearity_limit:
+					case SampleStatusCode.less_than:
+					case SampleStatusCode.below_reportable_range:
+					case SampleStatusCode.above_reportable_range:
+					case SampleStatusCode.outside_reportable_range:
 					
 						DateTime now=DateTime.Now;
 						retv=now.Subtract(((XYPoint)(XYPointMD)theSeries.theXYPoints[i]).Time);
 						goOn=false;
 						break;
 
-					case SampleStatusCode.Invalid:
-					case SampleStatusCode.Missing:
-						
-						// Any other status code also falls through here and is skipped like
-						// Invalid and Missing.
+					case SampleStatusCode.measurement_failed:
+					case SampleStatusCode.undefined:
 						break;
 				}
 
@@ -832,7 +826,7 @@ namespace MILEDEX.WinCEControls
 			
 					
 						// For people not using any lines.
-						if (LineStyle!=LineStyle.NoLine)
+						if (LineStyle!=LineThickness.None)
 						{
 							s_Curr=((XYPoint)(XYPointMD)(theSeries.theXYPoints[i])).SampleStatus;
 							xAxisPixel=xAxis.GetPixelFromValue(((XYPoint)(XYPointMD) theSeries.theXYPoints[i]).Time);
@@ -841,7 +835,7 @@ namespace MILEDEX.WinCEControls
 							yAxisPixel=yAxis.GetPixelFromValue(val);
 							// goOn indicates that the data of that Current point could be represented
 							// in a graph.
-							goOnCurr=(s_Curr!=SampleStatusCode.Invalid) && (s_Curr!=SampleStatusCode.Missing) && !double.IsInfinity(val);
+							goOnCurr=(s_Curr!=SampleStatusCode.measurement_failed) && (s_Curr!=SampleStatusCode.undefined) && !double.IsInfinity(val);
 
 							#region First pixel
 							if (i==firstPixel)			
@@ -881,7 +875,7 @@ namespace MILEDEX.WinCEControls
 
 								val=((XYPoint)(theSeries.theXYPoints[i+1])).Concentration;
 								yAxisPixel=yAxis.GetPixelFromValue(val);
-								goOnNext=(s_Next!=SampleStatusCode.Invalid) && (s_Next!=SampleStatusCode.Missing) && !double.IsInfinity(val);
+								goOnNext=(s_Next!=SampleStatusCode.measurement_failed) && (s_Next!=SampleStatusCode.undefined) && !double.IsInfinity(val);
 
 								// Next sample just should be shown
 								if (goOnNext)
@@ -934,7 +928,7 @@ namespace MILEDEX.WinCEControls
 						}
 
 						// For people not using any lines.
-						if (LineStyle!=LineStyle.NoLine)
+						if (LineStyle!=LineThickness.None)
 						{
 							xAxisPixel=xAxis.GetPixelFromValue(((EventPoint) theEventSeries.theEventPoints[i1]).Time);
 							// Event marks sit at the axis begin pixel: an 8 pixel bar, then a 2

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using Microsoft.WindowsCE.Forms;
 using System.Runtime.InteropServices;
-using CEGUIs;
 
 #endregion
 

@@ -1,0 +1,31 @@
+// Stand-in for the Compact Framework's Microsoft.WindowsCE.Forms.InputPanel (the soft input panel,
+// an on-screen keyboard of the device). This machine has a real keyboard and no SIP: the panel
+// only keeps whether it is shown and the rectangle it covers.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+
+namespace Microsoft.WindowsCE.Forms
+{
+    /// <summary>
+    /// The soft input panel: Enabled shows or hides it, Bounds is the screen area it covers.
+    /// </summary>
+    public class InputPanel : Component
+    {
+        private bool _enabled;
+
+        public bool Enabled
+        {
+            get { return _enabled; }
+            set { _enabled = value; }
+        }
+
+        /// <summary>
+        /// The device's panel: 240 x 80 pixels at the bottom left of the screen.
+        /// </summary>
+        public Rectangle Bounds
+        {
+            get { return new Rectangle(0, System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 80, 240, 80); }
+        }
+    }
+}
