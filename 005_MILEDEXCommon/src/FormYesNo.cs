@@ -123,8 +123,8 @@ namespace MILEDEX.Common
       resources.ApplyResources(this.coloredButtonCancel, "coloredButtonCancel");
       this.coloredButtonCancel.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
       this.coloredButtonCancel.BackColorControl = null;
-      this.coloredButtonCancel.Blink = MILEDEX.WinCEControls.BlinkType.None;
-      this.coloredButtonCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Raised;
+      this.coloredButtonCancel.Blink = 0;
+      this.coloredButtonCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
       this.coloredButtonCancel.LastControl = null;
       this.coloredButtonCancel.MultipleLines = false;
       this.coloredButtonCancel.Name = "coloredButtonCancel";
@@ -133,7 +133,7 @@ namespace MILEDEX.Common
       this.coloredButtonCancel.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonCancel.PressedImage")));
       this.coloredButtonCancel.RepeatKey = false;
       this.coloredButtonCancel.Transparent = true;
-      this.coloredButtonCancel.Type = MILEDEX.WinCEControls.KeyType.Shortcut;
+      this.coloredButtonCancel.Type = MILEDEX.WinCEControls.KeyType.CancelKey;
       this.coloredButtonCancel.Click += new System.EventHandler(this.coloredButtonCancel_Click);
       // 
       // transparentPanel1
@@ -141,7 +141,7 @@ namespace MILEDEX.Common
       resources.ApplyResources(this.transparentPanel1, "transparentPanel1");
       this.transparentPanel1.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(221)))), ((int)(((byte)(221)))), ((int)(((byte)(221)))));
       this.transparentPanel1.Controls.Add(this.labelYesNoCancel);
-      this.transparentPanel1.Frame = MILEDEX.WinCEControls.FrameType.Round;
+      this.transparentPanel1.Frame = MILEDEX.WinCEControls.FrameType.Box;
       this.transparentPanel1.Framed = false;
       this.transparentPanel1.Name = "transparentPanel1";
       this.transparentPanel1.PenColor = System.Drawing.Color.Black;
@@ -158,8 +158,8 @@ namespace MILEDEX.Common
       resources.ApplyResources(this.coloredButtonNo, "coloredButtonNo");
       this.coloredButtonNo.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
       this.coloredButtonNo.BackColorControl = null;
-      this.coloredButtonNo.Blink = MILEDEX.WinCEControls.BlinkType.None;
-      this.coloredButtonNo.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Raised;
+      this.coloredButtonNo.Blink = 0;
+      this.coloredButtonNo.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
       this.coloredButtonNo.LastControl = null;
       this.coloredButtonNo.MultipleLines = false;
       this.coloredButtonNo.Name = "coloredButtonNo";
@@ -168,7 +168,7 @@ namespace MILEDEX.Common
       this.coloredButtonNo.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonNo.PressedImage")));
       this.coloredButtonNo.RepeatKey = false;
       this.coloredButtonNo.Transparent = true;
-      this.coloredButtonNo.Type = MILEDEX.WinCEControls.KeyType.No;
+      this.coloredButtonNo.Type = MILEDEX.WinCEControls.KeyType.NoKey;
       this.coloredButtonNo.Click += new System.EventHandler(this.coloredButtonNo_Click);
       // 
       // coloredButtonYes
@@ -176,8 +176,8 @@ namespace MILEDEX.Common
       resources.ApplyResources(this.coloredButtonYes, "coloredButtonYes");
       this.coloredButtonYes.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
       this.coloredButtonYes.BackColorControl = null;
-      this.coloredButtonYes.Blink = MILEDEX.WinCEControls.BlinkType.None;
-      this.coloredButtonYes.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Raised;
+      this.coloredButtonYes.Blink = 0;
+      this.coloredButtonYes.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
       this.coloredButtonYes.LastControl = null;
       this.coloredButtonYes.MultipleLines = false;
       this.coloredButtonYes.Name = "coloredButtonYes";
@@ -186,7 +186,7 @@ namespace MILEDEX.Common
       this.coloredButtonYes.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonYes.PressedImage")));
       this.coloredButtonYes.RepeatKey = false;
       this.coloredButtonYes.Transparent = true;
-      this.coloredButtonYes.Type = MILEDEX.WinCEControls.KeyType.Yes;
+      this.coloredButtonYes.Type = MILEDEX.WinCEControls.KeyType.YesKey;
       this.coloredButtonYes.Click += new System.EventHandler(this.coloredButtonYes_Click);
       // 
       // labelType
@@ -199,8 +199,8 @@ namespace MILEDEX.Common
       resources.ApplyResources(this.coloredButtonOK, "coloredButtonOK");
       this.coloredButtonOK.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
       this.coloredButtonOK.BackColorControl = null;
-      this.coloredButtonOK.Blink = MILEDEX.WinCEControls.BlinkType.None;
-      this.coloredButtonOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Raised;
+      this.coloredButtonOK.Blink = 0;
+      this.coloredButtonOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
       this.coloredButtonOK.LastControl = null;
       this.coloredButtonOK.MultipleLines = false;
       this.coloredButtonOK.Name = "coloredButtonOK";
@@ -209,7 +209,7 @@ namespace MILEDEX.Common
       this.coloredButtonOK.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonOK.PressedImage")));
       this.coloredButtonOK.RepeatKey = false;
       this.coloredButtonOK.Transparent = true;
-      this.coloredButtonOK.Type = MILEDEX.WinCEControls.KeyType.OK;
+      this.coloredButtonOK.Type = MILEDEX.WinCEControls.KeyType.OKKey;
       this.coloredButtonOK.Click += new System.EventHandler(this.coloredButtonOK_Click);
       // 
       // timer1
