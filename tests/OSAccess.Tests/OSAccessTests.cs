@@ -1,0 +1,106 @@
+using System;
+using System.IO;
+using MILEDEX.OSAccess;
+using Xunit;
+
+namespace OSAccess.Tests
+{
+	public class OSAccessTests
+	{
+		//________________________________________________________________________________
+		/// <summary>
+		/// Migration copies a file from the SD card's migrate folder into \NAND Store.
+		/// </summary>
+		[Fact]
+		public void MigrateFileFromCopiesIntoNandStore()
+		{
+			string migrateFolder = Path.Combine(OS_Access.SDMEM_CARD, OS_Access.MIGRATE_FOLDER);
+			string createdFolder = Directory.Exists(OS_Access.SDMEM_CARD)
+				? (Directory.Exists(migrateFolder) ? null : migrateFolder) : OS_Access.SDMEM_CARD;
+			string fileName = "OSAccessTest" + Guid.NewGuid().ToString("N") + ".xml";
+			string migrated = @"\NAND Store\" + fileName;
+			Directory.CreateDirectory(migrateFolder);
+			try
+			{
+				File.WriteAllText(Path.Combine(migrateFolder, fileName), "<Aliases/>");
+				OS_Access.MigrateFileFrom(OS_Access.SDMEM_CARD, fileName);
+				Assert.Equal("<Aliases/>", File.ReadAllText(migrated));
+			}
+			finally
+			{
+				File.Delete(migrated);
+				File.Delete(Path.Combine(migrateFolder, fileName));
+				if (createdFolder != null)
+				{
+					Directory.Delete(createdFolder, true);
+				}
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// A key set under a section, and one at top level, are read back after saving.
+		/// </summary>
+		[Fact]
+		public void IniFileSavesAKeyAndReadsItBack()
+		{
+			MemoryStream stream = new MemoryStream();
+			IniFile iniFile = new IniFile();
+			iniFile.AddKey("ControlSamples");
+			iniFile.SetValue("ControlSamples", "Lot", "T1234");
+			iniFile.SetValue("UsingReagentKit", "1");
+			StreamWriter writer = new StreamWriter(stream);
+			iniFile.Save(writer);
+			writer.Flush();
+			stream.Position = 0;
+
+			IniFile readBack = new IniFile(new StreamReader(stream));
+			Assert.Equal("T1234", readBack.GetValue("ControlSamples", "Lot"));
+			Assert.Equal("1", readBack.GetValue("UsingReagentKit"));
+			Assert.Null(readBack.GetValue("ControlSamples", "ExpireDate"));
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// Only one instance runs: a second one is refused until the first has ended.
+		/// </summary>
+		[Fact]
+		public void OnlyTheFirstInstanceRuns()
+		{
+			string name = "OSAccessTest" + Guid.NewGuid().ToString("N");
+			using (AppExecutionManager first = new AppExecutionManager(name))
+			{
+				Assert.True(first.IsFirstInstance);
+				using (AppExecutionManager second = new AppExecutionManager(name))
+				{
+					Assert.False(second.IsFirstInstance);
+				}
+			}
+			using (AppExecutionManager afterwards = new AppExecutionManager(name))
+			{
+				Assert.True(afterwards.IsFirstInstance);
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// A control outside its limits prevents only the analyses the prevent selection names,
+		/// and only while its level's check is active.
+		/// </summary>
+		[Fact]
+		public void ControlsOutsideLimitsPreventTheSelectedAnalyses()
+		{
+			ControlLevels levels = new ControlLevels();
+			levels.PreventSelection = PreventSelection.PreventNormalAnalyses;
+			levels.Low.Min.Glucose.Value = 2.0;
+			levels.Low.Max.Glucose.Value = 3.0;
+			levels.Low.Last.Glucose.Value = 3.5;
+			Assert.True(levels.OkToRunNormalSamples(0x01));
+
+			levels.Low.ActivateControlsCheck = true;
+			Assert.False(levels.OkToRunNormalSamples(0x01));
+			Assert.True(levels.OkToRunNormalSamples(0x02));
+			Assert.True(levels.OKToRunBatchSamples(0x01));
+		}
+	}
+}
