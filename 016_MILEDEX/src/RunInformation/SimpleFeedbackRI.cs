@@ -1,8 +1,3 @@
-using MILEDEX.MILEDEXSerialNumber;
-using MILEDEX.Utilities;
-using SSC.Optics;
-
-
 namespace MILEDEX.RunInformation
 {
 	/// <summary>

@@ -1,5 +1,3 @@
-using MILEDEX.MILEDEXSerialNumber;
-
 namespace MILEDEX.RunInformation
 {
     /// <summary>

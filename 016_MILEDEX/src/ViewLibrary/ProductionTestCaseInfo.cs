@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace MILEDEX.ViewLibrary
+namespace MILEDEX.ViewLibrary.DataClasses
 {
     public class ProductionTestCaseInfo
     {

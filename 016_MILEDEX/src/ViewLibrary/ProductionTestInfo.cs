@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace MILEDEX.ViewLibrary
+namespace MILEDEX.ViewLibrary.DataClasses
 {
     /// <summary>
     /// Start and End are stored as given; the code does not check their order.

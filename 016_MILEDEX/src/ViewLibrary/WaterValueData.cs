@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace MILEDEX.ViewLibrary
+namespace MILEDEX.ViewLibrary.DataClasses
 {
     public class WaterValueData
     {

@@ -18,4 +18,13 @@ namespace MILEDEX.ViewLibrary.DataClasses
   public class AnalysisOrder_Randomized : AnalysisOrder
   {
   }
+
+	/// <summary>
+	/// Samples are processed in the order they were taken, the oldest first unless
+	/// AnalyzeOldestFirst is cleared.
+	/// </summary>
+	public class AnalysisOrder_Chronological : AnalysisOrder
+	{
+		public bool AnalyzeOldestFirst = true;
+	}
 }

@@ -8,6 +8,7 @@ using MILEDEX.ViewLibrary.Delegates;
 using MILEDEX.ViewLibrary.Enumerations;
 using MILEDEX.SeriesBase;
 using MILEDEX.Data;
+using MILEDEX.WinCEControls;
 
 namespace MILEDEX.ViewLibrary.Interfaces
 {
