@@ -7,6 +7,8 @@ using System.Data.SqlServerCe;
 using System.Text;
 using MILEDEX.DeviceProxies;
 using MILEDEX.ViewLibrary;
+using DataClasses = MILEDEX.ViewLibrary.DataClasses;
+using Delegates = MILEDEX.ViewLibrary.Delegates;
 using MILEDEX.CannulaStop;
 using MILEDEX.Database;
 using MILEDEX.SeriesBase;

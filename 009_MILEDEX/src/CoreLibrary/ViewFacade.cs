@@ -901,18 +901,18 @@ namespace MILEDEX.CoreLibrary
 		}
 
 
-                public void SetVialType(VialTypeEnum vialType)
+                public void SetVialType(MILEDEX.WinCEControls.VialTypeEnum vialType)
 		{
 			// Sets a static offset shared by every VialLocation. The offset is read from a machine
 			// parameter, and int.Parse throws if the stored value is empty or not numeric. Other
 			// vial types reset it to 0.
 			switch( vialType )
 			{	
-				case MILEDEX.ViewLibrary.Enumerations.VialTypeEnum.ETH:
+				case MILEDEX.WinCEControls.VialTypeEnum.vtPreclinicalVials_ETH:
 					MILEDEX.CannulaStop.VialLocation.StepsAfterSensorVialTypeOffset
 						= int.Parse( this.GetMachineParameter(MachineParameter.SensorOffsetETH));
 					break;
-				case MILEDEX.ViewLibrary.Enumerations.VialTypeEnum.CHROMACOL:
+				case MILEDEX.WinCEControls.VialTypeEnum.vtPreclinicalVials_Chromacol:
 					MILEDEX.CannulaStop.VialLocation.StepsAfterSensorVialTypeOffset
 						= int.Parse( this.GetMachineParameter(MachineParameter.SensorOffsetChromacol ));
 					break;
@@ -922,7 +922,7 @@ namespace MILEDEX.CoreLibrary
 			}
 		}
 		
-		public VialTypeEnum GetCurrentVialType()
+		public MILEDEX.WinCEControls.VialTypeEnum GetCurrentVialType()
 		{
 			throw new ApplicationException("Not implemented yet");
 		}

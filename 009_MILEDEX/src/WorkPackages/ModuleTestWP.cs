@@ -1,3 +1,4 @@
+using MILEDEX.DeviceProxies;
 using MILEDEX.CoreLibrary;
 
 namespace MILEDEX.WorkPackages
