@@ -1,6 +1,9 @@
 using System;
 using System.Text;
 
+// DataBasePart is for the implementation of IDatabaseAdminCe, which lives in MILEDEX.DatabaseAdminCe.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("MILEDEX.DatabaseAdminCe")]
+
 namespace MILEDEX.Database
 {
     /// <summary>
