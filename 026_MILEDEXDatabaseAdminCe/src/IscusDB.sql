@@ -104,13 +104,13 @@ CREATE TABLE ServiceOccasion (ID int IDENTITY(1,1) PRIMARY KEY, Machine nvarchar
 CREATE TABLE ServiceAction (ID int IDENTITY(1,1) PRIMARY KEY, ServiceOccasion int NOT NULL REFERENCES ServiceOccasion (ID) ON DELETE CASCADE,
  ServiceItem int NOT NULL, Note nvarchar(255) NULL);
 
--- One machine: FOR ISCUS hardware (Hardware 2), user GUI (GuiCode 1), the instrument itself (SimulatorAdapter 0).
+-- One machine: the new ISCUS hardware with bottle positions (Hardware 4), user GUI (GuiCode 1), the instrument itself (SimulatorAdapter 0).
 -- Service warning after 335 days of a 365-day interval; 500 ul syringe factor; 10 minutes warm-up.
 INSERT INTO Machine (SerialNo, ServiceWarningTime, ServiceIntervalTime, UptimeAnalysisCycles, UptimeRinseCycles, TotalUptime, TotalStartups, FactorPipettordeciulTouStep, FactorWashdeciulTouStep, CenterVolume, AirGapVolume, OffsetX, WashbinPosition, AboveWashbinPosition, WasteContainerCapacity, WasteContainerRemainingVolume, WasteCyclesAfterSensor, WashContainerCapacity, WashContainerRemainingVolume, WashCyclesAfterSensor, OffsetVIS, OffsetUV, GuiCode, SimulatorAdapter, FlushVolume, ZSensorOffset, RemoteDataClientExportProtocol, SpeedX, RampX, SpeedZ, RampZ, SpeedPipettingAspirate, RampPipettingAspirate, SpeedPipettingDispense, RampPipettingDispense, SpeedPipettingLow, RampPipettingLow, SpeedPipettingVerySlow, RampPipettingVerySlow, SpeedWashAspirate, RampWashAspirate, SpeedWashDispense, RampWashDispense, SpeedReturnPump, RampReturnPump, WarmupDelayInSeconds, DBRevision, UsageFilter, UptimeCleaningRacks, ZSensorEmptyPos, Hardware, SpeedRea, RampRea, SpeedHatch, RampHatch, HatchTriggerPos, SensorOffsetETH, SensorOffsetChromacol) VALUES
- ('000000', 289440000000000, 315360000000000, 0, 0, 0, 0, 725.6692914, 725.6692914, 900, 10, 0, 9, 10, 1000000, 1000000, 20, 1000000, 1000000, 20, 0, 0, 1, 0, 500, 0, 0, 1000, 6000, 1000, 6000, 800, 2000, 800, 2000, 283, 2000, 100, 1000, 283, 2000, 283, 2000, 80, 1000, 600, 1, 0, 0, 1049000, 2, 300, 6000, 300, 6000, 1150000, 0, 0);
+ ('000000', 289440000000000, 315360000000000, 0, 0, 0, 0, 725.6692914, 725.6692914, 900, 10, 0, 9, 10, 1000000, 1000000, 20, 1000000, 1000000, 20, 0, 0, 1, 0, 500, 0, 0, 1000, 6000, 1000, 6000, 800, 2000, 800, 2000, 283, 2000, 100, 1000, 283, 2000, 283, 2000, 80, 1000, 600, 1, 0, 0, 1049000, 4, 300, 6000, 300, 6000, 1150000, 0, 0);
 
 -- Positions in motor microsteps. IDs 0-6 and 26-41 are the ones the service GUI's 'Set defaults' addresses.
--- Bottles 1-8 (BottlePosition) and vials 1-16 (VialPosition) are numbered as the FOR ISCUS sensors count them.
+-- Bottles 1-8 (BottlePosition) and vials 1-16 (VialPosition) are numbered as the serial vial detector counts them.
 INSERT INTO XYZPosition (ID, Name, XPos, ZPos, ReaPos, HatchPos, StepsAfterSensor, BottlePosition, VialPosition) VALUES (0, 'Reagent 1', 1469440, 126720, 1125000, NULL, NULL, 1, NULL);
 INSERT INTO XYZPosition (ID, Name, XPos, ZPos, ReaPos, HatchPos, StepsAfterSensor, BottlePosition, VialPosition) VALUES (1, 'ReagentAnalysis', 1034944, 205000, 1125000, NULL, NULL, NULL, NULL);
 INSERT INTO XYZPosition (ID, Name, XPos, ZPos, ReaPos, HatchPos, StepsAfterSensor, BottlePosition, VialPosition) VALUES (2, 'ReagentMix', 1034944, 205000, 1000000, NULL, NULL, NULL, NULL);
