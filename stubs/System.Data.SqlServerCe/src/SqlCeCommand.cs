@@ -43,7 +43,7 @@ namespace System.Data.SqlServerCe
         {
             try
             {
-                return new SqlCeDataReader(theCommand.ExecuteReader());
+                return new SqlCeDataReader(theCommand.ExecuteReader(), theCommand);
             }
             catch (SqliteException e)
             {

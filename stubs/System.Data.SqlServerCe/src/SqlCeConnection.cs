@@ -39,7 +39,10 @@ namespace System.Data.SqlServerCe
             try
             {
                 theConnection.Open();
-                new SqlCeCommand("PRAGMA foreign_keys = ON", this).ExecuteNonQuery();
+                using (SqlCeCommand cmd = new SqlCeCommand("PRAGMA foreign_keys = ON", this))
+                {
+                    cmd.ExecuteNonQuery();
+                }
             }
             catch (SqliteException e)
             {

@@ -1,6 +1,7 @@
 // Stand-in for SQL Server Compact's SqlCeDataReader (System.Data.SqlServerCe), handing on to a
 // SQLite reader (Mono.Data.Sqlite). An identity column, which SQLite holds as INTEGER, is read as
-// the int it is in SQL Server Compact.
+// the int it is in SQL Server Compact. Closing the reader ends its SQLite statement, so that the
+// file can be closed.
 using System;
 using Mono.Data.Sqlite;
 
@@ -9,10 +10,12 @@ namespace System.Data.SqlServerCe
     public sealed class SqlCeDataReader : IDataReader
     {
         private SqliteDataReader theReader;
+        private SqliteCommand theCommand;
 
-        internal SqlCeDataReader(SqliteDataReader aReader)
+        internal SqlCeDataReader(SqliteDataReader aReader, SqliteCommand aCommand)
         {
             theReader = aReader;
+            theCommand = aCommand;
         }
 
         private bool IsIdentity(int i)
@@ -80,7 +83,7 @@ namespace System.Data.SqlServerCe
         public string GetString(int i) { return theReader.GetString(i); }
         public DataTable GetSchemaTable() { return theReader.GetSchemaTable(); }
         public bool NextResult() { return theReader.NextResult(); }
-        public void Close() { theReader.Close(); }
-        public void Dispose() { theReader.Dispose(); }
+        public void Close() { theReader.Close(); theCommand.Dispose(); }
+        public void Dispose() { Close(); }
     }
 }
