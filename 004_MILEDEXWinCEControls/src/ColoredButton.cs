@@ -273,7 +273,7 @@ namespace MILEDEX.WinCEControls
             }
             else if (_drawStyle != DrawStyleEnum.OnlyText)
             {
-                g.FillRectangle(new SolidBrush(down ? ControlPaint.Dark(BackColor) : BackColor), r);
+                g.FillRectangle(new SolidBrush(down ? ControlPaint.Dark(BackColor, 0f) : BackColor), r);
                 ControlPaint.DrawBorder3D(g, r, down ? Border3DStyle.Sunken : Border3DStyle.Raised);
                 if (_type == KeyType.UpKey || _type == KeyType.DownKey)
                 {

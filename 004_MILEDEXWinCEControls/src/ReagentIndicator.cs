@@ -23,6 +23,9 @@ namespace MILEDEX.WinCEControls
         public AutoControlStatus ACStatus; // set by finist, read by program, bot-level
         private RemainingReagentEnum _remaining;
         private bool _blink;
+        private EnumReagentType _reagentType;
+        private int _position;
+        private bool _silent;
         ReagentStatus _status = ReagentStatus.NotCalibrated; // Private
 
         internal Pen theTextPen = new Pen(Color.Black);
@@ -47,6 +50,8 @@ namespace MILEDEX.WinCEControls
         {
             base.OnMouseDown(e);
 
+            if (!_silent)
+                MILEDEX.WinCEControls.Sound.PlayClick();
             if (OnClick != null)
                 OnClick(e);
         }
@@ -91,6 +96,31 @@ namespace MILEDEX.WinCEControls
                 _status = value;
                 this.Invalidate(); // new status, force paint event
             }
+        }
+
+        public EnumReagentType ReagentType
+        {
+            get { return _reagentType; }
+            set
+            {
+                _reagentType = value;
+                this.Invalidate();
+            }
+        }
+
+        /// <summary>
+        /// Bottle position of the reagent (1 to 8).
+        /// </summary>
+        public int Position
+        {
+            get { return _position; }
+            set { _position = value; }
+        }
+
+        public bool Silent
+        {
+            get { return _silent; }
+            set { _silent = value; }
         }
 
         public RemainingReagentEnum Remaining

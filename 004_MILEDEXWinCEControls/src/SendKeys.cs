@@ -1,35 +1,28 @@
 using System;
-using System.Text;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace MILEDEX.WinCEControls
 {
     /// <summary>
-    /// Sends typed characters to a form: theForm gets the focus and then the keys, as if typed.
+    /// Posts typed characters to theForm itself (not to its focused control), each as a WM_CHAR
+    /// message to the form's window, so that the form's own key handling sees them.
     /// </summary>
     public class SendKeys
     {
         public static Form theForm;
 
+        private const int WM_CHAR = 0x0102;
+        private static MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+
         public static void Send(string keys)
         {
-            StringBuilder sb = new StringBuilder();
+            Form aForm = theForm;
             foreach (char c in keys)
             {
-                switch (c)
-                {
-                    case '\r': sb.Append("{ENTER}"); break;
-                    case (char)27: sb.Append("{ESC}"); break;
-                    case '\b': sb.Append("{BACKSPACE}"); break;
-                    case '+': case '^': case '%': case '~': case '(': case ')': case '{': case '}': case '[': case ']':
-                        sb.Append('{').Append(c).Append('}');
-                        break;
-                    default: sb.Append(c); break;
-                }
+                object[] message = new object[] { Message.Create(aForm.Handle, WM_CHAR, new IntPtr(c), IntPtr.Zero) };
+                aForm.BeginInvoke(new MethodInvoker(delegate { wndProc.Invoke(aForm, message); }));
             }
-            if (theForm != null)
-                theForm.Focus();
-            System.Windows.Forms.SendKeys.Send(sb.ToString());
         }
     }
 }

@@ -29,6 +29,7 @@ namespace MILEDEX.WinCEControls
         private bool _batchVial = false;
         private int _position = 0;
         private bool _blink = false;
+        private bool _framed = false;
 
         public VialStatus()
         {
@@ -211,6 +212,19 @@ namespace MILEDEX.WinCEControls
 
         }
 
+        /// <summary>
+        /// Draws the black square frame that batch vials always get.
+        /// </summary>
+        public bool Framed
+        {
+            get { return _framed; }
+            set
+            {
+                _framed = value;
+                this.Invalidate();
+            }
+        }
+
         public bool Blink
         {
             get { return _blink; }
@@ -233,8 +247,9 @@ namespace MILEDEX.WinCEControls
         {
             base.OnPaint(e);
             System.Drawing.Rectangle r = this.ClientRectangle;
-            // Batch vials get a black square frame around the circle to tell them apart.
-            if (_batchVial)
+            // Batch vials (and framed slots) get a black square frame around the circle to tell
+            // them apart.
+            if (_batchVial || _framed)
                 e.Graphics.DrawRectangle(new System.Drawing.Pen(System.Drawing.Color.Black),
                     0, 0, r.Width - 1, r.Height - 1);
             // Two nested one-pixel ellipses form a two-pixel ring; the fill below starts at 2 so

@@ -2,8 +2,8 @@
 // that other programs on the device send messages to. Here each window listens on a loopback TCP
 // port of its own; the port number is its Hwnd (unique on the machine while the window lives).
 // A message sent to that Hwnd, from this or another process, runs the window's WndProc on the
-// thread that created the window, and SendMessage returns the Result it sets. A sender that runs
-// a message loop keeps handling its own window messages while it waits, as on the device.
+// thread that created the window, and SendMessage returns the Result it sets. A sender keeps
+// handling the messages sent to its own windows while it waits, as on the device.
 // The window titles (coredll's SetWindowText, GetWindowText and FindWindow for these windows)
 // are kept in a folder under the temp path, one file per window: its process id and title.
 using System;
@@ -24,6 +24,12 @@ namespace Microsoft.WindowsCE.Forms
     {
         private static readonly string registryFolder = Path.Combine(Path.GetTempPath(), "MessageWindows");
         private static Dictionary<int, MessageWindow> windowsOfThisProcess = new Dictionary<int, MessageWindow>();
+        /// <summary>
+        /// Set on a thread that created a window: while it waits for an answer it keeps handling
+        /// the messages sent to its windows.
+        /// </summary>
+        [ThreadStatic]
+        private static bool threadOwnsWindows;
 
         private TcpListener listener;
         private int hwnd;
@@ -36,6 +42,7 @@ namespace Microsoft.WindowsCE.Forms
         {
             owner = new Control();
             IntPtr ownerHandle = owner.Handle;
+            threadOwnsWindows = true;
             listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             hwnd = ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -104,7 +111,7 @@ namespace Microsoft.WindowsCE.Forms
                         IAsyncResult ar = stream.BeginRead(reply, received, reply.Length - received, null, null);
                         while (!ar.AsyncWaitHandle.WaitOne(10))
                         {
-                            if (Application.MessageLoop)
+                            if (threadOwnsWindows || Application.MessageLoop)
                             {
                                 Application.DoEvents();
                             }
@@ -272,6 +279,7 @@ namespace Microsoft.WindowsCE.Forms
             }
             catch (ArgumentException)
             {
+                File.Delete(file);
                 return null;
             }
             return entry;
