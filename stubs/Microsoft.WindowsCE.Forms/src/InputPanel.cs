@@ -13,6 +13,7 @@ namespace Microsoft.WindowsCE.Forms
     public class InputPanel : Component
     {
         private bool _enabled;
+        private Rectangle _bounds = new Rectangle(0, System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 80, 240, 80);
 
         public bool Enabled
         {
@@ -21,11 +22,13 @@ namespace Microsoft.WindowsCE.Forms
         }
 
         /// <summary>
-        /// The device's panel: 240 x 80 pixels at the bottom left of the screen.
+        /// The device's panel: 240 x 80 pixels, at first at the bottom left of the screen. Set by
+        /// the OS call that moves the panel (OS_Access.MoveSIPWindow).
         /// </summary>
         public Rectangle Bounds
         {
-            get { return new Rectangle(0, System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 80, 240, 80); }
+            get { return _bounds; }
+            set { _bounds = value; }
         }
     }
 }
