@@ -200,7 +200,7 @@ namespace MILEDEX.AutoControlSamples
             double AUTOCONTROL_UNIT_ADJ = 1.0;
             // Only glucose in mg/dL is scaled. For example, 5.0 mmol/L becomes 90.1 mg/dL before
             // it is compared with the user levels. All other analytes are compared as measured.
-            if ((CLIA.GlucoseUnit == GlucoseUnitEnum.MilligramsPerDeciliter) && (theAnalyte.Code == "Glucose"))
+            if ((CLIA.GlucoseUnit == GlucoseUnitEnum.mg_dL) && (theAnalyte.Code == "Glucose"))
                 AUTOCONTROL_UNIT_ADJ = 18.02;   // convert mmol/L to mg/dL
 
             bool result = false;

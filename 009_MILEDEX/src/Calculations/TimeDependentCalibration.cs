@@ -57,11 +57,11 @@ namespace MILEDEX.Calculations
             optimum = aReagent.theReagentType.UseExtremeMax == true ? OptimumEnum.SearchEnd : OptimumEnum.SearchMin;
             if (optimum == OptimumEnum.SearchEnd)
 	        {
-	            MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_General, "Searching for maximum");
+	            MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calculation, "Searching for maximum");
 	        }
             else if (optimum == OptimumEnum.SearchMin)
 	        {
-                MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_General, "Searching for minimum");
+                MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calculation, "Searching for minimum");
 	        }
  
 			// The constructor throws unless the calibrator lists the reagent's analyte. Only the
@@ -752,7 +752,7 @@ namespace MILEDEX.Calculations
             coeffC = pf.theCoefficients.C;
             coeffD = pf.theCoefficients.D;
             Res2Sum = pf.Res2Sum;
-            MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_General,
+            MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calculation,
                 String.Format("{4} calibration coefficients set to A={0}, B={1}, C={2}, D={3}",
                     coeffA.ToString(), coeffB.ToString(), coeffC.ToString(), coeffD.ToString(), theReagent.theReagentType.theAnalyte.Code));
 
@@ -998,7 +998,7 @@ namespace MILEDEX.Calculations
             B = pf.theCoefficients.B;
             C = pf.theCoefficients.C;
             D = pf.theCoefficients.D;
-            MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_General,
+            MILEDEX.Common.LogMaster.AddToLog(MILEDEX.Common.LogMaster.Filter_Calculation,
                 String.Format("{4} injection coefficients set to A={0}, B={1}, C={2}, D={3}",
                     A.ToString(), B.ToString(), C.ToString(), D.ToString(), theReagent.theReagentType.theAnalyte.Code));
 

@@ -300,13 +300,13 @@ namespace MILEDEX.CoreLibrary
 			// default.
 			switch ( theMachine.Hardware )
 			{
-				case ISCUSHardwareVersion.LS16:
+				case ISCUSHardwareVersion.hwvOldISCUS:
 					theHardware.MachineVersion = MachineHardwareEnum.LS16;
 					break;
-				case ISCUSHardwareVersion.HS12:
+				case ISCUSHardwareVersion.hwvFORSCUS:
 					theHardware.MachineVersion = MachineHardwareEnum.HS12;
 					break;
-				case ISCUSHardwareVersion.XZR16:
+				case ISCUSHardwareVersion.hwvNewISCUS:
 					theHardware.MachineVersion = MachineHardwareEnum.XZR16;
 					break;
 				default:
@@ -935,7 +935,7 @@ namespace MILEDEX.CoreLibrary
                         // method.
                         switch( this.theMachine.Hardware )
                         {
-                                case ISCUSHardwareVersion.LS16:
+                                case ISCUSHardwareVersion.hwvOldISCUS:
                                         if ( automatic )
 						this.theMachine.theVialDetector = 
 							VialDetector_ISCUS.GetUniqueInstance();
@@ -2602,7 +2602,7 @@ namespace MILEDEX.CoreLibrary
 				"VialLoad", (int)washBin.XPosition);
 			this.theDBController.UpdateXYZPosition_X(
 				"ReagentMix", (int)washBin.XPosition);
-			if (this.theMachine.Hardware == ISCUSHardwareVersion.LS16)
+			if (this.theMachine.Hardware == ISCUSHardwareVersion.hwvOldISCUS)
 			this.theDBController.UpdateXYZPosition_X(
 				"VialLock", (int)washBin.XPosition);
 		}

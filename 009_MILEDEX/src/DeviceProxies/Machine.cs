@@ -148,7 +148,7 @@ namespace MILEDEX.DeviceProxies
         {
             theRackHolders.Add(aRackHolder);
         }
-        ISCUSHardwareVersion _Hardware = ISCUSHardwareVersion._ISCUS;
+        ISCUSHardwareVersion _Hardware = ISCUSHardwareVersion.hwvOldISCUS;
         /// <summary>
         /// Setting the hardware version selects the matching vial detector singleton and the
         /// cannula direction flags, then starts the detector. A value outside the listed cases
@@ -166,15 +166,15 @@ namespace MILEDEX.DeviceProxies
                 this._Hardware = value;
                 switch (_Hardware)
                 {
-                    case ISCUSHardwareVersion._ISCUS:
+                    case ISCUSHardwareVersion.hwvOldISCUS:
                         this.theVialDetector = VialDetector_ISCUS.GetUniqueInstance();
                         // On _ISCUS both the vial hatch and the reagent positions decrease
                         // inwards. On _FORSCUS and _FORSCUS_Old only the reagent positions do.
                         Commands.MoveCannulaRelativeCommand.VialHatchPositionDecreasingInwards = true;
                         Commands.MoveCannulaRelativeCommand.ReagentPositionDecreasingInwards = true;
                         break;
-                    case ISCUSHardwareVersion._FORSCUS_Old:
-                    case ISCUSHardwareVersion._FORSCUS:
+                    case ISCUSHardwareVersion.hwvFORSCUS:
+                    case ISCUSHardwareVersion.hwvNewISCUS:
                         this.theVialDetector = VialDetector_FORSCUS.GetUniqueInstance();
                         Commands.MoveCannulaRelativeCommand.VialHatchPositionDecreasingInwards = false;
                         Commands.MoveCannulaRelativeCommand.ReagentPositionDecreasingInwards = true;
@@ -714,11 +714,11 @@ namespace MILEDEX.DeviceProxies
         {
             switch (this.Hardware)
             {
-                case ISCUSHardwareVersion._FORSCUS_Old:
-                case ISCUSHardwareVersion._FORSCUS:
+                case ISCUSHardwareVersion.hwvFORSCUS:
+                case ISCUSHardwareVersion.hwvNewISCUS:
                     this.ChassisTemperature = ((double)this.theVialDetector.Temperature) / 10.0;
                     return HardwareCommandResult.All_OK;
-                case ISCUSHardwareVersion._ISCUS:
+                case ISCUSHardwareVersion.hwvOldISCUS:
                     uint measurement = 0;
                     HardwareCommandResult retval = this.theADConverter.MeasureSingle(
                         Commands.MeasurementSource.chassis_temperature_sensor,
@@ -738,8 +738,8 @@ namespace MILEDEX.DeviceProxies
         {
             switch (this.Hardware)
             {
-                case ISCUSHardwareVersion._FORSCUS_Old:
-                case ISCUSHardwareVersion._FORSCUS:
+                case ISCUSHardwareVersion.hwvFORSCUS:
+                case ISCUSHardwareVersion.hwvNewISCUS:
                     uint measurement = 0;
                     HardwareCommandResult retval = this.theADConverter.MeasureSingle(
                         Commands.MeasurementSource.chassis_temperature_sensor,
@@ -747,7 +747,7 @@ namespace MILEDEX.DeviceProxies
                         100);
                     this.MeasurementCellTemperature = (((double)measurement) / 100.0) + this.CellTemperatureOffset;
                     return retval;
-                case ISCUSHardwareVersion._ISCUS:
+                case ISCUSHardwareVersion.hwvOldISCUS:
                     this.MeasurementCellTemperature = 0;
                     return HardwareCommandResult.All_OK;
                 default:

@@ -164,7 +164,7 @@ namespace MILEDEX.DeviceProxies
         public Boolean RackIsPhysicallyPresent(Rack aRack, Boolean forceDetection)
         {
             Machine machine = Machine.GetUniqueInstance();
-            if (machine.Hardware == ISCUSHardwareVersion.HW_1x)
+            if (machine.Hardware == ISCUSHardwareVersion.hwvOldISCUS)
             {
                 return (!_rackCanBeRemoved || (machine.GetSensor(Parameters.RACK_POSITION_SENSOR_PATTERN)));
             }

@@ -307,12 +307,11 @@ namespace MILEDEX.DeviceProxies
                     theRunInfo.bottlePositionStatus = RunInformation.BottlePositionStatus.Vacant;
                     switch (Machine.GetUniqueInstance().Hardware)
                     { // Notice, that bottle position status on MDShell is handled elsewhere
-                        case ISCUSHardwareVersion.FORSCUS:
-                        case ISCUSHardwareVersion.ISCUS:
-                        case ISCUSHardwareVersion.EASYCUS_PRO:
+                        case ISCUSHardwareVersion.hwvFORSCUS:
+                        case ISCUSHardwareVersion.hwvOldISCUS:
                             // Not handled
                             break;
-                        case ISCUSHardwareVersion.EASYCUS_PLUS:
+                        case ISCUSHardwareVersion.hwvNewISCUS:
                             if (!FirstTime)
                                 theViewFacade.DispatchRunInformation(theRunInfo);
                             break;

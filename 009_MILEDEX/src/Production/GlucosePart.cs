@@ -25,7 +25,7 @@ namespace MILEDEX.Production
         {
             get
             {
-                if (theISCUSHardwareVersion == ISCUSHardwareVersion.ISCUS)
+                if (theISCUSHardwareVersion == ISCUSHardwareVersion.hwvOldISCUS)
                 {
                     return NO_OF_ITERATIONS_ISCUS;
                 }
@@ -46,11 +46,10 @@ namespace MILEDEX.Production
             {
                 switch (theISCUSHardwareVersion)
                 {
-                    case ISCUSHardwareVersion.ISCUS:
-                    case ISCUSHardwareVersion.ForciaSM10:
+                    case ISCUSHardwareVersion.hwvOldISCUS:
                         return VIALS_NEEDED_FOR_TEST_ISCUS_GLUCOSE;
-                    case ISCUSHardwareVersion.FORSCUS:
-                    case ISCUSHardwareVersion.FORSCUS_A:
+                    case ISCUSHardwareVersion.hwvFORSCUS:
+                    case ISCUSHardwareVersion.hwvNewISCUS:
                         return VIALS_NEEDED_FOR_TEST_FORSCUS_GLUCOSE;
                 }
                 return VIALS_NEEDED_FOR_TEST_ISCUS_GLUCOSE;

@@ -880,7 +880,7 @@ namespace MILEDEX.Production
                 // An early check against the full 20-iteration target, made while values are still
                 // being collected.
                 bool result = !theCalculate.RepeatabilityLookingBad(
-                    _smallVolume == true ? Calculate.repeatabilityTest.NO202 : Calculate.repeatabilityTest.NO205,
+                    _smallVolume == true ? Calculate.repeatabilityTest.smallSample : Calculate.repeatabilityTest.normalSample,
                     NO_OF_ITERATIONS,
                     out coefficientOfVariation);
 
@@ -911,7 +911,7 @@ namespace MILEDEX.Production
                     // Recalculate based on the measured values rather than on the values as they appeared
                     // while being measured.
                     result = theCalculate.RepeatabilityOK(
-                        _smallVolume == true ? Calculate.repeatabilityTest.NO202 : Calculate.repeatabilityTest.NO205);
+                        _smallVolume == true ? Calculate.repeatabilityTest.smallSample : Calculate.repeatabilityTest.normalSample);
                     string failReason = null;
                     if (!result)
                     {

@@ -384,7 +384,7 @@ namespace MILEDEX.Scheduling
                     // The glucose group uses the same vial count AddRack loads for this hardware:
                     // 4 on Iscus and 16 otherwise.
                     int vialsForGlucose;
-                    if (theMachine.Hardware == MILEDEX.Common.ISCUSHardwareVersion.Iscus)
+                    if (theMachine.Hardware == MILEDEX.Common.ISCUSHardwareVersion.hwvOldISCUS)
                         vialsForGlucose = VIALS_NEEDED_FOR_GLUCOSE_ISCUS;
                     else
                         vialsForGlucose = VIALS_NEEDED_FOR_GLUCOSE_FORSCUS;
@@ -568,7 +568,7 @@ namespace MILEDEX.Scheduling
                         {
                             switch ((aWorkPackage as RackOffsetAdjustmentWP).theRackPositionEnum)
                             {
-                                case RackPosition_enum.RackPos_Analysis:
+                                case RackPosition_enum.analysis_position:
                                     if (aWorkPackage is VialOffsetAdjustmentWP)
                                     {
                                         smpar.theMotorPosition = StepperMotorPosition.vialOffset;
@@ -578,12 +578,12 @@ namespace MILEDEX.Scheduling
                                         smpar.theMotorPosition = StepperMotorPosition.reagentAnalysisOffset;
                                     }
                                     break;
-                                case RackPosition_enum.RackPos_Back:
+                                case RackPosition_enum.mix_position:
                                     smpar.theMotorPosition = StepperMotorPosition.reagentBackOffset;
                                     break;
                                 // A rack position outside these cases leaves theMotorPosition at
                                 // its default.
-                                case RackPosition_enum.RackPos_LockTest:
+                                case RackPosition_enum.lock_position:
                                     smpar.theMotorPosition = StepperMotorPosition.vialLockOffset;
                                     break;
                             }
@@ -765,7 +765,7 @@ namespace MILEDEX.Scheduling
             lock (theVials)
             {
                 int neededVialsForTest;
-                if (theMachine.Hardware == MILEDEX.Common.ISCUSHardwareVersion.Iscus)
+                if (theMachine.Hardware == MILEDEX.Common.ISCUSHardwareVersion.hwvOldISCUS)
                     neededVialsForTest = VIALS_NEEDED_FOR_TEST_ISCUS;
                 else
                     neededVialsForTest = VIALS_NEEDED_FOR_TEST_FORSCUS;
@@ -993,19 +993,19 @@ namespace MILEDEX.Scheduling
                     {
                         if (theRackHolder.CodeAndShellOrder == 2)
                         {
-                            aWP.theRackPositionEnum = RackPosition_enum.RackPos_Analysis;
+                            aWP.theRackPositionEnum = RackPosition_enum.analysis_position;
                             aWP.theRackPosition = theRackHolder.NormalPosition;
                             switch (theMachine.Hardware)
                             {
-                                case MILEDEX.Common.ISCUSHardwareVersion.Iscus:
+                                case MILEDEX.Common.ISCUSHardwareVersion.hwvOldISCUS:
                                     // use normalposition
                                     break;
 
                                 // On Iscus2 and Iscus4, the normal position takes its rea
                                 // coordinate from the first vial of the loaded rack. If no rack or
                                 // vial is present, the normal position is used unchanged.
-                                case MILEDEX.Common.ISCUSHardwareVersion.Iscus2:
-                                case MILEDEX.Common.ISCUSHardwareVersion.Iscus4:
+                                case MILEDEX.Common.ISCUSHardwareVersion.hwvFORSCUS:
+                                case MILEDEX.Common.ISCUSHardwareVersion.hwvNewISCUS:
                                     VialLocation theFirstVial = null;
                                     if (theRackHolder.theRack != null && theRackHolder.theRack.fVialLocations.Count > 0)
                                     {
@@ -1029,7 +1029,7 @@ namespace MILEDEX.Scheduling
                 else
                 {
                     aWP = new VialLockOffsetAdjustmentWP();
-                    aWP.theRackPositionEnum = RackPosition_enum.RackPos_LockTest;
+                    aWP.theRackPositionEnum = RackPosition_enum.lock_position;
                 }
 
                 DoRequestWork(aWP);
@@ -1066,7 +1066,7 @@ namespace MILEDEX.Scheduling
 
         internal void TestVialLockPosition()
         {
-            TestRackHolderPositionWP wp = new TestRackHolderPositionWP(RackModule.Vial, RackPosition_enum.RackPos_LockTest);
+            TestRackHolderPositionWP wp = new TestRackHolderPositionWP(RackModule.Vial, RackPosition_enum.lock_position);
             DoRequestWork(wp);
         }
 
@@ -1180,7 +1180,7 @@ namespace MILEDEX.Scheduling
 
         internal void TestReagentMixPosition()
         {
-            TestRackHolderPositionWP wp = new TestRackHolderPositionWP(RackModule.Reagent, RackPosition_enum.RackPos_Back);
+            TestRackHolderPositionWP wp = new TestRackHolderPositionWP(RackModule.Reagent, RackPosition_enum.mix_position);
             DoRequestWork(wp);
         }
 
@@ -1206,12 +1206,12 @@ namespace MILEDEX.Scheduling
                     {
                         if (analysisPosition)
                         {
-                            aWP.theRackPositionEnum = RackPosition_enum.RackPos_Analysis;
+                            aWP.theRackPositionEnum = RackPosition_enum.analysis_position;
                             aWP.theRackPosition = theRackHolder.NormalPosition;
                         }
                         else
                         {
-                            aWP.theRackPositionEnum = RackPosition_enum.RackPos_Back;
+                            aWP.theRackPositionEnum = RackPosition_enum.mix_position;
                             aWP.theRackPosition = theRackHolder.BackPosition;
                         }
                         break;
@@ -1567,11 +1567,28 @@ namespace MILEDEX.Scheduling
             }
         }
 
+        /// <summary>
+        /// The service GUI names a motor by MotorsEnum; the commands take Commands.Motors. The
+        /// hatch motor drives the vial holder.
+        /// </summary>
+        private static Motors ToMotors(MotorsEnum motor)
+        {
+            switch (motor)
+            {
+                case MotorsEnum.MOTOR_X_AXIS: return Motors.DirectionXMotor;
+                case MotorsEnum.MOTOR_Z_AXIS: return Motors.DirectionZMotor;
+                case MotorsEnum.MOTOR_REAGENT_WHEEL: return Motors.ReagentHolderMotor;
+                case MotorsEnum.MOTOR_HATCH: return Motors.VialHolderMotor;
+                case MotorsEnum.MOTOR_PIPETTING_PUMP: return Motors.PipettingSyringeMotor;
+                default: return Motors.WashSyringeMotor;
+            }
+        }
+
         public void ManualControl_MotorIdle(MotorsEnum motor)
         {
             if (manWP != null)
             {
-                manWP.SetMotorIdle(motor);
+                manWP.SetMotorIdle(ToMotors(motor));
             }
         }
 
@@ -1579,7 +1596,7 @@ namespace MILEDEX.Scheduling
         {
             if (manWP != null)
             {
-                manWP.MoveMotorHome(motor);
+                manWP.MoveMotorHome(ToMotors(motor));
             }
         }
 

@@ -52,7 +52,7 @@ namespace MILEDEX.Scheduling
         {
             // The strategy follows the usage filter at the time of the call. A later change of
             // filter needs a new call to take effect.
-            if (theMachine.UsageFilter == UsageFilterCode.CLIA)
+            if (theMachine.UsageFilter == (int)UsageFilter.CLIA)
             {
                 autoControlStrategy = new AutoControlSampleStrategy_CLIA(interval);
             }
@@ -833,7 +833,7 @@ namespace MILEDEX.Scheduling
         /// </summary>
         internal bool MayRunAnalyte(Analyte theAnalyte)
         {
-            if (theMachine.UsageFilter != UsageFilterCode.CLIA)
+            if (theMachine.UsageFilter != (int)UsageFilter.CLIA)
             {
                 return true;
             }

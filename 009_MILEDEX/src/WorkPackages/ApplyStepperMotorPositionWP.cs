@@ -87,7 +87,7 @@ namespace MILEDEX.WorkPackages
         // For other hardware versions newPosition stays 0, and 0 is stored.
         switch (theMachine.Hardware)
         {
-          case ISCUSHardwareVersion.ISCUSTest:
+          case ISCUSHardwareVersion.hwvOldISCUS:
             {
               MILEDEX.ViewLibrary.XYZPositionInfo reagentLoadPos = theDBController.GetXYZPosition("ReagentLoad");
               MILEDEX.ViewLibrary.XYZPositionInfo normalPos = theDBController.GetXYZPosition("Normal");
@@ -97,8 +97,8 @@ namespace MILEDEX.WorkPackages
             };
             break;
 
-          case ISCUSHardwareVersion.ISCUSFLEX:
-          case ISCUSHardwareVersion.ISCUS_II:
+          case ISCUSHardwareVersion.hwvNewISCUS:
+          case ISCUSHardwareVersion.hwvFORSCUS:
             {
               MILEDEX.ViewLibrary.XYZPositionInfo vialLoadPos = theDBController.GetXYZPosition("VialLoad");
               MILEDEX.ViewLibrary.XYZPositionInfo reagentAnalysisPos = theDBController.GetXYZPosition("ReagentAnalysis");
@@ -145,7 +145,7 @@ namespace MILEDEX.WorkPackages
               UpdateAllKnownPoints("Calibrator 1Pierce", MotorPosToUpdate_enum.rea, newValue);
 
               // The extra bottle positions are updated on all hardware except ISCUSTest.
-              if (theMachine.Hardware != ISCUSHardwareVersion.ISCUSTest)
+              if (theMachine.Hardware != ISCUSHardwareVersion.hwvOldISCUS)
               {
                 UpdateAllKnownPoints("ExtraBottlePosition1", MotorPosToUpdate_enum.rea, newValue);
                 UpdateAllKnownPoints("ExtraBottlePosition2", MotorPosToUpdate_enum.rea, newValue);
@@ -171,7 +171,7 @@ namespace MILEDEX.WorkPackages
             {
               // ISCUS_II uses the FORSCUS vial set plus Normal and the XZ offset position. Other
               // hardware uses the three vials and the control.
-              if (theMachine.Hardware != ISCUSHardwareVersion.ISCUS_II)
+              if (theMachine.Hardware != ISCUSHardwareVersion.hwvFORSCUS)
               {
                 UpdateAllKnownPoints("VialAnalysis", MotorPosToUpdate_enum.rea, newValue);
                 UpdateAllKnownPoints("Vial 1", MotorPosToUpdate_enum.rea, newValue);

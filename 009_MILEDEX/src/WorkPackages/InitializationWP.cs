@@ -53,7 +53,7 @@ namespace MILEDEX.WorkPackages
         //
         // The ISCUS II and ESIII use a dillution housing for wash liquids and 
         // thus does not need the shake operation.
-        if (theMachine.Hardware == Common.ISCUSHardwareVersion.ISCUSTest)
+        if (theMachine.Hardware == Common.ISCUSHardwareVersion.hwvOldISCUS)
         {
           theCannula.ReleaseXZ();
           theCannula.ShakeX(INITIALIZATION_SHAKE_AMPLITUDE); 

@@ -48,7 +48,7 @@ namespace MILEDEX.WorkPackages
 		public bool AdjustingReagent;
 		internal LoadPositionOffsetsAdjustmentWP(bool adjustingReagent) : base ()
 		{
-			theRackPositionEnum = RackPosition_enum.rack_beforeload;
+			theRackPositionEnum = RackPosition_enum.load_position;
 			AdjustingReagent = adjustingReagent;
 		}
 

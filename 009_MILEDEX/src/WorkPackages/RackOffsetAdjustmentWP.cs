@@ -15,7 +15,7 @@ namespace MILEDEX.WorkPackages
 		public int MeasuredOffset;
 
 		public CannulaStop.XYZPosition theRackPosition;
-		public RackPosition_enum theRackPositionEnum = RackPosition_enum.rack_normal;
+		public RackPosition_enum theRackPositionEnum = RackPosition_enum.analysis_position;
 		/// <summary>
 		/// Does nothing by default; subclasses that support moving override this.
 		/// </summary>

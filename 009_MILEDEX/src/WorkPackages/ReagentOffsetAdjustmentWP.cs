@@ -35,9 +35,9 @@ namespace MILEDEX.WorkPackages
 			theMachine.theCannula.ReleaseXZ();
 			
 			StepperMotorPositionReadyToAdjustRI r = new StepperMotorPositionReadyToAdjustRI();
-			if(this.theRackPositionEnum == Common.RackPosition_enum.P2)
+			if(this.theRackPositionEnum == Common.RackPosition_enum.mix_position)
 				r.theMotorPosition = StepperMotorPosition.P2;
-			else if(this.theRackPositionEnum == Common.RackPosition_enum.P1)
+			else if(this.theRackPositionEnum == Common.RackPosition_enum.analysis_position)
 				r.theMotorPosition = StepperMotorPosition.P1;
 			CoreLibrary.ViewFacade.GetUniqueInstance().DispatchRunInformation(r);
 			

@@ -8,6 +8,7 @@ using MILEDEX.DeviceProxies;
 using MILEDEX.CoreLibrary;
 using MILEDEX.RunInformation;
 using MILEDEX.Common;
+using MILEDEX.Commands;
 
 namespace MILEDEX.WorkPackages
 {

@@ -84,7 +84,7 @@ namespace MILEDEX.WorkPackages
             set
             {
                 _currentState = value;
-                theViewFacade.DispatchRunInformation(new ReplaceSyringeRI(value));
+                theViewFacade.DispatchRunInformation(new ReplaceSyringeRI((ReplaceSyringeRI.ReplacementState)value));
             }
         }
 

@@ -46,14 +46,13 @@ namespace MILEDEX.WorkPackages
 		{			
 			switch (theRackPosition)
 			{
-				case RackPosition_enum.Load:
+				case RackPosition_enum.load_position:
 					theMachine.theCannula.GotoPosition(theRackHolder.LoadPosition);
 					break;
-				case RackPosition_enum.Normal:
+				case RackPosition_enum.analysis_position:
 					theMachine.theCannula.GotoPosition(theRackHolder.NormalPosition);
 					break;
-				case RackPosition_enum.Eject:
-				case RackPosition_enum.NoMove:
+				case RackPosition_enum.unknown_position:
 					theMachine.theCannula.GotoPosition(theRackHolder.BackPosition);
 					break;
 				// Any other enum value goes to the back position and then to the load position.

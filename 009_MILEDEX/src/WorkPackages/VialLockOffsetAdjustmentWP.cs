@@ -27,7 +27,7 @@ namespace MILEDEX.WorkPackages
             uint Zstart = 0, Zend = 0;
 
             // Go to wash bin postion
-            if (theRackPositionEnum == RackPosition_enum.RackPos3)
+            if (theRackPositionEnum == RackPosition_enum.lock_position)
             {
                 theMachine.theCannula.GotoWashbinPosition(false);
             }
@@ -55,11 +55,11 @@ namespace MILEDEX.WorkPackages
             StepperMotorPositionReadyToAdjustRI ri = new StepperMotorPositionReadyToAdjustRI();
             // For positions other than RackPos1 and RackPos3 the motor position keeps its default
             // value.
-            if (theRackPositionEnum == RackPosition_enum.RackPos1)
+            if (theRackPositionEnum == RackPosition_enum.analysis_position)
             {
                 ri.theMotorPosition = StepperMotorPosition.ToppedOut_Rack1MoveOut;
             }
-            else if (theRackPositionEnum == RackPosition_enum.RackPos3)
+            else if (theRackPositionEnum == RackPosition_enum.lock_position)
             {
                 ri.theMotorPosition = StepperMotorPosition.ToppedOut_Rack3MoveIn;
             }
@@ -79,7 +79,7 @@ namespace MILEDEX.WorkPackages
 
 			// Both branches reset and park the cannula at the wash bin; only the non-RackPos3
 			// branch also resets the motor holder it released.
-			if (theRackPositionEnum == RackPosition_enum.RackPos3)
+			if (theRackPositionEnum == RackPosition_enum.lock_position)
 			{
                 theMachine.theCannula.Reset();
 				theMachine.theCannula.GotoWashbinPosition(false);

@@ -47,7 +47,7 @@ namespace MILEDEX.WorkPackages
             theMachine.theCannula.GotoPosition(theRackPosition);
 
             StepperMotorPositionReadyToAdjustRI ri = new StepperMotorPositionReadyToAdjustRI();
-            if (theRackPositionEnum == RackPosition_enum.RackPos1)
+            if (theRackPositionEnum == RackPosition_enum.analysis_position)
             {
                 ri.theMotorPosition = StepperMotorPosition.ToppedOut_Rack1MoveOut;
             }

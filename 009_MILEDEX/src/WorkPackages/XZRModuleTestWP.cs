@@ -85,7 +85,7 @@ namespace MILEDEX.WorkPackages
 
             switch (theMachine.Hardware)
             {
-                case Common.ISCUSHardwareVersion.Spect:
+                case Common.ISCUSHardwareVersion.hwvOldISCUS:
                     foreach (uint thePattern in Parameters.POSITION_VIAL_PATTERNS)
                     {
                         if (theMachine.GetSensor(thePattern))
@@ -94,8 +94,8 @@ namespace MILEDEX.WorkPackages
                         }
                     }
                     break;
-                case Common.ISCUSHardwareVersion.SpectPH1:
-                case Common.ISCUSHardwareVersion.IscusFlex:
+                case Common.ISCUSHardwareVersion.hwvFORSCUS:
+                case Common.ISCUSHardwareVersion.hwvNewISCUS:
                     for (int i = 1; i<=16; i++)
                     {
                         if (theMachine.GetVialSensor(i))
