@@ -182,14 +182,14 @@ namespace MILEDEX.AutoControlSamples
             {
                 LogMaster.AddToLog(LogMaster.Filter_AutoControl, String.Format("Auto-control for {0} HIGH - FAILED, {1} not within limits ({2} - {3})",
                     theAnalyte.Code, measuredConc, crc.Min, crc.Max));
-                return AutoControlResultEnum.AboveSetLimits;
+                return AutoControlResultEnum.ResultTooHigh;
             }
             // Equal to Min or Max counts as inside the limits.
             if (measuredConc < crc.Min)
             {
                 LogMaster.AddToLog(LogMaster.Filter_AutoControl, String.Format("Auto-control for {0} LOW - FAILED, {1} not within limits ({2} - {3})",
                     theAnalyte.Code, measuredConc, crc.Min, crc.Max));
-                return AutoControlResultEnum.BelowSetLimits;
+                return AutoControlResultEnum.ResultTooLow;
             }
 
             //
@@ -255,7 +255,7 @@ namespace MILEDEX.AutoControlSamples
                 // decided the result.
                 LogMaster.AddToLog(LogMaster.Filter_AutoControl, String.Format("Auto-control for {0} was successful, {1} within limits ({2} - {3})",
                     theAnalyte.Code, measuredConc, crc.Min, crc.Max));
-                return AutoControlResultEnum.SuccessCode;
+                return AutoControlResultEnum.ResultOK;
             }
             else
             {

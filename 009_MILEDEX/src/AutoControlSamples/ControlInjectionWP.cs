@@ -191,26 +191,26 @@ namespace MILEDEX.AutoControlSamples
 
             if (measurementStatus != SampleStatusCode.measurement_OK)
             {
-                return AutoControlResultEnum.CONTROL_UNKNOWN;
+                return AutoControlResultEnum.FailedCode;
             }
             else
             {
                 if (rc.Max < measuredConc)
                 {
                     LogMaster.AddToLog(LogMaster.Filter_AutoControl, "Auto-control for " + theAnalyte.Code + " HIGH - FAILED, " + measuredConc + " not within limits (" + rc.Min + " - " + rc.Max + ")");
-                    return AutoControlResultEnum.CONTROL_FAILED_HIGH;
+                    return AutoControlResultEnum.ResultTooHigh;
                 }
                 else
                 {
                     if (measuredConc < rc.Min)
                     {
                         LogMaster.AddToLog(LogMaster.Filter_AutoControl, "Auto-control for " + theAnalyte.Code + " LOW - FAILED, " + measuredConc + " not within limits (" + rc.Min + " - " + rc.Max + ")");
-                        return AutoControlResultEnum.CONTROL_FAILED_LOW;
+                        return AutoControlResultEnum.ResultTooLow;
                     }
                     else
                     {
                         LogMaster.AddToLog(LogMaster.Filter_AutoControl, "Auto-control for " + theAnalyte.Code + " was successful, " + measuredConc + " within limits (" + rc.Min + " - " + rc.Max + ")");
-                        return AutoControlResultEnum.CONTROL_SUCCESSFUL;
+                        return AutoControlResultEnum.ResultOK;
                     }
                 }
             }

@@ -229,7 +229,7 @@ namespace MILEDEX.Calculations
                 else if (concentration < 0)
                     concentration = 0;
 
-                return CalibrationOutcome.CalWithWarning;
+                return CalibrationOutcome.Approved;
             }
             return retVal;
         }

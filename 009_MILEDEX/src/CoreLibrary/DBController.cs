@@ -1166,13 +1166,13 @@ namespace MILEDEX.CoreLibrary
             int colDataRed = rdr.GetOrdinal("MDDataReduced");
             if (rdr.IsDBNull(colDataRed))
             {
-                pa.DataReduction = PatientAdmission.DataReductionState.Undone;
+                pa.DataReduction = PatientAdmission.DataReductionState.Off;
             }
             else
             {
                 if (rdr.GetBoolean(colDataRed))
                 {
-                    pa.DataReduction = PatientAdmission.DataReductionState.Done;
+                    pa.DataReduction = PatientAdmission.DataReductionState.On;
                 }
                 else
                 {
@@ -1734,16 +1734,16 @@ namespace MILEDEX.CoreLibrary
             switch ((int)exportProtocol)
             {
                 case 0:
-                    protocolEnum = ViewLibrary.Enumerations.ExportProtocolEnum.i1ht;
+                    protocolEnum = ViewLibrary.Enumerations.ExportProtocolEnum.XML;
                     break;
                 case 1:
-                    protocolEnum = ViewLibrary.Enumerations.ExportProtocolEnum.isht;
+                    protocolEnum = ViewLibrary.Enumerations.ExportProtocolEnum.MILEDEXExt;
                     break;
                 case 2:
-                    protocolEnum = ViewLibrary.Enumerations.ExportProtocolEnum.il7;
+                    protocolEnum = ViewLibrary.Enumerations.ExportProtocolEnum.ASTM;
                     break;
                 default:
-                    protocolEnum = ViewLibrary.Enumerations.ExportProtocolEnum.i1ht;
+                    protocolEnum = ViewLibrary.Enumerations.ExportProtocolEnum.XML;
                     break;
             }
             // The remote client is set only when both host and port are present.
@@ -3921,13 +3921,13 @@ namespace MILEDEX.CoreLibrary
             // Don't like these constants...
             switch (epe)
             {
-                case ViewLibrary.Enumerations.ExportProtocolEnum.i1ht:
+                case ViewLibrary.Enumerations.ExportProtocolEnum.XML:
                     protocolDB = 0;
                     break;
-                case ViewLibrary.Enumerations.ExportProtocolEnum.isht:
+                case ViewLibrary.Enumerations.ExportProtocolEnum.MILEDEXExt:
                     protocolDB = 1;
                     break;
-                case ViewLibrary.Enumerations.ExportProtocolEnum.il7:
+                case ViewLibrary.Enumerations.ExportProtocolEnum.ASTM:
                     protocolDB = 2;
                     break;
                 default:

@@ -305,16 +305,16 @@ namespace MILEDEX.CoreLibrary
             {
                 switch (eProt)
                 {
-                    case ExportProtocolEnum.miledexExt2:
+                    case ExportProtocolEnum.MILEDEXExt:
                         theDataServerTcp = new DataServerMiledexExt(remoteClient, port);
                         break;
 
-                    case ExportProtocolEnum.miledex1ASTM_E1381_02:
+                    case ExportProtocolEnum.ASTM:
                         theDataServerTcp = new DataServerASTM(remoteClient, port);
                         break;
 
                     // Any unrecognised protocol value falls back to the XML client.
-                    case ExportProtocolEnum.miledex1XML:
+                    case ExportProtocolEnum.XML:
                     default:
                         theDataServerTcp = new DataServerXML(remoteClient, port);
                         break;
@@ -349,7 +349,7 @@ namespace MILEDEX.CoreLibrary
             {
                 remoteClient = null;
                 port = 0;
-                eProt = ExportProtocolEnum.miledex1XML;
+                eProt = ExportProtocolEnum.XML;
             }
         }
 

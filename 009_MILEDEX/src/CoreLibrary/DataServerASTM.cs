@@ -33,7 +33,7 @@ namespace MILEDEX.CoreLibrary {
 
 		public override ExportProtocolEnum GetExportProtocol()
 		{
-			return ExportProtocolEnum.miledex1ASTM_E1381_02;
+			return ExportProtocolEnum.ASTM;
 		}
 
 		protected override void DoSendText(string text)

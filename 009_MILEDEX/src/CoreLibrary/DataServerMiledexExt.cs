@@ -16,7 +16,7 @@ namespace MILEDEX.CoreLibrary {
 
 		public override ExportProtocolEnum GetExportProtocol()
 		{
-			return ExportProtocolEnum.miledexExt2;
+			return ExportProtocolEnum.MILEDEXExt;
 		}
 
 		/// <summary>

@@ -357,10 +357,10 @@ namespace MILEDEX.CoreLibrary {
 				switch (autoControlResult)
 				{
 					case AutoControlResultEnum.Inactive:	{					break;}
-					case AutoControlResultEnum.Unknown:		{ xWtr.WriteElementString("AutoControlResult", "Unknown"		);	break;}
-					case AutoControlResultEnum.Passed:		{ xWtr.WriteElementString("AutoControlResult", "OK"			);		break;}
-					case AutoControlResultEnum.Failed_Low:	{ xWtr.WriteElementString("AutoControlResult", "TooLow"		);		break;}
-					case AutoControlResultEnum.Failed_High:	{ xWtr.WriteElementString("AutoControlResult", "TooHigh"		);	break;}
+					case AutoControlResultEnum.FailedCode:		{ xWtr.WriteElementString("AutoControlResult", "Unknown"		);	break;}
+					case AutoControlResultEnum.ResultOK:		{ xWtr.WriteElementString("AutoControlResult", "OK"			);		break;}
+					case AutoControlResultEnum.ResultTooLow:	{ xWtr.WriteElementString("AutoControlResult", "TooLow"		);		break;}
+					case AutoControlResultEnum.ResultTooHigh:	{ xWtr.WriteElementString("AutoControlResult", "TooHigh"		);	break;}
 				}
 				// This switch has no reportable-range cases, so those codes fall to default and
 				// write no Status here.

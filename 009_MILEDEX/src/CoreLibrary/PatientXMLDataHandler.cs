@@ -129,11 +129,11 @@ namespace MILEDEX.CoreLibrary
                     switch (theReader.Value)
                     {
                         case ADMISSION_DATA_HAS_BEEN_REDUCED_CODE_No:
-                            dataReduction = PatientAdmission.DataReductionState.NotReduced;
+                            dataReduction = PatientAdmission.DataReductionState.Off;
                             break;
 
                         case ADMISSION_DATA_HAS_BEEN_REDUCED_CODE_Yes:
-                            dataReduction = PatientAdmission.DataReductionState.Reduced;
+                            dataReduction = PatientAdmission.DataReductionState.On;
                             break;
                     }
 

@@ -72,10 +72,10 @@ namespace MILEDEX.CoreLibrary
                         // leaves dataReduced out of the file.
                         switch(theAdmission.DataReduction)                      // Attribute:  dataReduced
                         {
-                        case PatientAdmission.DataReductionState.ongoing:
+                        case PatientAdmission.DataReductionState.On:
                             theWriter.WriteAttributeString(XML_TAG_Admission_DataHasBeenReduced, "Yes");
                             break;
-                        case PatientAdmission.DataReductionState.nonDataReduction:
+                        case PatientAdmission.DataReductionState.Off:
                             theWriter.WriteAttributeString(XML_TAG_Admission_DataHasBeenReduced, "No");
                             break;
                         }

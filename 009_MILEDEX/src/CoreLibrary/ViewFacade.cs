@@ -301,13 +301,13 @@ namespace MILEDEX.CoreLibrary
 			switch ( theMachine.Hardware )
 			{
 				case ISCUSHardwareVersion.hwvOldISCUS:
-					theHardware.MachineVersion = MachineHardwareEnum.LS16;
+					theHardware.MachineVersion = MachineHardwareEnum.XE50;
 					break;
 				case ISCUSHardwareVersion.hwvFORSCUS:
-					theHardware.MachineVersion = MachineHardwareEnum.HS12;
+					theHardware.MachineVersion = MachineHardwareEnum.FORSCUS;
 					break;
 				case ISCUSHardwareVersion.hwvNewISCUS:
-					theHardware.MachineVersion = MachineHardwareEnum.XZR16;
+					theHardware.MachineVersion = MachineHardwareEnum.NOVA_PLUS;
 					break;
 				default:
 					break;
@@ -396,7 +396,7 @@ namespace MILEDEX.CoreLibrary
                 
 		public void OpenReagentRack()
                 {
-			this.DoMoveRack(MILEDEX.ViewLibrary.Enumerations.RackModule.REAGENT_RACK, 
+			this.DoMoveRack(MILEDEX.ViewLibrary.Enumerations.RackModule.Reagent, 
 				true, null);
                 }
 
@@ -407,7 +407,7 @@ namespace MILEDEX.CoreLibrary
 
                 public void CloseReagentRack(string rackCode)
                 {
-			this.DoMoveRack(MILEDEX.ViewLibrary.Enumerations.RackModule.REAGENT_RACK, 
+			this.DoMoveRack(MILEDEX.ViewLibrary.Enumerations.RackModule.Reagent, 
 				false, rackCode);
                 }
 
@@ -418,7 +418,7 @@ namespace MILEDEX.CoreLibrary
 			foreach (RackHolder rackHolder in theMachine.theRackHolders)
                         {
                                 if (rackHolder.CodeAndShellOrder == 
-					(uint)MILEDEX.ViewLibrary.Enumerations.RackModule.REAGENT_RACK)
+					(uint)MILEDEX.ViewLibrary.Enumerations.RackModule.Reagent)
                                 {
                                         return rackHolder.RackIsPhysicallyPresent(null);
                                 }
@@ -430,14 +430,14 @@ namespace MILEDEX.CoreLibrary
 		public string CurrentReagentSetCode()
 		{
 			return RackManager.GetUniqueInstance().CurrentReagentSetCode(
-					(uint)MILEDEX.ViewLibrary.Enumerations.RackModule.REAGENT_RACK);
+					(uint)MILEDEX.ViewLibrary.Enumerations.RackModule.Reagent);
 		}
 
 		public bool CurrentReagentSet(out DateTime expireDate, out uint typeCode, 
 			out uint individualCode)
 		{
 			return RackManager.GetUniqueInstance().CurrentReagentSet(
-				(uint)MILEDEX.ViewLibrary.Enumerations.RackModule.REAGENT_RACK,
+				(uint)MILEDEX.ViewLibrary.Enumerations.RackModule.Reagent,
 				out expireDate, out typeCode, out individualCode);
 		}
 
@@ -473,7 +473,7 @@ namespace MILEDEX.CoreLibrary
                 {
 			// Only LEAVE aborts running work packages, and it does so before the general manager
 			// switches mode. Other modes leave running work packages alone.
-			if (transportMode == TransportModeEnum.LEAVE) // Aborted normal operation
+			if (transportMode == TransportModeEnum.LoadRack) // Aborted normal operation
 			{
 				this.AbortRunningWorkPackages();
 			}
@@ -896,7 +896,7 @@ namespace MILEDEX.CoreLibrary
 			// not listed throws rather than returning a default.
 			foreach (VialLocation theVL in theMachine.theDataHandler.knownVialLocations)
 				if (theVL.VialNumber == (int)vialNumber)
-					return (theVL.ControlSample ? VialPositionTypeEnum.CONTROL_SAMPLE : VialPositionTypeEnum.NORMAL_SAMPLE);
+					return (theVL.ControlSample ? VialPositionTypeEnum.CONTROL_SAMPLE : VialPositionTypeEnum.PatientVial);
 			throw new ApplicationException(string.Format("Could not find vial number {0}", vialNumber));
 		}
 
@@ -2530,7 +2530,7 @@ namespace MILEDEX.CoreLibrary
 			int xNewValue = (int)((long)x+offset);
 
 			this.theMachine.theProductionManager.SetStepperMotorPosition(
-				new StepperMotorPosition[] { StepperMotorPosition.xVIALCENTER }, 
+				new StepperMotorPosition[] { StepperMotorPosition.ToppedOut_Rack1MoveOut }, 
 				new int[] { xNewValue }
 			);
 		}

@@ -571,7 +571,7 @@ namespace MILEDEX.DeviceProxies
                             AdapterLibrary.Parameters.WASH_EMPTY_PATTERN;
                     }
                     break;
-                case ViewLibrary.Enumerations.SensorEnum.Waste_BOTTLE:
+                case ViewLibrary.Enumerations.SensorEnum.WasteBottlePresent:
                     if (doOverride)
                     {
                         this.BinarySensorToModifyPattern |=
@@ -591,7 +591,7 @@ namespace MILEDEX.DeviceProxies
                             UInt32.MaxValue;
                     }
                     break;
-                case ViewLibrary.Enumerations.SensorEnum.Waste_Full:
+                case ViewLibrary.Enumerations.SensorEnum.WasteFull:
                     if (doOverride)
                     {
                         this.BinarySensorToModifyPattern |=
@@ -611,7 +611,7 @@ namespace MILEDEX.DeviceProxies
                             AdapterLibrary.Parameters.WASTE_FULL_PATTERN;
                     }
                     break;
-                case ViewLibrary.Enumerations.SensorEnum.Wash_Bottle:
+                case ViewLibrary.Enumerations.SensorEnum.WashBottlePresent:
                     if (doOverride)
                     {
                         this.BinarySensorToModifyPattern |=
@@ -648,15 +648,15 @@ namespace MILEDEX.DeviceProxies
                     return ((this.BinarySensorToModifyPattern &
                          AdapterLibrary.Parameters.WASH_EMPTY_PATTERN
                          ) != 0);
-                case ViewLibrary.Enumerations.SensorEnum.Waste_BOTTLE:
+                case ViewLibrary.Enumerations.SensorEnum.WasteBottlePresent:
                     return ((this.BinarySensorToModifyPattern &
                          AdapterLibrary.Parameters.WASTE_BOTTLE_PATTERN
                          ) != 0);
-                case ViewLibrary.Enumerations.SensorEnum.Waste_Full:
+                case ViewLibrary.Enumerations.SensorEnum.WasteFull:
                     return ((this.BinarySensorToModifyPattern &
                          AdapterLibrary.Parameters.WASTE_FULL_PATTERN
                          ) != 0);
-                case ViewLibrary.Enumerations.SensorEnum.Wash_Bottle:
+                case ViewLibrary.Enumerations.SensorEnum.WashBottlePresent:
                     return ((this.BinarySensorToModifyPattern &
                          AdapterLibrary.Parameters.WASH_BOTTLE_PATTERN
                          ) != 0);

@@ -1019,11 +1019,11 @@ namespace MILEDEX.Scheduling
 				double part = aReagent.theReagentComposite[0].RemainingVolume;
 				part /= aReagent.theReagentComposite[0].theReagentCompositeType.Capacity;
 				if (currentCalibration.RemainingInjections <= 0)
-					currentCalibration.RemainingPart = CalibrationStatus.RemainingPartEnum.None;
+					currentCalibration.RemainingPart = CalibrationStatus.RemainingPartEnum.Empty;
 				else if (part < 0.375)
 					currentCalibration.RemainingPart = CalibrationStatus.RemainingPartEnum.Quarter;
 				else if (part < 0.625)
-					currentCalibration.RemainingPart = CalibrationStatus.RemainingPartEnum.Half;
+					currentCalibration.RemainingPart = CalibrationStatus.RemainingPartEnum.Part_1_2;
 				else if (part < 0.875)
 					currentCalibration.RemainingPart = CalibrationStatus.RemainingPartEnum.ThreeQuarters;
 				else
@@ -1038,7 +1038,7 @@ namespace MILEDEX.Scheduling
                 // Suspension takes precedence over a valid calibration when reporting state.
                 if (ShouldStopCalibrating(aReagent))
                 {
-                    currentCalibration.Status = CalibrationStatus.CalibrationState.Calibration_Suspended;
+                    currentCalibration.Status = CalibrationStatus.CalibrationState.Expired;
                     currentCalibration.NextScheduledCalibration = DateTime.MinValue;
                 }
                 else if (CalibrationIsStillValid(aReagent, out calTime))
@@ -1050,9 +1050,9 @@ namespace MILEDEX.Scheduling
                 {
                     Calibration latestCalibration = aReagent.GetLatestCompleteCalibration();
                     if (latestCalibration != null && !latestCalibration.Valid())
-                        currentCalibration.Status = CalibrationStatus.CalibrationState.CalibrationFailed;
+                        currentCalibration.Status = CalibrationStatus.CalibrationState.Failed;
                     else
-                        currentCalibration.Status = CalibrationStatus.CalibrationState.CalibrationMissing;
+                        currentCalibration.Status = CalibrationStatus.CalibrationState.FirstTime;
 
                     currentCalibration.NextScheduledCalibration = DateTime.Now;
                 }

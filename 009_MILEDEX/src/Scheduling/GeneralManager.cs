@@ -267,7 +267,7 @@ namespace MILEDEX.Scheduling
 			lock (_activeWPs)
 			{
 				// Shutdown withdraws every queued transport request so that none runs after it.
-				if (transportMode == TransportModeEnum.tmShutdown)
+				if (transportMode == TransportModeEnum.UnLoadRack)
 				{
 					// withdraw all pending TransportMode requests
 					for (int i = _activeWPs.Count - 1; i >= 0; i--)
@@ -291,7 +291,7 @@ namespace MILEDEX.Scheduling
                 {
                     lastTransportModeWP.Continue();
                 }
-                if (transportMode == TransportModeEnum.tmShutdown)
+                if (transportMode == TransportModeEnum.UnLoadRack)
                 {
                     lastTransportModeWP = null;
                 }
@@ -425,7 +425,7 @@ namespace MILEDEX.Scheduling
             }
             else if (aWorkPackage is MILEDEX.WorkPackages.TransportModeWP)
             {
-                if ((aWorkPackage as MILEDEX.WorkPackages.TransportModeWP).TransportMode == TransportModeEnum.tmMeasuring)
+                if ((aWorkPackage as MILEDEX.WorkPackages.TransportModeWP).TransportMode == TransportModeEnum.UnLoadRack)
                 {
                     theMachine.UpdateTotalUptime(true);
                 }

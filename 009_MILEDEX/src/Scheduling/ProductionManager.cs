@@ -539,13 +539,13 @@ namespace MILEDEX.Scheduling
 
                         if ((aWorkPackage as LoadPositionOffsetsAdjustmentWP).AdjustingReagent)
                         {
-                            smpar1.theMotorPosition = StepperMotorPosition.reagentAnalysis;
-                            smpar2.theMotorPosition = StepperMotorPosition.reagentMix;
+                            smpar1.theMotorPosition = StepperMotorPosition.hatchOpenPos_reagent;
+                            smpar2.theMotorPosition = StepperMotorPosition.reaLoadPos;
                         }
                         else
                         {
-                            smpar1.theMotorPosition = StepperMotorPosition.hatch;
-                            smpar2.theMotorPosition = StepperMotorPosition.rea;
+                            smpar1.theMotorPosition = StepperMotorPosition.hatchOpenPos_vial;
+                            smpar2.theMotorPosition = StepperMotorPosition.vialLoadPos;
                         }
                         smpar1.Offset = (aWorkPackage as LoadPositionOffsetsAdjustmentWP).MeasuredOffset_Hatch;
                         smpar2.Offset = (aWorkPackage as LoadPositionOffsetsAdjustmentWP).MeasuredOffset_Rea;
@@ -562,7 +562,7 @@ namespace MILEDEX.Scheduling
                         // tested before the rack position enum is read.
                         if (aWorkPackage is HatchOffsetAdjustmentWP)
                         {
-                            smpar.theMotorPosition = StepperMotorPosition.hatchOffset;
+                            smpar.theMotorPosition = StepperMotorPosition.Hatch;
                         }
                         else
                         {
@@ -571,20 +571,20 @@ namespace MILEDEX.Scheduling
                                 case RackPosition_enum.analysis_position:
                                     if (aWorkPackage is VialOffsetAdjustmentWP)
                                     {
-                                        smpar.theMotorPosition = StepperMotorPosition.vialOffset;
+                                        smpar.theMotorPosition = StepperMotorPosition.ToppedOut_Rack1MoveOut;
                                     }
                                     else
                                     {
-                                        smpar.theMotorPosition = StepperMotorPosition.reagentAnalysisOffset;
+                                        smpar.theMotorPosition = StepperMotorPosition.Reagent;
                                     }
                                     break;
                                 case RackPosition_enum.mix_position:
-                                    smpar.theMotorPosition = StepperMotorPosition.reagentBackOffset;
+                                    smpar.theMotorPosition = StepperMotorPosition.Mixing;
                                     break;
                                 // A rack position outside these cases leaves theMotorPosition at
                                 // its default.
                                 case RackPosition_enum.lock_position:
-                                    smpar.theMotorPosition = StepperMotorPosition.vialLockOffset;
+                                    smpar.theMotorPosition = StepperMotorPosition.VialLock;
                                     break;
                             }
                         }
@@ -903,17 +903,17 @@ namespace MILEDEX.Scheduling
 
                 switch (mode)
                 {
-                    case XZOffsetAdjustMode.mode_reagent1:
+                    case XZOffsetAdjustMode.Reagent:
                         // Each package gets a clone of the stored position rather than the shared
                         // object. SetReagent1Pos and SetWashbinPos change the stored positions.
                         aWP.AdjustmentPos = XZOffsetAdjustmentPosition_Glucose.ShallowClone(false) as SensorPosition;
                         break;
 
-                    case XZOffsetAdjustMode.mode_cannula:
+                    case XZOffsetAdjustMode.IscusX:
                         aWP.AdjustmentPos = XZOffsetAdjustmentPosition.ShallowClone(false) as SensorPosition;
                         break;
 
-                    case XZOffsetAdjustMode.mode_wasbin:
+                    case XZOffsetAdjustMode.Wash:
                         aWP.AdjustmentPos = XZOffsetAdjustmentPosition_WashBin.ShallowClone(false) as SensorPosition;
                         break;
                     // An unlisted mode leaves AdjustmentPos unset.
@@ -1066,7 +1066,7 @@ namespace MILEDEX.Scheduling
 
         internal void TestVialLockPosition()
         {
-            TestRackHolderPositionWP wp = new TestRackHolderPositionWP(RackModule.Vial, RackPosition_enum.lock_position);
+            TestRackHolderPositionWP wp = new TestRackHolderPositionWP(RackModule.SAMPLE_RACK, RackPosition_enum.lock_position);
             DoRequestWork(wp);
         }
 

@@ -128,7 +128,7 @@ namespace MILEDEX.WorkPackages
         Int32 newValue = theNewValues[index];
         switch (aMotorPos)
         {
-          case StepperMotorPosition.ReagentAnalysis:
+          case StepperMotorPosition.Reagent:
             {
               UpdateAllKnownPoints("ReagentAnalysis", MotorPosToUpdate_enum.rea, newValue);
               UpdateAllKnownPoints("Reagent 1", MotorPosToUpdate_enum.rea, newValue);
@@ -155,19 +155,19 @@ namespace MILEDEX.WorkPackages
             }
             break;
 
-          case StepperMotorPosition.ReagentLoad:
+          case StepperMotorPosition.reaLoadPos:
             {
               UpdateAllKnownPoints("ReagentLoad", MotorPosToUpdate_enum.rea, newValue);
             }
             break;
 
-          case StepperMotorPosition.ReagentMix:
+          case StepperMotorPosition.Mixing:
             {
               UpdateAllKnownPoints("ReagentMix", MotorPosToUpdate_enum.rea, newValue);
             }
             break;
 
-          case StepperMotorPosition.VialAnalysis:
+          case StepperMotorPosition.ToppedOut_Rack1MoveOut:
             {
               // ISCUS_II uses the FORSCUS vial set plus Normal and the XZ offset position. Other
               // hardware uses the three vials and the control.
@@ -204,7 +204,7 @@ namespace MILEDEX.WorkPackages
             }
             break;
 
-          case StepperMotorPosition.VialLoad:
+          case StepperMotorPosition.vialLoadPos:
             {
               UpdateAllKnownPoints("VialLoad", MotorPosToUpdate_enum.rea, newValue);
             }
@@ -257,14 +257,14 @@ namespace MILEDEX.WorkPackages
             }
             break;
 
-          case StepperMotorPosition.CannulaChange:
+          case StepperMotorPosition.hatchOpenPos_reagent:
             {
               UpdateAllKnownPoints("ReagentLoad", MotorPosToUpdate_enum.hatch, newValue);
               UpdateAllKnownPoints("CannulaChange", MotorPosToUpdate_enum.hatch, newValue);
             }
             break;
 
-          case StepperMotorPosition.VialLoadHatch:
+          case StepperMotorPosition.hatchOpenPos_vial:
             {
               UpdateAllKnownPoints("VialLoad", MotorPosToUpdate_enum.hatch, newValue);
             }

@@ -47,7 +47,7 @@ namespace MILEDEX.WorkPackages
         if (isInErrorState)
         {
           ViewFacade viewer = ViewFacade.GetUniqueInstance();
-          viewer.DispatchRunInformation(new FluidResetRI(FluidRI.Fluid.cntWash));
+          viewer.DispatchRunInformation(new FluidResetRI(FluidRI.Fluid.Wash));
           isInErrorState = false;
         }
       }

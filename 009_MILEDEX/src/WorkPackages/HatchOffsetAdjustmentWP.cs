@@ -39,7 +39,7 @@ namespace MILEDEX.WorkPackages
 
             StepperMotorPositionReadyToAdjustRI ri = new StepperMotorPositionReadyToAdjustRI();
             // The view is told the hatch is opened so the operator can adjust it.
-            ri.theMotorPosition = StepperMotorPosition.HatchOpended;
+            ri.theMotorPosition = StepperMotorPosition.Hatch;
             ViewFacade.GetUniqueInstance().DispatchRunInformation(ri);
          
             while (!_aborted)

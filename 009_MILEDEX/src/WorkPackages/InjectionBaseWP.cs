@@ -426,7 +426,7 @@ namespace MILEDEX.WorkPackages
                 {
                     Machine.GetUniqueInstance().theCellTemperatureManager.Suspend();
                     SimpleStatusRI info = new SimpleStatusRI();
-                    info.Status = SimpleStatusRI.StatusString.assayIsRunningWindowInfo;
+                    info.Status = SimpleStatusRI.StatusString.StatusXXXADW_Conversion;
                     ViewFacade.GetUniqueInstance().DispatchRunInformation(info);
 
                     MeasurementDevice.Detector detector = Machine.GetUniqueInstance().measurementDevice.theDetector;

@@ -62,7 +62,7 @@ namespace MILEDEX.WorkPackages
 			MeasuredOffset_Rea   = 0;
 			theCannula.ReleaseXZ();
 			RunInformation.StepperMotorPositionReadyToAdjustRI stepperPositionAdjust = new RunInformation.StepperMotorPositionReadyToAdjustRI();
-			stepperPositionAdjust.theMotorPosition = ViewLibrary.Enumerations.StepperMotorPosition.LoadedPosition;
+			stepperPositionAdjust.theMotorPosition = AdjustingReagent ? ViewLibrary.Enumerations.StepperMotorPosition.reaLoadPos : ViewLibrary.Enumerations.StepperMotorPosition.vialLoadPos;
 			ViewFacade.GetUniqueInstance().DispatchRunInformation(stepperPositionAdjust);
 			// Polls every 100 ms until Abort is called, applying the queued steps.
 			while(!_aborted)

@@ -36,9 +36,9 @@ namespace MILEDEX.WorkPackages
 			
 			StepperMotorPositionReadyToAdjustRI r = new StepperMotorPositionReadyToAdjustRI();
 			if(this.theRackPositionEnum == Common.RackPosition_enum.mix_position)
-				r.theMotorPosition = StepperMotorPosition.P2;
+				r.theMotorPosition = StepperMotorPosition.Mixing;
 			else if(this.theRackPositionEnum == Common.RackPosition_enum.analysis_position)
-				r.theMotorPosition = StepperMotorPosition.P1;
+				r.theMotorPosition = StepperMotorPosition.Reagent;
 			CoreLibrary.ViewFacade.GetUniqueInstance().DispatchRunInformation(r);
 			
 			// Polls every 100 ms until aborted, then homes the cannula and parks it at the

@@ -175,7 +175,7 @@ namespace MILEDEX.WorkPackages
 						theCannula.GotoNormalPosition();
 						theCannula.GotoPosition(theCannula.theShutdownLockPosition);
 						break;
-					case TransportModeEnum.Service :
+					case TransportModeEnum.eTransportMovePositionerRight :
                         theCannula.GotoPosition(theMachineShell.NormalPosition);
 						theCannula.GotoNormalPosition();
                         theMachineShell.SetIsEjected(false);

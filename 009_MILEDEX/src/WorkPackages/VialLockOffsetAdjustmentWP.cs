@@ -61,7 +61,7 @@ namespace MILEDEX.WorkPackages
             }
             else if (theRackPositionEnum == RackPosition_enum.lock_position)
             {
-                ri.theMotorPosition = StepperMotorPosition.ToppedOut_Rack3MoveIn;
+                ri.theMotorPosition = StepperMotorPosition.VialLock;
             }
             ViewFacade.GetUniqueInstance().DispatchRunInformation(ri);
 
