@@ -5,8 +5,8 @@ using System.Windows.Forms;
 namespace MILEDEX.WinCEControls
 {
     /// <summary>
-    /// Vial slot of the vial dialog: a VialStatus whose caption is its Text, that is grayed when
-    /// Dimmed and that raises MyClick on a tap only while the vial is available to the patient.
+    /// Vial slot of the vial dialog (also the vial type choice of the parameters): a VialStatus
+    /// whose caption is its Text, grayed when Dimmed; a tap raises MyClick unless it is Dimmed.
     /// </summary>
     public class VialIndicator : VialStatus
     {
@@ -17,10 +17,13 @@ namespace MILEDEX.WinCEControls
         private ImageList _imageList;
 
         /// <summary>
-        /// Raised on a tap of an available vial.
+        /// Raised on a tap of a vial that is not Dimmed.
         /// </summary>
         public event EventHandler MyClick;
 
+        /// <summary>
+        /// Whether the vial may be given to the patient of the dialog.
+        /// </summary>
         public bool IsAvailable
         {
             get { return _isAvailable; }
@@ -71,7 +74,7 @@ namespace MILEDEX.WinCEControls
         protected override void OnClick(EventArgs e)
         {
             base.OnClick(e);
-            if (_isAvailable && MyClick != null)
+            if (!_dimmed && MyClick != null)
                 MyClick(this, e);
         }
 
