@@ -151,22 +151,22 @@ namespace IscusAdapter
 			theGetMotorPositionCommand.motor = aMotor;
 			switch (aMotor)
 			{
-				case Motors.XMotor:
+				case Motors.DirectionXMotor:
 					theGetMotorPositionCommand.errorcode = IscusAPI.GetXStepMotor(ref theGetMotorPositionCommand.Encoder, ref theGetMotorPositionCommand.Position);
 					break;
-				case Motors.ZMotor:
+				case Motors.DirectionZMotor:
 					theGetMotorPositionCommand.errorcode = IscusAPI.GetZStepMotor(ref theGetMotorPositionCommand.Encoder, ref theGetMotorPositionCommand.Position);
 					break;
-				case Motors.ReagentMotor:
+				case Motors.ReagentHolderMotor:
 					theGetMotorPositionCommand.errorcode = IscusAPI.GetReagentStepMotor(ref theGetMotorPositionCommand.Encoder, ref theGetMotorPositionCommand.Position);
 					break;
-				case Motors.SampleMotor:
+				case Motors.VialHolderMotor:
 					theGetMotorPositionCommand.errorcode = IscusAPI.GetVialStepMotor(ref theGetMotorPositionCommand.Encoder, ref theGetMotorPositionCommand.Position);
 					break;
-				case Motors.SyringeMotor:
+				case Motors.PipettingSyringeMotor:
 					theGetMotorPositionCommand.errorcode = IscusAPI.GetSyrStepMotor(ref theGetMotorPositionCommand.Encoder, ref theGetMotorPositionCommand.Position);
 					break;
-				case Motors.WashMotor:
+				case Motors.WashSyringeMotor:
 					theGetMotorPositionCommand.errorcode = IscusAPI.GetWashStepMotor(ref theGetMotorPositionCommand.Encoder, ref theGetMotorPositionCommand.Position);
 					break;
 			}
@@ -297,8 +297,8 @@ namespace IscusAdapter
 					GoToHomeCannulaCommand g = aCommand as GoToHomeCannulaCommand;
 					switch (g.direction)
 					{
-						case MovementDirection.x_axis:
-							aGetMotorPositionCommand = AskForStatus(Motors.XMotor);
+						case MovementDirection.DirectionX:
+							aGetMotorPositionCommand = AskForStatus(Motors.DirectionXMotor);
 							// The cached position is compared with the motor before each move. A
 							// mismatch means steps were lost or gained since the last command; it
 							// is logged under filter bit 524288. The signed difference goes to the
@@ -317,13 +317,13 @@ namespace IscusAdapter
 							this.XPosition = aGetMotorPositionCommand.Position;
 							this.XEncoder = aGetMotorPositionCommand.Encoder;
 							g.errorcode = IscusAPI.GoToHomeX(g.Speed, g.Ramp, IscusAPI.stepsize);
-							aGetMotorPositionCommand = AskForStatus(Motors.XMotor);
+							aGetMotorPositionCommand = AskForStatus(Motors.DirectionXMotor);
 							this.XPosition = aGetMotorPositionCommand.Position;
 							this.XEncoder = aGetMotorPositionCommand.Encoder;
 							g.MethodNo = 1;
 							break;
-						case MovementDirection.y_axis:
-							aGetMotorPositionCommand = AskForStatus(Motors.ZMotor);
+						case MovementDirection.DirectionZ:
+							aGetMotorPositionCommand = AskForStatus(Motors.DirectionZMotor);
 							if (this.ZPosition != aGetMotorPositionCommand.Position)
 							{
 								LogMaster.AddToLog(524288UL, String.Format("Z-position error: ZPos = {0}, Pos = {1}", this.ZPosition, aGetMotorPositionCommand.Position));
@@ -337,11 +337,11 @@ namespace IscusAdapter
 							this.ZEncoder = aGetMotorPositionCommand.Encoder;
 							g.errorcode = IscusAPI.GoToHomeZ(g.Speed, g.Ramp, IscusAPI.stepsize);
 							g.MethodNo = 2;
-							aGetMotorPositionCommand = AskForStatus(Motors.ZMotor);
+							aGetMotorPositionCommand = AskForStatus(Motors.DirectionZMotor);
 							this.ZPosition = aGetMotorPositionCommand.Position;
 							this.ZEncoder = aGetMotorPositionCommand.Encoder;
 							break;
-						case MovementDirection.reagent_rack:
+						case MovementDirection.DirectionReaMotor:
 							MoveRackCommand aMoveRackCommand = new MoveRackCommand();
 							aMoveRackCommand.Speed = g.Speed;
 							aMoveRackCommand.Ramp = g.Ramp;
@@ -349,7 +349,7 @@ namespace IscusAdapter
 							g.errorcode = aMoveRackCommand.errorcode;
 							g.MethodNo = aMoveRackCommand.MethodNo;
 							break;
-						case MovementDirection.vial_rack:
+						case MovementDirection.DirectionHatchMotor:
 							MoveRackCommand vaMoveRackCommand = new MoveRackCommand();
 							vaMoveRackCommand.Speed = g.Speed;
 							vaMoveRackCommand.Ramp = g.Ramp;
@@ -369,8 +369,8 @@ namespace IscusAdapter
 					GoToHomeSyringeCommand g = aCommand as GoToHomeSyringeCommand;
 					switch (g.theSyringeMotor)
 					{
-						case SyringeMotor.syringe:
-							aGetMotorPositionCommand = AskForStatus(Motors.SyringeMotor);
+						case SyringeMotor.pipettingSyringe:
+							aGetMotorPositionCommand = AskForStatus(Motors.PipettingSyringeMotor);
 							if (this.SyrPosition != aGetMotorPositionCommand.Position)
 							{
 								LogMaster.AddToLog(524288UL, String.Format("Syr-position error: SyrPos = {0}, Pos = {1}", this.SyrPosition, aGetMotorPositionCommand.Position));
@@ -379,12 +379,12 @@ namespace IscusAdapter
 							this.SyrEncoder = aGetMotorPositionCommand.Encoder;
 							g.errorcode = IscusAPI.GoToHomeSyr(g.Speed, g.Ramp, IscusAPI.stepsize);
 							g.MethodNo = 3;
-							aGetMotorPositionCommand = AskForStatus(Motors.SyringeMotor);
+							aGetMotorPositionCommand = AskForStatus(Motors.PipettingSyringeMotor);
 							this.SyrPosition = aGetMotorPositionCommand.Position;
 							this.SyrEncoder = aGetMotorPositionCommand.Encoder;
 							break;
-						case SyringeMotor.wash:
-							aGetMotorPositionCommand = AskForStatus(Motors.WashMotor);
+						case SyringeMotor.washSyringe:
+							aGetMotorPositionCommand = AskForStatus(Motors.WashSyringeMotor);
 							if (this.WashPosition != aGetMotorPositionCommand.Position)
 							{
 								LogMaster.AddToLog(524288UL, String.Format("Wash-position error: WashPos = {0}, Pos = {1}", this.WashPosition, aGetMotorPositionCommand.Position));
@@ -393,7 +393,7 @@ namespace IscusAdapter
 							this.WashEncoder = aGetMotorPositionCommand.Encoder;
 							g.errorcode = IscusAPI.GoToHomeWash(g.Speed, g.Ramp, IscusAPI.stepsize);
 							g.MethodNo = 11;
-							aGetMotorPositionCommand = AskForStatus(Motors.WashMotor);
+							aGetMotorPositionCommand = AskForStatus(Motors.WashSyringeMotor);
 							this.WashPosition = aGetMotorPositionCommand.Position;
 							this.WashEncoder = aGetMotorPositionCommand.Encoder;
 							break;
@@ -408,12 +408,12 @@ namespace IscusAdapter
 					uint BackEncoder = 0, currentPosition = 0;
 					switch (g.direction)
 					{
-						case MovementDirection.x_axis:
+						case MovementDirection.DirectionX:
 							// This copy is taken before the backlash retry can overwrite
 							// g.Distance, so the end check still compares against the full
 							// requested move.
 							int requestedMovement = g.Distance;
-							aGetMotorPositionCommand = AskForStatus(Motors.XMotor);
+							aGetMotorPositionCommand = AskForStatus(Motors.DirectionXMotor);
 							if (this.XPosition != aGetMotorPositionCommand.Position)
 							{
 								LogMaster.AddToLog(524288UL, String.Format("X-position error: XPos = {0}, Pos = {1}", this.XPosition, aGetMotorPositionCommand.Position));
@@ -450,7 +450,7 @@ namespace IscusAdapter
 								}
 							}
 							g.MethodNo = 4;
-							aGetMotorPositionCommand = AskForStatus(Motors.XMotor);
+							aGetMotorPositionCommand = AskForStatus(Motors.DirectionXMotor);
 							// A move reported as successful still fails with 1001 if the end
 							// position is not start plus the requested steps. The check is skipped
 							// when the move already returned an error.
@@ -462,8 +462,8 @@ namespace IscusAdapter
 							this.XPosition = aGetMotorPositionCommand.Position;
 							this.XEncoder = aGetMotorPositionCommand.Encoder;
 							break;
-						case MovementDirection.y_axis:
-							aGetMotorPositionCommand = AskForStatus(Motors.ZMotor);
+						case MovementDirection.DirectionZ:
+							aGetMotorPositionCommand = AskForStatus(Motors.DirectionZMotor);
 							if (this.ZPosition != aGetMotorPositionCommand.Position)
 							{
 								LogMaster.AddToLog(524288UL, String.Format("Z-position error: ZPos = {0}, Pos = {1}", this.ZPosition, aGetMotorPositionCommand.Position));
@@ -475,7 +475,7 @@ namespace IscusAdapter
 							else
 								g.errorcode = IscusAPI.MoveRelativeZ((uint)(-g.Distance), g.Speed, g.Ramp, false, IscusAPI.stepsize);
 							g.MethodNo = 5;
-							aGetMotorPositionCommand = AskForStatus(Motors.ZMotor);
+							aGetMotorPositionCommand = AskForStatus(Motors.DirectionZMotor);
 							if (g.errorcode == 0 && ZPosition + g.Distance != aGetMotorPositionCommand.Position)
 							{
 								g.errorcode = 1001;
@@ -486,8 +486,8 @@ namespace IscusAdapter
 							break;
 
 
-						case MovementDirection.reagent_rack:
-							aGetMotorPositionCommand = AskForStatus(Motors.ReagentMotor);
+						case MovementDirection.DirectionReaMotor:
+							aGetMotorPositionCommand = AskForStatus(Motors.ReagentHolderMotor);
 							if (this.ReagentRackHolderPosition != aGetMotorPositionCommand.Position)
 							{
 								LogMaster.AddToLog(524288UL, String.Format("Reagent motor position error: ZPos = {0}, Pos = {1}", this.ReagentRackHolderPosition, aGetMotorPositionCommand.Position));
@@ -546,7 +546,7 @@ namespace IscusAdapter
 								default:
 									return;
 							}
-							aGetMotorPositionCommand = AskForStatus(Motors.ReagentMotor);
+							aGetMotorPositionCommand = AskForStatus(Motors.ReagentHolderMotor);
 							// After the move, a code other than 0 or 2 becomes a 2000-series code
 							// when the rack is off target. Code 2 is cleared if the rack ended
 							// exactly on target. Example: error 2 with a wrong end position is
@@ -574,8 +574,8 @@ namespace IscusAdapter
 							this.ReagentRackHolderPosition = aGetMotorPositionCommand.Position;
 							this.ReagentRackHolderEncoder = aGetMotorPositionCommand.Encoder;
 							break;
-						case MovementDirection.vial_rack:
-							aGetMotorPositionCommand = AskForStatus(Motors.SampleMotor);
+						case MovementDirection.DirectionHatchMotor:
+							aGetMotorPositionCommand = AskForStatus(Motors.VialHolderMotor);
 							if (this.VialRackHolderPosition != aGetMotorPositionCommand.Position)
 							{
 								LogMaster.AddToLog(524288UL, String.Format("Hatch motor position error: ZPos = {0}, Pos = {1}", this.VialRackHolderPosition, aGetMotorPositionCommand.Position));
@@ -617,7 +617,7 @@ namespace IscusAdapter
 								case 1:
 									break;
 							}
-							aGetMotorPositionCommand = AskForStatus(Motors.SampleMotor);
+							aGetMotorPositionCommand = AskForStatus(Motors.VialHolderMotor);
 							if (g.errorcode == 0 && VialRackHolderPosition + g.Distance != aGetMotorPositionCommand.Position)
 							{
 								g.errorcode = 1001;
@@ -643,8 +643,8 @@ namespace IscusAdapter
 					AspirateCommand g = aCommand as AspirateCommand;
 					switch (g.theSyringeMotor)
 					{
-						case SyringeMotor.syringe:
-							aGetMotorPositionCommand = AskForStatus(Motors.SyringeMotor);
+						case SyringeMotor.pipettingSyringe:
+							aGetMotorPositionCommand = AskForStatus(Motors.PipettingSyringeMotor);
 							if (this.SyrPosition != aGetMotorPositionCommand.Position)
 							{
 								LogMaster.AddToLog(524288UL, String.Format("Syr-position error: SyrPos = {0}, Pos = {1}", this.SyrPosition, aGetMotorPositionCommand.Position));
@@ -653,7 +653,7 @@ namespace IscusAdapter
 							this.SyrEncoder = aGetMotorPositionCommand.Encoder;
 							g.errorcode = IscusAPI.MoveRelativeSyr(g.Steps, g.Speed, g.Ramp, true, IscusAPI.stepsize);
 							g.MethodNo = 6;
-							aGetMotorPositionCommand = AskForStatus(Motors.SyringeMotor);
+							aGetMotorPositionCommand = AskForStatus(Motors.PipettingSyringeMotor);
 							// Aspirating moves the syringe forward, so the expected end position
 							// is the start plus Steps. A mismatch on an otherwise successful move
 							// becomes 1001.
@@ -666,8 +666,8 @@ namespace IscusAdapter
 							this.SyrEncoder = aGetMotorPositionCommand.Encoder;
 							break;
 
-						case SyringeMotor.wash:
-							aGetMotorPositionCommand = AskForStatus(Motors.WashMotor);
+						case SyringeMotor.washSyringe:
+							aGetMotorPositionCommand = AskForStatus(Motors.WashSyringeMotor);
 							if (this.WashPosition != aGetMotorPositionCommand.Position)
 							{
 								LogMaster.AddToLog(524288UL, String.Format("Wash-position error: WashPos = {0}, Pos = {1}", this.WashPosition, aGetMotorPositionCommand.Position));
@@ -676,7 +676,7 @@ namespace IscusAdapter
 							this.WashEncoder = aGetMotorPositionCommand.Encoder;
 							g.errorcode = IscusAPI.MoveRelativeWashPump(g.Steps, g.Speed, g.Ramp, true, IscusAPI.stepsize);
 							g.MethodNo = 10;
-							aGetMotorPositionCommand = AskForStatus(Motors.WashMotor);
+							aGetMotorPositionCommand = AskForStatus(Motors.WashSyringeMotor);
 							if (g.errorcode == 0 && (long)(this.WashPosition + g.Steps) != aGetMotorPositionCommand.Position)
 							{
 								g.errorcode = 1001;
@@ -701,8 +701,8 @@ namespace IscusAdapter
 					DispenseCommand g = aCommand as DispenseCommand;
 					switch (g.theSyringeMotor)
 					{
-						case SyringeMotor.syringe:
-							aGetMotorPositionCommand = AskForStatus(Motors.SyringeMotor);
+						case SyringeMotor.pipettingSyringe:
+							aGetMotorPositionCommand = AskForStatus(Motors.PipettingSyringeMotor);
 							if (this.SyrPosition != aGetMotorPositionCommand.Position)
 							{
 								LogMaster.AddToLog(524288UL, String.Format("Syr-position error: SyrPos = {0}, Pos = {1}", this.SyrPosition, aGetMotorPositionCommand.Position));
@@ -711,7 +711,7 @@ namespace IscusAdapter
 							this.SyrEncoder = aGetMotorPositionCommand.Encoder;
 							g.errorcode = IscusAPI.MoveRelativeSyr(g.Steps, g.Speed, g.Ramp, false, IscusAPI.stepsize);
 							g.MethodNo = 6;
-							aGetMotorPositionCommand = AskForStatus(Motors.SyringeMotor);
+							aGetMotorPositionCommand = AskForStatus(Motors.PipettingSyringeMotor);
 							// Dispensing moves backwards, so the expected end position is the
 							// start minus Steps.
 							if (g.errorcode == 0 && (SyrPosition - g.Steps) != aGetMotorPositionCommand.Position)
@@ -723,8 +723,8 @@ namespace IscusAdapter
 							this.SyrEncoder = aGetMotorPositionCommand.Encoder;
 							break;
 
-						case SyringeMotor.wash:
-							aGetMotorPositionCommand = AskForStatus(Motors.WashMotor);
+						case SyringeMotor.washSyringe:
+							aGetMotorPositionCommand = AskForStatus(Motors.WashSyringeMotor);
 							if (this.WashPosition != aGetMotorPositionCommand.Position)
 							{
 								LogMaster.AddToLog(524288UL, String.Format("Wash-position error: WashPos = {0}, Pos = {1}", this.WashPosition, aGetMotorPositionCommand.Position));
@@ -733,7 +733,7 @@ namespace IscusAdapter
 							this.WashEncoder = aGetMotorPositionCommand.Encoder;
 							g.errorcode = IscusAPI.MoveRelativeWashPump(g.Steps, g.Speed, g.Ramp, false, IscusAPI.stepsize);
 							g.MethodNo = 10;
-							aGetMotorPositionCommand = AskForStatus(Motors.WashMotor);
+							aGetMotorPositionCommand = AskForStatus(Motors.WashSyringeMotor);
 							if (g.errorcode == 0 && (WashPosition - g.Steps) != aGetMotorPositionCommand.Position)
 							{
 								g.errorcode = 1001;
@@ -749,7 +749,7 @@ namespace IscusAdapter
 			{
 				lock (OnlyOneStepperMotorAtTheTimeConstraint)
 				{
-					aGetMotorPositionCommand = AskForStatus(Motors.ZMotor);
+					aGetMotorPositionCommand = AskForStatus(Motors.DirectionZMotor);
 					if (this.ZPosition != aGetMotorPositionCommand.Position)
 					{
 						LogMaster.AddToLog(524288UL, String.Format("Z-position error: ZPos = {0}, Pos = {1}", this.ZPosition, aGetMotorPositionCommand.Position));
@@ -766,7 +766,7 @@ namespace IscusAdapter
 					// checked afterwards. Only the cache is refreshed.
 					g.errorcode = IscusAPI.MoveZRelativeCannula(g.Speed, g.Ramp, IscusAPI.stepsize);
 					g.MethodNo = 7;
-					aGetMotorPositionCommand = AskForStatus(Motors.ZMotor);
+					aGetMotorPositionCommand = AskForStatus(Motors.DirectionZMotor);
 					this.ZPosition = aGetMotorPositionCommand.Position;
 					this.ZEncoder = aGetMotorPositionCommand.Encoder;
 				}
@@ -785,8 +785,8 @@ namespace IscusAdapter
 							g.MethodNo = 8;//move reagent rack
 							switch (g.theRackPosition)
 							{
-								case RackPosition_enum.oversampling:
-								case RackPosition_enum.dry_analysis:
+								case RackPosition_enum.analysis_position:
+								case RackPosition_enum.lock_position:
 									if (this.RackStepperMotor)
 									{
 										g.errorcode = IscusAPI.GetReagentStepMotor(ref FalseCount, ref MotorPos);
@@ -869,7 +869,7 @@ namespace IscusAdapter
 										g.errorcode = IscusAPI.MoveReagentRack(1, g.Speed, rackCoverPattern);
 									}
 									break;
-								case RackPosition_enum.rack_in:
+								case RackPosition_enum.load_position:
 									if (this.RackStepperMotor)
 									{
 										g.errorcode = IscusAPI.GetReagentStepMotor(ref FalseCount, ref MotorPos);
@@ -937,7 +937,7 @@ namespace IscusAdapter
 										g.errorcode = IscusAPI.MoveReagentRack(2, g.Speed, rackCoverPattern);
 									}
 									break;
-								case RackPosition_enum.mixer_position: // mixer position
+								case RackPosition_enum.mix_position: // mixer position
 									if (this.RackStepperMotor)
 									{
 										g.errorcode = IscusAPI.GetReagentStepMotor(ref FalseCount, ref MotorPos);
@@ -1039,14 +1039,14 @@ namespace IscusAdapter
 							g.MethodNo = 9; //move vial rack
 							switch (g.theRackPosition)
 							{
-								case RackPosition_enum.dry_analysis:
-								case RackPosition_enum.oversampling:
+								case RackPosition_enum.lock_position:
+								case RackPosition_enum.analysis_position:
 									if (this.RackStepperMotor)
 									{
 										uint vialAnalysis;
-										// For the vial rack, dry analysis targets the lock
-										// position and oversampling targets the analysis position.
-										if (g.theRackPosition == RackPosition_enum.dry_analysis)
+										// For the vial rack, the lock and analysis positions
+										// have targets of their own.
+										if (g.theRackPosition == RackPosition_enum.lock_position)
 											vialAnalysis = IscusAPI.vialLockPosition;
 										else
 											vialAnalysis = IscusAPI.vialAnalysisPosition;
@@ -1153,7 +1153,7 @@ namespace IscusAdapter
 										g.errorcode = IscusAPI.MoveVialRack(1, g.Speed, ref g.ChangeNotificationPattern, rackCoverPattern);
 									}
 									break;
-								case RackPosition_enum.rack_in:
+								case RackPosition_enum.load_position:
 									if (this.RackStepperMotor)
 									{
 										g.errorcode = IscusAPI.GetVialStepMotor(ref FalseCount, ref MotorPos);
@@ -1235,31 +1235,31 @@ namespace IscusAdapter
 				ConfigMeasureCommand g = aCommand as ConfigMeasureCommand;
 				switch (g.aMeasurementSource)
 				{
-					case MeasurementSource.photo_signal:
+					case MeasurementSource.detector_signal_sensor:
 						g.errorcode = IscusAPI.ConfigDetecSig(g.TimeSlot);
 						g.MethodNo = 14;
 						break;
-					case MeasurementSource.temperature:
+					case MeasurementSource.detector_temperature_sensor:
 						g.errorcode = IscusAPI.ConfigDetecTemp(200);
 						g.MethodNo = 15;
 						break;
-					case MeasurementSource.volt_05:
+					case MeasurementSource.voltage_reference:
 						g.errorcode = IscusAPI.ConfigRefVoltage(200);
 						g.MethodNo = 16;
 						break;
-					case MeasurementSource.volt_25:
+					case MeasurementSource.voltage_5:
 						g.errorcode = IscusAPI.Config5V(200);
 						g.MethodNo = 17;
 						break;
-					case MeasurementSource.volt_50:
+					case MeasurementSource.voltage_24:
 						g.errorcode = IscusAPI.Config24V(200);
 						g.MethodNo = 18;
 						break;
-					case MeasurementSource.volt_75:
+					case MeasurementSource.voltage_0:
 						g.errorcode = IscusAPI.Config0V(200);
 						g.MethodNo = 19;
 						break;
-                    case MeasurementSource.volt_100:
+                    case MeasurementSource.chassis_temperature_sensor:
 						g.errorcode = IscusAPI.ConfigTemp(200);
 						g.MethodNo = 20;
 						break;
@@ -1275,7 +1275,7 @@ namespace IscusAdapter
 				uint[] timeVal = new uint[g.NoOfReadings];
 				switch (g.theMeasurementSource)
 				{
-					case MeasurementSource.photo_signal:
+					case MeasurementSource.detector_signal_sensor:
 						g.errorcode = IscusAPI.GetDetecSig(val, g.NoOfReadings, timeVal);
 						for (int i = 0; i < val.GetLength(0); i++)
 						{
@@ -1286,32 +1286,32 @@ namespace IscusAdapter
 						}
 						g.MethodNo = 21;
 						break;
-					case MeasurementSource.temperature:
+					case MeasurementSource.detector_temperature_sensor:
 						g.errorcode = IscusAPI.GetDetecTemp(ref val[0], ref g.Times[0]);
 						g.Values[0] = this.ToTemperature(val[0]);
 						g.MethodNo = 22;
 						break;
-					case MeasurementSource.volt_05:
+					case MeasurementSource.voltage_reference:
 						g.errorcode = IscusAPI.GetRefVoltage(ref val[0], ref g.Times[0]);
 						g.Values[0] = this.FromDouble(val[0]);
 						g.MethodNo = 23;
 						break;
-					case MeasurementSource.volt_25:
+					case MeasurementSource.voltage_5:
 						g.errorcode = IscusAPI.Get5V(ref val[0], ref g.Times[0]);
 						g.Values[0] = this.FromDouble(val[0]);
 						g.MethodNo = 24;
 						break;
-					case MeasurementSource.volt_50:
+					case MeasurementSource.voltage_24:
 						g.errorcode = IscusAPI.Get24V(ref val[0], ref g.Times[0]);
 						g.Values[0] = this.FromDouble(val[0]);
 						g.MethodNo = 25;
 						break;
-					case MeasurementSource.volt_75:
+					case MeasurementSource.voltage_0:
 						g.errorcode = IscusAPI.Get0V(ref val[0], ref g.Times[0]);
 						g.Values[0] = this.FromDouble(val[0]);
 						g.MethodNo = 26;
 						break;
-					case MeasurementSource.volt_100:
+					case MeasurementSource.chassis_temperature_sensor:
 						g.errorcode = IscusAPI.GetTemp(ref val[0], ref g.Times[0]);
 						g.Values[0] = this.ToTemperature(val[0]);
 						g.MethodNo = 27;
@@ -1323,15 +1323,14 @@ namespace IscusAdapter
 				SetWavelengthCommand g = aCommand as SetWavelengthCommand;
 				switch (g.theWavelength)
 				{
-					case WavelengthNames.WL505:
-						// The hardware index order differs from the enum order: 505 is 0, 550 is 1
-						// and 660 is 2. An unlisted wavelength leaves the error code at 0.
+					case WavelengthNames.WavelengthBlack:
+						// An unlisted wavelength leaves the error code at 0.
 						g.errorcode = IscusAPI.SetWaveLength(0);
 						break;
-					case WavelengthNames.WL660:
+					case WavelengthNames.WavelengthUV:
 						g.errorcode = IscusAPI.SetWaveLength(2);
 						break;
-					case WavelengthNames.WL550:
+					case WavelengthNames.WavelengthVIS:
 						g.errorcode = IscusAPI.SetWaveLength(1);
 						break;
 				}
@@ -1524,33 +1523,33 @@ namespace IscusAdapter
 				uint aPos = 0;
 				switch (g.motor)
 				{
-					case Motors.XMotor:
+					case Motors.DirectionXMotor:
 						g.errorcode = IscusAPI.GetXStepMotor(ref g.Encoder, ref aPos);
 						g.Position = aPos;
 						g.MethodNo = 39;
 						break;
-					case Motors.ZMotor:
+					case Motors.DirectionZMotor:
 						g.errorcode = IscusAPI.GetZStepMotor(ref g.Encoder, ref aPos);
 						g.Position = aPos;
 						g.MethodNo = 40;
 						break;
-					case Motors.SyringeMotor:
+					case Motors.PipettingSyringeMotor:
 						g.errorcode = IscusAPI.GetSyrStepMotor(ref g.Encoder, ref aPos);
 						g.Position = aPos;
 						g.MethodNo = 41;
 						break;
-					case Motors.WashMotor:
+					case Motors.WashSyringeMotor:
 						g.errorcode = IscusAPI.GetWashStepMotor(ref g.Encoder, ref aPos);
 						g.Position = aPos;
 						g.MethodNo = 42;
 						break;
-					case Motors.ReagentMotor:
+					case Motors.ReagentHolderMotor:
 						g.errorcode = IscusAPI.GetReagentStepMotor(ref g.Encoder, ref aPos);
 						g.Position = aPos;
 						g.MethodNo = 58;
 						break;
 
-					case Motors.SampleMotor:
+					case Motors.VialHolderMotor:
 						g.errorcode = IscusAPI.GetVialStepMotor(ref g.Encoder, ref aPos);
 						g.Position = aPos;
 						g.MethodNo = 59;
@@ -1673,26 +1672,26 @@ namespace IscusAdapter
 					MotorSetIdleCommand g = aCommand as MotorSetIdleCommand;
 					switch (g.motor)
 					{
-						case Motors.XMotor:
+						case Motors.DirectionXMotor:
 							g.errorcode = IscusAPI.SetIdleX();
 							g.MethodNo = 48;
 							break;
-						case Motors.ZMotor:
+						case Motors.DirectionZMotor:
 							g.errorcode = IscusAPI.SetIdleZ();
 							g.MethodNo = 49;
 							break;
-						case Motors.SyringeMotor:
+						case Motors.PipettingSyringeMotor:
 							g.errorcode = IscusAPI.SetIdleSyringe();
 							g.MethodNo = 50;
 							break;
-						case Motors.WashMotor:
+						case Motors.WashSyringeMotor:
 							// Without the rack stepper motor, the wash idle request is not sent
 							// and the error code stays 0.
 							if (this.RackStepperMotor)
 								g.errorcode = IscusAPI.SetIdleWash();
 							g.MethodNo = 51;
 							break;
-						case Motors.ReagentMotor:
+						case Motors.ReagentHolderMotor:
 							if (this.RackStepperMotor)
 							{
 								g.errorcode = IscusAPI.SetIdleReagent();
@@ -1707,7 +1706,7 @@ namespace IscusAdapter
 							g.MethodNo = 52;
 							break;
 
-						case Motors.SampleMotor:
+						case Motors.VialHolderMotor:
 							if (this.RackStepperMotor)
 							{
 								g.errorcode = IscusAPI.SetIdleVial();
