@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
@@ -11,8 +12,8 @@ namespace MILEDEX.OSAccess
 {
 	/// <summary>
 	/// The device's storage, registry, processes and windows. The CE shell programs (VNC server,
-	/// FTP server, control panel, touch calibration, task bar, SIP window) and the clock are
-	/// hosts here: those calls are stand-ins that only record themselves in HOST_CALLS_LOG.
+	/// FTP server, control panel, touch calibration, task bar) and the clock are hosts here:
+	/// those calls are stand-ins that only record themselves in HOST_CALLS_LOG.
 	/// </summary>
 	public static class OS_Access
 	{
@@ -218,14 +219,14 @@ namespace MILEDEX.OSAccess
 			return text.Length;
 		}
 
-		public static bool SetWindowText(IntPtr hWnd, string text)
+		public static void SetWindowText(IntPtr hWnd, string text)
 		{
-			return MessageWindow.SetWindowText(hWnd, text);
+			MessageWindow.SetWindowText(hWnd, text);
 		}
 
 		public static void MoveSIPWindow(InputPanel inputPanel, int x, int y)
 		{
-			RecordHostCall(string.Format("MoveSIPWindow {0},{1}", x, y));
+			inputPanel.Bounds = new Rectangle(x, y, inputPanel.Bounds.Width, inputPanel.Bounds.Height);
 		}
 
 		public static bool ShowTaskbar(bool show)
