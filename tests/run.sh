@@ -4,7 +4,7 @@ set -uo pipefail
 cd "$(dirname "$0")/.."
 dotnet build MILEDEX.sln -nologo -v q -clp:ErrorsOnly || exit 1
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
-export MONO_IOMAP=all
+export MONO_IOMAP=all LD_PRELOAD=$PWD/stubs/SerialPeer/libserialshim.so
 passed=0; failed=0
 for dll in tests/*/bin/Debug/*.Tests.dll; do
   out=$(xvfb-run -a -s "-screen 0 1024x768x24" mono "$runner" "$dll" -parallel none -noshadow 2>&1)

@@ -90,9 +90,8 @@ namespace MILEDEX.Printer.XE_50
                 comm.Handshake = Handshake.None;
                 comm.RtsEnable = true;
                 comm.DtrEnable = true;
-                // A threshold of 1 raises DataReceived for every byte. comm_OnComm therefore
-                // buffers until it has a newline.
-                comm.ReceivedBytesThreshold = 1;
+                // The default threshold of 1 raises DataReceived for every byte (Mono has no
+                // setter for it). comm_OnComm therefore buffers until it has a newline.
 
                 comm.DataReceived += new SerialDataReceivedEventHandler(comm_OnComm);
                 comm.Open();
