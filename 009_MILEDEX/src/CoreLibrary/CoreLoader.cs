@@ -9,6 +9,8 @@ using MILEDEX.Scheduling;
 using MILEDEX.AdapterLibrary;
 using MILEDEX.ViewLibrary;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Core.Tests")]
+
 namespace MILEDEX.CoreLibrary {
 	/// <summary>
 	/// This is the interface to the core that the ISCUS GUI uses.

@@ -1,0 +1,241 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using IscusAdapter;
+using MILEDEX.Calculations;
+using MILEDEX.CannulaStop;
+using MILEDEX.Common;
+using MILEDEX.CoreLibrary;
+using MILEDEX.Data;
+using MILEDEX.DatabaseAdminCe;
+using MILEDEX.DeviceProxies;
+using MILEDEX.IscusErrors;
+using MILEDEX.RunInformation;
+using MILEDEX.Scheduling;
+using MILEDEX.SeriesBase;
+using MILEDEX.ViewLibrary;
+using MILEDEX.ViewLibrary.Interfaces;
+using Xunit;
+
+namespace Core.Tests
+{
+	/// <summary>
+	/// The core as the analyzer joins and starts it (IscusBuilder): a new database, the instrument
+	/// adapter on the ISCUS stand-in, the calibration factory, CoreLoader.Build, a view attached,
+	/// then the core thread, which initializes the machine. The machine is an ISCUS with a
+	/// removable reagent cassette (the FORSCUS vial detector would need COM1), the cassette's rack
+	/// sensor set in the stand-in's data file.
+	/// </summary>
+	public class CoreFixture : IView
+	{
+		public IViewController Controller;
+		public BlockingCollection<RunInfo> RunInfos = new BlockingCollection<RunInfo>();
+
+		public CoreFixture()
+		{
+			string data = Path.GetTempFileName();
+			File.WriteAllText(data, "inputs 0x30010\n");
+			Environment.SetEnvironmentVariable("ISCUS_DATA", data);
+			IscusDBAdmin db = IscusDBAdmin.GetUniqueInstance();
+			db.TotalCloseConnection(false);
+			File.Delete(@"\NAND Store\MCU\IscusDB.sdf");
+			Assert.True(db.InitiateDatabase());
+			db.UpdateMachine(db.GetMachineSerialNo(), "Hardware", SqlDbType.Int, 1);
+			db.UpdateTable("RackHolder", "RackCanBeRemoved", "Code", SqlDbType.Bit, SqlDbType.Int, 0, 0, true, 1);
+			db.UpdateRackHolder(1);
+			CoreLoader loader = CoreLoader.GetUniqueInstance();
+			loader.AttachAdapter(new CoreAdapter());
+			loader.AttachDBHandler(db);
+			loader.AttachCalibrationFactory(new CalibrationFactory());
+			loader.Build();
+			CoreLoader.CoreThread = new Thread(new ThreadStart(loader.Run));
+			CoreLoader.CoreThread.IsBackground = true;
+			loader.AttachView(this);
+			CoreLoader.CoreThread.Start();
+			loader.Start();
+			Assert.True(WaitFor<InitializingRI>(ri => ri.Ready).Success);
+		}
+
+		/// <summary>
+		/// The next RunInfo of this type that matches, waiting at most a minute.
+		/// </summary>
+		public T WaitFor<T>(Predicate<T> match) where T : RunInfo
+		{
+			RunInfo ri;
+			while (RunInfos.TryTake(out ri, 60000))
+			{
+				if (ri is T && match((T)ri))
+					return (T)ri;
+			}
+			throw new TimeoutException(typeof(T).Name);
+		}
+
+		public void AttachViewController(IViewController aViewController) { Controller = aViewController; }
+		public void DispatchInfo(RunInfo runInfo) { RunInfos.Add(runInfo); }
+		public void Error(IscusError anError) { }
+		public Form GetMainForm() { return null; }
+	}
+
+	public class CoreTests : IClassFixture<CoreFixture>
+	{
+		readonly CoreFixture core;
+
+		public CoreTests(CoreFixture aCore)
+		{
+			core = aCore;
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// The code read from a reagent cassette, given when the cassette is closed in, becomes
+		/// the reagent set in the holder, with the type, number and expiry that the code holds.
+		/// </summary>
+		[Fact]
+		public void AReagentCassetteCodeBecomesItsReagentSet()
+		{
+			string code;
+			DateTime codedExpiry;
+			RackCodeConverter.Encode(1, DateTime.Now.AddMonths(5), 4711, out code, out codedExpiry);
+
+			core.Controller.CloseReagentRack(code);
+
+			RackInsertedRI inserted = core.WaitFor<RackInsertedRI>(ri => true);
+			Assert.True(inserted.RackAllowed);
+			Assert.Equal(4711u, inserted.IndividualCode);
+			Assert.Equal(codedExpiry, inserted.ExpireDate);
+			DateTime expiry;
+			uint type, individual;
+			Assert.True(core.Controller.CurrentReagentSet(out expiry, out type, out individual));
+			Assert.Equal(codedExpiry, expiry);
+		}
+		//________________________________________________________________________________
+		/// <summary>
+		/// One reading a second for 29 seconds, as the detector gives them: 300 + b t + c t^2 + d t^3.
+		/// </summary>
+		static double[] Curve(double b, double c, double d, out uint[] times)
+		{
+			double[] values = new double[29];
+			times = new uint[29];
+			for (int t = 0; t < 29; t++)
+			{
+				times[t] = (uint)(1000 * t);
+				values[t] = 300 + ((d * t + c) * t + b) * t;
+			}
+			return values;
+		}
+
+		static Calibration NewGlucoseCalibration()
+		{
+			Reagent reagent = new Reagent();
+			reagent.theReagentType = ReagentType.GetReagentTypeFromCode("GlucoseReagent");
+			Calibrator calibrator = new Calibrator();
+			calibrator.theCalibratorType = CalibratorType.GetCalibratorTypeFromCode("Calibrator1");
+			return CalibrationManager.GetUniqueInstance().theCalibrationFactory.GetCalibration(reagent, calibrator, reagent.theReagentType.theLinearityInterval);
+		}
+
+		/// <summary>
+		/// A blank drifts a little; a calibrator curve falls at the given initial slope and levels off.
+		/// </summary>
+		static bool Inject(Calibration calibration, bool blank, double slope)
+		{
+			uint[] times;
+			double[] values = blank ? Curve(0, 0.01, -0.0003, out times) : Curve(slope, 0.6, -0.005, out times);
+			bool approved;
+			double a, b, c, d, res2Sum;
+			if (blank)
+				calibration.AddBlankInjection(values, times, out approved, out a, out b, out c, out d, out res2Sum);
+			else
+				calibration.AddCalibratorInjection(values, times, out approved, out a, out b, out c, out d, out res2Sum);
+			return approved;
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// A flat blank and two falling calibrator curves give a valid glucose calibration whose
+		/// factor is the mean of the two slopes.
+		/// </summary>
+		[Fact]
+		public void ACalibrationIsComputedFromTheInjectionCurves()
+		{
+			Calibration calibration = NewGlucoseCalibration();
+			Assert.True(Inject(calibration, true, 0));
+			Assert.True(calibration.NeedAnotherCalibrationInjection());
+			Inject(calibration, false, -40);
+			Assert.True(Inject(calibration, false, -41));
+			Assert.True(calibration.Valid());
+			Assert.Equal(40.5, calibration.CalibrationFactor, 3);
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// A second calibrator response more than 5 % from the first, or below the calibrator's
+		/// response limit (16 for 10 mM glucose), leaves the calibration invalid and asks for
+		/// another calibrator injection.
+		/// </summary>
+		[Theory]
+		[InlineData(-44)]
+		[InlineData(-12)]
+		public void ACalibrationIsNotValidWithAnOffLimitsResponse(double secondSlope)
+		{
+			Calibration calibration = NewGlucoseCalibration();
+			Inject(calibration, true, 0);
+			Inject(calibration, false, -40);
+			Inject(calibration, false, secondSlope);
+			Assert.False(calibration.Valid());
+			Assert.True(calibration.NeedAnotherCalibrationInjection());
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// An MD result goes into the database under its recording and into the series the GUI
+		/// draws, in the analyte's presentation unit.
+		/// </summary>
+		[Fact]
+		public void AnMDMeasurementIsStoredAndShownInItsSeries()
+		{
+			DataHandler dataHandler = Machine.GetUniqueInstance().theDataHandler;
+			PatientAdmission admission = dataHandler.BeginNewPatientAdmission(new int[] { 3 });
+			Recording recording = dataHandler.GetRecording(admission, "Femoral", "Glucose");
+			DateTime sampleTime = new DateTime(2024, 3, 1, 10, 30, 0);
+			uint[] times;
+			uint[] points = Array.ConvertAll(Curve(-10, 0.2, 0, out times), v => (uint)v);
+
+			dataHandler.AddMDMeasurement(recording.IdentityDB, null, "Glucose", "mM", sampleTime, sampleTime.AddMinutes(2), 1,
+				"V3", 3, "op", 5.2, SampleStatusCode.measurement_OK, 1000, 20, 0, -10, 0, 0, points, times);
+
+			List<XYPointMD> stored = DBController.GetUniqueInstance().GetMDMeasurements(recording.IdentityDB);
+			Assert.Single(stored);
+			Assert.Equal(sampleTime, stored[0].Time);
+			Assert.Equal(5.2, stored[0].Concentration, 6);
+			Assert.Equal("V3", stored[0].VialID);
+			Series series = dataHandler.GetSeries(new PatientIdentifier(admission.UniqueID), "Femoral", "Glucose");
+			Assert.Single(series.theXYPoints);
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// The lactate/glucose ratio graph pairs the results of one sample.
+		/// </summary>
+		[Fact]
+		public void TheRatioOfTwoAnalytesComesFromTheResultsOfEachSample()
+		{
+			DataHandler dataHandler = Machine.GetUniqueInstance().theDataHandler;
+			PatientAdmission admission = dataHandler.BeginNewPatientAdmission(new int[] { 4 });
+			DateTime sampleTime = new DateTime(2024, 3, 1, 11, 0, 0);
+			foreach (string analyte in new string[] { "Lactate", "Glucose" })
+			{
+				Recording recording = dataHandler.GetRecording(admission, "Brain", analyte);
+				dataHandler.AddMDMeasurement(recording.IdentityDB, null, analyte, "mM", sampleTime, sampleTime, 1,
+					"V4", 4, "op", analyte == "Lactate" ? 2.0 : 4.0, SampleStatusCode.measurement_OK, 1000, 20, 0, 0, 0, 0, new uint[0], new uint[0]);
+			}
+
+			Series ratio = core.Controller.GetRatio(new PatientIdentifier(admission.UniqueID), "Brain", "LGRatio", "Lactate", "Glucose", 60);
+
+			Assert.Equal(0.5, ((XYPoint)Assert.Single(ratio.theXYPoints)).Concentration, 6);
+		}
+	}
+}
