@@ -8,7 +8,7 @@ namespace MILEDEX.ViewLibrary.DataClasses
         public DateTime theTime;
         private int _theWaterValue;
         public int theOffset;
-        public double theWaterValueInmVolt;
+        public double theWaterValueInVolt;
 
         public WaterValueData(DateTime aTime, int aWaterValue, int aOffset)
         {
@@ -18,7 +18,7 @@ namespace MILEDEX.ViewLibrary.DataClasses
         }
 
         /// <summary>
-        /// Setting the raw value always refreshes theWaterValueInmVolt, so the two fields stay
+        /// Setting the raw value always refreshes theWaterValueInVolt, so the two fields stay
         /// consistent.
         /// </summary>
         public int theWaterValue
@@ -27,9 +27,10 @@ namespace MILEDEX.ViewLibrary.DataClasses
             set 
             { 
                 _theWaterValue = value;
-                // Each raw count is 1/300000 mV, and 0 maps to -5 mV; for example 1500000 gives 0
-                // mV and 3000000 gives 5 mV. theOffset is not applied here.
-                theWaterValueInmVolt = ((double)_theWaterValue / 300000) - 5;
+                // Each raw count is 1/300000 V, and 0 maps to -5 V (as the detector conversion of
+                // the hardware adapter); for example 1500000 gives 0 V and 3000000 gives 5 V.
+                // theOffset is not applied here.
+                theWaterValueInVolt = ((double)_theWaterValue / 300000) - 5;
 
             }
         }
