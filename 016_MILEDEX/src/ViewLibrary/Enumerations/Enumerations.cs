@@ -205,13 +205,14 @@ namespace MILEDEX.ViewLibrary.Enumerations
 	}
 
 	/// <summary>
-	/// NotSet is the value when the machine's hardware version is none of the three known ones.
+	/// The three hardware versions: XE50 the old 4-vial ISCUS without extra bottle positions, HS12
+	/// FORSCUS, NOVA_PLUS the new ISCUS with bottle positions. NotSet when none is known.
 	/// </summary>
 	public enum MachineHardwareEnum
 	{
 		NotSet = 0,
 		XE50,
-		FORSCUS,
+		HS12,
 		NOVA_PLUS
 	}
 }
