@@ -304,7 +304,7 @@ namespace MILEDEX.CoreLibrary
 					theHardware.MachineVersion = MachineHardwareEnum.XE50;
 					break;
 				case ISCUSHardwareVersion.hwvFORSCUS:
-					theHardware.MachineVersion = MachineHardwareEnum.FORSCUS;
+					theHardware.MachineVersion = MachineHardwareEnum.HS12;
 					break;
 				case ISCUSHardwareVersion.hwvNewISCUS:
 					theHardware.MachineVersion = MachineHardwareEnum.NOVA_PLUS;
