@@ -218,6 +218,30 @@ namespace Core.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
+		/// An event of a patient's admission, changed and then deleted in the GUI, is changed and
+		/// deleted in the database.
+		/// </summary>
+		[Fact]
+		public void AnEventIsChangedAndDeletedInTheDatabase()
+		{
+			DataHandler dataHandler = Machine.GetUniqueInstance().theDataHandler;
+			PatientAdmission admission = dataHandler.BeginNewPatientAdmission(new int[] { 5 });
+			dataHandler.SetPatientForAdmission(admission, new Patient("E5", "Eve", "Lund"), "", true);
+			PatientIdentifier patient = new PatientIdentifier("E5");
+			DateTime time = new DateTime(2024, 3, 1, 12, 0, 0);
+			core.Controller.AddEvent(patient, time, "Drain moved");
+
+			core.Controller.ModifyEvent(patient, time, "Drain moved", time.AddMinutes(5), "Drain moved 2 cm");
+
+			EventPoint stored = (EventPoint)Assert.Single(DBController.GetUniqueInstance().GetEvents("E5").theEventPoints);
+			Assert.Equal("Drain moved 2 cm", stored.EventText);
+			Assert.Equal(time.AddMinutes(5), stored.Time);
+			Assert.True(core.Controller.DeleteEvent(patient, time.AddMinutes(5), "Drain moved 2 cm"));
+			Assert.Empty(DBController.GetUniqueInstance().GetEvents("E5").theEventPoints);
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
 		/// The lactate/glucose ratio graph pairs the results of one sample.
 		/// </summary>
 		[Fact]
