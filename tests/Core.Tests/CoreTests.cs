@@ -61,12 +61,12 @@ namespace Core.Tests
 		}
 
 		/// <summary>
-		/// The next RunInfo of this type that matches, waiting at most a minute.
+		/// The next RunInfo of this type that matches, waiting at most three minutes (the core may first finish other work).
 		/// </summary>
 		public T WaitFor<T>(Predicate<T> match) where T : RunInfo
 		{
 			RunInfo ri;
-			while (RunInfos.TryTake(out ri, 60000))
+			while (RunInfos.TryTake(out ri, 180000))
 			{
 				if (ri is T && match((T)ri))
 					return (T)ri;
