@@ -2,11 +2,7 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Iscus.TemperatureControl;
-using Iscus.Allarix.Development;
-using AdapterLib_Iscus;
 using Core_Iscus;
-using IscusSimulatorAdapter;
 using System.Runtime.InteropServices;
 
 
@@ -1774,7 +1770,7 @@ namespace IscusTest
             this.transparentPanelReagentIndicators.Controls.Add(this.reagentVialStatus6);
             this.transparentPanelReagentIndicators.Controls.Add(this.reagentVialStatus7);
             this.transparentPanelReagentIndicators.Controls.Add(this.reagentVialStatus8);
-            this.transparentPanelReagentIndicators.Frame = MILEDEX.WinCEControls.FrameType.FrameSmall;
+            this.transparentPanelReagentIndicators.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanelReagentIndicators.Framed = true;
             this.transparentPanelReagentIndicators.Location = new System.Drawing.Point(216, 400);
             this.transparentPanelReagentIndicators.Name = "transparentPanelReagentIndicators";
@@ -1786,113 +1782,113 @@ namespace IscusTest
             // 
             this.reagentVialStatus1.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(51)))), ((int)(((byte)(102)))));
             this.reagentVialStatus1.Blink = false;
-            this.reagentVialStatus1.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Empty;
+            this.reagentVialStatus1.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
             this.reagentVialStatus1.Location = new System.Drawing.Point(1, 1);
             this.reagentVialStatus1.Name = "reagentVialStatus1";
             this.reagentVialStatus1.Position = 1;
-            this.reagentVialStatus1.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Empty;
-            this.reagentVialStatus1.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Unknown;
+            this.reagentVialStatus1.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+            this.reagentVialStatus1.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
             this.reagentVialStatus1.Silent = true;
             this.reagentVialStatus1.Size = new System.Drawing.Size(18, 18);
-            this.reagentVialStatus1.Status = MILEDEX.WinCEControls.ReagentStatus.Out;
+            this.reagentVialStatus1.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
             // 
             // reagentVialStatus2
             // 
             this.reagentVialStatus2.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(51)))), ((int)(((byte)(102)))));
             this.reagentVialStatus2.Blink = false;
-            this.reagentVialStatus2.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Empty;
+            this.reagentVialStatus2.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
             this.reagentVialStatus2.Location = new System.Drawing.Point(21, 1);
             this.reagentVialStatus2.Name = "reagentVialStatus2";
             this.reagentVialStatus2.Position = 2;
-            this.reagentVialStatus2.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Empty;
-            this.reagentVialStatus2.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Unknown;
+            this.reagentVialStatus2.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+            this.reagentVialStatus2.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
             this.reagentVialStatus2.Silent = true;
             this.reagentVialStatus2.Size = new System.Drawing.Size(18, 18);
-            this.reagentVialStatus2.Status = MILEDEX.WinCEControls.ReagentStatus.Out;
+            this.reagentVialStatus2.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
             // 
             // reagentVialStatus3
             // 
             this.reagentVialStatus3.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(51)))), ((int)(((byte)(102)))));
             this.reagentVialStatus3.Blink = false;
-            this.reagentVialStatus3.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Empty;
+            this.reagentVialStatus3.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
             this.reagentVialStatus3.Location = new System.Drawing.Point(41, 1);
             this.reagentVialStatus3.Name = "reagentVialStatus3";
             this.reagentVialStatus3.Position = 3;
-            this.reagentVialStatus3.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Empty;
-            this.reagentVialStatus3.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Unknown;
+            this.reagentVialStatus3.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+            this.reagentVialStatus3.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
             this.reagentVialStatus3.Silent = true;
             this.reagentVialStatus3.Size = new System.Drawing.Size(18, 18);
-            this.reagentVialStatus3.Status = MILEDEX.WinCEControls.ReagentStatus.Out;
+            this.reagentVialStatus3.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
             // 
             // reagentVialStatus4
             // 
             this.reagentVialStatus4.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(51)))), ((int)(((byte)(102)))));
             this.reagentVialStatus4.Blink = false;
-            this.reagentVialStatus4.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Empty;
+            this.reagentVialStatus4.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
             this.reagentVialStatus4.Location = new System.Drawing.Point(61, 1);
             this.reagentVialStatus4.Name = "reagentVialStatus4";
             this.reagentVialStatus4.Position = 4;
-            this.reagentVialStatus4.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Empty;
-            this.reagentVialStatus4.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Unknown;
+            this.reagentVialStatus4.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+            this.reagentVialStatus4.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
             this.reagentVialStatus4.Silent = true;
             this.reagentVialStatus4.Size = new System.Drawing.Size(18, 18);
-            this.reagentVialStatus4.Status = MILEDEX.WinCEControls.ReagentStatus.Out;
+            this.reagentVialStatus4.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
             // 
             // reagentVialStatus5
             // 
             this.reagentVialStatus5.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(51)))), ((int)(((byte)(102)))));
             this.reagentVialStatus5.Blink = false;
-            this.reagentVialStatus5.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Empty;
+            this.reagentVialStatus5.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
             this.reagentVialStatus5.Location = new System.Drawing.Point(81, 1);
             this.reagentVialStatus5.Name = "reagentVialStatus5";
             this.reagentVialStatus5.Position = 5;
-            this.reagentVialStatus5.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Empty;
-            this.reagentVialStatus5.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Unknown;
+            this.reagentVialStatus5.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+            this.reagentVialStatus5.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
             this.reagentVialStatus5.Silent = true;
             this.reagentVialStatus5.Size = new System.Drawing.Size(18, 18);
-            this.reagentVialStatus5.Status = MILEDEX.WinCEControls.ReagentStatus.Out;
+            this.reagentVialStatus5.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
             // 
             // reagentVialStatus6
             // 
             this.reagentVialStatus6.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(51)))), ((int)(((byte)(102)))));
             this.reagentVialStatus6.Blink = false;
-            this.reagentVialStatus6.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Empty;
+            this.reagentVialStatus6.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
             this.reagentVialStatus6.Location = new System.Drawing.Point(101, 1);
             this.reagentVialStatus6.Name = "reagentVialStatus6";
             this.reagentVialStatus6.Position = 6;
-            this.reagentVialStatus6.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Empty;
-            this.reagentVialStatus6.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Unknown;
+            this.reagentVialStatus6.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+            this.reagentVialStatus6.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
             this.reagentVialStatus6.Silent = true;
             this.reagentVialStatus6.Size = new System.Drawing.Size(18, 18);
-            this.reagentVialStatus6.Status = MILEDEX.WinCEControls.ReagentStatus.Out;
+            this.reagentVialStatus6.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
             // 
             // reagentVialStatus7
             // 
             this.reagentVialStatus7.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(51)))), ((int)(((byte)(102)))));
             this.reagentVialStatus7.Blink = false;
-            this.reagentVialStatus7.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Empty;
+            this.reagentVialStatus7.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
             this.reagentVialStatus7.Location = new System.Drawing.Point(129, 1);
             this.reagentVialStatus7.Name = "reagentVialStatus7";
             this.reagentVialStatus7.Position = 7;
-            this.reagentVialStatus7.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Empty;
-            this.reagentVialStatus7.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Unknown;
+            this.reagentVialStatus7.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+            this.reagentVialStatus7.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
             this.reagentVialStatus7.Silent = true;
             this.reagentVialStatus7.Size = new System.Drawing.Size(18, 18);
-            this.reagentVialStatus7.Status = MILEDEX.WinCEControls.ReagentStatus.Out;
+            this.reagentVialStatus7.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
             // 
             // reagentVialStatus8
             // 
             this.reagentVialStatus8.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(51)))), ((int)(((byte)(102)))));
             this.reagentVialStatus8.Blink = false;
-            this.reagentVialStatus8.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Empty;
+            this.reagentVialStatus8.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
             this.reagentVialStatus8.Location = new System.Drawing.Point(149, 1);
             this.reagentVialStatus8.Name = "reagentVialStatus8";
             this.reagentVialStatus8.Position = 8;
-            this.reagentVialStatus8.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Empty;
-            this.reagentVialStatus8.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Unknown;
+            this.reagentVialStatus8.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+            this.reagentVialStatus8.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
             this.reagentVialStatus8.Silent = true;
             this.reagentVialStatus8.Size = new System.Drawing.Size(18, 18);
-            this.reagentVialStatus8.Status = MILEDEX.WinCEControls.ReagentStatus.Out;
+            this.reagentVialStatus8.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
             // 
             // transparentPanelVials
             // 
@@ -1914,7 +1910,7 @@ namespace IscusTest
             this.transparentPanelVials.Controls.Add(this.vialStatus2);
             this.transparentPanelVials.Controls.Add(this.vialStatus3);
             this.transparentPanelVials.Enabled = false;
-            this.transparentPanelVials.Frame = MILEDEX.WinCEControls.FrameType.FrameSmall;
+            this.transparentPanelVials.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanelVials.Framed = true;
             this.transparentPanelVials.Location = new System.Drawing.Point(216, 424);
             this.transparentPanelVials.Name = "transparentPanelVials";
@@ -1936,7 +1932,7 @@ namespace IscusTest
             this.vialStatus9.Position = 0;
             this.vialStatus9.Silent = false;
             this.vialStatus9.Size = new System.Drawing.Size(10, 10);
-            this.vialStatus9.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus9.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus9.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus9.VialID = "";
             this.vialStatus9.VialNr = 9;
@@ -1955,7 +1951,7 @@ namespace IscusTest
             this.vialStatus10.Position = 0;
             this.vialStatus10.Silent = false;
             this.vialStatus10.Size = new System.Drawing.Size(10, 10);
-            this.vialStatus10.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus10.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus10.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus10.VialID = "";
             this.vialStatus10.VialNr = 10;
@@ -1974,7 +1970,7 @@ namespace IscusTest
             this.vialStatus11.Position = 0;
             this.vialStatus11.Silent = false;
             this.vialStatus11.Size = new System.Drawing.Size(10, 10);
-            this.vialStatus11.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus11.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus11.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus11.VialID = "";
             this.vialStatus11.VialNr = 11;
@@ -1993,7 +1989,7 @@ namespace IscusTest
             this.vialStatus12.Position = 0;
             this.vialStatus12.Silent = false;
             this.vialStatus12.Size = new System.Drawing.Size(10, 10);
-            this.vialStatus12.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus12.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus12.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus12.VialID = "";
             this.vialStatus12.VialNr = 12;
@@ -2012,7 +2008,7 @@ namespace IscusTest
             this.vialStatus13.Position = 0;
             this.vialStatus13.Silent = false;
             this.vialStatus13.Size = new System.Drawing.Size(10, 10);
-            this.vialStatus13.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus13.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus13.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus13.VialID = "";
             this.vialStatus13.VialNr = 13;
@@ -2031,7 +2027,7 @@ namespace IscusTest
             this.vialStatus14.Position = 0;
             this.vialStatus14.Silent = false;
             this.vialStatus14.Size = new System.Drawing.Size(10, 10);
-            this.vialStatus14.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus14.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus14.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus14.VialID = "";
             this.vialStatus14.VialNr = 14;
@@ -2050,7 +2046,7 @@ namespace IscusTest
             this.vialStatus15.Position = 0;
             this.vialStatus15.Silent = false;
             this.vialStatus15.Size = new System.Drawing.Size(10, 10);
-            this.vialStatus15.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus15.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus15.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus15.VialID = "";
             this.vialStatus15.VialNr = 15;
@@ -2069,7 +2065,7 @@ namespace IscusTest
             this.vialStatus16.Position = 0;
             this.vialStatus16.Silent = false;
             this.vialStatus16.Size = new System.Drawing.Size(10, 10);
-            this.vialStatus16.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus16.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus16.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus16.VialID = "";
             this.vialStatus16.VialNr = 16;
@@ -2088,7 +2084,7 @@ namespace IscusTest
             this.vialStatus8.Position = 0;
             this.vialStatus8.Silent = false;
             this.vialStatus8.Size = new System.Drawing.Size(10, 10);
-            this.vialStatus8.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus8.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus8.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus8.VialID = "";
             this.vialStatus8.VialNr = 8;
@@ -2107,7 +2103,7 @@ namespace IscusTest
             this.vialStatus7.Position = 0;
             this.vialStatus7.Silent = false;
             this.vialStatus7.Size = new System.Drawing.Size(10, 10);
-            this.vialStatus7.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus7.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus7.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus7.VialID = "";
             this.vialStatus7.VialNr = 7;
@@ -2126,7 +2122,7 @@ namespace IscusTest
             this.vialStatus6.Position = 0;
             this.vialStatus6.Silent = false;
             this.vialStatus6.Size = new System.Drawing.Size(10, 10);
-            this.vialStatus6.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus6.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus6.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus6.VialID = "";
             this.vialStatus6.VialNr = 6;
@@ -2145,7 +2141,7 @@ namespace IscusTest
             this.vialStatus5.Position = 0;
             this.vialStatus5.Silent = false;
             this.vialStatus5.Size = new System.Drawing.Size(10, 10);
-            this.vialStatus5.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus5.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus5.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus5.VialID = "";
             this.vialStatus5.VialNr = 5;
@@ -2164,7 +2160,7 @@ namespace IscusTest
             this.vialStatus4.Position = 0;
             this.vialStatus4.Silent = false;
             this.vialStatus4.Size = new System.Drawing.Size(10, 10);
-            this.vialStatus4.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus4.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus4.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus4.VialID = "";
             this.vialStatus4.VialNr = 4;
@@ -2183,7 +2179,7 @@ namespace IscusTest
             this.vialStatus1.Position = 0;
             this.vialStatus1.Silent = false;
             this.vialStatus1.Size = new System.Drawing.Size(10, 10);
-            this.vialStatus1.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus1.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus1.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus1.VialID = "";
             this.vialStatus1.VialNr = 1;
@@ -2202,7 +2198,7 @@ namespace IscusTest
             this.vialStatus2.Position = 0;
             this.vialStatus2.Silent = false;
             this.vialStatus2.Size = new System.Drawing.Size(10, 10);
-            this.vialStatus2.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus2.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus2.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus2.VialID = "";
             this.vialStatus2.VialNr = 2;
@@ -2221,7 +2217,7 @@ namespace IscusTest
             this.vialStatus3.Position = 0;
             this.vialStatus3.Silent = false;
             this.vialStatus3.Size = new System.Drawing.Size(10, 10);
-            this.vialStatus3.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus3.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus3.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus3.VialID = "";
             this.vialStatus3.VialNr = 3;

@@ -51,9 +51,9 @@ namespace IscusTest
 			if( rbBlack.Checked )
 			{
 				SetWavelengthCommand aSetWavelengthCommand = new SetWavelengthCommand();
-				aSetWavelengthCommand.theWavelength = WavelengthNames.Black;
+				aSetWavelengthCommand.theWavelength = WavelengthNames.WavelengthBlack;
 				DoRunCommand(aSetWavelengthCommand);
-				CheckError(Motors.X,(ErrorCodes)aSetWavelengthCommand.errorcode, "Wavelength Black error");
+				CheckError(Motors.DirectionXMotor,(ErrorCodes)aSetWavelengthCommand.errorcode, "Wavelength Black error");
 				// The wavelength is reported only when the command returned error code 0. A
 				// failure is left to CheckError.
 				if(aSetWavelengthCommand.errorcode==0)
@@ -66,9 +66,9 @@ namespace IscusTest
 			if( rbVIS.Checked )
 			{
 				SetWavelengthCommand aSetWavelengthCommand = new SetWavelengthCommand();
-				aSetWavelengthCommand.theWavelength = WavelengthNames.VIS;
+				aSetWavelengthCommand.theWavelength = WavelengthNames.WavelengthVIS;
 				DoRunCommand(aSetWavelengthCommand);
-				CheckError(Motors.X, (ErrorCodes)aSetWavelengthCommand.errorcode, "Wavelength VIS error");
+				CheckError(Motors.DirectionXMotor, (ErrorCodes)aSetWavelengthCommand.errorcode, "Wavelength VIS error");
 				if(aSetWavelengthCommand.errorcode==0)
 					ReportWavelength(aSetWavelengthCommand.theWavelength);
 			}
@@ -80,9 +80,9 @@ namespace IscusTest
 			if( rbUV.Checked )
 			{
 				SetWavelengthCommand aSetWavelengthCommand = new SetWavelengthCommand();
-				aSetWavelengthCommand.theWavelength = WavelengthNames.UV;
+				aSetWavelengthCommand.theWavelength = WavelengthNames.WavelengthUV;
 				DoRunCommand(aSetWavelengthCommand);
-				CheckError(Motors.X, (ErrorCodes)aSetWavelengthCommand.errorcode, "Wavelength UV error"); 
+				CheckError(Motors.DirectionXMotor, (ErrorCodes)aSetWavelengthCommand.errorcode, "Wavelength UV error"); 
 				if(aSetWavelengthCommand.errorcode==0)
 					ReportWavelength(aSetWavelengthCommand.theWavelength);
 			}
@@ -185,7 +185,7 @@ namespace IscusTest
 				aSetFanCommand.Speed = 0;
 			}
 			DoRunCommand(aSetFanCommand);
-			CheckError(Motors.X, (ErrorCodes)aSetFanCommand.errorcode, "Fan error");
+			CheckError(Motors.DirectionXMotor, (ErrorCodes)aSetFanCommand.errorcode, "Fan error");
 		}
 		#endregion
 
@@ -315,7 +315,7 @@ namespace IscusTest
 		private void btnStatusX_Click(object sender, System.EventArgs e)
 		{
 			GetMotorPositionCommand command= new GetMotorPositionCommand();
-			command.motor=Motors.X;
+			command.motor=Motors.DirectionXMotor;
 			DoRunCommand(command);
 		
 			// Deviation is the commanded position minus 38.4 times the encoder count. For example,
@@ -328,7 +328,7 @@ namespace IscusTest
 		private void btnStatusZ_Click(object sender, System.EventArgs e)
 		{
 			GetMotorPositionCommand command= new GetMotorPositionCommand();
-			command.motor=Motors.Z;
+			command.motor=Motors.DirectionZMotor;
 			DoRunCommand(command);
 
 			double diff=command.Position-38.4*command.Encoder;
@@ -348,7 +348,7 @@ namespace IscusTest
 		{
 			GetVersionCommand command= new GetVersionCommand();
 			DoRunCommand(command);
-			CheckError(Motors.X, (ErrorCodes)command.errorcode, "Get Version error");
+			CheckError(Motors.DirectionXMotor, (ErrorCodes)command.errorcode, "Get Version error");
 			MessageBox.Show(command.HardwareVersionString,"GetVersionCommand");
 		}
 
@@ -422,7 +422,7 @@ namespace IscusTest
 			// Checked selects loading the wash syringe; unchecked selects dispensing.
 			command.loadingWashSyringe=checkBoxWashValve.Checked;
 			DoRunCommand(command);
-			CheckError(Motors.X, (ErrorCodes)command.errorcode, "Valve Change error");
+			CheckError(Motors.DirectionXMotor, (ErrorCodes)command.errorcode, "Valve Change error");
 		}
 
 		private void comboBoxSource_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -434,29 +434,29 @@ namespace IscusTest
 			switch(comboBoxSource.SelectedItem.ToString())
 			{
 				case "Detector Signal":
-				aCommand.aMeasurementSource = MeasurementSource.DetectorSignal;		
+				aCommand.aMeasurementSource = MeasurementSource.detector_signal_sensor;		
 				break;
 				case "Detector Temperature":
-				aCommand.aMeasurementSource = MeasurementSource.DetectorTemperature;		
+				aCommand.aMeasurementSource = MeasurementSource.detector_temperature_sensor;		
 				break;
 				case "0 Volt":
-				aCommand.aMeasurementSource = MeasurementSource.Ground;		
+				aCommand.aMeasurementSource = MeasurementSource.voltage_0;		
 				break;
 				case "5 Volt":
-				aCommand.aMeasurementSource = MeasurementSource.PlusFiveVolt;		
+				aCommand.aMeasurementSource = MeasurementSource.voltage_5;		
 				break;
 				case "24 Volt":
-				aCommand.aMeasurementSource = MeasurementSource.PlusTwentyfourVolt;		
+				aCommand.aMeasurementSource = MeasurementSource.voltage_24;		
 				break;
 				case "Reference Voltage":
-				aCommand.aMeasurementSource = MeasurementSource.ReferenceVoltage;		
+				aCommand.aMeasurementSource = MeasurementSource.voltage_reference;		
 				break;
 				case "Chassies Temperature":
-				aCommand.aMeasurementSource = MeasurementSource.ExternalTemperatureSensor;		
+				aCommand.aMeasurementSource = MeasurementSource.chassis_temperature_sensor;		
 				break;
 			}
 			DoRunCommand(aCommand);
-			CheckError(Motors.X, (ErrorCodes)aCommand.errorcode, "Config Measurement error");
+			CheckError(Motors.DirectionXMotor, (ErrorCodes)aCommand.errorcode, "Config Measurement error");
 		}
 
 		private void panel6_GotFocus(object sender, System.EventArgs e)
@@ -485,25 +485,25 @@ namespace IscusTest
 			switch(comboBoxSource.SelectedItem.ToString())
 			{
 				case "Detector Signal":
-					aCommand.theMeasurementSource = MeasurementSource.DetectorSignal;		
+					aCommand.theMeasurementSource = MeasurementSource.detector_signal_sensor;		
 					break;
 				case "Detector Temperature":
-					aCommand.theMeasurementSource = MeasurementSource.DetectorTemperature;		
+					aCommand.theMeasurementSource = MeasurementSource.detector_temperature_sensor;		
 					break;
 				case "0 Volt":
-					aCommand.theMeasurementSource = MeasurementSource.Ground;		
+					aCommand.theMeasurementSource = MeasurementSource.voltage_0;		
 					break;
 				case "5 Volt":
-					aCommand.theMeasurementSource = MeasurementSource.PlusFiveVolt;		
+					aCommand.theMeasurementSource = MeasurementSource.voltage_5;		
 					break;
 				case "24 Volt":
-					aCommand.theMeasurementSource = MeasurementSource.PlusTwentyfourVolt;		
+					aCommand.theMeasurementSource = MeasurementSource.voltage_24;		
 					break;
 				case "Reference Voltage":
-					aCommand.theMeasurementSource = MeasurementSource.ReferenceVoltage;		
+					aCommand.theMeasurementSource = MeasurementSource.voltage_reference;		
 					break;
 				case "Chassies Temperature":
-					aCommand.theMeasurementSource = MeasurementSource.ExternalTemperatureSensor;		
+					aCommand.theMeasurementSource = MeasurementSource.chassis_temperature_sensor;		
 					break;
 			}
 			DoRunCommand(aCommand);//Get the Analog Measurement from the mcu
@@ -513,7 +513,7 @@ namespace IscusTest
 			}
 			else
 			{
-				CheckError(Motors.X, (ErrorCodes)aCommand.errorcode, "Get Measurement error");
+				CheckError(Motors.DirectionXMotor, (ErrorCodes)aCommand.errorcode, "Get Measurement error");
 			}
 		}
 
@@ -533,7 +533,7 @@ namespace IscusTest
 			aInitializeCommand.vialLockPosition=this.VialLockPosition;
 			DoRunCommand(aInitializeCommand);
 			Cursor.Current=Cursors.Default;
-			CheckError(Motors.X, (ErrorCodes)aInitializeCommand.errorcode, "Initialize command error");
+			CheckError(Motors.DirectionXMotor, (ErrorCodes)aInitializeCommand.errorcode, "Initialize command error");
 
 			// The timer starts only after initialization has been sent, even when it returned an
 			// error.

@@ -47,7 +47,7 @@ namespace IscusTest
 					// deserialized.
 					xDoc.LoadXml(s);
 					int A = 0;
-					MILEDEX.Commands.Command theCommand = MILEDEX.Commands.CommandFactory.DeSerialize(s, ref A);
+					MILEDEX.Commands.Command theCommand = MILEDEX.Commands.CommandFactory.DeSerialize(s, out A);
 					DoRunCommand(theCommand);
 					return true;
 				} 
@@ -132,7 +132,7 @@ namespace IscusTest
 			AddToLog("Mechanical test started");
             if (DoBreak("GoToHomeZ", Zenrario.GoToHomeZ()))
                 return;
-            if (DoBreak("Move vial rack to load position", Zenrario.VialMotor(RackPosition_enum.LOAD)))
+            if (DoBreak("Move vial rack to load position", Zenrario.VialMotor(RackPosition_enum.load_position)))
                 return;
             if (DoBreak("GoToHomeX", Zenrario.GoToHomeX()))
 				return;
@@ -152,21 +152,21 @@ namespace IscusTest
 			{
 				AddToLog(String.Format("---------------------- Outer loop, iteration {0} ----------------------", outerLoopCounter));
 				outerLoopCounter++;
-				if (DoBreak("Reagent rack to load position", Zenrario.RackMotor(RackPosition_enum.LOAD)))
+				if (DoBreak("Reagent rack to load position", Zenrario.RackMotor(RackPosition_enum.load_position)))
 					return;
 				if (DoBreak("Mixing", Zenrario.Mix()))
 					return;
 				for (int middleLoopCounter = 0; middleLoopCounter < 10; middleLoopCounter ++)
 				{
 					AddToLog(String.Format(" Middle loop, iteration {0}", middleLoopCounter + 1));
-					if (DoBreak("Move vial rack to load position", Zenrario.VialMotor(RackPosition_enum.LOAD)))
+					if (DoBreak("Move vial rack to load position", Zenrario.VialMotor(RackPosition_enum.load_position)))
 						return;
-					if (DoBreak("Move vial rack to analysis position", Zenrario.VialMotor(RackPosition_enum.ANALYSIS)))
+					if (DoBreak("Move vial rack to analysis position", Zenrario.VialMotor(RackPosition_enum.analysis_position)))
 						return;
 					for (int innerLoop = 0; innerLoop < 10; innerLoop++)
 					{
 						AddToLog(String.Format("  Inner loop, iteration {0}", innerLoop + 1));
-						if (DoBreak("Wavelength=VIS", Zenrario.SetWaveLength(WavelengthNames.VIS)))
+						if (DoBreak("Wavelength=VIS", Zenrario.SetWaveLength(WavelengthNames.WavelengthVIS)))
 							return;
 						if (DoBreak("Wash valve to load position", Zenrario.WashValve(true)))
 							return;
@@ -180,7 +180,7 @@ namespace IscusTest
 							return;
 						if (!GoToWashBin())
 							return;
-						if (DoBreak("Wavelength=Black", Zenrario.SetWaveLength(WavelengthNames.AIR)))
+						if (DoBreak("Wavelength=Black", Zenrario.SetWaveLength(WavelengthNames.WavelengthBlack)))
 							return;
 						if (DoBreak("GoToHomeSyr", Zenrario.GoToHomeSyr()))
 							return;
@@ -388,12 +388,12 @@ namespace IscusTest
 			if (checkBoxAutoreadTemperature.Checked)
 			{
 				ConfigMeasureCommand configMeasureCommand = new ConfigMeasureCommand();
-				configMeasureCommand.aMeasurementSource = MeasurementSource.CHASSIS_TEMP;
+				configMeasureCommand.aMeasurementSource = MeasurementSource.chassis_temperature_sensor;
 				DoRunCommand(configMeasureCommand);
 				GetMeasurementCommand getMeasureCommand = new GetMeasurementCommand();
 				getMeasureCommand.Values = new uint[1];
 				getMeasureCommand.Times = new uint[1];
-				getMeasureCommand.theMeasurementSource = MeasurementSource.CHASSIS_TEMP;
+				getMeasureCommand.theMeasurementSource = MeasurementSource.chassis_temperature_sensor;
 				DoRunCommand(getMeasureCommand);
 				if (getMeasureCommand.errorcode == (uint)ErrorCodes.NoError)
 				{
@@ -473,7 +473,7 @@ namespace IscusTest
 			mixReagentCommand.Tilts = 3;
 			mixReagentCommand.Timeout = 5000;
 			DoRunCommand(mixReagentCommand);
-			ErrorCodes errorCode = CheckError(Motors.z, (ErrorCodes)mixReagentCommand.errorcode, "Mix error");
+			ErrorCodes errorCode = CheckError(Motors.DirectionZMotor, (ErrorCodes)mixReagentCommand.errorcode, "Mix error");
 		}
 
 		private void numericUpDownLCDBacklight_ValueChanged(object sender, System.EventArgs e)
@@ -532,7 +532,7 @@ namespace IscusTest
 		private void buttonStatusSyringePump_Click(object sender, System.EventArgs e)
 		{
 			GetMotorPositionCommand getMotorPositionCommand = new GetMotorPositionCommand();
-			getMotorPositionCommand.motor = MILEDEX.Commands.Motors.syringe;
+			getMotorPositionCommand.motor = MILEDEX.Commands.Motors.PipettingSyringeMotor;
 			DoRunCommand(getMotorPositionCommand);
 			// The expected position is the encoder count × 38.4. An encoder count of 1000 expects
 			// position 38400.
@@ -545,7 +545,7 @@ namespace IscusTest
 		private void buttonWashPumpStatus_Click(object sender, System.EventArgs e)
 		{
 			GetMotorPositionCommand getMotorPositionCommand = new GetMotorPositionCommand();
-			getMotorPositionCommand.motor = MILEDEX.Commands.Motors.wash;
+			getMotorPositionCommand.motor = MILEDEX.Commands.Motors.WashSyringeMotor;
 			DoRunCommand(getMotorPositionCommand);
 			double deviation = getMotorPositionCommand.Position - getMotorPositionCommand.Encoder * 38.4;
 			MessageBox.Show("Wash Pump-position = " + getMotorPositionCommand.Position 
@@ -600,13 +600,13 @@ namespace IscusTest
 		{
 			switch (theFilter)
 			{
-				case WavelengthNames.AIR:
+				case WavelengthNames.WavelengthBlack:
 					rbBlack.Checked = true;
 					break;
-				case WavelengthNames.VIS:
+				case WavelengthNames.WavelengthVIS:
 					rbVIS.Checked = true;
 					break;
-				case WavelengthNames.UV:
+				case WavelengthNames.WavelengthUV:
 					rbUV.Checked = true;
 					break;
 			}
@@ -809,29 +809,29 @@ namespace IscusTest
 			{
 				if (this.comboBoxSource.SelectedIndex < 0)
 					this.comboBoxSource.SelectedIndex = 4; // temperature
-				MeasurementSource aMeasurementSource = MeasurementSource.DETECTOR;
+				MeasurementSource aMeasurementSource = MeasurementSource.detector_signal_sensor;
 				switch (this.comboBoxSource.SelectedItem.ToString())
 				{
 					case "Detector Signal":
-						aMeasurementSource = MeasurementSource.DETECTOR;
+						aMeasurementSource = MeasurementSource.detector_signal_sensor;
 						break;
 					case "Detector Temperature":
-						aMeasurementSource = MeasurementSource.DETECTOR_TEMP;
+						aMeasurementSource = MeasurementSource.detector_temperature_sensor;
 						break;
 					case "0 Volt":
-						aMeasurementSource = MeasurementSource.ZERO_VOLT;
+						aMeasurementSource = MeasurementSource.voltage_0;
 						break;
 					case "5 Volt":
-						aMeasurementSource = MeasurementSource.POS_5_VOLT;
+						aMeasurementSource = MeasurementSource.voltage_5;
 						break;
 					case "24 Volt":
-						aMeasurementSource = MeasurementSource.POS_24_VOLT;
+						aMeasurementSource = MeasurementSource.voltage_24;
 						break;
 					case "Reference Voltage":
-						aMeasurementSource = MeasurementSource.REFERENCE;
+						aMeasurementSource = MeasurementSource.voltage_reference;
 						break;
 					case "Chassies Temperature":
-						aMeasurementSource = MeasurementSource.CHASSIS_TEMP;
+						aMeasurementSource = MeasurementSource.chassis_temperature_sensor;
 						break;
 				}
 				// Blocks here until logging is stopped, since 0 cycles means no limit.

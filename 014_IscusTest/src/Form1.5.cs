@@ -8,9 +8,6 @@ using System.IO.Ports;
 using System.Threading;
 using MILEDEX.Common;
 using MILEDEX.Commands;
-using MILEDEX.Tracing;
-using MILEDEX.XE50;
-using MILEDEX.Measurements;
 using MILEDEX.WinCEControls;
 using System.Net.Sockets;
 
@@ -37,7 +34,7 @@ namespace IscusTest
 		public static uint rampX = 10000;		
 		public static uint rampSyr = 10000;		
 		public static uint rampWash = 10000;		
-		public static WavelengthNames currentFilter = WavelengthNames.blank;
+		public static WavelengthNames currentFilter = WavelengthNames.WavelengthBlack;
 		public static bool useRedAlert = true;
 		private static bool automatedTest = false;
 
@@ -99,11 +96,11 @@ namespace IscusTest
 				GoToHomeSyringeCommand command = new GoToHomeSyringeCommand();
 				command.Speed = Form1.speedSyr;
 				command.Ramp = Form1.rampSyr;
-				command.theSyringeMotor = SyringeMotor.Sample;
+				command.theSyringeMotor = SyringeMotor.pipettingSyringe;
 
 				Form1.RunCommand(command);
-				CheckError(Motors.Syringe, (ErrorCodes) command.errorcode, "Syringe Home error");
-				ReportPosition(Motors.Syringe);
+				CheckError(Motors.PipettingSyringeMotor, (ErrorCodes) command.errorcode, "Syringe Home error");
+				ReportPosition(Motors.PipettingSyringeMotor);
 				ResetRedAlert();
 			}
 
@@ -114,10 +111,10 @@ namespace IscusTest
 				command.Ramp = Form1.rampSyr;
 				command.Speed = Form1.speedSyr;
 				command.Steps = Syringe.steps;
-				command.theSyringeMotor = SyringeMotor.Sample;
+				command.theSyringeMotor = SyringeMotor.pipettingSyringe;
 				Form1.RunCommand(command);
-				CheckError(Motors.Syringe, (ErrorCodes) command.errorcode, "Syringe Aspirate error");
-				ReportPosition(Motors.Syringe);
+				CheckError(Motors.PipettingSyringeMotor, (ErrorCodes) command.errorcode, "Syringe Aspirate error");
+				ReportPosition(Motors.PipettingSyringeMotor);
 				ResetRedAlert();
 			}
 
@@ -128,10 +125,10 @@ namespace IscusTest
 				command.Ramp = Form1.rampSyr;
 				command.Speed = Form1.speedSyr;
 				command.Steps = Syringe.steps;
-				command.theSyringeMotor = SyringeMotor.Sample;
+				command.theSyringeMotor = SyringeMotor.pipettingSyringe;
 				Form1.RunCommand(command);
-				CheckError(Motors.Syringe, (ErrorCodes) command.errorcode, "Syringe Dispense error");
-				ReportPosition(Motors.Syringe);
+				CheckError(Motors.PipettingSyringeMotor, (ErrorCodes) command.errorcode, "Syringe Dispense error");
+				ReportPosition(Motors.PipettingSyringeMotor);
 				ResetRedAlert();
 			}
 		}
@@ -158,11 +155,11 @@ namespace IscusTest
 				GoToHomeSyringeCommand command = new GoToHomeSyringeCommand();
 				command.Speed = Form1.speedWash;
 				command.Ramp = Form1.rampWash;
-				command.theSyringeMotor = SyringeMotor.Wash;
+				command.theSyringeMotor = SyringeMotor.washSyringe;
 
 				Form1.RunCommand(command);
-				CheckError(Motors.WashSyringe, (ErrorCodes) command.errorcode, "Wash Home error");
-				ReportPosition(Motors.WashSyringe);
+				CheckError(Motors.WashSyringeMotor, (ErrorCodes) command.errorcode, "Wash Home error");
+				ReportPosition(Motors.WashSyringeMotor);
 				Syringe.ResetRedAlert();
 			}
 
@@ -173,10 +170,10 @@ namespace IscusTest
 				command.Ramp = Form1.rampWash;
 				command.Speed = Form1.speedWash;
 				command.Steps = WashSyringe.steps;
-				command.theSyringeMotor = SyringeMotor.Wash;
+				command.theSyringeMotor = SyringeMotor.washSyringe;
 				Form1.RunCommand(command);
-				CheckError(Motors.WashSyringe, (ErrorCodes) command.errorcode, "Wash Aspirate error");
-				ReportPosition(Motors.WashSyringe);
+				CheckError(Motors.WashSyringeMotor, (ErrorCodes) command.errorcode, "Wash Aspirate error");
+				ReportPosition(Motors.WashSyringeMotor);
 				Syringe.ResetRedAlert();
 			}
 
@@ -187,10 +184,10 @@ namespace IscusTest
 				command.Ramp = Form1.rampWash;
 				command.Speed = Form1.speedWash;
 				command.Steps = WashSyringe.steps;
-				command.theSyringeMotor = SyringeMotor.Wash;
+				command.theSyringeMotor = SyringeMotor.washSyringe;
 				Form1.RunCommand(command);
-				CheckError(Motors.WashSyringe, (ErrorCodes) command.errorcode, "Wash Dispense error");
-				ReportPosition(Motors.WashSyringe);
+				CheckError(Motors.WashSyringeMotor, (ErrorCodes) command.errorcode, "Wash Dispense error");
+				ReportPosition(Motors.WashSyringeMotor);
 				Syringe.ResetRedAlert();
 			}
 
@@ -242,7 +239,7 @@ namespace IscusTest
 			public static void GoToHome()
 			{
 				GoToHomeCannulaCommand command = new GoToHomeCannulaCommand();
-				command.direction = MovementDirection.Up;
+				command.direction = MovementDirection.DirectionReaMotor;
 
 				command.Ramp = rampReagentRack;
 				command.Speed = speedReagentRack;
@@ -266,7 +263,7 @@ namespace IscusTest
 				command.RackNo = 1;
 				command.Speed = speedReagentRack;
 				command.Ramp = rampReagentRack;
-				command.theRackPosition = RackPosition_enum.Analysis;
+				command.theRackPosition = RackPosition_enum.analysis_position;
 
 				Form1.RunCommand(command);
 				if(command.errorcode != 0)
@@ -286,7 +283,7 @@ namespace IscusTest
 				command.RackNo = 1;
 				command.Speed = speedReagentRack;
 				command.Ramp = rampReagentRack;
-				command.theRackPosition = RackPosition_enum.Load;
+				command.theRackPosition = RackPosition_enum.load_position;
 
 				Form1.RunCommand(command);
 				if(command.errorcode != 0)
@@ -300,7 +297,7 @@ namespace IscusTest
 				command.RackNo = 1;
 				command.Speed = speedReagentRack;
 				command.Ramp = rampReagentRack;
-				command.theRackPosition = RackPosition_enum.Mix;
+				command.theRackPosition = RackPosition_enum.mix_position;
 
 				Form1.RunCommand(command);
 				if(command.errorcode != 0)
@@ -348,7 +345,7 @@ namespace IscusTest
 		private void buttonStatusReagentRack_Click(object sender, System.EventArgs e)
 		{
 			GetMotorPositionCommand command = new GetMotorPositionCommand();
-			command.motor = Motors.Cassette;
+			command.motor = Motors.ReagentHolderMotor;
 			DoRunCommand(command);
 			// Deviation is the motor position minus the encoder count scaled by 38.4. For example,
 			// position 4000 with encoder 100 gives 4000 - 3840 = 160.0.
@@ -359,7 +356,7 @@ namespace IscusTest
 		private void button1_Click_1(object sender, System.EventArgs e)
 		{
 			GetMotorPositionCommand command = new GetMotorPositionCommand();
-			command.motor = Motors.Rack;
+			command.motor = Motors.VialHolderMotor;
 			DoRunCommand(command);
 			double delta = command.Position-(command.Encoder*38.4);
 			MessageBox.Show("Vial-position = " + command.Position + "\nV-encoder = " + command.Encoder + "\nDeviation = " + delta.ToString("F1"), "Vial-motor");
@@ -368,14 +365,14 @@ namespace IscusTest
 		private void buttonWashIdle_Click(object sender, System.EventArgs e)
 		{
 			MotorSetIdleCommand command = new MotorSetIdleCommand();
-			command.motor = Motors.WashSyringe;
+			command.motor = Motors.WashSyringeMotor;
 			DoRunCommand(command);
 		}
 
 		private void buttonPipettingSetIdle_Click(object sender, System.EventArgs e)
 		{
 			MotorSetIdleCommand command = new MotorSetIdleCommand();
-			command.motor = Motors.Syringe;
+			command.motor = Motors.PipettingSyringeMotor;
 			DoRunCommand(command);
 		}
 
@@ -499,28 +496,28 @@ namespace IscusTest
 		private void buttonZSetIdle_Click(object sender, System.EventArgs e)
 		{
 			MotorSetIdleCommand command = new MotorSetIdleCommand();
-			command.motor = Motors.Z;
+			command.motor = Motors.DirectionZMotor;
 			DoRunCommand(command);
 		}
 
 		private void buttonXSetIdle_Click(object sender, System.EventArgs e)
 		{
 			MotorSetIdleCommand command = new MotorSetIdleCommand();
-			command.motor = Motors.X;
+			command.motor = Motors.DirectionXMotor;
 			DoRunCommand(command);
 		}
 
 		private void buttonVialSetIdle_Click(object sender, System.EventArgs e)
 		{
 			MotorSetIdleCommand command = new MotorSetIdleCommand();
-			command.motor = Motors.Rack;
+			command.motor = Motors.VialHolderMotor;
 			DoRunCommand(command);
 		}
 
 		private void buttonReagentSetIdle_Click(object sender, System.EventArgs e)
 		{
 			MotorSetIdleCommand command = new MotorSetIdleCommand();
-			command.motor = Motors.Cassette;
+			command.motor = Motors.ReagentHolderMotor;
 			DoRunCommand(command);
 		}
 
@@ -692,9 +689,9 @@ namespace IscusTest
 			{
 				if(position >=0 && position <= theVialDetector.VialCount)
 					if(empty == true)
-						vialStatus.Status = VialStatusEnum.NotUsed;
+						vialStatus.Status = VialStatusEnum.NoVial;
 					else
-						vialStatus.Status = VialStatusEnum.Idle;
+						vialStatus.Status = VialStatusEnum.Vial;
 			}
 		}
 
@@ -708,9 +705,9 @@ namespace IscusTest
 			{
 				if(position >=0 && position <= theVialDetector.BottleCount)
 					if(empty == true)
-						bottleStatus.Status = ReagentStatus.Empty;
+						bottleStatus.Status = ReagentStatus.NotUsed;
 					else
-						bottleStatus.Status = ReagentStatus.Closed;
+						bottleStatus.Status = ReagentStatus.NotUsed;
 			}
 		}
 
@@ -802,7 +799,7 @@ namespace IscusTest
 				}
 				DoRunCommand(command);
 				Cursor.Current = Cursors.Default;
-				CheckError(Motors.X, (ErrorCodes) command.errorcode, "Initialize command error");
+				CheckError(Motors.DirectionXMotor, (ErrorCodes) command.errorcode, "Initialize command error");
 			}
 			finally
 			{

@@ -24,7 +24,7 @@ namespace IscusTest
                 cmd.RackNo = 2;
                 cmd.Speed = speedVialRack;
                 cmd.Ramp = rampVialRack;
-                cmd.theRackPosition = RackPosition_enum.Lock;
+                cmd.theRackPosition = RackPosition_enum.lock_position;
                 RunCommand(cmd);
 
                 if (cmd.errorcode != 0)
@@ -39,7 +39,7 @@ namespace IscusTest
                 cmd.RackNo = 2;
                 cmd.Speed = speedVialRack;
                 cmd.Ramp = rampVialRack;
-                cmd.theRackPosition = RackPosition_enum.Load;
+                cmd.theRackPosition = RackPosition_enum.load_position;
                 RunCommand(cmd);
 
                 if (cmd.errorcode != 0)
@@ -54,7 +54,7 @@ namespace IscusTest
                 cmd.RackNo = 2;
                 cmd.Speed = speedVialRack;
                 cmd.Ramp = rampVialRack;
-                cmd.theRackPosition = RackPosition_enum.Analysis;
+                cmd.theRackPosition = RackPosition_enum.analysis_position;
                 RunCommand(cmd);
 
                 if (cmd.errorcode != 0)
@@ -80,7 +80,7 @@ namespace IscusTest
             public static void GoToHome()
             {
                 GoToHomeCannulaCommand cmd = new GoToHomeCannulaCommand();
-                cmd.direction = MovementDirection.onHatch;
+                cmd.direction = MovementDirection.DirectionHatchMotor;
                 cmd.Ramp = rampVialRack;
                 cmd.Speed = speedVialRack;
 
@@ -214,10 +214,10 @@ namespace IscusTest
 
                 RunCommand(cmdCal);
 
-                CheckError(Motors.X, (ErrorCodes)cmdCal.errorcode, "Calibrate command error");
+                CheckError(Motors.DirectionXMotor, (ErrorCodes)cmdCal.errorcode, "Calibrate command error");
 
                 GetMotorPositionCommand cmd1 = new GetMotorPositionCommand();
-                cmd1.motor = Motors.X;
+                cmd1.motor = Motors.DirectionXMotor;
 
                 RunCommand(cmd1);
 
@@ -232,22 +232,22 @@ namespace IscusTest
 			{
 				RedAlert(AlertPanel.X);
 				GoToHomeCannulaCommand cmdHome = new GoToHomeCannulaCommand();
-				cmdHome.direction = MovementDirection.onX;
+				cmdHome.direction = MovementDirection.DirectionX;
 				cmdHome.Speed = speedX;
 				cmdHome.Ramp = rampX;
                 
 				RunCommand(cmdHome);
 
-                CheckError(Motors.X, (ErrorCodes)cmdHome.errorcode, "X Home error");
+                CheckError(Motors.DirectionXMotor, (ErrorCodes)cmdHome.errorcode, "X Home error");
 
 				GetMotorPositionCommand cmd1 = new GetMotorPositionCommand();
-				cmd1.motor = Motors.X;
+				cmd1.motor = Motors.DirectionXMotor;
 
 				RunCommand(cmd1);
 
 				CurrentX = cmd1.Position;
 
-				ReportPosition(Motors.X);
+				ReportPosition(Motors.DirectionXMotor);
 
 				ResetRedAlert();
 			}
@@ -264,7 +264,7 @@ namespace IscusTest
                 {
                     RedAlert(AlertPanel.X);
                     MoveCannulaRelativeCommand cmdMove = new MoveCannulaRelativeCommand();
-                    cmdMove.direction = MovementDirection.onX;
+                    cmdMove.direction = MovementDirection.DirectionX;
                     // The subtraction is done as uint and then cast to int, so a target below the
                     // current position becomes a negative distance. For example, 1411072 - 1469440
                     // gives -58368.
@@ -274,10 +274,10 @@ namespace IscusTest
 
                     RunCommand(cmdMove);
 
-                    CheckError(Motors.X, (ErrorCodes)cmdMove.errorcode, "X Move error");
+                    CheckError(Motors.DirectionXMotor, (ErrorCodes)cmdMove.errorcode, "X Move error");
 
                     GetMotorPositionCommand cmd1 = new GetMotorPositionCommand();
-                    cmd1.motor = Motors.X;
+                    cmd1.motor = Motors.DirectionXMotor;
 
                     RunCommand(cmd1);
 
@@ -285,7 +285,7 @@ namespace IscusTest
                     // failed move leaves CurrentX at the real place.
                     CurrentX = cmd1.Position;
 
-                    ReportPosition(Motors.X);
+                    ReportPosition(Motors.DirectionXMotor);
 
                     ResetRedAlert();
                 }
@@ -297,15 +297,15 @@ namespace IscusTest
                 {
                     RedAlert(AlertPanel.Z);
                     GoToHomeCannulaCommand cmdHome = new GoToHomeCannulaCommand();
-                    cmdHome.direction = MovementDirection.onZ;
+                    cmdHome.direction = MovementDirection.DirectionZ;
                     cmdHome.Speed = speedZ;
                     cmdHome.Ramp = rampZ;
 
                     RunCommand(cmdHome);
 
-                    CheckError(Motors.Z, (ErrorCodes)cmdHome.errorcode, "Z Home error");
+                    CheckError(Motors.DirectionZMotor, (ErrorCodes)cmdHome.errorcode, "Z Home error");
 
-                    ReportPosition(Motors.Z);
+                    ReportPosition(Motors.DirectionZMotor);
 
                     ResetRedAlert();
                 }
@@ -317,16 +317,16 @@ namespace IscusTest
                 {
                     RedAlert(AlertPanel.Z);
                     MoveCannulaRelativeCommand cmdMove = new MoveCannulaRelativeCommand();
-                    cmdMove.direction = MovementDirection.onZ;
+                    cmdMove.direction = MovementDirection.DirectionZ;
                     cmdMove.Speed = speedZ;
                     cmdMove.Ramp = rampZ;
                     cmdMove.Distance = steps;
 
                     RunCommand(cmdMove);
 
-                    CheckError(Motors.Z, (ErrorCodes)cmdMove.errorcode, "Z Move error");
+                    CheckError(Motors.DirectionZMotor, (ErrorCodes)cmdMove.errorcode, "Z Move error");
 
-                    ReportPosition(Motors.Z);
+                    ReportPosition(Motors.DirectionZMotor);
 
                     ResetRedAlert();
                 }
@@ -344,9 +344,9 @@ namespace IscusTest
 
                     RunCommand(cmdMove);
 
-                    CheckError(Motors.Z, (ErrorCodes)cmdMove.errorcode, "Z Move to Sensor error");
+                    CheckError(Motors.DirectionZMotor, (ErrorCodes)cmdMove.errorcode, "Z Move to Sensor error");
 
-                    ReportPosition(Motors.Z);
+                    ReportPosition(Motors.DirectionZMotor);
 
                     ResetRedAlert();
                 }
@@ -492,7 +492,7 @@ namespace IscusTest
             public static ErrorCodes GoToHomeX()
             {
                 GoToHomeCannulaCommand cmd = new GoToHomeCannulaCommand();
-                cmd.direction = MovementDirection.onX;
+                cmd.direction = MovementDirection.DirectionX;
                 cmd.Speed = speedX;
                 cmd.Ramp = rampX;
 
@@ -504,7 +504,7 @@ namespace IscusTest
             public static ErrorCodes GoToHomeZ()
             {
                 GoToHomeCannulaCommand cmd = new GoToHomeCannulaCommand();
-                cmd.direction = MovementDirection.onZ;
+                cmd.direction = MovementDirection.DirectionZ;
                 cmd.Speed = speedZ;
                 cmd.Ramp = rampZ;
 
@@ -518,7 +518,7 @@ namespace IscusTest
                 GoToHomeSyringeCommand cmd = new GoToHomeSyringeCommand();
                 cmd.Speed = speedSyr;
                 cmd.Ramp = rampSyr;
-                cmd.theSyringeMotor = SyringeMotor.Syringe;
+                cmd.theSyringeMotor = SyringeMotor.pipettingSyringe;
 
                 DoRunCommand(cmd);
 
@@ -530,7 +530,7 @@ namespace IscusTest
                 GoToHomeSyringeCommand cmd = new GoToHomeSyringeCommand();
                 cmd.Speed = speedWash;
                 cmd.Ramp = rampWash;
-                cmd.theSyringeMotor = SyringeMotor.WashBottle;
+                cmd.theSyringeMotor = SyringeMotor.washSyringe;
 
                 DoRunCommand(cmd);
 
@@ -610,12 +610,12 @@ namespace IscusTest
             {
                 int cPos;
                 GetMotorPositionCommand cmd1 = new GetMotorPositionCommand();
-                cmd1.motor = Motors.X;
+                cmd1.motor = Motors.DirectionXMotor;
                 DoRunCommand(cmd1);
                 cPos = (int)cmd1.Position;
 
                 MoveCannulaRelativeCommand cmd = new MoveCannulaRelativeCommand();
-                cmd.direction = MovementDirection.onX;
+                cmd.direction = MovementDirection.DirectionX;
                 // The position is cast to int before subtracting, so targets below the current
                 // position give a negative distance.
                 cmd.Distance = (int)position - cPos;
@@ -630,7 +630,7 @@ namespace IscusTest
             public static ErrorCodes MoveZ(int steps)
             {
                 MoveCannulaRelativeCommand cmd = new MoveCannulaRelativeCommand();
-                cmd.direction = MovementDirection.onZ;
+                cmd.direction = MovementDirection.DirectionZ;
                 cmd.Speed = speedZ;
                 cmd.Ramp = rampZ;
                 cmd.Distance = steps;
@@ -664,7 +664,7 @@ namespace IscusTest
                 // non-negative counts.
                 cmd.Steps = (uint)steps;
 
-                cmd.theSyringeMotor = SyringeMotor.Syringe;
+                cmd.theSyringeMotor = SyringeMotor.pipettingSyringe;
 
                 DoRunCommand(cmd);
 
@@ -678,7 +678,7 @@ namespace IscusTest
                 cmd.Ramp = rampSyr;
                 cmd.Speed = speedSyr;
                 cmd.Steps = (uint)steps;
-                cmd.theSyringeMotor = SyringeMotor.Syringe;
+                cmd.theSyringeMotor = SyringeMotor.pipettingSyringe;
 
                 DoRunCommand(cmd);
 
@@ -692,7 +692,7 @@ namespace IscusTest
                 cmd.Ramp = rampWash;
                 cmd.Speed = speedWash;
                 cmd.Steps = (uint)steps;
-                cmd.theSyringeMotor = SyringeMotor.WashBottle;
+                cmd.theSyringeMotor = SyringeMotor.washSyringe;
 
                 DoRunCommand(cmd);
 
@@ -706,7 +706,7 @@ namespace IscusTest
                 cmd.Ramp = rampWash;
                 cmd.Speed = speedWash;
                 cmd.Steps = (uint)steps;
-                cmd.theSyringeMotor = SyringeMotor.WashBottle;
+                cmd.theSyringeMotor = SyringeMotor.washSyringe;
 
                 DoRunCommand(cmd);
 

@@ -6,7 +6,6 @@ using System.Text;
 using System.Net.Sockets;
 using System.IO.Ports;
 
-using AdapterLib_Iscus;
 
 using MILEDEX.Commands;
 using MILEDEX.Common;
@@ -66,7 +65,7 @@ namespace IscusTest
             }
         }
 
-        private static Thread threadDetectorSignal;
+        private Thread threadDetectorSignal;
 
         public const string threadXZAlive = "XZ Motors Thread is alive";
         public const string threadSyrAlive = "Syringe Motor Thread is alive";
@@ -163,13 +162,13 @@ namespace IscusTest
             {
                 switch (wavelength)
                 {
-                    case WavelengthNames.NoLed:
+                    case WavelengthNames.WavelengthBlack:
                         dc.SendText("No LED\r\n");
                         break;
-                    case WavelengthNames.Vis:
+                    case WavelengthNames.WavelengthVIS:
                         dc.SendText("LED VIS\r\n");
                         break;
-                    case WavelengthNames.Uv:
+                    case WavelengthNames.WavelengthUV:
                         dc.SendText("LED UV\r\n");
                         break;
                 }
@@ -217,7 +216,7 @@ namespace IscusTest
             // start out in a known state.
             this.btnSetXZGear_Click(this, System.EventArgs.Empty);
             // The VIS filter is the default selection at startup.
-            this.SetFilter(WavelengthNames.Vis);
+            this.SetFilter(WavelengthNames.WavelengthVIS);
         }
 
 

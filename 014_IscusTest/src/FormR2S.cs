@@ -241,7 +241,7 @@ namespace IscusTest
             // and each filter overwrites it.
             this.dateTimeStart = DateTime.Now;
 
-            List<Res2SumObject> res2Sums = theHeadForm.NoiseRes2Sums(NR_OF_MEASUREMENTS, MeasurementSource.Analog1);
+            List<Res2SumObject> res2Sums = theHeadForm.NoiseRes2Sums(NR_OF_MEASUREMENTS, MeasurementSource.detector_signal_sensor);
             int iOffset = this.GetOffset(res2Sums);
 
             // The count excludes the leading NaN entries, so the interval size below is based only
@@ -321,7 +321,7 @@ namespace IscusTest
             // Each measurement step toggles logging rather than setting it, so the number of
             // toggles in one run decides whether logging ends on or off.
             theHeadForm.IsLogging = !theHeadForm.IsLogging;
-            this.SetFilter(WavelengthNames.Black);
+            this.SetFilter(WavelengthNames.WavelengthBlack);
             this.lblProgress.Text = "Measuring black";
             return this.ProcessMeasurements(R2SClass.BlackMean, R2SClass.BlackMax);
         }
@@ -329,7 +329,7 @@ namespace IscusTest
         private List<Res2SumObject> MeasureVIS()
         {
             theHeadForm.IsLogging = !theHeadForm.IsLogging;
-            this.SetFilter(WavelengthNames.VIS);
+            this.SetFilter(WavelengthNames.WavelengthVIS);
             this.lblProgress.Text = "Measuring VIS";
             return this.ProcessMeasurements(R2SClass.VISMean, R2SClass.VISMax);
         }
@@ -337,7 +337,7 @@ namespace IscusTest
         private List<Res2SumObject> MeasureUV()
         {
             theHeadForm.IsLogging = !theHeadForm.IsLogging;
-            this.SetFilter(WavelengthNames.UV);
+            this.SetFilter(WavelengthNames.WavelengthUV);
             this.lblProgress.Text = "Measuring UV";
             return this.ProcessMeasurements(R2SClass.UVMean, R2SClass.UVMax);
         }
