@@ -2320,6 +2320,7 @@ namespace IscusTest
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.ClientSize = new System.Drawing.Size(738, 568);
+            this.Font = new System.Drawing.Font("Microsoft Sans Serif", 8F, System.Drawing.FontStyle.Regular);
             this.Controls.Add(this.btnDevelopmentForm);
             this.Controls.Add(this.panelSetXZGear);
             this.Controls.Add(this.btnShowTestImage);

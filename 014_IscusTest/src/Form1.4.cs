@@ -709,9 +709,13 @@ namespace IscusTest
 						else
 							++countBad;
 
-						// Goes through Invoke so the counters are updated on formR2S's own thread.
-						formR2S.Invoke(new FormR2S.UpdateCounterDelegate(formR2S.UpdateCounter), new object[] { logRead });
-						formR2S.Invoke(new FormR2S.SetPrognosisFieldsDelegate(formR2S.SetPrognosisFields), new object[] { countGood, countMedium, countBad });
+						// Goes through Invoke so the counters are updated on formR2S's own thread. A log
+						// started from this form's Start Log button has no formR2S.
+						if (formR2S != null)
+						{
+							formR2S.Invoke(new FormR2S.UpdateCounterDelegate(formR2S.UpdateCounter), new object[] { logRead });
+							formR2S.Invoke(new FormR2S.SetPrognosisFieldsDelegate(formR2S.SetPrognosisFields), new object[] { countGood, countMedium, countBad });
+						}
 
 						if (dc != null)
 						{

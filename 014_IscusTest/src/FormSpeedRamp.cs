@@ -54,11 +54,11 @@ namespace IscusTest
 			// 
 			this.sipNumericUpDownSpeed.Location = new System.Drawing.Point(112, 8);
 			this.sipNumericUpDownSpeed.Name = "sipNumericUpDownSpeed";
-			this.sipNumericUpDownSpeed.Size = new System.Drawing.Size(200, 32);
+			this.sipNumericUpDownSpeed.Size = new System.Drawing.Size(200, 48);
 			// 
 			// transparentLabelRamp
 			// 
-			this.transparentLabelRamp.Location = new System.Drawing.Point(8, 56);
+			this.transparentLabelRamp.Location = new System.Drawing.Point(8, 64);
 			this.transparentLabelRamp.Name = "transparentLabelRamp";
 			this.transparentLabelRamp.Size = new System.Drawing.Size(100, 24);
 			this.transparentLabelRamp.Text = "Ramp";
@@ -66,14 +66,14 @@ namespace IscusTest
 			// 
 			// sipNumericUpDownRamp
 			// 
-			this.sipNumericUpDownRamp.Location = new System.Drawing.Point(112, 56);
+			this.sipNumericUpDownRamp.Location = new System.Drawing.Point(112, 64);
 			this.sipNumericUpDownRamp.Name = "sipNumericUpDownRamp";
-			this.sipNumericUpDownRamp.Size = new System.Drawing.Size(200, 32);
+			this.sipNumericUpDownRamp.Size = new System.Drawing.Size(200, 48);
 			// 
 			// buttonOK
 			// 
 			this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
-			this.buttonOK.Location = new System.Drawing.Point(112, 112);
+			this.buttonOK.Location = new System.Drawing.Point(112, 120);
 			this.buttonOK.Name = "buttonOK";
 			this.buttonOK.Size = new System.Drawing.Size(96, 32);
 			this.buttonOK.Text = "OK";
@@ -81,7 +81,7 @@ namespace IscusTest
 			// buttonCancel
 			// 
 			this.buttonCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-			this.buttonCancel.Location = new System.Drawing.Point(216, 112);
+			this.buttonCancel.Location = new System.Drawing.Point(216, 120);
 			this.buttonCancel.Name = "buttonCancel";
 			this.buttonCancel.Size = new System.Drawing.Size(96, 32);
 			this.buttonCancel.Text = "Cancel";
@@ -91,7 +91,7 @@ namespace IscusTest
 			this.AcceptButton = this.buttonOK;
 			this.CancelButton = this.buttonCancel;
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
-			this.ClientSize = new System.Drawing.Size(320, 152);
+			this.ClientSize = new System.Drawing.Size(320, 160);
 			this.Controls.Add(this.labelSpeed);
 			this.Controls.Add(this.sipNumericUpDownSpeed);
 			this.Controls.Add(this.transparentLabelRamp);

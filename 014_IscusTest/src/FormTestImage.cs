@@ -15,7 +15,8 @@ namespace IscusTest
 		public FormTestImage()
 		{
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
-			this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
+			this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
+			this.Bounds = Screen.PrimaryScreen.Bounds;
 			this.BackColor = Color.Black;
 			this.Text = "FormTestImage";
 			this.Click += new System.EventHandler(this.FormTestImage_Click);

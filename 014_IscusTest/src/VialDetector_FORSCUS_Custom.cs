@@ -28,6 +28,8 @@ namespace IscusTest
 					this.theSerialPort.Open();
 				}
 			} catch {
+				// A port that did not open is dropped, so nothing is sent to it or read from it.
+				this.theSerialPort = null;
 				System.Windows.Forms.MessageBox.Show("Unable to open internal serial port for vial detection");
 			}
 		}
