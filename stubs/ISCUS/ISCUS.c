@@ -45,6 +45,8 @@ static int valueCount[CHANNELS], nextValue[CHANNELS];
 static UINT32 inputs = 0x30000, vials, surface = 15360, lastVials;
 static UINT32 led, fan = 100, gain = 75, backlight = 100;
 static BOOL valve;
+/* The board's clock in ms: each reading takes its channel's time slot. */
+static UINT32 boardClock;
 static struct stat fileStat;
 
 /* Reads the data file; returns the driver's error code (0, 19 bad format, 20 not opened). */
@@ -125,7 +127,8 @@ static UINT32 ReadSingle(int channel, double *average, UINT32 *time)
 {
 	ReloadIfChanged();
 	*average = Reading(channel);
-	*time = timeSlot[channel];
+	boardClock += timeSlot[channel];
+	*time = boardClock;
 	return 0;
 }
 
@@ -233,14 +236,15 @@ UINT32 Config24V(UINT32 slot) { timeSlot[CH_24V] = slot; return 0; }
 UINT32 Config0V(UINT32 slot) { timeSlot[CH_0V] = slot; return 0; }
 UINT32 ConfigTemp(UINT32 slot) { timeSlot[CH_TEMP] = slot; return 0; }
 
-/* One detector reading per time slot; time[i] is the end of slot i in ms. */
+/* One detector reading per time slot; time[i] is the board's clock at the end of slot i. */
 UINT32 GetDetecSig(double *average, UINT32 average_length, UINT32 *time)
 {
 	ReloadIfChanged();
 	for (UINT32 i = 0; i < average_length; i++)
 	{
 		average[i] = Reading(CH_DETECTOR);
-		time[i] = (i + 1) * timeSlot[CH_DETECTOR];
+		boardClock += timeSlot[CH_DETECTOR];
+		time[i] = boardClock;
 	}
 	return 0;
 }
