@@ -2,8 +2,58 @@
  * Stand-in for the Windows CE system library coredll.dll (not the project's code), found by Mono as libcoredll.so.
  * Only the calls the project makes are here.
  * PlaySound: the device's speaker. This machine plays nothing; the call succeeds as on a device with sound.
+ * EnumSystemLocales: the locales of this machine's C library (the list in /usr/share/i18n/SUPPORTED; with
+ * LCID_INSTALLED only those that can be loaded), each locale identifier once, as four hex digits ("0407"),
+ * the identifiers given by ICU (link with -licuuc).
  */
+#include <locale.h>
+#include <stdio.h>
+#include <string.h>
+#include <unicode/uloc.h>
+
+#define LCID_INSTALLED 0x1
+
 int PlaySound(const unsigned short *sound, void *module, unsigned int flags)
 {
+	return 1;
+}
+
+typedef int (*LOCALE_ENUMPROC)(const char *localeString);
+
+int EnumSystemLocales(LOCALE_ENUMPROC callback, unsigned int flags)
+{
+	static char seen[0x10000];
+	char line[256], name[256], canonical[256], id[8];
+	FILE *supported;
+	locale_t loaded;
+	UErrorCode error;
+	unsigned int lcid;
+
+	supported = fopen("/usr/share/i18n/SUPPORTED", "r");
+	if (!supported)
+		return 0;
+	memset(seen, 0, sizeof seen);
+	while (fgets(line, sizeof line, supported))
+	{
+		if (sscanf(line, "%255s", name) != 1 || name[0] == '#')
+			continue;
+		if (flags & LCID_INSTALLED)
+		{
+			loaded = newlocale(LC_ALL_MASK, name, (locale_t)0);
+			if (!loaded)
+				continue;
+			freelocale(loaded);
+		}
+		error = U_ZERO_ERROR;
+		uloc_canonicalize(name, canonical, sizeof canonical, &error);
+		lcid = U_FAILURE(error) ? 0 : uloc_getLCID(canonical) & 0xffff;
+		if (lcid == 0 || seen[lcid])
+			continue;
+		seen[lcid] = 1;
+		sprintf(id, "%04x", lcid);
+		if (!callback(id))
+			break;
+	}
+	fclose(supported);
 	return 1;
 }

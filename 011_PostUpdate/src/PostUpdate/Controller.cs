@@ -4,8 +4,6 @@ namespace PostUpdate
 	using System.IO;
 	using System.Windows.Forms;
 	using System.Reflection;
-
-	using MILEDEX.PostUpdate;
 	
 	/// <summary>
 	/// Summary description for Controller.

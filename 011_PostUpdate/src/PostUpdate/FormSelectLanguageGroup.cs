@@ -595,7 +595,7 @@ namespace PostUpdate
             this.pnlCentralEurope.Controls.Add(this.cbItalian);
             this.pnlCentralEurope.Controls.Add(this.cbSpanish);
             this.pnlCentralEurope.Controls.Add(this.cbSwedish);
-            this.pnlCentralEurope.Frame = MILEDEX.WinCEControls.FrameType.Etched;
+            this.pnlCentralEurope.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.pnlCentralEurope.Framed = true;
             this.pnlCentralEurope.Location = new System.Drawing.Point(230, 70);
             this.pnlCentralEurope.Name = "pnlCentralEurope";
@@ -722,7 +722,7 @@ namespace PostUpdate
             this.pnlEasternEurope.Controls.Add(this.cbPortuguese);
             this.pnlEasternEurope.Controls.Add(this.cbSerbian);
             this.pnlEasternEurope.Controls.Add(this.cbRomanian);
-            this.pnlEasternEurope.Frame = MILEDEX.WinCEControls.FrameType.Etched;
+            this.pnlEasternEurope.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.pnlEasternEurope.Framed = true;
             this.pnlEasternEurope.Location = new System.Drawing.Point(408, 70);
             this.pnlEasternEurope.Name = "pnlEasternEurope";
@@ -819,7 +819,7 @@ namespace PostUpdate
             this.transparentPanel3.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(175)))));
             this.transparentPanel3.Controls.Add(this.btnOK);
             this.transparentPanel3.Dock = System.Windows.Forms.DockStyle.Bottom;
-            this.transparentPanel3.Frame = MILEDEX.WinCEControls.FrameType.NotFramed;
+            this.transparentPanel3.Frame = MILEDEX.WinCEControls.FrameType.NoFrame;
             this.transparentPanel3.Framed = false;
             this.transparentPanel3.Location = new System.Drawing.Point(0, 502);
             this.transparentPanel3.Name = "transparentPanel3";
@@ -855,7 +855,7 @@ namespace PostUpdate
             this.pnlAsia.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(175)))));
             this.pnlAsia.Controls.Add(this.cbArabic);
             this.pnlAsia.Controls.Add(this.cbChinese);
-            this.pnlAsia.Frame = MILEDEX.WinCEControls.FrameType.Etched;
+            this.pnlAsia.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.pnlAsia.Framed = true;
             this.pnlAsia.Location = new System.Drawing.Point(598, 70);
             this.pnlAsia.Name = "pnlAsia";
