@@ -84,7 +84,7 @@ namespace ViewServiceLog
             this.coloredButtonClose.RepeatKey = false;
             this.coloredButtonClose.Size = new System.Drawing.Size(120, 48);
             this.coloredButtonClose.Text = "Close";
-            this.coloredButtonClose.Type = MILEDEX.WinCEControls.KeyType.Blue;
+            this.coloredButtonClose.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonClose.Click += new System.EventHandler(this.coloredButton1_Click);
             // 
             // coloredButtonRefresh
@@ -98,7 +98,7 @@ namespace ViewServiceLog
             this.coloredButtonRefresh.RepeatKey = false;
             this.coloredButtonRefresh.Size = new System.Drawing.Size(120, 48);
             this.coloredButtonRefresh.Text = "Refresh";
-            this.coloredButtonRefresh.Type = MILEDEX.WinCEControls.KeyType.Blue;
+            this.coloredButtonRefresh.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonRefresh.Click += new System.EventHandler(this.coloredButtonRefresh_Click);
             // 
             // coloredButtonPrint
@@ -112,7 +112,7 @@ namespace ViewServiceLog
             this.coloredButtonPrint.RepeatKey = false;
             this.coloredButtonPrint.Size = new System.Drawing.Size(120, 48);
             this.coloredButtonPrint.Text = "Print";
-            this.coloredButtonPrint.Type = MILEDEX.WinCEControls.KeyType.Blue;
+            this.coloredButtonPrint.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonPrint.Click += new System.EventHandler(this.coloredButtonPrint_Click);
             // 
             // FormViewServiceLog
@@ -153,7 +153,7 @@ namespace ViewServiceLog
                 // it.
                 listBoxServiceLog.Items.Clear();
 
-                using (StreamReader sr = new StreamReader(@"\NAND Store\MCU\logfile.txt"))
+                using (StreamReader sr = new StreamReader(@"\NAND Store\MCU\LogFile.txt"))
                 {
                     String line;
                     ServiceLogItem serviceLogItem = null;
@@ -278,7 +278,7 @@ namespace ViewServiceLog
             {
                 // Any printer exception, including one raised partway through the list, ends up in
                 // the catch block as "Printer not ready"; lines already sent stay printed.
-                myPrinter.SelectFont(MILEDEX.Printer.XE_50.PrintCommands.FontSize.Small);
+                myPrinter.SelectFont(MILEDEX.Printer.XE_50.PrintCommands.FontSize.Points8);
                 myPrinter.PrintLine("");
                 myPrinter.PrintLine("");
                 myPrinter.PrintLine("");

@@ -174,7 +174,7 @@ namespace Start
             this.coloredButtonClose.TabIndex = 5;
             this.coloredButtonClose.Text = "Close";
             this.coloredButtonClose.Transparent = false;
-            this.coloredButtonClose.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.coloredButtonClose.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonClose.Click += new System.EventHandler(this.coloredButtonClose_Click);
             // 
             // listBoxApplications
@@ -206,7 +206,7 @@ namespace Start
             this.coloredButtonRefresh.TabIndex = 3;
             this.coloredButtonRefresh.Text = "Update";
             this.coloredButtonRefresh.Transparent = false;
-            this.coloredButtonRefresh.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.coloredButtonRefresh.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonRefresh.Click += new System.EventHandler(this.coloredButtonRefresh_Click);
             // 
             // coloredButtonRun
@@ -228,7 +228,7 @@ namespace Start
             this.coloredButtonRun.TabIndex = 2;
             this.coloredButtonRun.Text = "Run";
             this.coloredButtonRun.Transparent = false;
-            this.coloredButtonRun.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.coloredButtonRun.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonRun.Click += new System.EventHandler(this.coloredButtonRun_Click);
             // 
             // lblHeader
@@ -285,7 +285,7 @@ namespace Start
             this.btnStartISCUS.TabIndex = 6;
             this.btnStartISCUS.Text = "Start ISCUS";
             this.btnStartISCUS.Transparent = false;
-            this.btnStartISCUS.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.btnStartISCUS.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnStartISCUS.Click += new System.EventHandler(this.btnStartISCUS_Click);
             // 
             // btnUpdateBootup
@@ -307,7 +307,7 @@ namespace Start
             this.btnUpdateBootup.TabIndex = 7;
             this.btnUpdateBootup.Text = "Upd. Bootup";
             this.btnUpdateBootup.Transparent = false;
-            this.btnUpdateBootup.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.btnUpdateBootup.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnUpdateBootup.Click += new System.EventHandler(this.btnUpdateBootup_Click);
             // 
             // lblBootup

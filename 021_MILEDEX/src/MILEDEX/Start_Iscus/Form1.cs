@@ -55,7 +55,7 @@ namespace MILEDEX.Start_Iscus
 			// 
 			this.coloredButtonCancel.BackColorControl = null;
 			this.coloredButtonCancel.Blink = 0;
-			this.coloredButtonCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.ds3D;
+			this.coloredButtonCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.coloredButtonCancel.Font = new System.Drawing.Font("Microsoft Sans Serif", 15.75F, System.Drawing.FontStyle.Bold);
 			this.coloredButtonCancel.LastControl = null;
 			this.coloredButtonCancel.Location = new System.Drawing.Point(256, 176);
@@ -69,7 +69,7 @@ namespace MILEDEX.Start_Iscus
 			this.coloredButtonCancel.TabIndex = 0;
 			this.coloredButtonCancel.Text = "Skip";
 			this.coloredButtonCancel.Transparent = false;
-			this.coloredButtonCancel.Type = MILEDEX.WinCEControls.KeyType.ktNormal;
+			this.coloredButtonCancel.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.coloredButtonCancel.Click += new System.EventHandler(this.buttonCancel_Click);
 			// 
 			// Form
