@@ -104,12 +104,12 @@ namespace ViewLogFiles
 
         /// <summary>
         /// Splits on CR, then drops the first LF of every piece after the first, so "a\r\nb\r\n"
-        /// becomes "a", "b" and a trailing empty string. Text with bare LF line ends stays one
-        /// line. Piece 0 is skipped because no CR comes before it.
+        /// becomes "a", "b" and a trailing empty string. This system's line ends (a bare LF under
+        /// Mono) are made CR LF first. Piece 0 is skipped because no CR comes before it.
         /// </summary>
         private string[] SeparateLines(string text)
         {
-            string txtInput = text;
+            string txtInput = text.Replace(Environment.NewLine, "\r\n");
             string[] myLines = txtInput.Split('\r');
             int nPos = -1;
 
@@ -440,6 +440,8 @@ namespace ViewLogFiles
                 rbTemperatureLog_CheckedChanged(sender, e);
             else if (rbCellTemperatureLog.Checked)
                 rbCellTemperatureLog_CheckedChanged(sender, e);
+            else
+                cboxSelectLogfile_SelectedIndexChanged(sender, e);
         }
 
         #region SD/USB part
