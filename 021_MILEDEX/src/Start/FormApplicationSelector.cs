@@ -113,7 +113,7 @@ namespace Start
             InitializeComponent();
             // Directory of this executable, e.g. \SDMEM\Alternate. Its parent, \SDMEM, becomes
             // PRIMARY_DEVICE, so every path below follows whichever medium the launcher runs from.
-            string aLocalPath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+            string aLocalPath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
             PRIMARY_DEVICE = Path.GetDirectoryName(aLocalPath);
 
             START_INI_PATH = Path.Combine(PRIMARY_DEVICE, START_INI_PATH);
