@@ -64,7 +64,7 @@ namespace VNCRegistrySettings
 		private string FormatHostItemString(string aHost)
 		{
 			aHostKey = Registry.LocalMachine.OpenSubKey(
-				System.IO.Path.Combine(@"\Comm\Tcpip\Hosts", aHost), false);
+				System.IO.Path.Combine(@"Comm\Tcpip\Hosts", aHost), false);
 
 			byte[] ipaddr = (byte[])aHostKey.GetValue(@"ipaddr");
 			string retval = "";
@@ -87,7 +87,7 @@ namespace VNCRegistrySettings
 			lboxHosts.Items.Clear();
 
 			// Opened read-only. If the Hosts key does not exist, the list stays empty.
-			hostsInRegistry = Registry.LocalMachine.OpenSubKey(@"\Comm\Tcpip\Hosts", false);
+			hostsInRegistry = Registry.LocalMachine.OpenSubKey(@"Comm\Tcpip\Hosts", false);
 			if (hostsInRegistry != null)
 			{
 				string[] subKeyNames = hostsInRegistry.GetSubKeyNames();
@@ -113,14 +113,14 @@ namespace VNCRegistrySettings
 				{
 					// Both keys are closed before the tree is deleted, so this form holds no
 					// handle on it.
-					hostsInRegistry = Registry.LocalMachine.OpenSubKey(@"\Comm\Tcpip\Hosts", true);
+					hostsInRegistry = Registry.LocalMachine.OpenSubKey(@"Comm\Tcpip\Hosts", true);
 					aHostKey = hostsInRegistry.OpenSubKey(tboxAddHostName.Text, true);
 					aHostKey.DeleteValue(@"ipaddr", false);
 					aHostKey.Close();
 
 					hostsInRegistry.Close();
 					Registry.LocalMachine.DeleteSubKeyTree(
-						System.IO.Path.Combine(@"\Comm\Tcpip\Hosts", tboxAddHostName.Text));
+						System.IO.Path.Combine(@"Comm\Tcpip\Hosts", tboxAddHostName.Text));
 
 					lboxHosts.Items.Remove(lboxHosts.SelectedItem);
 					this.SortListBox();
@@ -180,7 +180,7 @@ namespace VNCRegistrySettings
 
 		private void btnAddHost_Click(object sender, EventArgs e)
 		{
-			hostsInRegistry = Registry.LocalMachine.OpenSubKey(@"\Comm\Tcpip\Hosts", true);
+			hostsInRegistry = Registry.LocalMachine.OpenSubKey(@"Comm\Tcpip\Hosts", true);
 			aHostKey = hostsInRegistry.CreateSubKey(tboxAddHostName.Text);
 			try
 			{
@@ -227,7 +227,7 @@ namespace VNCRegistrySettings
 		}
 		private void btnUpdateHostName_Click(object sender, EventArgs e)
 		{
-			hostsInRegistry = Registry.LocalMachine.OpenSubKey(@"\Comm\Tcpip\Hosts", true);
+			hostsInRegistry = Registry.LocalMachine.OpenSubKey(@"Comm\Tcpip\Hosts", true);
 			try
 			{
 				aHostKey = hostsInRegistry.OpenSubKey(tboxAddHostName.Text, true);
