@@ -3,15 +3,19 @@
  * Only the calls the project makes are here.
  * PlaySound: the device's speaker. This machine plays nothing; the call succeeds as on a device with sound.
  * EnumSystemLocales: the locales of this machine's C library (the list in /usr/share/i18n/SUPPORTED; with
- * LCID_INSTALLED only those that can be loaded), each locale identifier once, as four hex digits ("0407"),
- * the identifiers given by ICU (link with -licuuc).
+ * LCID_INSTALLED only those that can be loaded), each locale identifier once, as four hex digits ("0407").
+ * The identifiers come from ICU (libicuuc), opened at run time so that the build needs no extra library.
  */
+#include <dlfcn.h>
 #include <locale.h>
 #include <stdio.h>
 #include <string.h>
 #include <unicode/uloc.h>
 
 #define LCID_INSTALLED 0x1
+/* ICU's functions carry its version in their names (uloc_getLCID is uloc_getLCID_72): its own macros give them. */
+#define ICU_NAME(function) ICU_STRING(function)
+#define ICU_STRING(function) #function
 
 int PlaySound(const unsigned short *sound, void *module, unsigned int flags)
 {
@@ -24,14 +28,20 @@ int EnumSystemLocales(LOCALE_ENUMPROC callback, unsigned int flags)
 {
 	static char seen[0x10000];
 	char line[256], name[256], canonical[256], id[8];
+	void *icu;
+	int32_t (*canonicalize)(const char *, char *, int32_t, UErrorCode *);
+	uint32_t (*getLCID)(const char *);
 	FILE *supported;
 	locale_t loaded;
 	UErrorCode error;
 	unsigned int lcid;
 
+	icu = dlopen("libicuuc.so." U_ICU_VERSION_SHORT, RTLD_LAZY);
 	supported = fopen("/usr/share/i18n/SUPPORTED", "r");
-	if (!supported)
+	if (!icu || !supported)
 		return 0;
+	canonicalize = dlsym(icu, ICU_NAME(uloc_canonicalize));
+	getLCID = dlsym(icu, ICU_NAME(uloc_getLCID));
 	memset(seen, 0, sizeof seen);
 	while (fgets(line, sizeof line, supported))
 	{
@@ -45,8 +55,8 @@ int EnumSystemLocales(LOCALE_ENUMPROC callback, unsigned int flags)
 			freelocale(loaded);
 		}
 		error = U_ZERO_ERROR;
-		uloc_canonicalize(name, canonical, sizeof canonical, &error);
-		lcid = U_FAILURE(error) ? 0 : uloc_getLCID(canonical) & 0xffff;
+		canonicalize(name, canonical, sizeof canonical, &error);
+		lcid = U_FAILURE(error) ? 0 : getLCID(canonical) & 0xffff;
 		if (lcid == 0 || seen[lcid])
 			continue;
 		seen[lcid] = 1;
