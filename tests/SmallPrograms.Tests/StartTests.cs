@@ -53,14 +53,13 @@ namespace SmallPrograms.Tests
 			using (new SavedPaths("/NAND Store/MCU/HostCalls.txt"))
 			{
 				File.Delete("/NAND Store/MCU/HostCalls.txt");
-				MILEDEX.Start_Iscus.Form1 form = new MILEDEX.Start_Iscus.Form1();
-				form.Show();
-				Stopwatch waited = Stopwatch.StartNew();
-				while (form.Visible && waited.ElapsedMilliseconds < 15000)
+				ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + typeof(MILEDEX.Start_Iscus.Form1).Assembly.Location + "\"");
+				info.UseShellExecute = false;
+				info.EnvironmentVariables["MONO_IOMAP"] = "all";
+				using (Process startIscus = Process.Start(info))
 				{
-					Application.DoEvents();
+					Assert.True(startIscus.WaitForExit(30000));
 				}
-				Assert.False(form.Visible);
 				Assert.Contains("StartToutchCalibration", File.ReadAllText("/NAND Store/MCU/HostCalls.txt"));
 			}
 		}
