@@ -7,6 +7,8 @@ using System.Data.SqlServerCe;
 using System.Text;
 using MILEDEX.DeviceProxies;
 using MILEDEX.ViewLibrary;
+using DataClasses = MILEDEX.ViewLibrary.DataClasses;
+using Delegates = MILEDEX.ViewLibrary.Delegates;
 using MILEDEX.CannulaStop;
 using MILEDEX.Database;
 using MILEDEX.SeriesBase;
@@ -918,11 +920,11 @@ namespace MILEDEX.CoreLibrary
                         // true means success, false means fail.
                         if (rdr.IsDBNull(4))
                         {
-                            pci.Success = DataClasses.ProductionTestCaseInfo.Result.noResult;
+                            pci.Success = DataClasses.ProductionTestCaseInfo.Result.nil;
                         }
                         else if (rdr.GetBoolean(COLUMN_success))
                         {
-                            pci.Success = DataClasses.ProductionTestCaseInfo.Result.success;
+                            pci.Success = DataClasses.ProductionTestCaseInfo.Result.OK;
                         }
                         else
                         {
@@ -931,11 +933,11 @@ namespace MILEDEX.CoreLibrary
 
                         if (rdr.IsDBNull(COLUMN_postAnalysisOK))
                         {
-                            pci.PostAnalysisOK = DataClasses.ProductionTestCaseInfo.Result.noResult;
+                            pci.PostAnalysisOK = DataClasses.ProductionTestCaseInfo.Result.nil;
                         }
                         else if (rdr.GetBoolean(COLUMN_postAnalysisOK))
                         {
-                            pci.PostAnalysisOK = DataClasses.ProductionTestCaseInfo.Result.success;
+                            pci.PostAnalysisOK = DataClasses.ProductionTestCaseInfo.Result.OK;
                         }
                         else
                         {
@@ -1164,13 +1166,13 @@ namespace MILEDEX.CoreLibrary
             int colDataRed = rdr.GetOrdinal("MDDataReduced");
             if (rdr.IsDBNull(colDataRed))
             {
-                pa.DataReduction = PatientAdmission.DataReductionState.Undone;
+                pa.DataReduction = PatientAdmission.DataReductionState.Off;
             }
             else
             {
                 if (rdr.GetBoolean(colDataRed))
                 {
-                    pa.DataReduction = PatientAdmission.DataReductionState.Done;
+                    pa.DataReduction = PatientAdmission.DataReductionState.On;
                 }
                 else
                 {
@@ -1283,11 +1285,11 @@ namespace MILEDEX.CoreLibrary
                             bool wavelengthIsVisibleDB = rdr.GetBoolean(rdr.GetOrdinal("WavelengthVIS"));
                             if (wavelengthIsVisibleDB == true)
                             {
-                                current.usedWavelength = Commands.WavelengthNames.visibleWL;
+                                current.usedWavelength = Commands.WavelengthNames.WavelengthVIS;
                             }
                             else
                             {
-                                current.usedWavelength = Commands.WavelengthNames.uvWL;
+                                current.usedWavelength = Commands.WavelengthNames.WavelengthUV;
                             }
                             // CalibrationInterval and MaxAllowedCalibrationInterval are stored as
                             // ticks.
@@ -1732,16 +1734,16 @@ namespace MILEDEX.CoreLibrary
             switch ((int)exportProtocol)
             {
                 case 0:
-                    protocolEnum = ViewLibrary.Enumerations.ExportProtocolEnum.i1ht;
+                    protocolEnum = ViewLibrary.Enumerations.ExportProtocolEnum.XML;
                     break;
                 case 1:
-                    protocolEnum = ViewLibrary.Enumerations.ExportProtocolEnum.isht;
+                    protocolEnum = ViewLibrary.Enumerations.ExportProtocolEnum.MILEDEXExt;
                     break;
                 case 2:
-                    protocolEnum = ViewLibrary.Enumerations.ExportProtocolEnum.il7;
+                    protocolEnum = ViewLibrary.Enumerations.ExportProtocolEnum.ASTM;
                     break;
                 default:
-                    protocolEnum = ViewLibrary.Enumerations.ExportProtocolEnum.i1ht;
+                    protocolEnum = ViewLibrary.Enumerations.ExportProtocolEnum.XML;
                     break;
             }
             // The remote client is set only when both host and port are present.
@@ -3857,12 +3859,12 @@ namespace MILEDEX.CoreLibrary
         {
             switch (wavelength)
             {
-                case Commands.WavelengthNames.visibleWL:
+                case Commands.WavelengthNames.WavelengthVIS:
                     {
                         theIscusDBAdmin.UpdateMachine(Machine.GetUniqueInstance().SerialNo, "OffsetVIS", SqlDbType.Int, newOffset);
                         break;
                     }
-                case Commands.WavelengthNames.uvWL:
+                case Commands.WavelengthNames.WavelengthUV:
                     {
                         theIscusDBAdmin.UpdateMachine(Machine.GetUniqueInstance().SerialNo, "OffsetUV", SqlDbType.Int, newOffset);
                         break;
@@ -3919,13 +3921,13 @@ namespace MILEDEX.CoreLibrary
             // Don't like these constants...
             switch (epe)
             {
-                case ViewLibrary.Enumerations.ExportProtocolEnum.i1ht:
+                case ViewLibrary.Enumerations.ExportProtocolEnum.XML:
                     protocolDB = 0;
                     break;
-                case ViewLibrary.Enumerations.ExportProtocolEnum.isht:
+                case ViewLibrary.Enumerations.ExportProtocolEnum.MILEDEXExt:
                     protocolDB = 1;
                     break;
-                case ViewLibrary.Enumerations.ExportProtocolEnum.il7:
+                case ViewLibrary.Enumerations.ExportProtocolEnum.ASTM:
                     protocolDB = 2;
                     break;
                 default:

@@ -1,18 +1,12 @@
 using System;
 using System.Text;
 using MILEDEX.CoreLibrary;
-using MILEDEX.FilterReplacementLibrary;
-using MILEDEX.DetachAccessoryLibrary;
-using MILEDEX.ChangeReagentRackLibrary;
 using MILEDEX.Commands;
 using MILEDEX.CannulaStop;
-using MILEDEX.InterruptedLineLibrary;
 using MILEDEX.Scheduling;
 using MILEDEX.Common;
-using MILEDEX.SPR_Service;
 using MILEDEX.AdapterLibrary;
 using System.Windows.Forms;
-using MILEDEX.AreasLibrary;
 
 namespace MILEDEX.DeviceProxies
 {
@@ -130,9 +124,9 @@ namespace MILEDEX.DeviceProxies
             switch( MotorCode )
             {
                 case 1:
-                    return Motors.REA ;
+                    return Motors.ReagentHolderMotor ;
                 case 2 :
-                    return Motors.HATCH ;
+                    return Motors.VialHolderMotor ;
                 default :
                     throw new Exception("No motor for this rack holder");
             }
@@ -170,7 +164,7 @@ namespace MILEDEX.DeviceProxies
         public Boolean RackIsPhysicallyPresent(Rack aRack, Boolean forceDetection)
         {
             Machine machine = Machine.GetUniqueInstance();
-            if (machine.Hardware == ISCUSHardwareVersion.HW_1x)
+            if (machine.Hardware == ISCUSHardwareVersion.hwvOldISCUS)
             {
                 return (!_rackCanBeRemoved || (machine.GetSensor(Parameters.RACK_POSITION_SENSOR_PATTERN)));
             }

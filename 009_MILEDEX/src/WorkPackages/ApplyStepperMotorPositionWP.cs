@@ -87,7 +87,7 @@ namespace MILEDEX.WorkPackages
         // For other hardware versions newPosition stays 0, and 0 is stored.
         switch (theMachine.Hardware)
         {
-          case ISCUSHardwareVersion.ISCUSTest:
+          case ISCUSHardwareVersion.hwvOldISCUS:
             {
               MILEDEX.ViewLibrary.XYZPositionInfo reagentLoadPos = theDBController.GetXYZPosition("ReagentLoad");
               MILEDEX.ViewLibrary.XYZPositionInfo normalPos = theDBController.GetXYZPosition("Normal");
@@ -97,8 +97,8 @@ namespace MILEDEX.WorkPackages
             };
             break;
 
-          case ISCUSHardwareVersion.ISCUSFLEX:
-          case ISCUSHardwareVersion.ISCUS_II:
+          case ISCUSHardwareVersion.hwvNewISCUS:
+          case ISCUSHardwareVersion.hwvFORSCUS:
             {
               MILEDEX.ViewLibrary.XYZPositionInfo vialLoadPos = theDBController.GetXYZPosition("VialLoad");
               MILEDEX.ViewLibrary.XYZPositionInfo reagentAnalysisPos = theDBController.GetXYZPosition("ReagentAnalysis");
@@ -128,7 +128,7 @@ namespace MILEDEX.WorkPackages
         Int32 newValue = theNewValues[index];
         switch (aMotorPos)
         {
-          case StepperMotorPosition.ReagentAnalysis:
+          case StepperMotorPosition.Reagent:
             {
               UpdateAllKnownPoints("ReagentAnalysis", MotorPosToUpdate_enum.rea, newValue);
               UpdateAllKnownPoints("Reagent 1", MotorPosToUpdate_enum.rea, newValue);
@@ -145,7 +145,7 @@ namespace MILEDEX.WorkPackages
               UpdateAllKnownPoints("Calibrator 1Pierce", MotorPosToUpdate_enum.rea, newValue);
 
               // The extra bottle positions are updated on all hardware except ISCUSTest.
-              if (theMachine.Hardware != ISCUSHardwareVersion.ISCUSTest)
+              if (theMachine.Hardware != ISCUSHardwareVersion.hwvOldISCUS)
               {
                 UpdateAllKnownPoints("ExtraBottlePosition1", MotorPosToUpdate_enum.rea, newValue);
                 UpdateAllKnownPoints("ExtraBottlePosition2", MotorPosToUpdate_enum.rea, newValue);
@@ -155,23 +155,23 @@ namespace MILEDEX.WorkPackages
             }
             break;
 
-          case StepperMotorPosition.ReagentLoad:
+          case StepperMotorPosition.reaLoadPos:
             {
               UpdateAllKnownPoints("ReagentLoad", MotorPosToUpdate_enum.rea, newValue);
             }
             break;
 
-          case StepperMotorPosition.ReagentMix:
+          case StepperMotorPosition.Mixing:
             {
               UpdateAllKnownPoints("ReagentMix", MotorPosToUpdate_enum.rea, newValue);
             }
             break;
 
-          case StepperMotorPosition.VialAnalysis:
+          case StepperMotorPosition.ToppedOut_Rack1MoveOut:
             {
               // ISCUS_II uses the FORSCUS vial set plus Normal and the XZ offset position. Other
               // hardware uses the three vials and the control.
-              if (theMachine.Hardware != ISCUSHardwareVersion.ISCUS_II)
+              if (theMachine.Hardware != ISCUSHardwareVersion.hwvFORSCUS)
               {
                 UpdateAllKnownPoints("VialAnalysis", MotorPosToUpdate_enum.rea, newValue);
                 UpdateAllKnownPoints("Vial 1", MotorPosToUpdate_enum.rea, newValue);
@@ -204,7 +204,7 @@ namespace MILEDEX.WorkPackages
             }
             break;
 
-          case StepperMotorPosition.VialLoad:
+          case StepperMotorPosition.vialLoadPos:
             {
               UpdateAllKnownPoints("VialLoad", MotorPosToUpdate_enum.rea, newValue);
             }
@@ -257,14 +257,14 @@ namespace MILEDEX.WorkPackages
             }
             break;
 
-          case StepperMotorPosition.CannulaChange:
+          case StepperMotorPosition.hatchOpenPos_reagent:
             {
               UpdateAllKnownPoints("ReagentLoad", MotorPosToUpdate_enum.hatch, newValue);
               UpdateAllKnownPoints("CannulaChange", MotorPosToUpdate_enum.hatch, newValue);
             }
             break;
 
-          case StepperMotorPosition.VialLoadHatch:
+          case StepperMotorPosition.hatchOpenPos_vial:
             {
               UpdateAllKnownPoints("VialLoad", MotorPosToUpdate_enum.hatch, newValue);
             }

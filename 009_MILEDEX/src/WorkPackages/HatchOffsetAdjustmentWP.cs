@@ -2,11 +2,8 @@ using MILEDEX.Commands;
 using MILEDEX.Common;
 using MILEDEX.CoreLibrary;
 using MILEDEX.CannulaStop;
-using MILEDEX.Devices;
 using MILEDEX.ViewLibrary.Enumerations;
 using MILEDEX.RunInformation;
-using MILEDEX.Services;
-using MILEDEX.Service.MessageBox;
 namespace MILEDEX.WorkPackages
 {
     /// <summary>
@@ -42,7 +39,7 @@ namespace MILEDEX.WorkPackages
 
             StepperMotorPositionReadyToAdjustRI ri = new StepperMotorPositionReadyToAdjustRI();
             // The view is told the hatch is opened so the operator can adjust it.
-            ri.theMotorPosition = StepperMotorPosition.HatchOpended;
+            ri.theMotorPosition = StepperMotorPosition.Hatch;
             ViewFacade.GetUniqueInstance().DispatchRunInformation(ri);
          
             while (!_aborted)
@@ -56,7 +53,7 @@ namespace MILEDEX.WorkPackages
                         // next pass.
                         try
                         {
-                            theMachine.theCannula.AdjustMotorPos(deltaStepsToMove, MovementDirection.AdvanceHatch);
+                            theMachine.theCannula.AdjustMotorPos(deltaStepsToMove, MovementDirection.DirectionHatchMotor);
                             // Accumulated only after a successful move, so MeasuredOffset matches
                             // the hardware.
                             MeasuredOffset += deltaStepsToMove;

@@ -1,18 +1,11 @@
 using MILEDEX.Calculations;
 using MILEDEX.CannulaStop;
-using MILEDEX.CLIAModule;
 using MILEDEX.Commands;
 using MILEDEX.CoreLibrary;
-using MILEDEX.Corrections;
-using MILEDEX.Db;
 using MILEDEX.DeviceProxies;
 using MILEDEX.Exceptions;
-using MILEDEX.Exceptions.ErrorHandling;
-using MILEDEX.IOSControl;
-using MILEDEX.IOSControl.Exceptions;
 using MILEDEX.RunInformation;
 using MILEDEX.Scheduling;
-using DBLib.DBCommon;
 using System;
 using System.Text;
 using System.Threading;
@@ -153,8 +146,8 @@ namespace MILEDEX.WorkPackages
             // unchanged.
             switch (aWavelength)
             {
-                case WavelengthNames.wnWL340: { Offset = Machine.GetUniqueInstance().measurementDevice.theDetector.OffsetUV; break; }
-                case WavelengthNames.wnWL520: { Offset = Machine.GetUniqueInstance().measurementDevice.theDetector.OffsetVIS; break; }
+                case WavelengthNames.WavelengthUV: { Offset = Machine.GetUniqueInstance().measurementDevice.theDetector.OffsetUV; break; }
+                case WavelengthNames.WavelengthVIS: { Offset = Machine.GetUniqueInstance().measurementDevice.theDetector.OffsetVIS; break; }
             }
 
             CheckForAbortAndThrowIfSo();
@@ -433,7 +426,7 @@ namespace MILEDEX.WorkPackages
                 {
                     Machine.GetUniqueInstance().theCellTemperatureManager.Suspend();
                     SimpleStatusRI info = new SimpleStatusRI();
-                    info.Status = SimpleStatusRI.StatusString.assayIsRunningWindowInfo;
+                    info.Status = SimpleStatusRI.StatusString.StatusXXXADW_Conversion;
                     ViewFacade.GetUniqueInstance().DispatchRunInformation(info);
 
                     MeasurementDevice.Detector detector = Machine.GetUniqueInstance().measurementDevice.theDetector;

@@ -5,7 +5,6 @@ using MILEDEX.CoreLibrary;
 using MILEDEX.DeviceProxies;
 using MILEDEX.RunInformation;
 using MILEDEX.ViewLibrary.Enumerations;
-using MILEDEX.ErrorHandling;
 using MILEDEX.Commands;
 using MILEDEX.CannulaStop;
 
@@ -49,7 +48,7 @@ namespace MILEDEX.WorkPackages
 		public bool AdjustingReagent;
 		internal LoadPositionOffsetsAdjustmentWP(bool adjustingReagent) : base ()
 		{
-			theRackPositionEnum = RackPosition_enum.rack_beforeload;
+			theRackPositionEnum = RackPosition_enum.load_position;
 			AdjustingReagent = adjustingReagent;
 		}
 
@@ -63,7 +62,7 @@ namespace MILEDEX.WorkPackages
 			MeasuredOffset_Rea   = 0;
 			theCannula.ReleaseXZ();
 			RunInformation.StepperMotorPositionReadyToAdjustRI stepperPositionAdjust = new RunInformation.StepperMotorPositionReadyToAdjustRI();
-			stepperPositionAdjust.theMotorPosition = ViewLibrary.Enumerations.StepperMotorPosition.LoadedPosition;
+			stepperPositionAdjust.theMotorPosition = AdjustingReagent ? ViewLibrary.Enumerations.StepperMotorPosition.reaLoadPos : ViewLibrary.Enumerations.StepperMotorPosition.vialLoadPos;
 			ViewFacade.GetUniqueInstance().DispatchRunInformation(stepperPositionAdjust);
 			// Polls every 100 ms until Abort is called, applying the queued steps.
 			while(!_aborted)
@@ -74,7 +73,7 @@ namespace MILEDEX.WorkPackages
 					{
 						try
 						{
-							theCannula.AdjustMotorPos(this.deltaStepsToMove_Reagent, MovementDirection.md_X_forward);
+							theCannula.AdjustMotorPos(this.deltaStepsToMove_Reagent, MovementDirection.DirectionReaMotor);
 							// The offset grows only after a move succeeds. For example, +20 and
 							// then -5 gives 15.
 							this.MeasuredOffset_Rea += this.deltaStepsToMove_Reagent;
@@ -87,7 +86,7 @@ namespace MILEDEX.WorkPackages
 							theCannula.ReleaseXZ();
 							// After a reset, goes back to the start and reapplies the whole offset
 							// so far, since the failed step is not counted.
-							theCannula.AdjustMotorPos(this.MeasuredOffset_Rea, MovementDirection.md_X_forward);
+							theCannula.AdjustMotorPos(this.MeasuredOffset_Rea, MovementDirection.DirectionReaMotor);
 						}
 						deltaStepsToMove_Reagent = 0;
 					}
@@ -95,7 +94,7 @@ namespace MILEDEX.WorkPackages
 					{
 						try
 						{
-							theCannula.AdjustMotorPos(this.deltaStepsToMove_Hatch, MovementDirection.md_Z_down);
+							theCannula.AdjustMotorPos(this.deltaStepsToMove_Hatch, MovementDirection.DirectionHatchMotor);
 							this.MeasuredOffset_Hatch += this.deltaStepsToMove_Hatch;
 						}
 						catch
@@ -104,7 +103,7 @@ namespace MILEDEX.WorkPackages
 							theCannula.Reset();
 							theCannula.GotoPosition(theRackPosition);
 							theCannula.ReleaseXZ();
-							theCannula.AdjustMotorPos(this.MeasuredOffset_Hatch, MovementDirection.md_Z_down);
+							theCannula.AdjustMotorPos(this.MeasuredOffset_Hatch, MovementDirection.DirectionHatchMotor);
 						}
 
 						deltaStepsToMove_Hatch = 0;
