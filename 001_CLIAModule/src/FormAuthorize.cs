@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
 using Microsoft.WindowsCE.Forms;
-using Common_Iscus.Authorization;
 using MILEDEX.OSAccess;
 
 namespace CLIAModule
@@ -226,7 +225,7 @@ namespace CLIAModule
             // 
             this.sip.BackColor = System.Drawing.Color.FromArgb(((int)(255)), ((int)(255)), ((int)(128)));
             this.sip.Font = new System.Drawing.Font("Arial", 16F, System.Drawing.FontStyle.Regular);
-            this.sip.Layout = MILEDEX.WinCEControls.SIP.KeyLayout.ButtonLayout.Compact;
+            this.sip.Layout = MILEDEX.WinCEControls.SIP.KeyLayout.ButtonLayout.layoutCLIA;
             this.sip.Location = new System.Drawing.Point(110, 259);
             this.sip.Name = "sip";
             this.sip.Size = new System.Drawing.Size(680, 245);
@@ -239,7 +238,7 @@ namespace CLIAModule
             // 
             this.lblMessage.AutoSize = false;
             this.lblMessage.BackColor = System.Drawing.Color.FromArgb(((int)(255)), ((int)(255)), ((int)(128)));
-            this.lblMessage.Blink = MILEDEX.WinCEControls.BlinkEnum.None;
+            this.lblMessage.Blink = 0;
             this.lblMessage.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Regular);
             this.lblMessage.FrameColor = System.Drawing.Color.Black;
             this.lblMessage.Framed = false;
@@ -255,8 +254,8 @@ namespace CLIAModule
             // btnCancel
             // 
             this.btnCancel.BackColorControl = null;
-            this.btnCancel.Blink = MILEDEX.WinCEControls.BlinkEnum.None;
-            this.btnCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Borland;
+            this.btnCancel.Blink = 0;
+            this.btnCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnCancel.Font = new System.Drawing.Font("Arial", 15.75F, System.Drawing.FontStyle.Regular);
             this.btnCancel.LastControl = this.btnOK;
             this.btnCancel.Location = new System.Drawing.Point(683, 532);
@@ -271,15 +270,15 @@ namespace CLIAModule
             this.btnCancel.TabStop = false;
             this.btnCancel.Text = "Cancel";
             this.btnCancel.Transparent = true;
-            this.btnCancel.Type = MILEDEX.WinCEControls.KeyType.Cancel;
+            this.btnCancel.Type = MILEDEX.WinCEControls.KeyType.CancelKey;
             this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             this.btnCancel.MouseDown += new System.Windows.Forms.MouseEventHandler(this.RecordActivity_MouseDown);
             // 
             // btnOK
             // 
             this.btnOK.BackColorControl = null;
-            this.btnOK.Blink = MILEDEX.WinCEControls.BlinkEnum.None;
-            this.btnOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Borland;
+            this.btnOK.Blink = 0;
+            this.btnOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnOK.Font = new System.Drawing.Font("Arial", 15.75F, System.Drawing.FontStyle.Regular);
             this.btnOK.LastControl = this.tbPassword;
             this.btnOK.Location = new System.Drawing.Point(525, 532);
@@ -294,7 +293,7 @@ namespace CLIAModule
             this.btnOK.TabStop = false;
             this.btnOK.Text = "OK";
             this.btnOK.Transparent = true;
-            this.btnOK.Type = MILEDEX.WinCEControls.KeyType.Accept;
+            this.btnOK.Type = MILEDEX.WinCEControls.KeyType.OKKey;
             this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
             this.btnOK.MouseDown += new System.Windows.Forms.MouseEventHandler(this.RecordActivity_MouseDown);
             // 
@@ -346,7 +345,7 @@ namespace CLIAModule
             // 
             this.lblPassword.AutoSize = false;
             this.lblPassword.BackColor = System.Drawing.Color.FromArgb(((int)(255)), ((int)(255)), ((int)(128)));
-            this.lblPassword.Blink = MILEDEX.WinCEControls.BlinkEnum.None;
+            this.lblPassword.Blink = 0;
             this.lblPassword.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Regular);
             this.lblPassword.FrameColor = System.Drawing.Color.Black;
             this.lblPassword.Framed = false;
@@ -362,7 +361,7 @@ namespace CLIAModule
             // 
             this.lblUserName.AutoSize = false;
             this.lblUserName.BackColor = System.Drawing.Color.FromArgb(((int)(255)), ((int)(255)), ((int)(128)));
-            this.lblUserName.Blink = MILEDEX.WinCEControls.BlinkEnum.None;
+            this.lblUserName.Blink = 0;
             this.lblUserName.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Regular);
             this.lblUserName.FrameColor = System.Drawing.Color.Black;
             this.lblUserName.Framed = false;
@@ -378,7 +377,7 @@ namespace CLIAModule
             // 
             this.lblAuthorization.AutoSize = false;
             this.lblAuthorization.BackColor = System.Drawing.Color.FromArgb(((int)(255)), ((int)(255)), ((int)(128)));
-            this.lblAuthorization.Blink = MILEDEX.WinCEControls.BlinkEnum.None;
+            this.lblAuthorization.Blink = 0;
             this.lblAuthorization.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Regular);
             this.lblAuthorization.FrameColor = System.Drawing.Color.Black;
             this.lblAuthorization.Framed = false;
@@ -457,7 +456,7 @@ namespace CLIAModule
         {
             switch (formCLIA.Authorize(AuthorizeCathegory, tbUserName.Text, tbPassword.Text))
             {
-                case MILEDEX.OSAccess.AuthorizeResult.OK:
+                case MILEDEX.OSAccess.AuthorizeResult.aurAuthorizeOK:
                     {
                         if (!AuthorizeForRunningControlsOnly)
                         {
@@ -517,7 +516,7 @@ namespace CLIAModule
                         Hide();
                         break;
                     }
-                case MILEDEX.OSAccess.AuthorizeResult.ExpiredPw:
+                case MILEDEX.OSAccess.AuthorizeResult.ausPasswordOld:
                     {
                         lblMessage.Text = "User account has expired";
                         lblMessage.Visible = true;
@@ -526,7 +525,7 @@ namespace CLIAModule
                         tbUserName.SelectAll();
                         break;
                     }
-                case MILEDEX.OSAccess.AuthorizeResult.Locked:
+                case MILEDEX.OSAccess.AuthorizeResult.ausAccountLocked:
                     {
                         lblMessage.Text = "User account is locked";
                         lblMessage.Visible = true;
@@ -535,7 +534,7 @@ namespace CLIAModule
                         tbUserName.SelectAll();
                         break;
                     }
-                case MILEDEX.OSAccess.AuthorizeResult.NotAuthorized:
+                case MILEDEX.OSAccess.AuthorizeResult.ausPrivilegesOld:
                     {
                         lblMessage.Text = "User is not authorized";
                         lblMessage.Visible = true;
@@ -544,7 +543,7 @@ namespace CLIAModule
                         tbUserName.SelectAll();
                         break;
                     }
-                case MILEDEX.OSAccess.AuthorizeResult.PwMismatch:
+                case MILEDEX.OSAccess.AuthorizeResult.aurPasswordOld:
                     {
                         lblMessage.Text = "User name/password mismatch";
                         lblMessage.Visible = true;

@@ -61,7 +61,7 @@ namespace CLIAModule
 		#endregion
 
 		internal bool useBarcodeScanner = false;
-		private AuthorizeCathegory authorizeCathegory = AuthorizeCathegory.acNormalSamples;
+		private AuthorizeCathegory authorizeCathegory = AuthorizeCathegory.NormalSamplesRunApplication;
 		internal FormAuthorize theAuthorizeForm;
 		internal FormLogin theLoginForm;
 		internal FormControlLevels theFormControlLevels;
@@ -151,7 +151,7 @@ namespace CLIAModule
             RecordActivity();
 			switch (ac)
 			{
-				case AuthorizeCathegory.acAdministratorSettings:
+				case AuthorizeCathegory.Administrator:
 					if (theLoginForm != null)
 					{
 						theLoginForm.Show();
@@ -165,7 +165,7 @@ namespace CLIAModule
 						theAuthorizeForm.AuthorizeForRunningControlsOnly = false;
 						switch(ac)
 						{
- 							case AuthorizeCathegory.acNormalSamples:
+ 							case AuthorizeCathegory.NormalSamplesRunApplication:
 								if (CLIA.controlLevels.OkToRunNormalSamples(AnalytesCombination))
 									theAuthorizeForm.SetControlsOK(true);
 								else
@@ -175,7 +175,7 @@ namespace CLIAModule
 									theAuthorizeForm.AuthorizeForRunningControlsOnly = true;
 								}
  							break;
- 							case AuthorizeCathegory.acBatchSamples:
+ 							case AuthorizeCathegory.BatchSamplesRunApplication:
 								if (CLIA.controlLevels.OKToRunBatchSamples(AnalytesCombination))
 									theAuthorizeForm.SetControlsOK();
 								else
@@ -185,7 +185,7 @@ namespace CLIAModule
 									theAuthorizeForm.AuthorizeForRunningControlsOnly = true;
 								}
  							break;
- 							case AuthorizeCathegory.acControlSamples:
+ 							case AuthorizeCathegory.AccessControlSettingsApplication:
  							break;
  							default:
 									theAuthorizeForm.SetControlsOK();
@@ -220,7 +220,7 @@ namespace CLIAModule
 		private void Done()
 		{
 			StopTimer();
-			CLIA.SendISCUSflexAuthorizedAction(AuthorizeCathegory.acAdministratorSettings, false);
+			CLIA.SendISCUSflexAuthorizedAction(AuthorizeCathegory.Administrator, false);
 			this.Hide();
 		}
 		
@@ -382,7 +382,7 @@ namespace CLIAModule
             this.pnlUser.Controls.Add(this.editName);
             this.pnlUser.Controls.Add(this.label3);
             this.pnlUser.Enabled = false;
-            this.pnlUser.Frame = MILEDEX.WinCEControls.FrameType.Indented;
+            this.pnlUser.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.pnlUser.Framed = true;
             this.pnlUser.Location = new System.Drawing.Point(248, 88);
             this.pnlUser.Name = "pnlUser";
@@ -400,7 +400,7 @@ namespace CLIAModule
             this.pnlPrivileges.Controls.Add(this.cbRunBatchSamples);
             this.pnlPrivileges.Controls.Add(this.cbRunNormalSamples);
             this.pnlPrivileges.Controls.Add(this.cbRunControlSamples);
-            this.pnlPrivileges.Frame = MILEDEX.WinCEControls.FrameType.Indented;
+            this.pnlPrivileges.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.pnlPrivileges.Framed = true;
             this.pnlPrivileges.Location = new System.Drawing.Point(16, 185);
             this.pnlPrivileges.Name = "pnlPrivileges";
@@ -530,7 +530,7 @@ namespace CLIAModule
             // 
             this.btnCancel.BackColorControl = null;
             this.btnCancel.Blink = 0;
-            this.btnCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.DS_NET;
+            this.btnCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnCancel.Font = new System.Drawing.Font("Arial", 14.25F, System.Drawing.FontStyle.Regular);
             this.btnCancel.LastControl = null;
             this.btnCancel.Location = new System.Drawing.Point(440, 8);
@@ -544,7 +544,7 @@ namespace CLIAModule
             this.btnCancel.TabIndex = 4;
             this.btnCancel.Text = "Cancel";
             this.btnCancel.Transparent = true;
-            this.btnCancel.Type = MILEDEX.WinCEControls.KeyType.kCancel;
+            this.btnCancel.Type = MILEDEX.WinCEControls.KeyType.CancelKey;
             this.btnCancel.Visible = false;
             this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             this.btnCancel.MouseDown += new System.Windows.Forms.MouseEventHandler(this.MouseDown_RecordActivity);
@@ -553,7 +553,7 @@ namespace CLIAModule
             // 
             this.btnOK.BackColorControl = null;
             this.btnOK.Blink = 0;
-            this.btnOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.DS_NET;
+            this.btnOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnOK.Font = new System.Drawing.Font("Arial", 14.25F, System.Drawing.FontStyle.Regular);
             this.btnOK.LastControl = null;
             this.btnOK.Location = new System.Drawing.Point(328, 8);
@@ -567,7 +567,7 @@ namespace CLIAModule
             this.btnOK.TabIndex = 5;
             this.btnOK.Text = "OK";
             this.btnOK.Transparent = true;
-            this.btnOK.Type = MILEDEX.WinCEControls.KeyType.kOK;
+            this.btnOK.Type = MILEDEX.WinCEControls.KeyType.OKKey;
             this.btnOK.Visible = false;
             this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
             this.btnOK.MouseDown += new System.Windows.Forms.MouseEventHandler(this.MouseDown_RecordActivity);
@@ -655,7 +655,7 @@ namespace CLIAModule
             // 
             this.btnEdit.BackColorControl = null;
             this.btnEdit.Blink = 0;
-            this.btnEdit.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.DS_NET;
+            this.btnEdit.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnEdit.Enabled = false;
             this.btnEdit.Font = new System.Drawing.Font("Arial", 14.25F, System.Drawing.FontStyle.Regular);
             this.btnEdit.LastControl = null;
@@ -670,7 +670,7 @@ namespace CLIAModule
             this.btnEdit.TabIndex = 10;
             this.btnEdit.Text = "Edit";
             this.btnEdit.Transparent = true;
-            this.btnEdit.Type = MILEDEX.WinCEControls.KeyType.Alt;
+            this.btnEdit.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnEdit.Click += new System.EventHandler(this.btnEdit_Click);
             this.btnEdit.MouseDown += new System.Windows.Forms.MouseEventHandler(this.MouseDown_RecordActivity);
             // 
@@ -678,7 +678,7 @@ namespace CLIAModule
             // 
             this.btnControlLevels.BackColorControl = null;
             this.btnControlLevels.Blink = 0;
-            this.btnControlLevels.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.DS_NET;
+            this.btnControlLevels.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnControlLevels.Font = new System.Drawing.Font("Arial", 14.25F, System.Drawing.FontStyle.Regular);
             this.btnControlLevels.LastControl = null;
             this.btnControlLevels.Location = new System.Drawing.Point(376, 512);
@@ -692,14 +692,14 @@ namespace CLIAModule
             this.btnControlLevels.TabIndex = 7;
             this.btnControlLevels.Text = "Control levels";
             this.btnControlLevels.Transparent = true;
-            this.btnControlLevels.Type = MILEDEX.WinCEControls.KeyType.Alt;
+            this.btnControlLevels.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnControlLevels.Click += new System.EventHandler(this.btnControlLevels_Click);
             // 
             // btnViewCLIALog
             // 
             this.btnViewCLIALog.BackColorControl = null;
             this.btnViewCLIALog.Blink = 0;
-            this.btnViewCLIALog.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.DS_NET;
+            this.btnViewCLIALog.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnViewCLIALog.Font = new System.Drawing.Font("Arial", 14.25F, System.Drawing.FontStyle.Regular);
             this.btnViewCLIALog.LastControl = null;
             this.btnViewCLIALog.Location = new System.Drawing.Point(520, 512);
@@ -713,14 +713,14 @@ namespace CLIAModule
             this.btnViewCLIALog.TabIndex = 6;
             this.btnViewCLIALog.Text = "View CLIA log";
             this.btnViewCLIALog.Transparent = true;
-            this.btnViewCLIALog.Type = MILEDEX.WinCEControls.KeyType.Alt;
+            this.btnViewCLIALog.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnViewCLIALog.Click += new System.EventHandler(this.btnViewCLIALog_Click);
             // 
             // btnDone
             // 
             this.btnDone.BackColorControl = null;
             this.btnDone.Blink = 0;
-            this.btnDone.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.DS_NET;
+            this.btnDone.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnDone.Font = new System.Drawing.Font("Arial", 14.25F, System.Drawing.FontStyle.Regular);
             this.btnDone.LastControl = null;
             this.btnDone.Location = new System.Drawing.Point(664, 512);
@@ -734,14 +734,14 @@ namespace CLIAModule
             this.btnDone.TabIndex = 5;
             this.btnDone.Text = "Done";
             this.btnDone.Transparent = true;
-            this.btnDone.Type = MILEDEX.WinCEControls.KeyType.Alt;
+            this.btnDone.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnDone.Click += new System.EventHandler(this.btnDone_Click);
             // 
             // btnAdd
             // 
             this.btnAdd.BackColorControl = null;
             this.btnAdd.Blink = 0;
-            this.btnAdd.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.DS_NET;
+            this.btnAdd.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnAdd.Font = new System.Drawing.Font("Arial", 14.25F, System.Drawing.FontStyle.Regular);
             this.btnAdd.LastControl = null;
             this.btnAdd.Location = new System.Drawing.Point(8, 524);
@@ -755,7 +755,7 @@ namespace CLIAModule
             this.btnAdd.TabIndex = 4;
             this.btnAdd.Text = "Add";
             this.btnAdd.Transparent = true;
-            this.btnAdd.Type = MILEDEX.WinCEControls.KeyType.Alt;
+            this.btnAdd.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnAdd.Click += new System.EventHandler(this.btnAdd_Click);
             this.btnAdd.MouseDown += new System.Windows.Forms.MouseEventHandler(this.MouseDown_RecordActivity);
             // 
@@ -763,7 +763,7 @@ namespace CLIAModule
             // 
             this.btnDelete.BackColorControl = null;
             this.btnDelete.Blink = 0;
-            this.btnDelete.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.DS_NET;
+            this.btnDelete.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnDelete.Font = new System.Drawing.Font("Arial", 14.25F, System.Drawing.FontStyle.Regular);
             this.btnDelete.LastControl = null;
             this.btnDelete.Location = new System.Drawing.Point(8, 556);
@@ -777,7 +777,7 @@ namespace CLIAModule
             this.btnDelete.TabIndex = 3;
             this.btnDelete.Text = "Delete";
             this.btnDelete.Transparent = true;
-            this.btnDelete.Type = MILEDEX.WinCEControls.KeyType.Alt;
+            this.btnDelete.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnDelete.Click += new System.EventHandler(this.btnDelete_Click);
             this.btnDelete.MouseDown += new System.Windows.Forms.MouseEventHandler(this.MouseDown_RecordActivity);
             // 
@@ -789,7 +789,7 @@ namespace CLIAModule
             this.pnlAdministratorSettings.Controls.Add(this.lblAdministratorSettings);
             this.pnlAdministratorSettings.Controls.Add(this.pnlEnableCLIA);
             this.pnlAdministratorSettings.Enabled = false;
-            this.pnlAdministratorSettings.Frame = MILEDEX.WinCEControls.FrameType.Indented;
+            this.pnlAdministratorSettings.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.pnlAdministratorSettings.Framed = true;
             this.pnlAdministratorSettings.Location = new System.Drawing.Point(248, 88);
             this.pnlAdministratorSettings.Name = "pnlAdministratorSettings";
@@ -802,7 +802,7 @@ namespace CLIAModule
             // 
             this.btnAdministratorSettingsCancel.BackColorControl = null;
             this.btnAdministratorSettingsCancel.Blink = 0;
-            this.btnAdministratorSettingsCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.DS_NET;
+            this.btnAdministratorSettingsCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnAdministratorSettingsCancel.Font = new System.Drawing.Font("Arial", 14.25F, System.Drawing.FontStyle.Regular);
             this.btnAdministratorSettingsCancel.LastControl = null;
             this.btnAdministratorSettingsCancel.Location = new System.Drawing.Point(440, 8);
@@ -816,7 +816,7 @@ namespace CLIAModule
             this.btnAdministratorSettingsCancel.TabIndex = 0;
             this.btnAdministratorSettingsCancel.Text = "Cancel";
             this.btnAdministratorSettingsCancel.Transparent = true;
-            this.btnAdministratorSettingsCancel.Type = MILEDEX.WinCEControls.KeyType.kCancel;
+            this.btnAdministratorSettingsCancel.Type = MILEDEX.WinCEControls.KeyType.CancelKey;
             this.btnAdministratorSettingsCancel.Visible = false;
             this.btnAdministratorSettingsCancel.Click += new System.EventHandler(this.btnAdministratorSettingsCancel_Click);
             this.btnAdministratorSettingsCancel.MouseDown += new System.Windows.Forms.MouseEventHandler(this.MouseDown_RecordActivity);
@@ -825,7 +825,7 @@ namespace CLIAModule
             // 
             this.btnAdministratorSettingsOK.BackColorControl = null;
             this.btnAdministratorSettingsOK.Blink = 0;
-            this.btnAdministratorSettingsOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.DS_NET;
+            this.btnAdministratorSettingsOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnAdministratorSettingsOK.Font = new System.Drawing.Font("Arial", 14.25F, System.Drawing.FontStyle.Regular);
             this.btnAdministratorSettingsOK.LastControl = null;
             this.btnAdministratorSettingsOK.Location = new System.Drawing.Point(328, 8);
@@ -839,7 +839,7 @@ namespace CLIAModule
             this.btnAdministratorSettingsOK.TabIndex = 1;
             this.btnAdministratorSettingsOK.Text = "OK";
             this.btnAdministratorSettingsOK.Transparent = true;
-            this.btnAdministratorSettingsOK.Type = MILEDEX.WinCEControls.KeyType.kOK;
+            this.btnAdministratorSettingsOK.Type = MILEDEX.WinCEControls.KeyType.OKKey;
             this.btnAdministratorSettingsOK.Visible = false;
             this.btnAdministratorSettingsOK.Click += new System.EventHandler(this.btnAdministratorSettingsOK_Click);
             this.btnAdministratorSettingsOK.MouseDown += new System.Windows.Forms.MouseEventHandler(this.MouseDown_RecordActivity);
@@ -854,7 +854,7 @@ namespace CLIAModule
             this.transparentPanel2.Controls.Add(this.lblMinimumLength);
             this.transparentPanel2.Controls.Add(this.lblPasswordRestrictions);
             this.transparentPanel2.Controls.Add(this.udMinimumLength);
-            this.transparentPanel2.Frame = MILEDEX.WinCEControls.FrameType.Indented;
+            this.transparentPanel2.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel2.Framed = true;
             this.transparentPanel2.Location = new System.Drawing.Point(19, 112);
             this.transparentPanel2.Name = "transparentPanel2";
@@ -903,7 +903,7 @@ namespace CLIAModule
             // 
             this.btnResetToDefaults.BackColorControl = null;
             this.btnResetToDefaults.Blink = 0;
-            this.btnResetToDefaults.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.DS_NET;
+            this.btnResetToDefaults.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnResetToDefaults.Font = new System.Drawing.Font("Arial", 14.25F, System.Drawing.FontStyle.Regular);
             this.btnResetToDefaults.LastControl = null;
             this.btnResetToDefaults.Location = new System.Drawing.Point(397, 158);
@@ -917,7 +917,7 @@ namespace CLIAModule
             this.btnResetToDefaults.TabIndex = 2;
             this.btnResetToDefaults.Text = "Reset To defaults";
             this.btnResetToDefaults.Transparent = true;
-            this.btnResetToDefaults.Type = MILEDEX.WinCEControls.KeyType.Alt;
+            this.btnResetToDefaults.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnResetToDefaults.Click += new System.EventHandler(this.btnResetToDefaults_Click);
             this.btnResetToDefaults.MouseDown += new System.Windows.Forms.MouseEventHandler(this.MouseDown_RecordActivity);
             // 
@@ -992,7 +992,7 @@ namespace CLIAModule
             // pnlEnableCLIA
             // 
             this.pnlEnableCLIA.Controls.Add(this.cbEnableCLIAFunctionality);
-            this.pnlEnableCLIA.Frame = MILEDEX.WinCEControls.FrameType.Indented;
+            this.pnlEnableCLIA.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.pnlEnableCLIA.Framed = true;
             this.pnlEnableCLIA.Location = new System.Drawing.Point(16, 8);
             this.pnlEnableCLIA.Name = "pnlEnableCLIA";
@@ -1023,7 +1023,7 @@ namespace CLIAModule
             // 
             this.btnReportableRange.BackColorControl = null;
             this.btnReportableRange.Blink = 0;
-            this.btnReportableRange.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.DS_NET;
+            this.btnReportableRange.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnReportableRange.Font = new System.Drawing.Font("Arial", 14.25F, System.Drawing.FontStyle.Regular);
             this.btnReportableRange.LastControl = null;
             this.btnReportableRange.Location = new System.Drawing.Point(228, 512);
@@ -1037,7 +1037,7 @@ namespace CLIAModule
             this.btnReportableRange.TabIndex = 13;
             this.btnReportableRange.Text = "Reportable ranges";
             this.btnReportableRange.Transparent = true;
-            this.btnReportableRange.Type = MILEDEX.WinCEControls.KeyType.Alt;
+            this.btnReportableRange.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnReportableRange.Click += new System.EventHandler(this.btnReportableRange_Click);
             // 
             // cbHandleQA
@@ -1308,7 +1308,7 @@ namespace CLIAModule
 
 		private void FormCLIA_Load(object sender, System.EventArgs e)
 		{
-			theAuthorizeForm = new FormAuthorize(AuthorizeCathegory.acAdministratorSettings, this);
+			theAuthorizeForm = new FormAuthorize(AuthorizeCathegory.Administrator, this);
 			theLoginForm = new FormLogin(this);
 
 			LoadUsers();
@@ -1714,56 +1714,56 @@ namespace CLIAModule
 
 						switch(ac)
 						{
-                            case AuthorizeCathegory.acHandleQA:
+                            case AuthorizeCathegory.AccessQualityAssuranceApplication:
                                 if (tUser.QAPrivileges)
                                 {
                                     return AuthorizeResult.aurAuthorizeOK;
                                 }
                                 break;
- 							case AuthorizeCathegory.acControlSamples:
+ 							case AuthorizeCathegory.AccessControlSettingsApplication:
 								if (tUser.ControlSamplesPrivileges)
 								{
 									return AuthorizeResult.aurAuthorizeOK;
 								}
 							break;
- 							case AuthorizeCathegory.acNormalSamples:
+ 							case AuthorizeCathegory.NormalSamplesRunApplication:
 								if (tUser.NormalSamplesPrivileges)
 								{
 									return AuthorizeResult.aurAuthorizeOK;
 								}
 							break;
- 							case AuthorizeCathegory.acBatchSamples:
+ 							case AuthorizeCathegory.BatchSamplesRunApplication:
 								if (tUser.BatchSamplesPrivileges)
 								{
 									return AuthorizeResult.aurAuthorizeOK;
 								}
 							break;
- 							case AuthorizeCathegory.acControlLevels:
- 							case AuthorizeCathegory.acSwitchReagentsAutoControls:
+ 							case AuthorizeCathegory.ChangeAnalyserOnlineOrOfflineApplication:
+ 							case AuthorizeCathegory.CarriageActionReagentCalibrators:
 								if (tUser.SwitchReagentAndCalibratorPrivileges)
 								{
 									return AuthorizeResult.aurAuthorizeOK;
 								}
 							break;
- 							case AuthorizeCathegory.acCalibrateGlucose:
- 							case AuthorizeCathegory.acSwitchGlucoseUnit:
- 							case AuthorizeCathegory.acSwitchGlucoseClinicalResearch:
+ 							case AuthorizeCathegory.AccessEventsSettingsApplication:
+ 							case AuthorizeCathegory.CarriageActionWarning:
+ 							case AuthorizeCathegory.CarriageActionError:
 								if (tUser.EventPrivileges)
 								{
 									return AuthorizeResult.aurAuthorizeOK;
 								}
 							break;
-							case AuthorizeCathegory.acOperatorStart:
- 							case AuthorizeCathegory.acDateTime:
- 							case AuthorizeCathegory.acUseMonitorRS232:
- 							case AuthorizeCathegory.acReportableRanges:
+							case AuthorizeCathegory.AccessPrintingApplication:
+ 							case AuthorizeCathegory.AccessSamplePrintingApplication:
+ 							case AuthorizeCathegory.CopyApplication:
+ 							case AuthorizeCathegory.DataBaseApplication:
 								if (tUser.PatientDataPrivileges || tUser.AdministratorPrivileges)
 								{
 									return AuthorizeResult.aurAuthorizeOK;
 								}
 							break;
-							case AuthorizeCathegory.acAdministratorSettings:
- 							case AuthorizeCathegory.acRegisterLotAndExpireDates:
+							case AuthorizeCathegory.Administrator:
+ 							case AuthorizeCathegory.ChangeExternalStatusApplication:
 								if (tUser.AdministratorPrivileges)
 								{
 									AdministratorName = userName;
@@ -1905,13 +1905,13 @@ namespace CLIAModule
 				{
 					switch (authorizeCathegory)
 					{
-                        case AuthorizeCathegory.acOperatorStart:
-                        case AuthorizeCathegory.acHandleQA:
-                        case AuthorizeCathegory.acDateTime:
-                        case AuthorizeCathegory.acUseMonitorRS232:
-                        case AuthorizeCathegory.acReportableRanges:
-                        case AuthorizeCathegory.acRegisterLotAndExpireDates:
-                        case AuthorizeCathegory.acAdministratorSettings:
+                        case AuthorizeCathegory.AccessPrintingApplication:
+                        case AuthorizeCathegory.AccessQualityAssuranceApplication:
+                        case AuthorizeCathegory.AccessSamplePrintingApplication:
+                        case AuthorizeCathegory.CopyApplication:
+                        case AuthorizeCathegory.DataBaseApplication:
+                        case AuthorizeCathegory.ChangeExternalStatusApplication:
+                        case AuthorizeCathegory.Administrator:
 							theAuthorizeForm.DoCancel(false);
 							break;
 						default:

@@ -303,7 +303,7 @@ namespace CLIAModule
             this.pnlPrevent.Controls.Add(this.rbPreventBatchAnalyses);
             this.pnlPrevent.Controls.Add(this.rbPreventNormalAnalyses);
             this.pnlPrevent.Controls.Add(this.rbAnalyseAlways);
-            this.pnlPrevent.Frame = MILEDEX.WinCEControls.FrameType.Beveled;
+            this.pnlPrevent.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.pnlPrevent.Framed = true;
             this.pnlPrevent.Location = new System.Drawing.Point(56, 35);
             this.pnlPrevent.Name = "pnlPrevent";
@@ -365,7 +365,7 @@ namespace CLIAModule
             this.pnlActivate.Controls.Add(this.cbActivateElevatedControlsCheck);
             this.pnlActivate.Controls.Add(this.cbActivateNormalControlsCheck);
             this.pnlActivate.Controls.Add(this.cbActivateLowControlsCheck);
-            this.pnlActivate.Frame = MILEDEX.WinCEControls.FrameType.Beveled;
+            this.pnlActivate.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.pnlActivate.Framed = true;
             this.pnlActivate.Location = new System.Drawing.Point(56, 132);
             this.pnlActivate.Name = "pnlActivate";
@@ -431,7 +431,7 @@ namespace CLIAModule
             this.btnOK.TabIndex = 24;
             this.btnOK.Text = "OK";
             this.btnOK.Transparent = true;
-            this.btnOK.Type = MILEDEX.WinCEControls.KeyType.Accept;
+            this.btnOK.Type = MILEDEX.WinCEControls.KeyType.OKKey;
             this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
             this.btnOK.KeyDown += new System.Windows.Forms.KeyEventHandler(this.KeyDown_RecordActivity);
             // 
@@ -590,7 +590,7 @@ namespace CLIAModule
             this.cbApplyInterval.AutoSize = false;
             this.cbApplyInterval.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
             this.cbApplyInterval.Font = new System.Drawing.Font("Arial", 14.25F, System.Drawing.FontStyle.Regular);
-            this.cbApplyInterval.Indicator = MILEDEX.WinCEControls.IndicatorEnum.UpArrow;
+            this.cbApplyInterval.Indicator = MILEDEX.WinCEControls.IndicatorEnum.None;
             this.cbApplyInterval.Location = new System.Drawing.Point(171, 3);
             this.cbApplyInterval.MaxShownItems = 5;
             this.cbApplyInterval.Name = "cbApplyInterval";
@@ -1227,7 +1227,7 @@ namespace CLIAModule
             this.btnCalculateNominalCL.TabStop = false;
             this.btnCalculateNominalCL.Text = "Calculate Nominal CL";
             this.btnCalculateNominalCL.Transparent = true;
-            this.btnCalculateNominalCL.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.btnCalculateNominalCL.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnCalculateNominalCL.Visible = false;
             this.btnCalculateNominalCL.Click += new System.EventHandler(this.Click_btnCalculateNominalCL);
             // 
@@ -1250,7 +1250,7 @@ namespace CLIAModule
             this.btnCancel.TabIndex = 47;
             this.btnCancel.Text = "Cancel";
             this.btnCancel.Transparent = true;
-            this.btnCancel.Type = MILEDEX.WinCEControls.KeyType.Cancel;
+            this.btnCancel.Type = MILEDEX.WinCEControls.KeyType.CancelKey;
             this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
             // lblGlutamateUnit
@@ -1356,7 +1356,7 @@ namespace CLIAModule
             this.pnlControlType.Controls.Add(this.rbElevated);
             this.pnlControlType.Controls.Add(this.rbLow);
             this.pnlControlType.Controls.Add(this.lblControlType);
-            this.pnlControlType.Frame = MILEDEX.WinCEControls.FrameType.Beveled;
+            this.pnlControlType.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.pnlControlType.Framed = true;
             this.pnlControlType.Location = new System.Drawing.Point(56, 434);
             this.pnlControlType.Name = "pnlControlType";
@@ -1391,7 +1391,7 @@ namespace CLIAModule
             this.transparentPanel1.BackColor = System.Drawing.Color.DarkGray;
             this.transparentPanel1.Controls.Add(this.lblApplyInterval);
             this.transparentPanel1.Controls.Add(this.cbApplyInterval);
-            this.transparentPanel1.Frame = MILEDEX.WinCEControls.FrameType.Beveled;
+            this.transparentPanel1.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel1.Framed = true;
             this.transparentPanel1.Location = new System.Drawing.Point(243, 435);
             this.transparentPanel1.Name = "transparentPanel1";
@@ -1405,7 +1405,7 @@ namespace CLIAModule
             this.pnlBarcodeScanner.Controls.Add(this.lblPleaseScan);
             this.pnlBarcodeScanner.Controls.Add(this.lblBarcodeScanner);
             this.pnlBarcodeScanner.Controls.Add(this.tbBarcodeScanner);
-            this.pnlBarcodeScanner.Frame = MILEDEX.WinCEControls.FrameType.None;
+            this.pnlBarcodeScanner.Frame = MILEDEX.WinCEControls.FrameType.NoFrame;
             this.pnlBarcodeScanner.Framed = false;
             this.pnlBarcodeScanner.Location = new System.Drawing.Point(560, 434);
             this.pnlBarcodeScanner.Name = "pnlBarcodeScanner";
@@ -1484,7 +1484,7 @@ namespace CLIAModule
             // 
             // pnlGlucose
             // 
-            this.pnlGlucose.Frame = MILEDEX.WinCEControls.FrameType.None;
+            this.pnlGlucose.Frame = MILEDEX.WinCEControls.FrameType.NoFrame;
             this.pnlGlucose.Framed = false;
             this.pnlGlucose.Location = new System.Drawing.Point(530, 259);
             this.pnlGlucose.Name = "pnlGlucose";
@@ -1494,7 +1494,7 @@ namespace CLIAModule
             // 
             // pnlGlutamate
             // 
-            this.pnlGlutamate.Frame = MILEDEX.WinCEControls.FrameType.None;
+            this.pnlGlutamate.Frame = MILEDEX.WinCEControls.FrameType.NoFrame;
             this.pnlGlutamate.Framed = false;
             this.pnlGlutamate.Location = new System.Drawing.Point(530, 387);
             this.pnlGlutamate.Name = "pnlGlutamate";
@@ -1504,7 +1504,7 @@ namespace CLIAModule
             // 
             // pnlGlycerol
             // 
-            this.pnlGlycerol.Frame = MILEDEX.WinCEControls.FrameType.None;
+            this.pnlGlycerol.Frame = MILEDEX.WinCEControls.FrameType.NoFrame;
             this.pnlGlycerol.Framed = false;
             this.pnlGlycerol.Location = new System.Drawing.Point(530, 355);
             this.pnlGlycerol.Name = "pnlGlycerol";
@@ -1514,7 +1514,7 @@ namespace CLIAModule
             // 
             // pnlPyruvate
             // 
-            this.pnlPyruvate.Frame = MILEDEX.WinCEControls.FrameType.None;
+            this.pnlPyruvate.Frame = MILEDEX.WinCEControls.FrameType.NoFrame;
             this.pnlPyruvate.Framed = false;
             this.pnlPyruvate.Location = new System.Drawing.Point(530, 323);
             this.pnlPyruvate.Name = "pnlPyruvate";
@@ -1524,7 +1524,7 @@ namespace CLIAModule
             // 
             // pnlLactate
             // 
-            this.pnlLactate.Frame = MILEDEX.WinCEControls.FrameType.None;
+            this.pnlLactate.Frame = MILEDEX.WinCEControls.FrameType.NoFrame;
             this.pnlLactate.Framed = false;
             this.pnlLactate.Location = new System.Drawing.Point(530, 291);
             this.pnlLactate.Name = "pnlLactate";

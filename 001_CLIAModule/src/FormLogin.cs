@@ -87,7 +87,7 @@ namespace CLIAModule
             // sip
             // 
             this.sip.Font = new System.Drawing.Font("Arial", 16F, System.Drawing.FontStyle.Regular);
-            this.sip.Layout = MILEDEX.WinCEControls.SIP.KeyLayout.ButtonLayout.Column5;
+            this.sip.Layout = MILEDEX.WinCEControls.SIP.KeyLayout.ButtonLayout.layoutCLIA;
             this.sip.Location = new System.Drawing.Point(109, 283);
             this.sip.Name = "sip";
             this.sip.Size = new System.Drawing.Size(680, 245);
@@ -100,7 +100,7 @@ namespace CLIAModule
             // 
             this.btnCancel.BackColorControl = null;
             this.btnCancel.Blink = 0;
-            this.btnCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Screen;
+            this.btnCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnCancel.Font = new System.Drawing.Font("Arial", 15.75F, System.Drawing.FontStyle.Regular);
             this.btnCancel.LastControl = this.btnOK;
             this.btnCancel.Location = new System.Drawing.Point(690, 557);
@@ -115,7 +115,7 @@ namespace CLIAModule
             this.btnCancel.TabStop = false;
             this.btnCancel.Text = "Cancel";
             this.btnCancel.Transparent = true;
-            this.btnCancel.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.btnCancel.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             this.btnCancel.MouseDown += new System.Windows.Forms.MouseEventHandler(this.MouseDown_RecordActivity);
             // 
@@ -123,7 +123,7 @@ namespace CLIAModule
             // 
             this.btnOK.BackColorControl = null;
             this.btnOK.Blink = 0;
-            this.btnOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Screen;
+            this.btnOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnOK.Font = new System.Drawing.Font("Arial", 15.75F, System.Drawing.FontStyle.Regular);
             this.btnOK.LastControl = this.tbPassword;
             this.btnOK.Location = new System.Drawing.Point(567, 557);
@@ -138,7 +138,7 @@ namespace CLIAModule
             this.btnOK.TabStop = false;
             this.btnOK.Text = "OK";
             this.btnOK.Transparent = true;
-            this.btnOK.Type = MILEDEX.WinCEControls.KeyType.Enter;
+            this.btnOK.Type = MILEDEX.WinCEControls.KeyType.OKKey;
             this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
             this.btnOK.MouseDown += new System.Windows.Forms.MouseEventHandler(this.MouseDown_RecordActivity);
             // 
@@ -261,32 +261,32 @@ namespace CLIAModule
 
         private void btnOK_Click(object sender, EventArgs e)
         {
-            AuthorizeResult retVal = formCLIA.Authorize(AuthorizeCathegory.ADM_CREATE, tbUserName.Text, tbPassword.Text);
+            AuthorizeResult retVal = formCLIA.Authorize(AuthorizeCathegory.Administrator, tbUserName.Text, tbPassword.Text);
 
             switch (retVal)
             {
-                case AuthorizeResult.OK:
+                case AuthorizeResult.aurAuthorizeOK:
                     lblMessage.Text = "";
                     formCLIA.Show();
                     formCLIA.BringToFront();
                     Hide();
                     break;
-                case AuthorizeResult.AccountExpired:
+                case AuthorizeResult.ausPasswordOld:
                     lblMessage.Text = "User account has expired";
                     tbUserName.Focus();
                     tbUserName.SelectAll();
                     break;
-                case AuthorizeResult.AccountLocked:
+                case AuthorizeResult.ausAccountLocked:
                     lblMessage.Text = "User account is locked";
                     tbUserName.Focus();
                     tbUserName.SelectAll();
                     break;
-                case AuthorizeResult.NOK:
+                case AuthorizeResult.ausPrivilegesOld:
                     lblMessage.Text = "User is not authorized";
                     tbUserName.Focus();
                     tbUserName.SelectAll();
                     break;
-                case AuthorizeResult.UserPasswordMismatch:
+                case AuthorizeResult.aurPasswordOld:
                     lblMessage.Text = "User name/password mismatch";
                     // On a password mismatch the user name stays, and only the password is
                     // selected for retyping.

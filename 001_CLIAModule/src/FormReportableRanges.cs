@@ -648,7 +648,7 @@ namespace CLIAModule
             // 
             this.btnOK.BackColorControl = null;
             this.btnOK.Blink = 0;
-            this.btnOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.tdsNone;
+            this.btnOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnOK.Font = new System.Drawing.Font("Arial", 15.75F, System.Drawing.FontStyle.Regular);
             this.btnOK.LastControl = null;
             this.btnOK.Location = new System.Drawing.Point(578, 552);
@@ -662,7 +662,7 @@ namespace CLIAModule
             this.btnOK.TabIndex = 58;
             this.btnOK.Text = "OK";
             this.btnOK.Transparent = true;
-            this.btnOK.Type = MILEDEX.WinCEControls.KeyType.ktImage;
+            this.btnOK.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
             // 
             // btnCancel
@@ -670,7 +670,7 @@ namespace CLIAModule
             this.btnCancel.BackColor = System.Drawing.Color.Silver;
             this.btnCancel.BackColorControl = null;
             this.btnCancel.Blink = 0;
-            this.btnCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.tdsNone;
+            this.btnCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnCancel.Font = new System.Drawing.Font("Arial", 15.75F, System.Drawing.FontStyle.Regular);
             this.btnCancel.LastControl = null;
             this.btnCancel.Location = new System.Drawing.Point(689, 551);
@@ -684,7 +684,7 @@ namespace CLIAModule
             this.btnCancel.TabIndex = 59;
             this.btnCancel.Text = "Cancel";
             this.btnCancel.Transparent = true;
-            this.btnCancel.Type = MILEDEX.WinCEControls.KeyType.ktColored;
+            this.btnCancel.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
             // cbUseReportableRanges

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms; 
 using System.IO;
 using MILEDEX.WinCEControls;
+using MILEDEX.OSAccess;
 
 namespace CLIAModule
 {
@@ -74,7 +75,7 @@ namespace CLIAModule
             // 
             this.btnCancel.BackColorControl = null;
             this.btnCancel.Blink = 0;
-            this.btnCancel.DrawStyle = DrawStyleEnum.Image;
+            this.btnCancel.DrawStyle = DrawStyleEnum.TextAndImage;
             this.btnCancel.Font = new Font("Arial", 15.75F, FontStyle.Regular);
             this.btnCancel.LastControl = null;
             this.btnCancel.Location = new Point(696, 564);
@@ -86,14 +87,14 @@ namespace CLIAModule
             this.btnCancel.Size = new Size(99, 33);
             this.btnCancel.Text = "Close";
             this.btnCancel.Transparent = true;
-            this.btnCancel.Type = KeyType.Cancel;
+            this.btnCancel.Type = KeyType.CancelKey;
             this.btnCancel.Click += new EventHandler(this.btnCancel_Click);
             // 
             // btnDetails
             // 
             this.btnDetails.BackColorControl = null;
             this.btnDetails.Blink = 0;
-            this.btnDetails.DrawStyle = DrawStyleEnum.Image;
+            this.btnDetails.DrawStyle = DrawStyleEnum.TextAndImage;
             this.btnDetails.Font = new Font("Arial", 15.75F, FontStyle.Regular);
             this.btnDetails.LastControl = null;
             this.btnDetails.Location = new Point(306, 564);
@@ -105,7 +106,7 @@ namespace CLIAModule
             this.btnDetails.Size = new Size(99, 33);
             this.btnDetails.Text = "Details";
             this.btnDetails.Transparent = true;
-            this.btnDetails.Type = KeyType.Normal;
+            this.btnDetails.Type = KeyType.None;
             this.btnDetails.Click += new EventHandler(this.btnDetails_Click);
             // 
             // lbCLIALog
@@ -141,7 +142,7 @@ namespace CLIAModule
             // 
             this.btnCopy.BackColorControl = null;
             this.btnCopy.Blink = 0;
-            this.btnCopy.DrawStyle = DrawStyleEnum.Image;
+            this.btnCopy.DrawStyle = DrawStyleEnum.TextAndImage;
             this.btnCopy.Font = new Font("Arial", 15.75F, FontStyle.Regular);
             this.btnCopy.LastControl = null;
             this.btnCopy.Location = new Point(436, 564);
@@ -153,14 +154,14 @@ namespace CLIAModule
             this.btnCopy.Size = new Size(99, 33);
             this.btnCopy.Text = "Copy";
             this.btnCopy.Transparent = true;
-            this.btnCopy.Type = KeyType.Normal;
+            this.btnCopy.Type = KeyType.None;
             this.btnCopy.Click += new EventHandler(this.btnCopy_Click);
             // 
             // btnClear
             // 
             this.btnClear.BackColorControl = null;
             this.btnClear.Blink = 0;
-            this.btnClear.DrawStyle = DrawStyleEnum.Image;
+            this.btnClear.DrawStyle = DrawStyleEnum.TextAndImage;
             this.btnClear.Font = new Font("Arial", 15.75F, FontStyle.Regular);
             this.btnClear.LastControl = null;
             this.btnClear.Location = new Point(566, 564);
@@ -172,7 +173,7 @@ namespace CLIAModule
             this.btnClear.Size = new Size(99, 33);
             this.btnClear.Text = "Clear";
             this.btnClear.Transparent = true;
-            this.btnClear.Type = KeyType.Normal;
+            this.btnClear.Type = KeyType.None;
             this.btnClear.Click += new EventHandler(this.btnClear_Click);
             // 
             // FormShowCLIALog
