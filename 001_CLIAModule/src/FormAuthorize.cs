@@ -412,6 +412,8 @@ namespace CLIAModule
             this.Text = "FormAuthorize";
             this.Load += new System.EventHandler(this.FormAuthorize_Load);
             this.GotFocus += new System.EventHandler(this.FormAuthorize_GotFocus);
+            // Mono raises no GotFocus on a form whose control takes the focus: run it when shown.
+            this.VisibleChanged += new System.EventHandler(this.FormAuthorize_GotFocus);
             this.Click += new System.EventHandler(this.FormAuthorize_Click);
             this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.RecordActivity_KeyDown);
             this.ResumeLayout(false);

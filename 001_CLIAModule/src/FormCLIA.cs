@@ -1076,6 +1076,8 @@ namespace CLIAModule
             this.Text = "FormCLIA";
             this.Load += new System.EventHandler(this.FormCLIA_Load);
             this.GotFocus += new System.EventHandler(this.FormCLIA_GotFocus);
+            // Mono raises no GotFocus on a form whose control takes the focus: hide when first shown.
+            this.Shown += new System.EventHandler(this.FormCLIA_GotFocus);
             this.Click += new System.EventHandler(this.Click_RecordActivity);
             this.pnlUser.ResumeLayout(false);
             this.pnlPrivileges.ResumeLayout(false);

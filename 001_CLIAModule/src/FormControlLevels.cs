@@ -1369,7 +1369,7 @@ namespace CLIAModule
             this.rbElevated.Font = new System.Drawing.Font("Tahoma", 14F, System.Drawing.FontStyle.Regular);
             this.rbElevated.Location = new System.Drawing.Point(20, 72);
             this.rbElevated.Name = "rbElevated";
-            this.rbElevated.Size = new System.Drawing.Size(100, 20);
+            this.rbElevated.Size = new System.Drawing.Size(100, 24);
             this.rbElevated.TabIndex = 37;
             this.rbElevated.Text = "Elevated";
             this.rbElevated.Click += new System.EventHandler(this.rbElevated_Click);
@@ -1380,7 +1380,7 @@ namespace CLIAModule
             this.rbLow.Font = new System.Drawing.Font("Tahoma", 14F, System.Drawing.FontStyle.Regular);
             this.rbLow.Location = new System.Drawing.Point(20, 36);
             this.rbLow.Name = "rbLow";
-            this.rbLow.Size = new System.Drawing.Size(100, 20);
+            this.rbLow.Size = new System.Drawing.Size(100, 24);
             this.rbLow.TabIndex = 36;
             this.rbLow.Text = "Low";
             this.rbLow.Click += new System.EventHandler(this.rbLow_Click);
@@ -1626,6 +1626,8 @@ namespace CLIAModule
             this.Text = "FormControlLevels";
             this.Load += new System.EventHandler(this.FormControlLevels_Load);
             this.GotFocus += new System.EventHandler(this.FormControlLevels_GotFocus);
+            // Mono raises no GotFocus on a form whose control takes the focus: run it when shown.
+            this.VisibleChanged += new System.EventHandler(this.FormControlLevels_GotFocus);
             this.Click += new System.EventHandler(this.FormControlLevels_Click);
             this.pnlPrevent.ResumeLayout(false);
             this.pnlActivate.ResumeLayout(false);

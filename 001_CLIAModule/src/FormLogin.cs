@@ -240,6 +240,8 @@ namespace CLIAModule
             this.Text = "FormLogin";
             this.Load += new System.EventHandler(this.FormLogin_Load);
             this.GotFocus += new System.EventHandler(this.FormLogin_GotFocus);
+            // Mono raises no GotFocus on a form whose control takes the focus: run it when shown.
+            this.VisibleChanged += new System.EventHandler(this.FormLogin_GotFocus);
             this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.MouseDown_RecordActivity);
             this.ResumeLayout(false);
 

@@ -10,7 +10,7 @@ namespace CLIAModule
     public class FormShowCLIALog : Form
     {
         private const string SDMEM = "\\SDMEM";
-        private const string USBMemory = "\\Hard disk";
+        private const string USBMemory = "\\Hard Disk";
         private const string CLIA_LOG_CLEARED = "CLIA log cleared";
         private const string CLIALogFile = "\\NAND Store\\MCU\\CLIA\\CLIALog.txt";
         private ColoredButton btnCancel;

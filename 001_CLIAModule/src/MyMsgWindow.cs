@@ -162,6 +162,7 @@ namespace CLIAModule
           {
             // WParam 0 shows the form, any other value hides it.
             this.theMainForm.NeedUpdate = false;
+            this.theMainForm.Show();
             this.theMainForm.BringToFront();
           }
           else
