@@ -19,6 +19,9 @@ namespace MILEDEX.WinCEControls
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint (e);
+			// A native list box (the device, .NET) raises OnPaint only when it is user-painted; Mono's raises it always.
+			if (!GetStyle (ControlStyles.UserPaint))
+				return;
 			// The circle's diameter is the whole control height, drawn at the top left over the
 			// base painting.
 			e.Graphics.FillEllipse (new SolidBrush (Color.Yellow), 0, 0, this.Height, this.Height);
