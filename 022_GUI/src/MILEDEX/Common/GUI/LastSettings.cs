@@ -2,7 +2,7 @@ using MILEDEX.OSAccess;
 using MILEDEX.WinCEControls;
 using System;
 
-namespace MILEDEX.UserGUI
+namespace MILEDEX.Common.GUI
 {
 	#region LastSettingsItem
 
@@ -23,6 +23,11 @@ namespace MILEDEX.UserGUI
 		public string GraphAnalyte1Selection = "-";
 		public string GraphAnalyte2Selection = "-";
 		public string GraphAnalyte3Selection = "-";
+		/// <summary>
+		/// Catheter slots kept per position: the 16 vials of the largest rack (the user GUI's
+		/// FormPatient.NR_OF_VIALS before the hardware is read).
+		/// </summary>
+		public const int NR_OF_VIALS = 16;
 
 		/// <summary>
 		/// Fills every catheter slot with an empty string so no entry is null; LastSettings then
@@ -30,8 +35,8 @@ namespace MILEDEX.UserGUI
 		/// </summary>
 		public LastSettingsItem()
 		{
-			Catheter = new string[FormPatient.NR_OF_VIALS];
-			for (int i = 0; i < FormPatient.NR_OF_VIALS; i++)
+			Catheter = new string[LastSettingsItem.NR_OF_VIALS];
+			for (int i = 0; i < LastSettingsItem.NR_OF_VIALS; i++)
 			{
 				Catheter[i] = "";
 			}
@@ -99,7 +104,7 @@ namespace MILEDEX.UserGUI
 			for (int i = 0; i < 8; i++)
 			{
 				Position[i] = new LastSettingsItem();
-				for (int j = 0; j < FormPatient.NR_OF_VIALS; j++)
+				for (int j = 0; j < LastSettingsItem.NR_OF_VIALS; j++)
 				{
 					Position[i].Catheter[j] = "-";
 				}

@@ -1,4 +1,4 @@
-namespace MILEDEX.UserGUI
+namespace MILEDEX.Common.GUI
 {
 	public class AnalyteListItem
 	{
