@@ -26,6 +26,13 @@ namespace MILEDEX.Common.GUI
 			this.Unit = "";
 			this.TranslatedUnit = "";
 		}
+		/// <summary>
+		/// The unit shows as it is (the service GUI does not translate units).
+		/// </summary>
+		public AnalyteListItem(string storageName, string toStringName, string aUnit)
+			: this(storageName, toStringName, aUnit, aUnit)
+		{
+		}
 		public AnalyteListItem(string storageName, string toStringName, string aUnit, string translatedUnit)
 		{
 			this.StorageName = storageName;

@@ -117,4 +117,21 @@ namespace MILEDEX.Common.GUI
         /// </summary>
         RuledByCLIA
     }
+
+    /// <summary>
+    /// Defines when the CLIA data are moved (IscusParameters.MoveCLIAAt)
+    /// </summary>
+    public enum MoveCLIAAtEnum
+    {
+        Never,
+        EveryDay,
+        Monday,
+        Tuesday,
+        Wednesday,
+        Thursday,
+        Friday,
+        Saturday,
+        Sunday,
+        EveryMonth
+    }
 }

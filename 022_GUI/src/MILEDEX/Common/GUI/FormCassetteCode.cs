@@ -14,7 +14,7 @@ using MILEDEX.ViewLibrary.DataClasses;
 using MILEDEX.ViewLibrary.Interfaces;
 using MILEDEX.WinCEControls;
 using MILEDEX.RunInformation;
-using MILEDEX.ViewLibrary.NonConsumableInformation;
+using Microsoft.WindowsCE.Forms;
 
 namespace MILEDEX.Common.GUI
 {
@@ -312,7 +312,7 @@ namespace MILEDEX.Common.GUI
             this.coloredButtonNoCode.RepeatKey = false;
             this.coloredButtonNoCode.Size = new System.Drawing.Size(128, 48);
             this.coloredButtonNoCode.Text = "No Code";
-            this.coloredButtonNoCode.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.coloredButtonNoCode.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonNoCode.Click += new System.EventHandler(this.coloredButtonNoCode_Click);
             // 
             // coloredButtonChangeReagentCassette
@@ -328,7 +328,7 @@ namespace MILEDEX.Common.GUI
             this.coloredButtonChangeReagentCassette.RepeatKey = false;
             this.coloredButtonChangeReagentCassette.Size = new System.Drawing.Size(128, 48);
             this.coloredButtonChangeReagentCassette.Text = "Change";
-            this.coloredButtonChangeReagentCassette.Type = MILEDEX.WinCEControls.KeyType.Important;
+            this.coloredButtonChangeReagentCassette.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonChangeReagentCassette.Click += new System.EventHandler(this.coloredButtonChangeReagentCassette_Click);
             // 
             // coloredButtonReturn
@@ -344,7 +344,7 @@ namespace MILEDEX.Common.GUI
             this.coloredButtonReturn.RepeatKey = false;
             this.coloredButtonReturn.Size = new System.Drawing.Size(128, 36);
             this.coloredButtonReturn.Text = "Return";
-            this.coloredButtonReturn.Type = MILEDEX.WinCEControls.KeyType.Done;
+            this.coloredButtonReturn.Type = MILEDEX.WinCEControls.KeyType.CloseKey;
             this.coloredButtonReturn.Click += new System.EventHandler(this.coloredButtonReturn_Click);
             // 
             // labelEnterReagentCassetteCode
@@ -512,10 +512,10 @@ namespace MILEDEX.Common.GUI
             this.reagentVialStatus8.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
             this.reagentVialStatus8.Location = new System.Drawing.Point(1, 200);
             this.reagentVialStatus8.Position = 8;
-            this.reagentVialStatus8.ReagentType = MILEDEX.WinCEControls.EnumReagentType.NoBottle;
-            this.reagentVialStatus8.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Remaining_0;
+            this.reagentVialStatus8.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+            this.reagentVialStatus8.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
             this.reagentVialStatus8.Size = new System.Drawing.Size(22, 22);
-            this.reagentVialStatus8.Status = MILEDEX.WinCEControls.ReagentStatus.WaitingForCalibration;
+            this.reagentVialStatus8.Status = MILEDEX.WinCEControls.ReagentStatus.NotCalibrated;
             this.reagentVialStatus8.Click += new System.EventHandler(this.reagentIndicator_Click);
             // 
             // reagentVialStatus7
@@ -525,10 +525,10 @@ namespace MILEDEX.Common.GUI
             this.reagentVialStatus7.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
             this.reagentVialStatus7.Location = new System.Drawing.Point(1, 172);
             this.reagentVialStatus7.Position = 7;
-            this.reagentVialStatus7.ReagentType = MILEDEX.WinCEControls.EnumReagentType.NoBottle;
-            this.reagentVialStatus7.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Remaining_4;
+            this.reagentVialStatus7.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+            this.reagentVialStatus7.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
             this.reagentVialStatus7.Size = new System.Drawing.Size(22, 22);
-            this.reagentVialStatus7.Status = MILEDEX.WinCEControls.ReagentStatus.WaitingForCalibration;
+            this.reagentVialStatus7.Status = MILEDEX.WinCEControls.ReagentStatus.NotCalibrated;
             this.reagentVialStatus7.Click += new System.EventHandler(this.reagentIndicator_Click);
             // 
             // reagentVialStatus6
@@ -538,10 +538,10 @@ namespace MILEDEX.Common.GUI
             this.reagentVialStatus6.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
             this.reagentVialStatus6.Location = new System.Drawing.Point(1, 144);
             this.reagentVialStatus6.Position = 6;
-            this.reagentVialStatus6.ReagentType = MILEDEX.WinCEControls.EnumReagentType.NoBottle;
-            this.reagentVialStatus6.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Remaining_0;
+            this.reagentVialStatus6.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+            this.reagentVialStatus6.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
             this.reagentVialStatus6.Size = new System.Drawing.Size(22, 22);
-            this.reagentVialStatus6.Status = MILEDEX.WinCEControls.ReagentStatus.WaitingForCalibration;
+            this.reagentVialStatus6.Status = MILEDEX.WinCEControls.ReagentStatus.NotCalibrated;
             this.reagentVialStatus6.Click += new System.EventHandler(this.reagentIndicator_Click);
             // 
             // reagentVialStatus5
@@ -551,10 +551,10 @@ namespace MILEDEX.Common.GUI
             this.reagentVialStatus5.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
             this.reagentVialStatus5.Location = new System.Drawing.Point(1, 116);
             this.reagentVialStatus5.Position = 5;
-            this.reagentVialStatus5.ReagentType = MILEDEX.WinCEControls.EnumReagentType.NoBottle;
-            this.reagentVialStatus5.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Remaining_0;
+            this.reagentVialStatus5.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+            this.reagentVialStatus5.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
             this.reagentVialStatus5.Size = new System.Drawing.Size(22, 22);
-            this.reagentVialStatus5.Status = MILEDEX.WinCEControls.ReagentStatus.WaitingForCalibration;
+            this.reagentVialStatus5.Status = MILEDEX.WinCEControls.ReagentStatus.NotCalibrated;
             this.reagentVialStatus5.Click += new System.EventHandler(this.reagentIndicator_Click);
             // 
             // reagentVialStatus4
@@ -564,10 +564,10 @@ namespace MILEDEX.Common.GUI
             this.reagentVialStatus4.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
             this.reagentVialStatus4.Location = new System.Drawing.Point(1, 88);
             this.reagentVialStatus4.Position = 4;
-            this.reagentVialStatus4.ReagentType = MILEDEX.WinCEControls.EnumReagentType.NoBottle;
-            this.reagentVialStatus4.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Remaining_0;
+            this.reagentVialStatus4.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+            this.reagentVialStatus4.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
             this.reagentVialStatus4.Size = new System.Drawing.Size(22, 22);
-            this.reagentVialStatus4.Status = MILEDEX.WinCEControls.ReagentStatus.WaitingForCalibration;
+            this.reagentVialStatus4.Status = MILEDEX.WinCEControls.ReagentStatus.NotCalibrated;
             this.reagentVialStatus4.Click += new System.EventHandler(this.reagentIndicator_Click);
             // 
             // reagentVialStatus3
@@ -577,10 +577,10 @@ namespace MILEDEX.Common.GUI
             this.reagentVialStatus3.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
             this.reagentVialStatus3.Location = new System.Drawing.Point(1, 60);
             this.reagentVialStatus3.Position = 3;
-            this.reagentVialStatus3.ReagentType = MILEDEX.WinCEControls.EnumReagentType.NoBottle;
-            this.reagentVialStatus3.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Remaining_0;
+            this.reagentVialStatus3.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+            this.reagentVialStatus3.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
             this.reagentVialStatus3.Size = new System.Drawing.Size(22, 22);
-            this.reagentVialStatus3.Status = MILEDEX.WinCEControls.ReagentStatus.WaitingForCalibration;
+            this.reagentVialStatus3.Status = MILEDEX.WinCEControls.ReagentStatus.NotCalibrated;
             this.reagentVialStatus3.Click += new System.EventHandler(this.reagentIndicator_Click);
             // 
             // reagentVialStatus2
@@ -590,10 +590,10 @@ namespace MILEDEX.Common.GUI
             this.reagentVialStatus2.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
             this.reagentVialStatus2.Location = new System.Drawing.Point(1, 32);
             this.reagentVialStatus2.Position = 2;
-            this.reagentVialStatus2.ReagentType = MILEDEX.WinCEControls.EnumReagentType.NoBottle;
-            this.reagentVialStatus2.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Remaining_0;
+            this.reagentVialStatus2.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+            this.reagentVialStatus2.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
             this.reagentVialStatus2.Size = new System.Drawing.Size(22, 22);
-            this.reagentVialStatus2.Status = MILEDEX.WinCEControls.ReagentStatus.WaitingForCalibration;
+            this.reagentVialStatus2.Status = MILEDEX.WinCEControls.ReagentStatus.NotCalibrated;
             this.reagentVialStatus2.Click += new System.EventHandler(this.reagentIndicator_Click);
             // 
             // reagentVialStatus1
@@ -603,10 +603,10 @@ namespace MILEDEX.Common.GUI
             this.reagentVialStatus1.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
             this.reagentVialStatus1.Location = new System.Drawing.Point(1, 4);
             this.reagentVialStatus1.Position = 1;
-            this.reagentVialStatus1.ReagentType = MILEDEX.WinCEControls.EnumReagentType.NoBottle;
-            this.reagentVialStatus1.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Remaining_0;
+            this.reagentVialStatus1.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+            this.reagentVialStatus1.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
             this.reagentVialStatus1.Size = new System.Drawing.Size(22, 22);
-            this.reagentVialStatus1.Status = MILEDEX.WinCEControls.ReagentStatus.WaitingForCalibration;
+            this.reagentVialStatus1.Status = MILEDEX.WinCEControls.ReagentStatus.NotCalibrated;
             this.reagentVialStatus1.Click += new System.EventHandler(this.reagentIndicator_Click);
             // 
             // labelBottle8
@@ -790,7 +790,7 @@ namespace MILEDEX.Common.GUI
             this.coloredButtonCancel.RepeatKey = false;
             this.coloredButtonCancel.Size = new System.Drawing.Size(128, 36);
             this.coloredButtonCancel.Text = "Cancel";
-            this.coloredButtonCancel.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.coloredButtonCancel.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonCancel.Click += new System.EventHandler(this.coloredButtonCancel_Click);
             // 
             // rbCustom
@@ -850,7 +850,7 @@ namespace MILEDEX.Common.GUI
             this.btnEditPosition8.RepeatKey = false;
             this.btnEditPosition8.Size = new System.Drawing.Size(80, 22);
             this.btnEditPosition8.Text = "8";
-            this.btnEditPosition8.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.btnEditPosition8.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnEditPosition8.Click += new System.EventHandler(this.btnEditPosition8_Click);
             // 
             // btnEditPosition7
@@ -866,7 +866,7 @@ namespace MILEDEX.Common.GUI
             this.btnEditPosition7.RepeatKey = false;
             this.btnEditPosition7.Size = new System.Drawing.Size(80, 22);
             this.btnEditPosition7.Text = "7";
-            this.btnEditPosition7.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.btnEditPosition7.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnEditPosition7.Click += new System.EventHandler(this.btnEditPosition7_Click);
             // 
             // btnEditPosition6
@@ -882,7 +882,7 @@ namespace MILEDEX.Common.GUI
             this.btnEditPosition6.RepeatKey = false;
             this.btnEditPosition6.Size = new System.Drawing.Size(80, 22);
             this.btnEditPosition6.Text = "6";
-            this.btnEditPosition6.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.btnEditPosition6.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnEditPosition6.Click += new System.EventHandler(this.btnEditPosition6_Click);
             // 
             // btnEditPosition5
@@ -898,7 +898,7 @@ namespace MILEDEX.Common.GUI
             this.btnEditPosition5.RepeatKey = false;
             this.btnEditPosition5.Size = new System.Drawing.Size(80, 22);
             this.btnEditPosition5.Text = "5";
-            this.btnEditPosition5.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.btnEditPosition5.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnEditPosition5.Click += new System.EventHandler(this.btnEditPosition5_Click);
             // 
             // btnEditPosition4
@@ -914,7 +914,7 @@ namespace MILEDEX.Common.GUI
             this.btnEditPosition4.RepeatKey = false;
             this.btnEditPosition4.Size = new System.Drawing.Size(80, 22);
             this.btnEditPosition4.Text = "4";
-            this.btnEditPosition4.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.btnEditPosition4.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnEditPosition4.Click += new System.EventHandler(this.btnEditPosition4_Click);
             // 
             // btnEditPosition3
@@ -930,7 +930,7 @@ namespace MILEDEX.Common.GUI
             this.btnEditPosition3.RepeatKey = false;
             this.btnEditPosition3.Size = new System.Drawing.Size(80, 22);
             this.btnEditPosition3.Text = "3";
-            this.btnEditPosition3.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.btnEditPosition3.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnEditPosition3.Click += new System.EventHandler(this.btnEditPosition3_Click);
             // 
             // btnEditPosition2
@@ -946,7 +946,7 @@ namespace MILEDEX.Common.GUI
             this.btnEditPosition2.RepeatKey = false;
             this.btnEditPosition2.Size = new System.Drawing.Size(80, 22);
             this.btnEditPosition2.Text = "2";
-            this.btnEditPosition2.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.btnEditPosition2.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnEditPosition2.Click += new System.EventHandler(this.btnEditPosition2_Click);
             // 
             // lblPositionButtons
@@ -975,7 +975,7 @@ namespace MILEDEX.Common.GUI
             this.btnEditPosition1.RepeatKey = false;
             this.btnEditPosition1.Size = new System.Drawing.Size(80, 22);
             this.btnEditPosition1.Text = "1";
-            this.btnEditPosition1.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.btnEditPosition1.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnEditPosition1.Click += new System.EventHandler(this.btnEditPosition1_Click);
             // 
             // transparentPanel1
@@ -1001,7 +1001,7 @@ namespace MILEDEX.Common.GUI
             this.btnSetProductionCode.RepeatKey = false;
             this.btnSetProductionCode.Size = new System.Drawing.Size(112, 22);
             this.btnSetProductionCode.Text = "Production";
-            this.btnSetProductionCode.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.btnSetProductionCode.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnSetProductionCode.Click += new System.EventHandler(this.btnSetProductionCode_Click);
             // 
             // btnSetCleaningCode
@@ -1017,7 +1017,7 @@ namespace MILEDEX.Common.GUI
             this.btnSetCleaningCode.RepeatKey = false;
             this.btnSetCleaningCode.Size = new System.Drawing.Size(112, 22);
             this.btnSetCleaningCode.Text = "Cleaning";
-            this.btnSetCleaningCode.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.btnSetCleaningCode.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnSetCleaningCode.Click += new System.EventHandler(this.btnSetCleaningCode_Click);
             // 
             // FormCassetteCode
@@ -1253,7 +1253,7 @@ namespace MILEDEX.Common.GUI
             labelBottle4CalibrationDateTime.Visible = doShow;
             labelBottle5CalibrationDateTime.Visible = doShow;
             labelBottle6CalibrationDateTime.Visible = doShow;
-            if (theIViewController.GetHardware().MachineVersion != MachineHardwareEnum.Fors)
+            if (theIViewController.GetHardware().MachineVersion != MachineHardwareEnum.XE50)
             {
                 labelBottle7.Visible = doShow;
                 labelBottle8.Visible = doShow;
@@ -1311,7 +1311,7 @@ namespace MILEDEX.Common.GUI
         {
             switch (ert)
             {
-                case WinCEControls.EnumReagentType.NoBottle:
+                case WinCEControls.EnumReagentType.Unknown:
                     return "NoBottle";
                 case WinCEControls.EnumReagentType.Glucose:
                     return "Glucose";
@@ -1331,7 +1331,7 @@ namespace MILEDEX.Common.GUI
                     return "ControlLow";
                 case WinCEControls.EnumReagentType.ControlNormal:
                     return "ControlNormal";
-                case WinCEControls.EnumReagentType.ControlHigh:
+                case WinCEControls.EnumReagentType.ControlElevated:
                     return "ControlHigh";
                 default:
                     return "";
@@ -1374,7 +1374,7 @@ namespace MILEDEX.Common.GUI
                 switch (linearityInterval)
                 {
                     case "PreClinical":
-                        linIntEnum = MILEDEX.WinCEControls.LinearityIntervalEnum.PreClinical;
+                        linIntEnum = MILEDEX.WinCEControls.LinearityIntervalEnum.Low;
                         break;
                     default:
                         linIntEnum = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
@@ -1411,7 +1411,7 @@ namespace MILEDEX.Common.GUI
                 switch (linearityInterval)
                 {
                     case "PreClinical":
-                        linIntEnum = MILEDEX.WinCEControls.LinearityIntervalEnum.PreClinical;
+                        linIntEnum = MILEDEX.WinCEControls.LinearityIntervalEnum.Low;
                         break;
                     default:
                         linIntEnum = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
@@ -1459,7 +1459,7 @@ namespace MILEDEX.Common.GUI
 
             AbstractBottleInfo bi;
 
-            if (ert == WinCEControls.EnumReagentType.NoBottle)
+            if (ert == WinCEControls.EnumReagentType.Unknown)
                 bi = new BottleInfo_No_Bottle();
             else
             {
@@ -1477,7 +1477,7 @@ namespace MILEDEX.Common.GUI
                         bi = new BottleInfo_AutoControl();
                         bi.SolutionIDCode = "AutoControlMedium";
                         break;
-                    case WinCEControls.EnumReagentType.ControlHigh:
+                    case WinCEControls.EnumReagentType.ControlElevated:
                         bi = new BottleInfo_AutoControl();
                         bi.SolutionIDCode = "AutoControlHigh";
                         break;
@@ -1601,7 +1601,7 @@ namespace MILEDEX.Common.GUI
         /// </summary>
         public void SetReagentsInfo(int position, AbstractBottleInfo abi, bool isEmpty)
         {
-            WinCEControls.EnumReagentType enumReagentType = MILEDEX.WinCEControls.EnumReagentType.NoBottle;
+            WinCEControls.EnumReagentType enumReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
             string reagentCode = "";
 
             if (abi is BottleInfo_AutoControl)
@@ -1609,7 +1609,7 @@ namespace MILEDEX.Common.GUI
                 switch (abi.SolutionIDCode)
                 { 
                     case "AutoControlHigh":
-                        enumReagentType = MILEDEX.WinCEControls.EnumReagentType.ControlHigh;
+                        enumReagentType = MILEDEX.WinCEControls.EnumReagentType.ControlElevated;
                         break;
                     case "AutoControlMedium":
                         enumReagentType = MILEDEX.WinCEControls.EnumReagentType.ControlNormal;
@@ -1629,7 +1629,7 @@ namespace MILEDEX.Common.GUI
                 {
                     if (abi is BottleInfo_No_Bottle)
                     {
-                        enumReagentType = MILEDEX.WinCEControls.EnumReagentType.NoBottle;
+                        enumReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
                     }
                     else
                     {
@@ -1680,28 +1680,28 @@ namespace MILEDEX.Common.GUI
                                 switch (abi.SolutionIDCode)
                                 {
                                     case "Amidoblack":
-                                        enumReagentType = MILEDEX.WinCEControls.EnumReagentType.Bottle11;
+                                        enumReagentType = MILEDEX.WinCEControls.EnumReagentType.Production_Amidoblack;
                                         break;
                                     case "NO2":
-                                        enumReagentType = MILEDEX.WinCEControls.EnumReagentType.Bottle12;
+                                        enumReagentType = MILEDEX.WinCEControls.EnumReagentType.Production_NO2;
                                         break;
                                     case "H2O":
-                                        enumReagentType = MILEDEX.WinCEControls.EnumReagentType.Bottle13;
+                                        enumReagentType = MILEDEX.WinCEControls.EnumReagentType.Production_H20;
                                         break;
                                     case "GlucoseReag":
-                                        enumReagentType = MILEDEX.WinCEControls.EnumReagentType.Bottle14;
+                                        enumReagentType = MILEDEX.WinCEControls.EnumReagentType.Production_Glucose;
                                         break;
                                     case "H2O_limited":
-                                        enumReagentType = MILEDEX.WinCEControls.EnumReagentType.Bottle15;
+                                        enumReagentType = MILEDEX.WinCEControls.EnumReagentType.Production_H2OLimitedVolume;
                                         break;
                                     case "Calibrator":
-                                        enumReagentType = MILEDEX.WinCEControls.EnumReagentType.Bottle16;
+                                        enumReagentType = MILEDEX.WinCEControls.EnumReagentType.Production_Calib;
                                         break;
                                     case "Hypoclorite":
-                                        enumReagentType = MILEDEX.WinCEControls.EnumReagentType.Bottle17;
+                                        enumReagentType = MILEDEX.WinCEControls.EnumReagentType.CleaningFluid_Hypoclorite;
                                         break;
                                     case "NitricAcid":
-                                        enumReagentType = MILEDEX.WinCEControls.EnumReagentType.Bottle18;
+                                        enumReagentType = MILEDEX.WinCEControls.EnumReagentType.CleaningFluid_NitricAcid;
                                         break;
                                 }
                             }
@@ -1711,7 +1711,7 @@ namespace MILEDEX.Common.GUI
             }
 
             if (isEmpty)
-                enumReagentType = MILEDEX.WinCEControls.EnumReagentType.NoBottle;
+                enumReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
 
             SetReagentsInfo(position, enumReagentType, reagentCode);
         }
@@ -1730,10 +1730,10 @@ namespace MILEDEX.Common.GUI
 
             switch (ert)
             {
-                case MILEDEX.WinCEControls.EnumReagentType.NoBottle:
-                    rs.ReagentType = MILEDEX.WinCEControls.EnumReagentType.NoBottle;
+                case MILEDEX.WinCEControls.EnumReagentType.Unknown:
+                    rs.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
                     rs.ReagentCode = "";
-                    if (l != null && theIViewController.GetHardware().MachineVersion != MachineHardwareEnum.Fors)
+                    if (l != null && theIViewController.GetHardware().MachineVersion != MachineHardwareEnum.XE50)
                         l.Text = "";
                     if (lDT != null)
                         lDT.Text = "";
@@ -1754,15 +1754,15 @@ namespace MILEDEX.Common.GUI
             for (int i = 0; i < 8; i++)
             {
                 MILEDEX.WinCEControls.ReagentVialStatus rvs = GetReagentVialStatusComponent(i + 1);
-                if (rvs.Status != WinCEControls.ReagentStatus.ThawedAndCalibrated && rvs.Status != WinCEControls.ReagentStatus.ManualReagent)
+                if (rvs.Status != WinCEControls.ReagentStatus.Calibrated)
                 {
-                    SetReagentsInfo(i + 1, MILEDEX.WinCEControls.EnumReagentType.NoBottle, "");
+                    SetReagentsInfo(i + 1, MILEDEX.WinCEControls.EnumReagentType.Unknown, "");
                 }
                 else
                 {
-                    if (rvs.Status == MILEDEX.WinCEControls.ReagentStatus.ThawedAndCalibrated)
+                    if (rvs.Status == MILEDEX.WinCEControls.ReagentStatus.Calibrated)
                     {
-                        rvs.Remaining = WinCEControls.RemainingReagentEnum.Remaining_4;
+                        rvs.Remaining = WinCEControls.RemainingReagentEnum.Full;
                     }
                 }
             }
@@ -1778,13 +1778,13 @@ namespace MILEDEX.Common.GUI
         {
             switch (mhe)
             {
-                case MachineHardwareEnum.Icos:
+                case MachineHardwareEnum.NOVA_PLUS:
                     allowCustomReagents = true;
 
                     reagentVialStatus7.Visible = true;
                     reagentVialStatus8.Visible = true;
                     break;
-                case MachineHardwareEnum.Fors:
+                case MachineHardwareEnum.XE50:
                 case MachineHardwareEnum.NotSet:
                     UseCassetteCode = true;
                     reagentVialStatus7.Visible = false;
@@ -1890,23 +1890,23 @@ namespace MILEDEX.Common.GUI
 
             switch (calibState)
             {
-                case CalibrationStatus.CalibrationState.CalibratedAndValid:
+                case CalibrationStatus.CalibrationState.Calibrated:
                     label.Visible = true;
 
                     ri.Visible = true;
                     break;
-                case CalibrationStatus.CalibrationState.ValidatedWith1Point:
+                case CalibrationStatus.CalibrationState.Failed:
                     label.Visible = true;
                     
                     ri.Visible = true;
                     break;
-                case CalibrationStatus.CalibrationState.NotCalibratedAndInvalid:
+                case CalibrationStatus.CalibrationState.Expired:
                     label.Visible = true;
                     
                     ri.Visible = true;
 
                     break;
-                case CalibrationStatus.CalibrationState.WaitingForFirstCalibration:
+                case CalibrationStatus.CalibrationState.FirstTime:
                     label.Visible = true;
 
                     ri.Visible = true;
@@ -1973,7 +1973,7 @@ namespace MILEDEX.Common.GUI
             label.Visible = showLabel;
             if (showLabel)
             {
-                if (calibState == CalibrationStatus.CalibrationState.NotCalibratedAndInvalid)
+                if (calibState == CalibrationStatus.CalibrationState.Expired)
                     label.Text = theCommonGui.GetString("strCalibrationFailedThusBlocked");
                 else
                 {
@@ -2075,8 +2075,8 @@ namespace MILEDEX.Common.GUI
 
                     // Autocontrol and autocalibrate below are loaded at the same time (they are on the same position)
                     // so we should be able to calib autocontrol after the autocalibrate...
-                    ((ReagentIndicator)GetReagentVialStatusComponent(6)).Remaining = 0;
-                    ((ReagentIndicator)FormStatusBar.GetUniqueInstance().GetReagentVial(6)).Remaining = 0;
+                    ((ReagentVialStatus)GetReagentVialStatusComponent(6)).Remaining = 0;
+                    ((ReagentVialStatus)FormStatusBar.GetUniqueInstance().GetReagentVial(6)).Remaining = 0;
 
                 }
             }
@@ -2086,32 +2086,32 @@ namespace MILEDEX.Common.GUI
             {
                 switch (cs2.Status)
                 {
-                    case CalibrationStatus.CalibrationState.WaitingForFirstCalibration:
-                        SetCheckboxCalibState(cs2.AnalyteCode, CalibrationStatus.CalibrationState.WaitingForFirstCalibration, cs2.RemainingPart);
+                    case CalibrationStatus.CalibrationState.FirstTime:
+                        SetCheckboxCalibState(cs2.AnalyteCode, CalibrationStatus.CalibrationState.FirstTime, cs2.RemainingPart);
                         SetCalibDateLabel(FindLabel(cs2.AnalyteCode), false, cs2.CalibrationTime, cs2.Status);
 
-                        FormStatusBar.GetUniqueInstance().SetReagentIndicator(FormStatusBar.GetUniqueInstance().FindReagentIndicator(cs2.ReagentCode), ReagentStatus.NewReagent, cs2.RemainingPart);
+                        FormStatusBar.GetUniqueInstance().SetReagentIndicator(FormStatusBar.GetUniqueInstance().FindReagentIndicator(cs2.ReagentCode), ReagentStatus.NotCalibrated, cs2.RemainingPart);
 
                         break;
-                    case CalibrationStatus.CalibrationState.NotCalibratedAndInvalid:
+                    case CalibrationStatus.CalibrationState.Expired:
                         theCommonGui.GetString("strCalibrationFailedThusBlocked");
-                        SetCheckboxCalibState(cs2.AnalyteCode, CalibrationStatus.CalibrationState.NotCalibratedAndInvalid, cs2.RemainingPart);
+                        SetCheckboxCalibState(cs2.AnalyteCode, CalibrationStatus.CalibrationState.Expired, cs2.RemainingPart);
                         SetCalibDateLabel(FindLabel(cs2.AnalyteCode), true, cs2.CalibrationTime, cs2.Status);
 
-                        FormStatusBar.GetUniqueInstance().SetReagentIndicator(FormStatusBar.GetUniqueInstance().FindReagentIndicator(cs2.ReagentCode), ReagentStatus.InvalidReagent, cs2.RemainingPart);
+                        FormStatusBar.GetUniqueInstance().SetReagentIndicator(FormStatusBar.GetUniqueInstance().FindReagentIndicator(cs2.ReagentCode), ReagentStatus.CalibrationFailedThusBlocked, cs2.RemainingPart);
                         break;
-                    case CalibrationStatus.CalibrationState.ValidatedWith1Point:
+                    case CalibrationStatus.CalibrationState.Failed:
                         theCommonGui.GetString("strCalibrationFailed");
-                        SetCheckboxCalibState(cs2.AnalyteCode, CalibrationStatus.CalibrationState.ValidatedWith1Point, cs2.RemainingPart);
+                        SetCheckboxCalibState(cs2.AnalyteCode, CalibrationStatus.CalibrationState.Failed, cs2.RemainingPart);
                         SetCalibDateLabel(FindLabel(cs2.AnalyteCode), true, cs2.CalibrationTime, cs2.Status);
 
-                        FormStatusBar.GetUniqueInstance().SetReagentIndicator(FormStatusBar.GetUniqueInstance().FindReagentIndicator(cs2.ReagentCode), ReagentStatus.ValidatedWith1Point, cs2.RemainingPart);
+                        FormStatusBar.GetUniqueInstance().SetReagentIndicator(FormStatusBar.GetUniqueInstance().FindReagentIndicator(cs2.ReagentCode), ReagentStatus.CalibrationFailed, cs2.RemainingPart);
                         break;
-                    case CalibrationStatus.CalibrationState.CalibratedAndValid:
-                        SetCheckboxCalibState(cs2.AnalyteCode, CalibrationStatus.CalibrationState.CalibratedAndValid, cs2.RemainingPart);
+                    case CalibrationStatus.CalibrationState.Calibrated:
+                        SetCheckboxCalibState(cs2.AnalyteCode, CalibrationStatus.CalibrationState.Calibrated, cs2.RemainingPart);
                         SetCalibDateLabel(FindLabel(cs2.AnalyteCode), true, cs2.CalibrationTime, cs2.Status);
 
-                        FormStatusBar.GetUniqueInstance().SetReagentIndicator(FormStatusBar.GetUniqueInstance().FindReagentIndicator(cs2.ReagentCode), ReagentStatus.NormalReagent, cs2.RemainingPart);
+                        FormStatusBar.GetUniqueInstance().SetReagentIndicator(FormStatusBar.GetUniqueInstance().FindReagentIndicator(cs2.ReagentCode), ReagentStatus.Calibrated, cs2.RemainingPart);
                         break;
                 }
 
@@ -2133,7 +2133,7 @@ namespace MILEDEX.Common.GUI
                             bp.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
                             break;
                         case "PreClinical":
-                            bp.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.PreClinical;
+                            bp.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Low;
                             break;
                     }
                 }
@@ -2571,17 +2571,17 @@ namespace MILEDEX.Common.GUI
 
             switch (calibStat)
             {
-                case CalibrationStatus.CalibrationState.WaitingForFirstCalibration:
-                    ri.Status = ReagentStatus.NewReagent;
+                case CalibrationStatus.CalibrationState.FirstTime:
+                    ri.Status = ReagentStatus.NotCalibrated;
                     break;
-                case CalibrationStatus.CalibrationState.CalibratedAndValid:
-                    ri.Status = ReagentStatus.NormalReagent;
+                case CalibrationStatus.CalibrationState.Calibrated:
+                    ri.Status = ReagentStatus.Calibrated;
                     break;
-                case CalibrationStatus.CalibrationState.ValidatedWith1Point:
-                    ri.Status = ReagentStatus.ValidatedWith1Point;
+                case CalibrationStatus.CalibrationState.Failed:
+                    ri.Status = ReagentStatus.CalibrationFailed;
                     break;
-                case CalibrationStatus.CalibrationState.NotCalibratedAndInvalid:
-                    ri.Status = ReagentStatus.InvalidReagent;
+                case CalibrationStatus.CalibrationState.Expired:
+                    ri.Status = ReagentStatus.CalibrationFailedThusBlocked;
                     break;
             }
 
@@ -2613,21 +2613,21 @@ namespace MILEDEX.Common.GUI
         {
             // Do not clear the indicator if the status is blinking (= during recalibrate)
             if (reagentVialStatus1.Blink == false)
-                reagentVialStatus1.Status = ReagentStatus.WaitingForCalibration;
+                reagentVialStatus1.Status = ReagentStatus.NotCalibrated;
             if (reagentVialStatus2.Blink == false)
-                reagentVialStatus2.Status = ReagentStatus.WaitingForCalibration;
+                reagentVialStatus2.Status = ReagentStatus.NotCalibrated;
             if (reagentVialStatus3.Blink == false)
-                reagentVialStatus3.Status = ReagentStatus.WaitingForCalibration;
+                reagentVialStatus3.Status = ReagentStatus.NotCalibrated;
             if (reagentVialStatus4.Blink == false)
-                reagentVialStatus4.Status = ReagentStatus.WaitingForCalibration;
+                reagentVialStatus4.Status = ReagentStatus.NotCalibrated;
             if (reagentVialStatus5.Blink == false)
-                reagentVialStatus5.Status = ReagentStatus.WaitingForCalibration;
+                reagentVialStatus5.Status = ReagentStatus.NotCalibrated;
             if (reagentVialStatus6.Blink == false)
-                reagentVialStatus6.Status = ReagentStatus.WaitingForCalibration;
+                reagentVialStatus6.Status = ReagentStatus.NotCalibrated;
             if (reagentVialStatus7.Blink == false)
-                reagentVialStatus7.Status = ReagentStatus.WaitingForCalibration;
+                reagentVialStatus7.Status = ReagentStatus.NotCalibrated;
             if (reagentVialStatus8.Blink == false)
-                reagentVialStatus8.Status = ReagentStatus.WaitingForCalibration;
+                reagentVialStatus8.Status = ReagentStatus.NotCalibrated;
         }
 
         private void ShowReagentIndicators(bool visible)
@@ -2638,7 +2638,7 @@ namespace MILEDEX.Common.GUI
             reagentVialStatus4.Visible = visible;
             reagentVialStatus5.Visible = visible;
             reagentVialStatus6.Visible = visible;
-            if (theIViewController.GetHardware().MachineVersion != MachineHardwareEnum.Fors)
+            if (theIViewController.GetHardware().MachineVersion != MachineHardwareEnum.XE50)
             {
                 reagentVialStatus7.Visible = visible;
                 reagentVialStatus8.Visible = visible;
@@ -2651,10 +2651,9 @@ namespace MILEDEX.Common.GUI
         /// <param name="rvs">the indicator</param>
         private void UnblockReagentIndicator(ReagentVialStatus rvs)
         {
-            if ((rvs.Status != ReagentStatus.WaitingForCalibration) &&
-                (rvs.Status != ReagentStatus.ManualReagent) &&
-                (rvs.Status != ReagentStatus.ThawedAndCalibrated))
-                rvs.Status = ReagentStatus.ValidatedWith1Point;
+            if ((rvs.Status != ReagentStatus.NotCalibrated) &&
+                (rvs.Status != ReagentStatus.Calibrated))
+                rvs.Status = ReagentStatus.CalibrationFailed;
         }
 
         private void UnblockAllReagentIndicators()
@@ -2708,7 +2707,7 @@ namespace MILEDEX.Common.GUI
                             return c as MILEDEX.WinCEControls.ReagentVialStatus;
                         break;
                     case "AutoControlHigh":
-                        if ((c as MILEDEX.WinCEControls.ReagentVialStatus).ReagentType == WinCEControls.EnumReagentType.ControlHigh)
+                        if ((c as MILEDEX.WinCEControls.ReagentVialStatus).ReagentType == WinCEControls.EnumReagentType.ControlElevated)
                             return c as MILEDEX.WinCEControls.ReagentVialStatus;
                         break;
                     case "Calibrator1":
@@ -2745,14 +2744,14 @@ namespace MILEDEX.Common.GUI
 
                 bool allowEmpty = false;
 
-                if (theIViewController.GetHardware().MachineVersion != MachineHardwareEnum.Fors)
+                if (theIViewController.GetHardware().MachineVersion != MachineHardwareEnum.XE50)
                 {
                     bool useCassetteCode = CheckReagentCassetteCode(false, CassetteCode);
                     if (rbCustom.Checked)
                         useCassetteCode = false;
 
                     string[] reagentNames ={
-											  GetEnumReagentTypeString(WinCEControls.EnumReagentType.NoBottle), 
+											  GetEnumReagentTypeString(WinCEControls.EnumReagentType.Unknown), 
 											  GetEnumReagentTypeString(WinCEControls.EnumReagentType.Glucose), 
 											  GetEnumReagentTypeString(WinCEControls.EnumReagentType.Lactate),
 											  GetEnumReagentTypeString(WinCEControls.EnumReagentType.Pyruvate),
@@ -2762,14 +2761,14 @@ namespace MILEDEX.Common.GUI
 											  GetEnumReagentTypeString(WinCEControls.EnumReagentType.Calibrator),
 											  GetEnumReagentTypeString(WinCEControls.EnumReagentType.ControlLow),
 											  GetEnumReagentTypeString(WinCEControls.EnumReagentType.ControlNormal),
-											  GetEnumReagentTypeString(WinCEControls.EnumReagentType.ControlHigh)
+											  GetEnumReagentTypeString(WinCEControls.EnumReagentType.ControlElevated)
 
 										  };
 
                     int currentReagent = 0;
 
                     UsageFilter usageFilter = theIViewController.GetUsageFilter();
-                    if (usageFilter == UsageFilter.CustomerUse)
+                    if (usageFilter == UsageFilter.CLIA)
                     {
                         switch (ri.Position)
                         {
@@ -2787,7 +2786,7 @@ namespace MILEDEX.Common.GUI
                                 currentReagent = (int)WinCEControls.EnumReagentType.ControlNormal;
                                 break;
                             case 8:
-                                currentReagent = (int)WinCEControls.EnumReagentType.ControlHigh;
+                                currentReagent = (int)WinCEControls.EnumReagentType.ControlElevated;
                                 break;
                             default:
                                 currentReagent = 0;
@@ -2840,7 +2839,7 @@ namespace MILEDEX.Common.GUI
                     oldUseCassetteCode = false;
 
                 string[] oldReagentNames ={
-											  GetEnumReagentTypeString(WinCEControls.EnumReagentType.NoBottle), 
+											  GetEnumReagentTypeString(WinCEControls.EnumReagentType.Unknown), 
 											  GetEnumReagentTypeString(WinCEControls.EnumReagentType.Glucose), 
 											  GetEnumReagentTypeString(WinCEControls.EnumReagentType.Lactate),
 											  GetEnumReagentTypeString(WinCEControls.EnumReagentType.Pyruvate),
@@ -2850,7 +2849,7 @@ namespace MILEDEX.Common.GUI
 											  GetEnumReagentTypeString(WinCEControls.EnumReagentType.Calibrator),
 											  GetEnumReagentTypeString(WinCEControls.EnumReagentType.ControlLow),
 											  GetEnumReagentTypeString(WinCEControls.EnumReagentType.ControlNormal),
-											  GetEnumReagentTypeString(WinCEControls.EnumReagentType.ControlHigh)
+											  GetEnumReagentTypeString(WinCEControls.EnumReagentType.ControlElevated)
 
 										  };
 
@@ -2898,7 +2897,7 @@ namespace MILEDEX.Common.GUI
                 case WinCEControls.EnumReagentType.Pyruvate:
                 case WinCEControls.EnumReagentType.Glutamate:
                 case WinCEControls.EnumReagentType.Urea:
-                    if (ri.Remaining == RemainingReagentEnum.Remaining_4)
+                    if (ri.Remaining == RemainingReagentEnum.Full)
 					{
 						FormYesNo.ShowDialog(string.Format(theCommonGui.GetString("strReagentVialIsEmpty"), theCommonGui.GetString("strgen" + ri.AnalyteCode)), theCommonGui.GetString("strCalibrations"));
 					}

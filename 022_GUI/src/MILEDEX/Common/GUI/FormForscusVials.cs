@@ -112,9 +112,9 @@ namespace MILEDEX.Common.GUI
 			theIViewController = anIViewController;
 			theCommonGui = CommonGui.GetUniqueInstance(theIViewController);
 
-			// The Developer usage filter is passed on to the analyte selection dialog as
+			// The CLIA usage filter is passed on to the analyte selection dialog as
 			// blockUrea.
-			blockUrea = theIViewController.GetUsageFilter() == MILEDEX.ViewLibrary.Enumerations.UsageFilter.Developer;
+			blockUrea = theIViewController.GetUsageFilter() == MILEDEX.ViewLibrary.Enumerations.UsageFilter.CLIA;
 			
 			vialTimer.Interval = 1000;
 			vialTimer.Tick += new EventHandler(vialTimer_Tick);
@@ -252,19 +252,19 @@ namespace MILEDEX.Common.GUI
 					switch(IscusParameters.MicrovialType)
 					{
 						case("MicroVial"):
-							v.MicroVialType = VialTypeEnum.MicroVial;
+							v.MicroVialType = VialTypeEnum.vtMicrovial;
 							break;
 						case("Chromacol"):
-							v.MicroVialType = VialTypeEnum.Chromacol;
+							v.MicroVialType = VialTypeEnum.vtPreclinicalVials_Chromacol;
 							break;
 						case("ETH"):
-							v.MicroVialType = VialTypeEnum.ETH;
+							v.MicroVialType = VialTypeEnum.vtPreclinicalVials_ETH;
 							break;
 					}
 
 					if(vs.Position == position) // Same patient
 					{
-						if(vs.Status == VialStatusEnum.Empty)
+						if(vs.Status == VialStatusEnum.NoVial)
 						{
 							v.VialDateTime = theIViewController.GetVialRackEjectRequestTime();
 							vs.VialDateTime = v.VialDateTime;
@@ -304,7 +304,7 @@ namespace MILEDEX.Common.GUI
 		bool IsAnyVialPresent()
 		{
 			for (int i = 1; i <= FormStatusBar.GetUniqueInstance().MaxVials; i++)
-				if (FormStatusBar.GetUniqueInstance().GetVialStatus(i) != VialStatusEnum.Empty)
+				if (FormStatusBar.GetUniqueInstance().GetVialStatus(i) != VialStatusEnum.NoVial)
 					return false;
 			return true;
 		}
@@ -361,12 +361,12 @@ namespace MILEDEX.Common.GUI
 
 			if(isEmpty) 
 			{
-				v.Status = VialStatusEnum.Empty;
+				v.Status = VialStatusEnum.NoVial;
 				v.VialDateTime = sampleTime;
 				FixLabel(v, false);
 				if(setStatus)
 				{
-					FormStatusBar.GetUniqueInstance().SetVialStatus(vial, VialStatusEnum.Empty);
+					FormStatusBar.GetUniqueInstance().SetVialStatus(vial, VialStatusEnum.NoVial);
 					FormStatusBar.GetUniqueInstance().FindVialStatus(vial).VialDateTime = sampleTime;
 					v.Editable = false;
 				}
@@ -381,16 +381,16 @@ namespace MILEDEX.Common.GUI
 					
 					if (analyzedVials[vial-1] && !setStatus)
 					{
-						v.Status = VialStatusEnum.Analyzed;
+						v.Status = VialStatusEnum.Ready;
 						if(setStatus)
-							FormStatusBar.GetUniqueInstance().SetVialStatus(vial, VialStatusEnum.Analyzed);
+							FormStatusBar.GetUniqueInstance().SetVialStatus(vial, VialStatusEnum.Ready);
 					}
 					else
 					{
-						v.Status = VialStatusEnum.Pending;
+						v.Status = VialStatusEnum.Vial;
 						if(setStatus)
 						{
-							FormStatusBar.GetUniqueInstance().SetVialStatus(vial, VialStatusEnum.Pending);
+							FormStatusBar.GetUniqueInstance().SetVialStatus(vial, VialStatusEnum.Vial);
 							v.Editable = true;
 							// Set date, vialID
 							SetSampleTimeCombo(v.VialDateTime);
@@ -410,9 +410,9 @@ namespace MILEDEX.Common.GUI
 				}
 				else
 				{
-					v.Status = VialStatusEnum.Denied;
+					v.Status = VialStatusEnum.NotAvailable;
 					if(setStatus)
-						FormStatusBar.GetUniqueInstance().SetVialStatus(vial, VialStatusEnum.Denied);
+						FormStatusBar.GetUniqueInstance().SetVialStatus(vial, VialStatusEnum.NotAvailable);
 
 					Sound.PlayQuestion();
 				}
@@ -513,7 +513,7 @@ namespace MILEDEX.Common.GUI
 			this.coloredButtonClose.RepeatKey = false;
 			this.coloredButtonClose.Size = new System.Drawing.Size(120, 48);
 			this.coloredButtonClose.Text = "Close";
-			this.coloredButtonClose.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this.coloredButtonClose.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.coloredButtonClose.Click += new System.EventHandler(this.coloredButtonClose_Click);
 			// 
 			// labelCatheterName
@@ -547,11 +547,11 @@ namespace MILEDEX.Common.GUI
 			this.vialIndicator1.imageList = this.imageList1;
 			this.vialIndicator1.IsAvailable = true;
 			this.vialIndicator1.Location = new System.Drawing.Point(24, 56);
-			this.vialIndicator1.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.MicroVial;
+			this.vialIndicator1.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator1.PatientColor = System.Drawing.Color.FromArgb(((System.Byte)(152)), ((System.Byte)(192)), ((System.Byte)(224)));
 			this.vialIndicator1.Position = 0;
 			this.vialIndicator1.Size = new System.Drawing.Size(32, 128);
-			this.vialIndicator1.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+			this.vialIndicator1.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator1.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator1.VialID = "";
 			this.vialIndicator1.VialNr = 1;
@@ -566,11 +566,11 @@ namespace MILEDEX.Common.GUI
 			this.vialIndicator2.imageList = this.imageList1;
 			this.vialIndicator2.IsAvailable = true;
 			this.vialIndicator2.Location = new System.Drawing.Point(64, 56);
-			this.vialIndicator2.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.MicroVial;
+			this.vialIndicator2.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator2.PatientColor = System.Drawing.Color.FromArgb(((System.Byte)(152)), ((System.Byte)(192)), ((System.Byte)(224)));
 			this.vialIndicator2.Position = 0;
 			this.vialIndicator2.Size = new System.Drawing.Size(32, 128);
-			this.vialIndicator2.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+			this.vialIndicator2.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator2.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator2.VialID = "";
 			this.vialIndicator2.VialNr = 2;
@@ -585,11 +585,11 @@ namespace MILEDEX.Common.GUI
 			this.vialIndicator3.imageList = this.imageList1;
 			this.vialIndicator3.IsAvailable = true;
 			this.vialIndicator3.Location = new System.Drawing.Point(104, 56);
-			this.vialIndicator3.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.MicroVial;
+			this.vialIndicator3.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator3.PatientColor = System.Drawing.Color.FromArgb(((System.Byte)(152)), ((System.Byte)(192)), ((System.Byte)(224)));
 			this.vialIndicator3.Position = 0;
 			this.vialIndicator3.Size = new System.Drawing.Size(32, 128);
-			this.vialIndicator3.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+			this.vialIndicator3.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator3.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator3.VialID = "";
 			this.vialIndicator3.VialNr = 3;
@@ -604,11 +604,11 @@ namespace MILEDEX.Common.GUI
 			this.vialIndicator4.imageList = this.imageList1;
 			this.vialIndicator4.IsAvailable = true;
 			this.vialIndicator4.Location = new System.Drawing.Point(144, 56);
-			this.vialIndicator4.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.MicroVial;
+			this.vialIndicator4.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator4.PatientColor = System.Drawing.Color.FromArgb(((System.Byte)(152)), ((System.Byte)(192)), ((System.Byte)(224)));
 			this.vialIndicator4.Position = 0;
 			this.vialIndicator4.Size = new System.Drawing.Size(32, 128);
-			this.vialIndicator4.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+			this.vialIndicator4.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator4.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator4.VialID = "";
 			this.vialIndicator4.VialNr = 4;
@@ -894,7 +894,7 @@ namespace MILEDEX.Common.GUI
 			this.btnSelectAnalytes.PressedImage = null;
 			this.btnSelectAnalytes.RepeatKey = false;
 			this.btnSelectAnalytes.Size = new System.Drawing.Size(64, 40);
-			this.btnSelectAnalytes.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this.btnSelectAnalytes.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnSelectAnalytes.Click += new System.EventHandler(this.cbSelectAnalytes_Click);
 			// 
 			// labelVialID
@@ -938,7 +938,7 @@ namespace MILEDEX.Common.GUI
 			this.coloredButtonLater.PressedImage = null;
 			this.coloredButtonLater.RepeatKey = false;
 			this.coloredButtonLater.Size = new System.Drawing.Size(33, 33);
-			this.coloredButtonLater.Type = MILEDEX.WinCEControls.KeyType.Later;
+			this.coloredButtonLater.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.coloredButtonLater.Click += new System.EventHandler(this.coloredButtonLater_Click);
 			// 
 			// comboBoxSoundNewSampleTime
@@ -960,7 +960,7 @@ namespace MILEDEX.Common.GUI
 			this.coloredButtonPrevious.PressedImage = null;
 			this.coloredButtonPrevious.RepeatKey = false;
 			this.coloredButtonPrevious.Size = new System.Drawing.Size(33, 33);
-			this.coloredButtonPrevious.Type = MILEDEX.WinCEControls.KeyType.Previous;
+			this.coloredButtonPrevious.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.coloredButtonPrevious.Click += new System.EventHandler(this.coloredButtonPrevious_Click);
 			// 
 			// vialIndicator16
@@ -972,11 +972,11 @@ namespace MILEDEX.Common.GUI
 			this.vialIndicator16.imageList = this.imageList1;
 			this.vialIndicator16.IsAvailable = true;
 			this.vialIndicator16.Location = new System.Drawing.Point(672, 56);
-			this.vialIndicator16.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.MicroVial;
+			this.vialIndicator16.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator16.PatientColor = System.Drawing.Color.FromArgb(((System.Byte)(152)), ((System.Byte)(192)), ((System.Byte)(224)));
 			this.vialIndicator16.Position = 0;
 			this.vialIndicator16.Size = new System.Drawing.Size(32, 128);
-			this.vialIndicator16.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+			this.vialIndicator16.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator16.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator16.VialID = "";
 			this.vialIndicator16.VialNr = 16;
@@ -991,11 +991,11 @@ namespace MILEDEX.Common.GUI
 			this.vialIndicator15.imageList = this.imageList1;
 			this.vialIndicator15.IsAvailable = true;
 			this.vialIndicator15.Location = new System.Drawing.Point(632, 56);
-			this.vialIndicator15.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.MicroVial;
+			this.vialIndicator15.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator15.PatientColor = System.Drawing.Color.FromArgb(((System.Byte)(152)), ((System.Byte)(192)), ((System.Byte)(224)));
 			this.vialIndicator15.Position = 0;
 			this.vialIndicator15.Size = new System.Drawing.Size(32, 128);
-			this.vialIndicator15.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+			this.vialIndicator15.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator15.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator15.VialID = "";
 			this.vialIndicator15.VialNr = 15;
@@ -1010,11 +1010,11 @@ namespace MILEDEX.Common.GUI
 			this.vialIndicator14.imageList = this.imageList1;
 			this.vialIndicator14.IsAvailable = true;
 			this.vialIndicator14.Location = new System.Drawing.Point(592, 56);
-			this.vialIndicator14.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.MicroVial;
+			this.vialIndicator14.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator14.PatientColor = System.Drawing.Color.FromArgb(((System.Byte)(152)), ((System.Byte)(192)), ((System.Byte)(224)));
 			this.vialIndicator14.Position = 0;
 			this.vialIndicator14.Size = new System.Drawing.Size(32, 128);
-			this.vialIndicator14.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+			this.vialIndicator14.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator14.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator14.VialID = "";
 			this.vialIndicator14.VialNr = 14;
@@ -1029,11 +1029,11 @@ namespace MILEDEX.Common.GUI
 			this.vialIndicator13.imageList = this.imageList1;
 			this.vialIndicator13.IsAvailable = true;
 			this.vialIndicator13.Location = new System.Drawing.Point(552, 56);
-			this.vialIndicator13.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.MicroVial;
+			this.vialIndicator13.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator13.PatientColor = System.Drawing.Color.FromArgb(((System.Byte)(152)), ((System.Byte)(192)), ((System.Byte)(224)));
 			this.vialIndicator13.Position = 0;
 			this.vialIndicator13.Size = new System.Drawing.Size(32, 128);
-			this.vialIndicator13.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+			this.vialIndicator13.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator13.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator13.VialID = "";
 			this.vialIndicator13.VialNr = 13;
@@ -1048,11 +1048,11 @@ namespace MILEDEX.Common.GUI
 			this.vialIndicator12.imageList = this.imageList1;
 			this.vialIndicator12.IsAvailable = true;
 			this.vialIndicator12.Location = new System.Drawing.Point(496, 56);
-			this.vialIndicator12.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.MicroVial;
+			this.vialIndicator12.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator12.PatientColor = System.Drawing.Color.FromArgb(((System.Byte)(152)), ((System.Byte)(192)), ((System.Byte)(224)));
 			this.vialIndicator12.Position = 0;
 			this.vialIndicator12.Size = new System.Drawing.Size(32, 128);
-			this.vialIndicator12.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+			this.vialIndicator12.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator12.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator12.VialID = "";
 			this.vialIndicator12.VialNr = 12;
@@ -1067,11 +1067,11 @@ namespace MILEDEX.Common.GUI
 			this.vialIndicator11.imageList = this.imageList1;
 			this.vialIndicator11.IsAvailable = true;
 			this.vialIndicator11.Location = new System.Drawing.Point(456, 56);
-			this.vialIndicator11.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.MicroVial;
+			this.vialIndicator11.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator11.PatientColor = System.Drawing.Color.FromArgb(((System.Byte)(152)), ((System.Byte)(192)), ((System.Byte)(224)));
 			this.vialIndicator11.Position = 0;
 			this.vialIndicator11.Size = new System.Drawing.Size(32, 128);
-			this.vialIndicator11.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+			this.vialIndicator11.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator11.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator11.VialID = "";
 			this.vialIndicator11.VialNr = 11;
@@ -1086,11 +1086,11 @@ namespace MILEDEX.Common.GUI
 			this.vialIndicator10.imageList = this.imageList1;
 			this.vialIndicator10.IsAvailable = true;
 			this.vialIndicator10.Location = new System.Drawing.Point(416, 56);
-			this.vialIndicator10.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.MicroVial;
+			this.vialIndicator10.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator10.PatientColor = System.Drawing.Color.FromArgb(((System.Byte)(152)), ((System.Byte)(192)), ((System.Byte)(224)));
 			this.vialIndicator10.Position = 0;
 			this.vialIndicator10.Size = new System.Drawing.Size(32, 128);
-			this.vialIndicator10.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+			this.vialIndicator10.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator10.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator10.VialID = "";
 			this.vialIndicator10.VialNr = 10;
@@ -1105,11 +1105,11 @@ namespace MILEDEX.Common.GUI
 			this.vialIndicator9.imageList = this.imageList1;
 			this.vialIndicator9.IsAvailable = true;
 			this.vialIndicator9.Location = new System.Drawing.Point(376, 56);
-			this.vialIndicator9.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.MicroVial;
+			this.vialIndicator9.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator9.PatientColor = System.Drawing.Color.FromArgb(((System.Byte)(152)), ((System.Byte)(192)), ((System.Byte)(224)));
 			this.vialIndicator9.Position = 0;
 			this.vialIndicator9.Size = new System.Drawing.Size(32, 128);
-			this.vialIndicator9.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+			this.vialIndicator9.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator9.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator9.VialID = "";
 			this.vialIndicator9.VialNr = 9;
@@ -1124,11 +1124,11 @@ namespace MILEDEX.Common.GUI
 			this.vialIndicator8.imageList = this.imageList1;
 			this.vialIndicator8.IsAvailable = true;
 			this.vialIndicator8.Location = new System.Drawing.Point(320, 56);
-			this.vialIndicator8.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.MicroVial;
+			this.vialIndicator8.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator8.PatientColor = System.Drawing.Color.FromArgb(((System.Byte)(152)), ((System.Byte)(192)), ((System.Byte)(224)));
 			this.vialIndicator8.Position = 0;
 			this.vialIndicator8.Size = new System.Drawing.Size(32, 128);
-			this.vialIndicator8.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+			this.vialIndicator8.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator8.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator8.VialID = "";
 			this.vialIndicator8.VialNr = 8;
@@ -1143,11 +1143,11 @@ namespace MILEDEX.Common.GUI
 			this.vialIndicator7.imageList = this.imageList1;
 			this.vialIndicator7.IsAvailable = true;
 			this.vialIndicator7.Location = new System.Drawing.Point(280, 56);
-			this.vialIndicator7.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.MicroVial;
+			this.vialIndicator7.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator7.PatientColor = System.Drawing.Color.FromArgb(((System.Byte)(152)), ((System.Byte)(192)), ((System.Byte)(224)));
 			this.vialIndicator7.Position = 0;
 			this.vialIndicator7.Size = new System.Drawing.Size(32, 128);
-			this.vialIndicator7.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+			this.vialIndicator7.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator7.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator7.VialID = "";
 			this.vialIndicator7.VialNr = 7;
@@ -1162,11 +1162,11 @@ namespace MILEDEX.Common.GUI
 			this.vialIndicator6.imageList = this.imageList1;
 			this.vialIndicator6.IsAvailable = true;
 			this.vialIndicator6.Location = new System.Drawing.Point(240, 56);
-			this.vialIndicator6.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.MicroVial;
+			this.vialIndicator6.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator6.PatientColor = System.Drawing.Color.FromArgb(((System.Byte)(152)), ((System.Byte)(192)), ((System.Byte)(224)));
 			this.vialIndicator6.Position = 0;
 			this.vialIndicator6.Size = new System.Drawing.Size(32, 128);
-			this.vialIndicator6.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+			this.vialIndicator6.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator6.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator6.VialID = "";
 			this.vialIndicator6.VialNr = 6;
@@ -1181,11 +1181,11 @@ namespace MILEDEX.Common.GUI
 			this.vialIndicator5.imageList = this.imageList1;
 			this.vialIndicator5.IsAvailable = true;
 			this.vialIndicator5.Location = new System.Drawing.Point(200, 56);
-			this.vialIndicator5.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.MicroVial;
+			this.vialIndicator5.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator5.PatientColor = System.Drawing.Color.FromArgb(((System.Byte)(152)), ((System.Byte)(192)), ((System.Byte)(224)));
 			this.vialIndicator5.Position = 0;
 			this.vialIndicator5.Size = new System.Drawing.Size(32, 128);
-			this.vialIndicator5.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+			this.vialIndicator5.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator5.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator5.VialID = "";
 			this.vialIndicator5.VialNr = 5;
@@ -1204,7 +1204,7 @@ namespace MILEDEX.Common.GUI
 			this.coloredButtonCancel.RepeatKey = false;
 			this.coloredButtonCancel.Size = new System.Drawing.Size(120, 48);
 			this.coloredButtonCancel.Text = "Cancel";
-			this.coloredButtonCancel.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this.coloredButtonCancel.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.coloredButtonCancel.Click += new System.EventHandler(this.coloredButtonClose_Click);
 			// 
 			// FormForscusVials
@@ -1264,15 +1264,15 @@ namespace MILEDEX.Common.GUI
 
 				VialStatusEnum vs = FormStatusBar.GetUniqueInstance().GetVialStatus(i+1);
 				int cathNr = FormStatusBar.GetUniqueInstance().GetVialInfo(false, i+1).Position;
-				// A catheter position of 999 matches every patient. Clear is shown as Pending and
-				// Denied is shown as Empty. Slots that belong to another patient are dimmed and
+				// A catheter position of 999 matches every patient. Analysing is shown as Vial and
+				// NotAvailable is shown as NoVial. Slots that belong to another patient are dimmed and
 				// not available.
 				if(patientPosition == cathNr || cathNr == 999)
 				{
-					if(vs == VialStatusEnum.Clear)
-						vs = VialStatusEnum.Pending;
-					else if (vs == VialStatusEnum.Denied)
-						vs = VialStatusEnum.Empty;
+					if(vs == VialStatusEnum.Analysing)
+						vs = VialStatusEnum.Vial;
+					else if (vs == VialStatusEnum.NotAvailable)
+						vs = VialStatusEnum.NoVial;
 					
 					v.Status = vs;
 					v.Visible = true;
@@ -1282,7 +1282,7 @@ namespace MILEDEX.Common.GUI
 				else
 				{
 					v.IsAvailable = false;
-					v.Status = VialStatusEnum.Empty;
+					v.Status = VialStatusEnum.NoVial;
 					v.Visible = true;
 					v.Dimmed = true;
 				}
@@ -1309,14 +1309,14 @@ namespace MILEDEX.Common.GUI
 				{
 					if(v.IsAvailable)
 						if (analyzedVials[i])
-							v.Status = VialStatusEnum.Analyzed;
+							v.Status = VialStatusEnum.Ready;
 						else
-							v.Status = VialStatusEnum.Pending;
+							v.Status = VialStatusEnum.Vial;
 					else
-						v.Status = VialStatusEnum.Denied;
+						v.Status = VialStatusEnum.NotAvailable;
 				}
 				else
-					v.Status = VialStatusEnum.Empty;
+					v.Status = VialStatusEnum.NoVial;
 			}
 		}
 
@@ -1521,16 +1521,16 @@ namespace MILEDEX.Common.GUI
 
 		private bool IndicateVialPresence(VialIndicator vialIndicator)
 		{
-			if(vialIndicator.Status == VialStatusEnum.Empty) // If vial removed...
+			if(vialIndicator.Status == VialStatusEnum.NoVial) // If vial removed...
 			{
 				theIViewController.SetVialPresence(vialIndicator.VialNr, true);
 				return false;
 			}
-			else if(vialIndicator.Status == VialStatusEnum.Denied) // if vial denied
+			else if(vialIndicator.Status == VialStatusEnum.NotAvailable) // if vial denied
 			{
 				theIViewController.SetVialPresence(vialIndicator.VialNr, false);
 			}
-			else if(vialIndicator.Status == VialStatusEnum.Pending || vialIndicator.Status == VialStatusEnum.Analyzed || vialIndicator.Status == VialStatusEnum.Clear) // if vial accepted!
+			else if(vialIndicator.Status == VialStatusEnum.Vial || vialIndicator.Status == VialStatusEnum.Ready || vialIndicator.Status == VialStatusEnum.Analysing) // if vial accepted!
 			{
 				theIViewController.SetVialPresence(vialIndicator.VialNr, false);
 				return false;
@@ -1591,18 +1591,18 @@ namespace MILEDEX.Common.GUI
 			FixLabel(vialIndicator, true);
 			CheckBlockedAnalytes(vial);
 			// Tapping an empty slot marks it present.
-			if (vialIndicator.Status == VialStatusEnum.Empty)
+			if (vialIndicator.Status == VialStatusEnum.NoVial)
 			{
 				theIViewController.SetVialPresence(vialIndicator.VialNr, true);
 				vialIndicator.VialID = SetNewVialID(vialIndicator.VialNr);
 				return;
 			}
-			else if (vialIndicator.Status == VialStatusEnum.Denied) // if vial denied
+			else if (vialIndicator.Status == VialStatusEnum.NotAvailable) // if vial denied
 			{
 				theIViewController.SetVialPresence(vialIndicator.VialNr, false);
 				return;
 			}
-			else if (vialIndicator.Status == VialStatusEnum.Pending || vialIndicator.Status == VialStatusEnum.Analyzed || vialIndicator.Status == VialStatusEnum.Clear) // if vial accepted!
+			else if (vialIndicator.Status == VialStatusEnum.Vial || vialIndicator.Status == VialStatusEnum.Ready || vialIndicator.Status == VialStatusEnum.Analysing) // if vial accepted!
 			{
 				if (f)
 				{
@@ -1840,7 +1840,7 @@ namespace MILEDEX.Common.GUI
 				ReagentVialStatus rv = FormStatusBar.GetUniqueInstance().GetReagentVial(i);
 				if (rv != null)
 				{
-					if ((rv.Status == ReagentStatus.Matching) || (rv.Status == ReagentStatus.MatchingPatient) || (rv.Status == ReagentStatus.MatchingAll) || (rv.Status == ReagentStatus.Matched))
+					if (rv.Status == ReagentStatus.Calibrated)
 					{
 						string tbm = this.theCommonGui.GetString("str" + rv.AnalyteCode);
 						ReagentsSelected rs = new ReagentsSelected(rv.Position, true, rv.AnalyteCode, tbm);

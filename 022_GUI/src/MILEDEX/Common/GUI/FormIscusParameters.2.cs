@@ -70,7 +70,7 @@ namespace MILEDEX.Common.GUI
                     }
                     else if (rbASTM.Checked)
                     {
-                        theIViewController.SetRemoteClient(sipTextBoxRemoteDataHost.Text, (int)sipTextBoxRemoteDataPort.Value, ExportProtocolEnum.ASTM1394);
+                        theIViewController.SetRemoteClient(sipTextBoxRemoteDataHost.Text, (int)sipTextBoxRemoteDataPort.Value, ExportProtocolEnum.ASTM);
                     }
                     else if (rbMiledexExt.Checked)
                     {
@@ -764,15 +764,15 @@ namespace MILEDEX.Common.GUI
         private string MicrovialType()
         {
             //MicroVial, Chromacol, ETH
-            if (viMicrovial.Status == VialStatusEnum.On)
+            if (viMicrovial.Status == VialStatusEnum.Vial)
             {
                 return "MicroVial";
             }
-            else if (viChromacol.Status == VialStatusEnum.On)
+            else if (viChromacol.Status == VialStatusEnum.Vial)
             {
                 return "Chromacol";
             }
-            else if (viETH.Status == VialStatusEnum.On)
+            else if (viETH.Status == VialStatusEnum.Vial)
             {
                 return "ETH";
             }
@@ -788,32 +788,32 @@ namespace MILEDEX.Common.GUI
         {
             switch (microvialType)
             {
-                case VialTypeEnum.DefaultMicroVial:
+                case VialTypeEnum.vtMicrovial:
                     lblMicrovial.ForeColor = System.Drawing.SystemColors.ControlText;
-                    viMicrovial.Status = VialStatusEnum.On;
+                    viMicrovial.Status = VialStatusEnum.Vial;
                     lblChromacol.ForeColor = System.Drawing.SystemColors.GrayText;
-                    viChromacol.Status = VialStatusEnum.Off;
+                    viChromacol.Status = VialStatusEnum.NoVial;
                     lblETH.ForeColor = System.Drawing.SystemColors.GrayText;
-                    viETH.Status = VialStatusEnum.Off;
-                    theIViewController.SetVialType(VialTypeEnum.DefaultMicroVial);
+                    viETH.Status = VialStatusEnum.NoVial;
+                    theIViewController.SetVialType(VialTypeEnum.vtMicrovial);
                     break;
-                case VialTypeEnum.PICUVialWithChromacolType:
+                case VialTypeEnum.vtPreclinicalVials_Chromacol:
                     lblMicrovial.ForeColor = System.Drawing.SystemColors.GrayText;
-                    viMicrovial.Status = VialStatusEnum.Off;
+                    viMicrovial.Status = VialStatusEnum.NoVial;
                     lblChromacol.ForeColor = System.Drawing.SystemColors.ControlText;
-                    viChromacol.Status = VialStatusEnum.On;
+                    viChromacol.Status = VialStatusEnum.Vial;
                     lblETH.ForeColor = System.Drawing.SystemColors.GrayText;
-                    viETH.Status = VialStatusEnum.Off;
-                    theIViewController.SetVialType(VialTypeEnum.PICUVialWithChromacolType);
+                    viETH.Status = VialStatusEnum.NoVial;
+                    theIViewController.SetVialType(VialTypeEnum.vtPreclinicalVials_Chromacol);
                     break;
-                case VialTypeEnum.PICUVialWithETHType:
+                case VialTypeEnum.vtPreclinicalVials_ETH:
                     lblMicrovial.ForeColor = System.Drawing.SystemColors.GrayText;
-                    viMicrovial.Status = VialStatusEnum.Off;
+                    viMicrovial.Status = VialStatusEnum.NoVial;
                     lblChromacol.ForeColor = System.Drawing.SystemColors.GrayText;
-                    viChromacol.Status = VialStatusEnum.Off;
+                    viChromacol.Status = VialStatusEnum.NoVial;
                     lblETH.ForeColor = System.Drawing.SystemColors.ControlText;
-                    viETH.Status = VialStatusEnum.On;
-                    theIViewController.SetVialType(VialTypeEnum.PICUVialWithETHType);
+                    viETH.Status = VialStatusEnum.Vial;
+                    theIViewController.SetVialType(VialTypeEnum.vtPreclinicalVials_ETH);
                     break;
             }
         }

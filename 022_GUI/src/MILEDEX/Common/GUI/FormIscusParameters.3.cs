@@ -3,17 +3,9 @@ using System.Collections;
 using System.Drawing.Printing;
 using System.Net;
 using System.Windows.Forms;
-using MILEDEX.Common.DataClasses;
-using MILEDEX.Common.DataSource;
-using MILEDEX.Common.LanguageResource;
-using MILEDEX.Common.WinCEControls;
 using MILEDEX.ViewLibrary.DataClasses;
-using MILEDEX.ViewLibrary.DataSource;
 using MILEDEX.ViewLibrary.Enumerations;
-using MILEDEX.ViewLibrary.Interface;
-using MILEDEX.ViewLibrary.Languages;
 using MILEDEX.WinCEControls;
-using Printer;
 
 namespace MILEDEX.Common.GUI
 {
@@ -89,13 +81,13 @@ namespace MILEDEX.Common.GUI
             switch(IscusParameters.MicrovialType)
             {
                 case "MicroVial":
-                    SetMicrovialType(VialTypeEnum.MicroVial);
+                    SetMicrovialType(VialTypeEnum.vtMicrovial);
                     break;
                 case "ETH":
-                    SetMicrovialType(VialTypeEnum.ETH);
+                    SetMicrovialType(VialTypeEnum.vtPreclinicalVials_ETH);
                     break;
                 case "Chromacol":
-                    SetMicrovialType(VialTypeEnum.Chromacol);
+                    SetMicrovialType(VialTypeEnum.vtPreclinicalVials_Chromacol);
                     break;
             }
             udMultipleSampleInjections.Value=theIViewController.GetAnalyteAnalysisInjections ("Glucose");
@@ -113,7 +105,7 @@ namespace MILEDEX.Common.GUI
                 case ExportProtocolEnum.ASTM:
                     rbASTM.Checked = true;
                     break;
-                case ExportProtocolEnum.ISCUS_XML:
+                case ExportProtocolEnum.XML:
                     rbXML.Checked = true;
                     break;
                 case ExportProtocolEnum.MILEDEXExt:
@@ -146,23 +138,23 @@ namespace MILEDEX.Common.GUI
             // combo has no selection.
             PopulateScalingFields(GetAnalyteIndex(), comboBoxCatheters.SelectedIndex);
 
-            // Combo positions 0–4 follow this enum order. Any other value falls back to 10 days,
+            // Combo positions 0–4 follow this enum order. Any other value falls back to 24 hours,
             // and saving uses the same fallback.
             switch (IscusParameters.TimeScale)
             {
-                case XIntervalEnum.xi1d:
+                case XIntervalEnum.hours12:
                     cbTimeScale.SelectedIndex = 0;
                     break;
-                case XIntervalEnum.xi10d:
+                case XIntervalEnum.hours24:
                     cbTimeScale.SelectedIndex = 1;
                     break;
-                case XIntervalEnum.xi1m:
+                case XIntervalEnum.hours48:
                     cbTimeScale.SelectedIndex = 2;
                     break;
-                case XIntervalEnum.xi6m:
+                case XIntervalEnum.hours72:
                     cbTimeScale.SelectedIndex = 3;
                     break;
-                case XIntervalEnum.xi1y:
+                case XIntervalEnum.hours96:
                     cbTimeScale.SelectedIndex = 4;
                     break;
                 default:
@@ -340,22 +332,22 @@ namespace MILEDEX.Common.GUI
             switch (cbTimeScale.SelectedIndex)
             {
                 case 0:
-                    IscusParameters.TimeScale = XIntervalEnum.xi1d;
+                    IscusParameters.TimeScale = XIntervalEnum.hours12;
                     break;
                 case 1:
-                    IscusParameters.TimeScale = XIntervalEnum.xi10d;
+                    IscusParameters.TimeScale = XIntervalEnum.hours24;
                     break;
                 case 2:
-                    IscusParameters.TimeScale = XIntervalEnum.xi1m;
+                    IscusParameters.TimeScale = XIntervalEnum.hours48;
                     break;
                 case 3:
-                    IscusParameters.TimeScale = XIntervalEnum.xi6m;
+                    IscusParameters.TimeScale = XIntervalEnum.hours72;
                     break;
                 case 4:
-                    IscusParameters.TimeScale = XIntervalEnum.xi1y;
+                    IscusParameters.TimeScale = XIntervalEnum.hours96;
                     break;
                 default:
-                    IscusParameters.TimeScale = XIntervalEnum.xi10d;
+                    IscusParameters.TimeScale = XIntervalEnum.hours24;
                     break;
             }
             {
@@ -797,7 +789,7 @@ namespace MILEDEX.Common.GUI
             // Under the XDEBG40 filter, combo positions above 4 are shifted up by one so they land
             // on the matching row of the parameter arrays. For example, combo index 5 becomes 6;
             // indexes 0 to 4 are unchanged.
-            if (filter != UsageFilter.NoFilter && filter == UsageFilter.XDEBG40 && analyteIndex > 4)
+            if (filter != UsageFilter.C_LIA_CHECK && filter == UsageFilter.CLIA && analyteIndex > 4)
             {
                 analyteIndex++;
             }

@@ -268,7 +268,7 @@ namespace MILEDEX.Common.GUI
 			try
 			{
 				Printer.Query(false);
-				Printer.SelectFont(PrintCommands.FontSize.Middle);
+				Printer.SelectFont(PrintCommands.FontSize.Points10);
 				Printer.PrintLine(theCommonGui.GetString("stringIscus"));
 				Printer.PrintLine(DateTime.Now.ToShortDateString() + " " + DateTime.Now.ToString(SeriesBase.MyCultureInfo.ShortTimeFormat));
 				// The printout has a time scale line that the saved text file lacks. Keep the two
@@ -297,7 +297,9 @@ namespace MILEDEX.Common.GUI
 						Printer.PrintLine("");
 					}
 				}
-				Printer.FeedPrintOut();
+				// Feeds the printout out of the printer: blank lines, 8 as the user GUI feeds.
+				for (int n = 0; n < 8; n++)
+					Printer.SendLine("");
 			}
 			catch(Exception ex)
 			{
@@ -567,7 +569,7 @@ namespace MILEDEX.Common.GUI
 		{
 			if(comboBoxApplications.SelectedIndex > -1)
 			{
-				XMLSource dataSource = null;
+				XMLSource dataSource;
 				dataSource = CommonGui.GetDataSource(PATIENT_DATA_DEVICE);
 
 				// Shows the language panel for the chosen stored application settings, found under
@@ -584,13 +586,13 @@ namespace MILEDEX.Common.GUI
 		private void viMicrovial_MyClick(object sender, EventArgs e)
 		{
 			isReturnDirty = true;
-			SetMicrovialType(VialTypeEnum.Old80);
+			SetMicrovialType(VialTypeEnum.vtMicrovial);
 		}
 
 		private void viPreclinical_MyClick(object sender, EventArgs e)
 		{
 			isReturnDirty = true;
-			SetMicrovialType(VialTypeEnum.Preclinical);
+			SetMicrovialType(VialTypeEnum.vtPreclinicalVials_Chromacol);
 		}
 
         private void cbRunRegularly_CheckStateChanged(object sender, EventArgs e)
@@ -624,7 +626,7 @@ namespace MILEDEX.Common.GUI
 		private void viETH_MyClick(object sender, EventArgs e)
 		{
 			isReturnDirty = true;
-			SetMicrovialType(VialTypeEnum.Old160);
+			SetMicrovialType(VialTypeEnum.vtPreclinicalVials_ETH);
 		}
 
         private void cbLogErrors_CheckStateChanged(object sender, EventArgs e)
@@ -645,27 +647,27 @@ namespace MILEDEX.Common.GUI
 
         private void cbTimeScale_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Combo index 0 to 4 must match XInterval_1 to XInterval_5 in order. This handler only
+            // Combo index 0 to 4 must match hours12 to hours96 in order. This handler only
             // sets dirty and never clears it.
             switch (IscusParameters.TimeScale)
             {
-                case XIntervalEnum.ETCO2_ISCUS_XInterval_1: 
+                case XIntervalEnum.hours12: 
                     if (cbTimeScale.SelectedIndex != 0)
                         isReturnDirty = true;
                     break;
-                case XIntervalEnum.ETCO2_ISCUS_XInterval_2:
+                case XIntervalEnum.hours24:
                     if (cbTimeScale.SelectedIndex != 1)
                         isReturnDirty = true;
                     break;
-                case XIntervalEnum.ETCO2_ISCUS_XInterval_3:
+                case XIntervalEnum.hours48:
                     if (cbTimeScale.SelectedIndex != 2)
                         isReturnDirty = true;
                     break;
-                case XIntervalEnum.ETCO2_ISCUS_XInterval_4:
+                case XIntervalEnum.hours72:
                     if (cbTimeScale.SelectedIndex != 3)
                         isReturnDirty = true;
                     break;
-                case XIntervalEnum.ETCO2_ISCUS_XInterval_5:
+                case XIntervalEnum.hours96:
                     if (cbTimeScale.SelectedIndex != 4)
                         isReturnDirty = true;
                     break;

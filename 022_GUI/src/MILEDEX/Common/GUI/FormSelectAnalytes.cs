@@ -202,7 +202,7 @@ namespace MILEDEX.Common.GUI
 			this.btnOk.RepeatKey = false;
 			this.btnOk.Size = new System.Drawing.Size(104, 48);
 			this.btnOk.Text = "OK";
-			this.btnOk.Type = MILEDEX.WinCEControls.KeyType.Ok;
+			this.btnOk.Type = MILEDEX.WinCEControls.KeyType.OKKey;
 			this.btnOk.Click += new System.EventHandler(this.btnOk_Click);
 			// 
 			// pnlAnalytes
@@ -233,7 +233,7 @@ namespace MILEDEX.Common.GUI
 			this.btnCancel.RepeatKey = false;
 			this.btnCancel.Size = new System.Drawing.Size(104, 48);
 			this.btnCancel.Text = "Cancel";
-			this.btnCancel.Type = MILEDEX.WinCEControls.KeyType.Cancel;
+			this.btnCancel.Type = MILEDEX.WinCEControls.KeyType.CancelKey;
 			this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
 			// 
 			// FormSelectAnalytes

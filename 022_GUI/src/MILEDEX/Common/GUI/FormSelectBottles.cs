@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using MILEDEX.WinCEControls;
-using MILEDEX.Common.BasicClasses;
 
 namespace MILEDEX.Common.GUI
 {
@@ -155,7 +154,7 @@ namespace MILEDEX.Common.GUI
 			this.btnOK.RepeatKey = false;
 			this.btnOK.Size = new System.Drawing.Size(120, 48);
 			this.btnOK.Text = "OK";
-			this.btnOK.Type = MILEDEX.WinCEControls.KeyType.Ok;
+			this.btnOK.Type = MILEDEX.WinCEControls.KeyType.OKKey;
 			this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
 			// 
 			// btnCancel
@@ -171,7 +170,7 @@ namespace MILEDEX.Common.GUI
 			this.btnCancel.RepeatKey = false;
 			this.btnCancel.Size = new System.Drawing.Size(120, 48);
 			this.btnCancel.Text = "Cancel";
-			this.btnCancel.Type = MILEDEX.WinCEControls.KeyType.Cancel;
+			this.btnCancel.Type = MILEDEX.WinCEControls.KeyType.CancelKey;
 			this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
 			// 
 			// panelLinearityInterval
@@ -271,7 +270,7 @@ namespace MILEDEX.Common.GUI
 				{
 					// An unchecked "Bottle inserted" clears the position, whatever content was
 					// selected.
-					EnumReagentType theType = EnumReagentType.NOT_DEFINED;
+					EnumReagentType theType = EnumReagentType.Unknown;
 					frmCassetteCode.SetBottlePositionContent( Position, theType, false);
 				}
 			}

@@ -10,7 +10,7 @@ namespace MILEDEX.Common.GUI
 	using MILEDEX.RunInformation;
 	using MILEDEX.ViewLibrary;
 	using MILEDEX.ViewLibrary.DataClasses;
-	using MILEDEX.ViewLibrary.CalibrationStatus;
+	using static MILEDEX.ViewLibrary.CalibrationStatus;
 	using MILEDEX.ViewLibrary.Enumerations;
 	using MILEDEX.ViewLibrary.Interfaces;
 	using MILEDEX.WinCEControls;
@@ -380,7 +380,7 @@ namespace MILEDEX.Common.GUI
 			this.transparentPanelVials.Controls.Add(this.vialStatus2);
 			this.transparentPanelVials.Controls.Add(this.vialStatus3);
 			this.transparentPanelVials.Enabled = false;
-			this.transparentPanelVials.Frame = MILEDEX.WinCEControls.FrameType.Rectangle;
+			this.transparentPanelVials.Frame = MILEDEX.WinCEControls.FrameType.Box;
 			this.transparentPanelVials.Framed = true;
 			this.transparentPanelVials.Location = new System.Drawing.Point(160, 19);
 			this.transparentPanelVials.Name = "transparentPanelVials";
@@ -402,7 +402,7 @@ namespace MILEDEX.Common.GUI
 			this.vialStatus9.Position = 0;
 			this.vialStatus9.Silent = false;
 			this.vialStatus9.Size = new System.Drawing.Size(10, 10);
-			this.vialStatus9.Status = MILEDEX.WinCEControls.VialStatusEnum.usVialEmpty;
+			this.vialStatus9.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialStatus9.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialStatus9.VialID = "";
 			this.vialStatus9.VialNr = 9;
@@ -421,7 +421,7 @@ namespace MILEDEX.Common.GUI
 			this.vialStatus10.Position = 0;
 			this.vialStatus10.Silent = false;
 			this.vialStatus10.Size = new System.Drawing.Size(10, 10);
-			this.vialStatus10.Status = MILEDEX.WinCEControls.VialStatusEnum.usVialEmpty;
+			this.vialStatus10.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialStatus10.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialStatus10.VialID = "";
 			this.vialStatus10.VialNr = 10;
@@ -440,7 +440,7 @@ namespace MILEDEX.Common.GUI
 			this.vialStatus11.Position = 0;
 			this.vialStatus11.Silent = false;
 			this.vialStatus11.Size = new System.Drawing.Size(10, 10);
-			this.vialStatus11.Status = MILEDEX.WinCEControls.VialStatusEnum.usVialEmpty;
+			this.vialStatus11.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialStatus11.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialStatus11.VialID = "";
 			this.vialStatus11.VialNr = 11;
@@ -459,7 +459,7 @@ namespace MILEDEX.Common.GUI
 			this.vialStatus12.Position = 0;
 			this.vialStatus12.Silent = false;
 			this.vialStatus12.Size = new System.Drawing.Size(10, 10);
-			this.vialStatus12.Status = MILEDEX.WinCEControls.VialStatusEnum.usVialEmpty;
+			this.vialStatus12.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialStatus12.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialStatus12.VialID = "";
 			this.vialStatus12.VialNr = 12;
@@ -478,7 +478,7 @@ namespace MILEDEX.Common.GUI
 			this.vialStatus13.Position = 0;
 			this.vialStatus13.Silent = false;
 			this.vialStatus13.Size = new System.Drawing.Size(10, 10);
-			this.vialStatus13.Status = MILEDEX.WinCEControls.VialStatusEnum.usVialEmpty;
+			this.vialStatus13.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialStatus13.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialStatus13.VialID = "";
 			this.vialStatus13.VialNr = 13;
@@ -497,7 +497,7 @@ namespace MILEDEX.Common.GUI
 			this.vialStatus14.Position = 0;
 			this.vialStatus14.Silent = false;
 			this.vialStatus14.Size = new System.Drawing.Size(10, 10);
-			this.vialStatus14.Status = MILEDEX.WinCEControls.VialStatusEnum.usVialEmpty;
+			this.vialStatus14.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialStatus14.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialStatus14.VialID = "";
 			this.vialStatus14.VialNr = 14;
@@ -516,7 +516,7 @@ namespace MILEDEX.Common.GUI
 			this.vialStatus15.Position = 0;
 			this.vialStatus15.Silent = false;
 			this.vialStatus15.Size = new System.Drawing.Size(10, 10);
-			this.vialStatus15.Status = MILEDEX.WinCEControls.VialStatusEnum.usVialEmpty;
+			this.vialStatus15.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialStatus15.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialStatus15.VialID = "";
 			this.vialStatus15.VialNr = 15;
@@ -535,7 +535,7 @@ namespace MILEDEX.Common.GUI
 			this.vialStatus16.Position = 0;
 			this.vialStatus16.Silent = false;
 			this.vialStatus16.Size = new System.Drawing.Size(10, 10);
-			this.vialStatus16.Status = MILEDEX.WinCEControls.VialStatusEnum.usVialEmpty;
+			this.vialStatus16.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialStatus16.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialStatus16.VialID = "";
 			this.vialStatus16.VialNr = 16;
@@ -554,7 +554,7 @@ namespace MILEDEX.Common.GUI
 			this.vialStatus8.Position = 0;
 			this.vialStatus8.Silent = false;
 			this.vialStatus8.Size = new System.Drawing.Size(10, 10);
-			this.vialStatus8.Status = MILEDEX.WinCEControls.VialStatusEnum.usVialEmpty;
+			this.vialStatus8.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialStatus8.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialStatus8.VialID = "";
 			this.vialStatus8.VialNr = 8;
@@ -573,7 +573,7 @@ namespace MILEDEX.Common.GUI
 			this.vialStatus5.Position = 0;
 			this.vialStatus5.Silent = false;
 			this.vialStatus5.Size = new System.Drawing.Size(10, 10);
-			this.vialStatus5.Status = MILEDEX.WinCEControls.VialStatusEnum.usVialEmpty;
+			this.vialStatus5.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialStatus5.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialStatus5.VialID = "";
 			this.vialStatus5.VialNr = 5;
@@ -592,7 +592,7 @@ namespace MILEDEX.Common.GUI
 			this.vialStatus6.Position = 0;
 			this.vialStatus6.Silent = false;
 			this.vialStatus6.Size = new System.Drawing.Size(10, 10);
-			this.vialStatus6.Status = MILEDEX.WinCEControls.VialStatusEnum.usVialEmpty;
+			this.vialStatus6.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialStatus6.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialStatus6.VialID = "";
 			this.vialStatus6.VialNr = 6;
@@ -611,7 +611,7 @@ namespace MILEDEX.Common.GUI
 			this.vialStatus7.Position = 0;
 			this.vialStatus7.Silent = false;
 			this.vialStatus7.Size = new System.Drawing.Size(10, 10);
-			this.vialStatus7.Status = MILEDEX.WinCEControls.VialStatusEnum.usVialEmpty;
+			this.vialStatus7.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialStatus7.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialStatus7.VialID = "";
 			this.vialStatus7.VialNr = 7;
@@ -630,7 +630,7 @@ namespace MILEDEX.Common.GUI
 			this.vialStatus4.Position = 0;
 			this.vialStatus4.Silent = false;
 			this.vialStatus4.Size = new System.Drawing.Size(10, 10);
-			this.vialStatus4.Status = MILEDEX.WinCEControls.VialStatusEnum.usVialEmpty;
+			this.vialStatus4.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialStatus4.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialStatus4.VialID = "";
 			this.vialStatus4.VialNr = 4;
@@ -649,7 +649,7 @@ namespace MILEDEX.Common.GUI
 			this.vialStatus1.Position = 0;
 			this.vialStatus1.Silent = false;
 			this.vialStatus1.Size = new System.Drawing.Size(10, 10);
-			this.vialStatus1.Status = MILEDEX.WinCEControls.VialStatusEnum.usVialEmpty;
+			this.vialStatus1.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialStatus1.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialStatus1.VialID = "";
 			this.vialStatus1.VialNr = 1;
@@ -668,7 +668,7 @@ namespace MILEDEX.Common.GUI
 			this.vialStatus2.Position = 0;
 			this.vialStatus2.Silent = false;
 			this.vialStatus2.Size = new System.Drawing.Size(10, 10);
-			this.vialStatus2.Status = MILEDEX.WinCEControls.VialStatusEnum.usVialEmpty;
+			this.vialStatus2.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialStatus2.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialStatus2.VialID = "";
 			this.vialStatus2.VialNr = 2;
@@ -687,7 +687,7 @@ namespace MILEDEX.Common.GUI
 			this.vialStatus3.Position = 0;
 			this.vialStatus3.Silent = false;
 			this.vialStatus3.Size = new System.Drawing.Size(10, 10);
-			this.vialStatus3.Status = MILEDEX.WinCEControls.VialStatusEnum.usVialEmpty;
+			this.vialStatus3.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialStatus3.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialStatus3.VialID = "";
 			this.vialStatus3.VialNr = 3;
@@ -703,7 +703,7 @@ namespace MILEDEX.Common.GUI
 			this.transparentPanelReagentIndicators.Controls.Add(this.reagentVialStatus6);
 			this.transparentPanelReagentIndicators.Controls.Add(this.reagentVialStatus7);
 			this.transparentPanelReagentIndicators.Controls.Add(this.reagentVialStatus8);
-			this.transparentPanelReagentIndicators.Frame = MILEDEX.WinCEControls.FrameType.Rectangle;
+			this.transparentPanelReagentIndicators.Frame = MILEDEX.WinCEControls.FrameType.Box;
 			this.transparentPanelReagentIndicators.Framed = true;
 			this.transparentPanelReagentIndicators.Location = new System.Drawing.Point(160, 0);
 			this.transparentPanelReagentIndicators.Name = "transparentPanelReagentIndicators";
@@ -715,113 +715,113 @@ namespace MILEDEX.Common.GUI
 			// 
 			this.reagentVialStatus1.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(152)), ((System.Byte)(192)), ((System.Byte)(224)));
 			this.reagentVialStatus1.Blink = false;
-			this.reagentVialStatus1.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.nonInterval;
+			this.reagentVialStatus1.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
 			this.reagentVialStatus1.Location = new System.Drawing.Point(1, 1);
 			this.reagentVialStatus1.Name = "reagentVialStatus1";
 			this.reagentVialStatus1.Position = 1;
-			this.reagentVialStatus1.ReagentType = MILEDEX.WinCEControls.EnumReagentType.nonReagent;
-			this.reagentVialStatus1.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.nonReagent;
+			this.reagentVialStatus1.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+			this.reagentVialStatus1.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
 			this.reagentVialStatus1.Silent = true;
 			this.reagentVialStatus1.Size = new System.Drawing.Size(18, 18);
-			this.reagentVialStatus1.Status = MILEDEX.WinCEControls.ReagentStatus.nonReagent;
+			this.reagentVialStatus1.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
 			// 
 			// reagentVialStatus2
 			// 
 			this.reagentVialStatus2.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(152)), ((System.Byte)(192)), ((System.Byte)(224)));
 			this.reagentVialStatus2.Blink = false;
-			this.reagentVialStatus2.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.nonInterval;
+			this.reagentVialStatus2.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
 			this.reagentVialStatus2.Location = new System.Drawing.Point(21, 1);
 			this.reagentVialStatus2.Name = "reagentVialStatus2";
 			this.reagentVialStatus2.Position = 2;
-			this.reagentVialStatus2.ReagentType = MILEDEX.WinCEControls.EnumReagentType.nonReagent;
-			this.reagentVialStatus2.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.nonReagent;
+			this.reagentVialStatus2.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+			this.reagentVialStatus2.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
 			this.reagentVialStatus2.Silent = true;
 			this.reagentVialStatus2.Size = new System.Drawing.Size(18, 18);
-			this.reagentVialStatus2.Status = MILEDEX.WinCEControls.ReagentStatus.nonReagent;
+			this.reagentVialStatus2.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
 			// 
 			// reagentVialStatus3
 			// 
 			this.reagentVialStatus3.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(152)), ((System.Byte)(192)), ((System.Byte)(224)));
 			this.reagentVialStatus3.Blink = false;
-			this.reagentVialStatus3.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.nonInterval;
+			this.reagentVialStatus3.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
 			this.reagentVialStatus3.Location = new System.Drawing.Point(41, 1);
 			this.reagentVialStatus3.Name = "reagentVialStatus3";
 			this.reagentVialStatus3.Position = 3;
-			this.reagentVialStatus3.ReagentType = MILEDEX.WinCEControls.EnumReagentType.nonReagent;
-			this.reagentVialStatus3.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.nonReagent;
+			this.reagentVialStatus3.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+			this.reagentVialStatus3.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
 			this.reagentVialStatus3.Silent = true;
 			this.reagentVialStatus3.Size = new System.Drawing.Size(18, 18);
-			this.reagentVialStatus3.Status = MILEDEX.WinCEControls.ReagentStatus.nonReagent;
+			this.reagentVialStatus3.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
 			// 
 			// reagentVialStatus4
 			// 
 			this.reagentVialStatus4.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(152)), ((System.Byte)(192)), ((System.Byte)(224)));
 			this.reagentVialStatus4.Blink = false;
-			this.reagentVialStatus4.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.nonInterval;
+			this.reagentVialStatus4.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
 			this.reagentVialStatus4.Location = new System.Drawing.Point(61, 1);
 			this.reagentVialStatus4.Name = "reagentVialStatus4";
 			this.reagentVialStatus4.Position = 4;
-			this.reagentVialStatus4.ReagentType = MILEDEX.WinCEControls.EnumReagentType.nonReagent;
-			this.reagentVialStatus4.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.nonReagent;
+			this.reagentVialStatus4.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+			this.reagentVialStatus4.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
 			this.reagentVialStatus4.Silent = true;
 			this.reagentVialStatus4.Size = new System.Drawing.Size(18, 18);
-			this.reagentVialStatus4.Status = MILEDEX.WinCEControls.ReagentStatus.nonReagent;
+			this.reagentVialStatus4.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
 			// 
 			// reagentVialStatus5
 			// 
 			this.reagentVialStatus5.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(152)), ((System.Byte)(192)), ((System.Byte)(224)));
 			this.reagentVialStatus5.Blink = false;
-			this.reagentVialStatus5.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.nonInterval;
+			this.reagentVialStatus5.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
 			this.reagentVialStatus5.Location = new System.Drawing.Point(81, 1);
 			this.reagentVialStatus5.Name = "reagentVialStatus5";
 			this.reagentVialStatus5.Position = 5;
-			this.reagentVialStatus5.ReagentType = MILEDEX.WinCEControls.EnumReagentType.nonReagent;
-			this.reagentVialStatus5.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.nonReagent;
+			this.reagentVialStatus5.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+			this.reagentVialStatus5.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
 			this.reagentVialStatus5.Silent = true;
 			this.reagentVialStatus5.Size = new System.Drawing.Size(18, 18);
-			this.reagentVialStatus5.Status = MILEDEX.WinCEControls.ReagentStatus.nonReagent;
+			this.reagentVialStatus5.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
 			// 
 			// reagentVialStatus6
 			// 
 			this.reagentVialStatus6.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(152)), ((System.Byte)(192)), ((System.Byte)(224)));
 			this.reagentVialStatus6.Blink = false;
-			this.reagentVialStatus6.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.nonInterval;
+			this.reagentVialStatus6.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
 			this.reagentVialStatus6.Location = new System.Drawing.Point(101, 1);
 			this.reagentVialStatus6.Name = "reagentVialStatus6";
 			this.reagentVialStatus6.Position = 6;
-			this.reagentVialStatus6.ReagentType = MILEDEX.WinCEControls.EnumReagentType.nonReagent;
-			this.reagentVialStatus6.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.nonReagent;
+			this.reagentVialStatus6.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+			this.reagentVialStatus6.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
 			this.reagentVialStatus6.Silent = true;
 			this.reagentVialStatus6.Size = new System.Drawing.Size(18, 18);
-			this.reagentVialStatus6.Status = MILEDEX.WinCEControls.ReagentStatus.nonReagent;
+			this.reagentVialStatus6.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
 			// 
 			// reagentVialStatus7
 			// 
 			this.reagentVialStatus7.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(152)), ((System.Byte)(192)), ((System.Byte)(224)));
 			this.reagentVialStatus7.Blink = false;
-			this.reagentVialStatus7.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.nonInterval;
+			this.reagentVialStatus7.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
 			this.reagentVialStatus7.Location = new System.Drawing.Point(129, 1);
 			this.reagentVialStatus7.Name = "reagentVialStatus7";
 			this.reagentVialStatus7.Position = 7;
-			this.reagentVialStatus7.ReagentType = MILEDEX.WinCEControls.EnumReagentType.nonReagent;
-			this.reagentVialStatus7.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.nonReagent;
+			this.reagentVialStatus7.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+			this.reagentVialStatus7.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
 			this.reagentVialStatus7.Silent = true;
 			this.reagentVialStatus7.Size = new System.Drawing.Size(18, 18);
-			this.reagentVialStatus7.Status = MILEDEX.WinCEControls.ReagentStatus.nonReagent;
+			this.reagentVialStatus7.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
 			// 
 			// reagentVialStatus8
 			// 
 			this.reagentVialStatus8.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(152)), ((System.Byte)(192)), ((System.Byte)(224)));
 			this.reagentVialStatus8.Blink = false;
-			this.reagentVialStatus8.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.nonInterval;
+			this.reagentVialStatus8.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
 			this.reagentVialStatus8.Location = new System.Drawing.Point(149, 1);
 			this.reagentVialStatus8.Name = "reagentVialStatus8";
 			this.reagentVialStatus8.Position = 8;
-			this.reagentVialStatus8.ReagentType = MILEDEX.WinCEControls.EnumReagentType.nonReagent;
-			this.reagentVialStatus8.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.nonReagent;
+			this.reagentVialStatus8.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+			this.reagentVialStatus8.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
 			this.reagentVialStatus8.Silent = true;
 			this.reagentVialStatus8.Size = new System.Drawing.Size(18, 18);
-			this.reagentVialStatus8.Status = MILEDEX.WinCEControls.ReagentStatus.nonReagent;
+			this.reagentVialStatus8.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
 			// 
 			// transparentLabelDateTime
 			// 
@@ -1017,16 +1017,16 @@ namespace MILEDEX.Common.GUI
 			switch (vialPos)
 			{
 				case 0:  // EMPTY?!
-					if (theIViewController.GetVialPositionType(vs.VialNr) != VialPositionTypeEnum.vptUnknown)
-						theIViewController.SetVialPositionType(vs.VialNr,VialPositionTypeEnum.vptUnknown);
+					if (theIViewController.GetVialPositionType(vs.VialNr) != VialPositionTypeEnum.PatientVial)
+						theIViewController.SetVialPositionType(vs.VialNr,VialPositionTypeEnum.PatientVial);
 					break;
 				case 999: // urea
-					if (theIViewController.GetVialPositionType(vs.VialNr) != VialPositionTypeEnum.vptUrea)
-						theIViewController.SetVialPositionType(vs.VialNr,VialPositionTypeEnum.vptUrea);
+					if (theIViewController.GetVialPositionType(vs.VialNr) != VialPositionTypeEnum.CONTROL_SAMPLE)
+						theIViewController.SetVialPositionType(vs.VialNr,VialPositionTypeEnum.CONTROL_SAMPLE);
 					break;
 				default:
-					if (theIViewController.GetVialPositionType(vs.VialNr) != VialPositionTypeEnum.vptUnknown) 
-						theIViewController.SetVialPositionType(vs.VialNr,VialPositionTypeEnum.vptUnknown);
+					if (theIViewController.GetVialPositionType(vs.VialNr) != VialPositionTypeEnum.PatientVial) 
+						theIViewController.SetVialPositionType(vs.VialNr,VialPositionTypeEnum.PatientVial);
 					break;
 			}
 
@@ -1059,11 +1059,11 @@ namespace MILEDEX.Common.GUI
 			vs = FindVialStatus( vial );
 			if( vs == null ) return;
 			if( isEmpty ) 
-			 vs.Status = VialStatusEnum.usVialEmpty;
+			 vs.Status = VialStatusEnum.NoVial;
 			else if( isAvailable ) 
-			 vs.Status = VialStatusEnum.usVialNotInUse;
+			 vs.Status = VialStatusEnum.Vial;
 			else 
-			 vs.Status = VialStatusEnum.usVialFailedAllowAnalyzeAnyway;
+			 vs.Status = VialStatusEnum.NotAvailable;
 		}
 		public VialStatus GetVialInfo( bool isAnalyzing, int vialPosition)
 		{
@@ -1098,8 +1098,8 @@ namespace MILEDEX.Common.GUI
 			for(int i = 1 ; i < 4 ; i ++)
 			{
 				VialStatusEnum vs = GetVialStatus( i );
-				if( vs == VialStatusEnum.usVialNotInUse 
-				  || vs == VialStatusEnum.usVialInUse
+				if( vs == VialStatusEnum.Vial 
+				  || vs == VialStatusEnum.Analysing
 				  ) return false;
 			}
 			return true;
@@ -1112,8 +1112,8 @@ namespace MILEDEX.Common.GUI
 		public bool VialIsAvailable( int vialNr )
 		{
 			VialStatusEnum vs = GetVialStatus( vialNr );
-			if( vs == VialStatusEnum.usVialNotInUse 
-			  || vs == VialStatusEnum.usVialInUse
+			if( vs == VialStatusEnum.Vial 
+			  || vs == VialStatusEnum.Analysing
 				) return false;
 			return true;
 		}
@@ -1127,11 +1127,11 @@ namespace MILEDEX.Common.GUI
 			if(vs == null ) return;
 			if (isEmpty)
 			{
-				vs.Status = VialStatusEnum.usVialEmpty;
+				vs.Status = VialStatusEnum.NoVial;
 			}
 			else if (isAnalyzing)
 			{
-				vs.Status = VialStatusEnum.usVialInUse;
+				vs.Status = VialStatusEnum.Analysing;
 			}
 			else
 			{
@@ -1146,11 +1146,11 @@ namespace MILEDEX.Common.GUI
 					// the vial status unchanged.
 					if( usage[ vialPosition -1] == true)
 					{
-						vs.Status = VialStatusEnum.usVialHasBeenAnalyzed;
+						vs.Status = VialStatusEnum.Ready;
 					}
 					else
 					{
-						vs.Status = VialStatusEnum.usVialNotInUse;
+						vs.Status = VialStatusEnum.Vial;
 					}
 				}
 				catch (Exception)
@@ -1186,7 +1186,7 @@ namespace MILEDEX.Common.GUI
 					case StatusString.StatusXXXADW_Conversion:
 						IsADConverting = true;
                         break;
-					case StatusString.StatusXXXADW_EndOfConversion:
+					case StatusString.assayIsFinishedWindowInfo:
 						IsADConverting = false;
 						break;
 				}
@@ -1209,7 +1209,7 @@ namespace MILEDEX.Common.GUI
 			{
 				// Returning here also keeps a conversion icon on screen after the 10 s window,
 				// since only a later SetCurrentOperation call replaces it.
-				if (this.LastCurrentOperation == StatusString.None || this.LastCurrentOperation == StatusString.StatusXXXADW_Conversion)
+				if (this.LastCurrentOperation == StatusString.NoOperation || this.LastCurrentOperation == StatusString.StatusXXXADW_Conversion)
 					return;
 				// if in ADC - keep saying so!
 				if (this.IsADConverting)
@@ -1220,13 +1220,13 @@ namespace MILEDEX.Common.GUI
 					return;
 				}
 				// otherwise set to empty!
-				this.SetCurrentOperation(StatusString.None);
+				this.SetCurrentOperation(StatusString.NoOperation);
 			}
 		}
 
 		private void FormStatus_Load(object sender, System.EventArgs e)
 		{
-			SetCurrentOperation(StatusString.None);
+			SetCurrentOperation(StatusString.NoOperation);
 			MyCultureInfo.SetShortTimeFormat(); 
 			SetUsage();
 
@@ -1236,13 +1236,13 @@ namespace MILEDEX.Common.GUI
 			// Overwrites the designer's default revision text; unknown hardware keeps it.
 			switch (this.theIViewController.GetHardware().MachineVersion)
 			{
-				case MachineHardwareEnum.Flex:
+				case MachineHardwareEnum.NOVA_PLUS:
 					this.labelRevision.Text = "Flex Rev L";
 					break;
-				case MachineHardwareEnum.Multi:
+				case MachineHardwareEnum.HS12:
 					this.labelRevision.Text = "Multi Rev L";
 					break;
-				case MachineHardwareEnum.Std:
+				case MachineHardwareEnum.XE50:
 					this.labelRevision.Text = "Std Rev L";
 					break;
 				default:
@@ -1255,10 +1255,10 @@ namespace MILEDEX.Common.GUI
 			UsageFilter uf =  theIViewController.GetUsageFilter();
 			switch (uf)
 			{
-				case UsageFilter.LACTATE:
+				case UsageFilter.C_LIA_CHECK:
 					pictureBoxUsageFilter.Image = imageListUsageFilter.Images[0];
 					break;
-				case UsageFilter.UREA:
+				case UsageFilter.CLIA:
 					pictureBoxUsageFilter.Image = imageListUsageFilter.Images[1];
 					break;
 
@@ -1290,25 +1290,24 @@ namespace MILEDEX.Common.GUI
 
 
 		/// <summary>
-		/// Maps fill levels onto indicator levels. Empty and unknown values both give nonReagent,
-		/// Full gives missmatch and High gives full, so the two enums do not line up name for name.
+		/// Maps fill levels onto indicator levels, one to one; unknown values give Empty.
 		/// </summary>
 		public static RemainingReagentEnum RemainingReagentFromRemainingPartEnum(RemainingPartEnum rp)
 		{
 			switch (rp)
 			{
 				case RemainingPartEnum.Empty:
-					return RemainingReagentEnum.nonReagent;
+					return RemainingReagentEnum.Empty;
 					case RemainingPartEnum.Full:
-					return RemainingReagentEnum.missmatch;
-					case RemainingPartEnum.Low:
-					return RemainingReagentEnum.low;
-					case RemainingPartEnum.Medium:
-					return RemainingReagentEnum.medium;
-					case RemainingPartEnum.High:
-					return RemainingReagentEnum.full;
+					return RemainingReagentEnum.Full;
+					case RemainingPartEnum.Quarter:
+					return RemainingReagentEnum.AlmostEmpty;
+					case RemainingPartEnum.Part_1_2:
+					return RemainingReagentEnum.HalfFull;
+					case RemainingPartEnum.ThreeQuarters:
+					return RemainingReagentEnum.AlmostFull;
 				default:
-					return RemainingReagentEnum.nonReagent;
+					return RemainingReagentEnum.Empty;
 			}
 		}
 
@@ -1407,21 +1406,21 @@ namespace MILEDEX.Common.GUI
 			if (ri == null) return;
 			ri.Blink = isAnalyzing;
 		}
-		public void SetLinearityInterval(ReagentIndicator ri, LinearityIntervalEnum lee)
+		public void SetLinearityInterval(ReagentVialStatus ri, LinearityIntervalEnum lee)
 		{
 			ri.LinearityInterval = lee;
 		}
 
-		public void SetReagentIndicator(ReagentIndicator ri, CalibrationState calibState)
+		public void SetReagentIndicator(ReagentVialStatus ri, CalibrationState calibState)
 		{
 			SetReagentIndicator( ri, calibState, RemainingPartEnum.Empty);
 		}
 
 		/// <summary>
 		/// Calibration states without a case leave Status unchanged, but Remaining is always
-		/// overwritten, and becomes nonReagent when rp is omitted.
+		/// overwritten, and becomes Empty when rp is omitted.
 		/// </summary>
-		public void SetReagentIndicator(ReagentIndicator ri, CalibrationState calibState, RemainingPartEnum rp)
+		public void SetReagentIndicator(ReagentVialStatus ri, CalibrationState calibState, RemainingPartEnum rp)
 		{
 			if (ri == null) return;
 			switch (calibState)
@@ -1429,26 +1428,26 @@ namespace MILEDEX.Common.GUI
 				case CalibrationState.Calibrated:      // <= just shows a green spot
 					ri.Status = ReagentStatus.Calibrated;
 					break;
-				case CalibrationState.NotCalibrated: // <= show red spot
+				case CalibrationState.FirstTime: // <= show red spot
 					ri.Status = ReagentStatus.NotCalibrated;
 					break;
 				case CalibrationState.Failed:
-					ri.Status = ReagentStatus.Failed;
+					ri.Status = ReagentStatus.CalibrationFailed;
 					break;
-				case CalibrationState.NonReagent:
-					ri.Status = ReagentStatus.NonReagent;
+				case CalibrationState.Expired:
+					ri.Status = ReagentStatus.CalibrationFailedThusBlocked;
 					break;
 			}
 			ri.Remaining = RemainingReagentFromRemainingPartEnum(rp);
 
 		}
 
-		public void SetReagentIndicator(ReagentIndicator ri, ReagentStatus status)
+		public void SetReagentIndicator(ReagentVialStatus ri, ReagentStatus status)
 		{
 			SetReagentIndicator( ri, status, RemainingPartEnum.Empty);
 		}
 
-		public void SetReagentIndicator(ReagentIndicator ri, ReagentStatus status, RemainingPartEnum rp)
+		public void SetReagentIndicator(ReagentVialStatus ri, ReagentStatus status, RemainingPartEnum rp)
 		{
 			if (ri == null) return;
 			ri.Status = status;
@@ -1464,7 +1463,7 @@ namespace MILEDEX.Common.GUI
 			reagentVialStatus5.Visible = visible;
 			reagentVialStatus6.Visible = visible;
 			// The Std hardware variant never shows bottles 7 and 8, whatever the caller asks for.
-			if(theIViewController.GetHardware().MachineVersion == MachineHardwareEnum.Std)
+			if(theIViewController.GetHardware().MachineVersion == MachineHardwareEnum.XE50)
 			{
 				reagentVialStatus7.Visible = false;
 				reagentVialStatus8.Visible = false;
@@ -1490,7 +1489,7 @@ namespace MILEDEX.Common.GUI
 
 		private void UnblockAllReagentIndicators()
 		{
-			UnblockAllReagentIndicators(ReagentStatus.Failed);
+			UnblockAllReagentIndicators(ReagentStatus.CalibrationFailed);
 		}
 		public ReagentVialStatus FindReagentIndicator(EnumReagentType ert)
 		{
@@ -1549,7 +1548,7 @@ namespace MILEDEX.Common.GUI
 			// Blocked and Missing are sticky here: once set, this path cannot overwrite them. The
 			// public SetReagentIndicator overloads and UnblockAllReagentIndicators assign Status
 			// directly and do bypass this rule.
-			if (rvs.Status == ReagentStatus.Blocked || rvs.Status == ReagentStatus.Missing)
+			if (rvs.Status == ReagentStatus.CalibrationFailedThusBlocked || rvs.Status == ReagentStatus.NotUsed)
 			{
 				// If the ReagentStatus is Blocked or Missing, it is not possible to
 				// change the status to some other. This means that ReagentIndicators always
@@ -1563,7 +1562,7 @@ namespace MILEDEX.Common.GUI
 
 		private void ResetReagentVialStatus(ReagentVialStatus rvs)
 		{
-			SetReagentVialStatus(rvs, ReagentStatus.nonReagent);
+			SetReagentVialStatus(rvs, ReagentStatus.NotUsed);
 		}
 
 
@@ -1579,31 +1578,31 @@ namespace MILEDEX.Common.GUI
 			bool warnFlag = false;
 			switch(tempRI.State)
 			{
-				case TemperatureRI.TemperatureState.Normal:
+				case TemperatureRI.TemperatureState.Medium:
 					this.pictureBoxThermometerMediumHigh.Visible = false;
 					this.pictureBoxThermometerHigh.Visible = false;
 					this.pictureBoxThermometerTooHigh.Visible = false;
 					this.pictureBoxThermometerMediumLow.Visible = false;
 					break;
-				case TemperatureRI.TemperatureState.Cool:      // TemperatureMediumLow
+				case TemperatureRI.TemperatureState.Low:      // TemperatureMediumLow
 					this.pictureBoxThermometerMediumHigh.Visible = false;
 					this.pictureBoxThermometerHigh.Visible = false;
 					this.pictureBoxThermometerTooHigh.Visible = false;
 					this.pictureBoxThermometerMediumLow.Visible = true;
 					break;
-				case TemperatureRI.TemperatureState.Warning: //  TemperatureMediumHigh
+				case TemperatureRI.TemperatureState.High: //  TemperatureMediumHigh
 					this.pictureBoxThermometerMediumHigh.Visible = true;
 					this.pictureBoxThermometerHigh.Visible = false;
 					this.pictureBoxThermometerTooHigh.Visible = false;
 					this.pictureBoxThermometerMediumLow.Visible = false;
 					break;
-				case TemperatureRI.TemperatureState.Error:  // TemperatureTooHigh
+				case TemperatureRI.TemperatureState.TooHigh:  // TemperatureTooHigh
 					this.pictureBoxThermometerMediumHigh.Visible = false;
 					this.pictureBoxThermometerHigh.Visible = true;
 					this.pictureBoxThermometerTooHigh.Visible = false;
 					this.pictureBoxThermometerMediumLow.Visible = false;
 					break;
-				case TemperatureRI.TemperatureState.Shutdown:  // TemperatureVeryHigh
+				case TemperatureRI.TemperatureState.Fail:  // TemperatureVeryHigh
 					this.pictureBoxThermometerMediumHigh.Visible = false;
 					this.pictureBoxThermometerHigh.Visible = false;
 					this.pictureBoxThermometerTooHigh.Visible = true;
@@ -1796,19 +1795,19 @@ namespace MILEDEX.Common.GUI
 			// Unrecognised bottle types or solution codes fall through as nonReagent, and isEmpty
 			// overrides any match. AnalyteCode and ReagentCode are not set by this path, so
 			// code-based lookups will not find the bottle.
-			EnumReagentType ert = EnumReagentType.nonReagent;
+			EnumReagentType ert = EnumReagentType.Unknown;
 			if(abi is BottleInfo_AutoControl)
 			{
 				switch(abi.SolutionIDCode)
 				{
 					case "AutoControlHigh":
-						ert = EnumReagentType.AutoControlHigh;
+						ert = EnumReagentType.ControlElevated;
 						break;
 					case "AutoControlMedium":
-						ert = EnumReagentType.AutoControlMedium;
+						ert = EnumReagentType.ControlNormal;
 						break;
 					case "AutoControlLow":
-						ert = EnumReagentType.AutoControlLow;
+						ert = EnumReagentType.ControlLow;
 						break;
 					default:
 						break;
@@ -1820,7 +1819,7 @@ namespace MILEDEX.Common.GUI
 			}
 			else if(abi is BottleInfo_No_Bottle)
 			{
-				ert = EnumReagentType.nonReagent;
+				ert = EnumReagentType.Unknown;
 			}
 			else if(abi is BottleInfo_ReagentComposite)
 			{
@@ -1853,28 +1852,28 @@ namespace MILEDEX.Common.GUI
 				switch(abi.SolutionIDCode)
 				{
 					case "Amidoblack":
-						ert = EnumReagentType.Amidoblack;
+						ert = EnumReagentType.Production_Amidoblack;
 						break;
 					case "NO2":
-						ert = EnumReagentType.NO2;
+						ert = EnumReagentType.Production_NO2;
 						break;
 					case "H2O":
-						ert = EnumReagentType.H2O;
+						ert = EnumReagentType.Production_H20;
 						break;
 					case "GlucoseReag":
-						ert = EnumReagentType.GlucoseReag;
+						ert = EnumReagentType.Production_Glucose;
 						break;
 					case "H2O_limited":
-						ert = EnumReagentType.H2OLimited;
+						ert = EnumReagentType.Production_H2OLimitedVolume;
 						break;
 					case "Calibrator":
-						ert = EnumReagentType.ProductionCalibrator;
+						ert = EnumReagentType.Production_Calib;
 						break;
 					case "Hypoclorite":
-						ert = EnumReagentType.Hypoclorite;
+						ert = EnumReagentType.CleaningFluid_Hypoclorite;
 						break;
 					case "NitricAcid":
-						ert = EnumReagentType.NitricAcid;
+						ert = EnumReagentType.CleaningFluid_NitricAcid;
 						break;
 					default:
 						break;
@@ -1882,7 +1881,7 @@ namespace MILEDEX.Common.GUI
 			}
 			if (isEmpty)
 			{
-				ert = EnumReagentType.nonReagent;
+				ert = EnumReagentType.Unknown;
 			}
 			SetReagentsInfo( position, ert );
 		}
@@ -1894,8 +1893,8 @@ namespace MILEDEX.Common.GUI
 			
 			switch(ert)
 			{
-			    case  EnumReagentType.nonReagent:
-					rvs.ReagentType = EnumReagentType.nonReagent; 
+			    case  EnumReagentType.Unknown:
+					rvs.ReagentType = EnumReagentType.Unknown; 
 					break;
 				default:
 					rvs.ReagentType =  ert;

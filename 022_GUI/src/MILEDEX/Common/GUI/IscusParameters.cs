@@ -3,7 +3,6 @@ using System.IO;
 using System.Text;
 using System.Xml;
 
-using MILEDEX.Common.Analyzer;
 using MILEDEX.SeriesBase;
 using MILEDEX.ViewLibrary.Enumerations;
 using MILEDEX.ViewLibrary.Interfaces;
@@ -1353,13 +1352,13 @@ namespace MILEDEX.Common.GUI
                             {
                                 try
                                 {
-                                    DefaultLinearityIntervalPyruvate = LinearityIntervalEnum.General;
-                                    if (childNode.FirstChild.Value.Equals(LinearityIntervalEnum.Preclinical.ToString()))
-                                        DefaultLinearityIntervalPyruvate = LinearityIntervalEnum.Preclinical;
+                                    DefaultLinearityIntervalPyruvate = LinearityIntervalEnum.Normal;
+                                    if (childNode.FirstChild.Value.Equals(LinearityIntervalEnum.Low.ToString()))
+                                        DefaultLinearityIntervalPyruvate = LinearityIntervalEnum.Low;
                                 }
                                 catch
                                 {
-                                    DefaultLinearityIntervalPyruvate = LinearityIntervalEnum.General;
+                                    DefaultLinearityIntervalPyruvate = LinearityIntervalEnum.Normal;
                                 }
                             } break;
                         case "ArchiveLimitMonths":
@@ -1734,11 +1733,11 @@ namespace MILEDEX.Common.GUI
                             string exportType = childNode.FirstChild.Value;
                             switch (exportType)
                             {
-                                // Unknown protocol names fall back to epXml.
-                                case "epXml": Protocol = ExportProtocolEnum.epXml; break;
-                                case "epMiledexExt": Protocol = ExportProtocolEnum.epMiledexExt; break;
-                                case "epASTM": Protocol = ExportProtocolEnum.epASTM; break;
-                                default: Protocol = ExportProtocolEnum.epXml; break;
+                                // Unknown protocol names fall back to XML.
+                                case "XML": Protocol = ExportProtocolEnum.XML; break;
+                                case "MILEDEXExt": Protocol = ExportProtocolEnum.MILEDEXExt; break;
+                                case "ASTM": Protocol = ExportProtocolEnum.ASTM; break;
+                                default: Protocol = ExportProtocolEnum.XML; break;
                             }
                             break;
                     }
@@ -2014,7 +2013,7 @@ namespace MILEDEX.Common.GUI
         public static  bool LockAnalysisPositions = false;
         public static bool ConfirmBottle = false;
         public static bool UseCassetteCode = true;
-        public static ExportProtocolEnum Protocol = ExportProtocolEnum.epXml;
+        public static ExportProtocolEnum Protocol = ExportProtocolEnum.XML;
         public static bool AutoControlRunAtReagentChange = true;
         public static bool AutoControlRunAfterCalibration = true;
         public static TimeSpan AutoControlRunRegularlyInterval = TimeSpan.FromHours(6);
@@ -2061,7 +2060,7 @@ namespace MILEDEX.Common.GUI
         public static bool AirGapIssueProcess = false;
         public static int ScreenSaver = 0;
         public static bool QCDataLog = false;
-        public static LinearityIntervalEnum DefaultLinearityIntervalPyruvate = LinearityIntervalEnum.General;
+        public static LinearityIntervalEnum DefaultLinearityIntervalPyruvate = LinearityIntervalEnum.Normal;
         public static uint ArchiveLimitMonths = 6;
         public static bool ASTMQC = false;
         public static bool HideReturnPumpRI = false;

@@ -1,5 +1,6 @@
 using MILEDEX.OSAccess;
 using MILEDEX.WinCEControls;
+using MILEDEX.Common.GUI.Enums;
 using System;
 
 namespace MILEDEX.Common.GUI
