@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using MILEDEX.ViewLibrary.Enumerations;
 using System.Data;
-using System.Data.SqlServerCe;
 using MILEDEX.CoreLibrary;
 using MILEDEX.CannulaStop;
 using MILEDEX.Common;
@@ -149,7 +148,7 @@ namespace MILEDEX.DeviceProxies
         {
             theRackHolders.Add(aRackHolder);
         }
-        ISCUSHardwareVersion _Hardware = ISCUSHardwareVersion._ISCUS;
+        ISCUSHardwareVersion _Hardware = ISCUSHardwareVersion.hwvOldISCUS;
         /// <summary>
         /// Setting the hardware version selects the matching vial detector singleton and the
         /// cannula direction flags, then starts the detector. A value outside the listed cases
@@ -167,15 +166,15 @@ namespace MILEDEX.DeviceProxies
                 this._Hardware = value;
                 switch (_Hardware)
                 {
-                    case ISCUSHardwareVersion._ISCUS:
+                    case ISCUSHardwareVersion.hwvOldISCUS:
                         this.theVialDetector = VialDetector_ISCUS.GetUniqueInstance();
                         // On _ISCUS both the vial hatch and the reagent positions decrease
                         // inwards. On _FORSCUS and _FORSCUS_Old only the reagent positions do.
                         Commands.MoveCannulaRelativeCommand.VialHatchPositionDecreasingInwards = true;
                         Commands.MoveCannulaRelativeCommand.ReagentPositionDecreasingInwards = true;
                         break;
-                    case ISCUSHardwareVersion._FORSCUS_Old:
-                    case ISCUSHardwareVersion._FORSCUS:
+                    case ISCUSHardwareVersion.hwvFORSCUS:
+                    case ISCUSHardwareVersion.hwvNewISCUS:
                         this.theVialDetector = VialDetector_FORSCUS.GetUniqueInstance();
                         Commands.MoveCannulaRelativeCommand.VialHatchPositionDecreasingInwards = false;
                         Commands.MoveCannulaRelativeCommand.ReagentPositionDecreasingInwards = true;
@@ -572,7 +571,7 @@ namespace MILEDEX.DeviceProxies
                             AdapterLibrary.Parameters.WASH_EMPTY_PATTERN;
                     }
                     break;
-                case ViewLibrary.Enumerations.SensorEnum.Waste_BOTTLE:
+                case ViewLibrary.Enumerations.SensorEnum.WasteBottlePresent:
                     if (doOverride)
                     {
                         this.BinarySensorToModifyPattern |=
@@ -592,7 +591,7 @@ namespace MILEDEX.DeviceProxies
                             UInt32.MaxValue;
                     }
                     break;
-                case ViewLibrary.Enumerations.SensorEnum.Waste_Full:
+                case ViewLibrary.Enumerations.SensorEnum.WasteFull:
                     if (doOverride)
                     {
                         this.BinarySensorToModifyPattern |=
@@ -612,7 +611,7 @@ namespace MILEDEX.DeviceProxies
                             AdapterLibrary.Parameters.WASTE_FULL_PATTERN;
                     }
                     break;
-                case ViewLibrary.Enumerations.SensorEnum.Wash_Bottle:
+                case ViewLibrary.Enumerations.SensorEnum.WashBottlePresent:
                     if (doOverride)
                     {
                         this.BinarySensorToModifyPattern |=
@@ -649,15 +648,15 @@ namespace MILEDEX.DeviceProxies
                     return ((this.BinarySensorToModifyPattern &
                          AdapterLibrary.Parameters.WASH_EMPTY_PATTERN
                          ) != 0);
-                case ViewLibrary.Enumerations.SensorEnum.Waste_BOTTLE:
+                case ViewLibrary.Enumerations.SensorEnum.WasteBottlePresent:
                     return ((this.BinarySensorToModifyPattern &
                          AdapterLibrary.Parameters.WASTE_BOTTLE_PATTERN
                          ) != 0);
-                case ViewLibrary.Enumerations.SensorEnum.Waste_Full:
+                case ViewLibrary.Enumerations.SensorEnum.WasteFull:
                     return ((this.BinarySensorToModifyPattern &
                          AdapterLibrary.Parameters.WASTE_FULL_PATTERN
                          ) != 0);
-                case ViewLibrary.Enumerations.SensorEnum.Wash_Bottle:
+                case ViewLibrary.Enumerations.SensorEnum.WashBottlePresent:
                     return ((this.BinarySensorToModifyPattern &
                          AdapterLibrary.Parameters.WASH_BOTTLE_PATTERN
                          ) != 0);
@@ -715,14 +714,14 @@ namespace MILEDEX.DeviceProxies
         {
             switch (this.Hardware)
             {
-                case ISCUSHardwareVersion._FORSCUS_Old:
-                case ISCUSHardwareVersion._FORSCUS:
+                case ISCUSHardwareVersion.hwvFORSCUS:
+                case ISCUSHardwareVersion.hwvNewISCUS:
                     this.ChassisTemperature = ((double)this.theVialDetector.Temperature) / 10.0;
                     return HardwareCommandResult.All_OK;
-                case ISCUSHardwareVersion._ISCUS:
+                case ISCUSHardwareVersion.hwvOldISCUS:
                     uint measurement = 0;
                     HardwareCommandResult retval = this.theADConverter.MeasureSingle(
-                        Commands.MeasurementSource.Temperature_Chassis,
+                        Commands.MeasurementSource.chassis_temperature_sensor,
                         ref measurement,
                         100);
                     this.ChassisTemperature = ((double)measurement) / 10.0;
@@ -739,16 +738,16 @@ namespace MILEDEX.DeviceProxies
         {
             switch (this.Hardware)
             {
-                case ISCUSHardwareVersion._FORSCUS_Old:
-                case ISCUSHardwareVersion._FORSCUS:
+                case ISCUSHardwareVersion.hwvFORSCUS:
+                case ISCUSHardwareVersion.hwvNewISCUS:
                     uint measurement = 0;
                     HardwareCommandResult retval = this.theADConverter.MeasureSingle(
-                        Commands.MeasurementSource.Temperature_Chassis,
+                        Commands.MeasurementSource.chassis_temperature_sensor,
                         ref measurement,
                         100);
                     this.MeasurementCellTemperature = (((double)measurement) / 100.0) + this.CellTemperatureOffset;
                     return retval;
-                case ISCUSHardwareVersion._ISCUS:
+                case ISCUSHardwareVersion.hwvOldISCUS:
                     this.MeasurementCellTemperature = 0;
                     return HardwareCommandResult.All_OK;
                 default:

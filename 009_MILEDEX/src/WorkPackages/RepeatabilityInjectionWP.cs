@@ -6,9 +6,9 @@ using MILEDEX.Exceptions;
 using MILEDEX.CannulaStop;
 using MILEDEX.DeviceProxies;
 using MILEDEX.CoreLibrary;
-using MILEDEX.Diluter;
 using MILEDEX.RunInformation;
 using MILEDEX.Common;
+using MILEDEX.Commands;
 
 namespace MILEDEX.WorkPackages
 {
@@ -165,11 +165,11 @@ namespace MILEDEX.WorkPackages
 
                 if (NO2Repeatability)
                 {
-                    Prepare(WavelengthNames.wvlNO2, 1);
+                    Prepare(WavelengthNames.WavelengthUV, 1);
                 }
                 else
                 {
-                    Prepare(WavelengthNames.wvlVIS, 1); // Prepare without injection!
+                    Prepare(WavelengthNames.WavelengthVIS, 1); // Prepare without injection!
                 }
                 // When tries run out the loop ends without a good blank and the injection still
                 // goes ahead.
@@ -207,18 +207,18 @@ namespace MILEDEX.WorkPackages
 
             String overallFinishUpResult = FinishUp(SampleVolume + H2OVolume);
 
-            LogMaster.AddToLog((ulong)LogsInUse.DEBUG_INFO_LOG, String.Format("WaterValue\t{0}\n", WaterLevel.ToString()));
+            LogMaster.AddToLog(LogMaster.Filter_ProductionTest, String.Format("WaterValue\t{0}\n", WaterLevel.ToString()));
 
             StringBuilder sb = new StringBuilder();
             sb.Append("Compensated Values\r\n");
             sb.Append("Time (ms)\tA/D Counts\r\n");
             // Times[0] must exist; an empty measurement would throw here before the air gap check.
-            DateTime aStartTime = Times[0];
+            uint aStartTime = Times[0];
             for (int j = 0; j < CompensatedValues.Length; j++)
             {
                 sb.Append(String.Format("{0}\t{1}\r\n", Times[j] - Times[0], CompensatedValues[j]));
             }
-            LogMaster.AddToLog((ulong)LogsInUse.DEBUG_INFO_LOG, sb.ToString());
+            LogMaster.AddToLog(LogMaster.Filter_ProductionTest, sb.ToString());
             // FinishUp reports problems as text; an empty string means no air gap issue. The log
             // is written first so the data is kept even on failure.
             if (overallFinishUpResult != "")

@@ -5,8 +5,6 @@ using MILEDEX.CoreLibrary;
 using MILEDEX.CannulaStop;
 using MILEDEX.DeviceProxies;
 using MILEDEX.RunInformation;
-using MILEDEX.Services;
-using MILEDEX.Service.MessageBox;
 using System.Runtime;
 using MILEDEX.ViewLibrary.Enumerations;
 
@@ -16,7 +14,7 @@ namespace MILEDEX.WorkPackages
     /// WP to do the lock offset adjustment for renovated MILEDEX V2.8
     /// A stand alone version of WP HWFactoryAdjustmentWP which can be used in repair and maintenance mode
     /// </summary>
-    internal class VialLockOffsetAdjustmentWP : RackOffsetAdjustmentWP
+    internal class VialLockOffsetAdjustmentWP : VialOffsetAdjustmentWP
     {
         /// <summary>
         /// Unlike the other offset steps this one queues no operator deltas; it only positions the
@@ -29,7 +27,7 @@ namespace MILEDEX.WorkPackages
             uint Zstart = 0, Zend = 0;
 
             // Go to wash bin postion
-            if (theRackPositionEnum == RackPosition_enum.RackPos3)
+            if (theRackPositionEnum == RackPosition_enum.lock_position)
             {
                 theMachine.theCannula.GotoWashbinPosition(false);
             }
@@ -57,13 +55,13 @@ namespace MILEDEX.WorkPackages
             StepperMotorPositionReadyToAdjustRI ri = new StepperMotorPositionReadyToAdjustRI();
             // For positions other than RackPos1 and RackPos3 the motor position keeps its default
             // value.
-            if (theRackPositionEnum == RackPosition_enum.RackPos1)
+            if (theRackPositionEnum == RackPosition_enum.analysis_position)
             {
                 ri.theMotorPosition = StepperMotorPosition.ToppedOut_Rack1MoveOut;
             }
-            else if (theRackPositionEnum == RackPosition_enum.RackPos3)
+            else if (theRackPositionEnum == RackPosition_enum.lock_position)
             {
-                ri.theMotorPosition = StepperMotorPosition.ToppedOut_Rack3MoveIn;
+                ri.theMotorPosition = StepperMotorPosition.VialLock;
             }
             ViewFacade.GetUniqueInstance().DispatchRunInformation(ri);
 
@@ -81,7 +79,7 @@ namespace MILEDEX.WorkPackages
 
 			// Both branches reset and park the cannula at the wash bin; only the non-RackPos3
 			// branch also resets the motor holder it released.
-			if (theRackPositionEnum == RackPosition_enum.RackPos3)
+			if (theRackPositionEnum == RackPosition_enum.lock_position)
 			{
                 theMachine.theCannula.Reset();
 				theMachine.theCannula.GotoWashbinPosition(false);

@@ -2,11 +2,8 @@ using MILEDEX.Commands;
 using MILEDEX.Common;
 using MILEDEX.CoreLibrary;
 using MILEDEX.CannulaStop;
-using MILEDEX.Devices;
 using MILEDEX.ViewLibrary.Enumerations;
 using MILEDEX.RunInformation;
-using MILEDEX.Service.MessageBox;
-using MILEDEX.Services;
 
 namespace MILEDEX.WorkPackages
 {
@@ -50,7 +47,7 @@ namespace MILEDEX.WorkPackages
             theMachine.theCannula.GotoPosition(theRackPosition);
 
             StepperMotorPositionReadyToAdjustRI ri = new StepperMotorPositionReadyToAdjustRI();
-            if (theRackPositionEnum == RackPosition_enum.RackPos1)
+            if (theRackPositionEnum == RackPosition_enum.analysis_position)
             {
                 ri.theMotorPosition = StepperMotorPosition.ToppedOut_Rack1MoveOut;
             }
@@ -64,7 +61,7 @@ namespace MILEDEX.WorkPackages
                     // during the move waits and is applied next round rather than lost.
                     if (deltaStepsToMove != 0)
                     {
-                        theMachine.theCannula.AdjustMotorPos(deltaStepsToMove, MovementDirection.AdvanceRackOut);
+                        theMachine.theCannula.AdjustMotorPos(deltaStepsToMove, MovementDirection.DirectionHatchMotor);
                         // MeasuredOffset is the running sum of applied deltas, e.g. +40 then -15
                         // gives 25.
                         MeasuredOffset += deltaStepsToMove;
