@@ -1,4 +1,4 @@
-namespace MILEDEX.UserGUI
+namespace MILEDEX.Common.GUI
 {
 	public class AnalyteListItem
 	{
@@ -25,6 +25,13 @@ namespace MILEDEX.UserGUI
 			this.ToStringName = toStringName;
 			this.Unit = "";
 			this.TranslatedUnit = "";
+		}
+		/// <summary>
+		/// The unit shows as it is (the service GUI does not translate units).
+		/// </summary>
+		public AnalyteListItem(string storageName, string toStringName, string aUnit)
+			: this(storageName, toStringName, aUnit, aUnit)
+		{
 		}
 		public AnalyteListItem(string storageName, string toStringName, string aUnit, string translatedUnit)
 		{
