@@ -6,9 +6,7 @@ using System.Windows.Forms;
 using MILEDEX.RunInformation;
 using MILEDEX.ViewLibrary.Enumerations;
 using MILEDEX.ViewLibrary.Interfaces;
-using MILEDEX.ViewLibrary.Structs;
 using MILEDEX.WinCEControls;
-using MILEDEX.DataPresSingle;
 
 namespace MILEDEX.ServiceGUI_Iscus
 {
@@ -128,7 +126,7 @@ namespace MILEDEX.ServiceGUI_Iscus
             this.btnSetRemoteDataClient.RepeatKey = false;
             this.btnSetRemoteDataClient.Size = new System.Drawing.Size(80, 32);
             this.btnSetRemoteDataClient.Text = "Set";
-            this.btnSetRemoteDataClient.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.btnSetRemoteDataClient.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnSetRemoteDataClient.Visible = false;
             this.btnSetRemoteDataClient.Click += new System.EventHandler(this.btnSetRemoteDataClient_Click);
             // 
@@ -157,7 +155,7 @@ namespace MILEDEX.ServiceGUI_Iscus
             this.btnFillDataInDB.RepeatKey = false;
             this.btnFillDataInDB.Size = new System.Drawing.Size(120, 48);
             this.btnFillDataInDB.Text = "Start";
-            this.btnFillDataInDB.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.btnFillDataInDB.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnFillDataInDB.Click += new System.EventHandler(this.btnFillDataInDB_Click);
             // 
             // btnParameters
@@ -172,7 +170,7 @@ namespace MILEDEX.ServiceGUI_Iscus
             this.btnParameters.RepeatKey = false;
             this.btnParameters.Size = new System.Drawing.Size(136, 48);
             this.btnParameters.Text = "Parameters";
-            this.btnParameters.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.btnParameters.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnParameters.Visible = false;
             this.btnParameters.Click += new System.EventHandler(this.btnParameters_Click);
             // 
@@ -240,7 +238,7 @@ namespace MILEDEX.ServiceGUI_Iscus
             this.btnStartDevelopmentMacros.RepeatKey = false;
             this.btnStartDevelopmentMacros.Size = new System.Drawing.Size(240, 40);
             this.btnStartDevelopmentMacros.Text = "Start Development Macros";
-            this.btnStartDevelopmentMacros.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.btnStartDevelopmentMacros.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnStartDevelopmentMacros.Visible = false;
             this.btnStartDevelopmentMacros.Click += new System.EventHandler(this.btnStartDevelopmentMacros_Click);
             // 
@@ -275,7 +273,7 @@ namespace MILEDEX.ServiceGUI_Iscus
             this.btnStopDevelopmentMacros.RepeatKey = false;
             this.btnStopDevelopmentMacros.Size = new System.Drawing.Size(240, 32);
             this.btnStopDevelopmentMacros.Text = "Stop Development Macros";
-            this.btnStopDevelopmentMacros.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.btnStopDevelopmentMacros.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnStopDevelopmentMacros.Visible = false;
             this.btnStopDevelopmentMacros.Click += new System.EventHandler(this.btnStopDevelopmentMacros_Click);
             // 
@@ -335,7 +333,7 @@ namespace MILEDEX.ServiceGUI_Iscus
             this.btnScanAD.RepeatKey = false;
             this.btnScanAD.Size = new System.Drawing.Size(136, 48);
             this.btnScanAD.Text = "Start";
-            this.btnScanAD.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.btnScanAD.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnScanAD.Click += new System.EventHandler(this.btnScanAD_Click);
             // 
             // label1
@@ -485,7 +483,7 @@ namespace MILEDEX.ServiceGUI_Iscus
             {
                 theIViewController.SetRemoteClient(txtRemoteDataClient.Text, 
                                                    13000, 
-                                                   ExportProtocolEnum.Raw);
+                                                   ExportProtocolEnum.XML);
             }
             catch { }
             // The client is read back even when setting it threw, so the text box shows what the

@@ -4,7 +4,6 @@ using System.Drawing;
 using MILEDEX.ViewLibrary;
 using MILEDEX.ViewLibrary.Interfaces;
 using MILEDEX.ViewLibrary.Enumerations;
-using MILEDEX.CommandLibrary;
 
 
 namespace MILEDEX.ServiceGUI_Iscus
@@ -171,7 +170,7 @@ namespace MILEDEX.ServiceGUI_Iscus
                     uptime =
                         new TimeSpan(Convert.ToInt64(
                                          theIViewController.GetMachineParameter(
-                                             MachineParameter.Statistic_TotalUpTime)));
+                                             MachineParameter.TotalUptime)));
                 }
                 catch
                 {
@@ -183,10 +182,10 @@ namespace MILEDEX.ServiceGUI_Iscus
                 lblStatistics.Text =
                     string.Format(
                         STATISTICS_TEXT,
-                        theIViewController.GetMachineParameter(MachineParameter.Statistic_Starts),
-                        theIViewController.GetMachineParameter(MachineParameter.Statistic_Analysis),
-                        theIViewController.GetMachineParameter(MachineParameter.Statistic_Rinse),
-                        theIViewController.GetMachineParameter(MachineParameter.Statistic_Cleaning_Rack),
+                        theIViewController.GetMachineParameter(MachineParameter.TotalStartups),
+                        theIViewController.GetMachineParameter(MachineParameter.TotalAnalysisCycles),
+                        theIViewController.GetMachineParameter(MachineParameter.TotalRinseCycles),
+                        theIViewController.GetMachineParameter(MachineParameter.NoOfCleaningWithRacks),
                         uptime.TotalHours);
             }
             finally

@@ -5,12 +5,6 @@ using System.Threading;
 
 using MILEDEX;
 using MILEDEX.Common;
-using MILEDEX.Common.BusinessDomain;
-using MILEDEX.FORSCUS;
-using MILEDEX.FORSCUS.Interfaces;
-using MILEDEX.Common.Logging;
-using MILEDEX.Common.ViewManagement;
-using MILEDEX.Common.LiveData;
 using MILEDEX.RunInformation;
 using MILEDEX.ViewLibrary.Interfaces;
 using MILEDEX.ViewLibrary.Enumerations;
@@ -199,14 +193,14 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// bntHomeRinse
 			// 
 			this.bntHomeRinse.BackColor = System.Drawing.Color.Thistle;
-			drawStyleEnum1 = MILEDEX.WinCEControls.DrawStyleEnum.round;
+			drawStyleEnum1 = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.bntHomeRinse.BackColorControl = null;
 			this.bntHomeRinse.Blink = 0;
 			this.bntHomeRinse.DrawStyle = drawStyleEnum1;
 			this.bntHomeRinse.Font = new System.Drawing.Font("Arial", 8F, System.Drawing.FontStyle.Regular);
 			this.bntHomeRinse.LastControl = null;
 			this.bntHomeRinse.Location = new System.Drawing.Point(40, 40);
-			keyType1 = MILEDEX.WinCEControls.KeyType.KYPD_COLOR;
+			keyType1 = MILEDEX.WinCEControls.KeyType.None;
 			this.bntHomeRinse.MultipleLines = false;
 			this.bntHomeRinse.Name = "bntHomeRinse";
 			this.bntHomeRinse.NextControl = null;
@@ -260,14 +254,14 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// btnRinsePumpDown
 			// 
 			this.btnRinsePumpDown.BackColor = System.Drawing.Color.Thistle;
-			drawStyleEnum2 = MILEDEX.WinCEControls.DrawStyleEnum.round;
+			drawStyleEnum2 = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnRinsePumpDown.BackColorControl = null;
 			this.btnRinsePumpDown.Blink = 0;
 			this.btnRinsePumpDown.DrawStyle = drawStyleEnum2;
 			this.btnRinsePumpDown.Font = new System.Drawing.Font("Arial", 8F, System.Drawing.FontStyle.Regular);
 			this.btnRinsePumpDown.LastControl = null;
 			this.btnRinsePumpDown.Location = new System.Drawing.Point(40, 128);
-			keyType2 = MILEDEX.WinCEControls.KeyType.KYPD_COLOR;
+			keyType2 = MILEDEX.WinCEControls.KeyType.None;
 			this.btnRinsePumpDown.MultipleLines = false;
 			this.btnRinsePumpDown.Name = "btnRinsePumpDown";
 			this.btnRinsePumpDown.NextControl = null;
@@ -284,14 +278,14 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// btnRinsePumpUp
 			// 
 			this.btnRinsePumpUp.BackColor = System.Drawing.Color.Thistle;
-			drawStyleEnum3 = MILEDEX.WinCEControls.DrawStyleEnum.round;
+			drawStyleEnum3 = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnRinsePumpUp.BackColorControl = null;
 			this.btnRinsePumpUp.Blink = 0;
 			this.btnRinsePumpUp.DrawStyle = drawStyleEnum3;
 			this.btnRinsePumpUp.Font = new System.Drawing.Font("Arial", 8F, System.Drawing.FontStyle.Regular);
 			this.btnRinsePumpUp.LastControl = null;
 			this.btnRinsePumpUp.Location = new System.Drawing.Point(40, 80);
-			keyType3 = MILEDEX.WinCEControls.KeyType.KYPD_COLOR;
+			keyType3 = MILEDEX.WinCEControls.KeyType.None;
 			this.btnRinsePumpUp.MultipleLines = false;
 			this.btnRinsePumpUp.Name = "btnRinsePumpUp";
 			this.btnRinsePumpUp.NextControl = null;
@@ -321,14 +315,14 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// btnPipettingHome
 			// 
 			this.btnPipettingHome.BackColor = System.Drawing.Color.Thistle;
-			drawStyleEnum4 = MILEDEX.WinCEControls.DrawStyleEnum.round;
+			drawStyleEnum4 = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnPipettingHome.BackColorControl = null;
 			this.btnPipettingHome.Blink = 0;
 			this.btnPipettingHome.DrawStyle = drawStyleEnum4;
 			this.btnPipettingHome.Font = new System.Drawing.Font("Arial", 8F, System.Drawing.FontStyle.Regular);
 			this.btnPipettingHome.LastControl = null;
 			this.btnPipettingHome.Location = new System.Drawing.Point(40, 40);
-			keyType4 = MILEDEX.WinCEControls.KeyType.KYPD_COLOR;
+			keyType4 = MILEDEX.WinCEControls.KeyType.None;
 			this.btnPipettingHome.MultipleLines = false;
 			this.btnPipettingHome.Name = "btnPipettingHome";
 			this.btnPipettingHome.NextControl = null;
@@ -382,14 +376,14 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// btnPipettingPumpDown
 			// 
 			this.btnPipettingPumpDown.BackColor = System.Drawing.Color.Thistle;
-			drawStyleEnum5 = MILEDEX.WinCEControls.DrawStyleEnum.round;
+			drawStyleEnum5 = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnPipettingPumpDown.BackColorControl = null;
 			this.btnPipettingPumpDown.Blink = 0;
 			this.btnPipettingPumpDown.DrawStyle = drawStyleEnum5;
 			this.btnPipettingPumpDown.Font = new System.Drawing.Font("Arial", 8F, System.Drawing.FontStyle.Regular);
 			this.btnPipettingPumpDown.LastControl = null;
 			this.btnPipettingPumpDown.Location = new System.Drawing.Point(40, 128);
-			keyType5 = MILEDEX.WinCEControls.KeyType.KYPD_COLOR;
+			keyType5 = MILEDEX.WinCEControls.KeyType.None;
 			this.btnPipettingPumpDown.MultipleLines = false;
 			this.btnPipettingPumpDown.Name = "btnPipettingPumpDown";
 			this.btnPipettingPumpDown.NextControl = null;
@@ -406,14 +400,14 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// btnPipettingPumpUp
 			// 
 			this.btnPipettingPumpUp.BackColor = System.Drawing.Color.Thistle;
-			drawStyleEnum6 = MILEDEX.WinCEControls.DrawStyleEnum.round;
+			drawStyleEnum6 = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnPipettingPumpUp.BackColorControl = null;
 			this.btnPipettingPumpUp.Blink = 0;
 			this.btnPipettingPumpUp.DrawStyle = drawStyleEnum6;
 			this.btnPipettingPumpUp.Font = new System.Drawing.Font("Arial", 8F, System.Drawing.FontStyle.Regular);
 			this.btnPipettingPumpUp.LastControl = null;
 			this.btnPipettingPumpUp.Location = new System.Drawing.Point(40, 80);
-			keyType6 = MILEDEX.WinCEControls.KeyType.KYPD_COLOR;
+			keyType6 = MILEDEX.WinCEControls.KeyType.None;
 			this.btnPipettingPumpUp.MultipleLines = false;
 			this.btnPipettingPumpUp.Name = "btnPipettingPumpUp";
 			this.btnPipettingPumpUp.NextControl = null;
@@ -479,14 +473,14 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// btnLoopZ
 			// 
 			this.btnLoopZ.BackColor = System.Drawing.Color.PaleVioletRed;
-			drawStyleEnum7 = MILEDEX.WinCEControls.DrawStyleEnum.round;
+			drawStyleEnum7 = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnLoopZ.BackColorControl = null;
 			this.btnLoopZ.Blink = 0;
 			this.btnLoopZ.DrawStyle = drawStyleEnum7;
 			this.btnLoopZ.Font = new System.Drawing.Font("Arial", 8F, System.Drawing.FontStyle.Regular);
 			this.btnLoopZ.LastControl = null;
 			this.btnLoopZ.Location = new System.Drawing.Point(96, 64);
-			keyType7 = MILEDEX.WinCEControls.KeyType.KYPD_COLOR;
+			keyType7 = MILEDEX.WinCEControls.KeyType.None;
 			this.btnLoopZ.MultipleLines = false;
 			this.btnLoopZ.Name = "btnLoopZ";
 			this.btnLoopZ.NextControl = null;
@@ -503,14 +497,14 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// btnLoopX
 			// 
 			this.btnLoopX.BackColor = System.Drawing.Color.PaleVioletRed;
-			drawStyleEnum8 = MILEDEX.WinCEControls.DrawStyleEnum.round;
+			drawStyleEnum8 = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnLoopX.BackColorControl = null;
 			this.btnLoopX.Blink = 0;
 			this.btnLoopX.DrawStyle = drawStyleEnum8;
 			this.btnLoopX.Font = new System.Drawing.Font("Arial", 8F, System.Drawing.FontStyle.Regular);
 			this.btnLoopX.LastControl = null;
 			this.btnLoopX.Location = new System.Drawing.Point(96, 32);
-			keyType8 = MILEDEX.WinCEControls.KeyType.KYPD_COLOR;
+			keyType8 = MILEDEX.WinCEControls.KeyType.None;
 			this.btnLoopX.MultipleLines = false;
 			this.btnLoopX.Name = "btnLoopX";
 			this.btnLoopX.NextControl = null;
@@ -527,14 +521,14 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// btnHomeHatch
 			// 
 			this.btnHomeHatch.BackColor = System.Drawing.Color.PaleVioletRed;
-			drawStyleEnum9 = MILEDEX.WinCEControls.DrawStyleEnum.round;
+			drawStyleEnum9 = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnHomeHatch.BackColorControl = null;
 			this.btnHomeHatch.Blink = 0;
 			this.btnHomeHatch.DrawStyle = drawStyleEnum9;
 			this.btnHomeHatch.Font = new System.Drawing.Font("Arial", 8F, System.Drawing.FontStyle.Regular);
 			this.btnHomeHatch.LastControl = null;
 			this.btnHomeHatch.Location = new System.Drawing.Point(182, 128);
-			keyType9 = MILEDEX.WinCEControls.KeyType.KYPD_COLOR;
+			keyType9 = MILEDEX.WinCEControls.KeyType.None;
 			this.btnHomeHatch.MultipleLines = false;
 			this.btnHomeHatch.Name = "btnHomeHatch";
 			this.btnHomeHatch.NextControl = null;
@@ -551,14 +545,14 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// btnHomeReagent
 			// 
 			this.btnHomeReagent.BackColor = System.Drawing.Color.PaleVioletRed;
-			drawStyleEnum10 = MILEDEX.WinCEControls.DrawStyleEnum.round;
+			drawStyleEnum10 = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnHomeReagent.BackColorControl = null;
 			this.btnHomeReagent.Blink = 0;
 			this.btnHomeReagent.DrawStyle = drawStyleEnum10;
 			this.btnHomeReagent.Font = new System.Drawing.Font("Arial", 8F, System.Drawing.FontStyle.Regular);
 			this.btnHomeReagent.LastControl = null;
 			this.btnHomeReagent.Location = new System.Drawing.Point(182, 96);
-			keyType10 = MILEDEX.WinCEControls.KeyType.KYPD_COLOR;
+			keyType10 = MILEDEX.WinCEControls.KeyType.None;
 			this.btnHomeReagent.MultipleLines = false;
 			this.btnHomeReagent.Name = "btnHomeReagent";
 			this.btnHomeReagent.NextControl = null;
@@ -575,14 +569,14 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// btnHomeZ
 			// 
 			this.btnHomeZ.BackColor = System.Drawing.Color.PaleVioletRed;
-			drawStyleEnum11 = MILEDEX.WinCEControls.DrawStyleEnum.round;
+			drawStyleEnum11 = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnHomeZ.BackColorControl = null;
 			this.btnHomeZ.Blink = 0;
 			this.btnHomeZ.DrawStyle = drawStyleEnum11;
 			this.btnHomeZ.Font = new System.Drawing.Font("Arial", 8F, System.Drawing.FontStyle.Regular);
 			this.btnHomeZ.LastControl = null;
 			this.btnHomeZ.Location = new System.Drawing.Point(182, 64);
-			keyType11 = MILEDEX.WinCEControls.KeyType.KYPD_COLOR;
+			keyType11 = MILEDEX.WinCEControls.KeyType.None;
 			this.btnHomeZ.MultipleLines = false;
 			this.btnHomeZ.Name = "btnHomeZ";
 			this.btnHomeZ.NextControl = null;
@@ -599,14 +593,14 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// btnHomeX
 			// 
 			this.btnHomeX.BackColor = System.Drawing.Color.PaleVioletRed;
-			drawStyleEnum12 = MILEDEX.WinCEControls.DrawStyleEnum.round;
+			drawStyleEnum12 = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnHomeX.BackColorControl = null;
 			this.btnHomeX.Blink = 0;
 			this.btnHomeX.DrawStyle = drawStyleEnum12;
 			this.btnHomeX.Font = new System.Drawing.Font("Arial", 8F, System.Drawing.FontStyle.Regular);
 			this.btnHomeX.LastControl = null;
 			this.btnHomeX.Location = new System.Drawing.Point(182, 32);
-			keyType12 = MILEDEX.WinCEControls.KeyType.KYPD_COLOR;
+			keyType12 = MILEDEX.WinCEControls.KeyType.None;
 			this.btnHomeX.MultipleLines = false;
 			this.btnHomeX.Name = "btnHomeX";
 			this.btnHomeX.NextControl = null;
@@ -624,14 +618,14 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// btnReset
 			// 
 			this.btnReset.BackColor = System.Drawing.Color.Thistle;
-			drawStyleEnum13 = MILEDEX.WinCEControls.DrawStyleEnum.round;
+			drawStyleEnum13 = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnReset.BackColorControl = null;
 			this.btnReset.Blink = 0;
 			this.btnReset.DrawStyle = drawStyleEnum13;
 			this.btnReset.Font = new System.Drawing.Font("Arial", 8F, System.Drawing.FontStyle.Regular);
 			this.btnReset.LastControl = null;
 			this.btnReset.Location = new System.Drawing.Point(8, 234);
-			keyType13 = MILEDEX.WinCEControls.KeyType.KYPD_COLOR;
+			keyType13 = MILEDEX.WinCEControls.KeyType.None;
 			this.btnReset.MultipleLines = false;
 			this.btnReset.Name = "btnReset";
 			this.btnReset.NextControl = null;
@@ -657,14 +651,14 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// btnSetIdleRinse
 			// 
 			this.btnSetIdleRinse.BackColor = System.Drawing.Color.Violet;
-			drawStyleEnum14 = MILEDEX.WinCEControls.DrawStyleEnum.round;
+			drawStyleEnum14 = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnSetIdleRinse.BackColorControl = null;
 			this.btnSetIdleRinse.Blink = 0;
 			this.btnSetIdleRinse.DrawStyle = drawStyleEnum14;
 			this.btnSetIdleRinse.Font = new System.Drawing.Font("Arial", 8F, System.Drawing.FontStyle.Regular);
 			this.btnSetIdleRinse.LastControl = null;
 			this.btnSetIdleRinse.Location = new System.Drawing.Point(8, 192);
-			keyType14 = MILEDEX.WinCEControls.KeyType.KYPD_COLOR;
+			keyType14 = MILEDEX.WinCEControls.KeyType.None;
 			this.btnSetIdleRinse.MultipleLines = false;
 			this.btnSetIdleRinse.Name = "btnSetIdleRinse";
 			this.btnSetIdleRinse.NextControl = null;
@@ -681,14 +675,14 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// btnSetIdlePipetting
 			// 
 			this.btnSetIdlePipetting.BackColor = System.Drawing.Color.Violet;
-			drawStyleEnum15 = MILEDEX.WinCEControls.DrawStyleEnum.round;
+			drawStyleEnum15 = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnSetIdlePipetting.BackColorControl = null;
 			this.btnSetIdlePipetting.Blink = 0;
 			this.btnSetIdlePipetting.DrawStyle = drawStyleEnum15;
 			this.btnSetIdlePipetting.Font = new System.Drawing.Font("Arial", 8F, System.Drawing.FontStyle.Regular);
 			this.btnSetIdlePipetting.LastControl = null;
 			this.btnSetIdlePipetting.Location = new System.Drawing.Point(8, 160);
-			keyType15 = MILEDEX.WinCEControls.KeyType.KYPD_COLOR;
+			keyType15 = MILEDEX.WinCEControls.KeyType.None;
 			this.btnSetIdlePipetting.MultipleLines = false;
 			this.btnSetIdlePipetting.Name = "btnSetIdlePipetting";
 			this.btnSetIdlePipetting.NextControl = null;
@@ -705,14 +699,14 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// btnSetIdleHatch
 			// 
 			this.btnSetIdleHatch.BackColor = System.Drawing.Color.Violet;
-			drawStyleEnum16 = MILEDEX.WinCEControls.DrawStyleEnum.round;
+			drawStyleEnum16 = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnSetIdleHatch.BackColorControl = null;
 			this.btnSetIdleHatch.Blink = 0;
 			this.btnSetIdleHatch.DrawStyle = drawStyleEnum16;
 			this.btnSetIdleHatch.Font = new System.Drawing.Font("Arial", 8F, System.Drawing.FontStyle.Regular);
 			this.btnSetIdleHatch.LastControl = null;
 			this.btnSetIdleHatch.Location = new System.Drawing.Point(8, 128);
-			keyType16 = MILEDEX.WinCEControls.KeyType.KYPD_COLOR;
+			keyType16 = MILEDEX.WinCEControls.KeyType.None;
 			this.btnSetIdleHatch.MultipleLines = false;
 			this.btnSetIdleHatch.Name = "btnSetIdleHatch";
 			this.btnSetIdleHatch.NextControl = null;
@@ -729,14 +723,14 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// btnSetIdleReagent
 			// 
 			this.btnSetIdleReagent.BackColor = System.Drawing.Color.Violet;
-			drawStyleEnum17 = MILEDEX.WinCEControls.DrawStyleEnum.round;
+			drawStyleEnum17 = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnSetIdleReagent.BackColorControl = null;
 			this.btnSetIdleReagent.Blink = 0;
 			this.btnSetIdleReagent.DrawStyle = drawStyleEnum17;
 			this.btnSetIdleReagent.Font = new System.Drawing.Font("Arial", 8F, System.Drawing.FontStyle.Regular);
 			this.btnSetIdleReagent.LastControl = null;
 			this.btnSetIdleReagent.Location = new System.Drawing.Point(8, 96);
-			keyType17 = MILEDEX.WinCEControls.KeyType.KYPD_COLOR;
+			keyType17 = MILEDEX.WinCEControls.KeyType.None;
 			this.btnSetIdleReagent.MultipleLines = false;
 			this.btnSetIdleReagent.Name = "btnSetIdleReagent";
 			this.btnSetIdleReagent.NextControl = null;
@@ -753,14 +747,14 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// btnSetIdleZ
 			// 
 			this.btnSetIdleZ.BackColor = System.Drawing.Color.Violet;
-			drawStyleEnum18 = MILEDEX.WinCEControls.DrawStyleEnum.round;
+			drawStyleEnum18 = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnSetIdleZ.BackColorControl = null;
 			this.btnSetIdleZ.Blink = 0;
 			this.btnSetIdleZ.DrawStyle = drawStyleEnum18;
 			this.btnSetIdleZ.Font = new System.Drawing.Font("Arial", 8F, System.Drawing.FontStyle.Regular);
 			this.btnSetIdleZ.LastControl = null;
 			this.btnSetIdleZ.Location = new System.Drawing.Point(8, 64);
-			keyType18 = MILEDEX.WinCEControls.KeyType.KYPD_COLOR;
+			keyType18 = MILEDEX.WinCEControls.KeyType.None;
 			this.btnSetIdleZ.MultipleLines = false;
 			this.btnSetIdleZ.Name = "btnSetIdleZ";
 			this.btnSetIdleZ.NextControl = null;
@@ -779,7 +773,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnSetIdleX.BackColor = System.Drawing.Color.Violet;
 			this.btnSetIdleX.BackColorControl = null;
 			this.btnSetIdleX.Blink = 0;
-			this.btnSetIdleX.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.round;
+			this.btnSetIdleX.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnSetIdleX.Font = new System.Drawing.Font("Arial", 8F, System.Drawing.FontStyle.Regular);
 			this.btnSetIdleX.LastControl = null;
 			this.btnSetIdleX.Location = new System.Drawing.Point(8, 32);
@@ -793,7 +787,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnSetIdleX.TabIndex = 15;
 			this.btnSetIdleX.Text = "Idle X";
 			this.btnSetIdleX.Transparent = false;
-			this.btnSetIdleX.Type = MILEDEX.WinCEControls.KeyType.KYPD_COLOR;
+			this.btnSetIdleX.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnSetIdleX.Click += new System.EventHandler(this.btnSetIdleX_Click);
 			// 
 			// chkManualOpenRinseToCannula
@@ -818,7 +812,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// 
 			this.btnClose.BackColorControl = null;
 			this.btnClose.Blink = 0;
-			this.btnClose.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.round;
+			this.btnClose.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnClose.Font = new System.Drawing.Font("Arial", 15.75F, System.Drawing.FontStyle.Bold);
 			this.btnClose.LastControl = null;
 			this.btnClose.Location = new System.Drawing.Point(648, 496);
@@ -832,7 +826,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnClose.TabIndex = 1;
 			this.btnClose.Text = "Close";
 			this.btnClose.Transparent = false;
-			this.btnClose.Type = MILEDEX.WinCEControls.KeyType.KYPD_COLOR;
+			this.btnClose.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnClose.Click += new System.EventHandler(this.btnClose_Click);
 			// 
 			// pnlSensors
@@ -859,7 +853,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnDisplayValues.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnDisplayValues.BackColorControl = null;
 			this.btnDisplayValues.Blink = 0;
-			this.btnDisplayValues.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.round;
+			this.btnDisplayValues.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnDisplayValues.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
 			this.btnDisplayValues.LastControl = null;
 			this.btnDisplayValues.Location = new System.Drawing.Point(368, 64);
@@ -873,7 +867,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnDisplayValues.TabIndex = 1;
 			this.btnDisplayValues.Text = "Display Values";
 			this.btnDisplayValues.Transparent = false;
-			this.btnDisplayValues.Type = MILEDEX.WinCEControls.KeyType.KYPD_COLOR;
+			this.btnDisplayValues.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnDisplayValues.Click += new System.EventHandler(this.btnDisplayValues_Click);
 			// 
 			// label34

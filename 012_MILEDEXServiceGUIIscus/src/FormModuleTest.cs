@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using MILEDEX.ViewLibrary.Interfaces;
 using MILEDEX.RunInformation;
-using MILEDEX.WorkPackages;
 using MILEDEX.WinCEControls;
 
 namespace MILEDEX.ServiceGUI_Iscus
@@ -108,7 +107,7 @@ public class FormModuleTest : System.Windows.Forms.Form
         this.btnCellTest.BackColor = System.Drawing.Color.CadetBlue;
         this.btnCellTest.BackColorControl = null;
         this.btnCellTest.Blink = 0;
-        this.btnCellTest.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Ellipse;
+        this.btnCellTest.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
         this.btnCellTest.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
         this.btnCellTest.LastControl = null;
         this.btnCellTest.Location = new System.Drawing.Point(160, 136);
@@ -122,7 +121,7 @@ public class FormModuleTest : System.Windows.Forms.Form
         this.btnCellTest.TabIndex = 2;
         this.btnCellTest.Text = "Start";
         this.btnCellTest.Transparent = false;
-        this.btnCellTest.Type = MILEDEX.WinCEControls.KeyType.Normal;
+        this.btnCellTest.Type = MILEDEX.WinCEControls.KeyType.None;
         this.btnCellTest.Click += new System.EventHandler(this.btnCellTest_Click);
         // 
         // panel10
@@ -146,7 +145,7 @@ public class FormModuleTest : System.Windows.Forms.Form
         this.btnChassisCoverModuleTest.BackColor = System.Drawing.Color.CadetBlue;
         this.btnChassisCoverModuleTest.BackColorControl = null;
         this.btnChassisCoverModuleTest.Blink = 0;
-        this.btnChassisCoverModuleTest.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Ellipse;
+        this.btnChassisCoverModuleTest.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
         this.btnChassisCoverModuleTest.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
         this.btnChassisCoverModuleTest.LastControl = null;
         this.btnChassisCoverModuleTest.Location = new System.Drawing.Point(40, 136);
@@ -160,7 +159,7 @@ public class FormModuleTest : System.Windows.Forms.Form
         this.btnChassisCoverModuleTest.TabIndex = 1;
         this.btnChassisCoverModuleTest.Text = "Start";
         this.btnChassisCoverModuleTest.Transparent = false;
-        this.btnChassisCoverModuleTest.Type = MILEDEX.WinCEControls.KeyType.Normal;
+        this.btnChassisCoverModuleTest.Type = MILEDEX.WinCEControls.KeyType.None;
         this.btnChassisCoverModuleTest.Click += new System.EventHandler(this.btnChassisCoverModuleTest_Click);
         // 
         // panel4
@@ -211,7 +210,7 @@ public class FormModuleTest : System.Windows.Forms.Form
         this.btnPumpModuleTest.BackColor = System.Drawing.Color.CadetBlue;
         this.btnPumpModuleTest.BackColorControl = null;
         this.btnPumpModuleTest.Blink = 0;
-        this.btnPumpModuleTest.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Ellipse;
+        this.btnPumpModuleTest.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
         this.btnPumpModuleTest.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
         this.btnPumpModuleTest.LastControl = null;
         this.btnPumpModuleTest.Location = new System.Drawing.Point(40, 136);
@@ -225,7 +224,7 @@ public class FormModuleTest : System.Windows.Forms.Form
         this.btnPumpModuleTest.TabIndex = 3;
         this.btnPumpModuleTest.Text = "Start";
         this.btnPumpModuleTest.Transparent = false;
-        this.btnPumpModuleTest.Type = MILEDEX.WinCEControls.KeyType.Normal;
+        this.btnPumpModuleTest.Type = MILEDEX.WinCEControls.KeyType.None;
         this.btnPumpModuleTest.Click += new System.EventHandler(this.btnPumpModuleTest_Click);
         // 
         // panel3
@@ -286,7 +285,7 @@ public class FormModuleTest : System.Windows.Forms.Form
         this.btnXZRModuleTest.BackColor = System.Drawing.Color.CadetBlue;
         this.btnXZRModuleTest.BackColorControl = null;
         this.btnXZRModuleTest.Blink = 0;
-        this.btnXZRModuleTest.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Ellipse;
+        this.btnXZRModuleTest.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
         this.btnXZRModuleTest.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
         this.btnXZRModuleTest.LastControl = null;
         this.btnXZRModuleTest.Location = new System.Drawing.Point(152, 136);
@@ -300,7 +299,7 @@ public class FormModuleTest : System.Windows.Forms.Form
         this.btnXZRModuleTest.TabIndex = 4;
         this.btnXZRModuleTest.Text = "Start";
         this.btnXZRModuleTest.Transparent = false;
-        this.btnXZRModuleTest.Type = MILEDEX.WinCEControls.KeyType.Normal;
+        this.btnXZRModuleTest.Type = MILEDEX.WinCEControls.KeyType.None;
         this.btnXZRModuleTest.Click += new System.EventHandler(this.btnXZRModuleTest_Click);
         // 
         // cbXZRDetailed

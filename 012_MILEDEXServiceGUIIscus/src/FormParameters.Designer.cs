@@ -60,7 +60,7 @@ namespace MILEDEX.ServiceGUI_Iscus
             this.btnClose.RepeatKey = false;
             this.btnClose.Size = new System.Drawing.Size(192, 48);
             this.btnClose.Text = "Close";
-            this.btnClose.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.btnClose.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnClose.Click += new System.EventHandler(this.btnClose_Click);
             // 
             // panel1
@@ -90,7 +90,7 @@ namespace MILEDEX.ServiceGUI_Iscus
             this.btnSaveXYZPosition.RepeatKey = false;
             this.btnSaveXYZPosition.Size = new System.Drawing.Size(120, 48);
             this.btnSaveXYZPosition.Text = "Save";
-            this.btnSaveXYZPosition.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.btnSaveXYZPosition.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnSaveXYZPosition.Click += new System.EventHandler(this.btnSaveXYZPosition_Click);
             // 
             // btnNextXYZPosition
@@ -103,7 +103,7 @@ namespace MILEDEX.ServiceGUI_Iscus
             this.btnNextXYZPosition.RepeatKey = false;
             this.btnNextXYZPosition.Size = new System.Drawing.Size(120, 48);
             this.btnNextXYZPosition.Text = "Next";
-            this.btnNextXYZPosition.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.btnNextXYZPosition.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnNextXYZPosition.Click += new System.EventHandler(this.btnNextXYZPosition_Click);
             // 
             // numStepsAfterSensor
@@ -192,7 +192,7 @@ namespace MILEDEX.ServiceGUI_Iscus
             this.btnSaveMachineParameters.RepeatKey = false;
             this.btnSaveMachineParameters.Size = new System.Drawing.Size(120, 48);
             this.btnSaveMachineParameters.Text = "Save";
-            this.btnSaveMachineParameters.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.btnSaveMachineParameters.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnSaveMachineParameters.Click += new System.EventHandler(this.btnSaveMachineParameters_Click);
             // 
             // txtMachineParameterValue

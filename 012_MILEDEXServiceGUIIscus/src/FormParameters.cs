@@ -122,32 +122,32 @@ namespace MILEDEX.ServiceGUI_Iscus
                     // Items are read from the instrument one by one in this fixed order; the order
                     // defines the index stored in currentMachineParameter.
                     cboxMachineParameter.Items.Clear();
-                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.AirGap, "AirGap (1/10 µL)", theViewController.GetMachineParameter(MachineParameter.AirGap)));
+                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.AirGapVolume, "AirGap (1/10 µL)", theViewController.GetMachineParameter(MachineParameter.AirGapVolume)));
                     cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.CenterVolume, "Center Volume (1/10 µL)", theViewController.GetMachineParameter(MachineParameter.CenterVolume)));
                     cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.FlushVolume, "Flush Volume", theViewController.GetMachineParameter(MachineParameter.FlushVolume)));
                     cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.OffsetUV, "OffsetUV", theViewController.GetMachineParameter(MachineParameter.OffsetUV)));
                     cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.OffsetVIS, "OffsetVIS", theViewController.GetMachineParameter(MachineParameter.OffsetVIS)));
                     cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.OffsetX, "OffsetX", theViewController.GetMachineParameter(MachineParameter.OffsetX)));
                     cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.ZSensorOffset, "ZSensorOffset", theViewController.GetMachineParameter(MachineParameter.ZSensorOffset)));
-                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.GuiCode, "GuiCode", theViewController.GetMachineParameter(MachineParameter.GuiCode)));
-                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.Speed_Pipetting_Aspirate, "Speed_Pipetting_Aspirate", theViewController.GetMachineParameter(MachineParameter.Speed_Pipetting_Aspirate)));
-                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.Speed_Pipetting_Dispense, "Speed_Pipetting_Dispense", theViewController.GetMachineParameter(MachineParameter.Speed_Pipetting_Dispense)));
-                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.Speed_Pipetting_Low, "Speed_Pipetting_Low", theViewController.GetMachineParameter(MachineParameter.Speed_Pipetting_Low)));
-                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.Speed_Pipetting_Very_Slow, "Speed_Pipetting_Very_Slow", theViewController.GetMachineParameter(MachineParameter.Speed_Pipetting_Very_Slow)));
-                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.Speed_ReturnPump, "Speed_ReturnPump", theViewController.GetMachineParameter(MachineParameter.Speed_ReturnPump)));
-                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.Speed_Wash_Aspirate, "Speed_Wash_Aspirate", theViewController.GetMachineParameter(MachineParameter.Speed_Wash_Aspirate)));
-                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.Speed_Wash_Dispense, "Speed_Wash_Dispense", theViewController.GetMachineParameter(MachineParameter.Speed_Wash_Dispense)));
-                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.Speed_X, "Speed_X", theViewController.GetMachineParameter(MachineParameter.Speed_X)));
-                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.Speed_Z, "Speed_Z", theViewController.GetMachineParameter(MachineParameter.Speed_Z)));
-                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.Ramp_Pipetting_Aspirate, "Ramp_Pipetting_Aspirate", theViewController.GetMachineParameter(MachineParameter.Ramp_Pipetting_Aspirate)));
-                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.Ramp_Pipetting_Dispense, "Ramp_Pipetting_Dispense", theViewController.GetMachineParameter(MachineParameter.Ramp_Pipetting_Dispense)));
-                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.Ramp_Pipetting_Low, "Ramp_Pipetting_Low", theViewController.GetMachineParameter(MachineParameter.Ramp_Pipetting_Low)));
-                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.Ramp_Pipetting_Very_Slow, "Ramp_Pipetting_Very_Slow", theViewController.GetMachineParameter(MachineParameter.Ramp_Pipetting_Very_Slow)));
-                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.Ramp_ReturnPump, "Ramp_ReturnPump", theViewController.GetMachineParameter(MachineParameter.Ramp_ReturnPump)));
-                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.Ramp_Wash_Aspirate, "Ramp_Wash_Aspirate", theViewController.GetMachineParameter(MachineParameter.Ramp_Wash_Aspirate)));
-                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.Ramp_Wash_Dispense, "Ramp_Wash_Dispense", theViewController.GetMachineParameter(MachineParameter.Ramp_Wash_Dispense)));
-                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.Ramp_X, "Ramp_X", theViewController.GetMachineParameter(MachineParameter.Ramp_X)));
-                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.Ramp_Z, "Ramp_Z", theViewController.GetMachineParameter(MachineParameter.Ramp_Z)));
+                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.GUICode, "GuiCode", theViewController.GetMachineParameter(MachineParameter.GUICode)));
+                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.SpeedPipettingAspirate, "Speed_Pipetting_Aspirate", theViewController.GetMachineParameter(MachineParameter.SpeedPipettingAspirate)));
+                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.SpeedPipettingDispense, "Speed_Pipetting_Dispense", theViewController.GetMachineParameter(MachineParameter.SpeedPipettingDispense)));
+                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.SpeedPipettingLow, "Speed_Pipetting_Low", theViewController.GetMachineParameter(MachineParameter.SpeedPipettingLow)));
+                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.SpeedPipettingVerySlow, "Speed_Pipetting_Very_Slow", theViewController.GetMachineParameter(MachineParameter.SpeedPipettingVerySlow)));
+                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.SpeedReturnPump, "Speed_ReturnPump", theViewController.GetMachineParameter(MachineParameter.SpeedReturnPump)));
+                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.SpeedWashAspirate, "Speed_Wash_Aspirate", theViewController.GetMachineParameter(MachineParameter.SpeedWashAspirate)));
+                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.SpeedWashDispense, "Speed_Wash_Dispense", theViewController.GetMachineParameter(MachineParameter.SpeedWashDispense)));
+                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.SpeedX, "Speed_X", theViewController.GetMachineParameter(MachineParameter.SpeedX)));
+                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.SpeedZ, "Speed_Z", theViewController.GetMachineParameter(MachineParameter.SpeedZ)));
+                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.RampPipettingAspirate, "Ramp_Pipetting_Aspirate", theViewController.GetMachineParameter(MachineParameter.RampPipettingAspirate)));
+                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.RampPipettingDispense, "Ramp_Pipetting_Dispense", theViewController.GetMachineParameter(MachineParameter.RampPipettingDispense)));
+                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.RampPipettingLow, "Ramp_Pipetting_Low", theViewController.GetMachineParameter(MachineParameter.RampPipettingLow)));
+                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.RampPipettingVerySlow, "Ramp_Pipetting_Very_Slow", theViewController.GetMachineParameter(MachineParameter.RampPipettingVerySlow)));
+                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.RampReturnPump, "Ramp_ReturnPump", theViewController.GetMachineParameter(MachineParameter.RampReturnPump)));
+                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.RampWashAspirate, "Ramp_Wash_Aspirate", theViewController.GetMachineParameter(MachineParameter.RampWashAspirate)));
+                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.RampWashDispense, "Ramp_Wash_Dispense", theViewController.GetMachineParameter(MachineParameter.RampWashDispense)));
+                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.RampX, "Ramp_X", theViewController.GetMachineParameter(MachineParameter.RampX)));
+                    cboxMachineParameter.Items.Add(new MachineParameterInfo(MachineParameter.RampZ, "Ramp_Z", theViewController.GetMachineParameter(MachineParameter.RampZ)));
                     // A previous selection index survives a reload, so the same parameter stays
                     // selected after saving; a stale or negative index falls back to the first
                     // entry instead of throwing when assigned to SelectedIndex.

@@ -1,4 +1,3 @@
-using OSAccess;
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -6,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using MILEDEX.ViewLibrary.Enumerations;
 using MILEDEX.ViewLibrary.Interfaces;
-using MILEDEX.ViewLibrary.Events;
 
 namespace MILEDEX.ServiceGUI_Iscus
 {
@@ -460,7 +458,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			_sensorTests.Add(new SensorTest(SENSOR_RINSE_HANDLE_CLOSED,		TEST_INSTRUCTION_RINSE_HANDLE_CLOSED,	PATTERN_RINSE_HANDLE_CLOSED,		ACTIVE_HIGH_RINSE_HANDLE_CLOSED));
             // The rinse bottle presence pair exists only on this machine version. Its presence
             // shifts the step index of every later test.
-            if (theModel.theHardware.MachineVersion == MachineHardwareEnum.vAG243_B)
+            if (theModel.theHardware.MachineVersion == MachineHardwareEnum.HS12)
             {
                 _sensorTests.Add(new SensorTest(SENSOR_RINSE_BOTTLE_PRESENT, TEST_INSTRUCTION_RINSE_BOTTLE_PRESENT, PATTERN_RINSE_BOTTLE_PRESENT, ACTIVE_HIGH_RINSE_BOTTLE_PRESENT));
                 _sensorTests.Add(new SensorTest(SENSOR_RINSE_BOTTLE_NOT_PRESENT, TEST_INSTRUCTION_RINSE_BOTTLE_NOT_PRESENT, PATTERN_RINSE_BOTTLE_NOT_PRESENT, ACTIVE_HIGH_RINSE_BOTTLE_NOT_PRESENT));
@@ -513,7 +511,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			ArrayList theStrings = new ArrayList();
 			try
 			{
-				HardwarePrinter theStringPrinter = Model_ServiceGUI.thePrinter;
+				MILEDEX.Printer.XE_50.PrintCommands theStringPrinter = Model_ServiceGUI.thePrinter;
 				string sn = theViewController.GetSerialNo();
 				foreach(object o in Model_ServiceGUI.PrintHeader("Sensor Test Report", sn))
 				{

@@ -11,7 +11,6 @@ using MILEDEX.Common;
 using MILEDEX.RunInformation;
 using MILEDEX.ViewLibrary;
 using MILEDEX.ViewLibrary.Interfaces;
-using MILEDEX.ViewLibrary.CmdViewController;
 using MILEDEX.ViewLibrary.Enumerations;
 
 using MILEDEX.WinCEControls;
@@ -280,7 +279,7 @@ namespace MILEDEX.ServiceGUI_Iscus
             this.btnDisplayValues.BackColor = System.Drawing.Color.CadetBlue;
             this.btnDisplayValues.BackColorControl = null;
             this.btnDisplayValues.Blink = 0;
-            this.btnDisplayValues.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Classic;
+            this.btnDisplayValues.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnDisplayValues.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
             this.btnDisplayValues.LastControl = null;
             this.btnDisplayValues.Location = new System.Drawing.Point(280, 136);
@@ -320,7 +319,7 @@ namespace MILEDEX.ServiceGUI_Iscus
             this.btnStartStopSensorCheck.BackColor = System.Drawing.Color.CadetBlue;
             this.btnStartStopSensorCheck.BackColorControl = null;
             this.btnStartStopSensorCheck.Blink = 0;
-            this.btnStartStopSensorCheck.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Classic;
+            this.btnStartStopSensorCheck.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnStartStopSensorCheck.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
             this.btnStartStopSensorCheck.LastControl = null;
             this.btnStartStopSensorCheck.Location = new System.Drawing.Point(280, 88);
@@ -360,7 +359,7 @@ namespace MILEDEX.ServiceGUI_Iscus
             this.cbtnViewCurves.BackColor = System.Drawing.Color.CadetBlue;
             this.cbtnViewCurves.BackColorControl = null;
             this.cbtnViewCurves.Blink = 0;
-            this.cbtnViewCurves.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Classic;
+            this.cbtnViewCurves.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.cbtnViewCurves.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Bold);
             this.cbtnViewCurves.LastControl = null;
             this.cbtnViewCurves.Location = new System.Drawing.Point(16, 24);
@@ -382,7 +381,7 @@ namespace MILEDEX.ServiceGUI_Iscus
             this.btnGetCalibrationFactors.BackColor = System.Drawing.Color.CadetBlue;
             this.btnGetCalibrationFactors.BackColorControl = null;
             this.btnGetCalibrationFactors.Blink = 0;
-            this.btnGetCalibrationFactors.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Classic;
+            this.btnGetCalibrationFactors.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnGetCalibrationFactors.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
             this.btnGetCalibrationFactors.LastControl = null;
             this.btnGetCalibrationFactors.Location = new System.Drawing.Point(16, 184);
@@ -412,7 +411,7 @@ namespace MILEDEX.ServiceGUI_Iscus
             this.btnExportDBToSD.BackColor = System.Drawing.Color.CadetBlue;
             this.btnExportDBToSD.BackColorControl = null;
             this.btnExportDBToSD.Blink = 0;
-            this.btnExportDBToSD.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Classic;
+            this.btnExportDBToSD.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnExportDBToSD.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
             this.btnExportDBToSD.LastControl = null;
             this.btnExportDBToSD.Location = new System.Drawing.Point(16, 144);
@@ -434,7 +433,7 @@ namespace MILEDEX.ServiceGUI_Iscus
             this.btnRemoveAllPatientData.BackColor = System.Drawing.Color.CadetBlue;
             this.btnRemoveAllPatientData.BackColorControl = null;
             this.btnRemoveAllPatientData.Blink = 0;
-            this.btnRemoveAllPatientData.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Classic;
+            this.btnRemoveAllPatientData.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnRemoveAllPatientData.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
             this.btnRemoveAllPatientData.LastControl = null;
             this.btnRemoveAllPatientData.Location = new System.Drawing.Point(16, 232);
@@ -475,7 +474,7 @@ namespace MILEDEX.ServiceGUI_Iscus
             this.btnManualControlStartStop.BackColor = System.Drawing.Color.CadetBlue;
             this.btnManualControlStartStop.BackColorControl = null;
             this.btnManualControlStartStop.Blink = 0;
-            this.btnManualControlStartStop.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Classic;
+            this.btnManualControlStartStop.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnManualControlStartStop.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
             this.btnManualControlStartStop.LastControl = null;
             this.btnManualControlStartStop.Location = new System.Drawing.Point(16, 128);
@@ -497,7 +496,7 @@ namespace MILEDEX.ServiceGUI_Iscus
             this.btnReplaceSyringes.BackColor = System.Drawing.Color.CadetBlue;
             this.btnReplaceSyringes.BackColorControl = null;
             this.btnReplaceSyringes.Blink = 0;
-            this.btnReplaceSyringes.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Classic;
+            this.btnReplaceSyringes.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnReplaceSyringes.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
             this.btnReplaceSyringes.LastControl = null;
             this.btnReplaceSyringes.Location = new System.Drawing.Point(16, 80);
@@ -519,7 +518,7 @@ namespace MILEDEX.ServiceGUI_Iscus
             this.btnChangeCannula.BackColor = System.Drawing.Color.CadetBlue;
             this.btnChangeCannula.BackColorControl = null;
             this.btnChangeCannula.Blink = 0;
-            this.btnChangeCannula.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Classic;
+            this.btnChangeCannula.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnChangeCannula.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
             this.btnChangeCannula.LastControl = null;
             this.btnChangeCannula.Location = new System.Drawing.Point(16, 32);
@@ -563,7 +562,7 @@ namespace MILEDEX.ServiceGUI_Iscus
             this.btnEmptyWashBin.BackColor = System.Drawing.Color.CadetBlue;
             this.btnEmptyWashBin.BackColorControl = null;
             this.btnEmptyWashBin.Blink = 0;
-            this.btnEmptyWashBin.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Classic;
+            this.btnEmptyWashBin.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnEmptyWashBin.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
             this.btnEmptyWashBin.LastControl = null;
             this.btnEmptyWashBin.Location = new System.Drawing.Point(32, 116);
@@ -621,7 +620,7 @@ namespace MILEDEX.ServiceGUI_Iscus
             this.btnWash10.BackColor = System.Drawing.Color.CadetBlue;
             this.btnWash10.BackColorControl = null;
             this.btnWash10.Blink = 0;
-            this.btnWash10.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Classic;
+            this.btnWash10.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnWash10.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
             this.btnWash10.LastControl = null;
             this.btnWash10.Location = new System.Drawing.Point(32, 70);
@@ -643,7 +642,7 @@ namespace MILEDEX.ServiceGUI_Iscus
             this.btnWash.BackColor = System.Drawing.Color.CadetBlue;
             this.btnWash.BackColorControl = null;
             this.btnWash.Blink = 0;
-            this.btnWash.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Classic;
+            this.btnWash.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnWash.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
             this.btnWash.LastControl = null;
             this.btnWash.Location = new System.Drawing.Point(32, 24);
@@ -712,7 +711,7 @@ namespace MILEDEX.ServiceGUI_Iscus
             this.btnMeasureZTriggerEmptyPos.BackColor = System.Drawing.Color.CadetBlue;
             this.btnMeasureZTriggerEmptyPos.BackColorControl = null;
             this.btnMeasureZTriggerEmptyPos.Blink = 0;
-            this.btnMeasureZTriggerEmptyPos.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Classic;
+            this.btnMeasureZTriggerEmptyPos.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnMeasureZTriggerEmptyPos.Font = new System.Drawing.Font("Arial", 8F, System.Drawing.FontStyle.Regular);
             this.btnMeasureZTriggerEmptyPos.LastControl = null;
             this.btnMeasureZTriggerEmptyPos.Location = new System.Drawing.Point(8, 240);
@@ -734,7 +733,7 @@ namespace MILEDEX.ServiceGUI_Iscus
             this.btnGotoAllPositions.BackColor = System.Drawing.Color.CadetBlue;
             this.btnGotoAllPositions.BackColorControl = null;
             this.btnGotoAllPositions.Blink = 0;
-            this.btnGotoAllPositions.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Classic;
+            this.btnGotoAllPositions.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnGotoAllPositions.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
             this.btnGotoAllPositions.LastControl = null;
             this.btnGotoAllPositions.Location = new System.Drawing.Point(8, 184);
@@ -856,7 +855,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			{
 				switch ((theRunInfo as ReplaceSyringeRI).State)
 				{
-					case ReplaceSyringeRI.ReplacementState.cancel:
+					case ReplaceSyringeRI.ReplacementState.rsCancelled:
 					btnReplaceSyringes.Enabled = false;
 					break;
 
@@ -1129,13 +1128,13 @@ namespace MILEDEX.ServiceGUI_Iscus
 				{
 					if (doPrint)
 					{
-						Model_ServiceGUI.thePrinter.SelectFont(MILEDEX.Printer.XE_50.PrintCommands.FontSize.normal);
+						Model_ServiceGUI.thePrinter.SelectFont(MILEDEX.Printer.XE_50.PrintCommands.FontSize.Points10);
 					}
 					intermediaryResult.Add("Calibrations:");
 					if (doPrint)
 					{
 						Model_ServiceGUI.thePrinter.PrintLine("Calibrations:");
-						Model_ServiceGUI.thePrinter.SelectFont(MILEDEX.Printer.XE_50.PrintCommands.FontSize.tinyFont);
+						Model_ServiceGUI.thePrinter.SelectFont(MILEDEX.Printer.XE_50.PrintCommands.FontSize.Points8);
 					}
 
 					{
@@ -1157,13 +1156,13 @@ namespace MILEDEX.ServiceGUI_Iscus
 				{
 					if (doPrint)
 					{
-						Model_ServiceGUI.thePrinter.SelectFont(MILEDEX.Printer.XE_50.PrintCommands.FontSize.normal);
+						Model_ServiceGUI.thePrinter.SelectFont(MILEDEX.Printer.XE_50.PrintCommands.FontSize.Points10);
 					}
 					intermediaryResult.Add("Calibrations:");
 					if (doPrint)
 					{
 						Model_ServiceGUI.thePrinter.PrintLine("Calibrations:");
-						Model_ServiceGUI.thePrinter.SelectFont(MILEDEX.Printer.XE_50.PrintCommands.FontSize.tinyFont);
+						Model_ServiceGUI.thePrinter.SelectFont(MILEDEX.Printer.XE_50.PrintCommands.FontSize.Points8);
 					}
 					// With no cassette code but stored calibrations, the cassette is reported as
 					// "Custom".
@@ -1188,12 +1187,12 @@ namespace MILEDEX.ServiceGUI_Iscus
 						int controlIntervalSizeLimit = 0;
 						
 						theIViewController.GetCalibrationFactors(analyteCode, 
-							ref result, ref absorption, ref blank, 
-							ref time, 
-							ref calibrationValid, 
-							ref calibrationOutcome, 
-							ref backgroundLimit, 
-							ref controlIntervalSizeLimit);
+							out result, out absorption, out blank, 
+							out time, 
+							out calibrationValid, 
+							out calibrationOutcome, 
+							out backgroundLimit, 
+							out controlIntervalSizeLimit);
 
 						// An analyte is listed only if it has data points or either limit is
 						// non-zero.
@@ -1272,7 +1271,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 									}
 
 									//first case: no error encountered for this calibration
-									if (calibrationOutcome[i] == CalibrationOutcome.calibration_OK)
+									if (calibrationOutcome[i] == CalibrationOutcome.Approved)
 									{
 										intermediaryResult.Add(formatedLine);
 										if(doPrint)
@@ -1283,7 +1282,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 									else
 									{
 										//counts number of failed calibrations
-										if ((calibrationOutcome[i] == CalibrationOutcome.background_exceeded_limit) ||(calibrationOutcome[i] == CalibrationOutcome.controlinterval_size_exceeded_limit))
+										if ((calibrationOutcome[i] == CalibrationOutcome.InitialAbsorbanceTooHigh) ||(calibrationOutcome[i] == CalibrationOutcome.CalibrationFactorTooHigh))
 										{
 											rejectedPoints += 1;
 										}
@@ -1509,12 +1508,12 @@ namespace MILEDEX.ServiceGUI_Iscus
 
 		private void cbWashEmpty_CheckStateChanged(object sender, System.EventArgs e)
 		{
-			theIViewController.OverrideSensor(SensorEnum.WashEmpty, cbWashEmpty.Checked);
+			theIViewController.OverrideSensor(SensorEnum.Wash_empty, cbWashEmpty.Checked);
 		}
 
 		private void cbHandle_CheckStateChanged(object sender, System.EventArgs e)
 		{
-			theIViewController.OverrideSensor(SensorEnum.WashWasteHandle, cbHandle.Checked);
+			theIViewController.OverrideSensor(SensorEnum.Wash_Waste_Door, cbHandle.Checked);
 		}
 
 		private void cbWashBottlePresentSensor_CheckStateChanged(object sender, System.EventArgs e)

@@ -127,7 +127,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnDisplay.Size = new System.Drawing.Size(88, 48);
 			this.btnDisplay.Text = "Display";
 			this.btnDisplay.Transparent = false;
-			this.btnDisplay.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this.btnDisplay.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnDisplay.Click += new System.EventHandler(this.btnDisplay_Click);
 			// 
 			// updownHistory
@@ -183,7 +183,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.cbtnClose.Size = new System.Drawing.Size(88, 48);
 			this.cbtnClose.Text = "Close";
 			this.cbtnClose.Transparent = false;
-			this.cbtnClose.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this.cbtnClose.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.cbtnClose.Click += new System.EventHandler(this.cbtnClose_Click);
 			// 
 			// cbGraphType
@@ -258,7 +258,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnYMaxUp.RepeatKey = false;
 			this.btnYMaxUp.Size = new System.Drawing.Size(32, 32);
 			this.btnYMaxUp.Transparent = false;
-			this.btnYMaxUp.Type = MILEDEX.WinCEControls.KeyType.Up;
+			this.btnYMaxUp.Type = MILEDEX.WinCEControls.KeyType.UpKey;
 			this.btnYMaxUp.Click += new System.EventHandler(this.btnYMaxUp_Click);
 			// 
 			// btnYMinUp
@@ -277,7 +277,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnYMinUp.RepeatKey = false;
 			this.btnYMinUp.Size = new System.Drawing.Size(32, 32);
 			this.btnYMinUp.Transparent = false;
-			this.btnYMinUp.Type = MILEDEX.WinCEControls.KeyType.Up;
+			this.btnYMinUp.Type = MILEDEX.WinCEControls.KeyType.UpKey;
 			this.btnYMinUp.Click += new System.EventHandler(this.btnYMinUp_Click);
 			// 
 			// btnYMaxDown
@@ -296,7 +296,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnYMaxDown.RepeatKey = false;
 			this.btnYMaxDown.Size = new System.Drawing.Size(32, 32);
 			this.btnYMaxDown.Transparent = false;
-			this.btnYMaxDown.Type = MILEDEX.WinCEControls.KeyType.Down;
+			this.btnYMaxDown.Type = MILEDEX.WinCEControls.KeyType.DownKey;
 			this.btnYMaxDown.Click += new System.EventHandler(this.btnYMaxDown_Click);
 			// 
 			// btnYMinDown
@@ -315,7 +315,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnYMinDown.RepeatKey = false;
 			this.btnYMinDown.Size = new System.Drawing.Size(32, 32);
 			this.btnYMinDown.Transparent = false;
-			this.btnYMinDown.Type = MILEDEX.WinCEControls.KeyType.Down;
+			this.btnYMinDown.Type = MILEDEX.WinCEControls.KeyType.DownKey;
 			this.btnYMinDown.Click += new System.EventHandler(this.btnYMinDown_Click);
 			// 
 			// btnYMinZero
@@ -334,7 +334,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnYMinZero.Size = new System.Drawing.Size(32, 32);
 			this.btnYMinZero.Text = "0";
 			this.btnYMinZero.Transparent = false;
-			this.btnYMinZero.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this.btnYMinZero.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnYMinZero.Click += new System.EventHandler(this.btnYMinZero_Click);
 			// 
 			// btnYMaxDefault
@@ -353,7 +353,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnYMaxDefault.Size = new System.Drawing.Size(32, 32);
 			this.btnYMaxDefault.Text = "=";
 			this.btnYMaxDefault.Transparent = false;
-			this.btnYMaxDefault.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this.btnYMaxDefault.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnYMaxDefault.Click += new System.EventHandler(this.btnYMaxDefault_Click);
 			// 
 			// graphResiduals
@@ -388,7 +388,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnScrollStart.BackColor = System.Drawing.Color.LightGray;
 			this.btnScrollStart.BackColorControl = null;
 			this.btnScrollStart.Blink = 0;
-			this.btnScrollStart.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Icon;
+			this.btnScrollStart.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.TextAndImage;
 			this.btnScrollStart.Font = new System.Drawing.Font("Arial", 15.75F, System.Drawing.FontStyle.Bold);
 			this.btnScrollStart.LastControl = null;
 			this.btnScrollStart.Location = new System.Drawing.Point(8, 416);
@@ -399,7 +399,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnScrollStart.RepeatKey = false;
 			this.btnScrollStart.Size = new System.Drawing.Size(35, 23);
 			this.btnScrollStart.Transparent = false;
-			this.btnScrollStart.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this.btnScrollStart.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnScrollStart.Click += new System.EventHandler(this.btnScrollStart_Click);
 			// 
 			// btnScrollEnd
@@ -407,7 +407,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnScrollEnd.BackColor = System.Drawing.Color.LightGray;
 			this.btnScrollEnd.BackColorControl = null;
 			this.btnScrollEnd.Blink = 0;
-			this.btnScrollEnd.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Icon;
+			this.btnScrollEnd.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.TextAndImage;
 			this.btnScrollEnd.Font = new System.Drawing.Font("Arial", 15.75F, System.Drawing.FontStyle.Bold);
 			this.btnScrollEnd.LastControl = null;
 			this.btnScrollEnd.Location = new System.Drawing.Point(763, 416);
@@ -418,7 +418,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnScrollEnd.RepeatKey = false;
 			this.btnScrollEnd.Size = new System.Drawing.Size(35, 23);
 			this.btnScrollEnd.Transparent = false;
-			this.btnScrollEnd.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this.btnScrollEnd.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnScrollEnd.Click += new System.EventHandler(this.btnScrollEnd_Click);
 			// 
 			// FormServiceGraph
@@ -455,7 +455,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			foreach (WaterValueData aWaterValue in waterValue)
 			{
 				// Converts volts to millivolts. For example, 0.25 V is plotted as 250 mV.
-				theHistorySeries.theXYPoints.Add(new XYPointMD(aWaterValue.theTime, aWaterValue.theWaterValueInVolt*1000, "mV", 0, SampleStatusCode.OK, 0, ""));
+				theHistorySeries.theXYPoints.Add(new XYPointMD(aWaterValue.theTime, aWaterValue.theWaterValueInVolt*1000, "mV", 0, SampleStatusCode.measurement_OK, 0, ""));
 			}
 			// Points are sorted by time before display, because the view controller's order is not
 			// relied on.
@@ -471,7 +471,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 
 			foreach (AbsorptionData aAbsorptionValue in absorptionCurve)
 			{
-				abstractionSeries.theXYPoints.Add(new XYPointMD(aAbsorptionValue.theTime, aAbsorptionValue.AbsorbanceValue, "mAbs", 0, SampleStatusCode.OK, 0, ""));
+				abstractionSeries.theXYPoints.Add(new XYPointMD(aAbsorptionValue.theTime, aAbsorptionValue.AbsorbanceValue, "mAbs", 0, SampleStatusCode.measurement_OK, 0, ""));
 			}
 			abstractionSeries.Sort();
 			MILEDEX.SeriesBase.Series residualSeries = new MILEDEX.SeriesBase.Series();
@@ -481,7 +481,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			{
 				foreach (ResidualData aResidual in residuals)
 				{
-					residualSeries.theXYPoints.Add(new XYPointMD(aResidual.theTime, aResidual.Diff, "", 0, SampleStatusCode.OK, 0, ""));
+					residualSeries.theXYPoints.Add(new XYPointMD(aResidual.theTime, aResidual.Diff, "", 0, SampleStatusCode.measurement_OK, 0, ""));
 				}
 				residualSeries.Sort();
 			}
@@ -500,7 +500,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 
 			foreach (CalibrationFactor aCalibrationFactor in calibrationFactor)
 			{
-				theHistorySeries.theXYPoints.Add(new XYPointMD(aCalibrationFactor.theTime, aCalibrationFactor.theCalibrationFactor, "", 0, SampleStatusCode.OK, 0, ""));
+				theHistorySeries.theXYPoints.Add(new XYPointMD(aCalibrationFactor.theTime, aCalibrationFactor.theCalibrationFactor, "", 0, SampleStatusCode.measurement_OK, 0, ""));
 			}
 			theHistorySeries.Sort();
 			// Calibration history has no residuals, so an empty series is passed and the residual
@@ -554,7 +554,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 						timeScrollBar1.RemoveGraph(graphMain);
 						this.graphResiduals.Visible = true;
 						// The cast to uint relies on updownHistory.Minimum being 0.
-						newDateTime = LoadAbsorptionCurve("Calibration", AbsorptionCurveEnum.Calibration, cbSubstance.Text, (uint)updownHistory.Value);
+						newDateTime = LoadAbsorptionCurve("Calibration", AbsorptionCurveEnum.CALIBRATION, cbSubstance.Text, (uint)updownHistory.Value);
 						// Shows the time of the earliest point in the curve. It shows
 						// DateTime.MinValue when no data came back.
 						this.lblDateTime.Text = newDateTime.ToString();
@@ -562,19 +562,19 @@ namespace MILEDEX.ServiceGUI_Iscus
 					case 2: // CalibrationBlank
 						timeScrollBar1.RemoveGraph(graphMain);
 						this.graphResiduals.Visible = true;
-						newDateTime = LoadAbsorptionCurve("Blank", AbsorptionCurveEnum.CalibrationBlank, cbSubstance.Text, (uint)updownHistory.Value);
+						newDateTime = LoadAbsorptionCurve("Blank", AbsorptionCurveEnum.BLANK, cbSubstance.Text, (uint)updownHistory.Value);
 						this.lblDateTime.Text = newDateTime.ToString();
 						break;
 					case 3: // Sample
 						timeScrollBar1.RemoveGraph(graphMain);
 						this.graphResiduals.Visible = true;
-						newDateTime = LoadAbsorptionCurve("Sample", AbsorptionCurveEnum.Sample, cbSubstance.Text, (uint)updownHistory.Value);
+						newDateTime = LoadAbsorptionCurve("Sample", AbsorptionCurveEnum.MD, cbSubstance.Text, (uint)updownHistory.Value);
 						this.lblDateTime.Text = newDateTime.ToString();
 						break;
 					case 4: // Control
 						timeScrollBar1.RemoveGraph(graphMain);
 						this.graphResiduals.Visible = true;
-						newDateTime = LoadAbsorptionCurve("Control", AbsorptionCurveEnum.Control, cbSubstance.Text, (uint)updownHistory.Value);
+						newDateTime = LoadAbsorptionCurve("Control", AbsorptionCurveEnum.CONTROL, cbSubstance.Text, (uint)updownHistory.Value);
 						this.lblDateTime.Text = newDateTime.ToString();
 						break;
 					case 5: // CalibrationHistory

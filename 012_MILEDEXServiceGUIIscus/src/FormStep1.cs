@@ -203,7 +203,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnServiceCode.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnServiceCode.BackColorControl = null;
 			this.btnServiceCode.Blink = 0;
-			this.btnServiceCode.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum._3D;
+			this.btnServiceCode.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnServiceCode.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
 			this.btnServiceCode.LastControl = null;
 			this.btnServiceCode.Location = new System.Drawing.Point(144, 31);
@@ -217,7 +217,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnServiceCode.TabIndex = 3;
 			this.btnServiceCode.Text = "OK";
 			this.btnServiceCode.Transparent = false;
-			this.btnServiceCode.Type = MILEDEX.WinCEControls.KeyType.Special;
+			this.btnServiceCode.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnServiceCode.Click += new System.EventHandler(this.btnServiceCode_Click);
 			// 
 			// lblServiceLevel
@@ -279,7 +279,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnAdjustReagentMixPositionDecrease.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnAdjustReagentMixPositionDecrease.BackColorControl = null;
 			this.btnAdjustReagentMixPositionDecrease.Blink = 0;
-			this.btnAdjustReagentMixPositionDecrease.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum._3D;
+			this.btnAdjustReagentMixPositionDecrease.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnAdjustReagentMixPositionDecrease.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustReagentMixPositionDecrease.LastControl = null;
 			this.btnAdjustReagentMixPositionDecrease.Location = new System.Drawing.Point(320, 8);
@@ -293,7 +293,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnAdjustReagentMixPositionDecrease.TabIndex = 0;
 			this.btnAdjustReagentMixPositionDecrease.Text = "-";
 			this.btnAdjustReagentMixPositionDecrease.Transparent = false;
-			this.btnAdjustReagentMixPositionDecrease.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this.btnAdjustReagentMixPositionDecrease.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnAdjustReagentMixPositionDecrease.Click += new System.EventHandler(this.btnAdjustReagentMixPositionDecrease_Click);
 			// 
 			// btnAdjustReagentMixPositionIncrease
@@ -301,7 +301,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnAdjustReagentMixPositionIncrease.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnAdjustReagentMixPositionIncrease.BackColorControl = null;
 			this.btnAdjustReagentMixPositionIncrease.Blink = 0;
-			this.btnAdjustReagentMixPositionIncrease.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum._3D;
+			this.btnAdjustReagentMixPositionIncrease.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnAdjustReagentMixPositionIncrease.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustReagentMixPositionIncrease.LastControl = null;
 			this.btnAdjustReagentMixPositionIncrease.Location = new System.Drawing.Point(320, 40);
@@ -315,7 +315,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnAdjustReagentMixPositionIncrease.TabIndex = 1;
 			this.btnAdjustReagentMixPositionIncrease.Text = "+";
 			this.btnAdjustReagentMixPositionIncrease.Transparent = false;
-			this.btnAdjustReagentMixPositionIncrease.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this.btnAdjustReagentMixPositionIncrease.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnAdjustReagentMixPositionIncrease.Click += new System.EventHandler(this.btnAdjustReagentMixPositionIncrease_Click);
 			// 
 			// btnAdjustReagentMixPositionTest
@@ -323,7 +323,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnAdjustReagentMixPositionTest.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnAdjustReagentMixPositionTest.BackColorControl = null;
 			this.btnAdjustReagentMixPositionTest.Blink = 0;
-			this.btnAdjustReagentMixPositionTest.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum._3D;
+			this.btnAdjustReagentMixPositionTest.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnAdjustReagentMixPositionTest.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustReagentMixPositionTest.LastControl = null;
 			this.btnAdjustReagentMixPositionTest.Location = new System.Drawing.Point(320, 104);
@@ -337,7 +337,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnAdjustReagentMixPositionTest.TabIndex = 2;
 			this.btnAdjustReagentMixPositionTest.Text = "Test";
 			this.btnAdjustReagentMixPositionTest.Transparent = false;
-			this.btnAdjustReagentMixPositionTest.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this.btnAdjustReagentMixPositionTest.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnAdjustReagentMixPositionTest.Click += new System.EventHandler(this.btnAdjustReagentMixPositionTest_Click);
 			// 
 			// btnResetReagentMixPosition
@@ -345,7 +345,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnResetReagentMixPosition.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnResetReagentMixPosition.BackColorControl = null;
 			this.btnResetReagentMixPosition.Blink = 0;
-			this.btnResetReagentMixPosition.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum._3D;
+			this.btnResetReagentMixPosition.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnResetReagentMixPosition.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnResetReagentMixPosition.LastControl = null;
 			this.btnResetReagentMixPosition.Location = new System.Drawing.Point(320, 72);
@@ -359,7 +359,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnResetReagentMixPosition.TabIndex = 3;
 			this.btnResetReagentMixPosition.Text = "0.0°";
 			this.btnResetReagentMixPosition.Transparent = false;
-			this.btnResetReagentMixPosition.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this.btnResetReagentMixPosition.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnResetReagentMixPosition.Click += new System.EventHandler(this.btnResetReagentMixPosition_Click);
 			// 
 			// lblAdjustReagentMixPosition
@@ -393,7 +393,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnAdjustReagentMixPositionMeasure.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnAdjustReagentMixPositionMeasure.BackColorControl = null;
 			this.btnAdjustReagentMixPositionMeasure.Blink = 0;
-			this.btnAdjustReagentMixPositionMeasure.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum._3D;
+			this.btnAdjustReagentMixPositionMeasure.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnAdjustReagentMixPositionMeasure.Enabled = false;
 			this.btnAdjustReagentMixPositionMeasure.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustReagentMixPositionMeasure.LastControl = null;
@@ -408,7 +408,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnAdjustReagentMixPositionMeasure.TabIndex = 7;
 			this.btnAdjustReagentMixPositionMeasure.Text = "Stop";
 			this.btnAdjustReagentMixPositionMeasure.Transparent = false;
-			this.btnAdjustReagentMixPositionMeasure.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this.btnAdjustReagentMixPositionMeasure.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnAdjustReagentMixPositionMeasure.Click += new System.EventHandler(this.btnAdjustReagentMixPositionMeasure_Click);
 			// 
 			// btnAdjustReagentMixPositionApply
@@ -416,7 +416,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnAdjustReagentMixPositionApply.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnAdjustReagentMixPositionApply.BackColorControl = null;
 			this.btnAdjustReagentMixPositionApply.Blink = 0;
-			this.btnAdjustReagentMixPositionApply.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum._3D;
+			this.btnAdjustReagentMixPositionApply.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnAdjustReagentMixPositionApply.Enabled = false;
 			this.btnAdjustReagentMixPositionApply.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustReagentMixPositionApply.LastControl = null;
@@ -431,7 +431,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnAdjustReagentMixPositionApply.TabIndex = 8;
 			this.btnAdjustReagentMixPositionApply.Text = "Apply";
 			this.btnAdjustReagentMixPositionApply.Transparent = false;
-			this.btnAdjustReagentMixPositionApply.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this.btnAdjustReagentMixPositionApply.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnAdjustReagentMixPositionApply.Click += new System.EventHandler(this.btnAdjustReagentMixPositionApply_Click);
 			// 
 			// btnAdjustReagentMixPositionStart
@@ -439,7 +439,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnAdjustReagentMixPositionStart.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnAdjustReagentMixPositionStart.BackColorControl = null;
 			this.btnAdjustReagentMixPositionStart.Blink = 0;
-			this.btnAdjustReagentMixPositionStart.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum._3D;
+			this.btnAdjustReagentMixPositionStart.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnAdjustReagentMixPositionStart.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustReagentMixPositionStart.LastControl = null;
 			this.btnAdjustReagentMixPositionStart.Location = new System.Drawing.Point(8, 88);
@@ -453,7 +453,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnAdjustReagentMixPositionStart.TabIndex = 9;
 			this.btnAdjustReagentMixPositionStart.Text = "Start";
 			this.btnAdjustReagentMixPositionStart.Transparent = false;
-			this.btnAdjustReagentMixPositionStart.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this.btnAdjustReagentMixPositionStart.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnAdjustReagentMixPositionStart.Click += new System.EventHandler(this.btnAdjustReagentMixPositionStart_Click);
 			// 
 			// label54
@@ -486,7 +486,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnAdjustReagentAnalysisPositionDecrease.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnAdjustReagentAnalysisPositionDecrease.BackColorControl = null;
 			this.btnAdjustReagentAnalysisPositionDecrease.Blink = 0;
-			this.btnAdjustReagentAnalysisPositionDecrease.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum._3D;
+			this.btnAdjustReagentAnalysisPositionDecrease.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnAdjustReagentAnalysisPositionDecrease.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustReagentAnalysisPositionDecrease.LastControl = null;
 			this.btnAdjustReagentAnalysisPositionDecrease.Location = new System.Drawing.Point(320, 8);
@@ -500,7 +500,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnAdjustReagentAnalysisPositionDecrease.TabIndex = 0;
 			this.btnAdjustReagentAnalysisPositionDecrease.Text = "-";
 			this.btnAdjustReagentAnalysisPositionDecrease.Transparent = false;
-			this.btnAdjustReagentAnalysisPositionDecrease.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this.btnAdjustReagentAnalysisPositionDecrease.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnAdjustReagentAnalysisPositionDecrease.Click += new System.EventHandler(this.btnAdjustReagentAnalysisPositionDecrease_Click);
 			// 
 			// btnAdjustReagentAnalysisPositionIncrease
@@ -508,7 +508,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnAdjustReagentAnalysisPositionIncrease.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnAdjustReagentAnalysisPositionIncrease.BackColorControl = null;
 			this.btnAdjustReagentAnalysisPositionIncrease.Blink = 0;
-			this.btnAdjustReagentAnalysisPositionIncrease.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum._3D;
+			this.btnAdjustReagentAnalysisPositionIncrease.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnAdjustReagentAnalysisPositionIncrease.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustReagentAnalysisPositionIncrease.LastControl = null;
 			this.btnAdjustReagentAnalysisPositionIncrease.Location = new System.Drawing.Point(320, 40);
@@ -522,7 +522,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnAdjustReagentAnalysisPositionIncrease.TabIndex = 1;
 			this.btnAdjustReagentAnalysisPositionIncrease.Text = "+";
 			this.btnAdjustReagentAnalysisPositionIncrease.Transparent = false;
-			this.btnAdjustReagentAnalysisPositionIncrease.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this.btnAdjustReagentAnalysisPositionIncrease.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnAdjustReagentAnalysisPositionIncrease.Click += new System.EventHandler(this.btnAdjustReagentAnalysisPositionIncrease_Click);
 			// 
 			// btnResetReagentAnalysisPosition
@@ -530,7 +530,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnResetReagentAnalysisPosition.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnResetReagentAnalysisPosition.BackColorControl = null;
 			this.btnResetReagentAnalysisPosition.Blink = 0;
-			this.btnResetReagentAnalysisPosition.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum._3D;
+			this.btnResetReagentAnalysisPosition.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnResetReagentAnalysisPosition.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnResetReagentAnalysisPosition.LastControl = null;
 			this.btnResetReagentAnalysisPosition.Location = new System.Drawing.Point(320, 72);
@@ -544,7 +544,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnResetReagentAnalysisPosition.TabIndex = 2;
 			this.btnResetReagentAnalysisPosition.Text = "0.0°";
 			this.btnResetReagentAnalysisPosition.Transparent = false;
-			this.btnResetReagentAnalysisPosition.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this.btnResetReagentAnalysisPosition.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnResetReagentAnalysisPosition.Click += new System.EventHandler(this.btnResetReagentAnalysisPosition_Click);
 			// 
 			// lblAdjustReagentAnalysisPosition
@@ -570,7 +570,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnAdjustReagentAnalysisPositionMeasure.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnAdjustReagentAnalysisPositionMeasure.BackColorControl = null;
 			this.btnAdjustReagentAnalysisPositionMeasure.Blink = 0;
-			this.btnAdjustReagentAnalysisPositionMeasure.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum._3D;
+			this.btnAdjustReagentAnalysisPositionMeasure.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnAdjustReagentAnalysisPositionMeasure.Enabled = false;
 			this.btnAdjustReagentAnalysisPositionMeasure.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustReagentAnalysisPositionMeasure.LastControl = null;
@@ -585,7 +585,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnAdjustReagentAnalysisPositionMeasure.TabIndex = 5;
 			this.btnAdjustReagentAnalysisPositionMeasure.Text = "Stop";
 			this.btnAdjustReagentAnalysisPositionMeasure.Transparent = false;
-			this.btnAdjustReagentAnalysisPositionMeasure.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this.btnAdjustReagentAnalysisPositionMeasure.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnAdjustReagentAnalysisPositionMeasure.Click += new System.EventHandler(this.btnAdjustReagentAnalysisPositionMeasure_Click);
 			// 
 			// btnAdjustReagentAnalysisPositionApply
@@ -593,7 +593,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnAdjustReagentAnalysisPositionApply.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnAdjustReagentAnalysisPositionApply.BackColorControl = null;
 			this.btnAdjustReagentAnalysisPositionApply.Blink = 0;
-			this.btnAdjustReagentAnalysisPositionApply.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum._3D;
+			this.btnAdjustReagentAnalysisPositionApply.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnAdjustReagentAnalysisPositionApply.Enabled = false;
 			this.btnAdjustReagentAnalysisPositionApply.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustReagentAnalysisPositionApply.LastControl = null;
@@ -608,7 +608,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnAdjustReagentAnalysisPositionApply.TabIndex = 6;
 			this.btnAdjustReagentAnalysisPositionApply.Text = "Apply";
 			this.btnAdjustReagentAnalysisPositionApply.Transparent = false;
-			this.btnAdjustReagentAnalysisPositionApply.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this.btnAdjustReagentAnalysisPositionApply.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnAdjustReagentAnalysisPositionApply.Click += new System.EventHandler(this.btnAdjustReagentAnalysisPositionApply_Click);
 			// 
 			// btnAdjustReagentAnalysisPositionStart
@@ -616,7 +616,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnAdjustReagentAnalysisPositionStart.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnAdjustReagentAnalysisPositionStart.BackColorControl = null;
 			this.btnAdjustReagentAnalysisPositionStart.Blink = 0;
-			this.btnAdjustReagentAnalysisPositionStart.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum._3D;
+			this.btnAdjustReagentAnalysisPositionStart.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnAdjustReagentAnalysisPositionStart.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustReagentAnalysisPositionStart.LastControl = null;
 			this.btnAdjustReagentAnalysisPositionStart.Location = new System.Drawing.Point(8, 88);
@@ -630,7 +630,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnAdjustReagentAnalysisPositionStart.TabIndex = 7;
 			this.btnAdjustReagentAnalysisPositionStart.Text = "Start";
 			this.btnAdjustReagentAnalysisPositionStart.Transparent = false;
-			this.btnAdjustReagentAnalysisPositionStart.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this.btnAdjustReagentAnalysisPositionStart.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnAdjustReagentAnalysisPositionStart.Click += new System.EventHandler(this.btnAdjustReagentAnalysisPositionStart_Click);
 			// 
 			// lblCurrentReagentOffsetDegrees
@@ -681,7 +681,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this._btnSetTime.BackColor = System.Drawing.Color.CadetBlue;
 			this._btnSetTime.BackColorControl = null;
 			this._btnSetTime.Blink = 0;
-			this._btnSetTime.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum._3D;
+			this._btnSetTime.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this._btnSetTime.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
 			this._btnSetTime.LastControl = null;
 			this._btnSetTime.Location = new System.Drawing.Point(56, 120);
@@ -695,7 +695,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this._btnSetTime.TabIndex = 2;
 			this._btnSetTime.Text = "Set Time";
 			this._btnSetTime.Transparent = false;
-			this._btnSetTime.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this._btnSetTime.Type = MILEDEX.WinCEControls.KeyType.None;
 			this._btnSetTime.Click += new System.EventHandler(this._btnSetTime_Click);
 			// 
 			// panelSetSerial
@@ -759,7 +759,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this._btnSerialNo.BackColor = System.Drawing.Color.CadetBlue;
 			this._btnSerialNo.BackColorControl = null;
 			this._btnSerialNo.Blink = 0;
-			this._btnSerialNo.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum._3D;
+			this._btnSerialNo.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this._btnSerialNo.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
 			this._btnSerialNo.LastControl = null;
 			this._btnSerialNo.Location = new System.Drawing.Point(120, 64);
@@ -773,7 +773,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this._btnSerialNo.TabIndex = 2;
 			this._btnSerialNo.Text = "Set Serial No";
 			this._btnSerialNo.Transparent = false;
-			this._btnSerialNo.Type = MILEDEX.WinCEControls.KeyType.Special;
+			this._btnSerialNo.Type = MILEDEX.WinCEControls.KeyType.None;
 			this._btnSerialNo.Click += new System.EventHandler(this._btnSerialNo_Click);
 			// 
 			// label9
@@ -806,7 +806,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this._btnAdjustTouchScreen.BackColor = System.Drawing.Color.CadetBlue;
 			this._btnAdjustTouchScreen.BackColorControl = null;
 			this._btnAdjustTouchScreen.Blink = 0;
-			this._btnAdjustTouchScreen.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum._3D;
+			this._btnAdjustTouchScreen.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this._btnAdjustTouchScreen.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
 			this._btnAdjustTouchScreen.LastControl = null;
 			this._btnAdjustTouchScreen.Location = new System.Drawing.Point(80, 72);
@@ -820,7 +820,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this._btnAdjustTouchScreen.TabIndex = 1;
 			this._btnAdjustTouchScreen.Text = "Adjust touch";
 			this._btnAdjustTouchScreen.Transparent = false;
-			this._btnAdjustTouchScreen.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this._btnAdjustTouchScreen.Type = MILEDEX.WinCEControls.KeyType.None;
 			this._btnAdjustTouchScreen.Click += new System.EventHandler(this._btnAdjustTouchScreen_Click);
 			// 
 			// btnControlPanel
@@ -828,7 +828,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnControlPanel.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnControlPanel.BackColorControl = null;
 			this.btnControlPanel.Blink = 0;
-			this.btnControlPanel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum._3D;
+			this.btnControlPanel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnControlPanel.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
 			this.btnControlPanel.LastControl = null;
 			this.btnControlPanel.Location = new System.Drawing.Point(576, 176);
@@ -842,7 +842,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnControlPanel.TabIndex = 7;
 			this.btnControlPanel.Text = "Control Panel";
 			this.btnControlPanel.Transparent = false;
-			this.btnControlPanel.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this.btnControlPanel.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnControlPanel.Click += new System.EventHandler(this.btnControlPanel_Click);
 			// 
 			// lblRegion
@@ -886,7 +886,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnSetRemoteHost.BackColor = System.Drawing.Color.DarkSeaGreen;
 			this.btnSetRemoteHost.BackColorControl = null;
 			this.btnSetRemoteHost.Blink = 0;
-			this.btnSetRemoteHost.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum._3D;
+			this.btnSetRemoteHost.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnSetRemoteHost.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
 			this.btnSetRemoteHost.LastControl = null;
 			this.btnSetRemoteHost.Location = new System.Drawing.Point(672, 8);
@@ -900,7 +900,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnSetRemoteHost.TabIndex = 1;
 			this.btnSetRemoteHost.Text = "Set Host";
 			this.btnSetRemoteHost.Transparent = false;
-			this.btnSetRemoteHost.Type = MILEDEX.WinCEControls.KeyType.Special;
+			this.btnSetRemoteHost.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnSetRemoteHost.Click += new System.EventHandler(this.btnSetRemoteHost_Click);
 			// 
 			// txtRemoteLogger
@@ -967,7 +967,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnSetDefaults.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnSetDefaults.BackColorControl = null;
 			this.btnSetDefaults.Blink = 0;
-			this.btnSetDefaults.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum._3D;
+			this.btnSetDefaults.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnSetDefaults.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
 			this.btnSetDefaults.LastControl = null;
 			this.btnSetDefaults.Location = new System.Drawing.Point(416, 14);
@@ -981,7 +981,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnSetDefaults.TabIndex = 13;
 			this.btnSetDefaults.Text = "Set Defaults";
 			this.btnSetDefaults.Transparent = false;
-			this.btnSetDefaults.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this.btnSetDefaults.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnSetDefaults.Click += new System.EventHandler(this.btnSetDefaults_Click);
 			// 
 			// label4
@@ -1094,6 +1094,42 @@ namespace MILEDEX.ServiceGUI_Iscus
 			pnlSetXZGear.Enabled = theModel.enabledServiceGroups[3];
 		}
 		//-------------------------------------------------------
+		/// <summary>
+		/// A reagent holder adjustment that is ready shows its "Adjust" text; an adjustment that has
+		/// ended shows the proposed offset (the model has set it) and enables Apply.
+		/// </summary>
+		internal void DisplayRunInfo(MILEDEX.RunInformation.RunInfo theRunInfo)
+		{
+			if (theRunInfo is MILEDEX.RunInformation.StepperMotorPositionReadyToAdjustRI)
+			{
+				switch ((theRunInfo as MILEDEX.RunInformation.StepperMotorPositionReadyToAdjustRI).theMotorPosition)
+				{
+					case StepperMotorPosition.Reagent:
+						lblAdjustReagentAnalysisPosition.Visible = true;
+						break;
+					case StepperMotorPosition.Mixing:
+						lblAdjustReagentMixPosition.Visible = true;
+						break;
+				}
+			}
+			else if (theRunInfo is MILEDEX.RunInformation.StepperMotorPositionAdjustedRI)
+			{
+				switch ((theRunInfo as MILEDEX.RunInformation.StepperMotorPositionAdjustedRI).theMotorPosition)
+				{
+					case StepperMotorPosition.Reagent:
+						lblReagentOffsetDegrees.Text = String.Format("New: {0:f2}°", (theModel._proposedReagentAnalysisPosition - (int)theModel.DEFAULT_REAGENT_ANALYSIS_POSITION_IN_DB) * theModel.DEGREES_PER_uSTEP);
+						lblReagentOffsetDegrees.Visible = true;
+						btnAdjustReagentAnalysisPositionApply.Enabled = true;
+						break;
+					case StepperMotorPosition.Mixing:
+						lblReagentMixOffsetDegrees.Text = String.Format("New: {0:f2}°", (theModel._proposedReagentMixPosition - (int)theModel.DEFAULT_REAGENT_MIX_POSITION_IN_DB) * theModel.DEGREES_PER_uSTEP);
+						lblReagentMixOffsetDegrees.Visible = true;
+						btnAdjustReagentMixPositionApply.Enabled = true;
+						break;
+				}
+			}
+		}
+		//-------------------------------------------------------
 		internal void StartControlPanel()
 		{
 			inputPanel1.Enabled = true;
@@ -1141,7 +1177,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 						{
 							theIViewController.SetTipVolume(tipVolume);
 							IscusParameters.TipVolume = tipVolume;
-							IscusParameters.WriteXML(XMLSource.WorkstationXmlFile);
+							IscusParameters.WriteXML(XMLSource.SMC);
 						}
 					}
 					catch
@@ -1162,7 +1198,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 						{
 							theIViewController.SetWastePumpSpeedHigh(returnPumpspeedHigh, true);
 							IscusParameters.ReturnPumpSpeedHigh = returnPumpspeedHigh;
-							IscusParameters.WriteXML(XMLSource.WorkstationXmlFile);
+							IscusParameters.WriteXML(XMLSource.SMC);
 						}
 					}
 					catch
@@ -1214,7 +1250,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 					if( IscusParameters.AirGapIssueShowInServiceLog==false )
 					{
 						IscusParameters.AirGapIssueShowInServiceLog = true;
-						IscusParameters.WriteXML(XMLSource.WorkstationXmlFile);
+						IscusParameters.WriteXML(XMLSource.SMC);
 						theIViewController.SetShowAirGapIssues(true);
 					}
 				}
@@ -1224,7 +1260,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 					if( IscusParameters.AirGapIssueShowInServiceLog == true )
 					{
 						IscusParameters.AirGapIssueShowInServiceLog = false;
-						IscusParameters.WriteXML(XMLSource.WorkstationXmlFile);
+						IscusParameters.WriteXML(XMLSource.SMC);
 						theIViewController.SetShowAirGapIssues(false);
 					}
 				}
@@ -1233,7 +1269,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 					if( theIViewController.GetProcessAirGapIssues() == true )
 					{
 						IscusParameters.AirGapIssueProcess = false;
-						IscusParameters.WriteXML(XMLSource.WorkstationXmlFile);
+						IscusParameters.WriteXML(XMLSource.SMC);
 						theIViewController.SetProcessAirGapIssues(false);
 					}
 				}
@@ -1242,7 +1278,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 					if( theIViewController.GetProcessAirGapIssues() == false )
 					{
 						IscusParameters.AirGapIssueProcess = true;
-						IscusParameters.WriteXML(XMLSource.WorkstationXmlFile);
+						IscusParameters.WriteXML(XMLSource.SMC);
 						theIViewController.SetProcessAirGapIssues(true);
 					}
 				}
@@ -1322,19 +1358,19 @@ namespace MILEDEX.ServiceGUI_Iscus
             {
                 Model_ServiceGUI.thePrinter.doPrint = true;
                 IscusParameters.PrinterAskBeforePrinting = true;
-                IscusParameters.WriteXML(XMLSource.WorkstationXmlFile);
+                IscusParameters.WriteXML(XMLSource.SMC);
             }
             else if(txtServiceCode.Text.ToUpper().Equals("PRINT OFF"))
             {
                 Model_ServiceGUI.thePrinter.doPrint = false;
                 IscusParameters.PrinterAskBeforePrinting = false;
-                IscusParameters.WriteXML(XMLSource.WorkstationXmlFile);
+                IscusParameters.WriteXML(XMLSource.SMC);
             }
             else if( txtServiceCode.Text.ToUpper().Equals("PRINT ON"))
             {
                 Model_ServiceGUI.thePrinter.doPrint = true;
                 IscusParameters.PrinterAskBeforePrinting = false;
-                IscusParameters.WriteXML(XMLSource.WorkstationXmlFile);
+                IscusParameters.WriteXML(XMLSource.SMC);
             }
             lblServiceLevel.Text = theModel.EnterServiceCode(txtServiceCode.Text);
 			lblServiceLevel.Visible = true;

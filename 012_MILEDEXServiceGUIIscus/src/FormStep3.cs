@@ -5,8 +5,8 @@ using System.Windows.Forms;
 using MILEDEX.ViewLibrary;
 using MILEDEX.ViewLibrary.Enumerations;
 using MILEDEX.ViewLibrary.Interfaces;
+using MILEDEX.RunInformation;
 using MILEDEX.WinCEControls;
-using OSAccess.NET;
 
 namespace MILEDEX.ServiceGUI_Iscus {
 	/// <summary>
@@ -257,7 +257,7 @@ namespace MILEDEX.ServiceGUI_Iscus {
 			this.btnTestLoadPositions.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnTestLoadPositions.BackColorControl = null;
 			this.btnTestLoadPositions.Blink = 0;
-			this.btnTestLoadPositions.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Gradient;
+			this.btnTestLoadPositions.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnTestLoadPositions.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnTestLoadPositions.LastControl = null;
 			this.btnTestLoadPositions.Location = new System.Drawing.Point(328, 208);
@@ -269,7 +269,7 @@ namespace MILEDEX.ServiceGUI_Iscus {
 			this.btnTestLoadPositions.Size = new System.Drawing.Size(72, 24);
 			this.btnTestLoadPositions.Text = "Test";
 			this.btnTestLoadPositions.Transparent = false;
-			this.btnTestLoadPositions.Type = MILEDEX.WinCEControls.KeyType.Text;
+			this.btnTestLoadPositions.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnTestLoadPositions.Click += new System.EventHandler(this.btnTestLoadPositions_Click);
 			// 
 			// lblAdjustLoadPositions
@@ -286,7 +286,7 @@ namespace MILEDEX.ServiceGUI_Iscus {
 			this.btnAdjustVialReagentDoorsMeasure.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnAdjustVialReagentDoorsMeasure.BackColorControl = null;
 			this.btnAdjustVialReagentDoorsMeasure.Blink = 0;
-			this.btnAdjustVialReagentDoorsMeasure.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Gradient;
+			this.btnAdjustVialReagentDoorsMeasure.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnAdjustVialReagentDoorsMeasure.Enabled = false;
 			this.btnAdjustVialReagentDoorsMeasure.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustVialReagentDoorsMeasure.LastControl = null;
@@ -299,7 +299,7 @@ namespace MILEDEX.ServiceGUI_Iscus {
 			this.btnAdjustVialReagentDoorsMeasure.Size = new System.Drawing.Size(72, 24);
 			this.btnAdjustVialReagentDoorsMeasure.Text = "Stop";
 			this.btnAdjustVialReagentDoorsMeasure.Transparent = false;
-			this.btnAdjustVialReagentDoorsMeasure.Type = MILEDEX.WinCEControls.KeyType.Text;
+			this.btnAdjustVialReagentDoorsMeasure.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnAdjustVialReagentDoorsMeasure.Click += new System.EventHandler(this.btnAdjustVialReagentDoorsMeasure_Click);
 			// 
 			// btnAdjustVialReagentDoorsApply
@@ -307,7 +307,7 @@ namespace MILEDEX.ServiceGUI_Iscus {
 			this.btnAdjustVialReagentDoorsApply.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnAdjustVialReagentDoorsApply.BackColorControl = null;
 			this.btnAdjustVialReagentDoorsApply.Blink = 0;
-			this.btnAdjustVialReagentDoorsApply.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Gradient;
+			this.btnAdjustVialReagentDoorsApply.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnAdjustVialReagentDoorsApply.Enabled = false;
 			this.btnAdjustVialReagentDoorsApply.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustVialReagentDoorsApply.LastControl = null;
@@ -320,7 +320,7 @@ namespace MILEDEX.ServiceGUI_Iscus {
 			this.btnAdjustVialReagentDoorsApply.Size = new System.Drawing.Size(72, 24);
 			this.btnAdjustVialReagentDoorsApply.Text = "Apply";
 			this.btnAdjustVialReagentDoorsApply.Transparent = false;
-			this.btnAdjustVialReagentDoorsApply.Type = MILEDEX.WinCEControls.KeyType.Text;
+			this.btnAdjustVialReagentDoorsApply.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnAdjustVialReagentDoorsApply.Click += new System.EventHandler(this.btnAdjustVialReagentDoorsApply_Click);
 			// 
 			// btnAdjustVialReagentDoorsStart
@@ -328,7 +328,7 @@ namespace MILEDEX.ServiceGUI_Iscus {
 			this.btnAdjustVialReagentDoorsStart.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnAdjustVialReagentDoorsStart.BackColorControl = null;
 			this.btnAdjustVialReagentDoorsStart.Blink = 0;
-			this.btnAdjustVialReagentDoorsStart.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Gradient;
+			this.btnAdjustVialReagentDoorsStart.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnAdjustVialReagentDoorsStart.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustVialReagentDoorsStart.LastControl = null;
 			this.btnAdjustVialReagentDoorsStart.Location = new System.Drawing.Point(680, 16);
@@ -340,7 +340,7 @@ namespace MILEDEX.ServiceGUI_Iscus {
 			this.btnAdjustVialReagentDoorsStart.Size = new System.Drawing.Size(72, 24);
 			this.btnAdjustVialReagentDoorsStart.Text = "Start";
 			this.btnAdjustVialReagentDoorsStart.Transparent = false;
-			this.btnAdjustVialReagentDoorsStart.Type = MILEDEX.WinCEControls.KeyType.Text;
+			this.btnAdjustVialReagentDoorsStart.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnAdjustVialReagentDoorsStart.Click += new System.EventHandler(this.btnAdjustVialReagentDoorsStart_Click);
 			// 
 			// panel18
@@ -358,7 +358,7 @@ namespace MILEDEX.ServiceGUI_Iscus {
 			this.btnAdjustReagentVialLoadPositionDecrease.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnAdjustReagentVialLoadPositionDecrease.BackColorControl = null;
 			this.btnAdjustReagentVialLoadPositionDecrease.Blink = 0;
-			this.btnAdjustReagentVialLoadPositionDecrease.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Gradient;
+			this.btnAdjustReagentVialLoadPositionDecrease.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnAdjustReagentVialLoadPositionDecrease.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustReagentVialLoadPositionDecrease.LastControl = null;
 			this.btnAdjustReagentVialLoadPositionDecrease.Location = new System.Drawing.Point(32, 32);
@@ -370,7 +370,7 @@ namespace MILEDEX.ServiceGUI_Iscus {
 			this.btnAdjustReagentVialLoadPositionDecrease.Size = new System.Drawing.Size(56, 24);
 			this.btnAdjustReagentVialLoadPositionDecrease.Text = "-";
 			this.btnAdjustReagentVialLoadPositionDecrease.Transparent = false;
-			this.btnAdjustReagentVialLoadPositionDecrease.Type = MILEDEX.WinCEControls.KeyType.Text;
+			this.btnAdjustReagentVialLoadPositionDecrease.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnAdjustReagentVialLoadPositionDecrease.Click += new System.EventHandler(this.btnAdjustReagentVialLoadPositionDecrease_Click);
 			// 
 			// btnAdjustReagentVialLoadPositionIncrease
@@ -378,7 +378,7 @@ namespace MILEDEX.ServiceGUI_Iscus {
 			this.btnAdjustReagentVialLoadPositionIncrease.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnAdjustReagentVialLoadPositionIncrease.BackColorControl = null;
 			this.btnAdjustReagentVialLoadPositionIncrease.Blink = 0;
-			this.btnAdjustReagentVialLoadPositionIncrease.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Gradient;
+			this.btnAdjustReagentVialLoadPositionIncrease.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnAdjustReagentVialLoadPositionIncrease.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustReagentVialLoadPositionIncrease.LastControl = null;
 			this.btnAdjustReagentVialLoadPositionIncrease.Location = new System.Drawing.Point(32, 64);
@@ -390,7 +390,7 @@ namespace MILEDEX.ServiceGUI_Iscus {
 			this.btnAdjustReagentVialLoadPositionIncrease.Size = new System.Drawing.Size(56, 24);
 			this.btnAdjustReagentVialLoadPositionIncrease.Text = "+";
 			this.btnAdjustReagentVialLoadPositionIncrease.Transparent = false;
-			this.btnAdjustReagentVialLoadPositionIncrease.Type = MILEDEX.WinCEControls.KeyType.Text;
+			this.btnAdjustReagentVialLoadPositionIncrease.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnAdjustReagentVialLoadPositionIncrease.Click += new System.EventHandler(this.btnAdjustReagentVialLoadPositionIncrease_Click);
 			// 
 			// btnResetReagentVialLoadPosition
@@ -398,7 +398,7 @@ namespace MILEDEX.ServiceGUI_Iscus {
 			this.btnResetReagentVialLoadPosition.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnResetReagentVialLoadPosition.BackColorControl = null;
 			this.btnResetReagentVialLoadPosition.Blink = 0;
-			this.btnResetReagentVialLoadPosition.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Gradient;
+			this.btnResetReagentVialLoadPosition.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnResetReagentVialLoadPosition.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Regular);
 			this.btnResetReagentVialLoadPosition.LastControl = null;
 			this.btnResetReagentVialLoadPosition.Location = new System.Drawing.Point(104, 48);
@@ -410,7 +410,7 @@ namespace MILEDEX.ServiceGUI_Iscus {
 			this.btnResetReagentVialLoadPosition.Size = new System.Drawing.Size(56, 24);
 			this.btnResetReagentVialLoadPosition.Text = "0.0°";
 			this.btnResetReagentVialLoadPosition.Transparent = false;
-			this.btnResetReagentVialLoadPosition.Type = MILEDEX.WinCEControls.KeyType.Text;
+			this.btnResetReagentVialLoadPosition.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnResetReagentVialLoadPosition.Click += new System.EventHandler(this.btnResetReagentVialLoadPosition_Click);
 			// 
 			// label52
@@ -435,7 +435,7 @@ namespace MILEDEX.ServiceGUI_Iscus {
 			this.btnAdjustHatchLoadPositionDecrease.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnAdjustHatchLoadPositionDecrease.BackColorControl = null;
 			this.btnAdjustHatchLoadPositionDecrease.Blink = 0;
-			this.btnAdjustHatchLoadPositionDecrease.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Gradient;
+			this.btnAdjustHatchLoadPositionDecrease.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnAdjustHatchLoadPositionDecrease.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustHatchLoadPositionDecrease.LastControl = null;
 			this.btnAdjustHatchLoadPositionDecrease.Location = new System.Drawing.Point(32, 32);
@@ -447,7 +447,7 @@ namespace MILEDEX.ServiceGUI_Iscus {
 			this.btnAdjustHatchLoadPositionDecrease.Size = new System.Drawing.Size(56, 24);
 			this.btnAdjustHatchLoadPositionDecrease.Text = "-";
 			this.btnAdjustHatchLoadPositionDecrease.Transparent = false;
-			this.btnAdjustHatchLoadPositionDecrease.Type = MILEDEX.WinCEControls.KeyType.Text;
+			this.btnAdjustHatchLoadPositionDecrease.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnAdjustHatchLoadPositionDecrease.Click += new System.EventHandler(this.btnAdjustHatchLoadPositionDecrease_Click);
 			// 
 			// btnAdjustHatchLoadPositionIncrease
@@ -455,7 +455,7 @@ namespace MILEDEX.ServiceGUI_Iscus {
 			this.btnAdjustHatchLoadPositionIncrease.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnAdjustHatchLoadPositionIncrease.BackColorControl = null;
 			this.btnAdjustHatchLoadPositionIncrease.Blink = 0;
-			this.btnAdjustHatchLoadPositionIncrease.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Gradient;
+			this.btnAdjustHatchLoadPositionIncrease.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnAdjustHatchLoadPositionIncrease.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustHatchLoadPositionIncrease.LastControl = null;
 			this.btnAdjustHatchLoadPositionIncrease.Location = new System.Drawing.Point(32, 64);
@@ -467,7 +467,7 @@ namespace MILEDEX.ServiceGUI_Iscus {
 			this.btnAdjustHatchLoadPositionIncrease.Size = new System.Drawing.Size(56, 24);
 			this.btnAdjustHatchLoadPositionIncrease.Text = "+";
 			this.btnAdjustHatchLoadPositionIncrease.Transparent = false;
-			this.btnAdjustHatchLoadPositionIncrease.Type = MILEDEX.WinCEControls.KeyType.Text;
+			this.btnAdjustHatchLoadPositionIncrease.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnAdjustHatchLoadPositionIncrease.Click += new System.EventHandler(this.btnAdjustHatchLoadPositionIncrease_Click);
 			// 
 			// btnResetHatchLoadPosition
@@ -475,7 +475,7 @@ namespace MILEDEX.ServiceGUI_Iscus {
 			this.btnResetHatchLoadPosition.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnResetHatchLoadPosition.BackColorControl = null;
 			this.btnResetHatchLoadPosition.Blink = 0;
-			this.btnResetHatchLoadPosition.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Gradient;
+			this.btnResetHatchLoadPosition.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnResetHatchLoadPosition.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Regular);
 			this.btnResetHatchLoadPosition.LastControl = null;
 			this.btnResetHatchLoadPosition.Location = new System.Drawing.Point(104, 48);
@@ -487,7 +487,7 @@ namespace MILEDEX.ServiceGUI_Iscus {
 			this.btnResetHatchLoadPosition.Size = new System.Drawing.Size(56, 24);
 			this.btnResetHatchLoadPosition.Text = "0.0 mm";
 			this.btnResetHatchLoadPosition.Transparent = false;
-			this.btnResetHatchLoadPosition.Type = MILEDEX.WinCEControls.KeyType.Text;
+			this.btnResetHatchLoadPosition.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnResetHatchLoadPosition.Click += new System.EventHandler(this.btnResetHatchLoadPosition_Click);
 			// 
 			// label49
@@ -517,7 +517,7 @@ namespace MILEDEX.ServiceGUI_Iscus {
 			this.btnAdjustSyringes.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnAdjustSyringes.BackColorControl = null;
 			this.btnAdjustSyringes.Blink = 0;
-			this.btnAdjustSyringes.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Gradient;
+			this.btnAdjustSyringes.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnAdjustSyringes.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustSyringes.LastControl = null;
 			this.btnAdjustSyringes.Location = new System.Drawing.Point(24, 80);
@@ -529,7 +529,7 @@ namespace MILEDEX.ServiceGUI_Iscus {
 			this.btnAdjustSyringes.Size = new System.Drawing.Size(120, 32);
 			this.btnAdjustSyringes.Text = "Start";
 			this.btnAdjustSyringes.Transparent = false;
-			this.btnAdjustSyringes.Type = MILEDEX.WinCEControls.KeyType.Text;
+			this.btnAdjustSyringes.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnAdjustSyringes.Click += new System.EventHandler(this.btnAdjustSyringes_Click);
 			// 
 			// lblAdjustSyringes
@@ -630,7 +630,7 @@ namespace MILEDEX.ServiceGUI_Iscus {
 			this.btnDetectorModuleTest.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnDetectorModuleTest.BackColorControl = null;
 			this.btnDetectorModuleTest.Blink = 0;
-			this.btnDetectorModuleTest.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Gradient;
+			this.btnDetectorModuleTest.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnDetectorModuleTest.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
 			this.btnDetectorModuleTest.LastControl = null;
 			this.btnDetectorModuleTest.Location = new System.Drawing.Point(104, 8);
@@ -642,7 +642,7 @@ namespace MILEDEX.ServiceGUI_Iscus {
 			this.btnDetectorModuleTest.Size = new System.Drawing.Size(72, 24);
 			this.btnDetectorModuleTest.Text = "Start";
 			this.btnDetectorModuleTest.Transparent = false;
-			this.btnDetectorModuleTest.Type = MILEDEX.WinCEControls.KeyType.Text;
+			this.btnDetectorModuleTest.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnDetectorModuleTest.Click += new System.EventHandler(this.btnDetectorModuleTest_Click);
 			// 
 			// label43
@@ -688,7 +688,7 @@ namespace MILEDEX.ServiceGUI_Iscus {
 			this._btnSetupTests.BackColor = System.Drawing.Color.CadetBlue;
 			this._btnSetupTests.BackColorControl = null;
 			this._btnSetupTests.Blink = 0;
-			this._btnSetupTests.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Gradient;
+			this._btnSetupTests.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this._btnSetupTests.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
 			this._btnSetupTests.LastControl = null;
 			this._btnSetupTests.Location = new System.Drawing.Point(8, 88);
@@ -700,12 +700,12 @@ namespace MILEDEX.ServiceGUI_Iscus {
 			this._btnSetupTests.Size = new System.Drawing.Size(200, 32);
 			this._btnSetupTests.Text = "Find Center Volume";
 			this._btnSetupTests.Transparent = false;
-			this._btnSetupTests.Type = MILEDEX.WinCEControls.KeyType.Text;
+			this._btnSetupTests.Type = MILEDEX.WinCEControls.KeyType.None;
 			this._btnSetupTests.Click += new System.EventHandler(this._btnSetupTests_Click);
 			// 
 			// transparentPanel1
 			// 
-			this.transparentPanel1.Frame = MILEDEX.WinCEControls.FrameType.Bar;
+			this.transparentPanel1.Frame = MILEDEX.WinCEControls.FrameType.OpenLeftRight;
 			this.transparentPanel1.Framed = true;
 			this.transparentPanel1.Location = new System.Drawing.Point(119, 90);
 			this.transparentPanel1.PenColor = System.Drawing.Color.Black;
@@ -752,13 +752,13 @@ namespace MILEDEX.ServiceGUI_Iscus {
 						break;
 					case "VialLoad":
 						switch (theModel.theHardware.MachineVersion) {
-							case MachineHardwareEnum.XT150i:
+							case MachineHardwareEnum.XE50:
 								// On XT150i the vial offset is taken from HatchPosition, not
 								// ReaPosition, and the vial hatch label is left as it was.
 								lblCurrentVialLoadOffset.Text = string.Format("Current: {0:f1}°",((int)(positionInfo.HatchPosition - theModel.DEFAULT_VIAL_LOAD_POSITION_IN_DB)) * theModel.DEGREES_PER_uSTEP);
 								break;
-							case MachineHardwareEnum.ArmB:
-							case MachineHardwareEnum.ArmC:
+							case MachineHardwareEnum.HS12:
+							case MachineHardwareEnum.NOVA_PLUS:
 								lblCurrentVialLoadOffset.Text = string.Format("Current: {0:f1}°",((int)(positionInfo.ReaPosition - theModel.DEFAULT_VIAL_LOAD_POSITION_IN_DB)) * theModel.DEGREES_PER_uSTEP);
 								// This uses the same mm-per-step scale as the reagent hatch offset
 								// above.
@@ -767,6 +767,52 @@ namespace MILEDEX.ServiceGUI_Iscus {
 						}
 						break;
 				}
+			}
+		}
+
+		/// <summary>
+		/// Load position adjustments show their "Adjust" text when ready and their proposed offsets
+		/// (set by the model) with Apply when ended; the detector level is shown while the LED test
+		/// runs, and the center volume when it has been measured.
+		/// </summary>
+		internal void DisplayRunInfo(RunInfo theRunInfo) {
+			if (theRunInfo is StepperMotorPositionReadyToAdjustRI) {
+				switch ((theRunInfo as StepperMotorPositionReadyToAdjustRI).theMotorPosition) {
+					case StepperMotorPosition.reaLoadPos:
+					case StepperMotorPosition.vialLoadPos:
+						lblAdjustLoadPositions.Visible = true;
+						break;
+				}
+			} else if (theRunInfo is StepperMotorPositionAdjustedRI) {
+				switch ((theRunInfo as StepperMotorPositionAdjustedRI).theMotorPosition) {
+					case StepperMotorPosition.reaLoadPos:
+						lblProposedReagentLoadOffset.Text = string.Format("Proposed: {0:f1}°", (theModel._proposedReagentLoadPosition - (int)theModel.DEFAULT_REAGENT_LOAD_POSITION_IN_DB) * theModel.DEGREES_PER_uSTEP);
+						lblProposedReagentLoadOffset.Visible = true;
+						break;
+					case StepperMotorPosition.hatchOpenPos_reagent:
+						lblProposedHatchLoadOffset_Reagent.Text = string.Format("Proposed: {0:f1} mm", (theModel._proposedHatchOpenPosition_Reagent - (int)theModel.DEFAULT_HATCH_OPEN_POSITION_IN_DB) * Model_ServiceGUI.MM_PER_uSTEP_Hatch);
+						lblProposedHatchLoadOffset_Reagent.Visible = true;
+						break;
+					case StepperMotorPosition.vialLoadPos:
+						lblProposedVialLoadOffset.Text = string.Format("Proposed: {0:f1}°", (theModel._proposedVialLoadPosition - (int)theModel.DEFAULT_VIAL_LOAD_POSITION_IN_DB) * theModel.DEGREES_PER_uSTEP);
+						lblProposedVialLoadOffset.Visible = true;
+						break;
+					case StepperMotorPosition.hatchOpenPos_vial:
+						lblProposedHatchLoadOffset_Vial.Text = string.Format("Proposed: {0:f1} mm", (theModel._proposedHatchOpenPosition_Vial - (int)theModel.DEFAULT_HATCH_OPEN_POSITION_IN_DB) * Model_ServiceGUI.MM_PER_uSTEP_Hatch);
+						lblProposedHatchLoadOffset_Vial.Visible = true;
+						break;
+					default:
+						return;
+				}
+				btnAdjustVialReagentDoorsApply.Enabled = true;
+			} else if (theRunInfo is LedLevelRI && theDetectorModuleTest != null) {
+				// The bars are in millivolts: 0 to 6000 overall and 1800 to 2200 zoomed in.
+				int milliVolt = (int)((theRunInfo as LedLevelRI).Voltage * 1000);
+				progbarDetectorLevel.Value = Math.Max(progbarDetectorLevel.Minimum, Math.Min(progbarDetectorLevel.Maximum, milliVolt));
+				progbarDetectorLevelZoomIn.Value = Math.Max(progbarDetectorLevelZoomIn.Minimum, Math.Min(progbarDetectorLevelZoomIn.Maximum, milliVolt));
+				lblMilliVolt.Text = string.Format("{0} mV", milliVolt);
+			} else if (theRunInfo is FindCenterVolumeRI) {
+				lblFoundCenterVolume.Text = string.Format("Center Volume found = {0:F1} µl{1}", (theRunInfo as FindCenterVolumeRI).CenterVolume_deci_uL / 10.0, (theRunInfo as FindCenterVolumeRI).OK ? "" : " (FAILED)");
 			}
 		}
 

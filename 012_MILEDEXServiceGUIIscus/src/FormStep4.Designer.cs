@@ -415,17 +415,17 @@ namespace MILEDEX.ServiceGUI_Iscus
                     theT.Value = theI.Value;
                     switch (theI.Success)
                     {
-                        case MILEDEX.RunInformation.ProductionStatusRI.SuccessState.Unknown:
+                        case MILEDEX.RunInformation.ProductionStatusRI.SuccessState.notAvailable:
                             {
                                 theT.Result = "Unknown";
                                 break;
                             }
-                        case MILEDEX.RunInformation.ProductionStatusRI.SuccessState.Failed:
+                        case MILEDEX.RunInformation.ProductionStatusRI.SuccessState.failure:
                             {
                                 theT.Result = "Failed";
                                 break;
                             }
-                        case MILEDEX.RunInformation.ProductionStatusRI.SuccessState.Succeeded:
+                        case MILEDEX.RunInformation.ProductionStatusRI.SuccessState.success:
                             {
                                 theT.Result = "OK";
                                 break;

@@ -120,7 +120,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnCancelShutdown.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnCancelShutdown.BackColorControl = null;
 			this.btnCancelShutdown.Blink = 0;
-			this.btnCancelShutdown.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Gradian;
+			this.btnCancelShutdown.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnCancelShutdown.Enabled = false;
 			this.btnCancelShutdown.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
 			this.btnCancelShutdown.LastControl = null;
@@ -133,7 +133,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnCancelShutdown.Size = new System.Drawing.Size(104, 32);
 			this.btnCancelShutdown.Text = "Cancel";
 			this.btnCancelShutdown.Transparent = false;
-			this.btnCancelShutdown.Type = MILEDEX.WinCEControls.KeyType.Standard;
+			this.btnCancelShutdown.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnCancelShutdown.Click += new System.EventHandler(this.btnCancelShutdown_Click);
 			// 
 			// btnShutDown2
@@ -141,7 +141,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnShutDown2.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnShutDown2.BackColorControl = null;
 			this.btnShutDown2.Blink = 0;
-			this.btnShutDown2.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Gradian;
+			this.btnShutDown2.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnShutDown2.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
 			this.btnShutDown2.LastControl = null;
 			this.btnShutDown2.Location = new System.Drawing.Point(16, 96);
@@ -153,7 +153,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnShutDown2.Size = new System.Drawing.Size(104, 32);
 			this.btnShutDown2.Text = "Lock";
 			this.btnShutDown2.Transparent = false;
-			this.btnShutDown2.Type = MILEDEX.WinCEControls.KeyType.Standard;
+			this.btnShutDown2.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnShutDown2.Click += new System.EventHandler(this.btnShutDown2_Click);
 			// 
 			// btnShutDown1
@@ -161,7 +161,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnShutDown1.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnShutDown1.BackColorControl = null;
 			this.btnShutDown1.Blink = 0;
-			this.btnShutDown1.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Gradian;
+			this.btnShutDown1.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnShutDown1.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
 			this.btnShutDown1.LastControl = null;
 			this.btnShutDown1.Location = new System.Drawing.Point(16, 8);
@@ -173,7 +173,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnShutDown1.Size = new System.Drawing.Size(104, 32);
 			this.btnShutDown1.Text = "Shut Down";
 			this.btnShutDown1.Transparent = false;
-			this.btnShutDown1.Type = MILEDEX.WinCEControls.KeyType.Standard;
+			this.btnShutDown1.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnShutDown1.Click += new System.EventHandler(this.btnShutDown1_Click);
 			// 
 			// lblPleaseWait
@@ -219,7 +219,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnBackupDB.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnBackupDB.BackColorControl = null;
 			this.btnBackupDB.Blink = 0;
-			this.btnBackupDB.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Gradian;
+			this.btnBackupDB.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnBackupDB.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
 			this.btnBackupDB.LastControl = null;
 			this.btnBackupDB.Location = new System.Drawing.Point(16, 96);
@@ -231,7 +231,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnBackupDB.Size = new System.Drawing.Size(184, 32);
 			this.btnBackupDB.Text = "Backup DB";
 			this.btnBackupDB.Transparent = false;
-			this.btnBackupDB.Type = MILEDEX.WinCEControls.KeyType.Standard;
+			this.btnBackupDB.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnBackupDB.Click += new System.EventHandler(this.btnBackupDB_Click);
 			// 
 			// panelResetService
@@ -261,7 +261,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this._btnResetService.BackColor = System.Drawing.Color.CadetBlue;
 			this._btnResetService.BackColorControl = null;
 			this._btnResetService.Blink = 0;
-			this._btnResetService.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Gradian;
+			this._btnResetService.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this._btnResetService.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
 			this._btnResetService.LastControl = null;
 			this._btnResetService.Location = new System.Drawing.Point(32, 96);
@@ -273,7 +273,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this._btnResetService.Size = new System.Drawing.Size(184, 32);
 			this._btnResetService.Text = "Service Performed";
 			this._btnResetService.Transparent = false;
-			this._btnResetService.Type = MILEDEX.WinCEControls.KeyType.Standard;
+			this._btnResetService.Type = MILEDEX.WinCEControls.KeyType.None;
 			this._btnResetService.Click += new System.EventHandler(this._btnResetService_Click);
 			// 
 			// panelPrintResult
@@ -296,7 +296,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnPrintReport.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnPrintReport.BackColorControl = null;
 			this.btnPrintReport.Blink = 0;
-			this.btnPrintReport.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Gradian;
+			this.btnPrintReport.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnPrintReport.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
 			this.btnPrintReport.LastControl = null;
 			this.btnPrintReport.Location = new System.Drawing.Point(48, 96);
@@ -308,7 +308,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnPrintReport.Size = new System.Drawing.Size(152, 32);
 			this.btnPrintReport.Text = "Print Report";
 			this.btnPrintReport.Transparent = false;
-			this.btnPrintReport.Type = MILEDEX.WinCEControls.KeyType.Standard;
+			this.btnPrintReport.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnPrintReport.Click += new System.EventHandler(this.btnPrintReport_Click);
 			// 
 			// panelSubmitResult
@@ -324,7 +324,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this._btnSubmitResult.BackColor = System.Drawing.Color.CadetBlue;
 			this._btnSubmitResult.BackColorControl = null;
 			this._btnSubmitResult.Blink = 0;
-			this._btnSubmitResult.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Gradian;
+			this._btnSubmitResult.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this._btnSubmitResult.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
 			this._btnSubmitResult.LastControl = null;
 			this._btnSubmitResult.Location = new System.Drawing.Point(16, 96);
@@ -336,7 +336,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this._btnSubmitResult.Size = new System.Drawing.Size(144, 32);
 			this._btnSubmitResult.Text = "Submit Result";
 			this._btnSubmitResult.Transparent = false;
-			this._btnSubmitResult.Type = MILEDEX.WinCEControls.KeyType.Standard;
+			this._btnSubmitResult.Type = MILEDEX.WinCEControls.KeyType.None;
 			this._btnSubmitResult.Click += new System.EventHandler(this._btnSubmitResult_Click);
 
 			// 
@@ -352,7 +352,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnPrintAll.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnPrintAll.BackColorControl = null;
 			this.btnPrintAll.Blink = 0;
-			this.btnPrintAll.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Gradian;
+			this.btnPrintAll.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnPrintAll.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
 			this.btnPrintAll.LastControl = null;
 			this.btnPrintAll.Location = new System.Drawing.Point(584, 176);
@@ -364,7 +364,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.btnPrintAll.Size = new System.Drawing.Size(152, 40);
 			this.btnPrintAll.Text = "Print All Reports";
 			this.btnPrintAll.Transparent = false;
-			this.btnPrintAll.Type = MILEDEX.WinCEControls.KeyType.Standard;
+			this.btnPrintAll.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnPrintAll.Visible = false;
 			this.btnPrintAll.Click += new System.EventHandler(this.btnPrintAll_Click);
 			// 
@@ -402,7 +402,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 
 		private void UpdateLatestService()
 		{
-			string tmpLatestServiceDateTime = theIViewController.GetMachineParameter(MachineParameter.eLatestServiceDateTime);
+			string tmpLatestServiceDateTime = theIViewController.GetMachineParameter(MachineParameter.LastService);
 			try
 			{
 				// A missing or unparsable stored value falls back to "---" instead of throwing.
@@ -458,14 +458,14 @@ namespace MILEDEX.ServiceGUI_Iscus
 				TransportModeEnum tmpTransportMode = ((TransportModeErrorRI)theRunInfo).transportMode;
 				switch (tmpTransportMode)
 				{
-					case TransportModeEnum.eShutdown:
+					case TransportModeEnum.LoadRack:
 						// A failed shutdown is handled like a cancel. It asks for the
 						// positioner-right mode and brings back the Shut Down button.
 						btnCancelShutdown_Click(null, null);
 						break;
 					// If locking or cancelling fails, the Lock and Cancel choices are shown again
 					// so the technician can retry.
-					case TransportModeEnum.eDoNotStopUntilSafe:
+					case TransportModeEnum.UnLoadRack:
 					case TransportModeEnum.eTransportMovePositionerRight:
 						this.btnShutDown1.Enabled = false;
 						this.btnShutDown1.Visible = false;
@@ -490,13 +490,13 @@ namespace MILEDEX.ServiceGUI_Iscus
 				TransportModeEnum tmpTransportMode = ((TransportModeRI)theRunInfo).transportMode;
 				switch (tmpTransportMode)
 				{
-					case TransportModeEnum.eDoNotStopUntilSafe:
+					case TransportModeEnum.UnLoadRack:
 						this.btnShutDown1.Enabled = false;
 						this.btnShutDown2.Enabled = false;
 						this.btnCancelShutdown.Enabled = false;
 						this.lblPleaseWait.Visible = false;
 						break;
-					case TransportModeEnum.eShutdown:
+					case TransportModeEnum.LoadRack:
 						this.btnShutDown1.Enabled = false;
 						this.btnShutDown2.Enabled = true;
 						this.btnCancelShutdown.Enabled = true;
@@ -618,7 +618,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 		{
 			// Lock and Cancel stay disabled until a transport mode notice arrives through
 			// DisplayRunInfo.
-			theIViewController.TransportMode(TransportModeEnum.eShutdown, theModel.CurrentlyEnteredRackCode);
+			theIViewController.TransportMode(TransportModeEnum.LoadRack, theModel.CurrentlyEnteredRackCode);
 			this.btnShutDown2.Visible = true;
 			this.btnShutDown2.Enabled = false;
 			this.btnShutDown1.Visible = false;
@@ -629,7 +629,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 
 		private void btnShutDown2_Click(object sender, System.EventArgs e)
 		{
-			theIViewController.TransportMode(TransportModeEnum.eDoNotStopUntilSafe, theModel.CurrentlyEnteredRackCode);
+			theIViewController.TransportMode(TransportModeEnum.UnLoadRack, theModel.CurrentlyEnteredRackCode);
 			this.btnShutDown2.Enabled = false;
 			this.btnCancelShutdown.Enabled = false;
 			this.lblPleaseWait.Visible = true;

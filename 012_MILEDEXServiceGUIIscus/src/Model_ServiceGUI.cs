@@ -47,7 +47,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 		{
 			get
 			{
-				if (theHardware.MachineVersion==MachineHardwareEnum.ISCUS)
+				if (theHardware.MachineVersion==MachineHardwareEnum.XE50)
 					return DEFAULT_REAGENT_LOAD_POSITION_IN_DB_ISCUS;
 
 				if (NewXZGear)
@@ -63,7 +63,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 		{
 			get
 			{
-				if (theHardware.MachineVersion==MachineHardwareEnum.ISCUS)
+				if (theHardware.MachineVersion==MachineHardwareEnum.XE50)
 					return DEFAULT_REAGENT_ANALYSIS_POSITION_IN_DB_ISCUS;
 
 				if (NewXZGear)
@@ -79,7 +79,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 		{
 			get
 			{
-				if (theHardware.MachineVersion==MachineHardwareEnum.ISCUS)
+				if (theHardware.MachineVersion==MachineHardwareEnum.XE50)
 					return DEFAULT_REAGENT_MIX_POSITION_IN_DB_ISCUS;
 
 				if (NewXZGear)
@@ -97,7 +97,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 		{
 			get
 			{
-				if (theHardware.MachineVersion==MachineHardwareEnum.ISCUS)
+				if (theHardware.MachineVersion==MachineHardwareEnum.XE50)
 					return DEFAULT_VIAL_LOAD_POSITION_IN_DB_ISCUS;
 
 				if (NewXZGear)
@@ -114,7 +114,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 		{
 			get
 			{
-				if (theHardware.MachineVersion==MachineHardwareEnum.ISCUS)
+				if (theHardware.MachineVersion==MachineHardwareEnum.XE50)
 					return DEFAULT_VIAL_ANALYSIS_POSITION_IN_DB_ISCUS;
 
 				if (NewXZGear)
@@ -131,7 +131,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 		{
 			get
 			{
-				if (theHardware.MachineVersion==MachineHardwareEnum.ISCUS)
+				if (theHardware.MachineVersion==MachineHardwareEnum.XE50)
 					return DEFAULT_VIAL_LOCK_POSITION_IN_DB_ISCUS;
 				return DEFAULT_VIAL_LOCK_POSITION_IN_DB_ISCUS;
 			}
@@ -141,7 +141,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 		internal int XZGearStep = CONST_MICROSTEPS;
 		
 		internal const string WASHBIN_POSITION_NAME_IN_DB		= "Washbin";
-		internal const string ABOVEWASHBIN_POSITION_NAME_IN_DB	= "Above washbin";
+		internal const string ABOVEWASHBIN_POSITION_NAME_IN_DB	= "AboveWashbin";
 		internal const string REAGENT1_POSITION_NAME_IN_DB		= "Reagent 1";
 		internal const string REAGENT1_PIERCE_POSITION_NAME_IN_DB	= "Reagent 1Pierce";
 
@@ -153,7 +153,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 		{
 			get
 			{
-				if (theHardware.MachineVersion==MachineHardwareEnum.ISCUS)
+				if (theHardware.MachineVersion==MachineHardwareEnum.XE50)
 					return DEFAULT_POSITION_IN_DB_X_WashBin_ISCUS;
 				return DEFAULT_POSITION_IN_DB_X_WashBin_FORSCUS;
 			}
@@ -232,7 +232,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 		internal bool[] enabledServiceGroups = new bool[4]; 
 
 		internal delegate void SimpleEventHandler();
-		internal XZOffsetMode theXZOffsetMode;
+		internal XZOffsetAdjustMode theXZOffsetMode;
 		internal enum XZOffsetMode
 		{
 			offsetModeNormal = 0, 
@@ -260,7 +260,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 		{
 			get
 			{
-				if (theHardware.MachineVersion==MachineHardwareEnum.ISCUS)
+				if (theHardware.MachineVersion==MachineHardwareEnum.XE50)
 					return DEGREES_PER_uSTEP_ISCUS;
 				
 				// The new XZ gear uses a finer step than the Forscus default of 0.00015 degrees.
@@ -372,10 +372,10 @@ namespace MILEDEX.ServiceGUI_Iscus
 					case "VialLoad":
 						switch (theHardware.MachineVersion)
 						{
-							case MachineHardwareEnum.ISCUS:
+							case MachineHardwareEnum.XE50:
 								break;
-							case MachineHardwareEnum.FORSCUS:
-							case MachineHardwareEnum.FORSCUSNG:
+							case MachineHardwareEnum.HS12:
+							case MachineHardwareEnum.NOVA_PLUS:
 								_proposedHatchOpenPosition_Vial = (int)posInfo.HatchPosition;
 								_proposedVialLoadPosition = (int)posInfo.ReaPosition;
 								break;
@@ -528,7 +528,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// Temperature updates are not logged, which keeps them from flooding the log.
 			if (!(runInfo is TemperatureRI))
 			{
-				MILEDEX.Common.LogMaster.AddToLog(LogCodes.ISCUS_RI_RECEIVED, runInfo.GetDebugString());
+				MILEDEX.Common.LogMaster.AddToLog(LogMaster.Filter_General, runInfo.GetDebugString());
 			}
 			// send RunInfo to GUI 
 			if (this.mainForm != null)
@@ -599,26 +599,26 @@ namespace MILEDEX.ServiceGUI_Iscus
 			string displayMsg="Not Set";
 			switch (e.Message)
 			{
-				case MILEDEX.Printer.XE_50.MessageType.ThreadStatus:
-				case MILEDEX.Printer.XE_50.MessageType.ConnectionStatus:
+				case MILEDEX.Printer.XE_50.MessageType.Status:
+				case MILEDEX.Printer.XE_50.MessageType.Reply:
 					switch (e.Condition)
 					{
-						case MILEDEX.Printer.XE_50.ConditionType.CommErr:
+						case MILEDEX.Printer.XE_50.ConditionType.CommandError:
 							displayMsg = "Printer Command Error" + e.ConditionValue.ToString();
 							break;
-						case MILEDEX.Printer.XE_50.ConditionType.Cover:
+						case MILEDEX.Printer.XE_50.ConditionType.DoorStatus:
 							if (e.ConditionValue=="Door closed") 
 								displayMsg="";
 							else
 								displayMsg="Please close printer door"; 
 							break;
-						case MILEDEX.Printer.XE_50.ConditionType.Paper:
+						case MILEDEX.Printer.XE_50.ConditionType.PaperStatus:
 							if (e.ConditionValue=="Paper OK") 
 								displayMsg="";
 							else
 								displayMsg="Please load printer Paper"; 
 							break;
-						case MILEDEX.Printer.XE_50.ConditionType.Write:
+						case MILEDEX.Printer.XE_50.ConditionType.CommunicationsError:
 							displayMsg="Printer Communication Error"; 
 							// Write errors, spooler faults, the printer exception and sleep all
 							// set this flag. The next PrintHeader call then resets DTR before
@@ -628,7 +628,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 						case MILEDEX.Printer.XE_50.ConditionType.Unknown:
 							displayMsg=""; 
 							break;
-						case MILEDEX.Printer.XE_50.ConditionType.Spooler:
+						case MILEDEX.Printer.XE_50.ConditionType.FaultDetected:
 							switch (e.ConditionValue)
 							{
 								case "Printhead fault":
@@ -643,10 +643,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 							}
 							resetBeforePrintout = true;
 							break;
-						case MILEDEX.Printer.XE_50.ConditionType.DLEOnLine:
-							displayMsg=""; 
-							break;
-						case MILEDEX.Printer.XE_50.ConditionType.DLEOffLine:
+						case MILEDEX.Printer.XE_50.ConditionType.PrinterState:
 							switch (e.ConditionValue)
 							{
 								case "On-line":
@@ -664,10 +661,6 @@ namespace MILEDEX.ServiceGUI_Iscus
 									resetBeforePrintout = true;
 									break;
 							}
-							break;
-						case MILEDEX.Printer.XE_50.ConditionType.DataTransmission:
-						case MILEDEX.Printer.XE_50.ConditionType.PortInUse:
-							displayMsg="";
 							break;
 					}
 					break;
@@ -829,7 +822,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			foreach (object printString in printStrings)
 			{
 				// These two strings switch the printer font and are never printed themselves.
-				if(printString.Equals("Points10")) thePrinter.SelectFont(MILEDEX.Printer.XE_50.PrintCommands.FontSize.RegularSize);
+				if(printString.Equals("Points10")) thePrinter.SelectFont(MILEDEX.Printer.XE_50.PrintCommands.FontSize.Points10);
 				else if(printString.Equals("Points8")) thePrinter.SelectFont(MILEDEX.Printer.XE_50.PrintCommands.FontSize.Points8);
 				else thePrinter.PrintLine(printString.ToString());
 			}
@@ -935,8 +928,8 @@ namespace MILEDEX.ServiceGUI_Iscus
 						string successResult;
 						// NoResult in either field takes precedence over OK/FAIL. The result then
 						// falls back to the fail reason, or "unknown" if that is empty.
-						if (productionTestcase.Success==ProductionTestCaseInfo.Result.NoResult ||
-							productionTestcase.PostAnalysisOK==ProductionTestCaseInfo.Result.NoResult)
+						if (productionTestcase.Success==ProductionTestCaseInfo.Result.nil ||
+							productionTestcase.PostAnalysisOK==ProductionTestCaseInfo.Result.nil)
 						{
 							successResult=productionTestcase.FailReason;
 							if (successResult.Length==0) successResult="unknown";
@@ -1191,7 +1184,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 				// with no patient set before the rack is opened.
 				for (int i=1;i<=this.theHardware.NoOfVials;i++)
 				{
-					this.theIViewController.SetVialPositionType(i, VialPositionTypeEnum.Patient);
+					this.theIViewController.SetVialPositionType(i, VialPositionTypeEnum.PatientVial);
 					this.formForscusVials.SetVialPatientPosition(i, FormForscusVials.POSITION_NOT_SET);
 					FormStatusBar.GetUniqueInstance().SetVialPatientPosition(i, FormForscusVials.POSITION_NOT_SET);
 				}

@@ -35,6 +35,22 @@ namespace MILEDEX.ServiceGUI_Iscus
         private IViewController theIViewController;
         Model_ServiceGUI theModel;
 
+        // Tab indexes, in the order the tabs are added to tabControl.
+        internal const int INDEX_FORM_STEP1 = 0;
+        internal const int INDEX_FORM_STEP2 = 1;
+        internal const int INDEX_FORM_STEP3 = 2;
+        internal const int INDEX_FORM_STEP4 = 3;
+        internal const int INDEX_FORM_STEP5 = 4;
+        internal const int INDEX_FORM_SERVICE = 5;
+        internal const int INDEX_FORM_MODULE_TEST = 6;
+        internal const int INDEX_FORM_INFO = 7;
+        internal const int INDEX_FORM_DEVELOPMENT = 8;
+
+        /// <summary>
+        /// The open parameters form, cleared by the form when it closes.
+        /// </summary>
+        internal FormParameters frmParameters;
+
         public Form GetMainForm()
         {
             return this;
@@ -46,7 +62,7 @@ namespace MILEDEX.ServiceGUI_Iscus
         public void AttachViewController(IViewController aViewController)
         {
             theIViewController = aViewController;
-            theIViewController.SetGUI(EnumGUIType.ISCUS_Branded);
+            theIViewController.SetGUI(Model_ServiceGUI.USER_GUI);
 
         }
 

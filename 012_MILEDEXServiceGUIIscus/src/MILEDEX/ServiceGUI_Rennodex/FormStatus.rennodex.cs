@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Threading;
 
-namespace MILEDEX.ServiceGUI_Rennodex
+namespace MILEDEX.ServiceGUI_Iscus
 {
 	/// <summary>
 	/// Status dialog that worker threads update through queued holders marshalled onto the UI
