@@ -7,19 +7,29 @@ namespace MILEDEX.ServiceGUI_Iscus.cmawebservices2 {
     using System.Xml.Serialization;
     
     /// <summary>
-    /// SOAP client for the production web service; every call goes to the fixed Url below unless
-    /// Url is changed on the instance.
+    /// SOAP client for the production web service; every call goes to the Url read from its setting
+    /// file when the instance is made.
     /// </summary>
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Web.Services.WebServiceBindingAttribute(Name="ProductionService_IscusNGSoap", Namespace="http://webservices.example/IscusNG/production")]
     public class ProductionService_IscusNG : System.Web.Services.Protocols.SoapHttpClientProtocol {
 
+        private const string URL_SETTING_PATH = @"\NAND Store\MCU\ProductionServiceUrl.txt";
+
         /// <summary>
-        /// The default endpoint is set here, so each new instance starts with this address.
+        /// The endpoint is the first line of the setting file; without the file it is the production
+        /// server's address.
         /// </summary>
         public ProductionService_IscusNG() {
             this.Url = "http://productionservices.example/Production_WS/ProductionWS_ISCUS_II/Production.asmx";
+            try {
+                using (System.IO.StreamReader sr = new System.IO.StreamReader(URL_SETTING_PATH)) {
+                    this.Url = sr.ReadLine();
+                }
+            }
+            catch {
+            }
         }
         
         /// <summary>
