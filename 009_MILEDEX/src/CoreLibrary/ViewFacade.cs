@@ -300,14 +300,14 @@ namespace MILEDEX.CoreLibrary
 			// default.
 			switch ( theMachine.Hardware )
 			{
-				case ISCUSHardwareVersion.LS16:
-					theHardware.MachineVersion = MachineHardwareEnum.LS16;
+				case ISCUSHardwareVersion.hwvOldISCUS:
+					theHardware.MachineVersion = MachineHardwareEnum.XE50;
 					break;
-				case ISCUSHardwareVersion.HS12:
+				case ISCUSHardwareVersion.hwvFORSCUS:
 					theHardware.MachineVersion = MachineHardwareEnum.HS12;
 					break;
-				case ISCUSHardwareVersion.XZR16:
-					theHardware.MachineVersion = MachineHardwareEnum.XZR16;
+				case ISCUSHardwareVersion.hwvNewISCUS:
+					theHardware.MachineVersion = MachineHardwareEnum.NOVA_PLUS;
 					break;
 				default:
 					break;
@@ -396,7 +396,7 @@ namespace MILEDEX.CoreLibrary
                 
 		public void OpenReagentRack()
                 {
-			this.DoMoveRack(MILEDEX.ViewLibrary.Enumerations.RackModule.REAGENT_RACK, 
+			this.DoMoveRack(MILEDEX.ViewLibrary.Enumerations.RackModule.Reagent, 
 				true, null);
                 }
 
@@ -407,7 +407,7 @@ namespace MILEDEX.CoreLibrary
 
                 public void CloseReagentRack(string rackCode)
                 {
-			this.DoMoveRack(MILEDEX.ViewLibrary.Enumerations.RackModule.REAGENT_RACK, 
+			this.DoMoveRack(MILEDEX.ViewLibrary.Enumerations.RackModule.Reagent, 
 				false, rackCode);
                 }
 
@@ -418,7 +418,7 @@ namespace MILEDEX.CoreLibrary
 			foreach (RackHolder rackHolder in theMachine.theRackHolders)
                         {
                                 if (rackHolder.CodeAndShellOrder == 
-					(uint)MILEDEX.ViewLibrary.Enumerations.RackModule.REAGENT_RACK)
+					(uint)MILEDEX.ViewLibrary.Enumerations.RackModule.Reagent)
                                 {
                                         return rackHolder.RackIsPhysicallyPresent(null);
                                 }
@@ -430,14 +430,14 @@ namespace MILEDEX.CoreLibrary
 		public string CurrentReagentSetCode()
 		{
 			return RackManager.GetUniqueInstance().CurrentReagentSetCode(
-					(uint)MILEDEX.ViewLibrary.Enumerations.RackModule.REAGENT_RACK);
+					(uint)MILEDEX.ViewLibrary.Enumerations.RackModule.Reagent);
 		}
 
 		public bool CurrentReagentSet(out DateTime expireDate, out uint typeCode, 
 			out uint individualCode)
 		{
 			return RackManager.GetUniqueInstance().CurrentReagentSet(
-				(uint)MILEDEX.ViewLibrary.Enumerations.RackModule.REAGENT_RACK,
+				(uint)MILEDEX.ViewLibrary.Enumerations.RackModule.Reagent,
 				out expireDate, out typeCode, out individualCode);
 		}
 
@@ -473,7 +473,7 @@ namespace MILEDEX.CoreLibrary
                 {
 			// Only LEAVE aborts running work packages, and it does so before the general manager
 			// switches mode. Other modes leave running work packages alone.
-			if (transportMode == TransportModeEnum.LEAVE) // Aborted normal operation
+			if (transportMode == TransportModeEnum.LoadRack) // Aborted normal operation
 			{
 				this.AbortRunningWorkPackages();
 			}
@@ -896,23 +896,23 @@ namespace MILEDEX.CoreLibrary
 			// not listed throws rather than returning a default.
 			foreach (VialLocation theVL in theMachine.theDataHandler.knownVialLocations)
 				if (theVL.VialNumber == (int)vialNumber)
-					return (theVL.ControlSample ? VialPositionTypeEnum.CONTROL_SAMPLE : VialPositionTypeEnum.NORMAL_SAMPLE);
+					return (theVL.ControlSample ? VialPositionTypeEnum.CONTROL_SAMPLE : VialPositionTypeEnum.PatientVial);
 			throw new ApplicationException(string.Format("Could not find vial number {0}", vialNumber));
 		}
 
 
-                public void SetVialType(VialTypeEnum vialType)
+                public void SetVialType(MILEDEX.WinCEControls.VialTypeEnum vialType)
 		{
 			// Sets a static offset shared by every VialLocation. The offset is read from a machine
 			// parameter, and int.Parse throws if the stored value is empty or not numeric. Other
 			// vial types reset it to 0.
 			switch( vialType )
 			{	
-				case MILEDEX.ViewLibrary.Enumerations.VialTypeEnum.ETH:
+				case MILEDEX.WinCEControls.VialTypeEnum.vtPreclinicalVials_ETH:
 					MILEDEX.CannulaStop.VialLocation.StepsAfterSensorVialTypeOffset
 						= int.Parse( this.GetMachineParameter(MachineParameter.SensorOffsetETH));
 					break;
-				case MILEDEX.ViewLibrary.Enumerations.VialTypeEnum.CHROMACOL:
+				case MILEDEX.WinCEControls.VialTypeEnum.vtPreclinicalVials_Chromacol:
 					MILEDEX.CannulaStop.VialLocation.StepsAfterSensorVialTypeOffset
 						= int.Parse( this.GetMachineParameter(MachineParameter.SensorOffsetChromacol ));
 					break;
@@ -922,7 +922,7 @@ namespace MILEDEX.CoreLibrary
 			}
 		}
 		
-		public VialTypeEnum GetCurrentVialType()
+		public MILEDEX.WinCEControls.VialTypeEnum GetCurrentVialType()
 		{
 			throw new ApplicationException("Not implemented yet");
 		}
@@ -935,7 +935,7 @@ namespace MILEDEX.CoreLibrary
                         // method.
                         switch( this.theMachine.Hardware )
                         {
-                                case ISCUSHardwareVersion.LS16:
+                                case ISCUSHardwareVersion.hwvOldISCUS:
                                         if ( automatic )
 						this.theMachine.theVialDetector = 
 							VialDetector_ISCUS.GetUniqueInstance();
@@ -1759,6 +1759,14 @@ namespace MILEDEX.CoreLibrary
 		}
 
 
+		public Series GetRatio(PatientIdentifier patIdent, string catheter, string ratioCode,
+			string analyteName1, string analyteName2, int timeWindow)
+		{
+			return this.theMachine.theDataHandler.GetRatio(patIdent, catheter, ratioCode,
+				analyteName1, analyteName2, timeWindow);
+		}
+
+
 		public void AddRatioCalculator(string ratioCode, string analyteName1, 
 			string analyteName2, int timeWindow)
 		{
@@ -2025,9 +2033,9 @@ namespace MILEDEX.CoreLibrary
         {
 			// true selects VIS, and false selects UV.
 			if (visibleLight)
-				this.theMachine.theProductionManager.LedAmplificationTest( WavelengthNames.VIS, active );
+				this.theMachine.theProductionManager.LedAmplificationTest( WavelengthNames.WavelengthVIS, active );
 			else
-				this.theMachine.theProductionManager.LedAmplificationTest( WavelengthNames.UV, active );
+				this.theMachine.theProductionManager.LedAmplificationTest( WavelengthNames.WavelengthUV, active );
 		}
 
 
@@ -2522,7 +2530,7 @@ namespace MILEDEX.CoreLibrary
 			int xNewValue = (int)((long)x+offset);
 
 			this.theMachine.theProductionManager.SetStepperMotorPosition(
-				new StepperMotorPosition[] { StepperMotorPosition.xVIALCENTER }, 
+				new StepperMotorPosition[] { StepperMotorPosition.ToppedOut_Rack1MoveOut }, 
 				new int[] { xNewValue }
 			);
 		}
@@ -2594,7 +2602,7 @@ namespace MILEDEX.CoreLibrary
 				"VialLoad", (int)washBin.XPosition);
 			this.theDBController.UpdateXYZPosition_X(
 				"ReagentMix", (int)washBin.XPosition);
-			if (this.theMachine.Hardware == ISCUSHardwareVersion.LS16)
+			if (this.theMachine.Hardware == ISCUSHardwareVersion.hwvOldISCUS)
 			this.theDBController.UpdateXYZPosition_X(
 				"VialLock", (int)washBin.XPosition);
 		}
@@ -2705,8 +2713,8 @@ namespace MILEDEX.CoreLibrary
 				double A_2 = cf.D;
 				OptimumEnum optEnum = 
 					rt.UseExtremeMax ?
-					OptimumEnum.maximum :
-					OptimumEnum.minimum;
+					OptimumEnum.SearchMax :
+					OptimumEnum.SearchMin;
 
 				cf.theCalibrationFactor =  
 					PolynomialFit.FindOptimum(A_0, A_1, A_2, optEnum);
