@@ -1,20 +1,12 @@
 using System;
 using System.Windows.Forms;
-using MILEDEX.ASAP.iC;
 using MILEDEX.WinCEControls;
-using MILEDEX.MILEDEXSeriesLib;
 using MILEDEX.ViewLibrary;
 using MILEDEX.ViewLibrary.Enumerations;
-using MILEDEX.UserGUI.Keyboard;
-using MILEDEX.Core.Devices;
 using System.IO;
 using MILEDEX.OSAccess;
-using MILEDEX.Infrastructure.Utilities;
-using VersionInfo = MILEDEX.OSAccess.VersionInfo;
 using System.Xml;
-using MILEDEX.UserGUI.Keyboard.Properties;
 using MILEDEX;
-using MILEDEX.Core.Network;
 
 namespace MILEDEX.UserGUI {
     #region class AliasStrings

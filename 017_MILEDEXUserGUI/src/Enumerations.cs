@@ -48,4 +48,90 @@ namespace MILEDEX.UserGUI
 		RuledByCLIA
 	}
 
+
+	/// <summary>
+	/// The dialogs FormInitial switches between; FormStatus records the last one shown.
+	/// </summary>
+	public enum DialogForm
+	{
+		DialogFormInitial,
+		DialogFormPatient,
+		DialogFormActions,
+		DialogFormGraphs,
+		DialogFormCassetteCode,
+		DialogFormBatchNew,
+		DialogFormForscusVials,
+		DialogFormIscusParameters,
+		DialogFormDateTime,
+		DialogFormDatabase,
+		DialogFormOverride,
+		DialogFormEvents,
+		DialogFormTransportMode,
+		DialogFormPrint,
+		DialogFormMDPoints,
+		DialogFormLogfile,
+		DialogFormControlSamples,
+		DialogFormChangeNeedle
+	}
+
+	/// <summary>
+	/// The form that the shared on-screen keyboard (FormSIP) is filling in.
+	/// </summary>
+	public enum SIPforEnum
+	{
+		Patient,
+		Scaling,
+		Catheter,
+		Network,
+		ControlQuestion,
+		ReagCassCode,
+		Events,
+		VialID,
+		VialIDbatch,
+		CatheterfromPatient
+	}
+
+	/// <summary>
+	/// The main screens whose name the background header shows.
+	/// </summary>
+	public enum ForscusForms
+	{
+		FormPatient,
+		FormActions,
+		FormGraphs
+	}
+
+	public enum UserVerifyForm
+	{
+		FormReplaceCannula
+	}
+
+	public enum ListboxItemFormat
+	{
+		IDNameDate,
+		NameIDDate,
+		DateIDName
+	}
+
+	public enum GraphWindow
+	{
+		AllGraphs,
+		Graph1,
+		Graph2,
+		Graph3
+	}
+
+	public enum TrueFalseDontCare
+	{
+		True,
+		False,
+		DontCare
+	}
+
+	public enum NormalIntervalComparisonEnum
+	{
+		PointIsWithinNormalInterval,
+		PointIsBelowNormalInterval,
+		PointIsAboveNormalInterval
+	}
 }

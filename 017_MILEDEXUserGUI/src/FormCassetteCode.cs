@@ -13,6 +13,7 @@ using MILEDEX.ViewLibrary;
 using MILEDEX.ViewLibrary.Enumerations; 
 using MILEDEX.ViewLibrary.DataClasses;
 using MILEDEX.WinCEControls;
+using MILEDEX.Common.GUI;
 
 namespace MILEDEX.UserGUI
 {

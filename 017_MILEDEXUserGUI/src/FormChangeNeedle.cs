@@ -6,8 +6,6 @@ using System.Data;
 using System.Resources;
 using MILEDEX.Common;
 using MILEDEX.WinCEControls;
-using CommonUtilities;
-using MILEDEX.CommunicationLib;
 
 namespace MILEDEX.UserGUI
 {

@@ -10,7 +10,6 @@ using MILEDEX.ViewLibrary;
 using MILEDEX.ViewLibrary.Enumerations;
 
 using MILEDEX.Printer.XE_50.PrintCommands;
-using MILEDEX.Printer.XE_50.Functional;
 using MILEDEX.Common;
 using MILEDEX.OSAccess;
 

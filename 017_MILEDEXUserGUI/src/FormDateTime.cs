@@ -7,12 +7,10 @@ using System.Collections.Generic;
 using Microsoft.WindowsCE.Forms;
 
 using MILEDEX.WinCEControls;
-using MILEDEX.XE50;
 
 using MILEDEX.Common;
 using MILEDEX.OSAccess;
 
-using MILEDEX.ViewLib;
 
 namespace MILEDEX.UserGUI {
     /// <summary>

@@ -6,7 +6,6 @@ using System.IO;
 
 using MILEDEX.Data;
 using MILEDEX.Common.GUI;
-using MILEDEX.Common.Constants;
 using MILEDEX.ViewLibrary.DataClasses;
 using MILEDEX.OSAccess;
 using MILEDEX.Common.GUI.Enums;

@@ -7,11 +7,7 @@ using System.Resources;
 using System.Windows.Forms;
 
 using MILEDEX.Common;
-using MILEDEX.Common.Languages;
 using MILEDEX.Common.GUI.Enums;
-using MILEDEX.Utils.CustomException;
-using MILEDEX.Utils.General;
-using MILEDEX.Utils.IO;
 using MILEDEX.ViewLibrary;
 using MILEDEX.ViewLibrary.Enumerations;
 using MILEDEX.WinCEControls;

@@ -8,10 +8,10 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 
 using MILEDEX.WinCEControls;
-using MILEDEX.WinCEControls.Graphing;
 using System.Xml.Serialization;
 using MILEDEX.ViewLibrary.DataClasses;
 using MILEDEX.ViewLibrary.Enumerations;
+using MILEDEX.Common.GUI;
 
 namespace MILEDEX.UserGUI
 {

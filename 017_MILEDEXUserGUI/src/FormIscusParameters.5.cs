@@ -5,15 +5,11 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using MILEDEX;
-using MILEDEX.ASAP.iC;
-using MILEDEX.Core.Devices;
 using MILEDEX.ViewLibrary;
 using MILEDEX.ViewLibrary.Enumerations;
 using MILEDEX.WinCEControls;
 using MILEDEX.OSAccess;
-using MILEDEX.UserGUI.Keyboard;
-using MILEDEX.UserGUI.Keyboard.Properties;
-using MILEDEX.MILEDEXSeriesLib;
+using MILEDEX.Common.GUI;
 
 #endregion
 

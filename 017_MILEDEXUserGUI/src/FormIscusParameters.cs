@@ -1,12 +1,5 @@
 using System;
 using System.Windows.Forms;
-using MILEDEX.CMAXE50Access;
-using MILEDEX.Color;
-using MILEDEX.DomainLayer.Utils.Storage;
-using MILEDEX.Fonts;
-using MILEDEX.Shared.Exceptions;
-using MILEDEX.Shared.BusinessEntities;
-using MILEDEX.ViewLib_Iscus;
 using MILEDEX.WinCEControls;
 
 namespace MILEDEX.UserGUI

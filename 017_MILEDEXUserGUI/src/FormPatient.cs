@@ -12,6 +12,7 @@ using CML = MILEDEX.ViewLibrary;
 using MILEDEX.WinCEControls;
 using MILEDEX.Data;
 using Microsoft.WindowsCE.Forms;
+using MILEDEX.Common.GUI;
 namespace MILEDEX.UserGUI {
     /// <summary>
     /// Summary description for FormPatient.

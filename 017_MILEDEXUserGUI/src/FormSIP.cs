@@ -5,12 +5,9 @@ using System.Globalization;
 using System.Windows.Forms;
 using MILEDEX.Common;
 using MILEDEX.SeriesBase;
-using MILEDEX.Source;
-using MILEDEX.Source.OSWrapper;
 using MILEDEX.WinCEControls;
 using MILEDEX.WinCEControls.SIP;
 using Microsoft.WindowsCE.Forms;
-using ViewLib_Iscus;
 
 namespace MILEDEX.UserGUI
 {

@@ -6,8 +6,6 @@ using System.Drawing;
 using MILEDEX.ViewLibrary;
 using MILEDEX.ViewLibrary.Enumerations;
 using MILEDEX.WinCEControls;
-using MILEDEX.MILEDEXSeriesLib;
-using MILEDEX.MILEDEXSeriesLib.Exceptions;
 
 
 namespace MILEDEX.UserGUI

@@ -10,6 +10,7 @@ using MILEDEX.OSAccess;
 using System.Collections.Generic;
 using Microsoft.WindowsCE.Forms;
 using MILEDEX.Common.GUI.Enums;
+using MILEDEX.Common.GUI;
 using StatusString = MILEDEX.RunInformation.SimpleStatusRI.StatusString;
 using UsageFilter = MILEDEX.ViewLibrary.Enumerations.UsageFilter;
 

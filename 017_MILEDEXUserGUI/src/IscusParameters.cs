@@ -9,7 +9,6 @@ using System.Xml.XPath;
 using MILEDEX;
 using MILEDEX.SeriesBase;
 using MILEDEX.ViewLibrary.Enumerations;
-using MILEDEX.ViewLibrary.Logics;
 using MILEDEX.WinCEControls;
 
 namespace MILEDEX.UserGUI
