@@ -1,11 +1,269 @@
 using System;
 using System.Windows.Forms;
 using MILEDEX.WinCEControls;
+using MILEDEX.Common;
+using MILEDEX.ViewLibrary.Enumerations;
 
 namespace MILEDEX.UserGUI
 {
 	public partial class FormIscusParameters : FormWithTryAction, IForscusForms
 	{
+		#region Member variables
+		private FormInitial formInitial;
+		private System.Windows.Forms.ImageList imageList1;
+		private MILEDEX.WinCEControls.ColoredButton coloredButtonReturn;
+		private MILEDEX.WinCEControls.TabControlSound tabControl1;
+		private System.Windows.Forms.TabPage tabPageScaling;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel9;
+		private System.Windows.Forms.Label lblInstruction;
+		private MILEDEX.WinCEControls.TransparentLabel transparentLabel3;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel2;
+		private MILEDEX.WinCEControls.TransparentPanel panelNormalInterval;
+		internal MILEDEX.WinCEControls.SIPNumericBox sipNumericBoxNormalIntervalMax;
+		internal MILEDEX.WinCEControls.SIPNumericBox sipNumericBoxNormalIntervalMin;
+		internal MILEDEX.WinCEControls.SIPNumericBox sipNumericBoxYMin;
+		internal MILEDEX.WinCEControls.SIPNumericBox sipNumericBoxYMax;
+		private System.Windows.Forms.Label labelNormalIntervalMin;
+		private System.Windows.Forms.Label labelNormalIntervalMax;
+		internal MILEDEX.WinCEControls.CheckBoxSound checkBoxUseNormalInterval;
+		private MILEDEX.WinCEControls.ComboboxOwnerDrawn comboBoxCatheters;
+		private MILEDEX.WinCEControls.ComboboxOwnerDrawn comboBoxAnalytes;
+		private MILEDEX.WinCEControls.ComboboxOwnerDrawn cbTimeScale;
+		private System.Windows.Forms.Label labelAnalyte;
+		private System.Windows.Forms.Label labelCatheter;
+		private MILEDEX.WinCEControls.ColoredButton coloredButtonPrint;
+		private System.Windows.Forms.Label label9;
+		private System.Windows.Forms.Label labelYMin;
+		private System.Windows.Forms.Label labelYMax;
+		private System.Windows.Forms.Label labelYMinUnit;
+		private System.Windows.Forms.Label labelYMaxUnit;
+		private System.Windows.Forms.Label labelYAxisScale;
+		private System.Windows.Forms.TabPage tabPageUnits;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel4;
+		private MILEDEX.WinCEControls.ListBoxOwnerDrawn listBoxAnalytes;
+		private MILEDEX.WinCEControls.ComboboxOwnerDrawn comboBoxSoundUnit;
+		private System.Windows.Forms.Label label2;
+		private System.Windows.Forms.Label label4;
+		private System.Windows.Forms.TabPage tabPageCatheters;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel5;
+		private MILEDEX.WinCEControls.ListBoxOwnerDrawn listBoxCatheterLocations;
+		internal MILEDEX.WinCEControls.SIPTextBox sipTextBoxEdit;
+		private MILEDEX.WinCEControls.ColoredButton coloredButtonAdd;
+		private MILEDEX.WinCEControls.ColoredButton coloredButtonDelete;
+		private System.Windows.Forms.TabPage tabPagePrinting;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel10;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel11;
+		private MILEDEX.WinCEControls.CheckBoxSound checkBoxSoundAutomaticPrintOut;
+		private MILEDEX.WinCEControls.ColoredButton coloredButtonPrintAll;
+		private MILEDEX.WinCEControls.TransparentLabel transparentLabel8;
+		private MILEDEX.WinCEControls.TransparentLabel transparentLabel7;
+		private MILEDEX.WinCEControls.ComboboxOwnerDrawn comboBoxSoundDailyPrintTimeMinute;
+		private MILEDEX.WinCEControls.TransparentLabel transparentLabel2;
+		private MILEDEX.WinCEControls.ComboboxOwnerDrawn comboBoxSoundDailyPrintTimeHour;
+		private System.Windows.Forms.RadioButton rbPM;
+		private System.Windows.Forms.RadioButton rbAM;
+		private System.Windows.Forms.TabPage tabPageSound;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel12;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel15;
+		private MILEDEX.WinCEControls.CheckBoxSound cbLockAnalysisPositions;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel3;
+		private MILEDEX.WinCEControls.CheckBoxSound cbUseSIP;
+		private MILEDEX.WinCEControls.CheckBoxSound checkBoxSound;
+		private MILEDEX.WinCEControls.CheckBoxSound cbOutsideNormalIntervalIndicator;
+		private MILEDEX.WinCEControls.CheckBoxSound cbTrendReminder;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanelSoundChoices;
+		private MILEDEX.WinCEControls.RadioButtonSound radioButtonSoundMenuPopSound;
+		private MILEDEX.WinCEControls.RadioButtonSound radioButtonSoundMenuSelSound;
+		private System.Windows.Forms.TabPage tabPageNetwork;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel16;
+		internal MILEDEX.WinCEControls.SIPTextBox tbNetworkStorage;
+		internal MILEDEX.WinCEControls.CheckBoxSound cbNetworkStorage;
+		internal MILEDEX.WinCEControls.CheckBoxSound checkBoxSendLog;
+		internal MILEDEX.WinCEControls.TransparentPanel panelRemoteLogHost;
+		private System.Windows.Forms.Label label6;
+		internal MILEDEX.WinCEControls.SIPNumericBox sipTextBoxRemoteLogPort;
+		internal MILEDEX.WinCEControls.SIPTextBox sipTextBoxRemoteLogHost;
+		private System.Windows.Forms.Label label3;
+		private System.Windows.Forms.Label labelIP;
+		private MILEDEX.WinCEControls.TransparentPanel panelRemoteDataHost;
+		private System.Windows.Forms.Label label5;
+		internal MILEDEX.WinCEControls.SIPNumericBox sipTextBoxRemoteDataPort;
+		internal MILEDEX.WinCEControls.SIPTextBox sipTextBoxRemoteDataHost;
+		private System.Windows.Forms.Label label1;
+		private MILEDEX.WinCEControls.RadioButtonSound rbXML;
+		private System.Windows.Forms.Label label8;
+		private MILEDEX.WinCEControls.RadioButtonSound rbMiledexExt;
+		private MILEDEX.WinCEControls.RadioButtonSound rbASTM;
+		internal MILEDEX.WinCEControls.CheckBoxSound checkBoxSendData;
+		private System.Windows.Forms.TabPage tabPageSDCard;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel17;
+		private MILEDEX.WinCEControls.ColoredButton coloredButtonStoreSettings;
+		private MILEDEX.WinCEControls.ColoredButton coloredButtonLoadSettings;
+		private System.Windows.Forms.Label labelStoreOnSD;
+		private System.Windows.Forms.Panel panelLanguages;
+		private System.Windows.Forms.RadioButton radioButtonDE;
+		private System.Windows.Forms.RadioButton radioButtonDEAT;
+		private System.Windows.Forms.RadioButton radioButtonDELU;
+		private System.Windows.Forms.RadioButton radioButtonES;
+		private System.Windows.Forms.RadioButton radioButtonFR;
+		private System.Windows.Forms.RadioButton radioButtonIT;
+		private System.Windows.Forms.RadioButton radioButtonDK;
+		private System.Windows.Forms.RadioButton radioButtonNL;
+		private System.Windows.Forms.RadioButton radioButtonSV;
+		private System.Windows.Forms.RadioButton radioButtonEN;
+		private System.Windows.Forms.Panel panelApplications;
+		private System.Windows.Forms.ComboBox comboBoxApplications;
+		private System.Windows.Forms.Label label7;
+		private System.Windows.Forms.Label labelLoadFromSD;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanelMountSD;
+		private System.Windows.Forms.Label labelEnterSD;
+		private System.Windows.Forms.TabPage tabPageVialType;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel1;
+		private MILEDEX.WinCEControls.VialIndicator viMicrovial;
+		private MILEDEX.WinCEControls.TransparentLabel transparentLabel6;
+		private MILEDEX.WinCEControls.SIPNumUpDown udMultipleSampleInjections;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel7;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel13;
+		private MILEDEX.WinCEControls.VialIndicator viETH;
+		private MILEDEX.WinCEControls.VialIndicator viChromacol;
+		private MILEDEX.WinCEControls.TransparentLabel lblETH;
+		private MILEDEX.WinCEControls.TransparentLabel lblChromacol;
+		private MILEDEX.WinCEControls.TransparentLabel lblMicrovial;
+		private MILEDEX.WinCEControls.TransparentLabel transparentLabel4;
+		private MILEDEX.WinCEControls.CheckBoxSound cbUseVialID;
+		private MILEDEX.WinCEControls.CheckBoxSound cbMultipleSampleInjections;
+		private MILEDEX.WinCEControls.TransparentLabel transparentLabel20;
+		private MILEDEX.WinCEControls.RadioButtonSound rbAnalysisOrderTime;
+		private MILEDEX.WinCEControls.RadioButtonSound rbAnalysisOrderNormal;
+		private MILEDEX.WinCEControls.RadioButtonSound rbAnalysisOrderRandom;
+		private System.Windows.Forms.TabPage tabPageQA;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel18;
+		private MILEDEX.WinCEControls.SIPNumUpDown udCalibrationinterval;
+		private MILEDEX.WinCEControls.TransparentLabel transparentLabel12;
+		private MILEDEX.WinCEControls.TransparentLabel transparentLabel10;
+		private MILEDEX.WinCEControls.ColoredButton btnRunAutoControlNow;
+		private MILEDEX.WinCEControls.CheckBoxSound cbRunAfterCalibration;
+		private MILEDEX.WinCEControls.TransparentLabel transparentLabel5;
+		private MILEDEX.WinCEControls.CheckBoxSound cbRunAtReagentChange;
+		private MILEDEX.WinCEControls.TransparentPanel pnlRunEveryXHour;
+		private MILEDEX.WinCEControls.SIPNumUpDown udHours;
+		private MILEDEX.WinCEControls.TransparentLabel lblHour;
+		private MILEDEX.WinCEControls.TransparentLabel transparentLabel9;
+		private Microsoft.WindowsCE.Forms.InputPanel inputPanel1;
+		/// <summary>
+		/// Marks whether the window has been set up for display.
+		/// </summary>
+		private bool isPrepared;
+		private ParameterCatheter[,] parameterCatheter;
+		private ParameterAnalyte[] parameterAnalyte;
+		private bool isReturnDirty;
+		/// <summary>
+		/// Set when a catheter is added or deleted, so the change can be handled when the window is
+		/// left.
+		/// </summary>
+		private bool catheterAddedOrDeleted = false;
+		private bool InitialSoundSetting;
+		private string ClickFile;
+		/// <summary>
+		/// Guards against reacting to control events while values are being written into the
+		/// controls by code.
+		/// </summary>
+		private bool settingAttribute = false;
+		private string PATIENT_DATA_DEVICE;
+		private string PATIENT_DATA_DIR;
+		/// <summary>
+		/// Starts empty, which means no sub folder has been chosen.
+		/// </summary>
+		private string selectedSubDir = "";
+		private bool RemoteHostChanged;
+		private bool RemoteLogChanged;
+		private bool temporaryCLIAOpened;
+		/// <summary>
+		/// The remote data client the core has, read when the form is activated.
+		/// </summary>
+		private string remoteClient;
+		private int port;
+		private ExportProtocolEnum eProt;
+		#endregion
+
+		public FormIscusParameters(FormInitial f)
+		{
+			InitializeComponent();
+			formInitial = f;
+			// Gives the return button the initial focus.
+			this.coloredButtonReturn.Focus();
+		}
+
+		public void SetLabel()
+		{
+		}
+
+		#region StopClose
+		/// <summary>
+		/// The result of the last non-null StopClose check, returned when no box is passed.
+		/// </summary>
+		private bool _stopClose = false;
+		/// <summary>
+		/// Tells whether closing must be blocked because a chart or normal range is inverted. With
+		/// a null box nothing is checked and the last stored result is returned. Otherwise the flag
+		/// is rebuilt from the current box values; with doSetAttributes only an edit to one box of
+		/// the inverted pair raises it.
+		/// </summary>
+		private bool StopClose(SIPNumericBox snb, bool doSetAttributes)
+		{
+			if (snb == null)
+			{
+				return (_stopClose);
+			}
+			_stopClose = false;
+
+			// The chart range needs YMin strictly below YMax.
+			if (sipNumericBoxYMin.Value >= sipNumericBoxYMax.Value)
+			{
+				if (!doSetAttributes || (snb == sipNumericBoxYMax) || (snb == sipNumericBoxYMin))
+				{
+					_stopClose = true;
+				}
+			}
+
+			// The normal range may have equal bounds. Only Min above Max blocks.
+			if (sipNumericBoxNormalIntervalMin.Value > sipNumericBoxNormalIntervalMax.Value)
+			{
+				if (!doSetAttributes || (snb == sipNumericBoxNormalIntervalMax) || (snb == sipNumericBoxNormalIntervalMin))
+				{
+					_stopClose = true;
+				}
+			}
+			return _stopClose;
+		}
+		#endregion
+
+		/// <summary>
+		/// The log must not go to the host and port that take the result data: the data host and
+		/// port are those entered when data is sent, else those the core has.
+		/// </summary>
+		private bool ConflictingPortNumber()
+		{
+			if (!checkBoxSendLog.Checked)
+			{
+				return false;
+			}
+			string dataHost = remoteClient;
+			int dataPort = port;
+			if (checkBoxSendData.Checked)
+			{
+				dataHost = sipTextBoxRemoteDataHost.Text;
+				dataPort = (int)sipTextBoxRemoteDataPort.Value;
+			}
+			if (dataHost == null || dataHost.Trim().ToUpper() != sipTextBoxRemoteLogHost.Text.Trim().ToUpper()
+				|| dataPort != (int)sipTextBoxRemoteLogPort.Value)
+			{
+				return false;
+			}
+			FormYesNo.ShowDialog(formInitial.LocRM.GetString("strConflictingPortNumber"));
+			return true;
+		}
+
 		/// <summary>
 		/// Designer-built layout; child panels suspend layout until every control is added, then
 		/// resume together.
