@@ -7,6 +7,7 @@ using System.IO;
 using MILEDEX.OSAccess;
 using System.Xml;
 using MILEDEX;
+using MILEDEX.Common.GUI;
 
 namespace MILEDEX.UserGUI {
     #region class AliasStrings

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using MILEDEX.WinCEControls;
-using MILEDEX.Printer.XE_50.PrintCommands;
+using FontSize = MILEDEX.Printer.XE_50.PrintCommands.FontSize;
 using MILEDEX.Common.GUI.Enums;
 using System.Runtime.InteropServices;
 using MILEDEX.Common;
@@ -581,13 +581,13 @@ namespace MILEDEX.UserGUI
             {
                 if (doPrint) 
                 {
-                    FormPrinterMessages.SelectFont(FontSize.Normal);
+                    FormPrinterMessages.SelectFont(FontSize.Points10);
                 }
                 AddStringToList(printStrings, 
                     string.Format("{0}:",formInitial.LocRM.GetString("strCalibrations")), doPrint);
                 if (doPrint) 
                 {
-                    FormPrinterMessages.SelectFont(FontSize.SmallBold);
+                    FormPrinterMessages.SelectFont(FontSize.Points8);
                 }
                 // The cassette code is regrouped into three blocks of three characters, e.g.
                 // "ABCDEFGHI" becomes "ABC DEF GHI". Substring requires the code to have at least
@@ -605,13 +605,13 @@ namespace MILEDEX.UserGUI
                 {
                     if (doPrint) 
                     {
-                        FormPrinterMessages.SelectFont(FontSize.Normal);
+                        FormPrinterMessages.SelectFont(FontSize.Points10);
                     }
                     AddStringToList(printStrings, 
                         string.Format("{0}:",formInitial.LocRM.GetString("strCalibrations")), doPrint);
                     if (doPrint) 
                     {
-                        FormPrinterMessages.SelectFont(FontSize.SmallBold);
+                        FormPrinterMessages.SelectFont(FontSize.Points8);
                     }
                     theString = formInitial.LocRM.GetString("strCustom");
                     AddStringToList(printStrings, 
@@ -1421,12 +1421,12 @@ namespace MILEDEX.UserGUI
             {
                 // Fonts are switched so that headings print in the normal font and the body in
                 // small bold.
-                FormPrinterMessages.SelectFont(FontSize.SmallBold);
+                FormPrinterMessages.SelectFont(FontSize.Points8);
                 FormPrinterMessages.Print32Underlines();
                 
-                FormPrinterMessages.SelectFont(FontSize.Normal);
+                FormPrinterMessages.SelectFont(FontSize.Points10);
                 FormPrinterMessages.PrintLine(string.Format(formInitial.LocRM.GetString("strServiceLogHeader"), DateTime.Now.ToShortDateString()));
-                FormPrinterMessages.SelectFont(FontSize.SmallBold);
+                FormPrinterMessages.SelectFont(FontSize.Points8);
                 FormPrinterMessages.Print32Dashes();
                 FormPrinterMessages.PrintLine(formInitial.LocRM.GetString("strIscusID") + " " + formInitial.theIViewController.GetSerialNo());
                 FormPrinterMessages.PrintLine(string.Format("Main Board = {0}", formInitial.MainBoardIdentity));
@@ -1493,9 +1493,9 @@ namespace MILEDEX.UserGUI
                     PrintCalibrationData(true);
                 }
 
-                FormPrinterMessages.SelectFont(FontSize.Normal);
+                FormPrinterMessages.SelectFont(FontSize.Points10);
                 FormPrinterMessages.PrintLine(formInitial.LocRM.GetString("strEndServiceReport"));
-                FormPrinterMessages.SelectFont(FontSize.SmallBold);
+                FormPrinterMessages.SelectFont(FontSize.Points8);
                 FormPrinterMessages.Print32Underlines();
                 FormPrinterMessages.FeedPrintOut();
             }

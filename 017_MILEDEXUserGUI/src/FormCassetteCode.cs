@@ -1697,7 +1697,7 @@ namespace MILEDEX.UserGUI
 				{
 					rvs.ReagentType = ert;
 
-					((ReagentIndicator)rvs).AnalyteCode = ((BottleInfo_ReagentComposite)abi).analyteCode;
+					((ReagentVialStatus)rvs).AnalyteCode = ((BottleInfo_ReagentComposite)abi).analyteCode;
 					formInitial.formStatus.SetReagentVialType(position, ert);
 	
 				}
@@ -2115,25 +2115,25 @@ namespace MILEDEX.UserGUI
 					SetCheckboxCalibState(stat.AnalyteCode, CalibrationStatus.CalibrationState.Expired, stat.RemainingPart);
 					SetCalibDateLabel(FindLabel(stat.AnalyteCode), true, stat.CalibrationTime, stat.Status);
 
-					formInitial.formStatus.SetReagentIndicator((ReagentIndicator)formInitial.formStatus.FindReagentIndicator(stat.ReagentCode), ReagentStatus.Expired, stat.RemainingPart);
+					formInitial.formStatus.SetReagentIndicator((ReagentVialStatus)formInitial.formStatus.FindReagentIndicator(stat.ReagentCode), ReagentStatus.Expired, stat.RemainingPart);
 					break;
 				case CalibrationStatus.CalibrationState.Failed:
 					SetCheckboxCalibState(stat.AnalyteCode, CalibrationStatus.CalibrationState.Failed, stat.RemainingPart);
 					SetCalibDateLabel(FindLabel(stat.AnalyteCode), true, stat.CalibrationTime, stat.Status);
 					
-					formInitial.formStatus.SetReagentIndicator((ReagentIndicator)formInitial.formStatus.FindReagentIndicator(stat.ReagentCode), ReagentStatus.Failed, stat.RemainingPart);
+					formInitial.formStatus.SetReagentIndicator((ReagentVialStatus)formInitial.formStatus.FindReagentIndicator(stat.ReagentCode), ReagentStatus.Failed, stat.RemainingPart);
 					break;
 				case CalibrationStatus.CalibrationState.FirstTime:
 					SetCheckboxCalibState(stat.AnalyteCode, CalibrationStatus.CalibrationState.FirstTime, stat.RemainingPart);
 					SetCalibDateLabel(FindLabel(stat.AnalyteCode), false, stat.CalibrationTime, stat.Status);
 					
-					formInitial.formStatus.SetReagentIndicator((ReagentIndicator)formInitial.formStatus.FindReagentIndicator(stat.ReagentCode), ReagentStatus.FirstTime, stat.RemainingPart);
+					formInitial.formStatus.SetReagentIndicator((ReagentVialStatus)formInitial.formStatus.FindReagentIndicator(stat.ReagentCode), ReagentStatus.FirstTime, stat.RemainingPart);
 					break;
 				case CalibrationStatus.CalibrationState.Calibrated:
 					SetCheckboxCalibState(stat.AnalyteCode, CalibrationStatus.CalibrationState.Calibrated, stat.RemainingPart);
 					SetCalibDateLabel(FindLabel(stat.AnalyteCode), true, stat.CalibrationTime, stat.Status);
 
-					formInitial.formStatus.SetReagentIndicator((ReagentIndicator)formInitial.formStatus.FindReagentIndicator(stat.ReagentCode), ReagentStatus.Calibrated, stat.RemainingPart);
+					formInitial.formStatus.SetReagentIndicator((ReagentVialStatus)formInitial.formStatus.FindReagentIndicator(stat.ReagentCode), ReagentStatus.Calibrated, stat.RemainingPart);
 					break;
 
 			}

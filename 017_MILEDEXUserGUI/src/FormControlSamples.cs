@@ -9,7 +9,7 @@ using MILEDEX.WinCEControls;
 using MILEDEX.ViewLibrary;
 using MILEDEX.ViewLibrary.Enumerations;
 
-using MILEDEX.Printer.XE_50.PrintCommands;
+using FontSize = MILEDEX.Printer.XE_50.PrintCommands.FontSize;
 using MILEDEX.Common;
 using MILEDEX.OSAccess;
 
@@ -197,10 +197,10 @@ namespace MILEDEX.UserGUI
                 try
                 {
                     // Transfer the control samples
-                    FormPrinterMessages.SelectFont(FontSize.Bold);
+                    FormPrinterMessages.SelectFont(FontSize.Points10);
                     FormPrinterMessages.PrintLine(formInitial.LocRM.GetString("strIscusID") + " " + formInitial.theIViewController.GetSerialNo());
                     FormPrinterMessages.PrintLine(formInitial.LocRM.GetString("strControlSamplesReport"));
-                    FormPrinterMessages.SelectFont(FontSize.Small);
+                    FormPrinterMessages.SelectFont(FontSize.Points8);
                     FormPrinterMessages.FeedLines(1);
 
                     for (int i = 0; i < listBoxControlSamples.Items.Count; i++)

@@ -10,6 +10,7 @@ using MILEDEX.OSAccess;
 using MILEDEX.Common;
 using MILEDEX.Common.GUI.Enums;
 using MILEDEX.ViewLibrary.Interfaces;
+using MILEDEX.Common.GUI;
 
 namespace MILEDEX.UserGUI
 {

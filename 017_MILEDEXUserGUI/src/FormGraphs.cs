@@ -1696,7 +1696,7 @@ namespace MILEDEX.UserGUI
       {
 
         FormPrinterMessages.Query(false);
-        FormPrinterMessages.SelectFont(PrintCommands.FontSize.Large);
+        FormPrinterMessages.SelectFont(PrintCommands.FontSize.Points10);
         FormPrinterMessages.PrintLine(formInitial.LocRM.GetString("stringIscus"));
         FormPrinterMessages.PrintLine(DateTime.Now.ToShortDateString() + " " + DateTime.Now.ToString(SeriesBase.MyCultureInfo.ShortTimeFormat));
         FormPrinterMessages.PrintLine("");
@@ -1718,7 +1718,7 @@ namespace MILEDEX.UserGUI
         FormPrinterMessages.SendString(formInitial.LocRM.GetString("strNotes") + ": ");
         FormPrinterMessages.PrintLine(formInitial.formPatient.textBoxNotes.Text);
 
-        FormPrinterMessages.SelectFont(PrintCommands.FontSize.Large);
+        FormPrinterMessages.SelectFont(PrintCommands.FontSize.Points10);
 
         String[] theCatheterLocationsSorted = formInitial.GetCatheterLocationsSorted();
 
@@ -2187,7 +2187,7 @@ namespace MILEDEX.UserGUI
       {
         System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
         FormPrinterMessages.Query(false);
-        FormPrinterMessages.SelectFont(PrintCommands.FontSize.Large);
+        FormPrinterMessages.SelectFont(PrintCommands.FontSize.Points10);
         FormPrinterMessages.PrintLine(formInitial.LocRM.GetString("stringIscus"));
         FormPrinterMessages.PrintLine(DateTime.Now.ToShortDateString() + " " + DateTime.Now.ToString(SeriesBase.MyCultureInfo.ShortTimeFormat));
         String stringTmp = "???";
@@ -2204,7 +2204,7 @@ namespace MILEDEX.UserGUI
         FormPrinterMessages.PrintLine(FormPatient.LastNameString + ": " + formInitial.formPatient.textBoxLastName.Text);
         FormPrinterMessages.SelectFont(0);
         FormPrinterMessages.PrintLine(FormPatient.NotesString + ": " + formInitial.formPatient.textBoxNotes.Text);
-        FormPrinterMessages.SelectFont(PrintCommands.FontSize.Large);
+        FormPrinterMessages.SelectFont(PrintCommands.FontSize.Points10);
 
         String[] theCatheterLocationsSorted = formInitial.GetCatheterLocationsSorted();
 

@@ -11,6 +11,7 @@ using MILEDEX.Common.GUI.Enums;
 using MILEDEX.ViewLibrary;
 using MILEDEX.ViewLibrary.Enumerations;
 using MILEDEX.WinCEControls;
+using MILEDEX.Common.GUI;
 
 namespace MILEDEX.UserGUI
 {

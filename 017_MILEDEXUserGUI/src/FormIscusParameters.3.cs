@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using MILEDEX.Chemistry;
 using MILEDEX.OSAccess;
 using System.Collections.Generic;
 using System.Resources;

@@ -652,7 +652,7 @@ namespace MILEDEX.UserGUI
                     // Checks the printer state before anything is printed.
                     FormPrinterMessages.Query(false); // security according to SSW 2.1 (86)
 
-                    FormPrinterMessages.SelectFont(PrintCommands.FontSize.Bold);
+                    FormPrinterMessages.SelectFont(PrintCommands.FontSize.Points10);
                     FormPrinterMessages.PrintLine(formInitial.LocRM.GetString("stringIscus"));
                     FormPrinterMessages.PrintLine(DateTime.Now.ToShortDateString() + " " + DateTime.Now.ToString(MyCultureInfo.ShortTimeFormat));
                     // cbTimeScale must have a selection, or ToString throws; the catch below then

@@ -1729,26 +1729,26 @@ namespace MILEDEX.UserGUI
             ri.Blink = isAnalyzing;
         }
 
-        public void SetLinearityInterval(ReagentIndicator ri, LinearityIntervalEnum lee)
+        public void SetLinearityInterval(ReagentVialStatus ri, LinearityIntervalEnum lee)
         {
             ri.LinearityInterval = lee;
         }
         
         public void SetReagentIndicator(int Position, ReagentStatus rs)
         {
-            ReagentIndicator ri = this.FindReagentIndicator(Position);
+            ReagentVialStatus ri = this.FindReagentIndicator(Position);
             if (ri == null)
             {
                 return;
             }
             ri.Status = rs;
         }
-        public void SetReagentIndicator(ReagentIndicator ri, MILEDEX.ViewLibrary.CalibrationStatus.CalibrationState calibState)
+        public void SetReagentIndicator(ReagentVialStatus ri, MILEDEX.ViewLibrary.CalibrationStatus.CalibrationState calibState)
         {
             this.SetReagentIndicator(ri, calibState, MILEDEX.ViewLibrary.CalibrationStatus.RemainingPartEnum.Plenty);
         }
 
-        public void SetReagentIndicator(ReagentIndicator ri, MILEDEX.ViewLibrary.CalibrationStatus.CalibrationState calibState, MILEDEX.ViewLibrary.CalibrationStatus.RemainingPartEnum rp)
+        public void SetReagentIndicator(ReagentVialStatus ri, MILEDEX.ViewLibrary.CalibrationStatus.CalibrationState calibState, MILEDEX.ViewLibrary.CalibrationStatus.RemainingPartEnum rp)
         {
             if (ri == null)
             {
@@ -1776,12 +1776,12 @@ namespace MILEDEX.UserGUI
             ri.Remaining = formInitial.formStatus.RemainingReagentFromRemainingPartEnum (rp);
         }
 
-        public void SetReagentIndicator(ReagentIndicator ri, ReagentStatus status)
+        public void SetReagentIndicator(ReagentVialStatus ri, ReagentStatus status)
         {
             this.SetReagentIndicator(ri, status, MILEDEX.ViewLibrary.CalibrationStatus.RemainingPartEnum.Plenty);
         }
 
-        public void SetReagentIndicator(ReagentIndicator ri, ReagentStatus status, MILEDEX.ViewLibrary.CalibrationStatus.RemainingPartEnum rp)
+        public void SetReagentIndicator(ReagentVialStatus ri, ReagentStatus status, MILEDEX.ViewLibrary.CalibrationStatus.RemainingPartEnum rp)
         {
             if (ri == null)
             {

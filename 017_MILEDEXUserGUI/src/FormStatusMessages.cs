@@ -5,6 +5,8 @@ using System.Windows.Forms;
 
 using MILEDEX.WinCEControls;
 using MILEDEX.SeriesBase;
+using MILEDEX.Common.GUI;
+using MILEDEX.Common.GUI.Enums;
 
 namespace MILEDEX.UserGUI
 {
@@ -579,11 +581,11 @@ namespace MILEDEX.UserGUI
 			try
 			{
 				FormPrinterMessages.Query(false);
-				FormPrinterMessages.SelectFont(MILEDEX.Printer.XE_50.PrintCommands.FontSize.BIG);
+				FormPrinterMessages.SelectFont(MILEDEX.Printer.XE_50.PrintCommands.FontSize.Points10);
 
 				FormPrinterMessages.PrintLine(formInitial.LocRM.GetString("strStatusMessageReport"));
 				FormPrinterMessages.PrintLine(DateTime.Now.ToShortDateString()+" "+DateTime.Now.ToString(MyCultureInfo.ShortTimeFormat));
-				FormPrinterMessages.SelectFont(MILEDEX.Printer.XE_50.PrintCommands.FontSize.Medium);
+				FormPrinterMessages.SelectFont(MILEDEX.Printer.XE_50.PrintCommands.FontSize.Points8);
 				RunInfoListBox ri;
 				for (int i=0;i<listBoxStatusMessage.Items.Count;i++)
 				{

@@ -10,6 +10,7 @@ using MILEDEX;
 using MILEDEX.SeriesBase;
 using MILEDEX.ViewLibrary.Enumerations;
 using MILEDEX.WinCEControls;
+using MILEDEX.Common.GUI;
 
 namespace MILEDEX.UserGUI
 {

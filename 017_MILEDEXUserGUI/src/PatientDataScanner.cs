@@ -4,7 +4,6 @@ using System.Threading;
 using System.IO;
 
 using MILEDEX.Common;
-using MILEDEX.CoreLibrary;
 using MILEDEX.Data;
 using MILEDEX.UserGUI;
 using MILEDEX.ViewLibrary;
