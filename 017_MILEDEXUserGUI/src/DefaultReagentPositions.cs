@@ -179,34 +179,34 @@ namespace MILEDEX.UserGUI
 		{
 			switch (ert)
 			{
-				case MILEDEX.WinCEControls.EnumReagentType.GLU:
+				case MILEDEX.WinCEControls.EnumReagentType.Glucose:
 					SetDefaultContent(position, "Glucose");
 					break;
-				case MILEDEX.WinCEControls.EnumReagentType.LAC:
+				case MILEDEX.WinCEControls.EnumReagentType.Lactate:
 					SetDefaultContent(position, "Lactate");
 					break;
-				case MILEDEX.WinCEControls.EnumReagentType.P:
+				case MILEDEX.WinCEControls.EnumReagentType.Pyruvate:
 					SetDefaultContent(position, "Pyruvate");
 					break;
-				case MILEDEX.WinCEControls.EnumReagentType.GLY:
+				case MILEDEX.WinCEControls.EnumReagentType.Glycerol:
 					SetDefaultContent(position, "Glycerol");
 					break;
-				case MILEDEX.WinCEControls.EnumReagentType.G:
+				case MILEDEX.WinCEControls.EnumReagentType.Glucose:
 					SetDefaultContent(position, "Glutamate");
 					break;
-				case MILEDEX.WinCEControls.EnumReagentType.U:
+				case MILEDEX.WinCEControls.EnumReagentType.Urea:
 					SetDefaultContent(position, "Urea");
 					break;
-				case MILEDEX.WinCEControls.EnumReagentType.AC1:
+				case MILEDEX.WinCEControls.EnumReagentType.ControlLow:
 					SetDefaultContent(position, "AutoControlLow");
 					break;
-				case MILEDEX.WinCEControls.EnumReagentType.AC2:
+				case MILEDEX.WinCEControls.EnumReagentType.ControlNormal:
 					SetDefaultContent(position, "AutoControlMedium");
 					break;
-				case MILEDEX.WinCEControls.EnumReagentType.AC3:
+				case MILEDEX.WinCEControls.EnumReagentType.ControlElevated:
 					SetDefaultContent(position, "AutoControlHigh");
 					break;
-				case MILEDEX.WinCEControls.EnumReagentType.CAL:
+				case MILEDEX.WinCEControls.EnumReagentType.Calibrator:
 					SetDefaultContent(position, "Calibrator1");
 					break;
 				default:

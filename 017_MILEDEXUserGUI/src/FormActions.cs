@@ -70,7 +70,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonReagentOpen.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(221)), ((System.Byte)(221)), ((System.Byte)(221)));
             this.coloredButtonReagentOpen.BackColorControl = null;
             this.coloredButtonReagentOpen.Blink = 0;
-            this.coloredButtonReagentOpen.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Transparent_None;
+            this.coloredButtonReagentOpen.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonReagentOpen.LastControl = null;
             this.coloredButtonReagentOpen.MultipleLines = false;
             this.coloredButtonReagentOpen.Name = "coloredButtonReagentOpen";
@@ -79,7 +79,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonReagentOpen.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonReagentOpen.PressedImage")));
             this.coloredButtonReagentOpen.RepeatKey = false;
             this.coloredButtonReagentOpen.Transparent = true;
-            this.coloredButtonReagentOpen.Type = MILEDEX.WinCEControls.KeyType.General;
+            this.coloredButtonReagentOpen.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonReagentOpen.Click += new System.EventHandler(this.coloredButtonAction2_Click);
             // 
             // coloredButtonDatabaseOpen
@@ -88,7 +88,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonDatabaseOpen.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(221)), ((System.Byte)(221)), ((System.Byte)(221)));
             this.coloredButtonDatabaseOpen.BackColorControl = null;
             this.coloredButtonDatabaseOpen.Blink = 0;
-            this.coloredButtonDatabaseOpen.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Transparent_None;
+            this.coloredButtonDatabaseOpen.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonDatabaseOpen.LastControl = null;
             this.coloredButtonDatabaseOpen.MultipleLines = false;
             this.coloredButtonDatabaseOpen.Name = "coloredButtonDatabaseOpen";
@@ -97,7 +97,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonDatabaseOpen.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonDatabaseOpen.PressedImage")));
             this.coloredButtonDatabaseOpen.RepeatKey = false;
             this.coloredButtonDatabaseOpen.Transparent = true;
-            this.coloredButtonDatabaseOpen.Type = MILEDEX.WinCEControls.KeyType.General;
+            this.coloredButtonDatabaseOpen.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonDatabaseOpen.Click += new System.EventHandler(this.coloredButtonDatabaseOpen_Click);
             // 
             // coloredButton1
@@ -106,7 +106,7 @@ namespace MILEDEX.UserGUI
             this.coloredButton1.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(221)), ((System.Byte)(221)), ((System.Byte)(221)));
             this.coloredButton1.BackColorControl = null;
             this.coloredButton1.Blink = 0;
-            this.coloredButton1.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Transparent_None;
+            this.coloredButton1.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButton1.LastControl = null;
             this.coloredButton1.MultipleLines = false;
             this.coloredButton1.Name = "coloredButton1";
@@ -115,7 +115,7 @@ namespace MILEDEX.UserGUI
             this.coloredButton1.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButton1.PressedImage")));
             this.coloredButton1.RepeatKey = false;
             this.coloredButton1.Transparent = true;
-            this.coloredButton1.Type = MILEDEX.WinCEControls.KeyType.General;
+            this.coloredButton1.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButton1.Click += new System.EventHandler(this.coloredButton1_Click);
             // 
             // coloredButtonControlSamples
@@ -124,7 +124,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonControlSamples.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(221)), ((System.Byte)(221)), ((System.Byte)(221)));
             this.coloredButtonControlSamples.BackColorControl = null;
             this.coloredButtonControlSamples.Blink = 0;
-            this.coloredButtonControlSamples.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Transparent_None;
+            this.coloredButtonControlSamples.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonControlSamples.LastControl = null;
             this.coloredButtonControlSamples.MultipleLines = false;
             this.coloredButtonControlSamples.Name = "coloredButtonControlSamples";
@@ -133,7 +133,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonControlSamples.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonControlSamples.PressedImage")));
             this.coloredButtonControlSamples.RepeatKey = false;
             this.coloredButtonControlSamples.Transparent = true;
-            this.coloredButtonControlSamples.Type = MILEDEX.WinCEControls.KeyType.General;
+            this.coloredButtonControlSamples.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonControlSamples.Click += new System.EventHandler(this.coloredButtonControlSamples_Click);
             // 
             // btnBatchAnalysis
@@ -142,7 +142,7 @@ namespace MILEDEX.UserGUI
             this.btnBatchAnalysis.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(221)), ((System.Byte)(221)), ((System.Byte)(221)));
             this.btnBatchAnalysis.BackColorControl = null;
             this.btnBatchAnalysis.Blink = 0;
-            this.btnBatchAnalysis.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Transparent_None;
+            this.btnBatchAnalysis.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnBatchAnalysis.LastControl = null;
             this.btnBatchAnalysis.MultipleLines = false;
             this.btnBatchAnalysis.Name = "btnBatchAnalysis";
@@ -151,7 +151,7 @@ namespace MILEDEX.UserGUI
             this.btnBatchAnalysis.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnBatchAnalysis.PressedImage")));
             this.btnBatchAnalysis.RepeatKey = false;
             this.btnBatchAnalysis.Transparent = true;
-            this.btnBatchAnalysis.Type = MILEDEX.WinCEControls.KeyType.General;
+            this.btnBatchAnalysis.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnBatchAnalysis.Click += new System.EventHandler(this.btnBatchAnalysis_Click);
             // 
             // coloredButtonNeedleOpen
@@ -160,7 +160,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonNeedleOpen.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(221)), ((System.Byte)(221)), ((System.Byte)(221)));
             this.coloredButtonNeedleOpen.BackColorControl = null;
             this.coloredButtonNeedleOpen.Blink = 0;
-            this.coloredButtonNeedleOpen.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Transparent_None;
+            this.coloredButtonNeedleOpen.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonNeedleOpen.LastControl = null;
             this.coloredButtonNeedleOpen.MultipleLines = false;
             this.coloredButtonNeedleOpen.Name = "coloredButtonNeedleOpen";
@@ -169,7 +169,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonNeedleOpen.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonNeedleOpen.PressedImage")));
             this.coloredButtonNeedleOpen.RepeatKey = false;
             this.coloredButtonNeedleOpen.Transparent = true;
-            this.coloredButtonNeedleOpen.Type = MILEDEX.WinCEControls.KeyType.General;
+            this.coloredButtonNeedleOpen.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonNeedleOpen.Click += new System.EventHandler(this.coloredButtonNeedleOpen_Click);
             // 
             // coloredButtonPrintServiceLog
@@ -178,7 +178,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonPrintServiceLog.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(221)), ((System.Byte)(221)), ((System.Byte)(221)));
             this.coloredButtonPrintServiceLog.BackColorControl = null;
             this.coloredButtonPrintServiceLog.Blink = 0;
-            this.coloredButtonPrintServiceLog.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Transparent_None;
+            this.coloredButtonPrintServiceLog.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonPrintServiceLog.LastControl = null;
             this.coloredButtonPrintServiceLog.MultipleLines = false;
             this.coloredButtonPrintServiceLog.Name = "coloredButtonPrintServiceLog";
@@ -187,7 +187,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonPrintServiceLog.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonPrintServiceLog.PressedImage")));
             this.coloredButtonPrintServiceLog.RepeatKey = false;
             this.coloredButtonPrintServiceLog.Transparent = true;
-            this.coloredButtonPrintServiceLog.Type = MILEDEX.WinCEControls.KeyType.General;
+            this.coloredButtonPrintServiceLog.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonPrintServiceLog.Click += new System.EventHandler(this.coloredButtonPrintServiceLog_Click);
             // 
             // coloredButtonService
@@ -196,7 +196,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonService.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(221)), ((System.Byte)(221)), ((System.Byte)(221)));
             this.coloredButtonService.BackColorControl = null;
             this.coloredButtonService.Blink = 0;
-            this.coloredButtonService.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Transparent_None;
+            this.coloredButtonService.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonService.LastControl = null;
             this.coloredButtonService.MultipleLines = false;
             this.coloredButtonService.Name = "coloredButtonService";
@@ -205,7 +205,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonService.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonService.PressedImage")));
             this.coloredButtonService.RepeatKey = false;
             this.coloredButtonService.Transparent = true;
-            this.coloredButtonService.Type = MILEDEX.WinCEControls.KeyType.General;
+            this.coloredButtonService.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonService.Click += new System.EventHandler(this.coloredButtonService_Click);
             // 
             // transparentLabelManualAction
@@ -228,7 +228,7 @@ namespace MILEDEX.UserGUI
             this.btnSetDateTime.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(221)), ((System.Byte)(221)), ((System.Byte)(221)));
             this.btnSetDateTime.BackColorControl = null;
             this.btnSetDateTime.Blink = 0;
-            this.btnSetDateTime.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Transparent_None;
+            this.btnSetDateTime.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnSetDateTime.LastControl = null;
             this.btnSetDateTime.MultipleLines = false;
             this.btnSetDateTime.Name = "btnSetDateTime";
@@ -237,14 +237,14 @@ namespace MILEDEX.UserGUI
             this.btnSetDateTime.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnSetDateTime.PressedImage")));
             this.btnSetDateTime.RepeatKey = false;
             this.btnSetDateTime.Transparent = true;
-            this.btnSetDateTime.Type = MILEDEX.WinCEControls.KeyType.General;
+            this.btnSetDateTime.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnSetDateTime.Click += new System.EventHandler(this.btnSetDateTime_Click);
             // 
             // transparentPanel1
             // 
             resources.ApplyResources(this.transparentPanel1, "transparentPanel1");
             this.transparentPanel1.BackColor = System.Drawing.Color.Gray;
-            this.transparentPanel1.Frame = MILEDEX.WinCEControls.FrameType.Full;
+            this.transparentPanel1.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel1.Framed = false;
             this.transparentPanel1.Name = "transparentPanel1";
             this.transparentPanel1.PenColor = System.Drawing.Color.Black;
@@ -269,7 +269,7 @@ namespace MILEDEX.UserGUI
             this.btnShowCLIALog.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(221)), ((System.Byte)(221)), ((System.Byte)(221)));
             this.btnShowCLIALog.BackColorControl = null;
             this.btnShowCLIALog.Blink = 0;
-            this.btnShowCLIALog.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Transparent_None;
+            this.btnShowCLIALog.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnShowCLIALog.LastControl = null;
             this.btnShowCLIALog.MultipleLines = false;
             this.btnShowCLIALog.Name = "btnShowCLIALog";
@@ -278,7 +278,7 @@ namespace MILEDEX.UserGUI
             this.btnShowCLIALog.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnShowCLIALog.PressedImage")));
             this.btnShowCLIALog.RepeatKey = false;
             this.btnShowCLIALog.Transparent = true;
-            this.btnShowCLIALog.Type = MILEDEX.WinCEControls.KeyType.General;
+            this.btnShowCLIALog.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnShowCLIALog.Click += new System.EventHandler(this.btnShowCLIALog_Click);
             // 
             // FormActions
@@ -351,9 +351,9 @@ namespace MILEDEX.UserGUI
             switch (formInitial.CLIAIsActive)
             {
                 case CLIAIsActive.Yes:
-                    if (!MILEDEX.OSAccess.CLIA.SendAuthorizationRequest(MILEDEX.OSAccess.AuthorizeCathegory.OpenDatabase, formInitial.formStatus.GetAnalyteCombination()))
+                    if (!MILEDEX.OSAccess.CLIA.SendAuthorizationRequest(MILEDEX.OSAccess.AuthorizeCathegory.DataBaseApplication, formInitial.formStatus.GetAnalyteCombination()))
                     {
-                        MILEDEX.OSAccess.CLIA.SendAuthorizationRequest(MILEDEX.OSAccess.AuthorizeCathegory.OpenDatabase, formInitial.formStatus.GetAnalyteCombination());
+                        MILEDEX.OSAccess.CLIA.SendAuthorizationRequest(MILEDEX.OSAccess.AuthorizeCathegory.DataBaseApplication, formInitial.formStatus.GetAnalyteCombination());
                         return;
                     }
                     break;
@@ -476,9 +476,9 @@ namespace MILEDEX.UserGUI
                     // be needed. Otherwise the code entry opens directly.
                     if (formQuestion.AccessCodeNeeded)
                     {
-                        if (!MILEDEX.OSAccess.CLIA.SendAuthorizationRequest(MILEDEX.OSAccess.AuthorizeCathegory.EnterServiceCode, formInitial.formStatus.GetAnalyteCombination()))
+                        if (!MILEDEX.OSAccess.CLIA.SendAuthorizationRequest(MILEDEX.OSAccess.AuthorizeCathegory.ChangeExternalStatusApplication, formInitial.formStatus.GetAnalyteCombination()))
                         {
-                            MILEDEX.OSAccess.CLIA.SendAuthorizationRequest(MILEDEX.OSAccess.AuthorizeCathegory.EnterServiceCode, formInitial.formStatus.GetAnalyteCombination());
+                            MILEDEX.OSAccess.CLIA.SendAuthorizationRequest(MILEDEX.OSAccess.AuthorizeCathegory.ChangeExternalStatusApplication, formInitial.formStatus.GetAnalyteCombination());
                             return;
                         }
                     }
@@ -628,7 +628,7 @@ namespace MILEDEX.UserGUI
                                 theString = formInitial.theCalibrator;
                             }
                                 break;
-                            case MILEDEX.WinCEControls.EnumReagentType.ControlHigh:
+                            case MILEDEX.WinCEControls.EnumReagentType.ControlElevated:
                             {
                                 theString = formInitial.LocRM.GetString("strControlHigh");
                             }
@@ -680,7 +680,7 @@ namespace MILEDEX.UserGUI
                                 break;
                         }
                         // "(*)" marks a vial whose linearity interval is still unadjusted.
-                        if(theRVS.LinearityInterval == MILEDEX.WinCEControls.LinearityIntervalEnum.UnadjustedInterval)
+                        if(theRVS.LinearityInterval == MILEDEX.WinCEControls.LinearityIntervalEnum.Normal)
                         {
                             theString += " (*)";
                         }
@@ -771,8 +771,8 @@ namespace MILEDEX.UserGUI
 
                                 // rejTot counts calibrations that were accepted despite outliers
                                 // or suspect blanks. It feeds the BB figure below.
-                                if ( (calibOutcome[i] == MILEDEX.ViewLibrary.Enumerations.CalibrationOutcome.AcceptedOutliers) || 
-                                     (calibOutcome[i] == MILEDEX.ViewLibrary.Enumerations.CalibrationOutcome.AcceptedSuspectBlanks) )
+                                if ( (calibOutcome[i] == MILEDEX.ViewLibrary.Enumerations.CalibrationOutcome.CalibrationFactorTooHigh) || 
+                                     (calibOutcome[i] == MILEDEX.ViewLibrary.Enumerations.CalibrationOutcome.InitialAbsorbanceTooHigh) )
                                 {
                                     rejTot++;
                                 }
@@ -851,16 +851,16 @@ namespace MILEDEX.UserGUI
             {
                 // The uptime counter is read as a tick count. If the value cannot be converted,
                 // uptime is taken as zero and the "TH" line is left out.
-                uptimeCounter = new TimeSpan(Convert.ToInt64(formInitial.theIViewController.GetMachineParameter(MILEDEX.ViewLibrary.Enumerations.MachineParameter.UptimeCounter)));
+                uptimeCounter = new TimeSpan(Convert.ToInt64(formInitial.theIViewController.GetMachineParameter(MILEDEX.ViewLibrary.Enumerations.MachineParameter.TotalUptime)));
             }
             catch
             {
                 uptimeCounter = new TimeSpan(0);
             }
-            string startups = formInitial.theIViewController.GetMachineParameter(MILEDEX.ViewLibrary.Enumerations.MachineParameter.Startups);
-            string analysisC = formInitial.theIViewController.GetMachineParameter(MILEDEX.ViewLibrary.Enumerations.MachineParameter.AnalysisCycles);
-            string rinseC = formInitial.theIViewController.GetMachineParameter(MILEDEX.ViewLibrary.Enumerations.MachineParameter.RinseCycles);
-            string rackC = formInitial.theIViewController.GetMachineParameter(MILEDEX.ViewLibrary.Enumerations.MachineParameter.RackCycles);
+            string startups = formInitial.theIViewController.GetMachineParameter(MILEDEX.ViewLibrary.Enumerations.MachineParameter.TotalStartups);
+            string analysisC = formInitial.theIViewController.GetMachineParameter(MILEDEX.ViewLibrary.Enumerations.MachineParameter.TotalAnalysisCycles);
+            string rinseC = formInitial.theIViewController.GetMachineParameter(MILEDEX.ViewLibrary.Enumerations.MachineParameter.TotalRinseCycles);
+            string rackC = formInitial.theIViewController.GetMachineParameter(MILEDEX.ViewLibrary.Enumerations.MachineParameter.NoOfCleaningWithRacks);
             string csv = "";
             if(startups != null)
             {
@@ -1233,7 +1233,7 @@ namespace MILEDEX.UserGUI
                 {
                     if (System.IO.Directory.Exists("\\Hard Disk\\"))
                     {
-                        formInitial.formStatus.SetExternalMedia(ExternalMedia.USB);
+                        formInitial.formStatus.SetExternalMedia(ExternalMedia.USBMemory);
                         DoTheActualSave(printStrings, PatientDataDeviceEnum.USB, prefix);
                     }
                 }
@@ -1248,7 +1248,7 @@ namespace MILEDEX.UserGUI
                     {
                         if (System.IO.Directory.Exists(IscusParameters.NetworkStore))
                         {
-                            formInitial.formStatus.SetExternalMedia(ExternalMedia.Network);
+                            formInitial.formStatus.SetExternalMedia(ExternalMedia.NetworkStore);
                             DoTheActualSave(printStrings, PatientDataDeviceEnum.Network, prefix); 
                         }
                     }
@@ -1522,7 +1522,7 @@ namespace MILEDEX.UserGUI
             switch (formInitial.CLIAIsActive)
             {
                 case CLIAIsActive.Yes:
-                    MILEDEX.OSAccess.CLIA.SendAuthorizationRequest(MILEDEX.OSAccess.AuthorizeCathegory.BatchAnalysis, formInitial.formStatus.GetAnalyteCombination());
+                    MILEDEX.OSAccess.CLIA.SendAuthorizationRequest(MILEDEX.OSAccess.AuthorizeCathegory.BatchSamplesRunApplication, formInitial.formStatus.GetAnalyteCombination());
                     // With CLIA active, this screen only sends the authorisation request and hides
                     // itself. The batch form is not opened here.
                     Hide();

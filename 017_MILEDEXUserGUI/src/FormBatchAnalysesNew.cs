@@ -305,7 +305,7 @@ namespace MILEDEX.UserGUI
      this.vialStatus16.PatientColor = System.Drawing.Color.Khaki;
      this.vialStatus16.Position = 1;
      this.vialStatus16.Silent = false;
-     this.vialStatus16.Status = MILEDEX.WinCEControls.VialStatusEnum.empty;
+     this.vialStatus16.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
      this.vialStatus16.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
      this.vialStatus16.VialID = "";
      this.vialStatus16.VialNr = 16;
@@ -324,7 +324,7 @@ namespace MILEDEX.UserGUI
      this.vialStatus15.PatientColor = System.Drawing.Color.Khaki;
      this.vialStatus15.Position = 1;
      this.vialStatus15.Silent = false;
-     this.vialStatus15.Status = MILEDEX.WinCEControls.VialStatusEnum.empty;
+     this.vialStatus15.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
      this.vialStatus15.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
      this.vialStatus15.VialID = "";
      this.vialStatus15.VialNr = 15;
@@ -343,7 +343,7 @@ namespace MILEDEX.UserGUI
      this.vialStatus14.PatientColor = System.Drawing.Color.Khaki;
      this.vialStatus14.Position = 1;
      this.vialStatus14.Silent = false;
-     this.vialStatus14.Status = MILEDEX.WinCEControls.VialStatusEnum.empty;
+     this.vialStatus14.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
      this.vialStatus14.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
      this.vialStatus14.VialID = "";
      this.vialStatus14.VialNr = 14;
@@ -362,7 +362,7 @@ namespace MILEDEX.UserGUI
      this.vialStatus13.PatientColor = System.Drawing.Color.Khaki;
      this.vialStatus13.Position = 1;
      this.vialStatus13.Silent = false;
-     this.vialStatus13.Status = MILEDEX.WinCEControls.VialStatusEnum.empty;
+     this.vialStatus13.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
      this.vialStatus13.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
      this.vialStatus13.VialID = "";
      this.vialStatus13.VialNr = 13;
@@ -381,7 +381,7 @@ namespace MILEDEX.UserGUI
      this.vialStatus12.PatientColor = System.Drawing.Color.Khaki;
      this.vialStatus12.Position = 1;
      this.vialStatus12.Silent = false;
-     this.vialStatus12.Status = MILEDEX.WinCEControls.VialStatusEnum.empty;
+     this.vialStatus12.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
      this.vialStatus12.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
      this.vialStatus12.VialID = "";
      this.vialStatus12.VialNr = 12;
@@ -400,7 +400,7 @@ namespace MILEDEX.UserGUI
      this.vialStatus11.PatientColor = System.Drawing.Color.Khaki;
      this.vialStatus11.Position = 1;
      this.vialStatus11.Silent = false;
-     this.vialStatus11.Status = MILEDEX.WinCEControls.VialStatusEnum.empty;
+     this.vialStatus11.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
      this.vialStatus11.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
      this.vialStatus11.VialID = "";
      this.vialStatus11.VialNr = 11;
@@ -419,7 +419,7 @@ namespace MILEDEX.UserGUI
      this.vialStatus10.PatientColor = System.Drawing.Color.Khaki;
      this.vialStatus10.Position = 1;
      this.vialStatus10.Silent = false;
-     this.vialStatus10.Status = MILEDEX.WinCEControls.VialStatusEnum.empty;
+     this.vialStatus10.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
      this.vialStatus10.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
      this.vialStatus10.VialID = "";
      this.vialStatus10.VialNr = 10;
@@ -438,7 +438,7 @@ namespace MILEDEX.UserGUI
      this.vialStatus9.PatientColor = System.Drawing.Color.Khaki;
      this.vialStatus9.Position = 1;
      this.vialStatus9.Silent = false;
-     this.vialStatus9.Status = MILEDEX.WinCEControls.VialStatusEnum.empty;
+     this.vialStatus9.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
      this.vialStatus9.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
      this.vialStatus9.VialID = "";
      this.vialStatus9.VialNr = 9;
@@ -457,7 +457,7 @@ namespace MILEDEX.UserGUI
      this.vialStatus8.PatientColor = System.Drawing.Color.Khaki;
      this.vialStatus8.Position = 1;
      this.vialStatus8.Silent = false;
-     this.vialStatus8.Status = MILEDEX.WinCEControls.VialStatusEnum.empty;
+     this.vialStatus8.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
      this.vialStatus8.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
      this.vialStatus8.VialID = "";
      this.vialStatus8.VialNr = 8;
@@ -476,7 +476,7 @@ namespace MILEDEX.UserGUI
      this.vialStatus7.PatientColor = System.Drawing.Color.Khaki;
      this.vialStatus7.Position = 1;
      this.vialStatus7.Silent = false;
-     this.vialStatus7.Status = MILEDEX.WinCEControls.VialStatusEnum.empty;
+     this.vialStatus7.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
      this.vialStatus7.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
      this.vialStatus7.VialID = "";
      this.vialStatus7.VialNr = 7;
@@ -495,7 +495,7 @@ namespace MILEDEX.UserGUI
      this.vialStatus6.PatientColor = System.Drawing.Color.Khaki;
      this.vialStatus6.Position = 1;
      this.vialStatus6.Silent = false;
-     this.vialStatus6.Status = MILEDEX.WinCEControls.VialStatusEnum.empty;
+     this.vialStatus6.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
      this.vialStatus6.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
      this.vialStatus6.VialID = "";
      this.vialStatus6.VialNr = 6;
@@ -514,7 +514,7 @@ namespace MILEDEX.UserGUI
      this.vialStatus5.PatientColor = System.Drawing.Color.Khaki;
      this.vialStatus5.Position = 1;
      this.vialStatus5.Silent = false;
-     this.vialStatus5.Status = MILEDEX.WinCEControls.VialStatusEnum.empty;
+     this.vialStatus5.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
      this.vialStatus5.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
      this.vialStatus5.VialID = "";
      this.vialStatus5.VialNr = 5;
@@ -533,7 +533,7 @@ namespace MILEDEX.UserGUI
      this.vialStatus4.PatientColor = System.Drawing.Color.Khaki;
      this.vialStatus4.Position = 1;
      this.vialStatus4.Silent = false;
-     this.vialStatus4.Status = MILEDEX.WinCEControls.VialStatusEnum.empty;
+     this.vialStatus4.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
      this.vialStatus4.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
      this.vialStatus4.VialID = "";
      this.vialStatus4.VialNr = 4;
@@ -552,7 +552,7 @@ namespace MILEDEX.UserGUI
      this.vialStatus3.PatientColor = System.Drawing.Color.Khaki;
      this.vialStatus3.Position = 1;
      this.vialStatus3.Silent = false;
-     this.vialStatus3.Status = MILEDEX.WinCEControls.VialStatusEnum.empty;
+     this.vialStatus3.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
      this.vialStatus3.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
      this.vialStatus3.VialID = "";
      this.vialStatus3.VialNr = 3;
@@ -571,7 +571,7 @@ namespace MILEDEX.UserGUI
      this.vialStatus2.PatientColor = System.Drawing.Color.Khaki;
      this.vialStatus2.Position = 1;
      this.vialStatus2.Silent = false;
-     this.vialStatus2.Status = MILEDEX.WinCEControls.VialStatusEnum.empty;
+     this.vialStatus2.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
      this.vialStatus2.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
      this.vialStatus2.VialID = "";
      this.vialStatus2.VialNr = 2;
@@ -590,7 +590,7 @@ namespace MILEDEX.UserGUI
      this.vialStatus1.PatientColor = System.Drawing.Color.Khaki;
      this.vialStatus1.Position = 1;
      this.vialStatus1.Silent = false;
-     this.vialStatus1.Status = MILEDEX.WinCEControls.VialStatusEnum.empty;
+     this.vialStatus1.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
      this.vialStatus1.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
      this.vialStatus1.VialID = "";
      this.vialStatus1.VialNr = 1;
@@ -668,7 +668,7 @@ namespace MILEDEX.UserGUI
      this.btnFocus.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(221)))), ((int)(((byte)(221)))), ((int)(((byte)(221)))));
      this.btnFocus.BackColorControl = null;
      this.btnFocus.Blink = 0;
-     this.btnFocus.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Basic;
+     this.btnFocus.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
      this.btnFocus.LastControl = null;
      this.btnFocus.MultipleLines = false;
      this.btnFocus.Name = "btnFocus";
@@ -677,7 +677,7 @@ namespace MILEDEX.UserGUI
      this.btnFocus.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnFocus.PressedImage")));
      this.btnFocus.RepeatKey = false;
      this.btnFocus.Transparent = true;
-     this.btnFocus.Type = MILEDEX.WinCEControls.KeyType.Tab;
+     this.btnFocus.Type = MILEDEX.WinCEControls.KeyType.None;
      // 
      // btnOK
      // 
@@ -685,7 +685,7 @@ namespace MILEDEX.UserGUI
      this.btnOK.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(221)))), ((int)(((byte)(221)))), ((int)(((byte)(221)))));
      this.btnOK.BackColorControl = null;
      this.btnOK.Blink = 0;
-     this.btnOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Basic;
+     this.btnOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
      this.btnOK.LastControl = null;
      this.btnOK.MultipleLines = false;
      this.btnOK.Name = "btnOK";
@@ -694,7 +694,7 @@ namespace MILEDEX.UserGUI
      this.btnOK.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnOK.PressedImage")));
      this.btnOK.RepeatKey = false;
      this.btnOK.Transparent = true;
-     this.btnOK.Type = MILEDEX.WinCEControls.KeyType.Ok;
+     this.btnOK.Type = MILEDEX.WinCEControls.KeyType.OKKey;
      this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
      // 
      // lblVialID
@@ -775,7 +775,7 @@ namespace MILEDEX.UserGUI
      this.cboxCatheter.AutoSize = false;
      this.cboxCatheter.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(248)))), ((int)(((byte)(248)))), ((int)(((byte)(248)))));
      this.cboxCatheter.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-     this.cboxCatheter.Indicator = MILEDEX.WinCEControls.IndicatorEnum.Blue;
+     this.cboxCatheter.Indicator = MILEDEX.WinCEControls.IndicatorEnum.Circle;
      this.cboxCatheter.MaxShownItems = 8;
      this.cboxCatheter.Name = "cboxCatheter";
      this.cboxCatheter.SelectedIndex = -1;
@@ -803,7 +803,7 @@ namespace MILEDEX.UserGUI
      this.pnlMain.Controls.Add(this.transparentLabel11);
      this.pnlMain.Controls.Add(this.transparentLabel1);
      this.pnlMain.Controls.Add(this.pnlReagentIndicators);
-     this.pnlMain.Frame = MILEDEX.WinCEControls.FrameType.None;
+     this.pnlMain.Frame = MILEDEX.WinCEControls.FrameType.NoFrame;
      this.pnlMain.Framed = false;
      this.pnlMain.Name = "pnlMain";
      this.pnlMain.PenColor = System.Drawing.Color.Black;
@@ -858,7 +858,7 @@ namespace MILEDEX.UserGUI
      this.cboxPatient.AutoSize = false;
      this.cboxPatient.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(248)))), ((int)(((byte)(248)))), ((int)(((byte)(248)))));
      this.cboxPatient.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-     this.cboxPatient.Indicator = MILEDEX.WinCEControls.IndicatorEnum.Red;
+     this.cboxPatient.Indicator = MILEDEX.WinCEControls.IndicatorEnum.Circle;
      this.cboxPatient.MaxShownItems = 8;
      this.cboxPatient.Name = "cboxPatient";
      this.cboxPatient.SelectedIndex = -1;
@@ -904,7 +904,7 @@ namespace MILEDEX.UserGUI
      this.pnlReagentIndicators.Controls.Add(this.reagentVialStatus4);
      this.pnlReagentIndicators.Controls.Add(this.reagentVialStatus2);
      this.pnlReagentIndicators.Controls.Add(this.reagentVialStatus1);
-     this.pnlReagentIndicators.Frame = MILEDEX.WinCEControls.FrameType.FourSides;
+     this.pnlReagentIndicators.Frame = MILEDEX.WinCEControls.FrameType.Box;
      this.pnlReagentIndicators.Framed = true;
      this.pnlReagentIndicators.Name = "pnlReagentIndicators";
      this.pnlReagentIndicators.PenColor = System.Drawing.Color.Black;
@@ -915,13 +915,13 @@ namespace MILEDEX.UserGUI
      resources.ApplyResources(this.reagentVialStatus6, "reagentVialStatus6");
      this.reagentVialStatus6.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(203)))), ((int)(((byte)(203)))), ((int)(((byte)(203)))));
      this.reagentVialStatus6.Blink = false;
-     this.reagentVialStatus6.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.unknown;
+     this.reagentVialStatus6.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
      this.reagentVialStatus6.Name = "reagentVialStatus6";
      this.reagentVialStatus6.Position = 0;
      this.reagentVialStatus6.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Urea;
-     this.reagentVialStatus6.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.present;
+     this.reagentVialStatus6.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
      this.reagentVialStatus6.Silent = false;
-     this.reagentVialStatus6.Status = MILEDEX.WinCEControls.ReagentStatus.AmountOK;
+     this.reagentVialStatus6.Status = MILEDEX.WinCEControls.ReagentStatus.Calibrated;
      this.reagentVialStatus6.OnClick += new MILEDEX.WinCEControls.OnClickDelegate(this.reagentVialStatus6_OnClick);
      // 
      // reagentVialStatus5
@@ -929,13 +929,13 @@ namespace MILEDEX.UserGUI
      resources.ApplyResources(this.reagentVialStatus5, "reagentVialStatus5");
      this.reagentVialStatus5.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(203)))), ((int)(((byte)(203)))), ((int)(((byte)(203)))));
      this.reagentVialStatus5.Blink = false;
-     this.reagentVialStatus5.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.unknown;
+     this.reagentVialStatus5.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
      this.reagentVialStatus5.Name = "reagentVialStatus5";
      this.reagentVialStatus5.Position = 0;
      this.reagentVialStatus5.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Glutamate;
-     this.reagentVialStatus5.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.present;
+     this.reagentVialStatus5.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
      this.reagentVialStatus5.Silent = false;
-     this.reagentVialStatus5.Status = MILEDEX.WinCEControls.ReagentStatus.AmountOK;
+     this.reagentVialStatus5.Status = MILEDEX.WinCEControls.ReagentStatus.Calibrated;
      this.reagentVialStatus5.OnClick += new MILEDEX.WinCEControls.OnClickDelegate(this.reagentVialStatus5_OnClick);
      // 
      // reagentVialStatus3
@@ -943,13 +943,13 @@ namespace MILEDEX.UserGUI
      resources.ApplyResources(this.reagentVialStatus3, "reagentVialStatus3");
      this.reagentVialStatus3.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(203)))), ((int)(((byte)(203)))), ((int)(((byte)(203)))));
      this.reagentVialStatus3.Blink = false;
-     this.reagentVialStatus3.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.unknown;
+     this.reagentVialStatus3.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
      this.reagentVialStatus3.Name = "reagentVialStatus3";
      this.reagentVialStatus3.Position = 0;
      this.reagentVialStatus3.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Pyruvate;
-     this.reagentVialStatus3.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.present;
+     this.reagentVialStatus3.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
      this.reagentVialStatus3.Silent = false;
-     this.reagentVialStatus3.Status = MILEDEX.WinCEControls.ReagentStatus.AmountOK;
+     this.reagentVialStatus3.Status = MILEDEX.WinCEControls.ReagentStatus.Calibrated;
      this.reagentVialStatus3.OnClick += new MILEDEX.WinCEControls.OnClickDelegate(this.reagentVialStatus3_OnClick);
      // 
      // reagentVialStatus4
@@ -957,13 +957,13 @@ namespace MILEDEX.UserGUI
      resources.ApplyResources(this.reagentVialStatus4, "reagentVialStatus4");
      this.reagentVialStatus4.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(203)))), ((int)(((byte)(203)))), ((int)(((byte)(203)))));
      this.reagentVialStatus4.Blink = false;
-     this.reagentVialStatus4.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.unknown;
+     this.reagentVialStatus4.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
      this.reagentVialStatus4.Name = "reagentVialStatus4";
      this.reagentVialStatus4.Position = 0;
      this.reagentVialStatus4.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Glycerol;
-     this.reagentVialStatus4.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.present;
+     this.reagentVialStatus4.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
      this.reagentVialStatus4.Silent = false;
-     this.reagentVialStatus4.Status = MILEDEX.WinCEControls.ReagentStatus.AmountOK;
+     this.reagentVialStatus4.Status = MILEDEX.WinCEControls.ReagentStatus.Calibrated;
      this.reagentVialStatus4.OnClick += new MILEDEX.WinCEControls.OnClickDelegate(this.reagentVialStatus4_OnClick);
      // 
      // reagentVialStatus2
@@ -971,13 +971,13 @@ namespace MILEDEX.UserGUI
      resources.ApplyResources(this.reagentVialStatus2, "reagentVialStatus2");
      this.reagentVialStatus2.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(203)))), ((int)(((byte)(203)))), ((int)(((byte)(203)))));
      this.reagentVialStatus2.Blink = false;
-     this.reagentVialStatus2.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.unknown;
+     this.reagentVialStatus2.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
      this.reagentVialStatus2.Name = "reagentVialStatus2";
      this.reagentVialStatus2.Position = 0;
      this.reagentVialStatus2.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Lactate;
-     this.reagentVialStatus2.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.present;
+     this.reagentVialStatus2.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
      this.reagentVialStatus2.Silent = false;
-     this.reagentVialStatus2.Status = MILEDEX.WinCEControls.ReagentStatus.AmountOK;
+     this.reagentVialStatus2.Status = MILEDEX.WinCEControls.ReagentStatus.Calibrated;
      this.reagentVialStatus2.OnClick += new MILEDEX.WinCEControls.OnClickDelegate(this.reagentVialStatus2_OnClick);
      // 
      // reagentVialStatus1
@@ -985,13 +985,13 @@ namespace MILEDEX.UserGUI
      resources.ApplyResources(this.reagentVialStatus1, "reagentVialStatus1");
      this.reagentVialStatus1.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(203)))), ((int)(((byte)(203)))), ((int)(((byte)(203)))));
      this.reagentVialStatus1.Blink = false;
-     this.reagentVialStatus1.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.unknown;
+     this.reagentVialStatus1.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
      this.reagentVialStatus1.Name = "reagentVialStatus1";
      this.reagentVialStatus1.Position = 0;
      this.reagentVialStatus1.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Glucose;
-     this.reagentVialStatus1.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.present;
+     this.reagentVialStatus1.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
      this.reagentVialStatus1.Silent = false;
-     this.reagentVialStatus1.Status = MILEDEX.WinCEControls.ReagentStatus.AmountOK;
+     this.reagentVialStatus1.Status = MILEDEX.WinCEControls.ReagentStatus.Calibrated;
      this.reagentVialStatus1.OnClick += new MILEDEX.WinCEControls.OnClickDelegate(this.reagentVialStatus1_OnClick);
      // 
      // pnlTime
@@ -1005,7 +1005,7 @@ namespace MILEDEX.UserGUI
      this.pnlTime.Controls.Add(this.lblHour);
      this.pnlTime.Controls.Add(this.udMinutes);
      this.pnlTime.Controls.Add(this.udHours);
-     this.pnlTime.Frame = MILEDEX.WinCEControls.FrameType.FourSides;
+     this.pnlTime.Frame = MILEDEX.WinCEControls.FrameType.Box;
      this.pnlTime.Framed = true;
      this.pnlTime.Name = "pnlTime";
      this.pnlTime.PenColor = System.Drawing.Color.Black;
@@ -1035,7 +1035,7 @@ namespace MILEDEX.UserGUI
      resources.ApplyResources(this.coloredButton1, "coloredButton1");
      this.coloredButton1.BackColorControl = null;
      this.coloredButton1.Blink = 0;
-     this.coloredButton1.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Pressed;
+     this.coloredButton1.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
      this.coloredButton1.LastControl = null;
      this.coloredButton1.MultipleLines = false;
      this.coloredButton1.Name = "coloredButton1";
@@ -1044,7 +1044,7 @@ namespace MILEDEX.UserGUI
      this.coloredButton1.PressedImage = null;
      this.coloredButton1.RepeatKey = false;
      this.coloredButton1.Transparent = false;
-     this.coloredButton1.Type = MILEDEX.WinCEControls.KeyType.Tab;
+     this.coloredButton1.Type = MILEDEX.WinCEControls.KeyType.None;
      this.coloredButton1.Click += new System.EventHandler(this.coloredButton1_Click);
      // 
      // udHours
@@ -1085,7 +1085,7 @@ namespace MILEDEX.UserGUI
      resources.ApplyResources(this.btnTimeOK, "btnTimeOK");
      this.btnTimeOK.BackColorControl = null;
      this.btnTimeOK.Blink = 0;
-     this.btnTimeOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Pressed;
+     this.btnTimeOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
      this.btnTimeOK.LastControl = null;
      this.btnTimeOK.MultipleLines = false;
      this.btnTimeOK.Name = "btnTimeOK";
@@ -1094,7 +1094,7 @@ namespace MILEDEX.UserGUI
      this.btnTimeOK.PressedImage = null;
      this.btnTimeOK.RepeatKey = false;
      this.btnTimeOK.Transparent = false;
-     this.btnTimeOK.Type = MILEDEX.WinCEControls.KeyType.Ok;
+     this.btnTimeOK.Type = MILEDEX.WinCEControls.KeyType.OKKey;
      this.btnTimeOK.Click += new System.EventHandler(this.btnTimeOK_Click);
      // 
      // transparentLabel16
@@ -1184,7 +1184,7 @@ namespace MILEDEX.UserGUI
      this.btnVialsOut.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(221)))), ((int)(((byte)(221)))), ((int)(((byte)(221)))));
      this.btnVialsOut.BackColorControl = null;
      this.btnVialsOut.Blink = 0;
-     this.btnVialsOut.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Basic;
+     this.btnVialsOut.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
      this.btnVialsOut.LastControl = null;
      this.btnVialsOut.MultipleLines = false;
      this.btnVialsOut.Name = "btnVialsOut";
@@ -1193,7 +1193,7 @@ namespace MILEDEX.UserGUI
      this.btnVialsOut.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnVialsOut.PressedImage")));
      this.btnVialsOut.RepeatKey = false;
      this.btnVialsOut.Transparent = true;
-     this.btnVialsOut.Type = MILEDEX.WinCEControls.KeyType.Normal;
+     this.btnVialsOut.Type = MILEDEX.WinCEControls.KeyType.None;
      this.btnVialsOut.Click += new System.EventHandler(this.btnVialsOut_Click);
      // 
      // btnCheckBatch
@@ -1202,7 +1202,7 @@ namespace MILEDEX.UserGUI
      this.btnCheckBatch.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(221)))), ((int)(((byte)(221)))), ((int)(((byte)(221)))));
      this.btnCheckBatch.BackColorControl = null;
      this.btnCheckBatch.Blink = 0;
-     this.btnCheckBatch.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Basic;
+     this.btnCheckBatch.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
      this.btnCheckBatch.LastControl = null;
      this.btnCheckBatch.MultipleLines = false;
      this.btnCheckBatch.Name = "btnCheckBatch";
@@ -1211,7 +1211,7 @@ namespace MILEDEX.UserGUI
      this.btnCheckBatch.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnCheckBatch.PressedImage")));
      this.btnCheckBatch.RepeatKey = false;
      this.btnCheckBatch.Transparent = true;
-     this.btnCheckBatch.Type = MILEDEX.WinCEControls.KeyType.Normal;
+     this.btnCheckBatch.Type = MILEDEX.WinCEControls.KeyType.None;
      this.btnCheckBatch.Click += new System.EventHandler(this.btnCheckBatch_Click);
      // 
      // lbCheckList
@@ -1242,7 +1242,7 @@ namespace MILEDEX.UserGUI
      this.btnCloseCheckList.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(221)))), ((int)(((byte)(221)))), ((int)(((byte)(221)))));
      this.btnCloseCheckList.BackColorControl = null;
      this.btnCloseCheckList.Blink = 0;
-     this.btnCloseCheckList.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Basic;
+     this.btnCloseCheckList.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
      this.btnCloseCheckList.LastControl = null;
      this.btnCloseCheckList.MultipleLines = false;
      this.btnCloseCheckList.Name = "btnCloseCheckList";
@@ -1251,7 +1251,7 @@ namespace MILEDEX.UserGUI
      this.btnCloseCheckList.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnCloseCheckList.PressedImage")));
      this.btnCloseCheckList.RepeatKey = false;
      this.btnCloseCheckList.Transparent = true;
-     this.btnCloseCheckList.Type = MILEDEX.WinCEControls.KeyType.Normal;
+     this.btnCloseCheckList.Type = MILEDEX.WinCEControls.KeyType.None;
      this.btnCloseCheckList.Click += new System.EventHandler(this.btnCloseCheckList_Click);
      // 
      // pnlInstructions
@@ -1264,7 +1264,7 @@ namespace MILEDEX.UserGUI
      this.pnlInstructions.Controls.Add(this.transparentLabel6);
      this.pnlInstructions.Controls.Add(this.transparentLabel5);
      this.pnlInstructions.Controls.Add(this.lblInstruction);
-     this.pnlInstructions.Frame = MILEDEX.WinCEControls.FrameType.FourSides;
+     this.pnlInstructions.Frame = MILEDEX.WinCEControls.FrameType.Box;
      this.pnlInstructions.Framed = true;
      this.pnlInstructions.Name = "pnlInstructions";
      this.pnlInstructions.PenColor = System.Drawing.Color.FromArgb(((int)(((byte)(178)))), ((int)(((byte)(178)))), ((int)(((byte)(178)))));
@@ -1301,7 +1301,7 @@ namespace MILEDEX.UserGUI
      // transparentPanel3
      // 
      resources.ApplyResources(this.transparentPanel3, "transparentPanel3");
-     this.transparentPanel3.Frame = MILEDEX.WinCEControls.FrameType.FourSides;
+     this.transparentPanel3.Frame = MILEDEX.WinCEControls.FrameType.Box;
      this.transparentPanel3.Framed = true;
      this.transparentPanel3.Name = "transparentPanel3";
      this.transparentPanel3.PenColor = System.Drawing.Color.FromArgb(((int)(((byte)(178)))), ((int)(((byte)(178)))), ((int)(((byte)(178)))));
@@ -1341,7 +1341,7 @@ namespace MILEDEX.UserGUI
      this.btnCancel.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(221)))), ((int)(((byte)(221)))), ((int)(((byte)(221)))));
      this.btnCancel.BackColorControl = null;
      this.btnCancel.Blink = 0;
-     this.btnCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Basic;
+     this.btnCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
      this.btnCancel.LastControl = null;
      this.btnCancel.MultipleLines = false;
      this.btnCancel.Name = "btnCancel";
@@ -1350,7 +1350,7 @@ namespace MILEDEX.UserGUI
      this.btnCancel.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnCancel.PressedImage")));
      this.btnCancel.RepeatKey = false;
      this.btnCancel.Transparent = true;
-     this.btnCancel.Type = MILEDEX.WinCEControls.KeyType.Tab;
+     this.btnCancel.Type = MILEDEX.WinCEControls.KeyType.None;
      this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
      // 
      // btnClear
@@ -1359,7 +1359,7 @@ namespace MILEDEX.UserGUI
      this.btnClear.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(221)))), ((int)(((byte)(221)))), ((int)(((byte)(221)))));
      this.btnClear.BackColorControl = null;
      this.btnClear.Blink = 0;
-     this.btnClear.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Basic;
+     this.btnClear.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
      this.btnClear.LastControl = null;
      this.btnClear.MultipleLines = false;
      this.btnClear.Name = "btnClear";
@@ -1368,7 +1368,7 @@ namespace MILEDEX.UserGUI
      this.btnClear.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnClear.PressedImage")));
      this.btnClear.RepeatKey = false;
      this.btnClear.Transparent = true;
-     this.btnClear.Type = MILEDEX.WinCEControls.KeyType.Normal;
+     this.btnClear.Type = MILEDEX.WinCEControls.KeyType.None;
      this.btnClear.Click += new System.EventHandler(this.btnClear_Click);
      // 
      // pnlVials
@@ -1397,7 +1397,7 @@ namespace MILEDEX.UserGUI
      this.pnlVials.Controls.Add(this.vialStatus13);
      this.pnlVials.Controls.Add(this.vialStatus12);
      this.pnlVials.Controls.Add(this.pnl5678);
-     this.pnlVials.Frame = MILEDEX.WinCEControls.FrameType.None;
+     this.pnlVials.Frame = MILEDEX.WinCEControls.FrameType.NoFrame;
      this.pnlVials.Framed = false;
      this.pnlVials.Name = "pnlVials";
      this.pnlVials.PenColor = System.Drawing.Color.Black;
@@ -1412,7 +1412,7 @@ namespace MILEDEX.UserGUI
      this.transparentPanel4.Controls.Add(this.label3);
      this.transparentPanel4.Controls.Add(this.label19);
      this.transparentPanel4.Controls.Add(this.label20);
-     this.transparentPanel4.Frame = MILEDEX.WinCEControls.FrameType.None;
+     this.transparentPanel4.Frame = MILEDEX.WinCEControls.FrameType.NoFrame;
      this.transparentPanel4.Framed = false;
      this.transparentPanel4.Name = "transparentPanel4";
      this.transparentPanel4.PenColor = System.Drawing.Color.Black;
@@ -1451,7 +1451,7 @@ namespace MILEDEX.UserGUI
      this.transparentPanel1.Controls.Add(this.label16);
      this.transparentPanel1.Controls.Add(this.label17);
      this.transparentPanel1.Controls.Add(this.label18);
-     this.transparentPanel1.Frame = MILEDEX.WinCEControls.FrameType.None;
+     this.transparentPanel1.Frame = MILEDEX.WinCEControls.FrameType.NoFrame;
      this.transparentPanel1.Framed = false;
      this.transparentPanel1.Name = "transparentPanel1";
      this.transparentPanel1.PenColor = System.Drawing.Color.Black;
@@ -1490,7 +1490,7 @@ namespace MILEDEX.UserGUI
      this.pnl13141516.Controls.Add(this.label14);
      this.pnl13141516.Controls.Add(this.label13);
      this.pnl13141516.Controls.Add(this.label12);
-     this.pnl13141516.Frame = MILEDEX.WinCEControls.FrameType.None;
+     this.pnl13141516.Frame = MILEDEX.WinCEControls.FrameType.NoFrame;
      this.pnl13141516.Framed = false;
      this.pnl13141516.Name = "pnl13141516";
      this.pnl13141516.PenColor = System.Drawing.Color.Black;
@@ -1505,7 +1505,7 @@ namespace MILEDEX.UserGUI
      this.pnl5678.Controls.Add(this.label6);
      this.pnl5678.Controls.Add(this.label5);
      this.pnl5678.Controls.Add(this.label4);
-     this.pnl5678.Frame = MILEDEX.WinCEControls.FrameType.None;
+     this.pnl5678.Frame = MILEDEX.WinCEControls.FrameType.NoFrame;
      this.pnl5678.Framed = false;
      this.pnl5678.Name = "pnl5678";
      this.pnl5678.PenColor = System.Drawing.Color.Black;
@@ -1746,7 +1746,7 @@ namespace MILEDEX.UserGUI
       if (firstTime)
       {
         // Width of the reagent indicator panel depends on the usage filter
-        if (frmInitial.theIViewController.GetUsageFilter() == UsageFilter.AnalyseUreaOnly)
+        if (frmInitial.theIViewController.GetUsageFilter() == UsageFilter.CLIA)
         {
           BlockUrea(true);
           pnlReagentIndicators.Width = (reagentVialStatus6.Left);
@@ -1793,7 +1793,7 @@ namespace MILEDEX.UserGUI
         // With DontCare the analyte is selected only when the reagent amount is OK, low or not yet
         // tested; True and False override that. An analyte whose reagent vial is not in the rack
         // is always switched off.
-        bSet = reagent.Status == ReagentStatus.AmountOK || reagent.Status == ReagentStatus.AmountLow || reagent.Status == ReagentStatus.NotTestet;
+        bSet = reagent.Status == ReagentStatus.Calibrated || reagent.Status == ReagentStatus.Calibrated || reagent.Status == ReagentStatus.NotCalibrated;
         switch (doSet)
         {
           case TrueFalseDontCare.True: bSet = true; break;
@@ -1881,7 +1881,7 @@ namespace MILEDEX.UserGUI
 
     private void ClickVial(int vial, VialStatus vialStatus)
     {
-      if ((vialStatus.Status == VialStatusEnum.empty) && vialStatus.BatchVial)
+      if ((vialStatus.Status == VialStatusEnum.NoVial) && vialStatus.BatchVial)
       {
         string analyteString = GetAnalyseString(vialStatus);
         if (analyteString != "")
@@ -1894,7 +1894,7 @@ namespace MILEDEX.UserGUI
         }
         return;
       }
-      if (vialStatus.Status == VialStatusEnum.ready || vialStatus.Status == VialStatusEnum.analysed || vialStatus.Status == VialStatusEnum.analysing)
+      if (vialStatus.Status == VialStatusEnum.Vial || vialStatus.Status == VialStatusEnum.Ready || vialStatus.Status == VialStatusEnum.Analysing)
       {
         frmInitial.theIViewController.SetVialPresence(vialStatus.VialNr, false);
         return;
@@ -2158,12 +2158,12 @@ namespace MILEDEX.UserGUI
             {
               // If vial has been inserted, set all analytes present to false
               // and check each inserted analyte
-              rvs.Remaining = RemainingReagentEnum.unknown;
+              rvs.Remaining = RemainingReagentEnum.Empty;
               foreach (String anInserted in inserted)
               {
                 if (anInserted.Equals(rvs.AnalyteCode))
                 {
-                  rvs.Remaining = RemainingReagentEnum.present;
+                  rvs.Remaining = RemainingReagentEnum.Full;
                   allGood = false;
                   break;
                 }
@@ -2175,17 +2175,17 @@ namespace MILEDEX.UserGUI
               if (frmInitial.theIViewController.GetAnalyseForAnalyte(aVial.VialNr,
                                                                      rvs.AnalyteCode))
               {
-                rvs.Remaining = RemainingReagentEnum.present;
+                rvs.Remaining = RemainingReagentEnum.Full;
               }
               else
               {
-                rvs.Remaining = RemainingReagentEnum.unknown;
+                rvs.Remaining = RemainingReagentEnum.Empty;
               }
             }
           }
           else
           {
-            rvs.Remaining = RemainingReagentEnum.unknown;
+            rvs.Remaining = RemainingReagentEnum.Empty;
           }
         }
       }
@@ -2194,16 +2194,16 @@ namespace MILEDEX.UserGUI
       // returns to ready once something is selected again.
       if (allGood)
       {
-        if (aVial.Status.Equals(VialStatusEnum.ready))
+        if (aVial.Status.Equals(VialStatusEnum.Vial))
         {
-          aVial.Status = VialStatusEnum.analysed;
-          frmInitial.formStatus.SetVialStatus(aVial.Position, VialStatusEnum.analysed);
+          aVial.Status = VialStatusEnum.Ready;
+          frmInitial.formStatus.SetVialStatus(aVial.Position, VialStatusEnum.Ready);
         }
       }
-      else if (aVial.Status.Equals(VialStatusEnum.analysed))
+      else if (aVial.Status.Equals(VialStatusEnum.Ready))
       {
-        aVial.Status = VialStatusEnum.ready;
-        frmInitial.formStatus.SetVialStatus(aVial.Position, VialStatusEnum.ready);
+        aVial.Status = VialStatusEnum.Vial;
+        frmInitial.formStatus.SetVialStatus(aVial.Position, VialStatusEnum.Vial);
       }
     }
     private void CloseTimePanel(object sender, EventArgs e)
@@ -2487,7 +2487,7 @@ namespace MILEDEX.UserGUI
           frmInitial.theIViewController.SetCatheterLocation((UInt32)aVial.VialNr, aVial.Catheter);
           frmInitial.theIViewController.SetSampleDateTime(aVial.VialNr, aVial.VialDateTime);
           frmInitial.theIViewController.SetVialID(aVial.VialNr, aVial.VialID);
-          frmInitial.theIViewController.SetOperatorIdentity(i + 1, CLIA.GetLastUser(AuthorizeCathegory.LaboratoryTechnician));
+          frmInitial.theIViewController.SetOperatorIdentity(i + 1, CLIA.GetLastUser(AuthorizeCathegory.BatchSamplesRunApplication));
           frmInitial.formStatus.SetVialPatientPosition(aVial.VialNr, aVial.Position);
           frmInitial.formStatus.SetVialCatheterLocation(aVial.VialNr, aVial.Catheter);
         }
@@ -2520,19 +2520,19 @@ namespace MILEDEX.UserGUI
     {
       // Focus is moved away so the indicator click does not leave focus on a text entry.
       btnOK.Focus();
-      if (rvs.Remaining == RemainingReagentEnum.present)
+      if (rvs.Remaining == RemainingReagentEnum.Full)
       {
-        rvs.Remaining = RemainingReagentEnum.unknown;
+        rvs.Remaining = RemainingReagentEnum.Empty;
       }
       else
       {
-        rvs.Remaining = RemainingReagentEnum.present;
+        rvs.Remaining = RemainingReagentEnum.Full;
       }
       if (LastVial != null)
       {
         frmInitial.theIViewController.SetAnalyseForAnalyte(LastVial.VialNr,
                                                            rvs.AnalyteCode,
-                                                           rvs.Remaining == RemainingReagentEnum.present);
+                                                           rvs.Remaining == RemainingReagentEnum.Full);
         bool allGood = true;
         // Summary status uses the indicators, which show the selection of LastVial just written.
         foreach (Control C in this.pnlReagentIndicators.Controls)
@@ -2540,7 +2540,7 @@ namespace MILEDEX.UserGUI
           if (C is ReagentVialStatus)
           {
             rvs = (ReagentVialStatus)C;
-            if (rvs.Remaining != RemainingReagentEnum.unknown)
+            if (rvs.Remaining != RemainingReagentEnum.Empty)
             {
               allGood = false;
             }
@@ -2548,16 +2548,16 @@ namespace MILEDEX.UserGUI
         }
         if (allGood)
         {
-          if (LastVial.Status.Equals(VialStatusEnum.ready))
+          if (LastVial.Status.Equals(VialStatusEnum.Vial))
           {
-            LastVial.Status = VialStatusEnum.analysed;
-            frmInitial.formStatus.SetVialStatus(LastVial.Position, VialStatusEnum.analysed);
+            LastVial.Status = VialStatusEnum.Ready;
+            frmInitial.formStatus.SetVialStatus(LastVial.Position, VialStatusEnum.Ready);
           }
         }
-        else if (LastVial.Status.Equals(VialStatusEnum.analysed))
+        else if (LastVial.Status.Equals(VialStatusEnum.Ready))
         {
-          LastVial.Status = VialStatusEnum.ready;
-          frmInitial.formStatus.SetVialStatus(LastVial.Position, VialStatusEnum.ready);
+          LastVial.Status = VialStatusEnum.Vial;
+          frmInitial.formStatus.SetVialStatus(LastVial.Position, VialStatusEnum.Vial);
         }
       }
     }
@@ -2627,7 +2627,7 @@ namespace MILEDEX.UserGUI
 
     internal VialStatusEnum SetVial(int vial, bool isEmpty, bool setStatus, AnalysingVial analysingVial)
     {
-      VialStatusEnum theStatus = VialStatusEnum.unknown;
+      VialStatusEnum theStatus = VialStatusEnum.NoVial;
       VialStatus aVial = this.GetVialStatusComponent(vial);
       if (aVial != null)
       {
@@ -2635,24 +2635,24 @@ namespace MILEDEX.UserGUI
         // restore an older status.
         if (analysingVial == AnalysingVial.IsReady)
         {
-            aVial.Status = VialStatusEnum.analysed;
-            this.vialSettingsAtEntry[aVial.VialNr-1].Status = VialStatusEnum.analysed;
-            return VialStatusEnum.analysed;
+            aVial.Status = VialStatusEnum.Ready;
+            this.vialSettingsAtEntry[aVial.VialNr-1].Status = VialStatusEnum.Ready;
+            return VialStatusEnum.Ready;
         }
         if (analysingVial == AnalysingVial.IsDone_NoResult)
         {
-            aVial.Status = VialStatusEnum.analysing;
-            this.vialSettingsAtEntry[aVial.VialNr-1].Status = VialStatusEnum.analysing;
-            return VialStatusEnum.analysing;
+            aVial.Status = VialStatusEnum.Analysing;
+            this.vialSettingsAtEntry[aVial.VialNr-1].Status = VialStatusEnum.Analysing;
+            return VialStatusEnum.Analysing;
         }
 
         // An empty slot that was unknown or hidden stops being a batch vial, or is hidden if it
         // was not one.
         if(isEmpty)
         {
-            if(aVial.Status == VialStatusEnum.unknown || !aVial.Visible)
+            if(aVial.Status == VialStatusEnum.NoVial || !aVial.Visible)
             {
-                aVial.Status = VialStatusEnum.empty;
+                aVial.Status = VialStatusEnum.NoVial;
                 if(aVial.BatchVial)
                 {
                     aVial.BatchVial = false;
@@ -2664,10 +2664,10 @@ namespace MILEDEX.UserGUI
             }
             else
             {
-                aVial.Status = VialStatusEnum.empty;
+                aVial.Status = VialStatusEnum.NoVial;
             }
-            theStatus = VialStatusEnum.empty;
-            frmInitial.formStatus.SetVialStatus(vial, VialStatusEnum.empty); 
+            theStatus = VialStatusEnum.NoVial;
+            frmInitial.formStatus.SetVialStatus(vial, VialStatusEnum.NoVial); 
         }
         else if(aVial.Visible && aVial.BatchVial)
         {
@@ -2676,10 +2676,10 @@ namespace MILEDEX.UserGUI
             if(analysedVials[vial-1] && ! setStatus)
             {
                 //Already analysed, continue.
-                theStatus = VialStatusEnum.analysed;
-                aVial.Status = VialStatusEnum.analysed;
+                theStatus = VialStatusEnum.Ready;
+                aVial.Status = VialStatusEnum.Ready;
                 if (setStatus)
-                  frmInitial.formStatus.SetVialStatus(vial, VialStatusEnum.analysed);
+                  frmInitial.formStatus.SetVialStatus(vial, VialStatusEnum.Ready);
             }
             else if(setStatus)
             {
@@ -2688,11 +2688,11 @@ namespace MILEDEX.UserGUI
                 string analyteString = GetAnalyseString(aVial);
                 if (analyteString != "")
                 {
-                  theStatus = VialStatusEnum.ready;
+                  theStatus = VialStatusEnum.Vial;
                 }
                 else
                 {
-                  theStatus = VialStatusEnum.analysed;
+                  theStatus = VialStatusEnum.Ready;
                 }
                 aVial.Status = theStatus;
                 frmInitial.formStatus.SetVialStatus(vial, theStatus);
@@ -2705,11 +2705,11 @@ namespace MILEDEX.UserGUI
           if (aVial.Visible && aVial.Position == 0 && !frmInitial.theIViewController.RackHolderIsEjected(RackModule.Reagent))
           {
             aVial.BatchVial = true;
-            theStatus = VialStatusEnum.ready;
+            theStatus = VialStatusEnum.Vial;
           }
           else
           {
-            theStatus = VialStatusEnum.unknown;
+            theStatus = VialStatusEnum.NoVial;
           }
           aVial.Status = theStatus;
           if (setStatus)
@@ -2780,7 +2780,7 @@ namespace MILEDEX.UserGUI
           frmInitial.theIViewController.SetCatheterLocation((UInt32)i, aVial.Catheter);
           frmInitial.theIViewController.SetSampleDateTime(i, aVial.VialDateTime);
           frmInitial.theIViewController.SetVialID(i, aVial.VialID);
-          frmInitial.theIViewController.SetOperatorIdentity(i + 1, CLIA.GetLastUser(AuthorizeCathegory.LaboratoryTechnician));
+          frmInitial.theIViewController.SetOperatorIdentity(i + 1, CLIA.GetLastUser(AuthorizeCathegory.BatchSamplesRunApplication));
           frmInitial.formStatus.SetVialPatientPosition(i, aVial.Position);
           frmInitial.formStatus.SetVialCatheterLocation(i, aVial.Catheter);
         }
@@ -3058,7 +3058,7 @@ namespace MILEDEX.UserGUI
           aVial.Name = "";
           // A cleared vial that already had a status needs the rack out, so the vials-out handler
           // is run instead of only fixing positions.
-          if (aVial.Status != VialStatusEnum.unknown && aVial.Status != VialStatusEnum.empty)
+          if (aVial.Status != VialStatusEnum.NoVial && aVial.Status != VialStatusEnum.NoVial)
           {
             doFix = true;
           }
@@ -3090,7 +3090,7 @@ namespace MILEDEX.UserGUI
         aVial = GetVial(i);
         if (aVial != null)
         {
-          if (aVial.Status == VialStatusEnum.empty)
+          if (aVial.Status == VialStatusEnum.NoVial)
           {
             /// Setting Analyse for Urea will set vial status. 
             frmInitial.theIViewController.SetAnalyseForAnalyte(i, "Urea", !doBlock);

@@ -280,7 +280,7 @@ namespace MILEDEX.UserGUI
       this.BatchSample19.PatientName = null;
       this.BatchSample19.Silent = false;
       this.BatchSample19.Size = ((System.Drawing.Size)(resources.GetObject("BatchSample19.Size")));
-      this.BatchSample19.Status = MILEDEX.WinCEControls.VialStatusEnum.vsE;
+      this.BatchSample19.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
       this.BatchSample19.Text = resources.GetString("BatchSample19.Text");
       this.BatchSample19.theDateTime = ((System.DateTime)(resources.GetObject("BatchSample19.theDateTime")));
       this.BatchSample19.Visible = ((bool)(resources.GetObject("BatchSample19.Visible")));
@@ -294,7 +294,7 @@ namespace MILEDEX.UserGUI
       this.BatchSample20.PatientName = null;
       this.BatchSample20.Silent = false;
       this.BatchSample20.Size = ((System.Drawing.Size)(resources.GetObject("BatchSample20.Size")));
-      this.BatchSample20.Status = MILEDEX.WinCEControls.VialStatusEnum.vsE;
+      this.BatchSample20.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
       this.BatchSample20.Text = resources.GetString("BatchSample20.Text");
       this.BatchSample20.theDateTime = ((System.DateTime)(resources.GetObject("BatchSample20.theDateTime")));
       this.BatchSample20.Visible = ((bool)(resources.GetObject("BatchSample20.Visible")));
@@ -308,7 +308,7 @@ namespace MILEDEX.UserGUI
       this.BatchSample21.PatientName = null;
       this.BatchSample21.Silent = false;
       this.BatchSample21.Size = ((System.Drawing.Size)(resources.GetObject("BatchSample21.Size")));
-      this.BatchSample21.Status = MILEDEX.WinCEControls.VialStatusEnum.vsE;
+      this.BatchSample21.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
       this.BatchSample21.Text = resources.GetString("BatchSample21.Text");
       this.BatchSample21.theDateTime = ((System.DateTime)(resources.GetObject("BatchSample21.theDateTime")));
       this.BatchSample21.Visible = ((bool)(resources.GetObject("BatchSample21.Visible")));
@@ -322,7 +322,7 @@ namespace MILEDEX.UserGUI
       this.BatchSample22.PatientName = null;
       this.BatchSample22.Silent = false;
       this.BatchSample22.Size = ((System.Drawing.Size)(resources.GetObject("BatchSample22.Size")));
-      this.BatchSample22.Status = MILEDEX.WinCEControls.VialStatusEnum.vsE;
+      this.BatchSample22.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
       this.BatchSample22.Text = resources.GetString("BatchSample22.Text");
       this.BatchSample22.theDateTime = ((System.DateTime)(resources.GetObject("BatchSample22.theDateTime")));
       this.BatchSample22.Visible = ((bool)(resources.GetObject("BatchSample22.Visible")));
@@ -336,7 +336,7 @@ namespace MILEDEX.UserGUI
       this.BatchSample23.PatientName = null;
       this.BatchSample23.Silent = false;
       this.BatchSample23.Size = ((System.Drawing.Size)(resources.GetObject("BatchSample23.Size")));
-      this.BatchSample23.Status = MILEDEX.WinCEControls.VialStatusEnum.vsE;
+      this.BatchSample23.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
       this.BatchSample23.Text = resources.GetString("BatchSample23.Text");
       this.BatchSample23.theDateTime = ((System.DateTime)(resources.GetObject("BatchSample23.theDateTime")));
       this.BatchSample23.Visible = ((bool)(resources.GetObject("BatchSample23.Visible")));
@@ -350,7 +350,7 @@ namespace MILEDEX.UserGUI
       this.BatchSample24.PatientName = null;
       this.BatchSample24.Silent = false;
       this.BatchSample24.Size = ((System.Drawing.Size)(resources.GetObject("BatchSample24.Size")));
-      this.BatchSample24.Status = MILEDEX.WinCEControls.VialStatusEnum.vsE;
+      this.BatchSample24.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
       this.BatchSample24.Text = resources.GetString("BatchSample24.Text");
       this.BatchSample24.theDateTime = ((System.DateTime)(resources.GetObject("BatchSample24.theDateTime")));
       this.BatchSample24.Visible = ((bool)(resources.GetObject("BatchSample24.Visible")));
@@ -364,7 +364,7 @@ namespace MILEDEX.UserGUI
       this.BatchSample13.PatientName = null;
       this.BatchSample13.Silent = false;
       this.BatchSample13.Size = ((System.Drawing.Size)(resources.GetObject("BatchSample13.Size")));
-      this.BatchSample13.Status = MILEDEX.WinCEControls.VialStatusEnum.vsE;
+      this.BatchSample13.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
       this.BatchSample13.Text = resources.GetString("BatchSample13.Text");
       this.BatchSample13.theDateTime = ((System.DateTime)(resources.GetObject("BatchSample13.theDateTime")));
       this.BatchSample13.Visible = ((bool)(resources.GetObject("BatchSample13.Visible")));
@@ -378,7 +378,7 @@ namespace MILEDEX.UserGUI
       this.BatchSample14.PatientName = null;
       this.BatchSample14.Silent = false;
       this.BatchSample14.Size = ((System.Drawing.Size)(resources.GetObject("BatchSample14.Size")));
-      this.BatchSample14.Status = MILEDEX.WinCEControls.VialStatusEnum.vsE;
+      this.BatchSample14.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
       this.BatchSample14.Text = resources.GetString("BatchSample14.Text");
       this.BatchSample14.theDateTime = ((System.DateTime)(resources.GetObject("BatchSample14.theDateTime")));
       this.BatchSample14.Visible = ((bool)(resources.GetObject("BatchSample14.Visible")));
@@ -392,7 +392,7 @@ namespace MILEDEX.UserGUI
       this.BatchSample15.PatientName = null;
       this.BatchSample15.Silent = false;
       this.BatchSample15.Size = ((System.Drawing.Size)(resources.GetObject("BatchSample15.Size")));
-      this.BatchSample15.Status = MILEDEX.WinCEControls.VialStatusEnum.vsE;
+      this.BatchSample15.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
       this.BatchSample15.Text = resources.GetString("BatchSample15.Text");
       this.BatchSample15.theDateTime = ((System.DateTime)(resources.GetObject("BatchSample15.theDateTime")));
       this.BatchSample15.Visible = ((bool)(resources.GetObject("BatchSample15.Visible")));
@@ -406,7 +406,7 @@ namespace MILEDEX.UserGUI
       this.BatchSample16.PatientName = null;
       this.BatchSample16.Silent = false;
       this.BatchSample16.Size = ((System.Drawing.Size)(resources.GetObject("BatchSample16.Size")));
-      this.BatchSample16.Status = MILEDEX.WinCEControls.VialStatusEnum.vsE;
+      this.BatchSample16.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
       this.BatchSample16.Text = resources.GetString("BatchSample16.Text");
       this.BatchSample16.theDateTime = ((System.DateTime)(resources.GetObject("BatchSample16.theDateTime")));
       this.BatchSample16.Visible = ((bool)(resources.GetObject("BatchSample16.Visible")));
@@ -420,7 +420,7 @@ namespace MILEDEX.UserGUI
       this.BatchSample17.PatientName = null;
       this.BatchSample17.Silent = false;
       this.BatchSample17.Size = ((System.Drawing.Size)(resources.GetObject("BatchSample17.Size")));
-      this.BatchSample17.Status = MILEDEX.WinCEControls.VialStatusEnum.vsE;
+      this.BatchSample17.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
       this.BatchSample17.Text = resources.GetString("BatchSample17.Text");
       this.BatchSample17.theDateTime = ((System.DateTime)(resources.GetObject("BatchSample17.theDateTime")));
       this.BatchSample17.Visible = ((bool)(resources.GetObject("BatchSample17.Visible")));
@@ -434,7 +434,7 @@ namespace MILEDEX.UserGUI
       this.BatchSample18.PatientName = null;
       this.BatchSample18.Silent = false;
       this.BatchSample18.Size = ((System.Drawing.Size)(resources.GetObject("BatchSample18.Size")));
-      this.BatchSample18.Status = MILEDEX.WinCEControls.VialStatusEnum.vsE;
+      this.BatchSample18.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
       this.BatchSample18.Text = resources.GetString("BatchSample18.Text");
       this.BatchSample18.theDateTime = ((System.DateTime)(resources.GetObject("BatchSample18.theDateTime")));
       this.BatchSample18.Visible = ((bool)(resources.GetObject("BatchSample18.Visible")));
@@ -448,7 +448,7 @@ namespace MILEDEX.UserGUI
       this.BatchSample7.PatientName = null;
       this.BatchSample7.Silent = false;
       this.BatchSample7.Size = ((System.Drawing.Size)(resources.GetObject("BatchSample7.Size")));
-      this.BatchSample7.Status = MILEDEX.WinCEControls.VialStatusEnum.vsE;
+      this.BatchSample7.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
       this.BatchSample7.Text = resources.GetString("BatchSample7.Text");
       this.BatchSample7.theDateTime = ((System.DateTime)(resources.GetObject("BatchSample7.theDateTime")));
       this.BatchSample7.Visible = ((bool)(resources.GetObject("BatchSample7.Visible")));
@@ -462,7 +462,7 @@ namespace MILEDEX.UserGUI
       this.BatchSample8.PatientName = null;
       this.BatchSample8.Silent = false;
       this.BatchSample8.Size = ((System.Drawing.Size)(resources.GetObject("BatchSample8.Size")));
-      this.BatchSample8.Status = MILEDEX.WinCEControls.VialStatusEnum.vsE;
+      this.BatchSample8.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
       this.BatchSample8.Text = resources.GetString("BatchSample8.Text");
       this.BatchSample8.theDateTime = ((System.DateTime)(resources.GetObject("BatchSample8.theDateTime")));
       this.BatchSample8.Visible = ((bool)(resources.GetObject("BatchSample8.Visible")));
@@ -476,7 +476,7 @@ namespace MILEDEX.UserGUI
       this.BatchSample9.PatientName = null;
       this.BatchSample9.Silent = false;
       this.BatchSample9.Size = ((System.Drawing.Size)(resources.GetObject("BatchSample9.Size")));
-      this.BatchSample9.Status = MILEDEX.WinCEControls.VialStatusEnum.vsE;
+      this.BatchSample9.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
       this.BatchSample9.Text = resources.GetString("BatchSample9.Text");
       this.BatchSample9.theDateTime = ((System.DateTime)(resources.GetObject("BatchSample9.theDateTime")));
       this.BatchSample9.Visible = ((bool)(resources.GetObject("BatchSample9.Visible")));
@@ -490,7 +490,7 @@ namespace MILEDEX.UserGUI
       this.BatchSample10.PatientName = null;
       this.BatchSample10.Silent = false;
       this.BatchSample10.Size = ((System.Drawing.Size)(resources.GetObject("BatchSample10.Size")));
-      this.BatchSample10.Status = MILEDEX.WinCEControls.VialStatusEnum.vsE;
+      this.BatchSample10.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
       this.BatchSample10.Text = resources.GetString("BatchSample10.Text");
       this.BatchSample10.theDateTime = ((System.DateTime)(resources.GetObject("BatchSample10.theDateTime")));
       this.BatchSample10.Visible = ((bool)(resources.GetObject("BatchSample10.Visible")));
@@ -504,7 +504,7 @@ namespace MILEDEX.UserGUI
       this.BatchSample11.PatientName = null;
       this.BatchSample11.Silent = false;
       this.BatchSample11.Size = ((System.Drawing.Size)(resources.GetObject("BatchSample11.Size")));
-      this.BatchSample11.Status = MILEDEX.WinCEControls.VialStatusEnum.vsE;
+      this.BatchSample11.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
       this.BatchSample11.Text = resources.GetString("BatchSample11.Text");
       this.BatchSample11.theDateTime = ((System.DateTime)(resources.GetObject("BatchSample11.theDateTime")));
       this.BatchSample11.Visible = ((bool)(resources.GetObject("BatchSample11.Visible")));
@@ -518,7 +518,7 @@ namespace MILEDEX.UserGUI
       this.BatchSample12.PatientName = null;
       this.BatchSample12.Silent = false;
       this.BatchSample12.Size = ((System.Drawing.Size)(resources.GetObject("BatchSample12.Size")));
-      this.BatchSample12.Status = MILEDEX.WinCEControls.VialStatusEnum.vsE;
+      this.BatchSample12.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
       this.BatchSample12.Text = resources.GetString("BatchSample12.Text");
       this.BatchSample12.theDateTime = ((System.DateTime)(resources.GetObject("BatchSample12.theDateTime")));
       this.BatchSample12.Visible = ((bool)(resources.GetObject("BatchSample12.Visible")));
@@ -532,7 +532,7 @@ namespace MILEDEX.UserGUI
       this.BatchSample6.PatientName = null;
       this.BatchSample6.Silent = false;
       this.BatchSample6.Size = ((System.Drawing.Size)(resources.GetObject("BatchSample6.Size")));
-      this.BatchSample6.Status = MILEDEX.WinCEControls.VialStatusEnum.vsE;
+      this.BatchSample6.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
       this.BatchSample6.Text = resources.GetString("BatchSample6.Text");
       this.BatchSample6.theDateTime = ((System.DateTime)(resources.GetObject("BatchSample6.theDateTime")));
       this.BatchSample6.Visible = ((bool)(resources.GetObject("BatchSample6.Visible")));
@@ -546,7 +546,7 @@ namespace MILEDEX.UserGUI
       this.BatchSample5.PatientName = null;
       this.BatchSample5.Silent = false;
       this.BatchSample5.Size = ((System.Drawing.Size)(resources.GetObject("BatchSample5.Size")));
-      this.BatchSample5.Status = MILEDEX.WinCEControls.VialStatusEnum.vsE;
+      this.BatchSample5.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
       this.BatchSample5.Text = resources.GetString("BatchSample5.Text");
       this.BatchSample5.theDateTime = ((System.DateTime)(resources.GetObject("BatchSample5.theDateTime")));
       this.BatchSample5.Visible = ((bool)(resources.GetObject("BatchSample5.Visible")));
@@ -560,7 +560,7 @@ namespace MILEDEX.UserGUI
       this.BatchSample4.PatientName = null;
       this.BatchSample4.Silent = false;
       this.BatchSample4.Size = ((System.Drawing.Size)(resources.GetObject("BatchSample4.Size")));
-      this.BatchSample4.Status = MILEDEX.WinCEControls.VialStatusEnum.vsE;
+      this.BatchSample4.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
       this.BatchSample4.Text = resources.GetString("BatchSample4.Text");
       this.BatchSample4.theDateTime = ((System.DateTime)(resources.GetObject("BatchSample4.theDateTime")));
       this.BatchSample4.Visible = ((bool)(resources.GetObject("BatchSample4.Visible")));
@@ -574,7 +574,7 @@ namespace MILEDEX.UserGUI
       this.BatchSample3.PatientName = null;
       this.BatchSample3.Silent = false;
       this.BatchSample3.Size = ((System.Drawing.Size)(resources.GetObject("BatchSample3.Size")));
-      this.BatchSample3.Status = MILEDEX.WinCEControls.VialStatusEnum.vsE;
+      this.BatchSample3.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
       this.BatchSample3.Text = resources.GetString("BatchSample3.Text");
       this.BatchSample3.theDateTime = ((System.DateTime)(resources.GetObject("BatchSample3.theDateTime")));
       this.BatchSample3.Visible = ((bool)(resources.GetObject("BatchSample3.Visible")));
@@ -588,7 +588,7 @@ namespace MILEDEX.UserGUI
       this.BatchSample2.PatientName = null;
       this.BatchSample2.Silent = false;
       this.BatchSample2.Size = ((System.Drawing.Size)(resources.GetObject("BatchSample2.Size")));
-      this.BatchSample2.Status = MILEDEX.WinCEControls.VialStatusEnum.vsE;
+      this.BatchSample2.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
       this.BatchSample2.Text = resources.GetString("BatchSample2.Text");
       this.BatchSample2.theDateTime = ((System.DateTime)(resources.GetObject("BatchSample2.theDateTime")));
       this.BatchSample2.Visible = ((bool)(resources.GetObject("BatchSample2.Visible")));
@@ -602,7 +602,7 @@ namespace MILEDEX.UserGUI
       this.BatchSample1.PatientName = null;
       this.BatchSample1.Silent = false;
       this.BatchSample1.Size = ((System.Drawing.Size)(resources.GetObject("BatchSample1.Size")));
-      this.BatchSample1.Status = MILEDEX.WinCEControls.VialStatusEnum.vsE;
+      this.BatchSample1.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
       this.BatchSample1.Text = resources.GetString("BatchSample1.Text");
       this.BatchSample1.theDateTime = ((System.DateTime)(resources.GetObject("BatchSample1.theDateTime")));
       this.BatchSample1.Visible = ((bool)(resources.GetObject("BatchSample1.Visible")));
@@ -912,7 +912,7 @@ namespace MILEDEX.UserGUI
       this.coloredButtonClose.RepeatKey = false;
       this.coloredButtonClose.Size = ((System.Drawing.Size)(resources.GetObject("coloredButtonClose.Size")));
       this.coloredButtonClose.Text = resources.GetString("coloredButtonClose.Text");
-      this.coloredButtonClose.Type = MILEDEX.WinCEControls.KeyType.ktNone;
+      this.coloredButtonClose.Type = MILEDEX.WinCEControls.KeyType.None;
       this.coloredButtonClose.Visible = ((bool)(resources.GetObject("coloredButtonClose.Visible")));
       this.coloredButtonClose.Click += new System.EventHandler(this.coloredButtonClose_Click);
       this.coloredButtonOpen.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(153)), ((System.Byte)(204)), ((System.Byte)(153)));
@@ -925,7 +925,7 @@ namespace MILEDEX.UserGUI
       this.coloredButtonOpen.RepeatKey = false;
       this.coloredButtonOpen.Size = ((System.Drawing.Size)(resources.GetObject("coloredButtonOpen.Size")));
       this.coloredButtonOpen.Text = resources.GetString("coloredButtonOpen.Text");
-      this.coloredButtonOpen.Type = MILEDEX.WinCEControls.KeyType.ktNone;
+      this.coloredButtonOpen.Type = MILEDEX.WinCEControls.KeyType.None;
       this.coloredButtonOpen.Visible = ((bool)(resources.GetObject("coloredButtonOpen.Visible")));
       this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
       this.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(152)), ((System.Byte)(192)), ((System.Byte)(224)));
@@ -1078,7 +1078,7 @@ namespace MILEDEX.UserGUI
         if( c == null )
           return;
 
-        if( c.Status == MILEDEX.WinCEControls.VialStatusEnum.vsE ) {
+        if( c.Status == MILEDEX.WinCEControls.VialStatusEnum.NoVial ) {
           for( int j = i + 1; j <= index; j++ ) {
             MILEDEX.WinCEControls.BatchSample s = BatchSampleFromIndex( j );
             if( s != null )
@@ -1105,7 +1105,7 @@ namespace MILEDEX.UserGUI
         if( c == null )
           return;
 
-        if( c.Status == MILEDEX.WinCEControls.VialStatusEnum.vsS ) {
+        if( c.Status == MILEDEX.WinCEControls.VialStatusEnum.Vial ) {
           DateTime dt = c.theDateTime;
           // The interval is read from the selected items of the hour and minute boxes, not from
           // their Text.
@@ -1147,13 +1147,13 @@ namespace MILEDEX.UserGUI
             ((MILEDEX.WinCEControls.BatchSample)c).StepStatus();
             // After a step to the start status the following samples are recomputed first, and the
             // fields are then reloaded from the clicked sample.
-            if( ((MILEDEX.WinCEControls.BatchSample)c).Status == MILEDEX.WinCEControls.VialStatusEnum.vsS ) {
+            if( ((MILEDEX.WinCEControls.BatchSample)c).Status == MILEDEX.WinCEControls.VialStatusEnum.Vial ) {
               ExpandTo( (MILEDEX.WinCEControls.BatchSample)c );
               UpdateEntryFields( (MILEDEX.WinCEControls.BatchSample)c );
               return;
             }
             
-            if( ((MILEDEX.WinCEControls.BatchSample)c).Status == MILEDEX.WinCEControls.VialStatusEnum.vsE ) {
+            if( ((MILEDEX.WinCEControls.BatchSample)c).Status == MILEDEX.WinCEControls.VialStatusEnum.NoVial ) {
               ClearTo( (MILEDEX.WinCEControls.BatchSample)c );
               return;
             }

@@ -382,7 +382,7 @@ namespace MILEDEX.UserGUI
     		this.coloredButtonNoCode.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
     		this.coloredButtonNoCode.BackColorControl = null;
     		this.coloredButtonNoCode.Blink = 0;
-    		this.coloredButtonNoCode.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Selectable;
+    		this.coloredButtonNoCode.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
     		this.coloredButtonNoCode.LastControl = null;
     		this.coloredButtonNoCode.MultipleLines = false;
     		this.coloredButtonNoCode.Name = "coloredButtonNoCode";
@@ -391,7 +391,7 @@ namespace MILEDEX.UserGUI
     		this.coloredButtonNoCode.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonNoCode.PressedImage")));
     		this.coloredButtonNoCode.RepeatKey = false;
     		this.coloredButtonNoCode.Transparent = true;
-    		this.coloredButtonNoCode.Type = MILEDEX.WinCEControls.KeyType.Function;
+    		this.coloredButtonNoCode.Type = MILEDEX.WinCEControls.KeyType.None;
     		this.coloredButtonNoCode.Click += new System.EventHandler(this.coloredButtonNoCode_Click);
     		// 
     		// coloredButtonChangeReagentCassette
@@ -400,7 +400,7 @@ namespace MILEDEX.UserGUI
     		this.coloredButtonChangeReagentCassette.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
     		this.coloredButtonChangeReagentCassette.BackColorControl = null;
     		this.coloredButtonChangeReagentCassette.Blink = 0;
-    		this.coloredButtonChangeReagentCassette.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Selectable;
+    		this.coloredButtonChangeReagentCassette.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
     		this.coloredButtonChangeReagentCassette.LastControl = null;
     		this.coloredButtonChangeReagentCassette.MultipleLines = false;
     		this.coloredButtonChangeReagentCassette.Name = "coloredButtonChangeReagentCassette";
@@ -409,7 +409,7 @@ namespace MILEDEX.UserGUI
     		this.coloredButtonChangeReagentCassette.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonChangeReagentCassette.PressedImage")));
     		this.coloredButtonChangeReagentCassette.RepeatKey = false;
     		this.coloredButtonChangeReagentCassette.Transparent = true;
-    		this.coloredButtonChangeReagentCassette.Type = MILEDEX.WinCEControls.KeyType.CalVal;
+    		this.coloredButtonChangeReagentCassette.Type = MILEDEX.WinCEControls.KeyType.None;
     		this.coloredButtonChangeReagentCassette.Click += new System.EventHandler(this.coloredButtonChangeReagentCassette_Click);
     		// 
     		// coloredButtonReturn
@@ -418,7 +418,7 @@ namespace MILEDEX.UserGUI
     		this.coloredButtonReturn.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(152)))), ((int)(((byte)(192)))), ((int)(((byte)(224)))));
     		this.coloredButtonReturn.BackColorControl = null;
     		this.coloredButtonReturn.Blink = 0;
-    		this.coloredButtonReturn.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Selectable;
+    		this.coloredButtonReturn.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
     		this.coloredButtonReturn.LastControl = null;
     		this.coloredButtonReturn.MultipleLines = false;
     		this.coloredButtonReturn.Name = "coloredButtonReturn";
@@ -427,7 +427,7 @@ namespace MILEDEX.UserGUI
     		this.coloredButtonReturn.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonReturn.PressedImage")));
     		this.coloredButtonReturn.RepeatKey = false;
     		this.coloredButtonReturn.Transparent = true;
-    		this.coloredButtonReturn.Type = MILEDEX.WinCEControls.KeyType.ReturnExit;
+    		this.coloredButtonReturn.Type = MILEDEX.WinCEControls.KeyType.CloseKey;
     		this.coloredButtonReturn.Click += new System.EventHandler(this.coloredButtonReturn_Click);
     		// 
     		// labelEnterReagentCassetteCode
@@ -552,7 +552,7 @@ namespace MILEDEX.UserGUI
     		this.transparentPanelStatus.Controls.Add(this.labelBottle4);
     		this.transparentPanelStatus.Controls.Add(this.labelBottle5);
     		this.transparentPanelStatus.Controls.Add(this.labelBottle6);
-    		this.transparentPanelStatus.Frame = MILEDEX.WinCEControls.FrameType.Rounded;
+    		this.transparentPanelStatus.Frame = MILEDEX.WinCEControls.FrameType.Box;
     		this.transparentPanelStatus.Framed = true;
     		this.transparentPanelStatus.Name = "transparentPanelStatus";
     		this.transparentPanelStatus.PenColor = System.Drawing.Color.Black;
@@ -576,7 +576,7 @@ namespace MILEDEX.UserGUI
     		this.transparentPanelReagentIndicators.Controls.Add(this.reagentVialStatus3);
     		this.transparentPanelReagentIndicators.Controls.Add(this.reagentVialStatus2);
     		this.transparentPanelReagentIndicators.Controls.Add(this.reagentVialStatus1);
-    		this.transparentPanelReagentIndicators.Frame = MILEDEX.WinCEControls.FrameType.Rectangle;
+    		this.transparentPanelReagentIndicators.Frame = MILEDEX.WinCEControls.FrameType.Box;
     		this.transparentPanelReagentIndicators.Framed = false;
     		this.transparentPanelReagentIndicators.Name = "transparentPanelReagentIndicators";
     		this.transparentPanelReagentIndicators.PenColor = System.Drawing.Color.Black;
@@ -590,10 +590,10 @@ namespace MILEDEX.UserGUI
     		this.reagentVialStatus8.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
     		this.reagentVialStatus8.Name = "reagentVialStatus8";
     		this.reagentVialStatus8.Position = 8;
-    		this.reagentVialStatus8.ReagentType = MILEDEX.WinCEControls.EnumReagentType.NoBottle;
-    		this.reagentVialStatus8.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.TotalReag;
+    		this.reagentVialStatus8.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+    		this.reagentVialStatus8.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
     		this.reagentVialStatus8.Silent = true;
-    		this.reagentVialStatus8.Status = MILEDEX.WinCEControls.ReagentStatus.UnknownStatus;
+    		this.reagentVialStatus8.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
     		this.reagentVialStatus8.Click += new System.EventHandler(this.reagentIndicator_Click);
     		// 
     		// reagentVialStatus7
@@ -604,10 +604,10 @@ namespace MILEDEX.UserGUI
     		this.reagentVialStatus7.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
     		this.reagentVialStatus7.Name = "reagentVialStatus7";
     		this.reagentVialStatus7.Position = 7;
-    		this.reagentVialStatus7.ReagentType = MILEDEX.WinCEControls.EnumReagentType.NoBottle;
-    		this.reagentVialStatus7.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.EmptyReag;
+    		this.reagentVialStatus7.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+    		this.reagentVialStatus7.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
     		this.reagentVialStatus7.Silent = true;
-    		this.reagentVialStatus7.Status = MILEDEX.WinCEControls.ReagentStatus.UnknownStatus;
+    		this.reagentVialStatus7.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
     		this.reagentVialStatus7.Click += new System.EventHandler(this.reagentIndicator_Click);
     		// 
     		// reagentVialStatus6
@@ -618,10 +618,10 @@ namespace MILEDEX.UserGUI
     		this.reagentVialStatus6.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
     		this.reagentVialStatus6.Name = "reagentVialStatus6";
     		this.reagentVialStatus6.Position = 6;
-    		this.reagentVialStatus6.ReagentType = MILEDEX.WinCEControls.EnumReagentType.NoBottle;
-    		this.reagentVialStatus6.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.TotalReag;
+    		this.reagentVialStatus6.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+    		this.reagentVialStatus6.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
     		this.reagentVialStatus6.Silent = true;
-    		this.reagentVialStatus6.Status = MILEDEX.WinCEControls.ReagentStatus.UnknownStatus;
+    		this.reagentVialStatus6.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
     		this.reagentVialStatus6.Click += new System.EventHandler(this.reagentIndicator_Click);
     		// 
     		// reagentVialStatus5
@@ -632,10 +632,10 @@ namespace MILEDEX.UserGUI
     		this.reagentVialStatus5.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
     		this.reagentVialStatus5.Name = "reagentVialStatus5";
     		this.reagentVialStatus5.Position = 5;
-    		this.reagentVialStatus5.ReagentType = MILEDEX.WinCEControls.EnumReagentType.NoBottle;
-    		this.reagentVialStatus5.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.TotalReag;
+    		this.reagentVialStatus5.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+    		this.reagentVialStatus5.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
     		this.reagentVialStatus5.Silent = true;
-    		this.reagentVialStatus5.Status = MILEDEX.WinCEControls.ReagentStatus.UnknownStatus;
+    		this.reagentVialStatus5.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
     		this.reagentVialStatus5.Click += new System.EventHandler(this.reagentIndicator_Click);
     		// 
     		// reagentVialStatus4
@@ -646,10 +646,10 @@ namespace MILEDEX.UserGUI
     		this.reagentVialStatus4.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
     		this.reagentVialStatus4.Name = "reagentVialStatus4";
     		this.reagentVialStatus4.Position = 4;
-    		this.reagentVialStatus4.ReagentType = MILEDEX.WinCEControls.EnumReagentType.NoBottle;
-    		this.reagentVialStatus4.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.TotalReag;
+    		this.reagentVialStatus4.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+    		this.reagentVialStatus4.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
     		this.reagentVialStatus4.Silent = true;
-    		this.reagentVialStatus4.Status = MILEDEX.WinCEControls.ReagentStatus.UnknownStatus;
+    		this.reagentVialStatus4.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
     		this.reagentVialStatus4.Click += new System.EventHandler(this.reagentIndicator_Click);
     		// 
     		// reagentVialStatus3
@@ -660,10 +660,10 @@ namespace MILEDEX.UserGUI
     		this.reagentVialStatus3.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
     		this.reagentVialStatus3.Name = "reagentVialStatus3";
     		this.reagentVialStatus3.Position = 3;
-    		this.reagentVialStatus3.ReagentType = MILEDEX.WinCEControls.EnumReagentType.NoBottle;
-    		this.reagentVialStatus3.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.EmptyReag;
+    		this.reagentVialStatus3.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+    		this.reagentVialStatus3.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
     		this.reagentVialStatus3.Silent = true;
-    		this.reagentVialStatus3.Status = MILEDEX.WinCEControls.ReagentStatus.UnknownStatus;
+    		this.reagentVialStatus3.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
     		this.reagentVialStatus3.Click += new System.EventHandler(this.reagentIndicator_Click);
     		// 
     		// reagentVialStatus2
@@ -674,10 +674,10 @@ namespace MILEDEX.UserGUI
     		this.reagentVialStatus2.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
     		this.reagentVialStatus2.Name = "reagentVialStatus2";
     		this.reagentVialStatus2.Position = 2;
-    		this.reagentVialStatus2.ReagentType = MILEDEX.WinCEControls.EnumReagentType.NoBottle;
-    		this.reagentVialStatus2.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.EmptyReag;
+    		this.reagentVialStatus2.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+    		this.reagentVialStatus2.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
     		this.reagentVialStatus2.Silent = true;
-    		this.reagentVialStatus2.Status = MILEDEX.WinCEControls.ReagentStatus.UnknownStatus;
+    		this.reagentVialStatus2.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
     		this.reagentVialStatus2.Click += new System.EventHandler(this.reagentIndicator_Click);
     		// 
     		// reagentVialStatus1
@@ -688,10 +688,10 @@ namespace MILEDEX.UserGUI
     		this.reagentVialStatus1.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
     		this.reagentVialStatus1.Name = "reagentVialStatus1";
     		this.reagentVialStatus1.Position = 1;
-    		this.reagentVialStatus1.ReagentType = MILEDEX.WinCEControls.EnumReagentType.NoBottle;
-    		this.reagentVialStatus1.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.EmptyReag;
+    		this.reagentVialStatus1.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+    		this.reagentVialStatus1.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
     		this.reagentVialStatus1.Silent = true;
-    		this.reagentVialStatus1.Status = MILEDEX.WinCEControls.ReagentStatus.UnknownStatus;
+    		this.reagentVialStatus1.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
     		this.reagentVialStatus1.Click += new System.EventHandler(this.reagentIndicator_Click);
     		// 
     		// labelBottle8
@@ -770,7 +770,7 @@ namespace MILEDEX.UserGUI
     		// transparentPanel3
     		// 
     		resources.ApplyResources(this.transparentPanel3, "transparentPanel3");
-    		this.transparentPanel3.Frame = MILEDEX.WinCEControls.FrameType.Rounded;
+    		this.transparentPanel3.Frame = MILEDEX.WinCEControls.FrameType.Box;
     		this.transparentPanel3.Framed = true;
     		this.transparentPanel3.Name = "transparentPanel3";
     		this.transparentPanel3.PenColor = System.Drawing.Color.FromArgb(((int)(((byte)(178)))), ((int)(((byte)(178)))), ((int)(((byte)(178)))));
@@ -803,7 +803,7 @@ namespace MILEDEX.UserGUI
     		// 
     		resources.ApplyResources(this.transparentPanelChange, "transparentPanelChange");
     		this.transparentPanelChange.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(178)))), ((int)(((byte)(178)))), ((int)(((byte)(178)))));
-    		this.transparentPanelChange.Frame = MILEDEX.WinCEControls.FrameType.Rounded;
+    		this.transparentPanelChange.Frame = MILEDEX.WinCEControls.FrameType.Box;
     		this.transparentPanelChange.Framed = true;
     		this.transparentPanelChange.Name = "transparentPanelChange";
     		this.transparentPanelChange.PenColor = System.Drawing.Color.FromArgb(((int)(((byte)(178)))), ((int)(((byte)(178)))), ((int)(((byte)(178)))));
@@ -831,7 +831,7 @@ namespace MILEDEX.UserGUI
     		this.transparentPanelCassetteCode.Controls.Add(this.transparentPanel2);
     		this.transparentPanelCassetteCode.Controls.Add(this.textBoxReagentCassetteCode2);
     		this.transparentPanelCassetteCode.Controls.Add(this.textBoxReagentCassetteCode1);
-    		this.transparentPanelCassetteCode.Frame = MILEDEX.WinCEControls.FrameType.Rectangle;
+    		this.transparentPanelCassetteCode.Frame = MILEDEX.WinCEControls.FrameType.Box;
     		this.transparentPanelCassetteCode.Framed = false;
     		this.transparentPanelCassetteCode.Name = "transparentPanelCassetteCode";
     		this.transparentPanelCassetteCode.PenColor = System.Drawing.Color.Black;
@@ -841,7 +841,7 @@ namespace MILEDEX.UserGUI
     		// 
     		resources.ApplyResources(this.transparentPanel4, "transparentPanel4");
     		this.transparentPanel4.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(178)))), ((int)(((byte)(178)))), ((int)(((byte)(178)))));
-    		this.transparentPanel4.Frame = MILEDEX.WinCEControls.FrameType.Rectangle;
+    		this.transparentPanel4.Frame = MILEDEX.WinCEControls.FrameType.Box;
     		this.transparentPanel4.Framed = false;
     		this.transparentPanel4.Name = "transparentPanel4";
     		this.transparentPanel4.PenColor = System.Drawing.Color.FromArgb(((int)(((byte)(178)))), ((int)(((byte)(178)))), ((int)(((byte)(178)))));
@@ -851,7 +851,7 @@ namespace MILEDEX.UserGUI
     		// 
     		resources.ApplyResources(this.transparentPanel2, "transparentPanel2");
     		this.transparentPanel2.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(178)))), ((int)(((byte)(178)))), ((int)(((byte)(178)))));
-    		this.transparentPanel2.Frame = MILEDEX.WinCEControls.FrameType.Rectangle;
+    		this.transparentPanel2.Frame = MILEDEX.WinCEControls.FrameType.Box;
     		this.transparentPanel2.Framed = false;
     		this.transparentPanel2.Name = "transparentPanel2";
     		this.transparentPanel2.PenColor = System.Drawing.Color.FromArgb(((int)(((byte)(178)))), ((int)(((byte)(178)))), ((int)(((byte)(178)))));
@@ -875,7 +875,7 @@ namespace MILEDEX.UserGUI
     		this.coloredButtonCancel.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
     		this.coloredButtonCancel.BackColorControl = null;
     		this.coloredButtonCancel.Blink = 0;
-    		this.coloredButtonCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Selectable;
+    		this.coloredButtonCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
     		this.coloredButtonCancel.LastControl = null;
     		this.coloredButtonCancel.MultipleLines = false;
     		this.coloredButtonCancel.Name = "coloredButtonCancel";
@@ -884,7 +884,7 @@ namespace MILEDEX.UserGUI
     		this.coloredButtonCancel.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonCancel.PressedImage")));
     		this.coloredButtonCancel.RepeatKey = false;
     		this.coloredButtonCancel.Transparent = true;
-    		this.coloredButtonCancel.Type = MILEDEX.WinCEControls.KeyType.Function;
+    		this.coloredButtonCancel.Type = MILEDEX.WinCEControls.KeyType.None;
     		this.coloredButtonCancel.Click += new System.EventHandler(this.coloredButtonCancel_Click);
     		// 
     		// rbCustom
@@ -925,7 +925,7 @@ namespace MILEDEX.UserGUI
     		this.pnlEditPosition.Controls.Add(this.btnEditPosition2);
     		this.pnlEditPosition.Controls.Add(this.lblPositionButtons);
     		this.pnlEditPosition.Controls.Add(this.btnEditPosition1);
-    		this.pnlEditPosition.Frame = MILEDEX.WinCEControls.FrameType.Rectangle;
+    		this.pnlEditPosition.Frame = MILEDEX.WinCEControls.FrameType.Box;
     		this.pnlEditPosition.Framed = false;
     		this.pnlEditPosition.Name = "pnlEditPosition";
     		this.pnlEditPosition.PenColor = System.Drawing.Color.Black;
@@ -937,7 +937,7 @@ namespace MILEDEX.UserGUI
     		this.btnEditPosition8.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(221)))), ((int)(((byte)(221)))), ((int)(((byte)(221)))));
     		this.btnEditPosition8.BackColorControl = null;
     		this.btnEditPosition8.Blink = 0;
-    		this.btnEditPosition8.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Selectable;
+    		this.btnEditPosition8.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
     		this.btnEditPosition8.LastControl = null;
     		this.btnEditPosition8.MultipleLines = false;
     		this.btnEditPosition8.Name = "btnEditPosition8";
@@ -946,7 +946,7 @@ namespace MILEDEX.UserGUI
     		this.btnEditPosition8.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnEditPosition8.PressedImage")));
     		this.btnEditPosition8.RepeatKey = false;
     		this.btnEditPosition8.Transparent = true;
-    		this.btnEditPosition8.Type = MILEDEX.WinCEControls.KeyType.Function;
+    		this.btnEditPosition8.Type = MILEDEX.WinCEControls.KeyType.None;
     		this.btnEditPosition8.Click += new System.EventHandler(this.btnEditPosition8_Click);
     		// 
     		// btnEditPosition7
@@ -955,7 +955,7 @@ namespace MILEDEX.UserGUI
     		this.btnEditPosition7.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(221)))), ((int)(((byte)(221)))), ((int)(((byte)(221)))));
     		this.btnEditPosition7.BackColorControl = null;
     		this.btnEditPosition7.Blink = 0;
-    		this.btnEditPosition7.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Selectable;
+    		this.btnEditPosition7.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
     		this.btnEditPosition7.LastControl = null;
     		this.btnEditPosition7.MultipleLines = false;
     		this.btnEditPosition7.Name = "btnEditPosition7";
@@ -964,7 +964,7 @@ namespace MILEDEX.UserGUI
     		this.btnEditPosition7.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnEditPosition7.PressedImage")));
     		this.btnEditPosition7.RepeatKey = false;
     		this.btnEditPosition7.Transparent = true;
-    		this.btnEditPosition7.Type = MILEDEX.WinCEControls.KeyType.Function;
+    		this.btnEditPosition7.Type = MILEDEX.WinCEControls.KeyType.None;
     		this.btnEditPosition7.Click += new System.EventHandler(this.btnEditPosition7_Click);
     		// 
     		// btnEditPosition6
@@ -973,7 +973,7 @@ namespace MILEDEX.UserGUI
     		this.btnEditPosition6.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(221)))), ((int)(((byte)(221)))), ((int)(((byte)(221)))));
     		this.btnEditPosition6.BackColorControl = null;
     		this.btnEditPosition6.Blink = 0;
-    		this.btnEditPosition6.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Selectable;
+    		this.btnEditPosition6.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
     		this.btnEditPosition6.LastControl = null;
     		this.btnEditPosition6.MultipleLines = false;
     		this.btnEditPosition6.Name = "btnEditPosition6";
@@ -982,7 +982,7 @@ namespace MILEDEX.UserGUI
     		this.btnEditPosition6.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnEditPosition6.PressedImage")));
     		this.btnEditPosition6.RepeatKey = false;
     		this.btnEditPosition6.Transparent = true;
-    		this.btnEditPosition6.Type = MILEDEX.WinCEControls.KeyType.Function;
+    		this.btnEditPosition6.Type = MILEDEX.WinCEControls.KeyType.None;
     		this.btnEditPosition6.Click += new System.EventHandler(this.btnEditPosition6_Click);
     		// 
     		// btnEditPosition5
@@ -991,7 +991,7 @@ namespace MILEDEX.UserGUI
     		this.btnEditPosition5.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(221)))), ((int)(((byte)(221)))), ((int)(((byte)(221)))));
     		this.btnEditPosition5.BackColorControl = null;
     		this.btnEditPosition5.Blink = 0;
-    		this.btnEditPosition5.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Selectable;
+    		this.btnEditPosition5.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
     		this.btnEditPosition5.LastControl = null;
     		this.btnEditPosition5.MultipleLines = false;
     		this.btnEditPosition5.Name = "btnEditPosition5";
@@ -1000,7 +1000,7 @@ namespace MILEDEX.UserGUI
     		this.btnEditPosition5.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnEditPosition5.PressedImage")));
     		this.btnEditPosition5.RepeatKey = false;
     		this.btnEditPosition5.Transparent = true;
-    		this.btnEditPosition5.Type = MILEDEX.WinCEControls.KeyType.Function;
+    		this.btnEditPosition5.Type = MILEDEX.WinCEControls.KeyType.None;
     		this.btnEditPosition5.Click += new System.EventHandler(this.btnEditPosition5_Click);
     		// 
     		// btnEditPosition4
@@ -1009,7 +1009,7 @@ namespace MILEDEX.UserGUI
     		this.btnEditPosition4.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(221)))), ((int)(((byte)(221)))), ((int)(((byte)(221)))));
     		this.btnEditPosition4.BackColorControl = null;
     		this.btnEditPosition4.Blink = 0;
-    		this.btnEditPosition4.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Selectable;
+    		this.btnEditPosition4.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
     		this.btnEditPosition4.LastControl = null;
     		this.btnEditPosition4.MultipleLines = false;
     		this.btnEditPosition4.Name = "btnEditPosition4";
@@ -1018,7 +1018,7 @@ namespace MILEDEX.UserGUI
     		this.btnEditPosition4.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnEditPosition4.PressedImage")));
     		this.btnEditPosition4.RepeatKey = false;
     		this.btnEditPosition4.Transparent = true;
-    		this.btnEditPosition4.Type = MILEDEX.WinCEControls.KeyType.Function;
+    		this.btnEditPosition4.Type = MILEDEX.WinCEControls.KeyType.None;
     		this.btnEditPosition4.Click += new System.EventHandler(this.btnEditPosition4_Click);
     		// 
     		// btnEditPosition3
@@ -1027,7 +1027,7 @@ namespace MILEDEX.UserGUI
     		this.btnEditPosition3.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(221)))), ((int)(((byte)(221)))), ((int)(((byte)(221)))));
     		this.btnEditPosition3.BackColorControl = null;
     		this.btnEditPosition3.Blink = 0;
-    		this.btnEditPosition3.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Selectable;
+    		this.btnEditPosition3.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
     		this.btnEditPosition3.LastControl = null;
     		this.btnEditPosition3.MultipleLines = false;
     		this.btnEditPosition3.Name = "btnEditPosition3";
@@ -1036,7 +1036,7 @@ namespace MILEDEX.UserGUI
     		this.btnEditPosition3.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnEditPosition3.PressedImage")));
     		this.btnEditPosition3.RepeatKey = false;
     		this.btnEditPosition3.Transparent = true;
-    		this.btnEditPosition3.Type = MILEDEX.WinCEControls.KeyType.Function;
+    		this.btnEditPosition3.Type = MILEDEX.WinCEControls.KeyType.None;
     		this.btnEditPosition3.Click += new System.EventHandler(this.btnEditPosition3_Click);
     		// 
     		// btnEditPosition2
@@ -1045,7 +1045,7 @@ namespace MILEDEX.UserGUI
     		this.btnEditPosition2.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(221)))), ((int)(((byte)(221)))), ((int)(((byte)(221)))));
     		this.btnEditPosition2.BackColorControl = null;
     		this.btnEditPosition2.Blink = 0;
-    		this.btnEditPosition2.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Selectable;
+    		this.btnEditPosition2.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
     		this.btnEditPosition2.LastControl = null;
     		this.btnEditPosition2.MultipleLines = false;
     		this.btnEditPosition2.Name = "btnEditPosition2";
@@ -1054,7 +1054,7 @@ namespace MILEDEX.UserGUI
     		this.btnEditPosition2.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnEditPosition2.PressedImage")));
     		this.btnEditPosition2.RepeatKey = false;
     		this.btnEditPosition2.Transparent = true;
-    		this.btnEditPosition2.Type = MILEDEX.WinCEControls.KeyType.Function;
+    		this.btnEditPosition2.Type = MILEDEX.WinCEControls.KeyType.None;
     		this.btnEditPosition2.Click += new System.EventHandler(this.btnEditPosition2_Click);
     		// 
     		// lblPositionButtons
@@ -1076,7 +1076,7 @@ namespace MILEDEX.UserGUI
     		this.btnEditPosition1.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(221)))), ((int)(((byte)(221)))), ((int)(((byte)(221)))));
     		this.btnEditPosition1.BackColorControl = null;
     		this.btnEditPosition1.Blink = 0;
-    		this.btnEditPosition1.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Selectable;
+    		this.btnEditPosition1.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
     		this.btnEditPosition1.LastControl = null;
     		this.btnEditPosition1.MultipleLines = false;
     		this.btnEditPosition1.Name = "btnEditPosition1";
@@ -1085,7 +1085,7 @@ namespace MILEDEX.UserGUI
     		this.btnEditPosition1.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnEditPosition1.PressedImage")));
     		this.btnEditPosition1.RepeatKey = false;
     		this.btnEditPosition1.Transparent = true;
-    		this.btnEditPosition1.Type = MILEDEX.WinCEControls.KeyType.Function;
+    		this.btnEditPosition1.Type = MILEDEX.WinCEControls.KeyType.None;
     		this.btnEditPosition1.Click += new System.EventHandler(this.btnEditPosition1_Click);
     		// 
     		// transparentPanel1
@@ -1094,7 +1094,7 @@ namespace MILEDEX.UserGUI
     		this.transparentPanel1.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(221)))), ((int)(((byte)(221)))), ((int)(((byte)(221)))));
     		this.transparentPanel1.Controls.Add(this.rbUseCode);
     		this.transparentPanel1.Controls.Add(this.rbCustom);
-    		this.transparentPanel1.Frame = MILEDEX.WinCEControls.FrameType.Rectangle;
+    		this.transparentPanel1.Frame = MILEDEX.WinCEControls.FrameType.Box;
     		this.transparentPanel1.Framed = false;
     		this.transparentPanel1.Name = "transparentPanel1";
     		this.transparentPanel1.PenColor = System.Drawing.Color.Black;
@@ -1162,7 +1162,7 @@ namespace MILEDEX.UserGUI
 				if(_reagentRackIsOut)
 				{
 					// XE-50 with Custom Made reagent bottles
-					if(formInitial.theIViewController.GetUsageFilter() == UsageFilter.XE_5000)
+					if(formInitial.theIViewController.GetUsageFilter() == UsageFilter.CLIA)
 					{
 						lblPositionButtons.Text = "Position";
                         pnlEditPosition.Enabled = false;
@@ -1279,7 +1279,7 @@ namespace MILEDEX.UserGUI
 		{
 			switch (ert)
 			{
-				case EnumReagentType.NoBottle:
+				case EnumReagentType.Unknown:
 					return formInitial.LocRM.GetString("strNoBottle");
 				case EnumReagentType.Glucose:
 					return formInitial.LocRM.GetString("strGlucose");
@@ -1299,7 +1299,7 @@ namespace MILEDEX.UserGUI
 					return formInitial.LocRM.GetString("strControlLow");
 				case EnumReagentType.ControlNormal:
 					return formInitial.LocRM.GetString("strControlNormal");
-				case EnumReagentType.ControlHigh:
+				case EnumReagentType.ControlElevated:
 					return formInitial.LocRM.GetString("strControlHigh");
 				default:
 					return "";
@@ -1347,7 +1347,7 @@ namespace MILEDEX.UserGUI
 						lie = LinearityIntervalEnum.Normal;
 						break;
 					case "PreClinical":
-						lie = LinearityIntervalEnum.PreClinical;
+						lie = LinearityIntervalEnum.Low;
 						break;         
 					default:
 						lie = LinearityIntervalEnum.Normal;
@@ -1432,7 +1432,7 @@ namespace MILEDEX.UserGUI
 						lie = LinearityIntervalEnum.Normal;
 						break;
 					case "PreClinical":
-						lie = LinearityIntervalEnum.PreClinical;
+						lie = LinearityIntervalEnum.Low;
 						break;         
 					default:
 						lie = LinearityIntervalEnum.Normal;
@@ -1469,13 +1469,13 @@ namespace MILEDEX.UserGUI
 				{
 					if ((FormInitial.ReagentsInserted.Inserted & flag) == flag)
 					{
-						if (ert == EnumReagentType.NoBottle)
-							rvs.ACStatus[i] = AutoControlStatusEnum.NotInserted;
+						if (ert == EnumReagentType.Unknown)
+							rvs.ACStatus[i] = AutoControlStatusEnum.NotUsed;
 						else
-							rvs.ACStatus[i] = AutoControlStatusEnum.NotProcessed;
+							rvs.ACStatus[i] = AutoControlStatusEnum.Unknown;
 					}
 					else
-						rvs.ACStatus[i] = AutoControlStatusEnum.NotInserted;
+						rvs.ACStatus[i] = AutoControlStatusEnum.NotUsed;
 					flag *= 2;
 				}
 			}
@@ -1515,7 +1515,7 @@ namespace MILEDEX.UserGUI
 
 			AbstractBottleInfo bottleInfo;
 
-			if(ert == EnumReagentType.NoBottle)
+			if(ert == EnumReagentType.Unknown)
 			{
 				bottleInfo = new BottleInfo_No_Bottle(); 
 			}
@@ -1535,7 +1535,7 @@ namespace MILEDEX.UserGUI
 						bottleInfo = new BottleInfo_AutoControl();
 						bottleInfo.SolutionIDCode = "AutoControlMedium";
 						break;
-					case EnumReagentType.ControlHigh:
+					case EnumReagentType.ControlElevated:
 						bottleInfo = new BottleInfo_AutoControl();
 						bottleInfo.SolutionIDCode = "AutoControlHigh";
 						break;
@@ -1636,7 +1636,7 @@ namespace MILEDEX.UserGUI
 
 		public void SetReagentsInfo(int position, AbstractBottleInfo abi, bool isEmpty, bool openBottleDialog)
 		{
-			EnumReagentType ert = EnumReagentType.NoBottle;
+			EnumReagentType ert = EnumReagentType.Unknown;
 			string reagentNarcoticCode = "";
 			ReagentVialStatus rvs = GetReagentVialStatusComponent(position);
 
@@ -1645,7 +1645,7 @@ namespace MILEDEX.UserGUI
 				switch(abi.SolutionIDCode)
 				{
 					case "AutoControlHigh":
-						ert = EnumReagentType.ControlHigh;
+						ert = EnumReagentType.ControlElevated;
 						break;
 					case "AutoControlMedium":
 						ert = EnumReagentType.ControlNormal;
@@ -1661,7 +1661,7 @@ namespace MILEDEX.UserGUI
 			}
 			else if(abi is BottleInfo_No_Bottle)
 			{
-					ert = EnumReagentType.NoBottle;
+					ert = EnumReagentType.Unknown;
 			}		
 			else if(abi is BottleInfo_ReagentComposite)
 			{
@@ -1707,28 +1707,28 @@ namespace MILEDEX.UserGUI
 				switch(abi.SolutionIDCode)
 				{
 					case "Amidoblack":
-						ert = EnumReagentType.AmidoBlack;
+						ert = EnumReagentType.Production_Amidoblack;
 						break;
 					case "NO2":
-						ert = EnumReagentType.NO2;
+						ert = EnumReagentType.Production_NO2;
 						break;
 					case "H2O":
-						ert = EnumReagentType.H2O;
+						ert = EnumReagentType.Production_H20;
 						break;
 					case "GlucoseReag":
-						ert = EnumReagentType.GlucoseReag;
+						ert = EnumReagentType.Production_Glucose;
 						break;
 					case "H2O_limited":
-						ert = EnumReagentType.H2OLimited;
+						ert = EnumReagentType.Production_H2OLimitedVolume;
 						break;
 					case "Calibrator":
-						ert = EnumReagentType.ProductionCalibrator;
+						ert = EnumReagentType.Production_Calib;
 						break;
 					case "Hypoclorite":
-						ert = EnumReagentType.Hypoclorite;
+						ert = EnumReagentType.CleaningFluid_Hypoclorite;
 						break;
 					case "NitricAcid":
-						ert = EnumReagentType.NitricAcid;
+						ert = EnumReagentType.CleaningFluid_NitricAcid;
 						break;
 				}
 			}
@@ -1736,12 +1736,12 @@ namespace MILEDEX.UserGUI
 			// An empty bottle overrides whatever type was decoded from the bottle info.
 			if(isEmpty)
 			{
-				ert = EnumReagentType.NoBottle;
+				ert = EnumReagentType.Unknown;
 			}
 			
 			// The status form is told about an empty position here, because only reagent
 			// composites update it earlier.
-			if(ert == EnumReagentType.NoBottle)
+			if(ert == EnumReagentType.Unknown)
 			{
 				rvs.AnalyteCode = "";
 				rvs.ReagentCode = "";
@@ -1765,8 +1765,8 @@ namespace MILEDEX.UserGUI
 			ReagentVialStatus rvs = GetReagentVialStatusComponent(position);
 			switch(ert)
 			{
-				case EnumReagentType.NoBottle:
-					rvs.ReagentType = EnumReagentType.NoBottle;
+				case EnumReagentType.Unknown:
+					rvs.ReagentType = EnumReagentType.Unknown;
 					rvs.ReagentCode = "";
 					rvs.AnalyteCode = "";
 
@@ -1808,14 +1808,14 @@ namespace MILEDEX.UserGUI
 				ReagentVialStatus rvs = GetReagentVialStatusComponent(i+1);
 				// Blocked and not-inserted positions keep their contents. Not-inserted ones are
 				// only marked empty.
-				if(rvs.Status != ReagentStatus.NotInserted && rvs.Status != ReagentStatus.Blocked)
+				if(rvs.Status != ReagentStatus.NotUsed && rvs.Status != ReagentStatus.CalibrationFailedThusBlocked)
 				{
-					SetReagentsInfo(i+1, EnumReagentType.NoBottle, "");
+					SetReagentsInfo(i+1, EnumReagentType.Unknown, "");
 				}
 				else
 				{
-					if (rvs.Status == ReagentStatus.NotInserted)
-						rvs.Remaining = RemainingReagentEnum.EmptyReag; 
+					if (rvs.Status == ReagentStatus.NotUsed)
+						rvs.Remaining = RemainingReagentEnum.Empty; 
 				}
 			}	
 		}
@@ -1844,7 +1844,7 @@ namespace MILEDEX.UserGUI
 		{
 			switch(mhe)
 			{
-				case MachineHardwareEnum.XE50DxH800:
+				case MachineHardwareEnum.NOVA_PLUS:
 				{
 					reagentVialStatus7.Visible = true;
 					reagentVialStatus8.Visible = true;
@@ -1853,7 +1853,7 @@ namespace MILEDEX.UserGUI
 				break;
 				
 				case MachineHardwareEnum.XE50:
-				case MachineHardwareEnum.XE50Dx:
+				case MachineHardwareEnum.NotSet:
 				{
 					UseCassetteCode = true;
 					reagentVialStatus7.Visible = false;
@@ -1976,7 +1976,7 @@ namespace MILEDEX.UserGUI
 
 		private void SetCheckboxCalibState(string analyteCode, CalibrationStatus.CalibrationState calibState)
 		{
-			SetCheckboxCalibState(analyteCode, calibState, CalibrationStatus.RemainingPartEnum.AllAnalysesNotDone);
+			SetCheckboxCalibState(analyteCode, calibState, CalibrationStatus.RemainingPartEnum.Part_1_2);
 		}
 
 		private void SetCheckboxCalibState(string analyteCode, CalibrationStatus.CalibrationState calibState, CalibrationStatus.RemainingPartEnum rp)
@@ -2115,19 +2115,19 @@ namespace MILEDEX.UserGUI
 					SetCheckboxCalibState(stat.AnalyteCode, CalibrationStatus.CalibrationState.Expired, stat.RemainingPart);
 					SetCalibDateLabel(FindLabel(stat.AnalyteCode), true, stat.CalibrationTime, stat.Status);
 
-					formInitial.formStatus.SetReagentIndicator((ReagentVialStatus)formInitial.formStatus.FindReagentIndicator(stat.ReagentCode), ReagentStatus.Expired, stat.RemainingPart);
+					formInitial.formStatus.SetReagentIndicator((ReagentVialStatus)formInitial.formStatus.FindReagentIndicator(stat.ReagentCode), ReagentStatus.CalibrationFailedThusBlocked, stat.RemainingPart);
 					break;
 				case CalibrationStatus.CalibrationState.Failed:
 					SetCheckboxCalibState(stat.AnalyteCode, CalibrationStatus.CalibrationState.Failed, stat.RemainingPart);
 					SetCalibDateLabel(FindLabel(stat.AnalyteCode), true, stat.CalibrationTime, stat.Status);
 					
-					formInitial.formStatus.SetReagentIndicator((ReagentVialStatus)formInitial.formStatus.FindReagentIndicator(stat.ReagentCode), ReagentStatus.Failed, stat.RemainingPart);
+					formInitial.formStatus.SetReagentIndicator((ReagentVialStatus)formInitial.formStatus.FindReagentIndicator(stat.ReagentCode), ReagentStatus.CalibrationFailed, stat.RemainingPart);
 					break;
 				case CalibrationStatus.CalibrationState.FirstTime:
 					SetCheckboxCalibState(stat.AnalyteCode, CalibrationStatus.CalibrationState.FirstTime, stat.RemainingPart);
 					SetCalibDateLabel(FindLabel(stat.AnalyteCode), false, stat.CalibrationTime, stat.Status);
 					
-					formInitial.formStatus.SetReagentIndicator((ReagentVialStatus)formInitial.formStatus.FindReagentIndicator(stat.ReagentCode), ReagentStatus.FirstTime, stat.RemainingPart);
+					formInitial.formStatus.SetReagentIndicator((ReagentVialStatus)formInitial.formStatus.FindReagentIndicator(stat.ReagentCode), ReagentStatus.NotCalibrated, stat.RemainingPart);
 					break;
 				case CalibrationStatus.CalibrationState.Calibrated:
 					SetCheckboxCalibState(stat.AnalyteCode, CalibrationStatus.CalibrationState.Calibrated, stat.RemainingPart);
@@ -2472,7 +2472,7 @@ namespace MILEDEX.UserGUI
 				case CLIAIsActive.Yes:
 					// With CLIA active the exchange does not start here. This form and the status
 					// and action forms are hidden while the authorization request is pending.
-					CLIA.SendAuthorizationRequest(AuthorizeCathegory.ChangeReagent, 0);
+					CLIA.SendAuthorizationRequest(AuthorizeCathegory.CarriageActionReagentCalibrators, 0);
 					formInitial.formActions.Hide();
 					formInitial.formStatus.Hide();
 					Hide();
@@ -2621,7 +2621,7 @@ namespace MILEDEX.UserGUI
 
 					// The event and lot update are sent only on XE_5000 with CLIA active, after
 					// the settings have been written.
-					if(formInitial.theIViewController.GetUsageFilter() == UsageFilter.XE_5000 &&
+					if(formInitial.theIViewController.GetUsageFilter() == UsageFilter.CLIA &&
 						formInitial.CLIAIsActive == CLIAIsActive.Yes)
 					{
 						CLIA.SendISCUSflexEvent(4);
@@ -2881,7 +2881,7 @@ namespace MILEDEX.UserGUI
 
 		public void SetReagentIndicator(ReagentVialStatus ri, CalibrationStatus.CalibrationState calibStat)
 		{
-			SetReagentIndicator(ri, calibStat, CalibrationStatus.RemainingPartEnum.AllAnalysesNotDone);
+			SetReagentIndicator(ri, calibStat, CalibrationStatus.RemainingPartEnum.Part_1_2);
 		}
 
 		public void SetReagentIndicator(ReagentVialStatus ri, CalibrationStatus.CalibrationState calibStat, CalibrationStatus.RemainingPartEnum rp)
@@ -2894,13 +2894,13 @@ namespace MILEDEX.UserGUI
 					ri.Status = ReagentStatus.Calibrated;
 					break;
 				case CalibrationStatus.CalibrationState.Expired:
-					ri.Status = ReagentStatus.Expired;
+					ri.Status = ReagentStatus.CalibrationFailedThusBlocked;
 					break;
 				case CalibrationStatus.CalibrationState.FirstTime:
-					ri.Status = ReagentStatus.FirstTime;
+					ri.Status = ReagentStatus.NotCalibrated;
 					break;
 				case CalibrationStatus.CalibrationState.Failed:
-					ri.Status = ReagentStatus.Failed;
+					ri.Status = ReagentStatus.CalibrationFailed;
 					break;
 			}
 			ri.Remaining = formInitial.formStatus.RemainingReagentFromRemainingPartEnum(rp);
@@ -2908,7 +2908,7 @@ namespace MILEDEX.UserGUI
 
 		public void SetReagentIndicator(ReagentVialStatus ri, ReagentStatus status)
 		{
-			SetReagentIndicator(ri, status, CalibrationStatus.RemainingPartEnum.AllAnalysesNotDone);
+			SetReagentIndicator(ri, status, CalibrationStatus.RemainingPartEnum.Part_1_2);
 		}
 
 		public void SetReagentIndicator(ReagentVialStatus ri, ReagentStatus status, CalibrationStatus.RemainingPartEnum rp)
@@ -2927,21 +2927,21 @@ namespace MILEDEX.UserGUI
 		{
 			// A blinking indicator keeps its status.
 			if(!reagentVialStatus1.Blink)
-				reagentVialStatus1.Status = ReagentStatus.UnknownStatus;
+				reagentVialStatus1.Status = ReagentStatus.NotUsed;
 			if(!reagentVialStatus2.Blink)
-				reagentVialStatus2.Status = ReagentStatus.UnknownStatus;
+				reagentVialStatus2.Status = ReagentStatus.NotUsed;
 			if(!reagentVialStatus3.Blink)
-				reagentVialStatus3.Status = ReagentStatus.UnknownStatus;
+				reagentVialStatus3.Status = ReagentStatus.NotUsed;
 			if(!reagentVialStatus4.Blink)
-				reagentVialStatus4.Status = ReagentStatus.UnknownStatus;
+				reagentVialStatus4.Status = ReagentStatus.NotUsed;
 			if(!reagentVialStatus5.Blink)
-				reagentVialStatus5.Status = ReagentStatus.UnknownStatus;
+				reagentVialStatus5.Status = ReagentStatus.NotUsed;
 			if(!reagentVialStatus6.Blink)
-				reagentVialStatus6.Status = ReagentStatus.UnknownStatus;
+				reagentVialStatus6.Status = ReagentStatus.NotUsed;
 			if(!reagentVialStatus7.Blink)
-				reagentVialStatus7.Status = ReagentStatus.UnknownStatus;
+				reagentVialStatus7.Status = ReagentStatus.NotUsed;
 			if(!reagentVialStatus8.Blink)
-				reagentVialStatus8.Status = ReagentStatus.UnknownStatus;
+				reagentVialStatus8.Status = ReagentStatus.NotUsed;
 		}
 
 		/// <summary>
@@ -2973,9 +2973,9 @@ namespace MILEDEX.UserGUI
 		{
 			// Any known status other than Blocked or NotInserted becomes Failed. The status
 			// remains unknown until the recalibration reports back.
-			if(rvs.Status != ReagentStatus.UnknownStatus && rvs.Status != ReagentStatus.Blocked && rvs.Status != ReagentStatus.NotInserted)
+			if(rvs.Status != ReagentStatus.NotUsed && rvs.Status != ReagentStatus.CalibrationFailedThusBlocked && rvs.Status != ReagentStatus.NotUsed)
 			{
-				rvs.Status = ReagentStatus.Failed;
+				rvs.Status = ReagentStatus.CalibrationFailed;
 			}
 
 		}
@@ -3033,7 +3033,7 @@ namespace MILEDEX.UserGUI
 							return (ReagentVialStatus)c;
 						break;
 					case "AutoControlHigh":	
-						if(((ReagentVialStatus)c).ReagentType == EnumReagentType.ControlHigh)
+						if(((ReagentVialStatus)c).ReagentType == EnumReagentType.ControlElevated)
 							return (ReagentVialStatus)c;
 						break;
 					case "Calibrator1":	
@@ -3087,12 +3087,12 @@ namespace MILEDEX.UserGUI
 		{
 			if (ReagentRackIsOut)
 			{
-				EnumReagentType rt = EnumReagentType.NoBottle;
+				EnumReagentType rt = EnumReagentType.Unknown;
 				int bottlePos = 0;
 				bool isBottleContentCalibrator = false;
 
 				int typeChange = 0;
-				string[] reagentTypes = {GetEnumReagentTypeString(EnumReagentType.NoBottle), 
+				string[] reagentTypes = {GetEnumReagentTypeString(EnumReagentType.Unknown), 
 											GetEnumReagentTypeString(EnumReagentType.Glucose),
 											GetEnumReagentTypeString(EnumReagentType.Lactate),
 											GetEnumReagentTypeString(EnumReagentType.Pyruvate),
@@ -3102,7 +3102,7 @@ namespace MILEDEX.UserGUI
 											GetEnumReagentTypeString(EnumReagentType.Calibrator),
 											GetEnumReagentTypeString(EnumReagentType.ControlLow),
 											GetEnumReagentTypeString(EnumReagentType.ControlNormal),
-											GetEnumReagentTypeString(EnumReagentType.ControlHigh)};
+											GetEnumReagentTypeString(EnumReagentType.ControlElevated)};
 
 				// A code that decodes in code mode lets the selection dialog use the cassette.
 				// Custom mode always turns this off.
@@ -3114,7 +3114,7 @@ namespace MILEDEX.UserGUI
 				if (formInitial.theIViewController.GetHardware().MachineVersion != MachineHardwareEnum.XE50)
 				{
 					UsageFilter u = formInitial.theIViewController.GetUsageFilter();
-					if (u == UsageFilter.XE_5000)
+					if (u == UsageFilter.CLIA)
 					{
 						// On XE_5000 positions have fixed contents and bottle numbers. Positions
 						// 6, 7 and 8 map to bottles 7, 8 and 10, not to their own numbers.
@@ -3150,10 +3150,10 @@ namespace MILEDEX.UserGUI
 								break;
 							case 8:
 								bottlePos = 10;
-								rt = EnumReagentType.ControlHigh;
+								rt = EnumReagentType.ControlElevated;
 								break;
 							default:
-								rt = EnumReagentType.NoBottle;
+								rt = EnumReagentType.Unknown;
 								bottlePos = 0;
 								break;
 						}
@@ -3281,7 +3281,7 @@ namespace MILEDEX.UserGUI
 					case EnumReagentType.ControlNormal:
 						calledThrough = "AutoControlMedium";
 						break;
-					case EnumReagentType.ControlHigh:
+					case EnumReagentType.ControlElevated:
 						calledThrough = "AutoControlHigh";
 						break;
 				}
@@ -3298,7 +3298,7 @@ namespace MILEDEX.UserGUI
 					case EnumReagentType.Urea:
 						// An empty reagent bottle cannot be recalibrated, so only a notice is
 						// shown.
-						if (ri.Remaining == RemainingReagentEnum.EmptyReag)
+						if (ri.Remaining == RemainingReagentEnum.Empty)
 						{
 							FormYesNo.ShowDialog(
 								String.Format(
@@ -3359,7 +3359,7 @@ namespace MILEDEX.UserGUI
 						break;
 					case EnumReagentType.ControlLow:
 					case EnumReagentType.ControlNormal:
-					case EnumReagentType.ControlHigh:
+					case EnumReagentType.ControlElevated:
 						{
 						// For control solution
 						int coNr = 0;
@@ -3370,9 +3370,9 @@ namespace MILEDEX.UserGUI
 						{
 							switch(ri.ACStatus[i])
 							{
-								case AutoControlStatusEnum.NormalResponse:
-								case AutoControlStatusEnum.LowResponse:
-								case AutoControlStatusEnum.HighResponse:
+								case AutoControlStatusEnum.OK:
+								case AutoControlStatusEnum.TooLow:
+								case AutoControlStatusEnum.TooHigh:
 								{
 									if(coNr == 0)
 									{
@@ -3399,9 +3399,9 @@ namespace MILEDEX.UserGUI
 								{
 									switch(ri.ACStatus[i])
 									{
-										case AutoControlStatusEnum.NormalResponse:
-										case AutoControlStatusEnum.LowResponse:
-										case AutoControlStatusEnum.HighResponse:
+										case AutoControlStatusEnum.OK:
+										case AutoControlStatusEnum.TooLow:
+										case AutoControlStatusEnum.TooHigh:
 										{
 											formInitial.theIViewController.RunAutoControlsNow(ri.GetOrderedReagent(i), calledThrough);
 										}
@@ -3515,7 +3515,7 @@ namespace MILEDEX.UserGUI
 					{
 						case EnumReagentType.ControlLow:
 						case EnumReagentType.ControlNormal:
-						case EnumReagentType.ControlHigh:
+						case EnumReagentType.ControlElevated:
 							FormYesNo.ShowDialog(String.Format(s, inserted, bei.TimeStamp, newLine, expires, bei.ObtainedExpireDate, newLine, remVol, (bei.RemainingVolume / 10).ToString()), posInfo);
 							break;
 						default:

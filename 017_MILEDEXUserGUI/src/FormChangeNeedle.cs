@@ -229,7 +229,7 @@ namespace MILEDEX.UserGUI
 			this.coloredButtonOpen.BackColor = System.Drawing.Color.FromArgb(((byte)(153)), ((byte)(204)), ((byte)(153)));
 			this.coloredButtonOpen.BackColorControl = null;
 			this.coloredButtonOpen.Blink = 0;
-			this.coloredButtonOpen.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.GradientDiagonal2;
+			this.coloredButtonOpen.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.coloredButtonOpen.LastControl = null;
 			this.coloredButtonOpen.MultipleLines = false;
 			this.coloredButtonOpen.Name = "coloredButtonOpen";
@@ -238,7 +238,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonOpen.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonOpen.PressedImage")));
 			this.coloredButtonOpen.RepeatKey = false;
 			this.coloredButtonOpen.Transparent = true;
-			this.coloredButtonOpen.Type = MILEDEX.WinCEControls.KeyType.show;
+			this.coloredButtonOpen.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.coloredButtonOpen.Click += new System.EventHandler(this.coloredButtonOpen_Click);
 			// 
 			// coloredButtonDone
@@ -247,7 +247,7 @@ namespace MILEDEX.UserGUI
 			this.coloredButtonDone.BackColor = System.Drawing.Color.FromArgb(((byte)(153)), ((byte)(204)), ((byte)(153)));
 			this.coloredButtonDone.BackColorControl = null;
 			this.coloredButtonDone.Blink = 0;
-			this.coloredButtonDone.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.GradientDiagonal2;
+			this.coloredButtonDone.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.coloredButtonDone.LastControl = null;
 			this.coloredButtonDone.MultipleLines = false;
 			this.coloredButtonDone.Name = "coloredButtonDone";
@@ -256,7 +256,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonDone.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonDone.PressedImage")));
 			this.coloredButtonDone.RepeatKey = false;
 			this.coloredButtonDone.Transparent = true;
-			this.coloredButtonDone.Type = MILEDEX.WinCEControls.KeyType.show;
+			this.coloredButtonDone.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.coloredButtonDone.Click += new System.EventHandler(this.coloredButtonDone_Click);
 			// 
 			// coloredButtonClose
@@ -265,7 +265,7 @@ namespace MILEDEX.UserGUI
 			this.coloredButtonClose.BackColor = System.Drawing.Color.FromArgb(((byte)(221)), ((byte)(221)), ((byte)(221)));
 			this.coloredButtonClose.BackColorControl = null;
 			this.coloredButtonClose.Blink = 0;
-			this.coloredButtonClose.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.GradientDiagonal2;
+			this.coloredButtonClose.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.coloredButtonClose.LastControl = null;
 			this.coloredButtonClose.MultipleLines = false;
 			this.coloredButtonClose.Name = "coloredButtonClose";
@@ -274,7 +274,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonClose.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonClose.PressedImage")));
 			this.coloredButtonClose.RepeatKey = false;
 			this.coloredButtonClose.Transparent = true;
-			this.coloredButtonClose.Type = MILEDEX.WinCEControls.KeyType.show;
+			this.coloredButtonClose.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.coloredButtonClose.Click += new System.EventHandler(this.coloredButtonCancel_Click);
 			// 
 			// coloredButtonCancel
@@ -283,7 +283,7 @@ namespace MILEDEX.UserGUI
 			this.coloredButtonCancel.BackColor = System.Drawing.Color.FromArgb(((byte)(221)), ((byte)(221)), ((byte)(221)));
 			this.coloredButtonCancel.BackColorControl = null;
 			this.coloredButtonCancel.Blink = 0;
-			this.coloredButtonCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.GradientDiagonal2;
+			this.coloredButtonCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.coloredButtonCancel.LastControl = null;
 			this.coloredButtonCancel.MultipleLines = false;
 			this.coloredButtonCancel.Name = "coloredButtonCancel";
@@ -292,7 +292,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonCancel.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonCancel.PressedImage")));
 			this.coloredButtonCancel.RepeatKey = false;
 			this.coloredButtonCancel.Transparent = true;
-			this.coloredButtonCancel.Type = MILEDEX.WinCEControls.KeyType.escape;
+			this.coloredButtonCancel.Type = MILEDEX.WinCEControls.KeyType.CancelKey;
 			this.coloredButtonCancel.Click += new System.EventHandler(this.coloredButtonCancel_Click);
 			// 
 			// transparentLabelPleaseWait
@@ -334,7 +334,7 @@ namespace MILEDEX.UserGUI
 			// 
             resources.ApplyResources(this.tpOldCannula, "tpOldCannula");
 			this.tpOldCannula.Controls.Add(this.pictureBoxRemoveNeedle);
-			this.tpOldCannula.Frame = MILEDEX.WinCEControls.FrameType.Big;
+			this.tpOldCannula.Frame = MILEDEX.WinCEControls.FrameType.Box;
 			this.tpOldCannula.Framed = true;
 			this.tpOldCannula.Name = "tpOldCannula";
 			this.tpOldCannula.PenColor = System.Drawing.Color.Black;
@@ -350,7 +350,7 @@ namespace MILEDEX.UserGUI
 			// 
             resources.ApplyResources(this.tpNewCannula, "tpNewCannula");
 			this.tpNewCannula.Controls.Add(this.pictureBoxMountNeedle);
-			this.tpNewCannula.Frame = MILEDEX.WinCEControls.FrameType.Big;
+			this.tpNewCannula.Frame = MILEDEX.WinCEControls.FrameType.Box;
 			this.tpNewCannula.Framed = true;
 			this.tpNewCannula.Name = "tpNewCannula";
 			this.tpNewCannula.PenColor = System.Drawing.Color.Black;
@@ -365,7 +365,7 @@ namespace MILEDEX.UserGUI
 			// transparentPanel2
 			// 
 			resources.ApplyResources(this.transparentPanel2, "transparentPanel2");
-			this.transparentPanel2.Frame = MILEDEX.WinCEControls.FrameType.Big;
+			this.transparentPanel2.Frame = MILEDEX.WinCEControls.FrameType.Box;
 			this.transparentPanel2.Framed = true;
 			this.transparentPanel2.Name = "transparentPanel2";
 			this.transparentPanel2.PenColor = System.Drawing.Color.Gray;
@@ -376,7 +376,7 @@ namespace MILEDEX.UserGUI
             resources.ApplyResources(this.tpUpperLid, "tpUpperLid");
 			this.tpUpperLid.BackColor = System.Drawing.Color.FromArgb(((byte)(248)), ((byte)(248)), ((byte)(248)));
 			this.tpUpperLid.Controls.Add(this.pictureBoxUpperLid);
-			this.tpUpperLid.Frame = MILEDEX.WinCEControls.FrameType.Big;
+			this.tpUpperLid.Frame = MILEDEX.WinCEControls.FrameType.Box;
 			this.tpUpperLid.Framed = true;
 			this.tpUpperLid.Name = "tpUpperLid";
 			this.tpUpperLid.PenColor = System.Drawing.Color.Black;
@@ -393,7 +393,7 @@ namespace MILEDEX.UserGUI
 			// 
 			resources.ApplyResources(this.transparentPanel3, "transparentPanel3");
 			this.transparentPanel3.BackColor = System.Drawing.Color.FromArgb(((byte)(248)), ((byte)(248)), ((byte)(248)));
-			this.transparentPanel3.Frame = MILEDEX.WinCEControls.FrameType.Big;
+			this.transparentPanel3.Frame = MILEDEX.WinCEControls.FrameType.Box;
 			this.transparentPanel3.Framed = true;
 			this.transparentPanel3.Name = "transparentPanel3";
 			this.transparentPanel3.PenColor = System.Drawing.Color.Gray;
@@ -402,7 +402,7 @@ namespace MILEDEX.UserGUI
 			// transparentPanel1
 			// 
 			resources.ApplyResources(this.transparentPanel1, "transparentPanel1");
-			this.transparentPanel1.Frame = MILEDEX.WinCEControls.FrameType.Big;
+			this.transparentPanel1.Frame = MILEDEX.WinCEControls.FrameType.Box;
 			this.transparentPanel1.Framed = true;
 			this.transparentPanel1.Name = "transparentPanel1";
 			this.transparentPanel1.PenColor = System.Drawing.Color.Gray;

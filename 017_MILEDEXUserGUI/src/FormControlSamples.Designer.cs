@@ -87,7 +87,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonPrint.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.coloredButtonPrint.BackColorControl = null;
             this.coloredButtonPrint.Blink = 0;
-            this.coloredButtonPrint.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.OnPanel;
+            this.coloredButtonPrint.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonPrint.LastControl = null;
             this.coloredButtonPrint.MultipleLines = false;
             this.coloredButtonPrint.Name = "coloredButtonPrint";
@@ -96,7 +96,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonPrint.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonPrint.PressedImage")));
             this.coloredButtonPrint.RepeatKey = false;
             this.coloredButtonPrint.Transparent = true;
-            this.coloredButtonPrint.Type = MILEDEX.WinCEControls.KeyType.Print;
+            this.coloredButtonPrint.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonPrint.Click += new System.EventHandler(this.coloredButtonPrint_Click);
             //
             // coloredButtonReturn
@@ -105,7 +105,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonReturn.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.coloredButtonReturn.BackColorControl = null;
             this.coloredButtonReturn.Blink = 0;
-            this.coloredButtonReturn.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.OnPanel;
+            this.coloredButtonReturn.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonReturn.LastControl = null;
             this.coloredButtonReturn.MultipleLines = false;
             this.coloredButtonReturn.Name = "coloredButtonReturn";
@@ -114,7 +114,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonReturn.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonReturn.PressedImage")));
             this.coloredButtonReturn.RepeatKey = false;
             this.coloredButtonReturn.Transparent = true;
-            this.coloredButtonReturn.Type = MILEDEX.WinCEControls.KeyType.Return;
+            this.coloredButtonReturn.Type = MILEDEX.WinCEControls.KeyType.CloseKey;
             this.coloredButtonReturn.Click += new System.EventHandler(this.coloredButtonReturn_Click);
             //
             // btnRefresh
@@ -123,7 +123,7 @@ namespace MILEDEX.UserGUI
             this.btnRefresh.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.btnRefresh.BackColorControl = null;
             this.btnRefresh.Blink = 0;
-            this.btnRefresh.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.OnPanel;
+            this.btnRefresh.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnRefresh.LastControl = null;
             this.btnRefresh.MultipleLines = false;
             this.btnRefresh.Name = "btnRefresh";
@@ -132,13 +132,13 @@ namespace MILEDEX.UserGUI
             this.btnRefresh.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnRefresh.PressedImage")));
             this.btnRefresh.RepeatKey = false;
             this.btnRefresh.Transparent = true;
-            this.btnRefresh.Type = MILEDEX.WinCEControls.KeyType.Print;
+            this.btnRefresh.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnRefresh.Click += new System.EventHandler(this.btnRefresh_Click);
             //
             // pnlRefresh
             //
             resources.ApplyResources(this.pnlRefresh, "pnlRefresh");
-            this.pnlRefresh.Frame = MILEDEX.WinCEControls.FrameType.Sunken;
+            this.pnlRefresh.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.pnlRefresh.Framed = true;
             this.pnlRefresh.Name = "pnlRefresh";
             this.pnlRefresh.PenColor = System.Drawing.Color.FromArgb(((int)(((byte)(178)))), ((int)(((byte)(178)))), ((int)(((byte)(178)))));
@@ -193,7 +193,7 @@ namespace MILEDEX.UserGUI
             this.pnlSort.Controls.Add(this.radioButtonSortOnAnalyte);
             this.pnlSort.Controls.Add(this.radioButtonSortOnDate);
             this.pnlSort.Controls.Add(this.label1);
-            this.pnlSort.Frame = MILEDEX.WinCEControls.FrameType.Sunken;
+            this.pnlSort.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.pnlSort.Framed = true;
             this.pnlSort.Name = "pnlSort";
             this.pnlSort.PenColor = System.Drawing.Color.Black;
@@ -230,7 +230,7 @@ namespace MILEDEX.UserGUI
             this.pnlContent.Controls.Add(this.label2);
             this.pnlContent.Controls.Add(this.cboxShowAutoControls);
             this.pnlContent.Controls.Add(this.cboxShowControls);
-            this.pnlContent.Frame = MILEDEX.WinCEControls.FrameType.Sunken;
+            this.pnlContent.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.pnlContent.Framed = true;
             this.pnlContent.Name = "pnlContent";
             this.pnlContent.PenColor = System.Drawing.Color.Black;

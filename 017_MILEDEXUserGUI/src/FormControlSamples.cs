@@ -143,7 +143,7 @@ namespace MILEDEX.UserGUI
             {
                 if (Directory.Exists("\\SDMEM\\"))
                 {
-                    formInitial.formStatus.SetExternalMedia(ExternalMedia.SaveToSDCard);
+                    formInitial.formStatus.SetExternalMedia(ExternalMedia.SDCardSave);
                     // The SD card file gets no prefix and is overwritten on every save. The USB
                     // and network files carry the timestamp and serial prefix, so they accumulate.
                     DoTheActualSave(PatientDataDeviceEnum.SDCard);
@@ -162,7 +162,7 @@ namespace MILEDEX.UserGUI
             {
                 if (Directory.Exists("\\Hard Disk\\"))
                 {
-                    formInitial.formStatus.SetExternalMedia(ExternalMedia.SaveToUSB);
+                    formInitial.formStatus.SetExternalMedia(ExternalMedia.USBMemorySave);
                     DoTheActualSave(PatientDataDeviceEnum.USB, theFormattedDate);
                 }
             }
@@ -178,7 +178,7 @@ namespace MILEDEX.UserGUI
                 {
                     if (Directory.Exists(IscusParameters.NetworkStore))
                     {
-                        formInitial.formStatus.SetExternalMedia(ExternalMedia.SaveToNetwork);
+                        formInitial.formStatus.SetExternalMedia(ExternalMedia.MediaNetworkStoreSave);
                         DoTheActualSave(PatientDataDeviceEnum.Network, theFormattedDate);
                     }
                 }
@@ -325,7 +325,7 @@ namespace MILEDEX.UserGUI
                         cliaIsActive = true;
                         break;
                     case CLIAIsActive.No:
-                    case CLIAIsActive.Nedetermined:
+                    case CLIAIsActive.Unknown:
                     default:
                         cliaIsActive = false;
                         break;

@@ -137,7 +137,7 @@ namespace MILEDEX.UserGUI
             coloredButtonShow.BackColor = Color.FromArgb(153, 204, 153);
             coloredButtonShow.BackColorControl = null;
             coloredButtonShow.Blink = 0;
-            coloredButtonShow.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Solid;
+            coloredButtonShow.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             coloredButtonShow.LastControl = null;
             coloredButtonShow.MultipleLines = false;
             coloredButtonShow.Name = "coloredButtonShow";
@@ -146,7 +146,7 @@ namespace MILEDEX.UserGUI
             coloredButtonShow.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonShow.PressedImage")));
             coloredButtonShow.RepeatKey = false;
             coloredButtonShow.Transparent = true;
-            coloredButtonShow.Type = MILEDEX.WinCEControls.KeyType.Default;
+            coloredButtonShow.Type = MILEDEX.WinCEControls.KeyType.None;
             coloredButtonShow.Click += new System.EventHandler(coloredButtonShow_Click);
             // 
             // coloredButtonDelete
@@ -155,7 +155,7 @@ namespace MILEDEX.UserGUI
             coloredButtonDelete.BackColor = Color.FromArgb(153, 204, 153);
             coloredButtonDelete.BackColorControl = null;
             coloredButtonDelete.Blink = 0;
-            coloredButtonDelete.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Solid;
+            coloredButtonDelete.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             coloredButtonDelete.LastControl = null;
             coloredButtonDelete.MultipleLines = false;
             coloredButtonDelete.Name = "coloredButtonDelete";
@@ -164,7 +164,7 @@ namespace MILEDEX.UserGUI
             coloredButtonDelete.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonDelete.PressedImage")));
             coloredButtonDelete.RepeatKey = false;
             coloredButtonDelete.Transparent = true;
-            coloredButtonDelete.Type = MILEDEX.WinCEControls.KeyType.Default;
+            coloredButtonDelete.Type = MILEDEX.WinCEControls.KeyType.None;
             coloredButtonDelete.Click += new System.EventHandler(coloredButtonDelete_Click);
             // 
             // coloredButtonStore
@@ -173,7 +173,7 @@ namespace MILEDEX.UserGUI
             coloredButtonStore.BackColor = Color.FromArgb(153, 204, 153);
             coloredButtonStore.BackColorControl = null;
             coloredButtonStore.Blink = 0;
-            coloredButtonStore.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Solid;
+            coloredButtonStore.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             coloredButtonStore.LastControl = null;
             coloredButtonStore.MultipleLines = false;
             coloredButtonStore.Name = "coloredButtonStore";
@@ -182,7 +182,7 @@ namespace MILEDEX.UserGUI
             coloredButtonStore.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonStore.PressedImage")));
             coloredButtonStore.RepeatKey = false;
             coloredButtonStore.Transparent = true;
-            coloredButtonStore.Type = MILEDEX.WinCEControls.KeyType.Default;
+            coloredButtonStore.Type = MILEDEX.WinCEControls.KeyType.None;
             coloredButtonStore.Click += new System.EventHandler(coloredButtonStore_Click);
             // 
             // coloredButtonLoadPatient
@@ -191,7 +191,7 @@ namespace MILEDEX.UserGUI
             coloredButtonLoadPatient.BackColor = Color.FromArgb(153, 204, 153);
             coloredButtonLoadPatient.BackColorControl = null;
             coloredButtonLoadPatient.Blink = 0;
-            coloredButtonLoadPatient.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Solid;
+            coloredButtonLoadPatient.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             coloredButtonLoadPatient.LastControl = null;
             coloredButtonLoadPatient.MultipleLines = false;
             coloredButtonLoadPatient.Name = "coloredButtonLoadPatient";
@@ -200,7 +200,7 @@ namespace MILEDEX.UserGUI
             coloredButtonLoadPatient.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonLoadPatient.PressedImage")));
             coloredButtonLoadPatient.RepeatKey = false;
             coloredButtonLoadPatient.Transparent = true;
-            coloredButtonLoadPatient.Type = MILEDEX.WinCEControls.KeyType.Default;
+            coloredButtonLoadPatient.Type = MILEDEX.WinCEControls.KeyType.None;
             coloredButtonLoadPatient.Click += new System.EventHandler(coloredButtonLoadPatient_Click);
             // 
             // coloredButtonDeleteFromSD
@@ -209,7 +209,7 @@ namespace MILEDEX.UserGUI
             coloredButtonDeleteFromSD.BackColor = Color.FromArgb(153, 204, 153);
             coloredButtonDeleteFromSD.BackColorControl = null;
             coloredButtonDeleteFromSD.Blink = 0;
-            coloredButtonDeleteFromSD.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Solid;
+            coloredButtonDeleteFromSD.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             coloredButtonDeleteFromSD.LastControl = null;
             coloredButtonDeleteFromSD.MultipleLines = false;
             coloredButtonDeleteFromSD.Name = "coloredButtonDeleteFromSD";
@@ -218,7 +218,7 @@ namespace MILEDEX.UserGUI
             coloredButtonDeleteFromSD.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonDeleteFromSD.PressedImage")));
             coloredButtonDeleteFromSD.RepeatKey = false;
             coloredButtonDeleteFromSD.Transparent = true;
-            coloredButtonDeleteFromSD.Type = MILEDEX.WinCEControls.KeyType.Default;
+            coloredButtonDeleteFromSD.Type = MILEDEX.WinCEControls.KeyType.None;
             coloredButtonDeleteFromSD.Click += new System.EventHandler(coloredButtonDeleteFromSD_Click);
             // 
             // coloredButtonReturn
@@ -227,7 +227,7 @@ namespace MILEDEX.UserGUI
             coloredButtonReturn.BackColor = Color.FromArgb(153, 204, 153);
             coloredButtonReturn.BackColorControl = null;
             coloredButtonReturn.Blink = 0;
-            coloredButtonReturn.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Solid;
+            coloredButtonReturn.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             coloredButtonReturn.LastControl = null;
             coloredButtonReturn.MultipleLines = false;
             coloredButtonReturn.Name = "coloredButtonReturn";
@@ -236,7 +236,7 @@ namespace MILEDEX.UserGUI
             coloredButtonReturn.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonReturn.PressedImage")));
             coloredButtonReturn.RepeatKey = false;
             coloredButtonReturn.Transparent = true;
-            coloredButtonReturn.Type = MILEDEX.WinCEControls.KeyType.Default;
+            coloredButtonReturn.Type = MILEDEX.WinCEControls.KeyType.None;
             coloredButtonReturn.Click += new System.EventHandler(coloredButtonReturn_Click);
             // 
             // transparentLabelPatient
@@ -267,7 +267,7 @@ namespace MILEDEX.UserGUI
             resources.ApplyResources(panelShowIn, "panelShowIn");
             panelShowIn.BackColor = Color.FromArgb(248, 248, 248);
             panelShowIn.Controls.Add(transparentLabel2);
-            panelShowIn.Frame = MILEDEX.WinCEControls.FrameType.Etched;
+            panelShowIn.Frame = MILEDEX.WinCEControls.FrameType.Box;
             panelShowIn.Framed = true;
             panelShowIn.Name = "panelShowIn";
             panelShowIn.PenColor = Color.Black;
@@ -291,7 +291,7 @@ namespace MILEDEX.UserGUI
             resources.ApplyResources(comboBoxPatientContainers, "comboBoxPatientContainers");
             comboBoxPatientContainers.AutoSize = false;
             comboBoxPatientContainers.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-            comboBoxPatientContainers.Indicator = MILEDEX.WinCEControls.IndicatorEnum.Trapezoid;
+            comboBoxPatientContainers.Indicator = MILEDEX.WinCEControls.IndicatorEnum.Circle;
             comboBoxPatientContainers.MaxShownItems = 8;
             comboBoxPatientContainers.Name = "comboBoxPatientContainers";
             comboBoxPatientContainers.SelectedIndex = -1;
@@ -302,7 +302,7 @@ namespace MILEDEX.UserGUI
             // 
             resources.ApplyResources(panelShowLine, "panelShowLine");
             panelShowLine.BackColor = Color.FromArgb(178, 178, 178);
-            panelShowLine.Frame = MILEDEX.WinCEControls.FrameType.Etched;
+            panelShowLine.Frame = MILEDEX.WinCEControls.FrameType.Box;
             panelShowLine.Framed = true;
             panelShowLine.Name = "panelShowLine";
             panelShowLine.PenColor = Color.FromArgb(178, 178, 178);
@@ -316,7 +316,7 @@ namespace MILEDEX.UserGUI
             listBoxPatients.BorderColor = Color.Black;
             listBoxPatients.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             listBoxPatients.ForeColor = Color.Black;
-            listBoxPatients.Indicator = MILEDEX.WinCEControls.IndicatorEnum.Trapezoid;
+            listBoxPatients.Indicator = MILEDEX.WinCEControls.IndicatorEnum.Circle;
             listBoxPatients.InhibitIndexChangeDelegate = false;
             listBoxPatients.LoosingFocus = false;
             listBoxPatients.MarkedIndex = -1;
@@ -335,7 +335,7 @@ namespace MILEDEX.UserGUI
             listBoxSoundSDPatients.BorderColor = Color.Black;
             listBoxSoundSDPatients.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             listBoxSoundSDPatients.ForeColor = Color.Black;
-            listBoxSoundSDPatients.Indicator = MILEDEX.WinCEControls.IndicatorEnum.Trapezoid;
+            listBoxSoundSDPatients.Indicator = MILEDEX.WinCEControls.IndicatorEnum.Circle;
             listBoxSoundSDPatients.InhibitIndexChangeDelegate = false;
             listBoxSoundSDPatients.LoosingFocus = false;
             listBoxSoundSDPatients.MarkedIndex = -1;
@@ -365,7 +365,7 @@ namespace MILEDEX.UserGUI
             btnArchive.BackColor = Color.FromArgb(153, 204, 153);
             btnArchive.BackColorControl = null;
             btnArchive.Blink = 0;
-            btnArchive.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Solid;
+            btnArchive.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             btnArchive.LastControl = null;
             btnArchive.MultipleLines = false;
             btnArchive.Name = "btnArchive";
@@ -374,7 +374,7 @@ namespace MILEDEX.UserGUI
             btnArchive.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnArchive.PressedImage")));
             btnArchive.RepeatKey = false;
             btnArchive.Transparent = true;
-            btnArchive.Type = MILEDEX.WinCEControls.KeyType.Default;
+            btnArchive.Type = MILEDEX.WinCEControls.KeyType.None;
             btnArchive.Click += new System.EventHandler(btnArchive_Click);
             // 
             // transparentPanel1
@@ -385,7 +385,7 @@ namespace MILEDEX.UserGUI
             transparentPanel1.Controls.Add(rbName);
             transparentPanel1.Controls.Add(rbID);
             transparentPanel1.Controls.Add(transparentLabel1);
-            transparentPanel1.Frame = MILEDEX.WinCEControls.FrameType.Etched;
+            transparentPanel1.Frame = MILEDEX.WinCEControls.FrameType.Box;
             transparentPanel1.Framed = true;
             transparentPanel1.Name = "transparentPanel1";
             transparentPanel1.PenColor = Color.Black;
@@ -431,7 +431,7 @@ namespace MILEDEX.UserGUI
             transparentPanel2.BackColor = Color.FromArgb(248, 248, 248);
             transparentPanel2.Controls.Add(transparentLabel3);
             transparentPanel2.Controls.Add(cboxFinalOnly);
-            transparentPanel2.Frame = MILEDEX.WinCEControls.FrameType.Etched;
+            transparentPanel2.Frame = MILEDEX.WinCEControls.FrameType.Box;
             transparentPanel2.Framed = true;
             transparentPanel2.Name = "transparentPanel2";
             transparentPanel2.PenColor = Color.Black;
@@ -512,7 +512,7 @@ namespace MILEDEX.UserGUI
             btnMoveArchive.BackColor = Color.FromArgb(153, 204, 153);
             btnMoveArchive.BackColorControl = null;
             btnMoveArchive.Blink = 0;
-            btnMoveArchive.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Solid;
+            btnMoveArchive.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             btnMoveArchive.LastControl = null;
             btnMoveArchive.MultipleLines = false;
             btnMoveArchive.Name = "btnMoveArchive";
@@ -521,7 +521,7 @@ namespace MILEDEX.UserGUI
             btnMoveArchive.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnMoveArchive.PressedImage")));
             btnMoveArchive.RepeatKey = false;
             btnMoveArchive.Transparent = true;
-            btnMoveArchive.Type = MILEDEX.WinCEControls.KeyType.Default;
+            btnMoveArchive.Type = MILEDEX.WinCEControls.KeyType.None;
             btnMoveArchive.Click += new System.EventHandler(btnMoveArchive_Click);
             // 
             // FormDatabase
@@ -994,11 +994,11 @@ namespace MILEDEX.UserGUI
 				// finally on every path after this point.
 				this.formInitial.EnableXMScanning = false;
 				if (PATIENT_DATA_DEVICE_IN_FORMDATABASE.Equals(IscusParameters.NetworkStore))
-					formInitial.formStatus.SetExternalMedia(ExternalMedia.Network);
+					formInitial.formStatus.SetExternalMedia(ExternalMedia.NetworkStore);
 				else if (PATIENT_DATA_DEVICE_IN_FORMDATABASE == formInitial.PATIENT_DATA_DEVICE_USB)
-					formInitial.formStatus.SetExternalMedia(ExternalMedia.USB);
+					formInitial.formStatus.SetExternalMedia(ExternalMedia.USBMemory);
 				else if (PATIENT_DATA_DEVICE_IN_FORMDATABASE.Equals(this.formInitial.PATIENT_DATA_DEVICE_SDMEM))
-					formInitial.formStatus.SetExternalMedia(ExternalMedia.SDMEM);
+					formInitial.formStatus.SetExternalMedia(ExternalMedia.SDCard);
 
 				// Creates the Data or Archive folder when missing; failure here is reported per
 				// medium and ends the store.
@@ -1017,7 +1017,7 @@ namespace MILEDEX.UserGUI
 			}
 			try
 			{
-				if (formInitial.formStatus.ExternalMedia.Equals(ExternalMedia.SDMEM))
+				if (formInitial.formStatus.ExternalMedia.Equals(ExternalMedia.SDCard))
 				{
 					// An SD card that is not unlocked ends the store silently; the outer finally
 					// still restores scanning.
@@ -1042,7 +1042,7 @@ namespace MILEDEX.UserGUI
                                 ExternalMedia em = formInitial.formStatus.ExternalMedia;
                                 // Scrambled XML is written only to USB or network, never to the SD
                                 // card, and only when DataStructureHidden is set.
-                                bool makeXMLScrambled = (em.Equals(ExternalMedia.USB) || em.Equals(ExternalMedia.Network)) && IscusParameters.DataStructureHidden;
+                                bool makeXMLScrambled = (em.Equals(ExternalMedia.USBMemory) || em.Equals(ExternalMedia.NetworkStore)) && IscusParameters.DataStructureHidden;
 
                                 formInitial.theIViewController.SavePatientAdmissionsToFiles(allAdmissions, PATIENT_DATA_DIR, true, makeXMLScrambled);
 								MILEDEX.Data.Patient p = new MILEDEX.Data.Patient(patientID, firstName, lastName);
@@ -1306,7 +1306,7 @@ namespace MILEDEX.UserGUI
 				{
 					this.labelExternalMedia.Text = string.Format("{0} ({1})", formInitial.LocRM.GetString("strExternalMedia"), IscusParameters.NetworkStore.Trim("\\".ToCharArray()));
 					// A busy network store hides the list even though a device path is set.
-					this.labelExternalMedia.Enabled = ! formInitial.formStatus.ExternalMedia.Equals(ExternalMedia.Busy);
+					this.labelExternalMedia.Enabled = ! formInitial.formStatus.ExternalMedia.Equals(ExternalMedia.MediaNetworkStoreSave);
 					SetExternalMediaVisibility(this.labelExternalMedia.Enabled);
 				}
 
@@ -1594,7 +1594,7 @@ namespace MILEDEX.UserGUI
                             // set and the user answers Yes; otherwise only deletion is offered.
                             if (IscusParameters.AdmissionChangeAllow)
                             {
-                                if (FormYesNo.ShowDialog(this.formInitial.LocRM.GetString("strNotFinal"), this.formInitial.LocRM.GetString("strWarning"), MessageBoxButtons.YesNoCancel, LabelType.Warning) != DialogResult.Yes)
+                                if (FormYesNo.ShowDialog(this.formInitial.LocRM.GetString("strNotFinal"), this.formInitial.LocRM.GetString("strWarning"), MessageBoxButtons.YesNoCancel, LabelType.ExclamationMark) != DialogResult.Yes)
                                 {
                                     SetExternalMediaButtons(false, true);
                                     return;
@@ -1996,9 +1996,9 @@ namespace MILEDEX.UserGUI
                 string archiveToDevice = formInitial.GetDataDeviceString(formInitial.PATIENT_DATA_DEVICE);
                 DialogResult dr = DialogResult.Cancel;
 			    if (doArchive)
-				    dr = FormYesNo.ShowDialog(string.Format(formInitial.LocRM.GetString("strReallyWantToArchive"), pags.Count, theArchiveDate.ToShortDateString()), string.Format(formInitial.LocRM.GetString("strArchive"), archiveFromDevice, archiveToDevice, pags.Count), MessageBoxButtons.YesNoCancel, LabelType.Warning);
+				    dr = FormYesNo.ShowDialog(string.Format(formInitial.LocRM.GetString("strReallyWantToArchive"), pags.Count, theArchiveDate.ToShortDateString()), string.Format(formInitial.LocRM.GetString("strArchive"), archiveFromDevice, archiveToDevice, pags.Count), MessageBoxButtons.YesNoCancel, LabelType.ExclamationMark);
                 else
-                    dr = FormYesNo.ShowDialog(string.Format(formInitial.LocRM.GetString("strCopyArchivedData"), pags.Count, theArchiveDate.ToShortDateString()), string.Format(formInitial.LocRM.GetString("strArchive"), archiveFromDevice, archiveToDevice, pags.Count), MessageBoxButtons.YesNoCancel, LabelType.Warning);
+                    dr = FormYesNo.ShowDialog(string.Format(formInitial.LocRM.GetString("strCopyArchivedData"), pags.Count, theArchiveDate.ToShortDateString()), string.Format(formInitial.LocRM.GetString("strArchive"), archiveFromDevice, archiveToDevice, pags.Count), MessageBoxButtons.YesNoCancel, LabelType.ExclamationMark);
                 if (dr.Equals(DialogResult.Yes))
                 {
                     archiveToDevice = Path.Combine(archiveToDevice, "Archive");

@@ -182,7 +182,7 @@ namespace MILEDEX.UserGUI {
             this.coloredButtonReturn.BackColor = System.Drawing.Color.LightGray;
             this.coloredButtonReturn.BackColorControl = null;
             this.coloredButtonReturn.Blink = 0;
-            this.coloredButtonReturn.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Transparent;
+            this.coloredButtonReturn.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.OnlyText;
             this.coloredButtonReturn.LastControl = null;
             this.coloredButtonReturn.MultipleLines = false;
             this.coloredButtonReturn.Name = "coloredButtonReturn";
@@ -192,7 +192,7 @@ namespace MILEDEX.UserGUI {
             this.coloredButtonReturn.RepeatKey = false;
             this.coloredButtonReturn.TabStop = false;
             this.coloredButtonReturn.Transparent = true;
-            this.coloredButtonReturn.Type = MILEDEX.WinCEControls.KeyType.Key;
+            this.coloredButtonReturn.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonReturn.Click += new System.EventHandler(this.coloredButtonReturn_Click);
             // 
             // numericUpDownHours
@@ -306,7 +306,7 @@ namespace MILEDEX.UserGUI {
             this.coloredButtonSetDateTime.BackColor = System.Drawing.Color.LightGray;
             this.coloredButtonSetDateTime.BackColorControl = null;
             this.coloredButtonSetDateTime.Blink = 0;
-            this.coloredButtonSetDateTime.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Transparent;
+            this.coloredButtonSetDateTime.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.OnlyText;
             this.coloredButtonSetDateTime.LastControl = null;
             this.coloredButtonSetDateTime.MultipleLines = false;
             this.coloredButtonSetDateTime.Name = "coloredButtonSetDateTime";
@@ -315,7 +315,7 @@ namespace MILEDEX.UserGUI {
             this.coloredButtonSetDateTime.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonSetDateTime.PressedImage")));
             this.coloredButtonSetDateTime.RepeatKey = false;
             this.coloredButtonSetDateTime.Transparent = true;
-            this.coloredButtonSetDateTime.Type = MILEDEX.WinCEControls.KeyType.Key;
+            this.coloredButtonSetDateTime.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonSetDateTime.Click += new System.EventHandler(this.coloredButtonSetDateTime_Click);
             this.coloredButtonSetDateTime.GotFocus += new System.EventHandler(this.coloredButtonSetDateTime_GotFocus);
             // 

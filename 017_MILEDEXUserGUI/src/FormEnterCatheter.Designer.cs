@@ -75,7 +75,7 @@ namespace MILEDEX.UserGUI
             this.btnOK.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.btnOK.BackColorControl = null;
             this.btnOK.Blink = 0;
-            this.btnOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Rectangle;
+            this.btnOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnOK.LastControl = null;
             this.btnOK.MultipleLines = false;
             this.btnOK.Name = "btnOK";
@@ -84,7 +84,7 @@ namespace MILEDEX.UserGUI
             this.btnOK.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnOK.PressedImage")));
             this.btnOK.RepeatKey = false;
             this.btnOK.Transparent = true;
-            this.btnOK.Type = MILEDEX.WinCEControls.KeyType.Enter;
+            this.btnOK.Type = MILEDEX.WinCEControls.KeyType.OKKey;
             this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
             // 
             // btnCancel
@@ -93,7 +93,7 @@ namespace MILEDEX.UserGUI
             this.btnCancel.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.btnCancel.BackColorControl = null;
             this.btnCancel.Blink = 0;
-            this.btnCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Rectangle;
+            this.btnCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnCancel.LastControl = null;
             this.btnCancel.MultipleLines = false;
             this.btnCancel.Name = "btnCancel";
@@ -102,7 +102,7 @@ namespace MILEDEX.UserGUI
             this.btnCancel.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnCancel.PressedImage")));
             this.btnCancel.RepeatKey = false;
             this.btnCancel.Transparent = true;
-            this.btnCancel.Type = MILEDEX.WinCEControls.KeyType.Esc;
+            this.btnCancel.Type = MILEDEX.WinCEControls.KeyType.CancelKey;
             this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
             // FormEnterCatheter

@@ -149,7 +149,7 @@ namespace MILEDEX.UserGUI
             			if ( c is MILEDEX.WinCEControls.ColoredButton)
                 		{
                    		     btn = (c as MILEDEX.WinCEControls.ColoredButton);
-                    			if ((c as MILEDEX.WinCEControls.ColoredButton).Type == MILEDEX.WinCEControls.KeyType.Enter)
+                    			if ((c as MILEDEX.WinCEControls.ColoredButton).Type == MILEDEX.WinCEControls.KeyType.OKKey)
                     			{                
                         			c.Focus();
                         			KeyFound=true;

@@ -209,7 +209,7 @@ namespace MILEDEX.UserGUI
 			this.btnClose.RepeatKey = false;
 			this.btnClose.TabStop = false;
 			this.btnClose.Transparent = true;
-			this.btnClose.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this.btnClose.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnClose.Click += new System.EventHandler(this.btnClose_Click);
 			this.btnClose.GotFocus += new EventHandler(CloseTimePanel);
 			// 
@@ -229,7 +229,7 @@ namespace MILEDEX.UserGUI
 			this.btnDelete.RepeatKey = false;
 			this.btnDelete.TabStop = false;
 			this.btnDelete.Transparent = true;
-			this.btnDelete.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this.btnDelete.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnDelete.Click += new System.EventHandler(this.btnDelete_Click);
 			this.btnDelete.GotFocus += new EventHandler(CloseTimePanel);
 			// 
@@ -249,7 +249,7 @@ namespace MILEDEX.UserGUI
 			this.btnNew.RepeatKey = false;
 			this.btnNew.TabStop = false;
 			this.btnNew.Transparent = true;
-			this.btnNew.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this.btnNew.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnNew.Click += new System.EventHandler(this.btnNew_Click);
 			this.btnNew.GotFocus += new EventHandler(CloseTimePanel);
 			// 
@@ -269,7 +269,7 @@ namespace MILEDEX.UserGUI
 			this.btnChange.RepeatKey = false;
 			this.btnChange.TabStop = false;
 			this.btnChange.Transparent = true;
-			this.btnChange.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this.btnChange.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnChange.Click += new System.EventHandler(this.btnChange_Click);
 			this.btnChange.GotFocus += new EventHandler(CloseTimePanel);
 			// 
@@ -289,7 +289,7 @@ namespace MILEDEX.UserGUI
 			this.btnOK.RepeatKey = false;
 			this.btnOK.TabStop = false;
 			this.btnOK.Transparent = true;
-			this.btnOK.Type = MILEDEX.WinCEControls.KeyType.TryAction;
+			this.btnOK.Type = MILEDEX.WinCEControls.KeyType.OKKey;
 			this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
 			this.btnOK.GotFocus += new System.EventHandler(this.btnOK_GotFocus);
 			this.btnOK.LostFocus += new System.EventHandler(this.btnOK_LostFocus);
@@ -310,7 +310,7 @@ namespace MILEDEX.UserGUI
 			this.btnCancel.RepeatKey = false;
 			this.btnCancel.TabStop = false;
 			this.btnCancel.Transparent = true;
-			this.btnCancel.Type = MILEDEX.WinCEControls.KeyType.Cancel;
+			this.btnCancel.Type = MILEDEX.WinCEControls.KeyType.CancelKey;
 			this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
 			this.btnCancel.GotFocus += new EventHandler(CloseTimePanel);
 			// 
@@ -399,7 +399,7 @@ namespace MILEDEX.UserGUI
 			this.pnlTime.Controls.Add(this.lblHour);
 			this.pnlTime.Controls.Add(this.udMinutes);
 			this.pnlTime.Controls.Add(this.udHours);
-			this.pnlTime.Frame = MILEDEX.WinCEControls.FrameType.Outset;
+			this.pnlTime.Frame = MILEDEX.WinCEControls.FrameType.Box;
 			this.pnlTime.Framed = true;
 			this.pnlTime.Name = "pnlTime";
 			this.pnlTime.PenColor = System.Drawing.Color.Black;
@@ -422,7 +422,7 @@ namespace MILEDEX.UserGUI
 			this.btnTimeOK.RepeatKey = false;
 			this.btnTimeOK.TabStop = false;
 			this.btnTimeOK.Transparent = true;
-			this.btnTimeOK.Type = MILEDEX.WinCEControls.KeyType.TryAction;
+			this.btnTimeOK.Type = MILEDEX.WinCEControls.KeyType.OKKey;
 			this.btnTimeOK.Click += new System.EventHandler(this.btnTimeOK_Click);
 			// 
 			// pnlAMPM
@@ -488,7 +488,7 @@ namespace MILEDEX.UserGUI
 			this.transparentPanel5.BackColor = System.Drawing.Color.FromArgb(((byte)(248)), ((byte)(248)), ((byte)(248)));
 			this.transparentPanel5.Controls.Add(this.dtPick);
 			this.transparentPanel5.Controls.Add(this.pnlDate);
-			this.transparentPanel5.Frame = MILEDEX.WinCEControls.FrameType.None;
+			this.transparentPanel5.Frame = MILEDEX.WinCEControls.FrameType.NoFrame;
 			this.transparentPanel5.Framed = false;
 			this.transparentPanel5.Name = "transparentPanel5";
 			this.transparentPanel5.PenColor = System.Drawing.Color.Black;
@@ -528,7 +528,7 @@ namespace MILEDEX.UserGUI
 			this.pnlChange.Controls.Add(this.transparentLabel2);
 			this.pnlChange.Controls.Add(this.transparentPanel5);
 			this.pnlChange.Controls.Add(this.lblTime);
-			this.pnlChange.Frame = MILEDEX.WinCEControls.FrameType.None;
+			this.pnlChange.Frame = MILEDEX.WinCEControls.FrameType.NoFrame;
 			this.pnlChange.Framed = false;
 			this.pnlChange.Name = "pnlChange";
 			this.pnlChange.PenColor = System.Drawing.Color.Black;
@@ -554,7 +554,7 @@ namespace MILEDEX.UserGUI
 			this.lbEvents.BorderColor = System.Drawing.Color.Black;
 			this.lbEvents.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.lbEvents.ForeColor = System.Drawing.Color.Black;
-			this.lbEvents.Indicator = MILEDEX.WinCEControls.IndicatorEnum.Triangle;
+			this.lbEvents.Indicator = MILEDEX.WinCEControls.IndicatorEnum.None;
 			this.lbEvents.InhibitIndexChangeDelegate = false;
 			this.lbEvents.LoosingFocus = false;
 			this.lbEvents.MarkedIndex = -1;
@@ -758,7 +758,7 @@ namespace MILEDEX.UserGUI
 
 			ExternalMedia patMedia = formInitial.formStatus.ExternalMedia;
 			bool savetoexternal =
-				(patMedia.Equals(ExternalMedia.CF) || patMedia.Equals(ExternalMedia.SD));
+				(patMedia.Equals(ExternalMedia.SDCard) || patMedia.Equals(ExternalMedia.SDCard));
 			EventSeries theEvents2 =
 				formInitial.theIViewController.GetEventSeries(new PatientIdentifier(patient.PatientID));
 			formInitial.theIViewController.SavePatientEventsToFile(theEvents2,
@@ -788,11 +788,11 @@ namespace MILEDEX.UserGUI
 				case CLIAIsActive.Yes:
 					if (LastChangePoint == null) // New
 						MILEDEX.OSAccess.CLIA.SendAuthorizationRequest(
-							AuthorizeCathegory.EventAdd,
+							AuthorizeCathegory.AccessEventsSettingsApplication,
 							formInitial.formStatus.GetAnalyteCombination());
 					else
 						MILEDEX.OSAccess.CLIA.SendAuthorizationRequest(
-							AuthorizeCathegory.EventChange,
+							AuthorizeCathegory.CarriageActionWarning,
 							formInitial.formStatus.GetAnalyteCombination());
 					break;
 				case CLIAIsActive.No:
@@ -827,7 +827,7 @@ namespace MILEDEX.UserGUI
 						{
 							case CLIAIsActive.Yes:
 								MILEDEX.OSAccess.CLIA.SendAuthorizationRequest(
-									AuthorizeCathegory.EventDelete,
+									AuthorizeCathegory.CarriageActionError,
 									formInitial.formStatus.GetAnalyteCombination());
 								break;
 							case CLIAIsActive.No:
@@ -880,7 +880,7 @@ namespace MILEDEX.UserGUI
 
 			ExternalMedia patMedia = formInitial.formStatus.ExternalMedia;
 			bool savetoexternal =
-				(patMedia.Equals(ExternalMedia.CF) || patMedia.Equals(ExternalMedia.SD));
+				(patMedia.Equals(ExternalMedia.SDCard) || patMedia.Equals(ExternalMedia.SDCard));
 			EventSeries theEvents2 =
 				formInitial.theIViewController.GetEventSeries(new PatientIdentifier(patient.PatientID));
 			formInitial.theIViewController.SavePatientEventsToFile(theEvents2,

@@ -288,13 +288,13 @@ namespace MILEDEX.UserGUI
                     switch (IscusParameters.MicrovialType)
                     {
                         case "MicroVial":
-                            viali.MicroVialType = VialTypeEnum.Microvial;
+                            viali.MicroVialType = VialTypeEnum.vtMicrovial;
                             break;
                         case "ETH":
-                            viali.MicroVialType = VialTypeEnum.ETH;
+                            viali.MicroVialType = VialTypeEnum.vtPreclinicalVials_ETH;
                             break;
                         case "Chromacol":
-                            viali.MicroVialType = VialTypeEnum.Chromacol;
+                            viali.MicroVialType = VialTypeEnum.vtPreclinicalVials_Chromacol;
                             break;
                         default: 
                            break;
@@ -305,7 +305,7 @@ namespace MILEDEX.UserGUI
 					{
 						if (!vs.BatchVial)
 						{
-							if (vs.Status == MILEDEX.WinCEControls.VialStatusEnum.Ejected)
+							if (vs.Status == MILEDEX.WinCEControls.VialStatusEnum.NoVial)
 							{
 								viali.VialDateTime = formInitial.theIViewController.GetVialRackEjectRequestTime();
 								vs.VialDateTime = viali.VialDateTime;
@@ -363,7 +363,7 @@ namespace MILEDEX.UserGUI
 		{
 			for (int i = 1; i <= FormPatient.NR_OF_VIALS; i++)
 			{
-				if (formInitial.formStatus.GetVialStatus(i) != MILEDEX.WinCEControls.VialStatusEnum.Ejected)
+				if (formInitial.formStatus.GetVialStatus(i) != MILEDEX.WinCEControls.VialStatusEnum.NoVial)
 				{
 					return false;
 				}
@@ -405,7 +405,7 @@ namespace MILEDEX.UserGUI
 		/// </summary>
 		internal MILEDEX.WinCEControls.VialStatusEnum SetVial(int vial, bool isEmpty, bool setStatus, AnalysingVial analysingVial)
 		{
-			MILEDEX.WinCEControls.VialStatusEnum retVal = MILEDEX.WinCEControls.VialStatusEnum.PositionNotValid;
+			MILEDEX.WinCEControls.VialStatusEnum retVal = MILEDEX.WinCEControls.VialStatusEnum.NotAvailable;
 			if (!VialRackIsOut)
 			{
 				return retVal;
@@ -436,12 +436,12 @@ namespace MILEDEX.UserGUI
 			// GX 08-23-2005 13:20 Fix requirement 9.9.2
 			if (analysingVial == AnalysingVial.IsReady)
 			{
-				viali.Status = VialStatusEnum.ReagentMissing;
+				viali.Status = VialStatusEnum.Ready;
 				return viali.Status;
 			}
 			else if (analysingVial == AnalysingVial.IsAnalyzed)
 			{
-				viali.Status = VialStatusEnum.Analyzing;
+				viali.Status = VialStatusEnum.Analysing;
 				return viali.Status;
 			}
 
@@ -450,18 +450,18 @@ namespace MILEDEX.UserGUI
 			if (isEmpty)
 			{
 				viali.BatchVial = false;
-				viali.Status = MILEDEX.WinCEControls.VialStatusEnum.Ejected;
+				viali.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 				viali.VialDateTime = formInitial.theIViewController.GetVialRackEjectRequestTime();
 				FixLabel(viali, false);
 				if (setStatus)
 				{
-					formInitial.formStatus.SetVialStatus(vial, MILEDEX.WinCEControls.VialStatusEnum.Ejected);
+					formInitial.formStatus.SetVialStatus(vial, MILEDEX.WinCEControls.VialStatusEnum.NoVial);
 					// GX 010905 CER374 08-31-2005
 					formInitial.formStatus.FindVialStatus(vial).VialDateTime = formInitial.theIViewController.GetVialRackEjectRequestTime();
 					viali.Editable = false;
 				}
 				this.Focus(); // GX 033005 POC
-				return VialStatusEnum.Ejected;
+				return VialStatusEnum.NoVial;
 			}
 
 			// The controller is told each time whether this slot may be used.
@@ -473,17 +473,17 @@ namespace MILEDEX.UserGUI
 
 				if (analyzedVials[vial-1]&&!setStatus)
 				{
-					viali.Status = VialStatusEnum.ReagentMissing;
-					if (setStatus) formInitial.formStatus.SetVialStatus(vial, MILEDEX.WinCEControls.VialStatusEnum.ReagentMissing);
-					retVal = VialStatusEnum.ReagentMissing;
+					viali.Status = VialStatusEnum.Ready;
+					if (setStatus) formInitial.formStatus.SetVialStatus(vial, MILEDEX.WinCEControls.VialStatusEnum.Ready);
+					retVal = VialStatusEnum.Ready;
 				}
 				else
 				{
-					retVal = MILEDEX.WinCEControls.VialStatusEnum.InsertDone;
-					viali.Status = MILEDEX.WinCEControls.VialStatusEnum.InsertDone;
+					retVal = MILEDEX.WinCEControls.VialStatusEnum.Vial;
+					viali.Status = MILEDEX.WinCEControls.VialStatusEnum.Vial;
 					if (setStatus)
 					{
-						formInitial.formStatus.SetVialStatus(vial, MILEDEX.WinCEControls.VialStatusEnum.InsertDone);
+						formInitial.formStatus.SetVialStatus(vial, MILEDEX.WinCEControls.VialStatusEnum.Vial);
 						viali.Editable = true;
 						// GX 010905 CER374 08-31-2005
 						viali.VialDateTime = formInitial.theIViewController.GetVialRackEjectRequestTime();
@@ -497,9 +497,9 @@ namespace MILEDEX.UserGUI
 						// This may change viali.Status to ReagentMissing when no analyte is
 						// selected, which is why Status is read again below.
 						SetReagentVialStatus(viali, true);
-						if (viali.Status.Equals(VialStatusEnum.ReagentMissing))
+						if (viali.Status.Equals(VialStatusEnum.Ready))
 						{
-							retVal = VialStatusEnum.ReagentMissing;
+							retVal = VialStatusEnum.Ready;
 						}
 						if (tbVialID.Visible && IscusParameters.FocusOnVialIDWhenVialInserted)
 							tbVialID.Focus();
@@ -508,9 +508,9 @@ namespace MILEDEX.UserGUI
 			}
 			else
 			{
-				retVal = VialStatusEnum.PositionNotValid;
-				viali.Status = VialStatusEnum.PositionNotValid;
-				if (setStatus) formInitial.formStatus.SetVialStatus(vial, VialStatusEnum.PositionNotValid);
+				retVal = VialStatusEnum.NotAvailable;
+				viali.Status = VialStatusEnum.NotAvailable;
+				if (setStatus) formInitial.formStatus.SetVialStatus(vial, VialStatusEnum.NotAvailable);
 				MILEDEX.WinCEControls.Sound.PlayQuestion();
 			}
 			return retVal;
@@ -677,7 +677,7 @@ namespace MILEDEX.UserGUI
 			resources.ApplyResources(this.cboxPatients, "cboxPatients");
 			this.cboxPatients.AutoSize = false;
 			this.cboxPatients.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-			this.cboxPatients.Indicator = MILEDEX.WinCEControls.IndicatorEnum.Arrow;
+			this.cboxPatients.Indicator = MILEDEX.WinCEControls.IndicatorEnum.Circle;
 			this.cboxPatients.MaxShownItems = 8;
 			this.cboxPatients.Name = "cboxPatients";
 			this.cboxPatients.SelectedIndex = -1;
@@ -695,12 +695,12 @@ namespace MILEDEX.UserGUI
 			this.vialIndicator16.Framed = true;
 			this.vialIndicator16.imageList = this.imageList1;
 			this.vialIndicator16.IsAvailable = true;
-			this.vialIndicator16.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.Microvial;
+			this.vialIndicator16.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator16.Name = "vialIndicator16";
 			this.vialIndicator16.PatientColor = System.Drawing.Color.White;
 			this.vialIndicator16.Position = 0;
 			this.vialIndicator16.Silent = false;
-			this.vialIndicator16.Status = MILEDEX.WinCEControls.VialStatusEnum.Ejected;
+			this.vialIndicator16.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator16.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator16.VialID = "";
 			this.vialIndicator16.VialNr = 16;
@@ -716,12 +716,12 @@ namespace MILEDEX.UserGUI
 			this.vialIndicator15.Framed = true;
 			this.vialIndicator15.imageList = this.imageList1;
 			this.vialIndicator15.IsAvailable = false;
-			this.vialIndicator15.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.Microvial;
+			this.vialIndicator15.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator15.Name = "vialIndicator15";
 			this.vialIndicator15.PatientColor = System.Drawing.Color.White;
 			this.vialIndicator15.Position = 0;
 			this.vialIndicator15.Silent = false;
-			this.vialIndicator15.Status = MILEDEX.WinCEControls.VialStatusEnum.Ejected;
+			this.vialIndicator15.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator15.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator15.VialID = "";
 			this.vialIndicator15.VialNr = 15;
@@ -737,12 +737,12 @@ namespace MILEDEX.UserGUI
 			this.vialIndicator14.Framed = true;
 			this.vialIndicator14.imageList = this.imageList1;
 			this.vialIndicator14.IsAvailable = false;
-			this.vialIndicator14.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.Microvial;
+			this.vialIndicator14.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator14.Name = "vialIndicator14";
 			this.vialIndicator14.PatientColor = System.Drawing.Color.White;
 			this.vialIndicator14.Position = 0;
 			this.vialIndicator14.Silent = false;
-			this.vialIndicator14.Status = MILEDEX.WinCEControls.VialStatusEnum.Ejected;
+			this.vialIndicator14.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator14.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator14.VialID = "";
 			this.vialIndicator14.VialNr = 14;
@@ -758,12 +758,12 @@ namespace MILEDEX.UserGUI
 			this.vialIndicator13.Framed = true;
 			this.vialIndicator13.imageList = this.imageList1;
 			this.vialIndicator13.IsAvailable = false;
-			this.vialIndicator13.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.Microvial;
+			this.vialIndicator13.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator13.Name = "vialIndicator13";
 			this.vialIndicator13.PatientColor = System.Drawing.Color.White;
 			this.vialIndicator13.Position = 0;
 			this.vialIndicator13.Silent = false;
-			this.vialIndicator13.Status = MILEDEX.WinCEControls.VialStatusEnum.Ejected;
+			this.vialIndicator13.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator13.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator13.VialID = "";
 			this.vialIndicator13.VialNr = 13;
@@ -779,12 +779,12 @@ namespace MILEDEX.UserGUI
 			this.vialIndicator12.Framed = true;
 			this.vialIndicator12.imageList = this.imageList1;
 			this.vialIndicator12.IsAvailable = true;
-			this.vialIndicator12.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.Microvial;
+			this.vialIndicator12.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator12.Name = "vialIndicator12";
 			this.vialIndicator12.PatientColor = System.Drawing.Color.White;
 			this.vialIndicator12.Position = 0;
 			this.vialIndicator12.Silent = false;
-			this.vialIndicator12.Status = MILEDEX.WinCEControls.VialStatusEnum.Ejected;
+			this.vialIndicator12.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator12.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator12.VialID = "";
 			this.vialIndicator12.VialNr = 12;
@@ -800,12 +800,12 @@ namespace MILEDEX.UserGUI
 			this.vialIndicator11.Framed = true;
 			this.vialIndicator11.imageList = this.imageList1;
 			this.vialIndicator11.IsAvailable = false;
-			this.vialIndicator11.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.Microvial;
+			this.vialIndicator11.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator11.Name = "vialIndicator11";
 			this.vialIndicator11.PatientColor = System.Drawing.Color.White;
 			this.vialIndicator11.Position = 0;
 			this.vialIndicator11.Silent = false;
-			this.vialIndicator11.Status = MILEDEX.WinCEControls.VialStatusEnum.Ejected;
+			this.vialIndicator11.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator11.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator11.VialID = "";
 			this.vialIndicator11.VialNr = 11;
@@ -821,12 +821,12 @@ namespace MILEDEX.UserGUI
 			this.vialIndicator10.Framed = true;
 			this.vialIndicator10.imageList = this.imageList1;
 			this.vialIndicator10.IsAvailable = false;
-			this.vialIndicator10.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.Microvial;
+			this.vialIndicator10.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator10.Name = "vialIndicator10";
 			this.vialIndicator10.PatientColor = System.Drawing.Color.White;
 			this.vialIndicator10.Position = 0;
 			this.vialIndicator10.Silent = false;
-			this.vialIndicator10.Status = MILEDEX.WinCEControls.VialStatusEnum.Ejected;
+			this.vialIndicator10.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator10.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator10.VialID = "";
 			this.vialIndicator10.VialNr = 10;
@@ -842,12 +842,12 @@ namespace MILEDEX.UserGUI
 			this.vialIndicator9.Framed = true;
 			this.vialIndicator9.imageList = this.imageList1;
 			this.vialIndicator9.IsAvailable = false;
-			this.vialIndicator9.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.Microvial;
+			this.vialIndicator9.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator9.Name = "vialIndicator9";
 			this.vialIndicator9.PatientColor = System.Drawing.Color.White;
 			this.vialIndicator9.Position = 0;
 			this.vialIndicator9.Silent = false;
-			this.vialIndicator9.Status = MILEDEX.WinCEControls.VialStatusEnum.Ejected;
+			this.vialIndicator9.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator9.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator9.VialID = "";
 			this.vialIndicator9.VialNr = 9;
@@ -863,12 +863,12 @@ namespace MILEDEX.UserGUI
 			this.vialIndicator8.Framed = true;
 			this.vialIndicator8.imageList = this.imageList1;
 			this.vialIndicator8.IsAvailable = true;
-			this.vialIndicator8.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.Microvial;
+			this.vialIndicator8.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator8.Name = "vialIndicator8";
 			this.vialIndicator8.PatientColor = System.Drawing.Color.White;
 			this.vialIndicator8.Position = 0;
 			this.vialIndicator8.Silent = false;
-			this.vialIndicator8.Status = MILEDEX.WinCEControls.VialStatusEnum.Ejected;
+			this.vialIndicator8.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator8.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator8.VialID = "";
 			this.vialIndicator8.VialNr = 8;
@@ -884,12 +884,12 @@ namespace MILEDEX.UserGUI
 			this.vialIndicator7.Framed = true;
 			this.vialIndicator7.imageList = this.imageList1;
 			this.vialIndicator7.IsAvailable = false;
-			this.vialIndicator7.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.Microvial;
+			this.vialIndicator7.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator7.Name = "vialIndicator7";
 			this.vialIndicator7.PatientColor = System.Drawing.Color.White;
 			this.vialIndicator7.Position = 0;
 			this.vialIndicator7.Silent = false;
-			this.vialIndicator7.Status = MILEDEX.WinCEControls.VialStatusEnum.Ejected;
+			this.vialIndicator7.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator7.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator7.VialID = "";
 			this.vialIndicator7.VialNr = 7;
@@ -905,12 +905,12 @@ namespace MILEDEX.UserGUI
 			this.vialIndicator6.Framed = true;
 			this.vialIndicator6.imageList = this.imageList1;
 			this.vialIndicator6.IsAvailable = false;
-			this.vialIndicator6.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.Microvial;
+			this.vialIndicator6.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator6.Name = "vialIndicator6";
 			this.vialIndicator6.PatientColor = System.Drawing.Color.White;
 			this.vialIndicator6.Position = 0;
 			this.vialIndicator6.Silent = false;
-			this.vialIndicator6.Status = MILEDEX.WinCEControls.VialStatusEnum.Ejected;
+			this.vialIndicator6.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator6.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator6.VialID = "";
 			this.vialIndicator6.VialNr = 6;
@@ -926,12 +926,12 @@ namespace MILEDEX.UserGUI
 			this.vialIndicator5.Framed = true;
 			this.vialIndicator5.imageList = this.imageList1;
 			this.vialIndicator5.IsAvailable = false;
-			this.vialIndicator5.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.Microvial;
+			this.vialIndicator5.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator5.Name = "vialIndicator5";
 			this.vialIndicator5.PatientColor = System.Drawing.Color.White;
 			this.vialIndicator5.Position = 0;
 			this.vialIndicator5.Silent = false;
-			this.vialIndicator5.Status = MILEDEX.WinCEControls.VialStatusEnum.Ejected;
+			this.vialIndicator5.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator5.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator5.VialID = "";
 			this.vialIndicator5.VialNr = 5;
@@ -947,12 +947,12 @@ namespace MILEDEX.UserGUI
 			this.vialIndicator4.Framed = true;
 			this.vialIndicator4.imageList = this.imageList1;
 			this.vialIndicator4.IsAvailable = true;
-			this.vialIndicator4.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.Microvial;
+			this.vialIndicator4.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator4.Name = "vialIndicator4";
 			this.vialIndicator4.PatientColor = System.Drawing.Color.White;
 			this.vialIndicator4.Position = 0;
 			this.vialIndicator4.Silent = false;
-			this.vialIndicator4.Status = MILEDEX.WinCEControls.VialStatusEnum.Ejected;
+			this.vialIndicator4.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator4.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator4.VialID = "";
 			this.vialIndicator4.VialNr = 4;
@@ -968,12 +968,12 @@ namespace MILEDEX.UserGUI
 			this.vialIndicator3.Framed = true;
 			this.vialIndicator3.imageList = this.imageList1;
 			this.vialIndicator3.IsAvailable = false;
-			this.vialIndicator3.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.Microvial;
+			this.vialIndicator3.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator3.Name = "vialIndicator3";
 			this.vialIndicator3.PatientColor = System.Drawing.Color.White;
 			this.vialIndicator3.Position = 0;
 			this.vialIndicator3.Silent = false;
-			this.vialIndicator3.Status = MILEDEX.WinCEControls.VialStatusEnum.Ejected;
+			this.vialIndicator3.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator3.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator3.VialID = "";
 			this.vialIndicator3.VialNr = 3;
@@ -989,12 +989,12 @@ namespace MILEDEX.UserGUI
 			this.vialIndicator2.Framed = true;
 			this.vialIndicator2.imageList = this.imageList1;
 			this.vialIndicator2.IsAvailable = false;
-			this.vialIndicator2.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.Microvial;
+			this.vialIndicator2.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator2.Name = "vialIndicator2";
 			this.vialIndicator2.PatientColor = System.Drawing.Color.White;
 			this.vialIndicator2.Position = 0;
 			this.vialIndicator2.Silent = false;
-			this.vialIndicator2.Status = MILEDEX.WinCEControls.VialStatusEnum.Ejected;
+			this.vialIndicator2.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator2.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator2.VialID = "";
 			this.vialIndicator2.VialNr = 2;
@@ -1010,12 +1010,12 @@ namespace MILEDEX.UserGUI
 			this.vialIndicator1.Framed = true;
 			this.vialIndicator1.imageList = this.imageList1;
 			this.vialIndicator1.IsAvailable = false;
-			this.vialIndicator1.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.Microvial;
+			this.vialIndicator1.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
 			this.vialIndicator1.Name = "vialIndicator1";
 			this.vialIndicator1.PatientColor = System.Drawing.Color.White;
 			this.vialIndicator1.Position = 0;
 			this.vialIndicator1.Silent = false;
-			this.vialIndicator1.Status = MILEDEX.WinCEControls.VialStatusEnum.Ejected;
+			this.vialIndicator1.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator1.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
 			this.vialIndicator1.VialID = "";
 			this.vialIndicator1.VialNr = 1;
@@ -1217,7 +1217,7 @@ namespace MILEDEX.UserGUI
 			// 
 			resources.ApplyResources(this.pnlSelectedVial, "pnlSelectedVial");
 			this.pnlSelectedVial.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(248)), ((System.Byte)(248)), ((System.Byte)(248)));
-			this.pnlSelectedVial.Frame = MILEDEX.WinCEControls.FrameType.OneThickBottom;
+			this.pnlSelectedVial.Frame = MILEDEX.WinCEControls.FrameType.OpenLeftRight;
 			this.pnlSelectedVial.Framed = true;
 			this.pnlSelectedVial.Name = "pnlSelectedVial";
 			this.pnlSelectedVial.PenColor = System.Drawing.Color.Black;
@@ -1239,7 +1239,7 @@ namespace MILEDEX.UserGUI
 			this.panelTime.Controls.Add(this.transparentLabel19);
 			this.panelTime.Controls.Add(this.labelVialID);
 			this.panelTime.Controls.Add(this.tbVialID);
-			this.panelTime.Frame = MILEDEX.WinCEControls.FrameType.OneThin;
+			this.panelTime.Frame = MILEDEX.WinCEControls.FrameType.Box;
 			this.panelTime.Framed = true;
 			this.panelTime.Name = "panelTime";
 			this.panelTime.PenColor = System.Drawing.Color.Black;
@@ -1260,7 +1260,7 @@ namespace MILEDEX.UserGUI
 			this.pnlReagentIndicators.Controls.Add(this.reagentVialStatus4);
 			this.pnlReagentIndicators.Controls.Add(this.reagentVialStatus2);
 			this.pnlReagentIndicators.Controls.Add(this.reagentVialStatus1);
-			this.pnlReagentIndicators.Frame = MILEDEX.WinCEControls.FrameType.OneThin;
+			this.pnlReagentIndicators.Frame = MILEDEX.WinCEControls.FrameType.Box;
 			this.pnlReagentIndicators.Framed = true;
 			this.pnlReagentIndicators.Name = "pnlReagentIndicators";
 			this.pnlReagentIndicators.PenColor = System.Drawing.Color.Black;
@@ -1271,13 +1271,13 @@ namespace MILEDEX.UserGUI
 			resources.ApplyResources(this.reagentVialStatus6, "reagentVialStatus6");
 			this.reagentVialStatus6.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(203)), ((System.Byte)(203)), ((System.Byte)(203)));
 			this.reagentVialStatus6.Blink = false;
-			this.reagentVialStatus6.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.LinearityIntervalNone;
+			this.reagentVialStatus6.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
 			this.reagentVialStatus6.Name = "reagentVialStatus6";
 			this.reagentVialStatus6.Position = 0;
 			this.reagentVialStatus6.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Urea;
-			this.reagentVialStatus6.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.RemainingReagentOK;
+			this.reagentVialStatus6.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
 			this.reagentVialStatus6.Silent = false;
-			this.reagentVialStatus6.Status = MILEDEX.WinCEControls.ReagentStatus.DoAnalyse;
+			this.reagentVialStatus6.Status = MILEDEX.WinCEControls.ReagentStatus.Calibrated;
 			this.reagentVialStatus6.OnClick += new MILEDEX.WinCEControls.OnClickDelegate(this.reagentVialStatus6_OnClick);
 			// 
 			// reagentVialStatus5
@@ -1285,13 +1285,13 @@ namespace MILEDEX.UserGUI
 			resources.ApplyResources(this.reagentVialStatus5, "reagentVialStatus5");
 			this.reagentVialStatus5.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(203)), ((System.Byte)(203)), ((System.Byte)(203)));
 			this.reagentVialStatus5.Blink = false;
-			this.reagentVialStatus5.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.LinearityIntervalNone;
+			this.reagentVialStatus5.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
 			this.reagentVialStatus5.Name = "reagentVialStatus5";
 			this.reagentVialStatus5.Position = 0;
 			this.reagentVialStatus5.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Glutamate;
-			this.reagentVialStatus5.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.RemainingReagentOK;
+			this.reagentVialStatus5.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
 			this.reagentVialStatus5.Silent = false;
-			this.reagentVialStatus5.Status = MILEDEX.WinCEControls.ReagentStatus.DoAnalyse;
+			this.reagentVialStatus5.Status = MILEDEX.WinCEControls.ReagentStatus.Calibrated;
 			this.reagentVialStatus5.OnClick += new MILEDEX.WinCEControls.OnClickDelegate(this.reagentVialStatus5_OnClick);
 			// 
 			// reagentVialStatus3
@@ -1299,13 +1299,13 @@ namespace MILEDEX.UserGUI
 			resources.ApplyResources(this.reagentVialStatus3, "reagentVialStatus3");
 			this.reagentVialStatus3.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(203)), ((System.Byte)(203)), ((System.Byte)(203)));
 			this.reagentVialStatus3.Blink = false;
-			this.reagentVialStatus3.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.LinearityIntervalNone;
+			this.reagentVialStatus3.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
 			this.reagentVialStatus3.Name = "reagentVialStatus3";
 			this.reagentVialStatus3.Position = 0;
 			this.reagentVialStatus3.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Pyruvate;
-			this.reagentVialStatus3.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.RemainingReagentOK;
+			this.reagentVialStatus3.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
 			this.reagentVialStatus3.Silent = false;
-			this.reagentVialStatus3.Status = MILEDEX.WinCEControls.ReagentStatus.DoAnalyse;
+			this.reagentVialStatus3.Status = MILEDEX.WinCEControls.ReagentStatus.Calibrated;
 			this.reagentVialStatus3.OnClick += new MILEDEX.WinCEControls.OnClickDelegate(this.reagentVialStatus3_OnClick);
 			// 
 			// reagentVialStatus4
@@ -1313,13 +1313,13 @@ namespace MILEDEX.UserGUI
 			resources.ApplyResources(this.reagentVialStatus4, "reagentVialStatus4");
 			this.reagentVialStatus4.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(203)), ((System.Byte)(203)), ((System.Byte)(203)));
 			this.reagentVialStatus4.Blink = false;
-			this.reagentVialStatus4.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.LinearityIntervalNone;
+			this.reagentVialStatus4.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
 			this.reagentVialStatus4.Name = "reagentVialStatus4";
 			this.reagentVialStatus4.Position = 0;
 			this.reagentVialStatus4.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Glycerol;
-			this.reagentVialStatus4.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.RemainingReagentOK;
+			this.reagentVialStatus4.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
 			this.reagentVialStatus4.Silent = false;
-			this.reagentVialStatus4.Status = MILEDEX.WinCEControls.ReagentStatus.DoAnalyse;
+			this.reagentVialStatus4.Status = MILEDEX.WinCEControls.ReagentStatus.Calibrated;
 			this.reagentVialStatus4.OnClick += new MILEDEX.WinCEControls.OnClickDelegate(this.reagentVialStatus4_OnClick);
 			// 
 			// reagentVialStatus2
@@ -1327,13 +1327,13 @@ namespace MILEDEX.UserGUI
 			resources.ApplyResources(this.reagentVialStatus2, "reagentVialStatus2");
 			this.reagentVialStatus2.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(203)), ((System.Byte)(203)), ((System.Byte)(203)));
 			this.reagentVialStatus2.Blink = false;
-			this.reagentVialStatus2.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.LinearityIntervalNone;
+			this.reagentVialStatus2.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
 			this.reagentVialStatus2.Name = "reagentVialStatus2";
 			this.reagentVialStatus2.Position = 0;
 			this.reagentVialStatus2.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Lactate;
-			this.reagentVialStatus2.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.RemainingReagentOK;
+			this.reagentVialStatus2.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
 			this.reagentVialStatus2.Silent = false;
-			this.reagentVialStatus2.Status = MILEDEX.WinCEControls.ReagentStatus.DoAnalyse;
+			this.reagentVialStatus2.Status = MILEDEX.WinCEControls.ReagentStatus.Calibrated;
 			this.reagentVialStatus2.OnClick += new MILEDEX.WinCEControls.OnClickDelegate(this.reagentVialStatus2_OnClick);
 			// 
 			// reagentVialStatus1
@@ -1341,13 +1341,13 @@ namespace MILEDEX.UserGUI
 			resources.ApplyResources(this.reagentVialStatus1, "reagentVialStatus1");
 			this.reagentVialStatus1.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(203)), ((System.Byte)(203)), ((System.Byte)(203)));
 			this.reagentVialStatus1.Blink = false;
-			this.reagentVialStatus1.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.LinearityIntervalNone;
+			this.reagentVialStatus1.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
 			this.reagentVialStatus1.Name = "reagentVialStatus1";
 			this.reagentVialStatus1.Position = 0;
 			this.reagentVialStatus1.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Glucose;
-			this.reagentVialStatus1.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.RemainingReagentOK;
+			this.reagentVialStatus1.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
 			this.reagentVialStatus1.Silent = false;
-			this.reagentVialStatus1.Status = MILEDEX.WinCEControls.ReagentStatus.DoAnalyse;
+			this.reagentVialStatus1.Status = MILEDEX.WinCEControls.ReagentStatus.Calibrated;
 			this.reagentVialStatus1.OnClick += new MILEDEX.WinCEControls.OnClickDelegate(this.reagentVialStatus1_OnClick);
 			// 
 			// transparentLabel1
@@ -1382,7 +1382,7 @@ namespace MILEDEX.UserGUI
 			resources.ApplyResources(this.coloredButtonLater, "coloredButtonLater");
 			this.coloredButtonLater.BackColorControl = null;
 			this.coloredButtonLater.Blink = 0;
-			this.coloredButtonLater.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.TopMediumBlack;
+			this.coloredButtonLater.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.coloredButtonLater.ForeColor = System.Drawing.Color.Green;
 			this.coloredButtonLater.LastControl = null;
 			this.coloredButtonLater.MultipleLines = false;
@@ -1392,7 +1392,7 @@ namespace MILEDEX.UserGUI
 			this.coloredButtonLater.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonLater.PressedImage")));
 			this.coloredButtonLater.RepeatKey = false;
 			this.coloredButtonLater.Transparent = true;
-			this.coloredButtonLater.Type = MILEDEX.WinCEControls.KeyType.JumpToAnotherControl;
+			this.coloredButtonLater.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.coloredButtonLater.Click += new System.EventHandler(this.coloredButtonLater_Click);
 			// 
 			// coloredButtonPrevious
@@ -1410,13 +1410,13 @@ namespace MILEDEX.UserGUI
 			this.coloredButtonPrevious.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonPrevious.PressedImage")));
 			this.coloredButtonPrevious.RepeatKey = false;
 			this.coloredButtonPrevious.Transparent = false;
-			this.coloredButtonPrevious.Type = MILEDEX.WinCEControls.KeyType.JumpToAnotherControl;
+			this.coloredButtonPrevious.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.coloredButtonPrevious.Click += new System.EventHandler(this.coloredButtonPrevious_Click);
 			// 
 			// transparentPanel1
 			// 
 			resources.ApplyResources(this.transparentPanel1, "transparentPanel1");
-			this.transparentPanel1.Frame = MILEDEX.WinCEControls.FrameType.OneThin;
+			this.transparentPanel1.Frame = MILEDEX.WinCEControls.FrameType.Box;
 			this.transparentPanel1.Framed = true;
 			this.transparentPanel1.Name = "transparentPanel1";
 			this.transparentPanel1.PenColor = System.Drawing.Color.FromArgb(((System.Byte)(178)), ((System.Byte)(178)), ((System.Byte)(178)));
@@ -1520,7 +1520,7 @@ namespace MILEDEX.UserGUI
 			this.coloredButtonCancel.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(221)), ((System.Byte)(221)), ((System.Byte)(221)));
 			this.coloredButtonCancel.BackColorControl = null;
 			this.coloredButtonCancel.Blink = 0;
-			this.coloredButtonCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.TopMediumBlack;
+			this.coloredButtonCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.coloredButtonCancel.LastControl = null;
 			this.coloredButtonCancel.MultipleLines = false;
 			this.coloredButtonCancel.Name = "coloredButtonCancel";
@@ -1529,7 +1529,7 @@ namespace MILEDEX.UserGUI
 			this.coloredButtonCancel.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonCancel.PressedImage")));
 			this.coloredButtonCancel.RepeatKey = false;
 			this.coloredButtonCancel.Transparent = true;
-			this.coloredButtonCancel.Type = MILEDEX.WinCEControls.KeyType.JumpToAnotherControl;
+			this.coloredButtonCancel.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.coloredButtonCancel.Click += new System.EventHandler(this.coloredButtonClose_Click);
 			// 
 			// coloredButtonClose
@@ -1538,7 +1538,7 @@ namespace MILEDEX.UserGUI
 			this.coloredButtonClose.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(221)), ((System.Byte)(221)), ((System.Byte)(221)));
 			this.coloredButtonClose.BackColorControl = null;
 			this.coloredButtonClose.Blink = 0;
-			this.coloredButtonClose.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.TopMediumBlack;
+			this.coloredButtonClose.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.coloredButtonClose.LastControl = null;
 			this.coloredButtonClose.MultipleLines = false;
 			this.coloredButtonClose.Name = "coloredButtonClose";
@@ -1547,7 +1547,7 @@ namespace MILEDEX.UserGUI
 			this.coloredButtonClose.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonClose.PressedImage")));
 			this.coloredButtonClose.RepeatKey = false;
 			this.coloredButtonClose.Transparent = true;
-			this.coloredButtonClose.Type = MILEDEX.WinCEControls.KeyType.JumpToAnotherControl;
+			this.coloredButtonClose.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.coloredButtonClose.Click += new System.EventHandler(this.coloredButtonClose_Click);
 			// 
 			// FormForscusVials
@@ -1604,7 +1604,7 @@ namespace MILEDEX.UserGUI
 				{
 					formInitial.theIViewController.SetSampleDateTime(i + 1, vs.VialDateTime);
 					formInitial.theIViewController.SetVialID(i + 1, vs.VialID);
-					formInitial.theIViewController.SetOperatorIdentity(i + 1, MILEDEX.OSAccess.CLIA.GetLastUser(AuthorizeCathegory.VialPositionSwitch));
+					formInitial.theIViewController.SetOperatorIdentity(i + 1, MILEDEX.OSAccess.CLIA.GetLastUser(AuthorizeCathegory.NormalSamplesRunApplication));
 				}
 			}
 			this.AllowControlsOnly = false;
@@ -1636,7 +1636,7 @@ namespace MILEDEX.UserGUI
 		/// </summary>
 		public void SetupVialsFromStatus(int patientPosition)
 		{
-			MILEDEX.WinCEControls.VialStatusEnum foundVialStatusEnum = MILEDEX.WinCEControls.VialStatusEnum.Ejected;
+			MILEDEX.WinCEControls.VialStatusEnum foundVialStatusEnum = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			for (int i = 0; i < FormPatient.NR_OF_VIALS; i++)
 			{
 				MILEDEX.WinCEControls.VialIndicator vi = FindIndicator(i + 1);
@@ -1664,13 +1664,13 @@ namespace MILEDEX.UserGUI
 				}
 				if (isAreAssigned)
 				{
-					if (foundVialStatusEnum == MILEDEX.WinCEControls.VialStatusEnum.Analyzing)
+					if (foundVialStatusEnum == MILEDEX.WinCEControls.VialStatusEnum.Analysing)
 					{
-						foundVialStatusEnum = MILEDEX.WinCEControls.VialStatusEnum.InsertDone;
+						foundVialStatusEnum = MILEDEX.WinCEControls.VialStatusEnum.Vial;
 					}
-					else if (foundVialStatusEnum == MILEDEX.WinCEControls.VialStatusEnum.PositionNotValid)
+					else if (foundVialStatusEnum == MILEDEX.WinCEControls.VialStatusEnum.NotAvailable)
 					{
-						foundVialStatusEnum = MILEDEX.WinCEControls.VialStatusEnum.Ejected;
+						foundVialStatusEnum = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 					}
 					vi.Status = foundVialStatusEnum;
 					vi.Visible = true;
@@ -1681,7 +1681,7 @@ namespace MILEDEX.UserGUI
 				else
 				{
 					vi.IsAvailable = false;
-					vi.Status = MILEDEX.WinCEControls.VialStatusEnum.Ejected;
+					vi.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 					vi.Visible = true;
 					vi.Dimmed = true;
 					vi.Position = 0;
@@ -1715,21 +1715,21 @@ namespace MILEDEX.UserGUI
 					{
 						if (analyzedVials[i])
 						{
-							vi.Status = MILEDEX.WinCEControls.VialStatusEnum.ReagentMissing;
+							vi.Status = MILEDEX.WinCEControls.VialStatusEnum.Ready;
 						}
 						else
 						{
-							vi.Status = MILEDEX.WinCEControls.VialStatusEnum.InsertDone;
+							vi.Status = MILEDEX.WinCEControls.VialStatusEnum.Vial;
 						}
 					}
 					else
 					{
-						vi.Status = MILEDEX.WinCEControls.VialStatusEnum.PositionNotValid;
+						vi.Status = MILEDEX.WinCEControls.VialStatusEnum.NotAvailable;
 					}
 				}
 				else
 				{
-					vi.Status = MILEDEX.WinCEControls.VialStatusEnum.Ejected;
+					vi.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 				}
 			}
 		}
@@ -1777,7 +1777,7 @@ namespace MILEDEX.UserGUI
 			// For the Combi usage filter the reagent panel is cut at the sixth indicator's left
 			// edge, which hides that indicator. Otherwise the panel is widened to show all six
 			// with equal margins.
-			if (formInitial.theIViewController.GetUsageFilter() == UsageFilter.Combi)
+			if (formInitial.theIViewController.GetUsageFilter() == UsageFilter.CLIA)
 			{
 				pnlReagentIndicators.Width = reagentVialStatus6.Left;
 				BlockUrea(true);
@@ -1940,7 +1940,7 @@ namespace MILEDEX.UserGUI
 					{
 						if (this.thePatientPosition == viali.Position || viali.Position == 999)
 						{
-							if (viali.Status != MILEDEX.WinCEControls.VialStatusEnum.Ejected)
+							if (viali.Status != MILEDEX.WinCEControls.VialStatusEnum.NoVial)
 							{
 								TimeItem loTimei = new TimeItem(viali.VialDateTime);
 								// TimeItem equality ignores seconds, so two vials in the same
@@ -2115,34 +2115,34 @@ namespace MILEDEX.UserGUI
 					{
 						if (newVial)
 						{
-							rvs.Remaining = RemainingReagentEnum.RemainingReagentEmpty;
+							rvs.Remaining = RemainingReagentEnum.Empty;
 							foreach (string aCode in analyzed)
 							{
 								if (aCode.Equals(rvs.AnalyteCode))
 								{
-									rvs.Remaining = RemainingReagentEnum.RemainingReagentOK;
+									rvs.Remaining = RemainingReagentEnum.Full;
 									isReagentOk = false;
 									break;
 								}
 							}
-							formInitial.theIViewController.SetAnalyseForAnalyte(aVial.VialNr, rvs.AnalyteCode, rvs.Remaining == RemainingReagentEnum.RemainingReagentOK);
+							formInitial.theIViewController.SetAnalyseForAnalyte(aVial.VialNr, rvs.AnalyteCode, rvs.Remaining == RemainingReagentEnum.Full);
 						}
 						else
 						{
 							isReagentOk = false;
 							if (formInitial.theIViewController.GetAnalyseForAnalyte(aVial.VialNr, rvs.AnalyteCode))
 							{
-								rvs.Remaining = RemainingReagentEnum.RemainingReagentOK;
+								rvs.Remaining = RemainingReagentEnum.Full;
 							}
 							else
 							{
-								rvs.Remaining = RemainingReagentEnum.RemainingReagentEmpty;
+								rvs.Remaining = RemainingReagentEnum.Empty;
 							}
 						}
 					}
 					else
 					{
-						rvs.Remaining = RemainingReagentEnum.RemainingReagentEmpty;
+						rvs.Remaining = RemainingReagentEnum.Empty;
 					}
 				}
 			}
@@ -2150,13 +2150,13 @@ namespace MILEDEX.UserGUI
 			// marked ReagentMissing. Selecting any analyte lifts a vial out of ReagentMissing.
 			if (isReagentOk)
 			{
-				aVial.Status = VialStatusEnum.ReagentMissing;
-				formInitial.formStatus.SetVialStatus(aVial.VialNr, VialStatusEnum.ReagentMissing);
+				aVial.Status = VialStatusEnum.Ready;
+				formInitial.formStatus.SetVialStatus(aVial.VialNr, VialStatusEnum.Ready);
 			}
-			else if (aVial.Status.Equals(VialStatusEnum.ReagentMissing))
+			else if (aVial.Status.Equals(VialStatusEnum.Ready))
 			{
-				aVial.Status = VialStatusEnum.InsertDone;
-				formInitial.formStatus.SetVialStatus(aVial.VialNr, VialStatusEnum.InsertDone);
+				aVial.Status = VialStatusEnum.Vial;
+				formInitial.formStatus.SetVialStatus(aVial.VialNr, VialStatusEnum.Vial);
 			}
 		}
 
@@ -2175,13 +2175,13 @@ namespace MILEDEX.UserGUI
 			if ((newVial && (theLastVial != null) && tbVialID.Visible))
 			{
 				formInitial.theIViewController.SetVialID(theLastVial.VialNr, theLastVial.VialID);
-				formInitial.theIViewController.SetOperatorIdentity(theLastVial.VialNr, MILEDEX.OSAccess.CLIA.GetLastUser(AuthorizeCathegory.VialPositionSwitch));
+				formInitial.theIViewController.SetOperatorIdentity(theLastVial.VialNr, MILEDEX.OSAccess.CLIA.GetLastUser(AuthorizeCathegory.NormalSamplesRunApplication));
 			}
 			theLastVial = vialIndicator;
 			FixLabel(vialIndicator, true);
 			// Tapping an empty slot marks it present and fills in a proposed ID, the analyte
 			// choices and the eject time.
-			if (vialIndicator.Status == MILEDEX.WinCEControls.VialStatusEnum.Ejected)
+			if (vialIndicator.Status == MILEDEX.WinCEControls.VialStatusEnum.NoVial)
 			{
 				formInitial.theIViewController.SetVialPresence(vialIndicator.VialNr, true);
 				vialIndicator.VialID = SetNewVialID(vialIndicator.VialNr);
@@ -2190,13 +2190,13 @@ namespace MILEDEX.UserGUI
 			}
 			else
 			{
-				if (vialIndicator.Status == MILEDEX.WinCEControls.VialStatusEnum.PositionNotValid)
+				if (vialIndicator.Status == MILEDEX.WinCEControls.VialStatusEnum.NotAvailable)
 				{
 					formInitial.theIViewController.SetVialPresence(vialIndicator.VialNr, false);
 					return;
 				}
 
-				else if (vialIndicator.Status == MILEDEX.WinCEControls.VialStatusEnum.InsertDone || vialIndicator.Status == MILEDEX.WinCEControls.VialStatusEnum.ReagentMissing || vialIndicator.Status == MILEDEX.WinCEControls.VialStatusEnum.Analyzing)
+				else if (vialIndicator.Status == MILEDEX.WinCEControls.VialStatusEnum.Vial || vialIndicator.Status == MILEDEX.WinCEControls.VialStatusEnum.Ready || vialIndicator.Status == MILEDEX.WinCEControls.VialStatusEnum.Analysing)
 				{
 					// A first tap on an inserted vial only shows its data. Tapping the same vial
 					// again marks it absent.
@@ -2455,7 +2455,7 @@ namespace MILEDEX.UserGUI
 				theLastVial.VialID = this.tbVialID.Text;
 				this.SetFormStatusVialID(theLastVial.VialNr, theLastVial.VialID);
 				formInitial.theIViewController.SetVialID(theLastVial.VialNr, theLastVial.VialID);
-				formInitial.theIViewController.SetOperatorIdentity(theLastVial.VialNr, MILEDEX.OSAccess.CLIA.GetLastUser(AuthorizeCathegory.VialPositionSwitch));
+				formInitial.theIViewController.SetOperatorIdentity(theLastVial.VialNr, MILEDEX.OSAccess.CLIA.GetLastUser(AuthorizeCathegory.NormalSamplesRunApplication));
 			}
 		}
 
@@ -2481,24 +2481,24 @@ namespace MILEDEX.UserGUI
 		private void ReagentVialStatus_Click(MILEDEX.WinCEControls.ReagentVialStatus rvs)
 		{
 			this.coloredButtonClose.Focus();
-			if (rvs.Remaining == RemainingReagentEnum.RemainingReagentOK)
+			if (rvs.Remaining == RemainingReagentEnum.Full)
 			{
-				rvs.Remaining = RemainingReagentEnum.RemainingReagentEmpty;
+				rvs.Remaining = RemainingReagentEnum.Empty;
 			}
 			else
 			{
-				rvs.Remaining = RemainingReagentEnum.RemainingReagentOK;
+				rvs.Remaining = RemainingReagentEnum.Full;
 			}
 			if (this.theLastVial != null)
 			{
-				formInitial.theIViewController.SetAnalyseForAnalyte(this.theLastVial.VialNr, rvs.AnalyteCode, rvs.Remaining == RemainingReagentEnum.RemainingReagentOK);
+				formInitial.theIViewController.SetAnalyseForAnalyte(this.theLastVial.VialNr, rvs.AnalyteCode, rvs.Remaining == RemainingReagentEnum.Full);
 				bool isReagentOk = true;
 				foreach (object anObj in pnlReagentIndicators.Controls)
 				{
 					if (anObj is ReagentVialStatus)
 					{
 						rvs = (ReagentVialStatus)anObj;
-						if (rvs.Remaining != RemainingReagentEnum.RemainingReagentEmpty)
+						if (rvs.Remaining != RemainingReagentEnum.Empty)
 						{
 							isReagentOk = false;
 						}
@@ -2506,13 +2506,13 @@ namespace MILEDEX.UserGUI
 				}
 				if (isReagentOk)
 				{
-					theLastVial.Status = VialStatusEnum.ReagentMissing;
-					formInitial.formStatus.SetVialStatus(theLastVial.VialNr, VialStatusEnum.ReagentMissing);
+					theLastVial.Status = VialStatusEnum.Ready;
+					formInitial.formStatus.SetVialStatus(theLastVial.VialNr, VialStatusEnum.Ready);
 				}
-				else if (theLastVial.Status == VialStatusEnum.ReagentMissing)
+				else if (theLastVial.Status == VialStatusEnum.Ready)
 				{
-					theLastVial.Status = VialStatusEnum.InsertDone;
-					formInitial.formStatus.SetVialStatus(theLastVial.VialNr, VialStatusEnum.InsertDone);
+					theLastVial.Status = VialStatusEnum.Vial;
+					formInitial.formStatus.SetVialStatus(theLastVial.VialNr, VialStatusEnum.Vial);
 				}
 			}
 		}

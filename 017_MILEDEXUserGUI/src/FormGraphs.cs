@@ -99,9 +99,9 @@ namespace MILEDEX.UserGUI
             DateTime tomorrow;
             now = DateTime.Today;
             tomorrow = now.AddDays(1);
-            ceGraphics1.SetXInterval(now, XIntervalEnum.twentyfourHours);
-            ceGraphics2.SetXInterval(now, XIntervalEnum.twentyfourHours);
-            ceGraphics3.SetXInterval(now, XIntervalEnum.twentyfourHours);
+            ceGraphics1.SetXInterval(now, XIntervalEnum.hours24);
+            ceGraphics2.SetXInterval(now, XIntervalEnum.hours24);
+            ceGraphics3.SetXInterval(now, XIntervalEnum.hours24);
             tomorrow = now.AddDays(8);
             ceGraphics1.SetXRange(now, tomorrow);
             ceGraphics2.SetXRange(now, tomorrow);
@@ -180,7 +180,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonPatient.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(153)), ((System.Byte)(204)), ((System.Byte)(153)));
             this.coloredButtonPatient.BackColorControl = null;
             this.coloredButtonPatient.Blink = 0;
-            this.coloredButtonPatient.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.normal;
+            this.coloredButtonPatient.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonPatient.LastControl = null;
             this.coloredButtonPatient.MultipleLines = false;
             this.coloredButtonPatient.Name = "coloredButtonPatient";
@@ -189,7 +189,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonPatient.PressedImage = null;
             this.coloredButtonPatient.RepeatKey = false;
             this.coloredButtonPatient.Transparent = false;
-            this.coloredButtonPatient.Type = MILEDEX.WinCEControls.KeyType.PatientButton;
+            this.coloredButtonPatient.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonPatient.Click += new System.EventHandler(this.coloredButtonPatient_Click);
             // 
             // btnEvent
@@ -197,7 +197,7 @@ namespace MILEDEX.UserGUI
             resources.ApplyResources(this.btnEvent, "btnEvent");
             this.btnEvent.BackColorControl = null;
             this.btnEvent.Blink = 0;
-            this.btnEvent.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.tranparentTextCentered;
+            this.btnEvent.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.OnlyText;
             this.btnEvent.LastControl = null;
             this.btnEvent.MultipleLines = false;
             this.btnEvent.Name = "btnEvent";
@@ -206,7 +206,7 @@ namespace MILEDEX.UserGUI
             this.btnEvent.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnEvent.PressedImage")));
             this.btnEvent.RepeatKey = false;
             this.btnEvent.Transparent = true;
-            this.btnEvent.Type = MILEDEX.WinCEControls.KeyType.Other;
+            this.btnEvent.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnEvent.Click += new System.EventHandler(this.btnEvent_Click);
             // 
             // coloredButtonAnalyze
@@ -214,7 +214,7 @@ namespace MILEDEX.UserGUI
             resources.ApplyResources(this.coloredButtonAnalyze, "coloredButtonAnalyze");
             this.coloredButtonAnalyze.BackColorControl = null;
             this.coloredButtonAnalyze.Blink = 0;
-            this.coloredButtonAnalyze.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.transparent;
+            this.coloredButtonAnalyze.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.OnlyText;
             this.coloredButtonAnalyze.LastControl = null;
             this.coloredButtonAnalyze.MultipleLines = false;
             this.coloredButtonAnalyze.Name = "coloredButtonAnalyze";
@@ -223,7 +223,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonAnalyze.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonAnalyze.PressedImage")));
             this.coloredButtonAnalyze.RepeatKey = false;
             this.coloredButtonAnalyze.Transparent = true;
-            this.coloredButtonAnalyze.Type = MILEDEX.WinCEControls.KeyType.Other;
+            this.coloredButtonAnalyze.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonAnalyze.Click += new System.EventHandler(this.ForscusAnalyzeClick);
             // 
             // coloredButtonPrintAll
@@ -232,7 +232,7 @@ namespace MILEDEX.UserGUI
             resources.ApplyResources(this.coloredButtonPrintAll, "coloredButtonPrintAll");
             this.coloredButtonPrintAll.BackColorControl = null;
             this.coloredButtonPrintAll.Blink = 0;
-            this.coloredButtonPrintAll.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.tranparentTextCentered;
+            this.coloredButtonPrintAll.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.OnlyText;
             this.coloredButtonPrintAll.LastControl = null;
             this.coloredButtonPrintAll.MultipleLines = false;
             this.coloredButtonPrintAll.Name = "coloredButtonPrintAll";
@@ -241,7 +241,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonPrintAll.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonPrintAll.PressedImage")));
             this.coloredButtonPrintAll.RepeatKey = false;
             this.coloredButtonPrintAll.Transparent = true;
-            this.coloredButtonPrintAll.Type = MILEDEX.WinCEControls.KeyType.Other;
+            this.coloredButtonPrintAll.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonPrintAll.Click += new System.EventHandler(this.coloredButtonPrintAll_Click);
             // 
             // cboxGraphPatients
@@ -264,7 +264,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonActions.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(153)), ((System.Byte)(204)), ((System.Byte)(153)));
             this.coloredButtonActions.BackColorControl = null;
             this.coloredButtonActions.Blink = 0;
-            this.coloredButtonActions.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.normal;
+            this.coloredButtonActions.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonActions.LastControl = null;
             this.coloredButtonActions.MultipleLines = false;
             this.coloredButtonActions.Name = "coloredButtonActions";
@@ -273,7 +273,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonActions.PressedImage = null;
             this.coloredButtonActions.RepeatKey = false;
             this.coloredButtonActions.Transparent = false;
-            this.coloredButtonActions.Type = MILEDEX.WinCEControls.KeyType.Actions;
+            this.coloredButtonActions.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonActions.Click += new System.EventHandler(this.coloredButtonActions_Click);
             // 
             // ceGraphics1
@@ -421,7 +421,7 @@ namespace MILEDEX.UserGUI
             this.btnScrollEnd.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(153)), ((System.Byte)(204)), ((System.Byte)(153)));
             this.btnScrollEnd.BackColorControl = null;
             this.btnScrollEnd.Blink = 0;
-            this.btnScrollEnd.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.tranparentTextCentered;
+            this.btnScrollEnd.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.OnlyText;
             this.btnScrollEnd.LastControl = null;
             this.btnScrollEnd.MultipleLines = false;
             this.btnScrollEnd.Name = "btnScrollEnd";
@@ -430,7 +430,7 @@ namespace MILEDEX.UserGUI
             this.btnScrollEnd.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnScrollEnd.PressedImage")));
             this.btnScrollEnd.RepeatKey = false;
             this.btnScrollEnd.Transparent = false;
-            this.btnScrollEnd.Type = MILEDEX.WinCEControls.KeyType.Other;
+            this.btnScrollEnd.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnScrollEnd.Click += new System.EventHandler(this.btnScrollEnd_Click);
             // 
             // btnScrollStart
@@ -439,7 +439,7 @@ namespace MILEDEX.UserGUI
             this.btnScrollStart.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(153)), ((System.Byte)(204)), ((System.Byte)(153)));
             this.btnScrollStart.BackColorControl = null;
             this.btnScrollStart.Blink = 0;
-            this.btnScrollStart.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.tranparentTextCentered;
+            this.btnScrollStart.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.OnlyText;
             this.btnScrollStart.LastControl = null;
             this.btnScrollStart.MultipleLines = false;
             this.btnScrollStart.Name = "btnScrollStart";
@@ -448,7 +448,7 @@ namespace MILEDEX.UserGUI
             this.btnScrollStart.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnScrollStart.PressedImage")));
             this.btnScrollStart.RepeatKey = false;
             this.btnScrollStart.Transparent = false;
-            this.btnScrollStart.Type = MILEDEX.WinCEControls.KeyType.Other;
+            this.btnScrollStart.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnScrollStart.Click += new System.EventHandler(this.btnScrollStart_Click);
             // 
             // transparentLabelNotes
@@ -473,7 +473,7 @@ namespace MILEDEX.UserGUI
             resources.ApplyResources(this.btnNotes, "btnNotes");
             this.btnNotes.BackColorControl = null;
             this.btnNotes.Blink = 0;
-            this.btnNotes.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.tranparentTextCentered;
+            this.btnNotes.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.OnlyText;
             this.btnNotes.LastControl = null;
             this.btnNotes.MultipleLines = false;
             this.btnNotes.Name = "btnNotes";
@@ -482,7 +482,7 @@ namespace MILEDEX.UserGUI
             this.btnNotes.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnNotes.PressedImage")));
             this.btnNotes.RepeatKey = false;
             this.btnNotes.Transparent = true;
-            this.btnNotes.Type = MILEDEX.WinCEControls.KeyType.Other;
+            this.btnNotes.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnNotes.Click += new System.EventHandler(this.btnNotes_Click);
             // 
             // btn12hInterval
@@ -490,7 +490,7 @@ namespace MILEDEX.UserGUI
             resources.ApplyResources(this.btn12hInterval, "btn12hInterval");
             this.btn12hInterval.BackColorControl = null;
             this.btn12hInterval.Blink = 0;
-            this.btn12hInterval.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.tranparentTextCentered;
+            this.btn12hInterval.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.OnlyText;
             this.btn12hInterval.LastControl = null;
             this.btn12hInterval.MultipleLines = false;
             this.btn12hInterval.Name = "btn12hInterval";
@@ -499,7 +499,7 @@ namespace MILEDEX.UserGUI
             this.btn12hInterval.PressedImage = ((System.Drawing.Image)(resources.GetObject("btn12hInterval.PressedImage")));
             this.btn12hInterval.RepeatKey = false;
             this.btn12hInterval.Transparent = true;
-            this.btn12hInterval.Type = MILEDEX.WinCEControls.KeyType.Other;
+            this.btn12hInterval.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btn12hInterval.Click += new System.EventHandler(this.btn12hInterval_Click);
             // 
             // btn24hInterval
@@ -507,7 +507,7 @@ namespace MILEDEX.UserGUI
             resources.ApplyResources(this.btn24hInterval, "btn24hInterval");
             this.btn24hInterval.BackColorControl = null;
             this.btn24hInterval.Blink = 0;
-            this.btn24hInterval.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.tranparentTextCentered;
+            this.btn24hInterval.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.OnlyText;
             this.btn24hInterval.LastControl = null;
             this.btn24hInterval.MultipleLines = false;
             this.btn24hInterval.Name = "btn24hInterval";
@@ -516,7 +516,7 @@ namespace MILEDEX.UserGUI
             this.btn24hInterval.PressedImage = ((System.Drawing.Image)(resources.GetObject("btn24hInterval.PressedImage")));
             this.btn24hInterval.RepeatKey = false;
             this.btn24hInterval.Transparent = true;
-            this.btn24hInterval.Type = MILEDEX.WinCEControls.KeyType.Other;
+            this.btn24hInterval.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btn24hInterval.Click += new System.EventHandler(this.btn24hInterval_Click);
             // 
             // btn48hInterval
@@ -525,7 +525,7 @@ namespace MILEDEX.UserGUI
             this.btn48hInterval.BackColorControl = null;
 
             this.btn48hInterval.Blink = 0;
-            this.btn48hInterval.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.tranparentTextCentered;
+            this.btn48hInterval.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.OnlyText;
             this.btn48hInterval.LastControl = null;
             this.btn48hInterval.MultipleLines = false;
             this.btn48hInterval.Name = "btn48hInterval";
@@ -534,7 +534,7 @@ namespace MILEDEX.UserGUI
             this.btn48hInterval.PressedImage = ((System.Drawing.Image)(resources.GetObject("btn48hInterval.PressedImage")));
             this.btn48hInterval.RepeatKey = false;
             this.btn48hInterval.Transparent = true;
-            this.btn48hInterval.Type = MILEDEX.WinCEControls.KeyType.Other;
+            this.btn48hInterval.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btn48hInterval.Click += new System.EventHandler(this.btn48hInterval_Click);
             // 
             // comboBoxAnalyteGraph1
@@ -1195,7 +1195,7 @@ namespace MILEDEX.UserGUI
       // Reached only when no analyte name matched or nothing is selected; the previous series
       // stays on the graph.
       if (ceg.theXYSeries != null)
-        ceg.theXYSeries.LineStyle = AbstractXYSeries.LineThickness.Normal;
+        ceg.theXYSeries.LineStyle = AbstractXYSeries.LineThickness.Single;
     }
 
     /// <summary>
@@ -1346,7 +1346,7 @@ namespace MILEDEX.UserGUI
 			}
 
       if (ceg.theXYSeries != null)
-        ceg.theXYSeries.LineStyle = AbstractXYSeries.LineThickness.Normal;
+        ceg.theXYSeries.LineStyle = AbstractXYSeries.LineThickness.Single;
     }
 
     private Series GetLGRatio(string catheter)
@@ -1877,7 +1877,7 @@ namespace MILEDEX.UserGUI
         // store), overwriting any earlier file; a failure on one target does not stop the others.
         if (Directory.Exists("\\SDMEM\\"))
         {
-          formInitial.formStatus.SetExternalMedia(ExternalMedia.Sd);
+          formInitial.formStatus.SetExternalMedia(ExternalMedia.SDCard);
           DoTheActualSave(printStrings, PatientDataDeviceEnum.SDCard);
         }
       }
@@ -1887,7 +1887,7 @@ namespace MILEDEX.UserGUI
       {
         if (Directory.Exists("\\Hard Disk\\"))
         {
-          formInitial.formStatus.SetExternalMedia(ExternalMedia.Usb);
+          formInitial.formStatus.SetExternalMedia(ExternalMedia.USBMemory);
           DoTheActualSave(printStrings, PatientDataDeviceEnum.USB);
         }
       }
@@ -1899,7 +1899,7 @@ namespace MILEDEX.UserGUI
         {
           if (Directory.Exists(IscusParameters.NetworkStore))
           {
-            formInitial.formStatus.SetExternalMedia(ExternalMedia.Network);
+            formInitial.formStatus.SetExternalMedia(ExternalMedia.NetworkStore);
             DoTheActualSave(printStrings, PatientDataDeviceEnum.Network);
           }
         }
@@ -2423,7 +2423,7 @@ namespace MILEDEX.UserGUI
           // With CLIA active, analysis waits for authorization and this form is hidden.
           case CLIAIsActive.Yes:
             int t = formInitial.formStatus.GetAnalyteCombination();
-            CLIA.SendAuthorizationRequest(AuthorizeCathegory.forscusAnalyze, t);
+            CLIA.SendAuthorizationRequest(AuthorizeCathegory.NormalSamplesRunApplication, t);
             this.Hide();            
             break;
           case CLIAIsActive.No:
@@ -2450,9 +2450,9 @@ namespace MILEDEX.UserGUI
         default:
           return;
           
-        case MachineHardwareEnum.DW_1:
-        case MachineHardwareEnum.DW_2:
-        case MachineHardwareEnum.DW_3:
+        case MachineHardwareEnum.XE50:
+        case MachineHardwareEnum.HS12:
+        case MachineHardwareEnum.NOVA_PLUS:
           formForscusVials.SetPatientCombo(this.cboxGraphPatients.Items);
           formInitial.theIViewController.OpenVialRack();
           Enabled = false;
@@ -3139,22 +3139,22 @@ namespace MILEDEX.UserGUI
     #endregion
     private void btnNotes_Click(object sender, EventArgs e)
     {
-      FormYesNo.ShowDialog(transparentLabelNotes.Text, "", MessageBoxButtons.OK, LabelType.Notification);
+      FormYesNo.ShowDialog(transparentLabelNotes.Text, "", MessageBoxButtons.OK, LabelType.ExclamationMark);
     }
 
     private void btn12hInterval_Click(object sender, EventArgs e)
     {
-      SetTimeScale(XIntervalEnum.twelveHours);
+      SetTimeScale(XIntervalEnum.hours12);
     }
 
     private void btn24hInterval_Click(object sender, EventArgs e)
     {
-      SetTimeScale(XIntervalEnum.twentyfourHours);
+      SetTimeScale(XIntervalEnum.hours24);
     }
 
     private void btn48hInterval_Click(object sender, EventArgs e)
     {
-      SetTimeScale(XIntervalEnum.fortyeightHours);
+      SetTimeScale(XIntervalEnum.hours48);
     }
 
     #region Demo code

@@ -52,13 +52,13 @@ namespace MILEDEX.UserGUI
                 switch (xmlSource)
                 {
                     case XMLSource.SDCard:
-                        formInitial.formStatus.SetExternalMedia(ExternalMedia.ProcessingSD);
+                        formInitial.formStatus.SetExternalMedia(ExternalMedia.SDCardSave);
                         break;
                     case XMLSource.USB:
-                        formInitial.formStatus.SetExternalMedia(ExternalMedia.ProcessingUSB);
+                        formInitial.formStatus.SetExternalMedia(ExternalMedia.USBMemorySave);
                         break;
                     case XMLSource.NetworkStore:
-                        formInitial.formStatus.SetExternalMedia(ExternalMedia.ProcessingNetwork);
+                        formInitial.formStatus.SetExternalMedia(ExternalMedia.MediaNetworkStoreSave);
                         break;
                 }
                 IscusParameters.WriteXML(subSDDir, xmlSource);
@@ -509,7 +509,7 @@ namespace MILEDEX.UserGUI
         private void coloredButtonStoreSettings_Click(object sender, EventArgs e)
         {
             XMLSource xmlSource = formInitial.GetDataSource(this.PATIENT_DATA_DEVICE);
-            if (formInitial.theIViewController.GetUsageFilter() != UsageFilter.ISCUSdialyse)
+            if (formInitial.theIViewController.GetUsageFilter() != UsageFilter.CLIA)
             {
                 // Store default positions in XML format.
                 try
@@ -735,32 +735,32 @@ namespace MILEDEX.UserGUI
         {
             switch (microvialType)
             {
-                case VialTypeEnum.MicroVial:
+                case VialTypeEnum.vtMicrovial:
                     this.lblMicrovial.ForeColor = SystemColors.ControlText;
                     this.viMicrovial.Status = VialStatusEnum.Red;
                     this.lblChromacol.ForeColor = SystemColors.GrayText;
                     this.viChromacol.Status = VialStatusEnum.Green;
                     this.lblETH.ForeColor = SystemColors.GrayText;
                     this.viETH.Status = VialStatusEnum.Green;
-                    this.formInitial.theIViewController.SetVialType(VialTypeEnum.MicroVial);
+                    this.formInitial.theIViewController.SetVialType(VialTypeEnum.vtMicrovial);
                     break;
-                case VialTypeEnum.Chromacol:
+                case VialTypeEnum.vtPreclinicalVials_Chromacol:
                     this.lblMicrovial.ForeColor = SystemColors.GrayText;
                     this.viMicrovial.Status = VialStatusEnum.Green;
                     this.lblChromacol.ForeColor = SystemColors.ControlText;
                     this.viChromacol.Status = VialStatusEnum.Red;
                     this.lblETH.ForeColor = SystemColors.GrayText;
                     this.viETH.Status = VialStatusEnum.Green;
-                    this.formInitial.theIViewController.SetVialType(VialTypeEnum.Chromacol);
+                    this.formInitial.theIViewController.SetVialType(VialTypeEnum.vtPreclinicalVials_Chromacol);
                     break;
-                case VialTypeEnum.ETH:
+                case VialTypeEnum.vtPreclinicalVials_ETH:
                     this.lblMicrovial.ForeColor = SystemColors.GrayText;
                     this.viMicrovial.Status = VialStatusEnum.Green;
                     this.lblChromacol.ForeColor = SystemColors.GrayText;
                     this.viChromacol.Status = VialStatusEnum.Green;
                     this.lblETH.ForeColor = SystemColors.ControlText;
                     this.viETH.Status = VialStatusEnum.Red;
-                    this.formInitial.theIViewController.SetVialType(VialTypeEnum.ETH);
+                    this.formInitial.theIViewController.SetVialType(VialTypeEnum.vtPreclinicalVials_ETH);
                     break;
             }
         }

@@ -79,7 +79,7 @@ namespace MILEDEX.UserGUI
           case ExportProtocolEnum.ASTM:
           rbASTM.Checked = true;
           break;
-          case ExportProtocolEnum.MILEDEX_EXT:
+          case ExportProtocolEnum.MILEDEXExt:
             rbMiledexExt.Checked = true;
             break;
           default:
@@ -95,7 +95,7 @@ namespace MILEDEX.UserGUI
         switch (IscusParameters.Protocol)
         {
           case ExportProtocolEnum.ASTM: rbASTM.Checked = true; break;
-          case ExportProtocolEnum.MILEDEX_EXT: rbMiledexExt.Checked = true; break;
+          case ExportProtocolEnum.MILEDEXExt: rbMiledexExt.Checked = true; break;
           case ExportProtocolEnum.XML: rbXML.Checked = true; break;
         }
         panelRemoteDataHost.Enabled = IscusParameters.SendDataToHost;
@@ -103,9 +103,9 @@ namespace MILEDEX.UserGUI
       checkBoxSendLog.Checked = IscusParameters.SendLogToHost;
       switch(IscusParameters.MicrovialType)
       {
-        case "MicroVial" : SetMicrovialType(VialTypeEnum.MicroVial); break;
-        case "Chromacol" : SetMicrovialType(VialTypeEnum.Chromacol); break;
-        case "ETH"       : SetMicrovialType(VialTypeEnum.ETH); break;
+        case "MicroVial" : SetMicrovialType(VialTypeEnum.vtMicrovial); break;
+        case "Chromacol" : SetMicrovialType(VialTypeEnum.vtPreclinicalVials_Chromacol); break;
+        case "ETH"       : SetMicrovialType(VialTypeEnum.vtPreclinicalVials_ETH); break;
       }
       if( useOnlyIscusParameters == true)
       {
@@ -153,19 +153,19 @@ namespace MILEDEX.UserGUI
 
       switch(IscusParameters.TimeScale)
       {
-        case XIntervalEnum.LAST_8: 
+        case XIntervalEnum.hours12: 
             cbTimeScale.SelectedIndex = 0;
             break;
-        case XIntervalEnum.LAST_24: 
+        case XIntervalEnum.hours24: 
           cbTimeScale.SelectedIndex = 1;
           break;
-        case XIntervalEnum.LAST_48: 
+        case XIntervalEnum.hours48: 
           cbTimeScale.SelectedIndex = 2;
           break;
-        case XIntervalEnum.LAST_72: 
+        case XIntervalEnum.hours72: 
           cbTimeScale.SelectedIndex = 3;
           break;
-        case XIntervalEnum.LAST_120: 
+        case XIntervalEnum.hours96: 
           cbTimeScale.SelectedIndex = 4;
           break;
         // An unexpected scale falls back to index 1, the 24-hour view. SetIscusParameters uses the
@@ -311,22 +311,22 @@ namespace MILEDEX.UserGUI
       switch(cbTimeScale.SelectedIndex)
       {
         case 0: 
-          IscusParameters.TimeScale = XIntervalEnum.LAST_8;
+          IscusParameters.TimeScale = XIntervalEnum.hours12;
           break;
         case 1: 
-          IscusParameters.TimeScale = XIntervalEnum.LAST_24;
+          IscusParameters.TimeScale = XIntervalEnum.hours24;
           break;
         case 2: 
-          IscusParameters.TimeScale = XIntervalEnum.LAST_48;
+          IscusParameters.TimeScale = XIntervalEnum.hours48;
           break;
         case 3: 
-          IscusParameters.TimeScale = XIntervalEnum.LAST_72;
+          IscusParameters.TimeScale = XIntervalEnum.hours72;
           break;
         case 4: 
-          IscusParameters.TimeScale = XIntervalEnum.LAST_120;
+          IscusParameters.TimeScale = XIntervalEnum.hours96;
           break;
         default:
-          IscusParameters.TimeScale = XIntervalEnum.LAST_24;
+          IscusParameters.TimeScale = XIntervalEnum.hours24;
           break;
       }
 
@@ -366,7 +366,7 @@ namespace MILEDEX.UserGUI
       IscusParameters.SendDataToHost = checkBoxSendData.Checked;
       IscusParameters.RemoteDataHost = sipTextBoxRemoteDataHost.Text;
       IscusParameters.RemoteDataPort = sipTextBoxRemoteDataPort.Text;
-      if (rbMiledexExt.Checked) IscusParameters.Protocol = ExportProtocolEnum.MILEDEX_EXT;
+      if (rbMiledexExt.Checked) IscusParameters.Protocol = ExportProtocolEnum.MILEDEXExt;
       else if (rbASTM.Checked) IscusParameters.Protocol = ExportProtocolEnum.ASTM;
       else if (rbXML.Checked) IscusParameters.Protocol = ExportProtocolEnum.XML;
 
@@ -478,7 +478,7 @@ namespace MILEDEX.UserGUI
         switch (newUnit)
         {
           case "mg/dL":
-            CLIA.GlucoseUnit = GlucoseUnitEnum.GLU_UNIT_MGDL;
+            CLIA.GlucoseUnit = GlucoseUnitEnum.mg_dL;
             break;
           default:
             CLIA.GlucoseUnit = GlucoseUnitEnum.GLU_UNIT_MMOLL;
@@ -505,7 +505,7 @@ namespace MILEDEX.UserGUI
       string storagePath = FormInitial.GetStoragePathRoot(xmlSource);
       // Reagent positions are first read from the storage root. If that fails, the fixed NAND path
       // is tried, and any failure there is ignored so the settings load still goes on.
-      if(formInitial.theIViewController.GetUsageFilter() != UsageFilter.ISCUSflex) // Not allowed in ISCUSflex versions
+      if(formInitial.theIViewController.GetUsageFilter() != UsageFilter.CLIA) // Not allowed in ISCUSflex versions
       {
           try
           {

@@ -300,7 +300,7 @@ namespace MILEDEX.UserGUI
             // With UREA excluded, the combo has one entry fewer from position 5 on, so 1 is added
             // to get the Analytes index: combo 5 becomes analyte 6. Indices 0 to 4 are not
             // changed.
-            if (aFilter != UsageFilter.Undefined && aFilter == UsageFilter.ExcludeUREA)
+            if (aFilter != UsageFilter.C_LIA_CHECK && aFilter == UsageFilter.CLIA)
             {
                 if (aAnalyte > 4)
                     aAnalyte += 1;
@@ -606,7 +606,7 @@ namespace MILEDEX.UserGUI
                 if (Directory.Exists(@"\SDMEM\"))
                 {
                     // The status bar shows which medium is being written before the save starts.
-                    this.formInitial.formStatus.SetExternalMedia(ExternalMedia.SD);
+                    this.formInitial.formStatus.SetExternalMedia(ExternalMedia.SDCard);
                     this.DoTheActualSave(printStrings, PatientDataDeviceEnum.SDCard);
                 }
             }
@@ -617,7 +617,7 @@ namespace MILEDEX.UserGUI
             {
                 if (Directory.Exists(@"\Hard Disk\"))
                 {
-                    this.formInitial.formStatus.SetExternalMedia(ExternalMedia.USB);
+                    this.formInitial.formStatus.SetExternalMedia(ExternalMedia.USBMemory);
                     this.DoTheActualSave(printStrings, PatientDataDeviceEnum.USB);
                 }
             }
@@ -633,7 +633,7 @@ namespace MILEDEX.UserGUI
                 {
                     if (Directory.Exists(IscusParameters.NetworkStore))
                     {
-                        this.formInitial.formStatus.SetExternalMedia(ExternalMedia.NetworkBusy);
+                        this.formInitial.formStatus.SetExternalMedia(ExternalMedia.MediaNetworkStoreSave);
                         this.DoTheActualSave(printStrings, PatientDataDeviceEnum.Network);
                     }
                 }
@@ -893,7 +893,7 @@ namespace MILEDEX.UserGUI
                     break;
                 case 8:  //QA
                     // With no usage filter, QA opens without any CLIA check.
-                    if (formInitial.theIViewController.GetUsageFilter() == UsageFilter.Undefined)
+                    if (formInitial.theIViewController.GetUsageFilter() == UsageFilter.C_LIA_CHECK)
                     {
                         QATabEnable(true);
                         break;
@@ -921,11 +921,11 @@ namespace MILEDEX.UserGUI
                                 // this showing; otherwise a QC authorization is requested.
                                 this.QATabEnable(this.temporaryCLIAOpened); //[3244]
                                 if (!this.temporaryCLIAOpened &&
-                                    !CLIA.SendAuthorizationRequest(AuthorizeCathegory.QC, this.formInitial.formStatus.GetAnalyteCombination()))
+                                    !CLIA.SendAuthorizationRequest(AuthorizeCathegory.AccessQualityAssuranceApplication, this.formInitial.formStatus.GetAnalyteCombination()))
                                 {
                                     // The request is sent a second time when the first one returns
                                     // false.
-                                    CLIA.SendAuthorizationRequest(AuthorizeCathegory.QC, formInitial.formStatus.GetAnalyteCombination());
+                                    CLIA.SendAuthorizationRequest(AuthorizeCathegory.AccessQualityAssuranceApplication, formInitial.formStatus.GetAnalyteCombination());
                                 }
                                 break;
                         }
@@ -977,7 +977,7 @@ namespace MILEDEX.UserGUI
             // goes back to Scaling, so those tabs do not open without a check.
             if (this.tabControl1.SelectedIndex == 8 || this.tabControl1.SelectedIndex == 3)
             {
-                if (formInitial.theIViewController.GetUsageFilter() == UsageFilter.Undefined)
+                if (formInitial.theIViewController.GetUsageFilter() == UsageFilter.C_LIA_CHECK)
                 {
                     return;
                 }

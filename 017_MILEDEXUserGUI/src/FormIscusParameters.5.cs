@@ -216,12 +216,12 @@ namespace MILEDEX.UserGUI {
 
         private void viMicrovial_MyClick(object sender, System.EventArgs e) {
             isReturnDirty = true;
-            SetMicrovialType(VialTypeEnum.Microvial);
+            SetMicrovialType(VialTypeEnum.vtMicrovial);
         }
 
         private void viPreclinical_MyClick(object sender, System.EventArgs e) {
             isReturnDirty = true;
-            SetMicrovialType(VialTypeEnum.PICCO);
+            SetMicrovialType(VialTypeEnum.vtPreclinicalVials_Chromacol);
         }
 
         private void cbRunRegularly_CheckStateChanged(object sender, System.EventArgs e) {
@@ -258,7 +258,7 @@ namespace MILEDEX.UserGUI {
 
         private void viETH_MyClick(object sender, System.EventArgs e) {
             isReturnDirty = true;
-            SetMicrovialType(VialTypeEnum.eTROLYTE);
+            SetMicrovialType(VialTypeEnum.vtPreclinicalVials_ETH);
         }
 
 
@@ -282,27 +282,27 @@ namespace MILEDEX.UserGUI {
         /// </summary>
         private void cbTimeScale_SelectedIndexChanged(object sender, System.EventArgs e) {
             switch (IscusParameters.TimeScale) {
-                case XIntervalEnum.xInterval4Hour:
+                case XIntervalEnum.hours12:
                     if (cbTimeScale.SelectedIndex != 0) {
                         isReturnDirty = true;
                     }
                     break;
-                case XIntervalEnum.xInterval8Hour:
+                case XIntervalEnum.hours24:
                     if (cbTimeScale.SelectedIndex != 1) {
                         isReturnDirty = true;
                     }
                     break;
-                case XIntervalEnum.xInterval12Hour:
+                case XIntervalEnum.hours48:
                     if (cbTimeScale.SelectedIndex != 2) {
                         isReturnDirty = true;
                     }
                     break;
-                case XIntervalEnum.xInterval24Hour:
+                case XIntervalEnum.hours72:
                     if (cbTimeScale.SelectedIndex != 3) {
                         isReturnDirty = true;
                     }
                     break;
-                case XIntervalEnum.xInterval48Hour:
+                case XIntervalEnum.hours96:
                     if (cbTimeScale.SelectedIndex != 4) {
                         isReturnDirty = true;
                     }

@@ -462,7 +462,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonReturn.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.coloredButtonReturn.BackColorControl = null;
             this.coloredButtonReturn.Blink = 0;
-            this.coloredButtonReturn.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.RoundRect;
+            this.coloredButtonReturn.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonReturn.LastControl = null;
             this.coloredButtonReturn.MultipleLines = false;
             this.coloredButtonReturn.Name = "coloredButtonReturn";
@@ -472,7 +472,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonReturn.RepeatKey = false;
             this.coloredButtonReturn.TabStop = false;
             this.coloredButtonReturn.Transparent = true;
-            this.coloredButtonReturn.Type = MILEDEX.WinCEControls.KeyType.Return;
+            this.coloredButtonReturn.Type = MILEDEX.WinCEControls.KeyType.CloseKey;
             this.coloredButtonReturn.Click += new System.EventHandler(this.coloredButtonReturn_Click);
             // 
             // tabControl1
@@ -504,7 +504,7 @@ namespace MILEDEX.UserGUI
             this.transparentPanel9.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(248)))), ((int)(((byte)(248)))), ((int)(((byte)(248)))));
             this.transparentPanel9.Controls.Add(this.lblInstruction);
             this.transparentPanel9.Controls.Add(this.transparentLabel3);
-            this.transparentPanel9.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanel9.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel9.Framed = true;
             this.transparentPanel9.Name = "transparentPanel9";
             this.transparentPanel9.PenColor = System.Drawing.Color.FromArgb(((int)(((byte)(178)))), ((int)(((byte)(178)))), ((int)(((byte)(178)))));
@@ -547,7 +547,7 @@ namespace MILEDEX.UserGUI
             this.transparentPanel2.Controls.Add(this.labelYMinUnit);
             this.transparentPanel2.Controls.Add(this.labelYMaxUnit);
             this.transparentPanel2.Controls.Add(this.labelYAxisScale);
-            this.transparentPanel2.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanel2.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel2.Framed = false;
             this.transparentPanel2.Name = "transparentPanel2";
             this.transparentPanel2.PenColor = System.Drawing.Color.Black;
@@ -561,7 +561,7 @@ namespace MILEDEX.UserGUI
             this.panelNormalInterval.Controls.Add(this.sipNumericBoxNormalIntervalMin);
             this.panelNormalInterval.Controls.Add(this.labelNormalIntervalMin);
             this.panelNormalInterval.Controls.Add(this.labelNormalIntervalMax);
-            this.panelNormalInterval.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.panelNormalInterval.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.panelNormalInterval.Framed = true;
             this.panelNormalInterval.Name = "panelNormalInterval";
             this.panelNormalInterval.PenColor = System.Drawing.Color.Black;
@@ -749,7 +749,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonPrint.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.coloredButtonPrint.BackColorControl = null;
             this.coloredButtonPrint.Blink = 0;
-            this.coloredButtonPrint.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.RoundRect;
+            this.coloredButtonPrint.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonPrint.LastControl = null;
             this.coloredButtonPrint.MultipleLines = true;
             this.coloredButtonPrint.Name = "coloredButtonPrint";
@@ -759,7 +759,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonPrint.RepeatKey = false;
             this.coloredButtonPrint.TabStop = false;
             this.coloredButtonPrint.Transparent = true;
-            this.coloredButtonPrint.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.coloredButtonPrint.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonPrint.Click += new System.EventHandler(this.coloredButtonPrint_Click);
             // 
             // label9
@@ -812,7 +812,7 @@ namespace MILEDEX.UserGUI
             this.transparentPanel4.Controls.Add(this.comboBoxSoundUnit);
             this.transparentPanel4.Controls.Add(this.label2);
             this.transparentPanel4.Controls.Add(this.label4);
-            this.transparentPanel4.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanel4.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel4.Framed = false;
             this.transparentPanel4.Name = "transparentPanel4";
             this.transparentPanel4.PenColor = System.Drawing.Color.Black;
@@ -877,7 +877,7 @@ namespace MILEDEX.UserGUI
             this.transparentPanel5.Controls.Add(this.sipTextBoxEdit);
             this.transparentPanel5.Controls.Add(this.coloredButtonDelete);
             this.transparentPanel5.Controls.Add(this.coloredButtonAdd);
-            this.transparentPanel5.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanel5.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel5.Framed = false;
             this.transparentPanel5.Name = "transparentPanel5";
             this.transparentPanel5.PenColor = System.Drawing.Color.Black;
@@ -925,7 +925,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonAdd.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.coloredButtonAdd.BackColorControl = null;
             this.coloredButtonAdd.Blink = 0;
-            this.coloredButtonAdd.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.RoundRect;
+            this.coloredButtonAdd.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonAdd.LastControl = null;
             this.coloredButtonAdd.MultipleLines = false;
             this.coloredButtonAdd.Name = "coloredButtonAdd";
@@ -934,7 +934,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonAdd.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonAdd.PressedImage")));
             this.coloredButtonAdd.RepeatKey = false;
             this.coloredButtonAdd.Transparent = true;
-            this.coloredButtonAdd.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.coloredButtonAdd.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonAdd.Click += new System.EventHandler(this.coloredButtonAdd_Click);
             // 
             // coloredButtonDelete
@@ -943,7 +943,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonDelete.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.coloredButtonDelete.BackColorControl = null;
             this.coloredButtonDelete.Blink = 0;
-            this.coloredButtonDelete.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.RoundRect;
+            this.coloredButtonDelete.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonDelete.LastControl = null;
             this.coloredButtonDelete.MultipleLines = false;
             this.coloredButtonDelete.Name = "coloredButtonDelete";
@@ -952,7 +952,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonDelete.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonDelete.PressedImage")));
             this.coloredButtonDelete.RepeatKey = false;
             this.coloredButtonDelete.Transparent = true;
-            this.coloredButtonDelete.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.coloredButtonDelete.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonDelete.Click += new System.EventHandler(this.coloredButtonDelete_Click);
             // 
             // tabPagePrinting
@@ -975,7 +975,7 @@ namespace MILEDEX.UserGUI
             this.transparentPanel10.Controls.Add(this.comboBoxSoundDailyPrintTimeHour);
             this.transparentPanel10.Controls.Add(this.rbPM);
             this.transparentPanel10.Controls.Add(this.rbAM);
-            this.transparentPanel10.Frame = MILEDEX.WinCEControls.FrameType.None;
+            this.transparentPanel10.Frame = MILEDEX.WinCEControls.FrameType.NoFrame;
             this.transparentPanel10.Framed = false;
             this.transparentPanel10.Name = "transparentPanel10";
             this.transparentPanel10.PenColor = System.Drawing.Color.Black;
@@ -984,7 +984,7 @@ namespace MILEDEX.UserGUI
             // transparentPanel11
             // 
             resources.ApplyResources(this.transparentPanel11, "transparentPanel11");
-            this.transparentPanel11.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanel11.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel11.Framed = true;
             this.transparentPanel11.Name = "transparentPanel11";
             this.transparentPanel11.PenColor = System.Drawing.Color.FromArgb(((int)(((byte)(178)))), ((int)(((byte)(178)))), ((int)(((byte)(178)))));
@@ -1006,7 +1006,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonPrintAll.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.coloredButtonPrintAll.BackColorControl = null;
             this.coloredButtonPrintAll.Blink = 0;
-            this.coloredButtonPrintAll.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.RoundRect;
+            this.coloredButtonPrintAll.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonPrintAll.LastControl = null;
             this.coloredButtonPrintAll.MultipleLines = true;
             this.coloredButtonPrintAll.Name = "coloredButtonPrintAll";
@@ -1015,7 +1015,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonPrintAll.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonPrintAll.PressedImage")));
             this.coloredButtonPrintAll.RepeatKey = false;
             this.coloredButtonPrintAll.Transparent = true;
-            this.coloredButtonPrintAll.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.coloredButtonPrintAll.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonPrintAll.Click += new System.EventHandler(this.coloredButtonPrintAll_Click);
             // 
             // transparentLabel8
@@ -1106,7 +1106,7 @@ namespace MILEDEX.UserGUI
             // transparentPanel12
             // 
             resources.ApplyResources(this.transparentPanel12, "transparentPanel12");
-            this.transparentPanel12.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanel12.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel12.Framed = true;
             this.transparentPanel12.Name = "transparentPanel12";
             this.transparentPanel12.PenColor = System.Drawing.Color.FromArgb(((int)(((byte)(178)))), ((int)(((byte)(178)))), ((int)(((byte)(178)))));
@@ -1123,7 +1123,7 @@ namespace MILEDEX.UserGUI
             this.transparentPanel15.Controls.Add(this.cbOutsideNormalIntervalIndicator);
             this.transparentPanel15.Controls.Add(this.cbTrendReminder);
             this.transparentPanel15.Controls.Add(this.transparentPanelSoundChoices);
-            this.transparentPanel15.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanel15.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel15.Framed = false;
             this.transparentPanel15.Name = "transparentPanel15";
             this.transparentPanel15.PenColor = System.Drawing.Color.Black;
@@ -1140,7 +1140,7 @@ namespace MILEDEX.UserGUI
             // transparentPanel3
             // 
             resources.ApplyResources(this.transparentPanel3, "transparentPanel3");
-            this.transparentPanel3.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanel3.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel3.Framed = true;
             this.transparentPanel3.Name = "transparentPanel3";
             this.transparentPanel3.PenColor = System.Drawing.Color.FromArgb(((int)(((byte)(178)))), ((int)(((byte)(178)))), ((int)(((byte)(178)))));
@@ -1190,7 +1190,7 @@ namespace MILEDEX.UserGUI
             this.transparentPanelSoundChoices.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(234)))), ((int)(((byte)(234)))), ((int)(((byte)(234)))));
             this.transparentPanelSoundChoices.Controls.Add(this.radioButtonSoundMenuPopSound);
             this.transparentPanelSoundChoices.Controls.Add(this.radioButtonSoundMenuSelSound);
-            this.transparentPanelSoundChoices.Frame = MILEDEX.WinCEControls.FrameType.None;
+            this.transparentPanelSoundChoices.Frame = MILEDEX.WinCEControls.FrameType.NoFrame;
             this.transparentPanelSoundChoices.Framed = false;
             this.transparentPanelSoundChoices.Name = "transparentPanelSoundChoices";
             this.transparentPanelSoundChoices.PenColor = System.Drawing.Color.Black;
@@ -1230,7 +1230,7 @@ namespace MILEDEX.UserGUI
             this.transparentPanel16.Controls.Add(this.labelIP);
             this.transparentPanel16.Controls.Add(this.panelRemoteDataHost);
             this.transparentPanel16.Controls.Add(this.checkBoxSendData);
-            this.transparentPanel16.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanel16.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel16.Framed = false;
             this.transparentPanel16.Name = "transparentPanel16";
             this.transparentPanel16.PenColor = System.Drawing.Color.Black;
@@ -1279,7 +1279,7 @@ namespace MILEDEX.UserGUI
             this.panelRemoteLogHost.Controls.Add(this.sipTextBoxRemoteLogPort);
             this.panelRemoteLogHost.Controls.Add(this.label3);
             this.panelRemoteLogHost.Controls.Add(this.sipTextBoxRemoteLogHost);
-            this.panelRemoteLogHost.Frame = MILEDEX.WinCEControls.FrameType.None;
+            this.panelRemoteLogHost.Frame = MILEDEX.WinCEControls.FrameType.NoFrame;
             this.panelRemoteLogHost.Framed = false;
             this.panelRemoteLogHost.Name = "panelRemoteLogHost";
             this.panelRemoteLogHost.PenColor = System.Drawing.Color.Black;
@@ -1355,7 +1355,7 @@ namespace MILEDEX.UserGUI
             this.panelRemoteDataHost.Controls.Add(this.label8);
             this.panelRemoteDataHost.Controls.Add(this.rbMiledexExt);
             this.panelRemoteDataHost.Controls.Add(this.rbASTM);
-            this.panelRemoteDataHost.Frame = MILEDEX.WinCEControls.FrameType.None;
+            this.panelRemoteDataHost.Frame = MILEDEX.WinCEControls.FrameType.NoFrame;
             this.panelRemoteDataHost.Framed = false;
             this.panelRemoteDataHost.Name = "panelRemoteDataHost";
             this.panelRemoteDataHost.PenColor = System.Drawing.Color.Black;
@@ -1469,7 +1469,7 @@ namespace MILEDEX.UserGUI
             this.transparentPanel17.Controls.Add(this.labelLoadFromSD);
             this.transparentPanel17.Controls.Add(this.coloredButtonLoadSettings);
             this.transparentPanel17.Controls.Add(this.transparentPanelMountSD);
-            this.transparentPanel17.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanel17.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel17.Framed = false;
             this.transparentPanel17.Name = "transparentPanel17";
             this.transparentPanel17.PenColor = System.Drawing.Color.Black;
@@ -1481,7 +1481,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonStoreSettings.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.coloredButtonStoreSettings.BackColorControl = null;
             this.coloredButtonStoreSettings.Blink = 0;
-            this.coloredButtonStoreSettings.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.RoundRect;
+            this.coloredButtonStoreSettings.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonStoreSettings.LastControl = null;
             this.coloredButtonStoreSettings.MultipleLines = false;
             this.coloredButtonStoreSettings.Name = "coloredButtonStoreSettings";
@@ -1490,7 +1490,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonStoreSettings.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonStoreSettings.PressedImage")));
             this.coloredButtonStoreSettings.RepeatKey = false;
             this.coloredButtonStoreSettings.Transparent = true;
-            this.coloredButtonStoreSettings.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.coloredButtonStoreSettings.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonStoreSettings.Click += new System.EventHandler(this.coloredButtonStoreSettings_Click);
             // 
             // coloredButtonLoadSettings
@@ -1499,7 +1499,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonLoadSettings.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.coloredButtonLoadSettings.BackColorControl = null;
             this.coloredButtonLoadSettings.Blink = 0;
-            this.coloredButtonLoadSettings.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.RoundRect;
+            this.coloredButtonLoadSettings.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonLoadSettings.LastControl = null;
             this.coloredButtonLoadSettings.MultipleLines = false;
             this.coloredButtonLoadSettings.Name = "coloredButtonLoadSettings";
@@ -1508,7 +1508,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonLoadSettings.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonLoadSettings.PressedImage")));
             this.coloredButtonLoadSettings.RepeatKey = false;
             this.coloredButtonLoadSettings.Transparent = true;
-            this.coloredButtonLoadSettings.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.coloredButtonLoadSettings.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonLoadSettings.Click += new System.EventHandler(this.coloredButtonLoadSettings_Click);
             // 
             // labelStoreOnSD
@@ -1617,7 +1617,7 @@ namespace MILEDEX.UserGUI
             resources.ApplyResources(this.transparentPanelMountSD, "transparentPanelMountSD");
             this.transparentPanelMountSD.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(234)))), ((int)(((byte)(234)))), ((int)(((byte)(234)))));
             this.transparentPanelMountSD.Controls.Add(this.labelEnterSD);
-            this.transparentPanelMountSD.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanelMountSD.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanelMountSD.Framed = true;
             this.transparentPanelMountSD.Name = "transparentPanelMountSD";
             this.transparentPanelMountSD.PenColor = System.Drawing.Color.Black;
@@ -1656,7 +1656,7 @@ namespace MILEDEX.UserGUI
             this.transparentPanel1.Controls.Add(this.rbAnalysisOrderTime);
             this.transparentPanel1.Controls.Add(this.rbAnalysisOrderNormal);
             this.transparentPanel1.Controls.Add(this.rbAnalysisOrderRandom);
-            this.transparentPanel1.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanel1.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel1.Framed = false;
             this.transparentPanel1.Name = "transparentPanel1";
             this.transparentPanel1.PenColor = System.Drawing.Color.Black;
@@ -1672,7 +1672,7 @@ namespace MILEDEX.UserGUI
             this.viMicrovial.Framed = true;
             this.viMicrovial.imageList = this.imageList1;
             this.viMicrovial.IsAvailable = false;
-            this.viMicrovial.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.Microvial;
+            this.viMicrovial.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
             this.viMicrovial.Name = "viMicrovial";
             this.viMicrovial.PatientColor = System.Drawing.Color.White;
             this.viMicrovial.Position = 0;
@@ -1717,7 +1717,7 @@ namespace MILEDEX.UserGUI
             // transparentPanel7
             // 
             resources.ApplyResources(this.transparentPanel7, "transparentPanel7");
-            this.transparentPanel7.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanel7.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel7.Framed = true;
             this.transparentPanel7.Name = "transparentPanel7";
             this.transparentPanel7.PenColor = System.Drawing.Color.FromArgb(((int)(((byte)(178)))), ((int)(((byte)(178)))), ((int)(((byte)(178)))));
@@ -1726,7 +1726,7 @@ namespace MILEDEX.UserGUI
             // transparentPanel13
             // 
             resources.ApplyResources(this.transparentPanel13, "transparentPanel13");
-            this.transparentPanel13.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanel13.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel13.Framed = true;
             this.transparentPanel13.Name = "transparentPanel13";
             this.transparentPanel13.PenColor = System.Drawing.Color.FromArgb(((int)(((byte)(178)))), ((int)(((byte)(178)))), ((int)(((byte)(178)))));
@@ -1742,12 +1742,12 @@ namespace MILEDEX.UserGUI
             this.viETH.Framed = true;
             this.viETH.imageList = this.imageList1;
             this.viETH.IsAvailable = false;
-            this.viETH.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.ETH;
+            this.viETH.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtPreclinicalVials_ETH;
             this.viETH.Name = "viETH";
             this.viETH.PatientColor = System.Drawing.Color.White;
             this.viETH.Position = 0;
             this.viETH.Silent = false;
-            this.viETH.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.viETH.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.viETH.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.viETH.VialID = "";
             this.viETH.VialNr = 0;
@@ -1763,12 +1763,12 @@ namespace MILEDEX.UserGUI
             this.viChromacol.Framed = true;
             this.viChromacol.imageList = this.imageList1;
             this.viChromacol.IsAvailable = false;
-            this.viChromacol.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.Chromacol;
+            this.viChromacol.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtPreclinicalVials_Chromacol;
             this.viChromacol.Name = "viChromacol";
             this.viChromacol.PatientColor = System.Drawing.Color.White;
             this.viChromacol.Position = 0;
             this.viChromacol.Silent = false;
-            this.viChromacol.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.viChromacol.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.viChromacol.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.viChromacol.VialID = "";
             this.viChromacol.VialNr = 0;
@@ -1898,7 +1898,7 @@ namespace MILEDEX.UserGUI
             this.transparentPanel18.Controls.Add(this.transparentLabel5);
             this.transparentPanel18.Controls.Add(this.cbRunAtReagentChange);
             this.transparentPanel18.Controls.Add(this.pnlRunEveryXHour);
-            this.transparentPanel18.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanel18.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel18.Framed = false;
             this.transparentPanel18.Name = "transparentPanel18";
             this.transparentPanel18.PenColor = System.Drawing.Color.Black;
@@ -1953,7 +1953,7 @@ namespace MILEDEX.UserGUI
             this.btnRunAutoControlNow.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.btnRunAutoControlNow.BackColorControl = null;
             this.btnRunAutoControlNow.Blink = 0;
-            this.btnRunAutoControlNow.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.RoundRect;
+            this.btnRunAutoControlNow.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnRunAutoControlNow.LastControl = null;
             this.btnRunAutoControlNow.MultipleLines = false;
             this.btnRunAutoControlNow.Name = "btnRunAutoControlNow";
@@ -1962,7 +1962,7 @@ namespace MILEDEX.UserGUI
             this.btnRunAutoControlNow.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnRunAutoControlNow.PressedImage")));
             this.btnRunAutoControlNow.RepeatKey = false;
             this.btnRunAutoControlNow.Transparent = true;
-            this.btnRunAutoControlNow.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.btnRunAutoControlNow.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnRunAutoControlNow.Click += new System.EventHandler(this.btnRunAutoControlNow_Click);
             // 
             // cbRunAfterCalibration
@@ -2003,7 +2003,7 @@ namespace MILEDEX.UserGUI
             this.pnlRunEveryXHour.Controls.Add(this.udHours);
             this.pnlRunEveryXHour.Controls.Add(this.lblHour);
             this.pnlRunEveryXHour.Controls.Add(this.transparentLabel9);
-            this.pnlRunEveryXHour.Frame = MILEDEX.WinCEControls.FrameType.None;
+            this.pnlRunEveryXHour.Frame = MILEDEX.WinCEControls.FrameType.NoFrame;
             this.pnlRunEveryXHour.Framed = false;
             this.pnlRunEveryXHour.Name = "pnlRunEveryXHour";
             this.pnlRunEveryXHour.PenColor = System.Drawing.Color.Black;

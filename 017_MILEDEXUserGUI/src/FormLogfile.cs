@@ -285,7 +285,7 @@ namespace MILEDEX.UserGUI
 			this.coloredButtonPrint.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
 			this.coloredButtonPrint.BackColorControl = null;
 			this.coloredButtonPrint.Blink = 0;
-			this.coloredButtonPrint.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.FocusNormalVisible;
+			this.coloredButtonPrint.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.coloredButtonPrint.LastControl = null;
 			this.coloredButtonPrint.MultipleLines = false;
 			this.coloredButtonPrint.Name = "coloredButtonPrint";
@@ -294,7 +294,7 @@ namespace MILEDEX.UserGUI
 			this.coloredButtonPrint.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonPrint.PressedImage")));
 			this.coloredButtonPrint.RepeatKey = false;
 			this.coloredButtonPrint.Transparent = true;
-			this.coloredButtonPrint.Type = MILEDEX.WinCEControls.KeyType.NormalKey;
+			this.coloredButtonPrint.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.coloredButtonPrint.Click += new System.EventHandler(this.coloredButtonPrint_Click);
 			// 
 			// coloredButtonOK
@@ -303,7 +303,7 @@ namespace MILEDEX.UserGUI
 			this.coloredButtonOK.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
 			this.coloredButtonOK.BackColorControl = null;
 			this.coloredButtonOK.Blink = 0;
-			this.coloredButtonOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.FocusNormalVisible;
+			this.coloredButtonOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.coloredButtonOK.LastControl = null;
 			this.coloredButtonOK.MultipleLines = false;
 			this.coloredButtonOK.Name = "coloredButtonOK";
@@ -312,7 +312,7 @@ namespace MILEDEX.UserGUI
 			this.coloredButtonOK.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonOK.PressedImage")));
 			this.coloredButtonOK.RepeatKey = false;
 			this.coloredButtonOK.Transparent = true;
-			this.coloredButtonOK.Type = MILEDEX.WinCEControls.KeyType.TryActionKey;
+			this.coloredButtonOK.Type = MILEDEX.WinCEControls.KeyType.OKKey;
             this.coloredButtonOK.Click += new System.EventHandler(this.coloredButtonOK_Click);
 			// 
 			// transparentLabel1
@@ -334,7 +334,7 @@ namespace MILEDEX.UserGUI
 			this.btnClear.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
 			this.btnClear.BackColorControl = null;
 			this.btnClear.Blink = 0;
-			this.btnClear.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.FocusNormalVisible;
+			this.btnClear.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnClear.LastControl = null;
 			this.btnClear.MultipleLines = false;
 			this.btnClear.Name = "btnClear";
@@ -343,7 +343,7 @@ namespace MILEDEX.UserGUI
 			this.btnClear.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnClear.PressedImage")));
 			this.btnClear.RepeatKey = false;
 			this.btnClear.Transparent = true;
-			this.btnClear.Type = MILEDEX.WinCEControls.KeyType.NormalKey;
+			this.btnClear.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnClear.Click += new System.EventHandler(this.btnClear_Click);
 			// 
 			// cbIncludeCalibrations
@@ -380,7 +380,7 @@ namespace MILEDEX.UserGUI
 			this.btnUpdate.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
 			this.btnUpdate.BackColorControl = null;
 			this.btnUpdate.Blink = 0;
-			this.btnUpdate.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.FocusNormalVisible;
+			this.btnUpdate.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnUpdate.LastControl = null;
 			this.btnUpdate.MultipleLines = false;
 			this.btnUpdate.Name = "btnUpdate";
@@ -389,7 +389,7 @@ namespace MILEDEX.UserGUI
 			this.btnUpdate.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnUpdate.PressedImage")));
 			this.btnUpdate.RepeatKey = false;
 			this.btnUpdate.Transparent = true;
-			this.btnUpdate.Type = MILEDEX.WinCEControls.KeyType.NormalKey;
+			this.btnUpdate.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.btnUpdate.Click += new System.EventHandler(this.btnUpdate_Click);
 			// 
 			// lbLogfile
@@ -400,7 +400,7 @@ namespace MILEDEX.UserGUI
 			this.lbLogfile.BorderColor = System.Drawing.Color.Black;
 			this.lbLogfile.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.lbLogfile.ForeColor = System.Drawing.Color.Black;
-            this.lbLogfile.Indicator = MILEDEX.WinCEControls.IndicatorEnum.Never;
+            this.lbLogfile.Indicator = MILEDEX.WinCEControls.IndicatorEnum.None;
 			this.lbLogfile.InhibitIndexChangeDelegate = false;
 			this.lbLogfile.LoosingFocus = false;
 			this.lbLogfile.MarkedIndex = -1;

@@ -73,7 +73,7 @@ namespace MILEDEX.UserGUI
 			this.transparentPanel1.BackColor =  System.Drawing.Color.FromArgb(((System.Byte)(221)), ((System.Byte)(221)), ((System.Byte)(221)));
 			this.transparentPanel1.Controls.Add(this.rbHidePoint);
 			this.transparentPanel1.Controls.Add(this.rbUnhidePoint);
-			this.transparentPanel1.Frame = MILEDEX.WinCEControls.FrameType.SingleLine;
+			this.transparentPanel1.Frame = MILEDEX.WinCEControls.FrameType.Box;
 			this.transparentPanel1.Framed = false;
 			this.transparentPanel1.Name = "transparentPanel1";
 			this.transparentPanel1.PenColor =  System.Drawing.Color.Black;
@@ -114,7 +114,7 @@ namespace MILEDEX.UserGUI
 			this.btnOK.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(153)), ((System.Byte)(204)), ((System.Byte)(153)));
 			this.btnOK.BackColorControl = null;
 			this.btnOK.Blink = 0;
-			this.btnOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.DrawWithBorder;
+			this.btnOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnOK.LastControl = null;
 			this.btnOK.MultipleLines = false;
 			this.btnOK.Name = "btnOK";
@@ -123,7 +123,7 @@ namespace MILEDEX.UserGUI
 			this.btnOK.PressedImage = (System.Drawing.Image)resources.GetObject("btnOK.PressedImage");
 			this.btnOK.RepeatKey = false;
 			this.btnOK.Transparent = true;
-			this.btnOK.Type = MILEDEX.WinCEControls.KeyType.Enter;
+			this.btnOK.Type = MILEDEX.WinCEControls.KeyType.OKKey;
 			this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
 			// 
 			// cbApplyToVials
@@ -148,7 +148,7 @@ namespace MILEDEX.UserGUI
 			this.btnCancel.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(153)), ((System.Byte)(204)), ((System.Byte)(153)));
 			this.btnCancel.BackColorControl = null;
 			this.btnCancel.Blink = 0;
-			this.btnCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.DrawWithBorder;
+			this.btnCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.btnCancel.LastControl = null;
 			this.btnCancel.MultipleLines = false;
 			this.btnCancel.Name = "btnCancel";
@@ -157,7 +157,7 @@ namespace MILEDEX.UserGUI
 			this.btnCancel.PressedImage = (System.Drawing.Image)resources.GetObject("btnCancel.PressedImage");
 			this.btnCancel.RepeatKey = false;
 			this.btnCancel.Transparent = true;
-			this.btnCancel.Type = MILEDEX.WinCEControls.KeyType.Close;
+			this.btnCancel.Type = MILEDEX.WinCEControls.KeyType.CloseKey;
 			this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
 			// 
 			// lbMDPoints

@@ -249,7 +249,7 @@ namespace MILEDEX.UserGUI {
 			this.comboBoxPatientContainers.BackColor = System.Drawing.Color.White;
 			this.comboBoxPatientContainers.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
 			resources.ApplyResources(this.comboBoxPatientContainers, "comboBoxPatientContainers");
-			this.comboBoxPatientContainers.Indicator = MILEDEX.WinCEControls.IndicatorEnum.Down;
+			this.comboBoxPatientContainers.Indicator = MILEDEX.WinCEControls.IndicatorEnum.Circle;
 			this.comboBoxPatientContainers.MaxShownItems = 8;
 			this.comboBoxPatientContainers.Name = "comboBoxPatientContainers";
 			this.comboBoxPatientContainers.SelectedIndex = -1;
@@ -310,7 +310,7 @@ namespace MILEDEX.UserGUI {
 			this.coloredButtonNewPatient.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(221)), ((System.Byte)(221)), ((System.Byte)(221)));
 			this.coloredButtonNewPatient.BackColorControl = null;
 			this.coloredButtonNewPatient.Blink = 0;
-			this.coloredButtonNewPatient.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.ImageAndText;
+			this.coloredButtonNewPatient.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.TextAndImage;
 			resources.ApplyResources(this.coloredButtonNewPatient, "coloredButtonNewPatient");
 			this.coloredButtonNewPatient.LastControl = null;
 			this.coloredButtonNewPatient.MultipleLines = true;
@@ -321,7 +321,7 @@ namespace MILEDEX.UserGUI {
 			this.coloredButtonNewPatient.RepeatKey = false;
 			this.coloredButtonNewPatient.TabStop = false;
 			this.coloredButtonNewPatient.Transparent = false;
-			this.coloredButtonNewPatient.Type = MILEDEX.WinCEControls.KeyType.Special;
+			this.coloredButtonNewPatient.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.coloredButtonNewPatient.Click += new System.EventHandler(this.coloredButtonNewPatient_Click);
 			// 
 			// textBoxIDNumber
@@ -413,7 +413,7 @@ namespace MILEDEX.UserGUI {
 			// 
 			// transparentPanel1
 			// 
-			this.transparentPanel1.Frame = MILEDEX.WinCEControls.FrameType.Bold;
+			this.transparentPanel1.Frame = MILEDEX.WinCEControls.FrameType.Box;
 			this.transparentPanel1.Framed = true;
 			resources.ApplyResources(this.transparentPanel1, "transparentPanel1");
 			this.transparentPanel1.Name = "transparentPanel1";
@@ -459,7 +459,7 @@ namespace MILEDEX.UserGUI {
 			this.textBoxFirstPosition1.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.textBoxFirstPosition1.DownArrow = false;
 			resources.ApplyResources(this.textBoxFirstPosition1, "textBoxFirstPosition1");
-			this.textBoxFirstPosition1.Indicator = MILEDEX.WinCEControls.IndicatorEnum.PositionInCatheterLocation;
+			this.textBoxFirstPosition1.Indicator = MILEDEX.WinCEControls.IndicatorEnum.CircleWithNumber;
 			this.textBoxFirstPosition1.IndicatorNumber = 1;
 			this.textBoxFirstPosition1.Name = "textBoxFirstPosition1";
 			this.textBoxFirstPosition1.PatientPosition = 1;
@@ -474,7 +474,7 @@ namespace MILEDEX.UserGUI {
 			this.textBoxFirstPosition2.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.textBoxFirstPosition2.DownArrow = false;
 			resources.ApplyResources(this.textBoxFirstPosition2, "textBoxFirstPosition2");
-			this.textBoxFirstPosition2.Indicator = MILEDEX.WinCEControls.IndicatorEnum.PositionInCatheterLocation;
+			this.textBoxFirstPosition2.Indicator = MILEDEX.WinCEControls.IndicatorEnum.CircleWithNumber;
 			this.textBoxFirstPosition2.IndicatorNumber = 2;
 			this.textBoxFirstPosition2.Name = "textBoxFirstPosition2";
 			this.textBoxFirstPosition2.PatientPosition = 1;
@@ -489,7 +489,7 @@ namespace MILEDEX.UserGUI {
 			this.textBoxFirstPosition3.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.textBoxFirstPosition3.DownArrow = false;
 			resources.ApplyResources(this.textBoxFirstPosition3, "textBoxFirstPosition3");
-			this.textBoxFirstPosition3.Indicator = MILEDEX.WinCEControls.IndicatorEnum.PositionInCatheterLocation;
+			this.textBoxFirstPosition3.Indicator = MILEDEX.WinCEControls.IndicatorEnum.CircleWithNumber;
 			this.textBoxFirstPosition3.IndicatorNumber = 3;
 			this.textBoxFirstPosition3.Name = "textBoxFirstPosition3";
 			this.textBoxFirstPosition3.PatientPosition = 1;
@@ -504,7 +504,7 @@ namespace MILEDEX.UserGUI {
 			this.textBoxFirstPosition4.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.textBoxFirstPosition4.DownArrow = false;
 			resources.ApplyResources(this.textBoxFirstPosition4, "textBoxFirstPosition4");
-			this.textBoxFirstPosition4.Indicator = MILEDEX.WinCEControls.IndicatorEnum.PositionInCatheterLocation;
+			this.textBoxFirstPosition4.Indicator = MILEDEX.WinCEControls.IndicatorEnum.CircleWithNumber;
 			this.textBoxFirstPosition4.IndicatorNumber = 4;
 			this.textBoxFirstPosition4.Name = "textBoxFirstPosition4";
 			this.textBoxFirstPosition4.PatientPosition = 999;
@@ -588,7 +588,7 @@ namespace MILEDEX.UserGUI {
 			// 
 			// pnlClearPosition
 			// 
-			this.pnlClearPosition.Frame = MILEDEX.WinCEControls.FrameType.Bold;
+			this.pnlClearPosition.Frame = MILEDEX.WinCEControls.FrameType.Box;
 			this.pnlClearPosition.Framed = true;
 			resources.ApplyResources(this.pnlClearPosition, "pnlClearPosition");
 			this.pnlClearPosition.Name = "pnlClearPosition";

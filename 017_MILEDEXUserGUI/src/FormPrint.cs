@@ -109,7 +109,7 @@ namespace MILEDEX.UserGUI
 			this.coloredButtonOK.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(153)), ((System.Byte)(204)), ((System.Byte)(153)));
 			this.coloredButtonOK.BackColorControl = null;
 			this.coloredButtonOK.Blink = 0;
-			this.coloredButtonOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.ThreeD;
+			this.coloredButtonOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.coloredButtonOK.LastControl = null;
 			this.coloredButtonOK.MultipleLines = false;
 			this.coloredButtonOK.Name = "coloredButtonOK";
@@ -118,7 +118,7 @@ namespace MILEDEX.UserGUI
 			this.coloredButtonOK.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonOK.PressedImage")));
 			this.coloredButtonOK.RepeatKey = false;
 			this.coloredButtonOK.Transparent = true;
-			this.coloredButtonOK.Type = MILEDEX.WinCEControls.KeyType.Up;
+			this.coloredButtonOK.Type = MILEDEX.WinCEControls.KeyType.UpKey;
 			this.coloredButtonOK.Click += new System.EventHandler(this.coloredButtonOK_Click);
 			// 
 			// coloredButtonPrint
@@ -127,7 +127,7 @@ namespace MILEDEX.UserGUI
 			this.coloredButtonPrint.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(153)), ((System.Byte)(204)), ((System.Byte)(153)));
 			this.coloredButtonPrint.BackColorControl = null;
 			this.coloredButtonPrint.Blink = 0;
-			this.coloredButtonPrint.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.ThreeD;
+			this.coloredButtonPrint.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.coloredButtonPrint.LastControl = null;
 			this.coloredButtonPrint.MultipleLines = false;
 			this.coloredButtonPrint.Name = "coloredButtonPrint";
@@ -136,7 +136,7 @@ namespace MILEDEX.UserGUI
 			this.coloredButtonPrint.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonPrint.PressedImage")));
 			this.coloredButtonPrint.RepeatKey = false;
 			this.coloredButtonPrint.Transparent = true;
-			this.coloredButtonPrint.Type = MILEDEX.WinCEControls.KeyType.Down;
+			this.coloredButtonPrint.Type = MILEDEX.WinCEControls.KeyType.DownKey;
 			this.coloredButtonPrint.Click += new System.EventHandler(this.coloredButtonPrint_Click);
 			// 
 			// listBoxPatientData
@@ -147,7 +147,7 @@ namespace MILEDEX.UserGUI
 			this.listBoxPatientData.BorderColor = System.Drawing.Color.Black;
 			this.listBoxPatientData.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.listBoxPatientData.ForeColor = System.Drawing.Color.Black;
-			this.listBoxPatientData.Indicator = MILEDEX.WinCEControls.IndicatorEnum.NoIndicator;
+			this.listBoxPatientData.Indicator = MILEDEX.WinCEControls.IndicatorEnum.None;
 			this.listBoxPatientData.InhibitIndexChangeDelegate = false;
 			this.listBoxPatientData.LoosingFocus = false;
 			this.listBoxPatientData.MarkedIndex = -1;
@@ -217,9 +217,9 @@ namespace MILEDEX.UserGUI
 			switch (this.formInitial.CLIAIsActive)
 			{
 				case CLIAIsActive.Yes:
-					if (!CLIA.SendAuthorizationRequest(AuthorizeCathegory.PrintPatientResult, this.formInitial.formStatus.GetAnalyteCombination()))
+					if (!CLIA.SendAuthorizationRequest(AuthorizeCathegory.AccessSamplePrintingApplication, this.formInitial.formStatus.GetAnalyteCombination()))
 					{
-					  CLIA.SendAuthorizationRequest(AuthorizeCathegory.PrintPatientResult, this.formInitial.formStatus.GetAnalyteCombination());
+					  CLIA.SendAuthorizationRequest(AuthorizeCathegory.AccessSamplePrintingApplication, this.formInitial.formStatus.GetAnalyteCombination());
 					  return;
 					}
 					break; //OK

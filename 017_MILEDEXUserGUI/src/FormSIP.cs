@@ -1260,7 +1260,7 @@ namespace MILEDEX.UserGUI
             this.btOK.BackColor = Color.FromArgb(153, 204, 153);
             this.btOK.BackColorControl = this.pnPatient;
             this.btOK.Blink = 0;
-            this.btOK.DrawStyle = DrawStyleEnum.Image;
+            this.btOK.DrawStyle = DrawStyleEnum.TextAndImage;
             resources.ApplyResources(this.btOK, "btOK");
             this.btOK.LastControl = null;
             this.btOK.MultipleLines = false;
@@ -1271,7 +1271,7 @@ namespace MILEDEX.UserGUI
             this.btOK.RepeatKey = false;
             this.btOK.TabStop = false;
             this.btOK.Transparent = true;
-            this.btOK.Type = KeyType.OK;
+            this.btOK.Type = KeyType.OKKey;
             this.btOK.Click += new EventHandler(this.btOK_Click);
             this.btOK.GotFocus += new EventHandler(this.btOK_GotFocus);
             // 
@@ -1595,7 +1595,7 @@ namespace MILEDEX.UserGUI
             this.btCancel.BackColor = Color.FromArgb(153, 204, 153);
             this.btCancel.BackColorControl = this.pnPatient;
             this.btCancel.Blink = 0;
-            this.btCancel.DrawStyle = DrawStyleEnum.Image;
+            this.btCancel.DrawStyle = DrawStyleEnum.TextAndImage;
             resources.ApplyResources(this.btCancel, "btCancel");
             this.btCancel.LastControl = null;
             this.btCancel.MultipleLines = false;
@@ -1606,7 +1606,7 @@ namespace MILEDEX.UserGUI
             this.btCancel.RepeatKey = false;
             this.btCancel.TabStop = false;
             this.btCancel.Transparent = true;
-            this.btCancel.Type = KeyType.Cancel;
+            this.btCancel.Type = KeyType.CancelKey;
             this.btCancel.Click += new EventHandler(this.btCancel_Click);
             this.btCancel.GotFocus += new EventHandler(this.btCancel_GotFocus);
             // 
@@ -1628,7 +1628,7 @@ namespace MILEDEX.UserGUI
             this.sip.BackColor = Color.FromArgb(221, 221, 221);
             this.sip.BlockInvalidInputChars = true;
             resources.ApplyResources(this.sip, "sip");
-            this.sip.Layout = KeyLayout.ButtonLayout.Full;
+            this.sip.Layout = KeyLayout.ButtonLayout.layoutUSInternational;
             this.sip.Name = "sip";
             this.sip.TargetTextBox = null;
             this.sip.Enter += new EventHandler(this.sip_Enter);
@@ -1697,7 +1697,7 @@ namespace MILEDEX.UserGUI
             this.pnlTime.Controls.Add(this.lblHour);
             this.pnlTime.Controls.Add(this.udMinutes);
             this.pnlTime.Controls.Add(this.udHours);
-            this.pnlTime.Frame = FrameType.Rectangle;
+            this.pnlTime.Frame = FrameType.Box;
             this.pnlTime.Framed = true;
             resources.ApplyResources(this.pnlTime, "pnlTime");
             this.pnlTime.Name = "pnlTime";
@@ -1709,7 +1709,7 @@ namespace MILEDEX.UserGUI
             this.btnTimeOK.BackColor = Color.FromArgb(153, 204, 153);
             this.btnTimeOK.BackColorControl = null;
             this.btnTimeOK.Blink = 0;
-            this.btnTimeOK.DrawStyle = DrawStyleEnum.Image;
+            this.btnTimeOK.DrawStyle = DrawStyleEnum.TextAndImage;
             resources.ApplyResources(this.btnTimeOK, "btnTimeOK");
             this.btnTimeOK.LastControl = null;
             this.btnTimeOK.MultipleLines = false;
@@ -1720,7 +1720,7 @@ namespace MILEDEX.UserGUI
             this.btnTimeOK.RepeatKey = false;
             this.btnTimeOK.TabStop = false;
             this.btnTimeOK.Transparent = true;
-            this.btnTimeOK.Type = KeyType.OK;
+            this.btnTimeOK.Type = KeyType.OKKey;
             this.btnTimeOK.Click += new EventHandler(this.btnTimeOK_Click);
             // 
             // pnlAMPM
@@ -1973,7 +1973,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonNoCode.BackColor = Color.FromArgb(153, 204, 153);
             this.coloredButtonNoCode.BackColorControl = null;
             this.coloredButtonNoCode.Blink = 0;
-            this.coloredButtonNoCode.DrawStyle = DrawStyleEnum.Image;
+            this.coloredButtonNoCode.DrawStyle = DrawStyleEnum.TextAndImage;
             resources.ApplyResources(this.coloredButtonNoCode, "coloredButtonNoCode");
             this.coloredButtonNoCode.LastControl = null;
             this.coloredButtonNoCode.MultipleLines = false;
@@ -1983,13 +1983,13 @@ namespace MILEDEX.UserGUI
             this.coloredButtonNoCode.PressedImage = (Image)resources.GetObject("coloredButtonNoCode.PressedImage");
             this.coloredButtonNoCode.RepeatKey = false;
             this.coloredButtonNoCode.Transparent = true;
-            this.coloredButtonNoCode.Type = KeyType.Normal;
+            this.coloredButtonNoCode.Type = KeyType.None;
             this.coloredButtonNoCode.Click += new EventHandler(this.coloredButtonNoCode_Click_1);
             // 
             // transparentPanelChange
             // 
             this.transparentPanelChange.BackColor = Color.FromArgb(178, 178, 178);
-            this.transparentPanelChange.Frame = FrameType.Rectangle;
+            this.transparentPanelChange.Frame = FrameType.Box;
             this.transparentPanelChange.Framed = true;
             resources.ApplyResources(this.transparentPanelChange, "transparentPanelChange");
             this.transparentPanelChange.Name = "transparentPanelChange";
@@ -2005,7 +2005,7 @@ namespace MILEDEX.UserGUI
             this.transparentPanelCassetteCode.Controls.Add(this.textBoxReagentCassetteCode2);
             this.transparentPanelCassetteCode.Controls.Add(this.textBoxReagentCassetteCode1);
             resources.ApplyResources(this.transparentPanelCassetteCode, "transparentPanelCassetteCode");
-            this.transparentPanelCassetteCode.Frame = FrameType.None;
+            this.transparentPanelCassetteCode.Frame = FrameType.NoFrame;
             this.transparentPanelCassetteCode.Framed = false;
             this.transparentPanelCassetteCode.Name = "transparentPanelCassetteCode";
             this.transparentPanelCassetteCode.PenColor = Color.Black;
@@ -2071,7 +2071,7 @@ namespace MILEDEX.UserGUI
             // transparentPanel4
             // 
             this.transparentPanel4.BackColor = Color.FromArgb(178, 178, 178);
-            this.transparentPanel4.Frame = FrameType.None;
+            this.transparentPanel4.Frame = FrameType.NoFrame;
             this.transparentPanel4.Framed = false;
             resources.ApplyResources(this.transparentPanel4, "transparentPanel4");
             this.transparentPanel4.Name = "transparentPanel4";
@@ -2081,7 +2081,7 @@ namespace MILEDEX.UserGUI
             // transparentPanel2
             // 
             this.transparentPanel2.BackColor = Color.FromArgb(178, 178, 178);
-            this.transparentPanel2.Frame = FrameType.None;
+            this.transparentPanel2.Frame = FrameType.NoFrame;
             this.transparentPanel2.Framed = false;
             resources.ApplyResources(this.transparentPanel2, "transparentPanel2");
             this.transparentPanel2.Name = "transparentPanel2";
@@ -2122,7 +2122,7 @@ namespace MILEDEX.UserGUI
             this.panelNormalInterval.Controls.Add(this.sipNumericBoxNormalIntervalMin);
             this.panelNormalInterval.Controls.Add(this.labelNormalIntervalMin);
             this.panelNormalInterval.Controls.Add(this.sipNumericBoxNormalIntervalMax);
-            this.panelNormalInterval.Frame = FrameType.Rectangle;
+            this.panelNormalInterval.Frame = FrameType.Box;
             this.panelNormalInterval.Framed = true;
             resources.ApplyResources(this.panelNormalInterval, "panelNormalInterval");
             this.panelNormalInterval.Name = "panelNormalInterval";

@@ -132,7 +132,7 @@ namespace MILEDEX.UserGUI
 
             // A LowerControl bottle never shows the interval panel. This branch leaves
             // allowLowLinearityInterval as the first pass left it.
-            if (ReagentType == EnumReagentType.LowerControl)
+            if (ReagentType == EnumReagentType.ControlLow)
             {
                 panelLinearityInterval.Visible = false;
             }
@@ -230,7 +230,7 @@ namespace MILEDEX.UserGUI
             this.btnOK.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.btnOK.BackColorControl = null;
             this.btnOK.Blink = 0;
-            this.btnOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.FourColors;
+            this.btnOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnOK.LastControl = null;
             this.btnOK.MultipleLines = false;
             this.btnOK.Name = "btnOK";
@@ -239,7 +239,7 @@ namespace MILEDEX.UserGUI
             this.btnOK.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnOK.PressedImage")));
             this.btnOK.RepeatKey = false;
             this.btnOK.Transparent = true;
-            this.btnOK.Type = MILEDEX.WinCEControls.KeyType.OK;
+            this.btnOK.Type = MILEDEX.WinCEControls.KeyType.OKKey;
             this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
             // 
             // btnCancel
@@ -248,7 +248,7 @@ namespace MILEDEX.UserGUI
             this.btnCancel.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.btnCancel.BackColorControl = null;
             this.btnCancel.Blink = 0;
-            this.btnCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.FourColors;
+            this.btnCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnCancel.LastControl = null;
             this.btnCancel.MultipleLines = false;
             this.btnCancel.Name = "btnCancel";
@@ -257,7 +257,7 @@ namespace MILEDEX.UserGUI
             this.btnCancel.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnCancel.PressedImage")));
             this.btnCancel.RepeatKey = false;
             this.btnCancel.Transparent = true;
-            this.btnCancel.Type = MILEDEX.WinCEControls.KeyType.Cancel;
+            this.btnCancel.Type = MILEDEX.WinCEControls.KeyType.CancelKey;
             this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
             // panelLinearityInterval
@@ -267,7 +267,7 @@ namespace MILEDEX.UserGUI
             this.panelLinearityInterval.Controls.Add(this.label1);
             this.panelLinearityInterval.Controls.Add(this.rbPreclinicalInterval);
             this.panelLinearityInterval.Controls.Add(this.rbNormalInterval);
-            this.panelLinearityInterval.Frame = MILEDEX.WinCEControls.FrameType.None;
+            this.panelLinearityInterval.Frame = MILEDEX.WinCEControls.FrameType.NoFrame;
             this.panelLinearityInterval.Framed = false;
             this.panelLinearityInterval.Name = "panelLinearityInterval";
             this.panelLinearityInterval.PenColor = System.Drawing.Color.White;
@@ -305,7 +305,7 @@ namespace MILEDEX.UserGUI
             resources.ApplyResources(this.cbSelectBottle, "cbSelectBottle");
             this.cbSelectBottle.AutoSize = false;
             this.cbSelectBottle.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-            this.cbSelectBottle.Indicator = MILEDEX.WinCEControls.IndicatorEnum.WithBorder;
+            this.cbSelectBottle.Indicator = MILEDEX.WinCEControls.IndicatorEnum.None;
             this.cbSelectBottle.MaxShownItems = 8;
             this.cbSelectBottle.Name = "cbSelectBottle";
             this.cbSelectBottle.SelectedIndex = -1;
@@ -387,7 +387,7 @@ namespace MILEDEX.UserGUI
                 else
                 {
                     // An empty position is always stored as None and never as a new bottle.
-                    EnumReagentType selectedBottleType = EnumReagentType.None;
+                    EnumReagentType selectedBottleType = EnumReagentType.Unknown;
                     frmCassetteCode.SetBottlePositionContent(
                         Position,
                         selectedBottleType,
@@ -476,8 +476,8 @@ namespace MILEDEX.UserGUI
             {
                 case EnumReagentType.Glucose:
                 case EnumReagentType.Lactate:
-                case EnumReagentType.Bili:
-                case EnumReagentType.Creatin:
+                case EnumReagentType.Pyruvate:
+                case EnumReagentType.Glycerol:
                     panelLinearityInterval.Visible = true;
                     break;
                 case EnumReagentType.Glutamate:
@@ -536,7 +536,7 @@ namespace MILEDEX.UserGUI
 
             if (s == rm.GetString("strNoBottle"))
             {
-                return EnumReagentType.None;
+                return EnumReagentType.Unknown;
             }
             if (s == rm.GetString("strGlucose"))
             {
@@ -548,11 +548,11 @@ namespace MILEDEX.UserGUI
             }
             if (s == rm.GetString("strPyruvate"))
             {
-                return EnumReagentType.Bili;
+                return EnumReagentType.Pyruvate;
             }
             if (s == rm.GetString("strGlycerol"))
             {
-                return EnumReagentType.Creatin;
+                return EnumReagentType.Glycerol;
             }
             if (s == rm.GetString("strGlutamate"))
             {
@@ -564,7 +564,7 @@ namespace MILEDEX.UserGUI
             }
             if (s == frmCassetteCode.formInitial.theCalibrator)
             {
-                return EnumReagentType.LowerControl;
+                return EnumReagentType.ControlLow;
             }
             if (s == rm.GetString("strControlLow"))
             {
@@ -576,10 +576,10 @@ namespace MILEDEX.UserGUI
             }
             if (s == rm.GetString("strControlHigh"))
             {
-                return EnumReagentType.ControlHigh;
+                return EnumReagentType.ControlElevated;
             }
 
-           return EnumReagentType.None;
+           return EnumReagentType.Unknown;
         }
 
         /// <summary>

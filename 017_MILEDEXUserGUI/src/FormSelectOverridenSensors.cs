@@ -119,7 +119,7 @@ namespace MILEDEX.UserGUI
             this.btnCancel.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.btnCancel.BackColorControl = null;
             this.btnCancel.Blink = 0;
-            this.btnCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.FourColors;
+            this.btnCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnCancel.LastControl = null;
             this.btnCancel.MultipleLines = false;
             this.btnCancel.Name = "btnCancel";
@@ -128,7 +128,7 @@ namespace MILEDEX.UserGUI
             this.btnCancel.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnCancel.PressedImage")));
             this.btnCancel.RepeatKey = false;
             this.btnCancel.Transparent = true;
-            this.btnCancel.Type = MILEDEX.WinCEControls.KeyType.Cancel;
+            this.btnCancel.Type = MILEDEX.WinCEControls.KeyType.CancelKey;
             this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
             // btnOk
@@ -137,7 +137,7 @@ namespace MILEDEX.UserGUI
             this.btnOk.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.btnOk.BackColorControl = null;
             this.btnOk.Blink = 0;
-            this.btnOk.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.FourColors;
+            this.btnOk.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnOk.LastControl = null;
             this.btnOk.MultipleLines = false;
             this.btnOk.Name = "btnOk";
@@ -146,7 +146,7 @@ namespace MILEDEX.UserGUI
             this.btnOk.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnOk.PressedImage")));
             this.btnOk.RepeatKey = false;
             this.btnOk.Transparent = true;
-            this.btnOk.Type = MILEDEX.WinCEControls.KeyType.OK;
+            this.btnOk.Type = MILEDEX.WinCEControls.KeyType.OKKey;
             this.btnOk.Click += new System.EventHandler(this.btnOk_Click);
             // 
             // FormSelectOverridenSensors
@@ -189,13 +189,13 @@ namespace MILEDEX.UserGUI
         {
             switch (sensor)
             {
-                case SensorEnum.Handle:
+                case SensorEnum.Wash_Waste_Door:
                     cbHandle.Checked = check;
                     break;
                 case SensorEnum.WashBottlePresent:
                     cbWashBottlePresentSensor.Checked = check;
                     break;
-                case SensorEnum.WashBottleEmpty:
+                case SensorEnum.Wash_empty:
                     cbWashEmpty.Checked = check;
                     break;
                 case SensorEnum.WasteBottlePresent:                    

@@ -531,7 +531,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonShutDown.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(192)))));
             this.coloredButtonShutDown.BackColorControl = null;
             this.coloredButtonShutDown.Blink = 0;
-            this.coloredButtonShutDown.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Transparent;
+            this.coloredButtonShutDown.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.OnlyText;
             this.coloredButtonShutDown.LastControl = null;
             this.coloredButtonShutDown.MultipleLines = false;
             this.coloredButtonShutDown.Name = "coloredButtonShutDown";
@@ -540,7 +540,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonShutDown.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonShutDown.PressedImage")));
             this.coloredButtonShutDown.RepeatKey = false;
             this.coloredButtonShutDown.Transparent = true;
-            this.coloredButtonShutDown.Type = MILEDEX.WinCEControls.KeyType.Default;
+            this.coloredButtonShutDown.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonShutDown.Click += new System.EventHandler(this.coloredButtonShutDown_Click);
             // 
             // transparentLabelDateTime
@@ -568,7 +568,7 @@ namespace MILEDEX.UserGUI
             this.transparentPanelReagentIndicators.Controls.Add(this.reagentVialStatus6);
             this.transparentPanelReagentIndicators.Controls.Add(this.reagentVialStatus7);
             this.transparentPanelReagentIndicators.Controls.Add(this.reagentVialStatus8);
-            this.transparentPanelReagentIndicators.Frame = MILEDEX.WinCEControls.FrameType.Rectangle;
+            this.transparentPanelReagentIndicators.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanelReagentIndicators.Framed = false;
             this.transparentPanelReagentIndicators.Name = "transparentPanelReagentIndicators";
             this.transparentPanelReagentIndicators.PenColor = System.Drawing.Color.Black;
@@ -581,104 +581,104 @@ namespace MILEDEX.UserGUI
             resources.ApplyResources(this.reagentVialStatus1, "reagentVialStatus1");
             this.reagentVialStatus1.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(51)))), ((int)(((byte)(102)))));
             this.reagentVialStatus1.Blink = false;
-            this.reagentVialStatus1.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.None;
+            this.reagentVialStatus1.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
             this.reagentVialStatus1.Name = "reagentVialStatus1";
             this.reagentVialStatus1.Position = 1;
-            this.reagentVialStatus1.ReagentType = MILEDEX.WinCEControls.EnumReagentType.None;
-            this.reagentVialStatus1.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Plenty;
+            this.reagentVialStatus1.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+            this.reagentVialStatus1.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
             this.reagentVialStatus1.Silent = true;
-            this.reagentVialStatus1.Status = MILEDEX.WinCEControls.ReagentStatus.Undefined;
+            this.reagentVialStatus1.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
             // 
             // reagentVialStatus2
             // 
             resources.ApplyResources(this.reagentVialStatus2, "reagentVialStatus2");
             this.reagentVialStatus2.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(51)))), ((int)(((byte)(102)))));
             this.reagentVialStatus2.Blink = false;
-            this.reagentVialStatus2.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.None;
+            this.reagentVialStatus2.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
             this.reagentVialStatus2.Name = "reagentVialStatus2";
             this.reagentVialStatus2.Position = 2;
-            this.reagentVialStatus2.ReagentType = MILEDEX.WinCEControls.EnumReagentType.None;
-            this.reagentVialStatus2.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Plenty;
+            this.reagentVialStatus2.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+            this.reagentVialStatus2.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
             this.reagentVialStatus2.Silent = true;
-            this.reagentVialStatus2.Status = MILEDEX.WinCEControls.ReagentStatus.Undefined;
+            this.reagentVialStatus2.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
             // 
             // reagentVialStatus3
             // 
             resources.ApplyResources(this.reagentVialStatus3, "reagentVialStatus3");
             this.reagentVialStatus3.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(51)))), ((int)(((byte)(102)))));
             this.reagentVialStatus3.Blink = false;
-            this.reagentVialStatus3.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.None;
+            this.reagentVialStatus3.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
             this.reagentVialStatus3.Name = "reagentVialStatus3";
             this.reagentVialStatus3.Position = 3;
-            this.reagentVialStatus3.ReagentType = MILEDEX.WinCEControls.EnumReagentType.None;
-            this.reagentVialStatus3.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Plenty;
+            this.reagentVialStatus3.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+            this.reagentVialStatus3.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
             this.reagentVialStatus3.Silent = true;
-            this.reagentVialStatus3.Status = MILEDEX.WinCEControls.ReagentStatus.Undefined;
+            this.reagentVialStatus3.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
             // 
             // reagentVialStatus4
             // 
             resources.ApplyResources(this.reagentVialStatus4, "reagentVialStatus4");
             this.reagentVialStatus4.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(51)))), ((int)(((byte)(102)))));
             this.reagentVialStatus4.Blink = false;
-            this.reagentVialStatus4.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.None;
+            this.reagentVialStatus4.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
             this.reagentVialStatus4.Name = "reagentVialStatus4";
             this.reagentVialStatus4.Position = 4;
-            this.reagentVialStatus4.ReagentType = MILEDEX.WinCEControls.EnumReagentType.None;
-            this.reagentVialStatus4.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Plenty;
+            this.reagentVialStatus4.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+            this.reagentVialStatus4.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
             this.reagentVialStatus4.Silent = true;
-            this.reagentVialStatus4.Status = MILEDEX.WinCEControls.ReagentStatus.Undefined;
+            this.reagentVialStatus4.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
             // 
             // reagentVialStatus5
             // 
             resources.ApplyResources(this.reagentVialStatus5, "reagentVialStatus5");
             this.reagentVialStatus5.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(51)))), ((int)(((byte)(102)))));
             this.reagentVialStatus5.Blink = false;
-            this.reagentVialStatus5.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.None;
+            this.reagentVialStatus5.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
             this.reagentVialStatus5.Name = "reagentVialStatus5";
             this.reagentVialStatus5.Position = 5;
-            this.reagentVialStatus5.ReagentType = MILEDEX.WinCEControls.EnumReagentType.None;
-            this.reagentVialStatus5.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Plenty;
+            this.reagentVialStatus5.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+            this.reagentVialStatus5.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
             this.reagentVialStatus5.Silent = true;
-            this.reagentVialStatus5.Status = MILEDEX.WinCEControls.ReagentStatus.Undefined;
+            this.reagentVialStatus5.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
             // 
             // reagentVialStatus6
             // 
             resources.ApplyResources(this.reagentVialStatus6, "reagentVialStatus6");
             this.reagentVialStatus6.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(51)))), ((int)(((byte)(102)))));
             this.reagentVialStatus6.Blink = false;
-            this.reagentVialStatus6.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.None;
+            this.reagentVialStatus6.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
             this.reagentVialStatus6.Name = "reagentVialStatus6";
             this.reagentVialStatus6.Position = 6;
-            this.reagentVialStatus6.ReagentType = MILEDEX.WinCEControls.EnumReagentType.None;
-            this.reagentVialStatus6.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Plenty;
+            this.reagentVialStatus6.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+            this.reagentVialStatus6.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
             this.reagentVialStatus6.Silent = true;
-            this.reagentVialStatus6.Status = MILEDEX.WinCEControls.ReagentStatus.Undefined;
+            this.reagentVialStatus6.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
             // 
             // reagentVialStatus7
             // 
             resources.ApplyResources(this.reagentVialStatus7, "reagentVialStatus7");
             this.reagentVialStatus7.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(51)))), ((int)(((byte)(102)))));
             this.reagentVialStatus7.Blink = false;
-            this.reagentVialStatus7.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.None;
+            this.reagentVialStatus7.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
             this.reagentVialStatus7.Name = "reagentVialStatus7";
             this.reagentVialStatus7.Position = 7;
-            this.reagentVialStatus7.ReagentType = MILEDEX.WinCEControls.EnumReagentType.None;
-            this.reagentVialStatus7.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Plenty;
+            this.reagentVialStatus7.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+            this.reagentVialStatus7.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
             this.reagentVialStatus7.Silent = true;
-            this.reagentVialStatus7.Status = MILEDEX.WinCEControls.ReagentStatus.Undefined;
+            this.reagentVialStatus7.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
             // 
             // reagentVialStatus8
             // 
             resources.ApplyResources(this.reagentVialStatus8, "reagentVialStatus8");
             this.reagentVialStatus8.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(51)))), ((int)(((byte)(102)))));
             this.reagentVialStatus8.Blink = false;
-            this.reagentVialStatus8.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.None;
+            this.reagentVialStatus8.LinearityInterval = MILEDEX.WinCEControls.LinearityIntervalEnum.Normal;
             this.reagentVialStatus8.Name = "reagentVialStatus8";
             this.reagentVialStatus8.Position = 8;
-            this.reagentVialStatus8.ReagentType = MILEDEX.WinCEControls.EnumReagentType.None;
-            this.reagentVialStatus8.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Plenty;
+            this.reagentVialStatus8.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
+            this.reagentVialStatus8.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
             this.reagentVialStatus8.Silent = true;
-            this.reagentVialStatus8.Status = MILEDEX.WinCEControls.ReagentStatus.Undefined;
+            this.reagentVialStatus8.Status = MILEDEX.WinCEControls.ReagentStatus.NotUsed;
             // 
             // transparentPanelVials
             // 
@@ -700,7 +700,7 @@ namespace MILEDEX.UserGUI
             this.transparentPanelVials.Controls.Add(this.vialStatus1);
             this.transparentPanelVials.Controls.Add(this.vialStatus2);
             this.transparentPanelVials.Controls.Add(this.vialStatus3);
-            this.transparentPanelVials.Frame = MILEDEX.WinCEControls.FrameType.Rectangle;
+            this.transparentPanelVials.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanelVials.Framed = false;
             this.transparentPanelVials.Name = "transparentPanelVials";
             this.transparentPanelVials.PenColor = System.Drawing.Color.Black;
@@ -720,7 +720,7 @@ namespace MILEDEX.UserGUI
             this.vialStatus9.PatientColor = System.Drawing.Color.White;
             this.vialStatus9.Position = 0;
             this.vialStatus9.Silent = false;
-            this.vialStatus9.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus9.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus9.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus9.VialID = "";
             this.vialStatus9.VialNr = 9;
@@ -738,7 +738,7 @@ namespace MILEDEX.UserGUI
             this.vialStatus10.PatientColor = System.Drawing.Color.White;
             this.vialStatus10.Position = 0;
             this.vialStatus10.Silent = false;
-            this.vialStatus10.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus10.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus10.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus10.VialID = "";
             this.vialStatus10.VialNr = 10;
@@ -756,7 +756,7 @@ namespace MILEDEX.UserGUI
             this.vialStatus11.PatientColor = System.Drawing.Color.White;
             this.vialStatus11.Position = 0;
             this.vialStatus11.Silent = false;
-            this.vialStatus11.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus11.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus11.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus11.VialID = "";
             this.vialStatus11.VialNr = 11;
@@ -774,7 +774,7 @@ namespace MILEDEX.UserGUI
             this.vialStatus12.PatientColor = System.Drawing.Color.White;
             this.vialStatus12.Position = 0;
             this.vialStatus12.Silent = false;
-            this.vialStatus12.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus12.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus12.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus12.VialID = "";
             this.vialStatus12.VialNr = 12;
@@ -792,7 +792,7 @@ namespace MILEDEX.UserGUI
             this.vialStatus13.PatientColor = System.Drawing.Color.White;
             this.vialStatus13.Position = 0;
             this.vialStatus13.Silent = false;
-            this.vialStatus13.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus13.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus13.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus13.VialID = "";
             this.vialStatus13.VialNr = 13;
@@ -810,7 +810,7 @@ namespace MILEDEX.UserGUI
             this.vialStatus14.PatientColor = System.Drawing.Color.White;
             this.vialStatus14.Position = 0;
             this.vialStatus14.Silent = false;
-            this.vialStatus14.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus14.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus14.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus14.VialID = "";
             this.vialStatus14.VialNr = 14;
@@ -828,7 +828,7 @@ namespace MILEDEX.UserGUI
             this.vialStatus15.PatientColor = System.Drawing.Color.White;
             this.vialStatus15.Position = 0;
             this.vialStatus15.Silent = false;
-            this.vialStatus15.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus15.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus15.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus15.VialID = "";
             this.vialStatus15.VialNr = 15;
@@ -846,7 +846,7 @@ namespace MILEDEX.UserGUI
             this.vialStatus16.PatientColor = System.Drawing.Color.White;
             this.vialStatus16.Position = 0;
             this.vialStatus16.Silent = false;
-            this.vialStatus16.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus16.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus16.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus16.VialID = "";
             this.vialStatus16.VialNr = 16;
@@ -864,7 +864,7 @@ namespace MILEDEX.UserGUI
             this.vialStatus8.PatientColor = System.Drawing.Color.White;
             this.vialStatus8.Position = 0;
             this.vialStatus8.Silent = false;
-            this.vialStatus8.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus8.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus8.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus8.VialID = "";
             this.vialStatus8.VialNr = 8;
@@ -882,7 +882,7 @@ namespace MILEDEX.UserGUI
             this.vialStatus7.PatientColor = System.Drawing.Color.White;
             this.vialStatus7.Position = 0;
             this.vialStatus7.Silent = false;
-            this.vialStatus7.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus7.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus7.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus7.VialID = "";
             this.vialStatus7.VialNr = 7;
@@ -900,7 +900,7 @@ namespace MILEDEX.UserGUI
             this.vialStatus6.PatientColor = System.Drawing.Color.White;
             this.vialStatus6.Position = 0;
             this.vialStatus6.Silent = false;
-            this.vialStatus6.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus6.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus6.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus6.VialID = "";
             this.vialStatus6.VialNr = 6;
@@ -918,7 +918,7 @@ namespace MILEDEX.UserGUI
             this.vialStatus5.PatientColor = System.Drawing.Color.White;
             this.vialStatus5.Position = 0;
             this.vialStatus5.Silent = false;
-            this.vialStatus5.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus5.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus5.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus5.VialID = "";
             this.vialStatus5.VialNr = 5;
@@ -936,7 +936,7 @@ namespace MILEDEX.UserGUI
             this.vialStatus4.PatientColor = System.Drawing.Color.White;
             this.vialStatus4.Position = 0;
             this.vialStatus4.Silent = false;
-            this.vialStatus4.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus4.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus4.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus4.VialID = "";
             this.vialStatus4.VialNr = 4;
@@ -955,7 +955,7 @@ namespace MILEDEX.UserGUI
             this.vialStatus1.PatientColor = System.Drawing.Color.White;
             this.vialStatus1.Position = 0;
             this.vialStatus1.Silent = false;
-            this.vialStatus1.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus1.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus1.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus1.VialID = "";
             this.vialStatus1.VialNr = 1;
@@ -974,7 +974,7 @@ namespace MILEDEX.UserGUI
             this.vialStatus2.PatientColor = System.Drawing.Color.White;
             this.vialStatus2.Position = 0;
             this.vialStatus2.Silent = false;
-            this.vialStatus2.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus2.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus2.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus2.VialID = "";
             this.vialStatus2.VialNr = 2;
@@ -993,7 +993,7 @@ namespace MILEDEX.UserGUI
             this.vialStatus3.PatientColor = System.Drawing.Color.White;
             this.vialStatus3.Position = 0;
             this.vialStatus3.Silent = false;
-            this.vialStatus3.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.vialStatus3.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.vialStatus3.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.vialStatus3.VialID = "";
             this.vialStatus3.VialNr = 3;
@@ -1158,8 +1158,8 @@ namespace MILEDEX.UserGUI
 
                 case 999:
                     {
-                        if (formInitial.theIViewController.GetVialPositionType(vs.VialNr) != MILEDEX.ViewLibrary.Enumerations.VialPositionTypeEnum.LinearityVial)
-                            formInitial.theIViewController.SetVialPositionType(vs.VialNr, MILEDEX.ViewLibrary.Enumerations.VialPositionTypeEnum.LinearityVial);
+                        if (formInitial.theIViewController.GetVialPositionType(vs.VialNr) != MILEDEX.ViewLibrary.Enumerations.VialPositionTypeEnum.CONTROL_SAMPLE)
+                            formInitial.theIViewController.SetVialPositionType(vs.VialNr, MILEDEX.ViewLibrary.Enumerations.VialPositionTypeEnum.CONTROL_SAMPLE);
                     }
                     break;
 
@@ -1241,17 +1241,17 @@ namespace MILEDEX.UserGUI
             
             if (isEmpty)
             {
-                vs.Status = VialStatusEnum.Empty;
+                vs.Status = VialStatusEnum.NoVial;
             }
             else
             {
                 if (isAvailable)
                 {
-                    vs.Status = VialStatusEnum.Ready;
+                    vs.Status = VialStatusEnum.Vial;
                 }
                 else
                 {
-                    vs.Status = VialStatusEnum.Used;
+                    vs.Status = VialStatusEnum.NotAvailable;
                 }
             }
         }
@@ -1288,7 +1288,7 @@ namespace MILEDEX.UserGUI
             for (int i = 1; i <= FormPatient.NR_OF_VIALS; i++)
             {
                 VialStatus vs = this.FindVialStatus(i);
-                if (vs.Status == VialStatusEnum.Ready || vs.Status == VialStatusEnum.Analyzing)
+                if (vs.Status == VialStatusEnum.Vial || vs.Status == VialStatusEnum.Analysing)
                 {
                     if (vs.Position == patientPosition)
                         return false;
@@ -1340,7 +1340,7 @@ namespace MILEDEX.UserGUI
         public bool VialIsAvailable(int vialNr)
         {
             VialStatusEnum vse = this.GetVialStatus(vialNr);
-            if (vse == VialStatusEnum.Ready || vse == VialStatusEnum.Analyzing)
+            if (vse == VialStatusEnum.Vial || vse == VialStatusEnum.Analysing)
                 return false;
             return true;
         }
@@ -1355,13 +1355,13 @@ namespace MILEDEX.UserGUI
 
             if (isEmpty)
             {
-                vs.Status = VialStatusEnum.Empty;
+                vs.Status = VialStatusEnum.NoVial;
             }
             else
             {
                 if (isAnalyzing)
                 {
-                    vs.Status = VialStatusEnum.Analyzing;
+                    vs.Status = VialStatusEnum.Analysing;
                 }
                 else
                 {
@@ -1373,9 +1373,9 @@ namespace MILEDEX.UserGUI
 				    try
                     {
 					    if (vialsAnalyzed[vialPosition-1])
-						    vs.Status = VialStatusEnum.Analyzed;
-					    else
 						    vs.Status = VialStatusEnum.Ready;
+					    else
+						    vs.Status = VialStatusEnum.Vial;
                     }
 				    catch
                     {
@@ -1403,10 +1403,10 @@ namespace MILEDEX.UserGUI
                 // CheckLastCurrentOperation uses it to choose which indicator to fall back to.
                 switch (status)
                 {
-                    case StatusString.ReagentExhausted:
+                    case StatusString.StatusXXXADW_Conversion:
                         this.IsADConverting = true;
                         break;
-                    case StatusString.ADConverterStopped:
+                    case StatusString.assayIsFinishedWindowInfo:
                         this.IsADConverting = false;
                         break;
                 }
@@ -1427,14 +1427,14 @@ namespace MILEDEX.UserGUI
                 {
                     return;
                 }
-                if(this.LastCurrentOperation==StatusString.ReagentExhausted)
+                if(this.LastCurrentOperation==StatusString.StatusXXXADW_Conversion)
                 {
                     //when reagents exhausted this indicator is never updated
                     return;
                 }
                 if(this.IsADConverting)
                 {
-                    this.SetCurrentOperation(StatusString.ReagentExhausted);
+                    this.SetCurrentOperation(StatusString.StatusXXXADW_Conversion);
                 }
                 else
                 {
@@ -1504,7 +1504,7 @@ namespace MILEDEX.UserGUI
 
             switch (uf)
             {
-                case UsageFilter.OnlyUREA:
+                case UsageFilter.CLIA:
                     this.pictureBoxUsageFilter.Image = this.imageListUsageFilter.Images[1];
                     formInitial.IsCLIAActive();
                     if (checkCLIASettings)
@@ -1522,19 +1522,19 @@ namespace MILEDEX.UserGUI
                             applyNormalControlRange = CLIA.controlLevels.Normal.ActivateControlsCheck;
                             applyHighControlRange = CLIA.controlLevels.Elevated.ActivateControlsCheck;
                             CLIA.UpdateReportableRanges();
-                            formInitial.theIViewController.SetUsageFilter(UsageFilter.OnlyUREA, true, applyLowControlRange, applyNormalControlRange, applyHighControlRange, IscusParameters.AutoControlRunRegularlyInterval);
+                            formInitial.theIViewController.SetUsageFilter(UsageFilter.CLIA, true, applyLowControlRange, applyNormalControlRange, applyHighControlRange, IscusParameters.AutoControlRunRegularlyInterval);
                         }
                         else
                         {
-                            formInitial.theIViewController.SetUsageFilter(UsageFilter.OnlyUREA, false, false, false, false, IscusParameters.AutoControlRunRegularlyInterval);
+                            formInitial.theIViewController.SetUsageFilter(UsageFilter.CLIA, false, false, false, false, IscusParameters.AutoControlRunRegularlyInterval);
                         }
                         
                     }
                     break;
-                case UsageFilter.None:
+                case UsageFilter.C_LIA_CHECK:
                     this.pictureBoxUsageFilter.Image = this.imageListUsageFilter.Images[0];
                     formInitial.CLIAIsActive = CLIAIsActive.No;
-                    formInitial.theIViewController.SetUsageFilter(UsageFilter.None, IscusParameters.AutoControlRunRegularlyInterval);
+                    formInitial.theIViewController.SetUsageFilter(UsageFilter.C_LIA_CHECK, IscusParameters.AutoControlRunRegularlyInterval);
                     break;
             }
         }
@@ -1566,19 +1566,19 @@ namespace MILEDEX.UserGUI
         {
             switch(rp)
             {
-                case MILEDEX.ViewLibrary.CalibrationStatus.RemainingPartEnum.NotUsed:
+                case MILEDEX.ViewLibrary.CalibrationStatus.RemainingPartEnum.Empty:
                     return RemainingReagentEnum.Empty;
-                case MILEDEX.ViewLibrary.CalibrationStatus.RemainingPartEnum.Plenty:
-                    return RemainingReagentEnum.Plenty;
-                case MILEDEX.ViewLibrary.CalibrationStatus.RemainingPartEnum.Second:
-                    return RemainingReagentEnum.Second;
-                case MILEDEX.ViewLibrary.CalibrationStatus.RemainingPartEnum.Alarm:
-                    return RemainingReagentEnum.Last;
-                case MILEDEX.ViewLibrary.CalibrationStatus.RemainingPartEnum.Last:
-                    return RemainingReagentEnum.First;
+                case MILEDEX.ViewLibrary.CalibrationStatus.RemainingPartEnum.Full:
+                    return RemainingReagentEnum.Full;
+                case MILEDEX.ViewLibrary.CalibrationStatus.RemainingPartEnum.ThreeQuarters:
+                    return RemainingReagentEnum.HalfFull;
+                case MILEDEX.ViewLibrary.CalibrationStatus.RemainingPartEnum.Quarter:
+                    return RemainingReagentEnum.AlmostEmpty;
+                case MILEDEX.ViewLibrary.CalibrationStatus.RemainingPartEnum.Part_1_2:
+                    return RemainingReagentEnum.AlmostFull;
             }
 
-            return RemainingReagentEnum.Plenty;
+            return RemainingReagentEnum.Full;
         }
 
         public void SetReagentVialType(ReagentVialStatus rvs, EnumReagentType ert)
@@ -1588,23 +1588,23 @@ namespace MILEDEX.UserGUI
             // combination mask and the search by code compare against.
             switch (ert)
             {
-                case EnumReagentType.Glu:
+                case EnumReagentType.Glucose:
                     rvs.AnalyteCode = "Glucose";
                     rvs.ReagentCode = "GlucoseReagent";
                     break;
-                case EnumReagentType.Lac:
+                case EnumReagentType.Lactate:
                     rvs.AnalyteCode = "Lactate";
                     rvs.ReagentCode = "LactateReagent";
                     break;
-                case EnumReagentType.Pyr:
+                case EnumReagentType.Pyruvate:
                     rvs.AnalyteCode = "Pyruvate";
                     rvs.ReagentCode = "PyruvateReagent";
                     break;
-                case EnumReagentType.Gly:
+                case EnumReagentType.Glycerol:
                     rvs.AnalyteCode = "Glycerol";
                     rvs.ReagentCode = "GlycerolReagent";
                     break;
-                case EnumReagentType.Gln:
+                case EnumReagentType.Glutamate:
                     rvs.AnalyteCode = "Glutamate";
                     rvs.ReagentCode = "GlutamateReagent";
                     break;
@@ -1745,7 +1745,7 @@ namespace MILEDEX.UserGUI
         }
         public void SetReagentIndicator(ReagentVialStatus ri, MILEDEX.ViewLibrary.CalibrationStatus.CalibrationState calibState)
         {
-            this.SetReagentIndicator(ri, calibState, MILEDEX.ViewLibrary.CalibrationStatus.RemainingPartEnum.Plenty);
+            this.SetReagentIndicator(ri, calibState, MILEDEX.ViewLibrary.CalibrationStatus.RemainingPartEnum.Full);
         }
 
         public void SetReagentIndicator(ReagentVialStatus ri, MILEDEX.ViewLibrary.CalibrationStatus.CalibrationState calibState, MILEDEX.ViewLibrary.CalibrationStatus.RemainingPartEnum rp)
@@ -1757,17 +1757,17 @@ namespace MILEDEX.UserGUI
   
             switch (calibState)
             {
-                case MILEDEX.ViewLibrary.CalibrationStatus.CalibrationState.Ignored:
-                    ri.Status = ReagentStatus.Ignored;
+                case MILEDEX.ViewLibrary.CalibrationStatus.CalibrationState.Expired:
+                    ri.Status = ReagentStatus.CalibrationFailedThusBlocked;
                     break;
-                case MILEDEX.ViewLibrary.CalibrationStatus.CalibrationState.Unused:
-                    ri.Status = ReagentStatus.s100;
+                case MILEDEX.ViewLibrary.CalibrationStatus.CalibrationState.FirstTime:
+                    ri.Status = ReagentStatus.NotCalibrated;
                     break;
-                case MILEDEX.ViewLibrary.CalibrationStatus.CalibrationState.Partial:
-                    ri.Status = ReagentStatus.Partial;
+                case MILEDEX.ViewLibrary.CalibrationStatus.CalibrationState.Failed:
+                    ri.Status = ReagentStatus.CalibrationFailed;
                     break;
-                case MILEDEX.ViewLibrary.CalibrationStatus.CalibrationState.Full:
-                    ri.Status = ReagentStatus.Full;
+                case MILEDEX.ViewLibrary.CalibrationStatus.CalibrationState.Calibrated:
+                    ri.Status = ReagentStatus.Calibrated;
                     break;
             }
             
@@ -1778,7 +1778,7 @@ namespace MILEDEX.UserGUI
 
         public void SetReagentIndicator(ReagentVialStatus ri, ReagentStatus status)
         {
-            this.SetReagentIndicator(ri, status, MILEDEX.ViewLibrary.CalibrationStatus.RemainingPartEnum.Plenty);
+            this.SetReagentIndicator(ri, status, MILEDEX.ViewLibrary.CalibrationStatus.RemainingPartEnum.Full);
         }
 
         public void SetReagentIndicator(ReagentVialStatus ri, ReagentStatus status, MILEDEX.ViewLibrary.CalibrationStatus.RemainingPartEnum rp)
@@ -1803,7 +1803,7 @@ namespace MILEDEX.UserGUI
             this.reagentVialStatus6.Visible = visible;
 
             // One-reagent hardware never shows bottles 7 and 8, whatever visible is.
-            if (formInitial.theIViewController.GetHardware().MachineVersion == MILEDEX.ViewLibrary.Enumerations.MachineHardwareEnum.OneReagent)
+            if (formInitial.theIViewController.GetHardware().MachineVersion == MILEDEX.ViewLibrary.Enumerations.MachineHardwareEnum.XE50)
             {
                 this.reagentVialStatus7.Visible = false;
                 this.reagentVialStatus8.Visible = false;
@@ -1829,7 +1829,7 @@ namespace MILEDEX.UserGUI
 
         private void UnblockAllReagentIndicators()
         {
-            this.UnblockAllReagentIndicators(ReagentStatus.Partial);
+            this.UnblockAllReagentIndicators(ReagentStatus.CalibrationFailed);
         }
 
         public ReagentVialStatus FindReagentIndicator(EnumReagentType ert)
@@ -1856,11 +1856,11 @@ namespace MILEDEX.UserGUI
                 // Only analyte reagent bottles are matched. Controls, calibrators and test
                 // solutions never match, even when their codes are equal.
                 if (
-                    ri.ReagentType == EnumReagentType.Gln ||
-                    ri.ReagentType == EnumReagentType.Glu ||
-                    ri.ReagentType == EnumReagentType.Gly ||
-                    ri.ReagentType == EnumReagentType.Lac ||
-                    ri.ReagentType == EnumReagentType.Pyr ||
+                    ri.ReagentType == EnumReagentType.Glutamate ||
+                    ri.ReagentType == EnumReagentType.Glucose ||
+                    ri.ReagentType == EnumReagentType.Glycerol ||
+                    ri.ReagentType == EnumReagentType.Lactate ||
+                    ri.ReagentType == EnumReagentType.Pyruvate ||
                     ri.ReagentType == EnumReagentType.Urea)
                     if (ri.ReagentCode == reagentOrAnalyte || ri.AnalyteCode == reagentOrAnalyte)
                         return ri;
@@ -1902,7 +1902,7 @@ namespace MILEDEX.UserGUI
 
             // Warning and Last states are never overwritten here. Resetting or clearing a bottle
             // through this method leaves those alarms visible.
-            if (rvs.Status == ReagentStatus.Warning || rvs.Status == ReagentStatus.Last)
+            if (rvs.Status == ReagentStatus.NotCalibrated || rvs.Status == ReagentStatus.CalibrationFailedThusBlocked)
             {
                 return;
             }
@@ -1911,7 +1911,7 @@ namespace MILEDEX.UserGUI
 
         private void ResetReagentVialStatus(ReagentVialStatus rvs)
         {
-            this.SetReagentVialStatus(rvs, ReagentStatus.Undefined);
+            this.SetReagentVialStatus(rvs, ReagentStatus.NotUsed);
         }
 
 
@@ -1939,23 +1939,23 @@ namespace MILEDEX.UserGUI
                 // so an existing Warning or Last stays.
                 if (cs.RemainingInjections == 0)
                 {
-                    this.SetReagentVialStatus(ri, ReagentStatus.Undefined);
+                    this.SetReagentVialStatus(ri, ReagentStatus.NotUsed);
                 }
                 else
                 {
                     switch (cs.Status)
                     {
-                        case MILEDEX.ViewLibrary.CalibrationStatus.CalibrationState.Full:
-                            this.SetReagentIndicator(ri, ReagentStatus.Full, cs.RemainingPart);
+                        case MILEDEX.ViewLibrary.CalibrationStatus.CalibrationState.Calibrated:
+                            this.SetReagentIndicator(ri, ReagentStatus.Calibrated, cs.RemainingPart);
                             break;
-                        case MILEDEX.ViewLibrary.CalibrationStatus.CalibrationState.Partial:
-                            this.SetReagentIndicator(ri, ReagentStatus.Partial, cs.RemainingPart);
+                        case MILEDEX.ViewLibrary.CalibrationStatus.CalibrationState.Failed:
+                            this.SetReagentIndicator(ri, ReagentStatus.CalibrationFailed, cs.RemainingPart);
                             break;
-                        case MILEDEX.ViewLibrary.CalibrationStatus.CalibrationState.Unused:
-                            this.SetReagentIndicator(ri, ReagentStatus.s100, cs.RemainingPart);
+                        case MILEDEX.ViewLibrary.CalibrationStatus.CalibrationState.FirstTime:
+                            this.SetReagentIndicator(ri, ReagentStatus.NotCalibrated, cs.RemainingPart);
                             break;
-                        case MILEDEX.ViewLibrary.CalibrationStatus.CalibrationState.Ignored:
-                            this.SetReagentIndicator(ri, ReagentStatus.Ignored, cs.RemainingPart);
+                        case MILEDEX.ViewLibrary.CalibrationStatus.CalibrationState.Expired:
+                            this.SetReagentIndicator(ri, ReagentStatus.CalibrationFailedThusBlocked, cs.RemainingPart);
                             break;
                         default:
                             // Unknown calibration states leave that bottle unchanged and move on
@@ -2093,12 +2093,12 @@ namespace MILEDEX.UserGUI
 
         public bool HandleTemperature(TemperatureRI tempRI)
         {
-            // Only the TooHigh state returns true. Unknown states leave the thermometer pictures
+            // Only the Fail state returns true. Unknown states leave the thermometer pictures
             // as they were.
             bool tooHigh = false;
             switch (tempRI.State)
             {
-                case TemperatureRI.TemperatureState.NoTemperatureStatus:
+                case TemperatureRI.TemperatureState.Medium:
                     {
                         this.pictureBoxThermometerMediumHigh.Visible = false;
                         this.pictureBoxThermometerHigh.Visible = false;
@@ -2114,7 +2114,7 @@ namespace MILEDEX.UserGUI
                         this.pictureBoxThermometerMediumLow.Visible = true;
                     }
                     break;
-                case TemperatureRI.TemperatureState.MediumHigh:
+                case TemperatureRI.TemperatureState.High:
                     {
                         this.pictureBoxThermometerMediumHigh.Visible = true;
                         this.pictureBoxThermometerHigh.Visible = false;
@@ -2122,7 +2122,7 @@ namespace MILEDEX.UserGUI
                         this.pictureBoxThermometerMediumLow.Visible = false;
                     }
                     break;
-                case TemperatureRI.TemperatureState.High:
+                case TemperatureRI.TemperatureState.TooHigh:
                     {
                         this.pictureBoxThermometerMediumHigh.Visible = false;
                         this.pictureBoxThermometerHigh.Visible = true;
@@ -2130,7 +2130,7 @@ namespace MILEDEX.UserGUI
                         this.pictureBoxThermometerMediumLow.Visible = false;
                     }
                     break;
-                case TemperatureRI.TemperatureState.TooHigh:
+                case TemperatureRI.TemperatureState.Fail:
                     {
                         this.pictureBoxThermometerMediumHigh.Visible = false;
                         this.pictureBoxThermometerHigh.Visible = false;
@@ -2202,10 +2202,10 @@ namespace MILEDEX.UserGUI
             {
                 switch (tempRI.CellState)
                 {
-                    case CellTemperatureRI.CellTemperatureState.OutsideRange:
+                    case CellTemperatureRI.CellTemperatureState.FailedNoTempFound:
                         DoNotShowCellTemperature();
                         break;
-                    case CellTemperatureRI.CellTemperatureState.TooLow:
+                    case CellTemperatureRI.CellTemperatureState.FailedTooLow:
                         pictureBoxCellTemperatureOK.Visible = false;
                         pictureBoxCellTemperatureTooHigh.Visible = false;
                         pictureBoxCellTemperatureTooLow.Visible = true;
@@ -2213,7 +2213,7 @@ namespace MILEDEX.UserGUI
                         labelCellTemperature.Visible = true;
                         this.SetThermometerPicsAndLabelTop(22);
                         break;
-                    case CellTemperatureRI.CellTemperatureState.TooHigh:
+                    case CellTemperatureRI.CellTemperatureState.FailedTooHigh:
                         pictureBoxCellTemperatureOK.Visible = false;
                         pictureBoxCellTemperatureTooHigh.Visible = true;
                         pictureBoxCellTemperatureTooLow.Visible = false;
@@ -2221,8 +2221,7 @@ namespace MILEDEX.UserGUI
                         labelCellTemperature.Visible = true;
                         this.SetThermometerPicsAndLabelTop(22);
                         break;
-                    case CellTemperatureRI.CellTemperatureState.MediumLow:
-                    case CellTemperatureRI.CellTemperatureState.MediumHigh:
+                    case CellTemperatureRI.CellTemperatureState.OK:
                         pictureBoxCellTemperatureOK.Visible = true;
                         pictureBoxCellTemperatureTooHigh.Visible = false;
                         pictureBoxCellTemperatureTooLow.Visible = false;
@@ -2332,7 +2331,7 @@ namespace MILEDEX.UserGUI
 
         public void SetExternalMedia()
         {
-            Application.DoEvents();
+            SetExternalMedia(ExternalMedia.None);
         }
 
         
@@ -2380,17 +2379,17 @@ namespace MILEDEX.UserGUI
 
         public void SetReagentsInfo(int position, MILEDEX.ViewLibrary.DataClasses.AbstractBottleInfo abi, bool isEmpty)
         {
-            EnumReagentType ert = EnumReagentType.None;
+            EnumReagentType ert = EnumReagentType.Unknown;
             // Solution codes not listed below leave the type None.
             if (abi is MILEDEX.ViewLibrary.DataClasses.BottleInfo_AutoControl)
             {
                 switch (abi.SolutionIDCode)
                 {
                     case "AutoControlHigh":
-                        ert = EnumReagentType.ControlHigh;
+                        ert = EnumReagentType.ControlElevated;
                         break;
                     case "AutoControlMedium":
-                        ert = EnumReagentType.ControlMedium;
+                        ert = EnumReagentType.ControlNormal;
                         break;
                     case "AutoControlLow":
                         ert = EnumReagentType.ControlLow;
@@ -2405,26 +2404,26 @@ namespace MILEDEX.UserGUI
             }
             else if (abi is MILEDEX.ViewLibrary.DataClasses.BottleInfo_No_Bottle)
             {
-                ert = EnumReagentType.None;   // geen bottle aanwezig
+                ert = EnumReagentType.Unknown;   // geen bottle aanwezig
             }
             else if (abi is MILEDEX.ViewLibrary.DataClasses.BottleInfo_ReagentComposite)
             {
                 switch (abi.SolutionIDCode)
                 {
                     case "GlucoseReagentComposite":
-                        ert = EnumReagentType.Glu;
+                        ert = EnumReagentType.Glucose;
                         break;
                     case "LactateReagentComposite":
-                        ert = EnumReagentType.Lac;
+                        ert = EnumReagentType.Lactate;
                         break;
                     case "PyruvateReagentComposite":
-                        ert = EnumReagentType.Pyr;
+                        ert = EnumReagentType.Pyruvate;
                         break;
                     case "GlycerolReagentComposite":
-                        ert = EnumReagentType.Gly;
+                        ert = EnumReagentType.Glycerol;
                         break;
                     case "GlutamateReagentComposite":
-                        ert = EnumReagentType.Gln;
+                        ert = EnumReagentType.Glutamate;
                         break;
                     case "UreaReagentComposite":
                         ert = EnumReagentType.Urea;
@@ -2438,28 +2437,28 @@ namespace MILEDEX.UserGUI
                 switch (abi.SolutionIDCode)
                 {
                     case "Amidoblack":
-                        ert = EnumReagentType.Amidoblack;
+                        ert = EnumReagentType.Production_Amidoblack;
                         break;
                     case "NO2":
-                        ert = EnumReagentType.NO2;
+                        ert = EnumReagentType.Production_NO2;
                         break;
                     case "H2O":
-                        ert = EnumReagentType.H2O;
+                        ert = EnumReagentType.Production_H20;
                         break;
                     case "GlucoseReag":
-                        ert = EnumReagentType.GlucoseReag;
+                        ert = EnumReagentType.Production_Glucose;
                         break;
                     case "H2O_limited":
-                        ert = EnumReagentType.H2O_limited;
+                        ert = EnumReagentType.Production_H2OLimitedVolume;
                         break;
                     case "Calibrator":
-                        ert = EnumReagentType.ProductionCalibrator;
+                        ert = EnumReagentType.Production_Calib;
                         break;
                     case "Hypoclorite":
-                        ert = EnumReagentType.Hypoclorite;
+                        ert = EnumReagentType.CleaningFluid_Hypoclorite;
                         break;
                     case "NitricAcid":
-                        ert = EnumReagentType.NitricAcid;
+                        ert = EnumReagentType.CleaningFluid_NitricAcid;
                         break;
                     default:
                         break;
@@ -2469,7 +2468,7 @@ namespace MILEDEX.UserGUI
             // An empty bottle always shows as None, whatever solution it held.
             if (isEmpty)
             {
-                ert = EnumReagentType.None;
+                ert = EnumReagentType.Unknown;
             }
             this.SetReagentsInfo(position, ert);
         }
@@ -2482,8 +2481,8 @@ namespace MILEDEX.UserGUI
             // Both branches store the type as given, and the analyte codes are not updated here.
             switch (ert)
             {
-                case EnumReagentType.None:
-                    ri.ReagentType = EnumReagentType.None;
+                case EnumReagentType.Unknown:
+                    ri.ReagentType = EnumReagentType.Unknown;
                     break;
                 default:
                     ri.ReagentType = ert;
@@ -2750,7 +2749,7 @@ namespace MILEDEX.UserGUI
         {
             // The last dialog is disabled before the transport-mode form opens, so it cannot be
             // changed during shutdown. The transport form is created only once and reused.
-            if (FormYesNo.ShowDialog(formInitial.LocRM.GetString("strReallyShutDown"), "", MessageBoxButtons.YesNo, LabelType.Question) == DialogResult.Yes)
+            if (FormYesNo.ShowDialog(formInitial.LocRM.GetString("strReallyShutDown"), "", MessageBoxButtons.YesNo, LabelType.QuestionMark) == DialogResult.Yes)
             {
                 //Disable non-shut-down menus, to avoid eficate changes later, thereby or maybe use the active menu...?
                 switch (formInitial.GetLastDialog())
@@ -2798,16 +2797,16 @@ namespace MILEDEX.UserGUI
         private void pictureBoxExternalMedia_Click(object sender, System.EventArgs e)
         {
             string mediumName = "";
-            if (this.currentExternalMedia.Equals(ExternalMedia.Network) || this.currentExternalMedia.Equals(ExternalMedia.NetworkDone) || this.currentExternalMedia.Equals(ExternalMedia.NetworkFailed))
+            if (this.currentExternalMedia.Equals(ExternalMedia.NetworkStore) || this.currentExternalMedia.Equals(ExternalMedia.NetworkStore) || this.currentExternalMedia.Equals(ExternalMedia.NetworkStoreNotOnline))
             {
                 // Strips leading and trailing backslashes from the store path for display.
                 mediumName = IscusParameters.NetworkStore.Trim("\\".ToCharArray());
             }
-            else if (this.currentExternalMedia.Equals(ExternalMedia.SDCard) || this.currentExternalMedia.Equals(ExternalMedia.SDCardDone))
+            else if (this.currentExternalMedia.Equals(ExternalMedia.SDCard) || this.currentExternalMedia.Equals(ExternalMedia.SDCard))
             {
                 mediumName = this.formInitial.LocRM.GetString("strSDCard");
             }
-            else if (this.currentExternalMedia.Equals(ExternalMedia.USB) || this.currentExternalMedia.Equals(ExternalMedia.USBDone))
+            else if (this.currentExternalMedia.Equals(ExternalMedia.USBMemory) || this.currentExternalMedia.Equals(ExternalMedia.USBMemory))
             {
                 mediumName = this.formInitial.LocRM.GetString("strUSB");
             }

@@ -112,7 +112,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonOK.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.coloredButtonOK.BackColorControl = null;
             this.coloredButtonOK.Blink = MILEDEX.WinCEControls.BlinkSpeedEnum.NoBlinking;
-            this.coloredButtonOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Cmyk;
+            this.coloredButtonOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonOK.LastControl = null;
             this.coloredButtonOK.MultipleLines = false;
             this.coloredButtonOK.Name = "coloredButtonOK";
@@ -121,7 +121,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonOK.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonOK.PressedImage")));
             this.coloredButtonOK.RepeatKey = false;
             this.coloredButtonOK.Transparent = true;
-            this.coloredButtonOK.Type = MILEDEX.WinCEControls.KeyType.XKey;
+            this.coloredButtonOK.Type = MILEDEX.WinCEControls.KeyType.CloseKey;
             this.coloredButtonOK.Click += new System.EventHandler(this.coloredButtonOK_Click);
             // 
             // coloredButtonPrint
@@ -130,7 +130,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonPrint.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.coloredButtonPrint.BackColorControl = null;
             this.coloredButtonPrint.Blink = MILEDEX.WinCEControls.BlinkSpeedEnum.NoBlinking;
-            this.coloredButtonPrint.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Cmyk;
+            this.coloredButtonPrint.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonPrint.LastControl = null;
             this.coloredButtonPrint.MultipleLines = false;
             this.coloredButtonPrint.Name = "coloredButtonPrint";
@@ -139,7 +139,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonPrint.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonPrint.PressedImage")));
             this.coloredButtonPrint.RepeatKey = false;
             this.coloredButtonPrint.Transparent = true;
-            this.coloredButtonPrint.Type = MILEDEX.WinCEControls.KeyType.NormalKey;
+            this.coloredButtonPrint.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonPrint.Click += new System.EventHandler(this.coloredButtonPrint_Click);
             // 
             // coloredButtonAlarmOff
@@ -148,7 +148,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonAlarmOff.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.coloredButtonAlarmOff.BackColorControl = null;
             this.coloredButtonAlarmOff.Blink = MILEDEX.WinCEControls.BlinkSpeedEnum.NoBlinking;
-            this.coloredButtonAlarmOff.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Cmyk;
+            this.coloredButtonAlarmOff.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonAlarmOff.LastControl = null;
             this.coloredButtonAlarmOff.MultipleLines = false;
             this.coloredButtonAlarmOff.Name = "coloredButtonAlarmOff";
@@ -157,7 +157,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonAlarmOff.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonAlarmOff.PressedImage")));
             this.coloredButtonAlarmOff.RepeatKey = false;
             this.coloredButtonAlarmOff.Transparent = true;
-            this.coloredButtonAlarmOff.Type = MILEDEX.WinCEControls.KeyType.NormalKey;
+            this.coloredButtonAlarmOff.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonAlarmOff.Click += new System.EventHandler(this.coloredButtonAlarmOff_Click);
             // 
             // checkBoxSoundExtendedInformation
@@ -174,7 +174,7 @@ namespace MILEDEX.UserGUI
             this.btnUpdate.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.btnUpdate.BackColorControl = null;
             this.btnUpdate.Blink = MILEDEX.WinCEControls.BlinkSpeedEnum.NoBlinking;
-            this.btnUpdate.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Cmyk;
+            this.btnUpdate.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnUpdate.LastControl = null;
             this.btnUpdate.MultipleLines = false;
             this.btnUpdate.Name = "btnUpdate";
@@ -183,7 +183,7 @@ namespace MILEDEX.UserGUI
             this.btnUpdate.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnUpdate.PressedImage")));
             this.btnUpdate.RepeatKey = false;
             this.btnUpdate.Transparent = true;
-            this.btnUpdate.Type = MILEDEX.WinCEControls.KeyType.NormalKey;
+            this.btnUpdate.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnUpdate.Click += new System.EventHandler(this.btnUpdate_Click);
             // 
             // listBoxStatusMessage
@@ -194,7 +194,7 @@ namespace MILEDEX.UserGUI
             this.listBoxStatusMessage.BorderColor = System.Drawing.Color.Black;
             this.listBoxStatusMessage.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.listBoxStatusMessage.ForeColor = System.Drawing.Color.Black;
-            this.listBoxStatusMessage.Indicator = MILEDEX.WinCEControls.IndicatorEnum.Firstline;
+            this.listBoxStatusMessage.Indicator = MILEDEX.WinCEControls.IndicatorEnum.None;
             this.listBoxStatusMessage.InhibitIndexChangeDelegate = false;
             this.listBoxStatusMessage.LoosingFocus = false;
             this.listBoxStatusMessage.MarkedIndex = -1;
@@ -549,7 +549,7 @@ namespace MILEDEX.UserGUI
 			{
 				if (System.IO.Directory.Exists("\\Hard Disk\\") == true)
 				{
-					formInitial.formStatus.SetExternalMedia(MILEDEX.Common.GUI.Enums.ExternalMedia.USB);
+					formInitial.formStatus.SetExternalMedia(MILEDEX.Common.GUI.Enums.ExternalMedia.USBMemory);
 					DoTheActualSave(statusMessages,PatientDataDeviceEnum.USB);
 				}
 			}
@@ -565,7 +565,7 @@ namespace MILEDEX.UserGUI
 				{
 					if (System.IO.Directory.Exists(IscusParameters.NetworkStore) == true)
 					{
-						formInitial.formStatus.SetExternalMedia(MILEDEX.Common.GUI.Enums.ExternalMedia.Network);
+						formInitial.formStatus.SetExternalMedia(MILEDEX.Common.GUI.Enums.ExternalMedia.NetworkStore);
 						DoTheActualSave(statusMessages,PatientDataDeviceEnum.Network);
 					}
 				}

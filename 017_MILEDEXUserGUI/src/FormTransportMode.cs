@@ -119,7 +119,7 @@ namespace MILEDEX.UserGUI
 			this.coloredButtonDone.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(153)), ((System.Byte)(204)), ((System.Byte)(153)));
 			this.coloredButtonDone.BackColorControl = null;
 			this.coloredButtonDone.Blink = 0;
-			this.coloredButtonDone.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.ColoredButton;
+			this.coloredButtonDone.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.coloredButtonDone.LastControl = null;
 			this.coloredButtonDone.MultipleLines = false;
 			this.coloredButtonDone.Name = "coloredButtonDone";
@@ -128,7 +128,7 @@ namespace MILEDEX.UserGUI
 			this.coloredButtonDone.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonDone.PressedImage")));
 			this.coloredButtonDone.RepeatKey = false;
 			this.coloredButtonDone.Transparent = true;
-			this.coloredButtonDone.Type = MILEDEX.WinCEControls.KeyType.Normal;
+			this.coloredButtonDone.Type = MILEDEX.WinCEControls.KeyType.None;
 			this.coloredButtonDone.Click += new System.EventHandler(this.coloredButtonDone_Click);
 			// 
 			// coloredButtonCancel
@@ -137,7 +137,7 @@ namespace MILEDEX.UserGUI
 			this.coloredButtonCancel.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(153)), ((System.Byte)(204)), ((System.Byte)(153)));
 			this.coloredButtonCancel.BackColorControl = null;
 			this.coloredButtonCancel.Blink = 0;
-			this.coloredButtonCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.ColoredButton;
+			this.coloredButtonCancel.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
 			this.coloredButtonCancel.LastControl = null;
 			this.coloredButtonCancel.MultipleLines = false;
 			this.coloredButtonCancel.Name = "coloredButtonCancel";
@@ -146,7 +146,7 @@ namespace MILEDEX.UserGUI
 			this.coloredButtonCancel.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonCancel.PressedImage")));
 			this.coloredButtonCancel.RepeatKey = false;
 			this.coloredButtonCancel.Transparent = true;
-			this.coloredButtonCancel.Type = MILEDEX.WinCEControls.KeyType.Cancel;
+			this.coloredButtonCancel.Type = MILEDEX.WinCEControls.KeyType.CancelKey;
 			this.coloredButtonCancel.Click += new System.EventHandler(this.coloredButtonCancel_Click);
 			// 
 			// transparentLabelPleaseWait
@@ -317,7 +317,7 @@ namespace MILEDEX.UserGUI
 			SetPhase(TransportModePhases.phaseAfterDone);
 			try
 			{
-				formInitial.theIViewController.TransportMode(TransportModeEnum.Done, currentRackCode);
+				formInitial.theIViewController.TransportMode(TransportModeEnum.UnLoadRack, currentRackCode);
 
 			} 
 			catch (Exception ex)
@@ -333,7 +333,7 @@ namespace MILEDEX.UserGUI
 			// The flag is raised before TransportMode End is called, so it is already set while
 			// that call runs.
 			formInitial.CancellingTransportMode = true;
-			formInitial.theIViewController.TransportMode(TransportModeEnum.End, currentRackCode);
+			formInitial.theIViewController.TransportMode(TransportModeEnum.eTransportMovePositionerRight, currentRackCode);
 			formInitial.formActions.Enabled = true;
 			formInitial.formGraphs.Enabled = true;
 			formInitial.formPatient.Enabled = true;
@@ -393,7 +393,7 @@ namespace MILEDEX.UserGUI
 		public void ReOpen()
 		{
 			SetPhase(TransportModePhases.phaseBefore);
-			formInitial.theIViewController.TransportMode(TransportModeEnum.Start);
+			formInitial.theIViewController.TransportMode(TransportModeEnum.LoadRack);
 		}
 
 		private void FormTransportMode_Load(object sender, System.EventArgs e)

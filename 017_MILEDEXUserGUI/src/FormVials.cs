@@ -147,9 +147,9 @@ namespace MILEDEX.UserGUI
 		{
 			// Once all three catheter vials are empty, no time can apply, so the picker is hidden.
 			if (transparentPanelNewSampleTime.Visible &&
-				formInitial.formStatus.GetVialStatus(1) == VialStatusEnum.vsEmpty &&
-				formInitial.formStatus.GetVialStatus(2) == VialStatusEnum.vsEmpty &&
-				formInitial.formStatus.GetVialStatus(3) == VialStatusEnum.vsEmpty)
+				formInitial.formStatus.GetVialStatus(1) == VialStatusEnum.NoVial &&
+				formInitial.formStatus.GetVialStatus(2) == VialStatusEnum.NoVial &&
+				formInitial.formStatus.GetVialStatus(3) == VialStatusEnum.NoVial)
 			{
 				transparentPanelNewSampleTime.Visible = false;
 			}
@@ -172,10 +172,10 @@ namespace MILEDEX.UserGUI
 
 			if (isEmpty)
 			{
-				aVialIndicator.Status = VialStatusEnum.vsEmpty;
+				aVialIndicator.Status = VialStatusEnum.NoVial;
 				if (setStatus)
 				{
-					formInitial.formStatus.SetVialStatus(vial, VialStatusEnum.vsEmpty);
+					formInitial.formStatus.SetVialStatus(vial, VialStatusEnum.NoVial);
 					CheckAllVials();
 					ResetIndicatorStyle(aVialIndicator);
 					Label aLabel = LabelFromVialIndicator(aVialIndicator);
@@ -193,18 +193,18 @@ namespace MILEDEX.UserGUI
 					bool[] analyzed = formInitial.theIViewController.AnalyzedVials();
 					if (analyzed[vial - 1] && ! setStatus)
 					{
-						aVialIndicator.Status = VialStatusEnum.vsAnalyzed;
+						aVialIndicator.Status = VialStatusEnum.Ready;
 						if (setStatus)
 						{
-							formInitial.formStatus.SetVialStatus(vial, VialStatusEnum.vsAnalyzed);
+							formInitial.formStatus.SetVialStatus(vial, VialStatusEnum.Ready);
 						}
 					}
 					else
 					{
-						aVialIndicator.Status = VialStatusEnum.vsFilled;
+						aVialIndicator.Status = VialStatusEnum.Vial;
 						if (setStatus)
 						{
-							formInitial.formStatus.SetVialStatus(vial, VialStatusEnum.vsFilled);
+							formInitial.formStatus.SetVialStatus(vial, VialStatusEnum.Vial);
 							// Only catheter vials become editable and get the chosen time. The
 							// control vial is stamped with the original eject-request time.
 							if (aVialIndicator != vialIndicator4)
@@ -226,10 +226,10 @@ namespace MILEDEX.UserGUI
 				} 
 				else
 				{
-					aVialIndicator.Status = VialStatusEnum.vsUnknown;
+					aVialIndicator.Status = VialStatusEnum.NotAvailable;
 					if (setStatus)
 					{
-						formInitial.formStatus.SetVialStatus(vial, VialStatusEnum.vsUnknown);
+						formInitial.formStatus.SetVialStatus(vial, VialStatusEnum.NotAvailable);
 					}
 					Sound.PlayQuestion();
 				}
@@ -336,7 +336,7 @@ namespace MILEDEX.UserGUI
 			this.coloredButtonClose.RepeatKey = false;
 			this.coloredButtonClose.Size = ((System.Drawing.Size)(resources.GetObject("coloredButtonClose.Size")));
 			this.coloredButtonClose.Text = resources.GetString("coloredButtonClose.Text");
-			this.coloredButtonClose.Type = MILEDEX.WinCEControls.KeyType.ktDone;
+			this.coloredButtonClose.Type = MILEDEX.WinCEControls.KeyType.CloseKey;
 			this.coloredButtonClose.Visible = ((bool)(resources.GetObject("coloredButtonClose.Visible")));
 			this.coloredButtonClose.Click += new System.EventHandler(this.coloredButtonClose_Click);
 			this.transparentLabelVial1.Enabled = ((bool)(resources.GetObject("transparentLabelVial1.Enabled")));
@@ -375,7 +375,7 @@ namespace MILEDEX.UserGUI
 			this.vialIndicator1.IsAvailable = false;
 			this.vialIndicator1.Location = ((System.Drawing.Point)(resources.GetObject("vialIndicator1.Location")));
 			this.vialIndicator1.Size = ((System.Drawing.Size)(resources.GetObject("vialIndicator1.Size")));
-			this.vialIndicator1.Status = MILEDEX.WinCEControls.VialStatusEnum.vsUnknown;
+			this.vialIndicator1.Status = MILEDEX.WinCEControls.VialStatusEnum.NotAvailable;
 			this.vialIndicator1.Text = resources.GetString("vialIndicator1.Text");
 			this.vialIndicator1.Visible = ((bool)(resources.GetObject("vialIndicator1.Visible")));
 
@@ -391,7 +391,7 @@ namespace MILEDEX.UserGUI
 			this.vialIndicator2.IsAvailable = false;
 			this.vialIndicator2.Location = ((System.Drawing.Point)(resources.GetObject("vialIndicator2.Location")));
 			this.vialIndicator2.Size = ((System.Drawing.Size)(resources.GetObject("vialIndicator2.Size")));
-			this.vialIndicator2.Status = MILEDEX.WinCEControls.VialStatusEnum.vsFilled;
+			this.vialIndicator2.Status = MILEDEX.WinCEControls.VialStatusEnum.Vial;
 			this.vialIndicator2.Text = resources.GetString("vialIndicator2.Text");
 			this.vialIndicator2.Visible = ((bool)(resources.GetObject("vialIndicator2.Visible")));
 			this.vialIndicator3.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(152)), ((System.Byte)(192)), ((System.Byte)(224)));
@@ -401,7 +401,7 @@ namespace MILEDEX.UserGUI
 			this.vialIndicator3.IsAvailable = false;
 			this.vialIndicator3.Location = ((System.Drawing.Point)(resources.GetObject("vialIndicator3.Location")));
 			this.vialIndicator3.Size = ((System.Drawing.Size)(resources.GetObject("vialIndicator3.Size")));
-			this.vialIndicator3.Status = MILEDEX.WinCEControls.VialStatusEnum.vsEmpty;
+			this.vialIndicator3.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator3.Text = resources.GetString("vialIndicator3.Text");
 			this.vialIndicator3.Visible = ((bool)(resources.GetObject("vialIndicator3.Visible")));
 			this.vialIndicator4.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(152)), ((System.Byte)(192)), ((System.Byte)(224)));
@@ -411,7 +411,7 @@ namespace MILEDEX.UserGUI
 			this.vialIndicator4.IsAvailable = true;
 			this.vialIndicator4.Location = ((System.Drawing.Point)(resources.GetObject("vialIndicator4.Location")));
 			this.vialIndicator4.Size = ((System.Drawing.Size)(resources.GetObject("vialIndicator4.Size")));
-			this.vialIndicator4.Status = MILEDEX.WinCEControls.VialStatusEnum.vsEmpty;
+			this.vialIndicator4.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
 			this.vialIndicator4.Text = resources.GetString("vialIndicator4.Text");
 			this.vialIndicator4.Visible = ((bool)(resources.GetObject("vialIndicator4.Visible")));
 			this.transparentLabelEjection.AutoSize = false;
@@ -483,7 +483,7 @@ namespace MILEDEX.UserGUI
 			this.coloredButtonCancel.RepeatKey = false;
 			this.coloredButtonCancel.Size = ((System.Drawing.Size)(resources.GetObject("coloredButtonCancel.Size")));
 			this.coloredButtonCancel.Text = resources.GetString("coloredButtonCancel.Text");
-			this.coloredButtonCancel.Type = MILEDEX.WinCEControls.KeyType.ktDone;
+			this.coloredButtonCancel.Type = MILEDEX.WinCEControls.KeyType.CloseKey;
 			this.coloredButtonCancel.Visible = ((bool)(resources.GetObject("coloredButtonCancel.Visible")));
 			this.coloredButtonCancel.Click += new System.EventHandler(this.coloredButtonClose_Click);
 			this.transparentPanelNewSampleTime.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(152)), ((System.Byte)(192)), ((System.Byte)(224)));
@@ -507,7 +507,7 @@ namespace MILEDEX.UserGUI
 			this.coloredButtonPrevious.RepeatKey = false;
 			this.coloredButtonPrevious.Size = ((System.Drawing.Size)(resources.GetObject("coloredButtonPrevious.Size")));
 			this.coloredButtonPrevious.Text = resources.GetString("coloredButtonPrevious.Text");
-			this.coloredButtonPrevious.Type = MILEDEX.WinCEControls.KeyType.ktUp;
+			this.coloredButtonPrevious.Type = MILEDEX.WinCEControls.KeyType.UpKey;
 			this.coloredButtonPrevious.Visible = ((bool)(resources.GetObject("coloredButtonPrevious.Visible")));
 			this.coloredButtonPrevious.Click += new System.EventHandler(this.coloredButtonPrevious_Click);
 			this.coloredButtonLater.Blink = 0;
@@ -519,7 +519,7 @@ namespace MILEDEX.UserGUI
 			this.coloredButtonLater.RepeatKey = false;
 			this.coloredButtonLater.Size = ((System.Drawing.Size)(resources.GetObject("coloredButtonLater.Size")));
 			this.coloredButtonLater.Text = resources.GetString("coloredButtonLater.Text");
-			this.coloredButtonLater.Type = MILEDEX.WinCEControls.KeyType.ktDown;
+			this.coloredButtonLater.Type = MILEDEX.WinCEControls.KeyType.DownKey;
 			this.coloredButtonLater.Visible = ((bool)(resources.GetObject("coloredButtonLater.Visible")));
 			this.coloredButtonLater.Click += new System.EventHandler(this.coloredButtonLater_Click);
 			this.labelNewSampleTime.Enabled = ((bool)(resources.GetObject("labelNewSampleTime.Enabled")));
@@ -613,9 +613,9 @@ namespace MILEDEX.UserGUI
 				}
 				VialStatusEnum vs = formInitial.formStatus.GetVialStatus (i + 1);
 				// A vial with no recorded status is shown as filled.
-				if (vs == VialStatusEnum.vsNone)
+				if (vs == VialStatusEnum.NoVial)
 				{
-					vs = VialStatusEnum.vsFilled;
+					vs = VialStatusEnum.Vial;
 				}
 				v.Status = vs;
 			}
@@ -637,18 +637,18 @@ namespace MILEDEX.UserGUI
 					{
 						if (analyzedVials [i]) 
 						{
-							v.Status = VialStatusEnum.vsAnalyzed;
+							v.Status = VialStatusEnum.Ready;
 						} else 
 						{ 
-							v.Status = VialStatusEnum.vsFilled;
+							v.Status = VialStatusEnum.Vial;
 						}
 					} else 
 					{
-						v.Status = VialStatusEnum.vsUnknown;
+						v.Status = VialStatusEnum.NotAvailable;
 					}
 				} else 
 				{
-					v.Status = VialStatusEnum.vsEmpty;
+					v.Status = VialStatusEnum.NoVial;
 				}
 			}
 		}

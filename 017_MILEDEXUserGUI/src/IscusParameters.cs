@@ -67,7 +67,7 @@ namespace MILEDEX.UserGUI
 		public static bool UseSIP = true;
 		public static bool LockAnalysisPositions = false;
 		public static bool ConfirmBottle = false;
-		public static ExportProtocolEnum Protocol = ExportProtocolEnum.epXml;
+		public static ExportProtocolEnum Protocol = ExportProtocolEnum.XML;
 		public static bool AutoControlRunAtReagentChange = true;
 		public static bool AutoControlRunAfterCalibration = true;
 		public static TimeSpan _autoControlRunRegularlyInterval = TimeSpan.FromHours(6.0);
@@ -158,7 +158,7 @@ namespace MILEDEX.UserGUI
 		public static bool AirGapIssueProcess = false;
 		public static int ScreenSaver = 0;
 		public static bool QCDataLog = false;
-		public static LinearityIntervalEnum DefaultLinearityIntervalPyruvate = LinearityIntervalEnum.Preclinical;
+		public static LinearityIntervalEnum DefaultLinearityIntervalPyruvate = LinearityIntervalEnum.Low;
 		public static uint ArchiveLimitMonths = 6;
 		public static bool ASTMQC = false;
 		public static bool HideReturnPumpRI = true;
@@ -814,14 +814,14 @@ namespace MILEDEX.UserGUI
 								{
 									// Unknown protocol names fall back to epXml.
 									default:
-									case "epXml":
-										Protocol = ExportProtocolEnum.epXml;
+									case "XML":
+										Protocol = ExportProtocolEnum.XML;
 										break;
-									case "epMiledexExt":
-										Protocol = ExportProtocolEnum.epMiledexExt;
+									case "MILEDEXExt":
+										Protocol = ExportProtocolEnum.MILEDEXExt;
 										break;
-									case "epASTM":
-										Protocol = ExportProtocolEnum.epASTM;
+									case "ASTM":
+										Protocol = ExportProtocolEnum.ASTM;
 										break;
 								}
 								break;
@@ -1736,15 +1736,15 @@ namespace MILEDEX.UserGUI
 							case "DefaultLinearityIntervalPyruvate":
 								try
 								{
-									IscusParameters.DefaultLinearityIntervalPyruvate = LinearityIntervalEnum.Preclinical;
-									if (elem.FirstChild.Value.Equals(LinearityIntervalEnum.Clinical.ToString()))
+									IscusParameters.DefaultLinearityIntervalPyruvate = LinearityIntervalEnum.Low;
+									if (elem.FirstChild.Value.Equals(LinearityIntervalEnum.Normal.ToString()))
 									{
-										IscusParameters.DefaultLinearityIntervalPyruvate = LinearityIntervalEnum.Clinical;
+										IscusParameters.DefaultLinearityIntervalPyruvate = LinearityIntervalEnum.Normal;
 									}
 								}
 								catch
 								{
-									IscusParameters.DefaultLinearityIntervalPyruvate = LinearityIntervalEnum.Preclinical;
+									IscusParameters.DefaultLinearityIntervalPyruvate = LinearityIntervalEnum.Low;
 								}
 								break;
 
