@@ -171,7 +171,7 @@ namespace MILEDEX.AutoControlSamples
             //
             // If there was any measurement issue, fail the auto-control
             // no matter what
-            if (measurementStatus != SampleStatusCode.SuccessCode)
+            if (measurementStatus != SampleStatusCode.measurement_OK)
             {
                 return AutoControlResultEnum.FailedCode;
             }
@@ -180,16 +180,16 @@ namespace MILEDEX.AutoControlSamples
             // First, does the result fall outside the response constraints?
             if (crc.Max < measuredConc)
             {
-                LogMaster.AddToLog(LogFlagType.GeneralBits, String.Format("Auto-control for {0} HIGH - FAILED, {1} not within limits ({2} - {3})",
+                LogMaster.AddToLog(LogMaster.Filter_AutoControl, String.Format("Auto-control for {0} HIGH - FAILED, {1} not within limits ({2} - {3})",
                     theAnalyte.Code, measuredConc, crc.Min, crc.Max));
-                return AutoControlResultEnum.AboveSetLimits;
+                return AutoControlResultEnum.ResultTooHigh;
             }
             // Equal to Min or Max counts as inside the limits.
             if (measuredConc < crc.Min)
             {
-                LogMaster.AddToLog(LogFlagType.GeneralBits, String.Format("Auto-control for {0} LOW - FAILED, {1} not within limits ({2} - {3})",
+                LogMaster.AddToLog(LogMaster.Filter_AutoControl, String.Format("Auto-control for {0} LOW - FAILED, {1} not within limits ({2} - {3})",
                     theAnalyte.Code, measuredConc, crc.Min, crc.Max));
-                return AutoControlResultEnum.BelowSetLimits;
+                return AutoControlResultEnum.ResultTooLow;
             }
 
             //
@@ -200,7 +200,7 @@ namespace MILEDEX.AutoControlSamples
             double AUTOCONTROL_UNIT_ADJ = 1.0;
             // Only glucose in mg/dL is scaled. For example, 5.0 mmol/L becomes 90.1 mg/dL before
             // it is compared with the user levels. All other analytes are compared as measured.
-            if ((CLIA.GlucoseUnit == GlucoseUnitEnum.MilligramsPerDeciliter) && (theAnalyte.Code == "Glucose"))
+            if ((CLIA.GlucoseUnit == GlucoseUnitEnum.mg_dL) && (theAnalyte.Code == "Glucose"))
                 AUTOCONTROL_UNIT_ADJ = 18.02;   // convert mmol/L to mg/dL
 
             bool result = false;
@@ -253,13 +253,13 @@ namespace MILEDEX.AutoControlSamples
             {
                 // The log shows the raw value and the hard limits, not the user levels that
                 // decided the result.
-                LogMaster.AddToLog(LogFlagType.GeneralBits, String.Format("Auto-control for {0} was successful, {1} within limits ({2} - {3})",
+                LogMaster.AddToLog(LogMaster.Filter_AutoControl, String.Format("Auto-control for {0} was successful, {1} within limits ({2} - {3})",
                     theAnalyte.Code, measuredConc, crc.Min, crc.Max));
-                return AutoControlResultEnum.SuccessCode;
+                return AutoControlResultEnum.ResultOK;
             }
             else
             {
-                LogMaster.AddToLog(LogFlagType.GeneralBits, String.Format("Auto-control for {0} FAILED, {1} not within limits ({2} - {3})",
+                LogMaster.AddToLog(LogMaster.Filter_AutoControl, String.Format("Auto-control for {0} FAILED, {1} not within limits ({2} - {3})",
                     theAnalyte.Code, measuredConc, crc.Min, crc.Max));
                 return AutoControlResultEnum.FailedCode;
             }

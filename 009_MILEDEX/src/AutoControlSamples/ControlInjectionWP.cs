@@ -7,10 +7,8 @@ using MILEDEX.ViewLibrary.Enumerations;
 using MILEDEX.OSAccess;
 using MILEDEX.CannulaStop;
 using MILEDEX.SeriesBase;
-using MILEDEX.Communication;
 using MILEDEX.Chemistry;
 using MILEDEX.CoreLibrary;
-using MILEDEX.MILEDEXSeriesLibrary;
 
 namespace MILEDEX.AutoControlSamples
 
@@ -181,7 +179,7 @@ namespace MILEDEX.AutoControlSamples
 
 
         /// <summary>
-        /// Only a status of SAMPLE_UNPARSIBLE_NO_ERROR is judged against the limits; any other
+        /// Only a status of measurement_OK is judged against the limits; any other
         /// status gives CONTROL_UNKNOWN. Values equal to Min or Max count as successful.
         /// </summary>
         internal override AutoControlResultEnum CheckAutoControlResponse(CalibratorType aCalibratorType, Analyte theAnalyte, uint attemptNo, SampleStatusCode measurementStatus, double measuredConc)
@@ -191,28 +189,28 @@ namespace MILEDEX.AutoControlSamples
             // Limits come from the first reagent type of the analyte and its linearity interval.
             CalibratorResponseConstraint rc = aCalibratorType.GetCalibratorResponseConstraintFromReagentType(rt, rt.theLinearityInterval);
 
-            if (measurementStatus != SampleStatusCode.SAMPLE_UNPARSIBLE_NO_ERROR)
+            if (measurementStatus != SampleStatusCode.measurement_OK)
             {
-                return AutoControlResultEnum.CONTROL_UNKNOWN;
+                return AutoControlResultEnum.FailedCode;
             }
             else
             {
                 if (rc.Max < measuredConc)
                 {
-                    LogMaster.AddToLog(LogEnum.LE_AC_REPEAT, "Auto-control for " + theAnalyte.Code + " HIGH - FAILED, " + measuredConc + " not within limits (" + rc.Min + " - " + rc.Max + ")");
-                    return AutoControlResultEnum.CONTROL_FAILED_HIGH;
+                    LogMaster.AddToLog(LogMaster.Filter_AutoControl, "Auto-control for " + theAnalyte.Code + " HIGH - FAILED, " + measuredConc + " not within limits (" + rc.Min + " - " + rc.Max + ")");
+                    return AutoControlResultEnum.ResultTooHigh;
                 }
                 else
                 {
                     if (measuredConc < rc.Min)
                     {
-                        LogMaster.AddToLog(LogEnum.LE_AC_REPEAT, "Auto-control for " + theAnalyte.Code + " LOW - FAILED, " + measuredConc + " not within limits (" + rc.Min + " - " + rc.Max + ")");
-                        return AutoControlResultEnum.CONTROL_FAILED_LOW;
+                        LogMaster.AddToLog(LogMaster.Filter_AutoControl, "Auto-control for " + theAnalyte.Code + " LOW - FAILED, " + measuredConc + " not within limits (" + rc.Min + " - " + rc.Max + ")");
+                        return AutoControlResultEnum.ResultTooLow;
                     }
                     else
                     {
-                        LogMaster.AddToLog(LogEnum.LE_AC_REPEAT, "Auto-control for " + theAnalyte.Code + " was successful, " + measuredConc + " within limits (" + rc.Min + " - " + rc.Max + ")");
-                        return AutoControlResultEnum.CONTROL_SUCCESSFUL;
+                        LogMaster.AddToLog(LogMaster.Filter_AutoControl, "Auto-control for " + theAnalyte.Code + " was successful, " + measuredConc + " within limits (" + rc.Min + " - " + rc.Max + ")");
+                        return AutoControlResultEnum.ResultOK;
                     }
                 }
             }

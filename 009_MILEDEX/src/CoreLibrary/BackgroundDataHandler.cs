@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using MILEDEX.DataHandler;
 using MILEDEX.Data;
 using MILEDEX.SeriesBase;
-using MILEDEX.UtilityClasses;
 using System.Xml;
 using System.IO;
-using System.Data.SqlServerCe;
 using System.Threading;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
@@ -362,8 +359,8 @@ namespace MILEDEX.CoreLibrary
                 try
                 {
                     theWriter.WriteStartDocument();
-                    theWriter.WriteStartElement("Iscus", Schema.TargetNamespace);
-                    theWriter.WriteAttributeString("version", Schema.Version);
+                    theWriter.WriteStartElement("Iscus", XML_MILEDEX_NAMESPACE_ISCUS_FLEX);
+                    theWriter.WriteAttributeString("version", FILE_VERSION_1_0);
                     theWriter.WriteStartElement("Admission");
                     theWriter.WriteAttributeString("final", _patientAdmission.Closed ? "Yes" : "No");
                     // With Unknown the dataHasBeenReduced attribute is left out altogether, and is
@@ -445,22 +442,22 @@ namespace MILEDEX.CoreLibrary
                                             case SampleStatusCode.undefined:
                                                 theWriter.WriteElementString("Status", "undefined");
                                                 break;
-                                            case SampleStatusCode.underDetectionLimit:
+                                            case SampleStatusCode.under_detection_limit:
                                                 theWriter.WriteElementString("Status", "under detection limit");
                                                 break;
-                                            case SampleStatusCode.aboveLinearityInterval:
+                                            case SampleStatusCode.above_linearity_limit:
                                                 theWriter.WriteElementString("Status", "above linearity interval");
                                                 break;
-                                            case SampleStatusCode.failed:
+                                            case SampleStatusCode.measurement_failed:
                                                 theWriter.WriteElementString("Status", "failed");
                                                 break;
-                                            case SampleStatusCode.belowReportableRange:
+                                            case SampleStatusCode.below_reportable_range:
                                                 theWriter.WriteElementString("Status", "below reportable range");
                                                 break;
-                                            case SampleStatusCode.aboveReportableRange:
+                                            case SampleStatusCode.above_reportable_range:
                                                 theWriter.WriteElementString("Status", "above reportable range");
                                                 break;
-                                            case SampleStatusCode.outsideReportableRange:
+                                            case SampleStatusCode.outside_reportable_range:
                                                 theWriter.WriteElementString("Status", "outside reportable range");
                                                 break;
                                         }

@@ -7,7 +7,6 @@ using MILEDEX.CoreLibrary;
 using MILEDEX.Commands;
 using MILEDEX.Common;
 using MILEDEX.DeviceProxies;
-using MILEDEX.Infrastructure;
 using MILEDEX.Production;
 using MILEDEX.RunInformation;
 using MILEDEX.ViewLibrary.Enumerations;
@@ -385,7 +384,7 @@ namespace MILEDEX.Scheduling
                     // The glucose group uses the same vial count AddRack loads for this hardware:
                     // 4 on Iscus and 16 otherwise.
                     int vialsForGlucose;
-                    if (theMachine.Hardware == MILEDEX.Common.ISCUSHardwareVersion.Iscus)
+                    if (theMachine.Hardware == MILEDEX.Common.ISCUSHardwareVersion.hwvOldISCUS)
                         vialsForGlucose = VIALS_NEEDED_FOR_GLUCOSE_ISCUS;
                     else
                         vialsForGlucose = VIALS_NEEDED_FOR_GLUCOSE_FORSCUS;
@@ -540,13 +539,13 @@ namespace MILEDEX.Scheduling
 
                         if ((aWorkPackage as LoadPositionOffsetsAdjustmentWP).AdjustingReagent)
                         {
-                            smpar1.theMotorPosition = StepperMotorPosition.reagentAnalysis;
-                            smpar2.theMotorPosition = StepperMotorPosition.reagentMix;
+                            smpar1.theMotorPosition = StepperMotorPosition.hatchOpenPos_reagent;
+                            smpar2.theMotorPosition = StepperMotorPosition.reaLoadPos;
                         }
                         else
                         {
-                            smpar1.theMotorPosition = StepperMotorPosition.hatch;
-                            smpar2.theMotorPosition = StepperMotorPosition.rea;
+                            smpar1.theMotorPosition = StepperMotorPosition.hatchOpenPos_vial;
+                            smpar2.theMotorPosition = StepperMotorPosition.vialLoadPos;
                         }
                         smpar1.Offset = (aWorkPackage as LoadPositionOffsetsAdjustmentWP).MeasuredOffset_Hatch;
                         smpar2.Offset = (aWorkPackage as LoadPositionOffsetsAdjustmentWP).MeasuredOffset_Rea;
@@ -563,29 +562,29 @@ namespace MILEDEX.Scheduling
                         // tested before the rack position enum is read.
                         if (aWorkPackage is HatchOffsetAdjustmentWP)
                         {
-                            smpar.theMotorPosition = StepperMotorPosition.hatchOffset;
+                            smpar.theMotorPosition = StepperMotorPosition.Hatch;
                         }
                         else
                         {
                             switch ((aWorkPackage as RackOffsetAdjustmentWP).theRackPositionEnum)
                             {
-                                case RackPosition_enum.RackPos_Analysis:
+                                case RackPosition_enum.analysis_position:
                                     if (aWorkPackage is VialOffsetAdjustmentWP)
                                     {
-                                        smpar.theMotorPosition = StepperMotorPosition.vialOffset;
+                                        smpar.theMotorPosition = StepperMotorPosition.ToppedOut_Rack1MoveOut;
                                     }
                                     else
                                     {
-                                        smpar.theMotorPosition = StepperMotorPosition.reagentAnalysisOffset;
+                                        smpar.theMotorPosition = StepperMotorPosition.Reagent;
                                     }
                                     break;
-                                case RackPosition_enum.RackPos_Back:
-                                    smpar.theMotorPosition = StepperMotorPosition.reagentBackOffset;
+                                case RackPosition_enum.mix_position:
+                                    smpar.theMotorPosition = StepperMotorPosition.Mixing;
                                     break;
                                 // A rack position outside these cases leaves theMotorPosition at
                                 // its default.
-                                case RackPosition_enum.RackPos_LockTest:
-                                    smpar.theMotorPosition = StepperMotorPosition.vialLockOffset;
+                                case RackPosition_enum.lock_position:
+                                    smpar.theMotorPosition = StepperMotorPosition.VialLock;
                                     break;
                             }
                         }
@@ -766,7 +765,7 @@ namespace MILEDEX.Scheduling
             lock (theVials)
             {
                 int neededVialsForTest;
-                if (theMachine.Hardware == MILEDEX.Common.ISCUSHardwareVersion.Iscus)
+                if (theMachine.Hardware == MILEDEX.Common.ISCUSHardwareVersion.hwvOldISCUS)
                     neededVialsForTest = VIALS_NEEDED_FOR_TEST_ISCUS;
                 else
                     neededVialsForTest = VIALS_NEEDED_FOR_TEST_FORSCUS;
@@ -904,17 +903,17 @@ namespace MILEDEX.Scheduling
 
                 switch (mode)
                 {
-                    case XZOffsetAdjustMode.mode_reagent1:
+                    case XZOffsetAdjustMode.Reagent:
                         // Each package gets a clone of the stored position rather than the shared
                         // object. SetReagent1Pos and SetWashbinPos change the stored positions.
                         aWP.AdjustmentPos = XZOffsetAdjustmentPosition_Glucose.ShallowClone(false) as SensorPosition;
                         break;
 
-                    case XZOffsetAdjustMode.mode_cannula:
+                    case XZOffsetAdjustMode.IscusX:
                         aWP.AdjustmentPos = XZOffsetAdjustmentPosition.ShallowClone(false) as SensorPosition;
                         break;
 
-                    case XZOffsetAdjustMode.mode_wasbin:
+                    case XZOffsetAdjustMode.Wash:
                         aWP.AdjustmentPos = XZOffsetAdjustmentPosition_WashBin.ShallowClone(false) as SensorPosition;
                         break;
                     // An unlisted mode leaves AdjustmentPos unset.
@@ -994,19 +993,19 @@ namespace MILEDEX.Scheduling
                     {
                         if (theRackHolder.CodeAndShellOrder == 2)
                         {
-                            aWP.theRackPositionEnum = RackPosition_enum.RackPos_Analysis;
+                            aWP.theRackPositionEnum = RackPosition_enum.analysis_position;
                             aWP.theRackPosition = theRackHolder.NormalPosition;
                             switch (theMachine.Hardware)
                             {
-                                case MILEDEX.Common.ISCUSHardwareVersion.Iscus:
+                                case MILEDEX.Common.ISCUSHardwareVersion.hwvOldISCUS:
                                     // use normalposition
                                     break;
 
                                 // On Iscus2 and Iscus4, the normal position takes its rea
                                 // coordinate from the first vial of the loaded rack. If no rack or
                                 // vial is present, the normal position is used unchanged.
-                                case MILEDEX.Common.ISCUSHardwareVersion.Iscus2:
-                                case MILEDEX.Common.ISCUSHardwareVersion.Iscus4:
+                                case MILEDEX.Common.ISCUSHardwareVersion.hwvFORSCUS:
+                                case MILEDEX.Common.ISCUSHardwareVersion.hwvNewISCUS:
                                     VialLocation theFirstVial = null;
                                     if (theRackHolder.theRack != null && theRackHolder.theRack.fVialLocations.Count > 0)
                                     {
@@ -1030,7 +1029,7 @@ namespace MILEDEX.Scheduling
                 else
                 {
                     aWP = new VialLockOffsetAdjustmentWP();
-                    aWP.theRackPositionEnum = RackPosition_enum.RackPos_LockTest;
+                    aWP.theRackPositionEnum = RackPosition_enum.lock_position;
                 }
 
                 DoRequestWork(aWP);
@@ -1067,7 +1066,7 @@ namespace MILEDEX.Scheduling
 
         internal void TestVialLockPosition()
         {
-            TestRackHolderPositionWP wp = new TestRackHolderPositionWP(RackModule.Vial, RackPosition_enum.RackPos_LockTest);
+            TestRackHolderPositionWP wp = new TestRackHolderPositionWP(RackModule.SAMPLE_RACK, RackPosition_enum.lock_position);
             DoRequestWork(wp);
         }
 
@@ -1181,7 +1180,7 @@ namespace MILEDEX.Scheduling
 
         internal void TestReagentMixPosition()
         {
-            TestRackHolderPositionWP wp = new TestRackHolderPositionWP(RackModule.Reagent, RackPosition_enum.RackPos_Back);
+            TestRackHolderPositionWP wp = new TestRackHolderPositionWP(RackModule.Reagent, RackPosition_enum.mix_position);
             DoRequestWork(wp);
         }
 
@@ -1207,12 +1206,12 @@ namespace MILEDEX.Scheduling
                     {
                         if (analysisPosition)
                         {
-                            aWP.theRackPositionEnum = RackPosition_enum.RackPos_Analysis;
+                            aWP.theRackPositionEnum = RackPosition_enum.analysis_position;
                             aWP.theRackPosition = theRackHolder.NormalPosition;
                         }
                         else
                         {
-                            aWP.theRackPositionEnum = RackPosition_enum.RackPos_Back;
+                            aWP.theRackPositionEnum = RackPosition_enum.mix_position;
                             aWP.theRackPosition = theRackHolder.BackPosition;
                         }
                         break;
@@ -1513,7 +1512,7 @@ namespace MILEDEX.Scheduling
         {
             if (active && scanAdWP == null)
             {
-                scanAdWP = new ScanAdConverterWP(MeasurementSource.InternalAd, timeSlot, sleepTimeInMs);
+                scanAdWP = new ScanAdConverterWP(MeasurementSource.detector_signal_sensor, timeSlot, sleepTimeInMs);
                 DoRequestWork(scanAdWP);
             }
             else if (scanAdWP != null)
@@ -1568,11 +1567,28 @@ namespace MILEDEX.Scheduling
             }
         }
 
+        /// <summary>
+        /// The service GUI names a motor by MotorsEnum; the commands take Commands.Motors. The
+        /// hatch motor drives the vial holder.
+        /// </summary>
+        private static Motors ToMotors(MotorsEnum motor)
+        {
+            switch (motor)
+            {
+                case MotorsEnum.MOTOR_X_AXIS: return Motors.DirectionXMotor;
+                case MotorsEnum.MOTOR_Z_AXIS: return Motors.DirectionZMotor;
+                case MotorsEnum.MOTOR_REAGENT_WHEEL: return Motors.ReagentHolderMotor;
+                case MotorsEnum.MOTOR_HATCH: return Motors.VialHolderMotor;
+                case MotorsEnum.MOTOR_PIPETTING_PUMP: return Motors.PipettingSyringeMotor;
+                default: return Motors.WashSyringeMotor;
+            }
+        }
+
         public void ManualControl_MotorIdle(MotorsEnum motor)
         {
             if (manWP != null)
             {
-                manWP.SetMotorIdle(motor);
+                manWP.SetMotorIdle(ToMotors(motor));
             }
         }
 
@@ -1580,7 +1596,7 @@ namespace MILEDEX.Scheduling
         {
             if (manWP != null)
             {
-                manWP.MoveMotorHome(motor);
+                manWP.MoveMotorHome(ToMotors(motor));
             }
         }
 

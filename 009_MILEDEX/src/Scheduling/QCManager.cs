@@ -52,7 +52,7 @@ namespace MILEDEX.Scheduling
         {
             // The strategy follows the usage filter at the time of the call. A later change of
             // filter needs a new call to take effect.
-            if (theMachine.UsageFilter == UsageFilterCode.CLIA)
+            if (theMachine.UsageFilter == (int)UsageFilter.CLIA)
             {
                 autoControlStrategy = new AutoControlSampleStrategy_CLIA(interval);
             }
@@ -517,7 +517,7 @@ namespace MILEDEX.Scheduling
                         // addition it is queued again, up to the same attempt limit as exceptions.
                         // Past that limit an error is reported and the method returns before the
                         // plot point is sent.
-                        if ((aWorkPackage as ControlSampleInjectionWP).measurementStatus == SampleStatusCode.OutsidePhotometricLimits)
+                        if ((aWorkPackage as ControlSampleInjectionWP).measurementStatus == SampleStatusCode.above_linearity_limit)
                         {
                             if ((aWorkPackage as ControlSampleInjectionWP).AttemptNo > MAXIMUM_ALLOWED_NO_OF_TRIES_FOR_ANALYSIS)
                             {
@@ -833,7 +833,7 @@ namespace MILEDEX.Scheduling
         /// </summary>
         internal bool MayRunAnalyte(Analyte theAnalyte)
         {
-            if (theMachine.UsageFilter != UsageFilterCode.CLIA)
+            if (theMachine.UsageFilter != (int)UsageFilter.CLIA)
             {
                 return true;
             }

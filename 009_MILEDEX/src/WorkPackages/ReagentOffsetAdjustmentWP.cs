@@ -35,10 +35,10 @@ namespace MILEDEX.WorkPackages
 			theMachine.theCannula.ReleaseXZ();
 			
 			StepperMotorPositionReadyToAdjustRI r = new StepperMotorPositionReadyToAdjustRI();
-			if(this.theRackPositionEnum == Common.RackPosition_enum.P2)
-				r.theMotorPosition = StepperMotorPosition.P2;
-			else if(this.theRackPositionEnum == Common.RackPosition_enum.P1)
-				r.theMotorPosition = StepperMotorPosition.P1;
+			if(this.theRackPositionEnum == Common.RackPosition_enum.mix_position)
+				r.theMotorPosition = StepperMotorPosition.Mixing;
+			else if(this.theRackPositionEnum == Common.RackPosition_enum.analysis_position)
+				r.theMotorPosition = StepperMotorPosition.Reagent;
 			CoreLibrary.ViewFacade.GetUniqueInstance().DispatchRunInformation(r);
 			
 			// Polls every 100 ms until aborted, then homes the cannula and parks it at the
@@ -51,7 +51,7 @@ namespace MILEDEX.WorkPackages
 					{
 						try
 						{
-							theMachine.theCannula.AdjustMotorPos(deltaStepsToMove, MovementDirection.Down);
+							theMachine.theCannula.AdjustMotorPos(deltaStepsToMove, MovementDirection.DirectionReaMotor);
 							MeasuredOffset +=  deltaStepsToMove;
 						}
 						catch
@@ -59,7 +59,7 @@ namespace MILEDEX.WorkPackages
 							theMachine.theCannula.Reset();
 							theMachine.theCannula.GotoPosition(theRackPosition);
 							theMachine.theCannula.ReleaseXZ();
-							theMachine.theCannula.AdjustMotorPos(MeasuredOffset, MovementDirection.Down);
+							theMachine.theCannula.AdjustMotorPos(MeasuredOffset, MovementDirection.DirectionReaMotor);
 						}
 						deltaStepsToMove = 0;
 					}
