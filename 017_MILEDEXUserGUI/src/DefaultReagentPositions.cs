@@ -191,7 +191,7 @@ namespace MILEDEX.UserGUI
 				case MILEDEX.WinCEControls.EnumReagentType.Glycerol:
 					SetDefaultContent(position, "Glycerol");
 					break;
-				case MILEDEX.WinCEControls.EnumReagentType.Glucose:
+				case MILEDEX.WinCEControls.EnumReagentType.Glutamate:
 					SetDefaultContent(position, "Glutamate");
 					break;
 				case MILEDEX.WinCEControls.EnumReagentType.Urea:

@@ -134,4 +134,20 @@ namespace MILEDEX.UserGUI
 		PointIsBelowNormalInterval,
 		PointIsAboveNormalInterval
 	}
+
+	/// <summary>
+	/// Together (int.MinValue + 1) the usage filter with which FormPrint prints without CLIA
+	/// authorization, the value FormActions, FormCassetteCode and FormEvents compare with.
+	/// </summary>
+	[System.Flags]
+	public enum GraphPageContents
+	{
+		DetailResume = 1,
+		ShowUsageWhenRunning = int.MinValue
+	}
+
+	public enum RunInfoTypeClassIndex
+	{
+		Error
+	}
 }

@@ -7,6 +7,7 @@ using MILEDEX.Common.GUI.Enums;
 using System.Runtime.InteropServices;
 using MILEDEX.Common;
 using MILEDEX.OSAccess;
+using ViewServiceLog;
 
 namespace MILEDEX.UserGUI
 {
@@ -840,6 +841,21 @@ namespace MILEDEX.UserGUI
             theStrings.Add( s );
             if(doPrint) 
                 FormPrinterMessages.PrintLine(s);
+        }
+
+        /// <summary>
+        /// The water values of the detector (calibrations, samples and controls) with their time.
+        /// </summary>
+        private System.Collections.ArrayList PrintWaterLevels(bool doPrint)
+        {
+            System.Collections.ArrayList printStrings = new System.Collections.ArrayList();
+            AddStringToList(printStrings, string.Format("{0}:", formInitial.LocRM.GetString("strWaterLevels")), doPrint);
+            foreach (MILEDEX.ViewLibrary.DataClasses.WaterValueData wvd in formInitial.theIViewController.GetWaterValues(true, true, true))
+            {
+                AddStringToList(printStrings, string.Format("{0} {1} {2:F3} V", wvd.theTime.ToShortDateString(),
+                    wvd.theTime.ToString(MILEDEX.SeriesBase.MyCultureInfo.ShortTimeFormat), wvd.theWaterValueInVolt), doPrint);
+            }
+            return printStrings;
         }
 
         private System.Collections.ArrayList PrintMachineInfo(bool doPrint)

@@ -2639,7 +2639,7 @@ namespace MILEDEX.UserGUI
             this.vialSettingsAtEntry[aVial.VialNr-1].Status = VialStatusEnum.Ready;
             return VialStatusEnum.Ready;
         }
-        if (analysingVial == AnalysingVial.IsDone_NoResult)
+        if (analysingVial == AnalysingVial.IsAnalying)
         {
             aVial.Status = VialStatusEnum.Analysing;
             this.vialSettingsAtEntry[aVial.VialNr-1].Status = VialStatusEnum.Analysing;

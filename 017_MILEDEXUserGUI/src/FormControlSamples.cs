@@ -256,12 +256,7 @@ namespace MILEDEX.UserGUI
         {
             switch (sampleStatus)
             {
-                case SampleStatusCode.Aborted:
-                case SampleStatusCode.Rerun:
-                case SampleStatusCode.OddEventsFound:
-                case SampleStatusCode.CalibrationError:
-                case SampleStatusCode.InterfererenceDetected:
-                case SampleStatusCode.LoadingError:
+                case SampleStatusCode.measurement_failed:
                     return true;
             }
 
@@ -311,7 +306,7 @@ namespace MILEDEX.UserGUI
 
             // When all usages are allowed, CLIA limits are never applied, whatever
             // formInitial.CLIAIsActive says.
-            if (formInitial.theIViewController.GetUsageFilter() == UsageOption.AllowAllUsages)
+            if (formInitial.theIViewController.GetUsageFilter() == UsageFilter.C_LIA_CHECK)
             {
                 cliaIsActive = false;
             }

@@ -439,7 +439,7 @@ namespace MILEDEX.UserGUI
 				viali.Status = VialStatusEnum.Ready;
 				return viali.Status;
 			}
-			else if (analysingVial == AnalysingVial.IsAnalyzed)
+			else if (analysingVial == AnalysingVial.IsAnalying)
 			{
 				viali.Status = VialStatusEnum.Analysing;
 				return viali.Status;
@@ -1836,7 +1836,7 @@ namespace MILEDEX.UserGUI
 		/// </summary>
 		private void SetBCForVialLabels(int vialNr, bool show)
 		{
-			for (int i = 1; i <= MILEDEX.Common.FormPatient.NR_OF_VIALS; i++)
+			for (int i = 1; i <= FormPatient.NR_OF_VIALS; i++)
 			{
 				TransparentLabel tLabel = GetVialLabel(i);
 				if (tLabel != null)

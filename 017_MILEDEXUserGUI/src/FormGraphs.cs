@@ -2412,7 +2412,7 @@ namespace MILEDEX.UserGUI
 
     public void ForscusAnalyzeClick(object sender, System.EventArgs e)
     {
-      if (formInitial.theIViewController.GetUsageFilter() == UsageStateEnum.NoFilter)
+      if (formInitial.theIViewController.GetUsageFilter() == UsageFilter.C_LIA_CHECK)
       {
         DoAnalyse();
       }

@@ -707,20 +707,20 @@ namespace MILEDEX.UserGUI
         }
 
         /// <summary>
-        /// The vial shown with Red status is the selected type. If none is Red, the result falls
+        /// The vial shown with Vial status is the selected type. If none is, the result falls
         /// back to "MicroVial".
         /// </summary>
         private string MicrovialType()
         {
-            if (this.viMicrovial.Status == VialStatusEnum.Red)
+            if (this.viMicrovial.Status == VialStatusEnum.Vial)
             {
                 return "MicroVial";
             }
-            if (this.viChromacol.Status == VialStatusEnum.Red)
+            if (this.viChromacol.Status == VialStatusEnum.Vial)
             {
                 return "Chromacol";
             }
-            if (this.viETH.Status == VialStatusEnum.Red)
+            if (this.viETH.Status == VialStatusEnum.Vial)
             {
                 return "ETH";
             }
@@ -728,7 +728,7 @@ namespace MILEDEX.UserGUI
         }
 
         /// <summary>
-        /// Marks exactly one vial Red and greys the other labels. It also passes the choice to the
+        /// Marks exactly one vial as chosen and greys the other labels. It also passes the choice to the
         /// controller right away, not on save.
         /// </summary>
         private void SetMicrovialType(VialTypeEnum microvialType)
@@ -737,29 +737,29 @@ namespace MILEDEX.UserGUI
             {
                 case VialTypeEnum.vtMicrovial:
                     this.lblMicrovial.ForeColor = SystemColors.ControlText;
-                    this.viMicrovial.Status = VialStatusEnum.Red;
+                    this.viMicrovial.Status = VialStatusEnum.Vial;
                     this.lblChromacol.ForeColor = SystemColors.GrayText;
-                    this.viChromacol.Status = VialStatusEnum.Green;
+                    this.viChromacol.Status = VialStatusEnum.NoVial;
                     this.lblETH.ForeColor = SystemColors.GrayText;
-                    this.viETH.Status = VialStatusEnum.Green;
+                    this.viETH.Status = VialStatusEnum.NoVial;
                     this.formInitial.theIViewController.SetVialType(VialTypeEnum.vtMicrovial);
                     break;
                 case VialTypeEnum.vtPreclinicalVials_Chromacol:
                     this.lblMicrovial.ForeColor = SystemColors.GrayText;
-                    this.viMicrovial.Status = VialStatusEnum.Green;
+                    this.viMicrovial.Status = VialStatusEnum.NoVial;
                     this.lblChromacol.ForeColor = SystemColors.ControlText;
-                    this.viChromacol.Status = VialStatusEnum.Red;
+                    this.viChromacol.Status = VialStatusEnum.Vial;
                     this.lblETH.ForeColor = SystemColors.GrayText;
-                    this.viETH.Status = VialStatusEnum.Green;
+                    this.viETH.Status = VialStatusEnum.NoVial;
                     this.formInitial.theIViewController.SetVialType(VialTypeEnum.vtPreclinicalVials_Chromacol);
                     break;
                 case VialTypeEnum.vtPreclinicalVials_ETH:
                     this.lblMicrovial.ForeColor = SystemColors.GrayText;
-                    this.viMicrovial.Status = VialStatusEnum.Green;
+                    this.viMicrovial.Status = VialStatusEnum.NoVial;
                     this.lblChromacol.ForeColor = SystemColors.GrayText;
-                    this.viChromacol.Status = VialStatusEnum.Green;
+                    this.viChromacol.Status = VialStatusEnum.NoVial;
                     this.lblETH.ForeColor = SystemColors.ControlText;
-                    this.viETH.Status = VialStatusEnum.Red;
+                    this.viETH.Status = VialStatusEnum.Vial;
                     this.formInitial.theIViewController.SetVialType(VialTypeEnum.vtPreclinicalVials_ETH);
                     break;
             }

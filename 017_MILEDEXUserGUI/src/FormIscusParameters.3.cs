@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using MILEDEX.Chemistry;
 using MILEDEX.OSAccess;
 using System.Collections.Generic;
 using System.Resources;

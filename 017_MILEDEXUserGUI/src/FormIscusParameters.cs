@@ -1677,7 +1677,7 @@ namespace MILEDEX.UserGUI
             this.viMicrovial.PatientColor = System.Drawing.Color.White;
             this.viMicrovial.Position = 0;
             this.viMicrovial.Silent = false;
-            this.viMicrovial.Status = MILEDEX.WinCEControls.VialStatusEnum.Selected;
+            this.viMicrovial.Status = MILEDEX.WinCEControls.VialStatusEnum.Vial;
             this.viMicrovial.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.viMicrovial.VialID = "";
             this.viMicrovial.VialNr = 0;

@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using MILEDEX.WinCEControls;
 using MILEDEX.Common;
+using ViewServiceLog;
 
 namespace MILEDEX.UserGUI
 {

@@ -13,6 +13,7 @@ using MILEDEX.WinCEControls;
 using MILEDEX.Data;
 using Microsoft.WindowsCE.Forms;
 using MILEDEX.Common.GUI;
+using MILEDEX.Common.GUI.Enums;
 namespace MILEDEX.UserGUI {
     /// <summary>
     /// Summary description for FormPatient.

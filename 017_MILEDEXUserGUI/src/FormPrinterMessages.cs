@@ -319,14 +319,14 @@ namespace MILEDEX.UserGUI
 			addText = "Not Set";
 			switch (e.Message)
 			{
-				case MessageType.Periodic:
-				case MessageType.Error:
+				case MessageType.Status:
+				case MessageType.ExceptionCause:
 					switch (e.Condition)
 					{
 						case ConditionType.CommandError:
 							addText = formInitial.LocRM.GetString("stringPrinterCommandError") +  e.ConditionValue.ToString();
 							break;
-						case ConditionType.CoverIssue:
+						case ConditionType.DoorStatus:
 							switch (e.ConditionValue)
 							{
 								case "Door closed":
@@ -337,7 +337,7 @@ namespace MILEDEX.UserGUI
 									break;
 							}
 							break;
-						case ConditionType.MediaIssue:
+						case ConditionType.PaperStatus:
 							if (e.ConditionValue == "Paper OK")
 							{
 								addText =  "";
@@ -347,14 +347,14 @@ namespace MILEDEX.UserGUI
 								addText = formInitial.LocRM.GetString("stringPrinterLoadPaper");
 							}
 							break;
-						case ConditionType.CommunicationError:
+						case ConditionType.CommunicationsError:
 							addText =  formInitial.LocRM.GetString("stringPrinterCommunicationError");
 							resetBeforePrintout = true;
 							break;
-						case ConditionType.ApplicationInit:
+						case ConditionType.Reset:
 							addText = "";
 							break;
-						case ConditionType.Fault:
+						case ConditionType.FaultDetected:
 							switch (e.ConditionValue)
 							{
 								case "Printhead fault":
@@ -369,10 +369,10 @@ namespace MILEDEX.UserGUI
 							}
 							resetBeforePrintout = true;
 							break;
-						case ConditionType.MarkSensor:
+						case ConditionType.PagePositionA:
 							addText = "";
 							break;
-						case ConditionType.OnlineOffline:
+						case ConditionType.PrinterState:
 							switch (e.ConditionValue)
 							{
 								case "On-line":
@@ -391,7 +391,7 @@ namespace MILEDEX.UserGUI
 									break;
 							}
 							break;
-						case ConditionType.Periodic:
+						case ConditionType.PeriodicMessage:
 							 addText = PERIODIC_MESSAGE;
 							 break;
 					}

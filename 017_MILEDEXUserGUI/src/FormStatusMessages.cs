@@ -98,7 +98,7 @@ namespace MILEDEX.UserGUI
             resources.ApplyResources(this.transparentLabel1, "transparentLabel1");
             this.transparentLabel1.AutoSize = false;
             this.transparentLabel1.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(221)))), ((int)(((byte)(221)))), ((int)(((byte)(221)))));
-            this.transparentLabel1.Blink = MILEDEX.WinCEControls.BlinkSpeedEnum.NoBlinking;
+            this.transparentLabel1.Blink = 0;
             this.transparentLabel1.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(57)))), ((int)(((byte)(57)))), ((int)(((byte)(57)))));
             this.transparentLabel1.FrameColor = System.Drawing.Color.Black;
             this.transparentLabel1.Framed = false;
@@ -111,7 +111,7 @@ namespace MILEDEX.UserGUI
             resources.ApplyResources(this.coloredButtonOK, "coloredButtonOK");
             this.coloredButtonOK.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.coloredButtonOK.BackColorControl = null;
-            this.coloredButtonOK.Blink = MILEDEX.WinCEControls.BlinkSpeedEnum.NoBlinking;
+            this.coloredButtonOK.Blink = 0;
             this.coloredButtonOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonOK.LastControl = null;
             this.coloredButtonOK.MultipleLines = false;
@@ -129,7 +129,7 @@ namespace MILEDEX.UserGUI
             resources.ApplyResources(this.coloredButtonPrint, "coloredButtonPrint");
             this.coloredButtonPrint.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.coloredButtonPrint.BackColorControl = null;
-            this.coloredButtonPrint.Blink = MILEDEX.WinCEControls.BlinkSpeedEnum.NoBlinking;
+            this.coloredButtonPrint.Blink = 0;
             this.coloredButtonPrint.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonPrint.LastControl = null;
             this.coloredButtonPrint.MultipleLines = false;
@@ -147,7 +147,7 @@ namespace MILEDEX.UserGUI
             resources.ApplyResources(this.coloredButtonAlarmOff, "coloredButtonAlarmOff");
             this.coloredButtonAlarmOff.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.coloredButtonAlarmOff.BackColorControl = null;
-            this.coloredButtonAlarmOff.Blink = MILEDEX.WinCEControls.BlinkSpeedEnum.NoBlinking;
+            this.coloredButtonAlarmOff.Blink = 0;
             this.coloredButtonAlarmOff.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonAlarmOff.LastControl = null;
             this.coloredButtonAlarmOff.MultipleLines = false;
@@ -173,7 +173,7 @@ namespace MILEDEX.UserGUI
             resources.ApplyResources(this.btnUpdate, "btnUpdate");
             this.btnUpdate.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.btnUpdate.BackColorControl = null;
-            this.btnUpdate.Blink = MILEDEX.WinCEControls.BlinkSpeedEnum.NoBlinking;
+            this.btnUpdate.Blink = 0;
             this.btnUpdate.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnUpdate.LastControl = null;
             this.btnUpdate.MultipleLines = false;
@@ -295,7 +295,7 @@ namespace MILEDEX.UserGUI
 				return false;
 
 			btnUpdate.Visible = false;
-			btnUpdate.Blink = BlinkSpeedEnum.NoBlinking;
+			btnUpdate.Blink = 0;
 			if (theAddedLines.Count == 0)
 				return false;
 

@@ -7,6 +7,7 @@ namespace MILEDEX.UserGUI
 	using MILEDEX.ViewLibrary;
 	using MILEDEX.ViewLibrary.Enumerations;
 	using MILEDEX.Common;
+	using MILEDEX.CoreLibrary;
 	using MILEDEX.Data;
 	using MILEDEX.WinCEControls;
 
