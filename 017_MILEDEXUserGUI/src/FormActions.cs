@@ -2,14 +2,12 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using MILEDEX.WinCEControls;
-using MILEDEX.Common.LanguageResource;
-using MILEDEX.Printer.XE_50.PrintCommands;
-using MILEDEX.Common.GUI.BeepPlayer;
-using MILEDEX.Common.GUI.Controls;
+using FontSize = MILEDEX.Printer.XE_50.PrintCommands.FontSize;
 using MILEDEX.Common.GUI.Enums;
 using System.Runtime.InteropServices;
 using MILEDEX.Common;
 using MILEDEX.OSAccess;
+using ViewServiceLog;
 
 namespace MILEDEX.UserGUI
 {
@@ -73,7 +71,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonReagentOpen.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(221)), ((System.Byte)(221)), ((System.Byte)(221)));
             this.coloredButtonReagentOpen.BackColorControl = null;
             this.coloredButtonReagentOpen.Blink = 0;
-            this.coloredButtonReagentOpen.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Transparent_None;
+            this.coloredButtonReagentOpen.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonReagentOpen.LastControl = null;
             this.coloredButtonReagentOpen.MultipleLines = false;
             this.coloredButtonReagentOpen.Name = "coloredButtonReagentOpen";
@@ -82,7 +80,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonReagentOpen.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonReagentOpen.PressedImage")));
             this.coloredButtonReagentOpen.RepeatKey = false;
             this.coloredButtonReagentOpen.Transparent = true;
-            this.coloredButtonReagentOpen.Type = MILEDEX.WinCEControls.KeyType.General;
+            this.coloredButtonReagentOpen.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonReagentOpen.Click += new System.EventHandler(this.coloredButtonAction2_Click);
             // 
             // coloredButtonDatabaseOpen
@@ -91,7 +89,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonDatabaseOpen.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(221)), ((System.Byte)(221)), ((System.Byte)(221)));
             this.coloredButtonDatabaseOpen.BackColorControl = null;
             this.coloredButtonDatabaseOpen.Blink = 0;
-            this.coloredButtonDatabaseOpen.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Transparent_None;
+            this.coloredButtonDatabaseOpen.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonDatabaseOpen.LastControl = null;
             this.coloredButtonDatabaseOpen.MultipleLines = false;
             this.coloredButtonDatabaseOpen.Name = "coloredButtonDatabaseOpen";
@@ -100,7 +98,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonDatabaseOpen.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonDatabaseOpen.PressedImage")));
             this.coloredButtonDatabaseOpen.RepeatKey = false;
             this.coloredButtonDatabaseOpen.Transparent = true;
-            this.coloredButtonDatabaseOpen.Type = MILEDEX.WinCEControls.KeyType.General;
+            this.coloredButtonDatabaseOpen.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonDatabaseOpen.Click += new System.EventHandler(this.coloredButtonDatabaseOpen_Click);
             // 
             // coloredButton1
@@ -109,7 +107,7 @@ namespace MILEDEX.UserGUI
             this.coloredButton1.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(221)), ((System.Byte)(221)), ((System.Byte)(221)));
             this.coloredButton1.BackColorControl = null;
             this.coloredButton1.Blink = 0;
-            this.coloredButton1.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Transparent_None;
+            this.coloredButton1.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButton1.LastControl = null;
             this.coloredButton1.MultipleLines = false;
             this.coloredButton1.Name = "coloredButton1";
@@ -118,7 +116,7 @@ namespace MILEDEX.UserGUI
             this.coloredButton1.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButton1.PressedImage")));
             this.coloredButton1.RepeatKey = false;
             this.coloredButton1.Transparent = true;
-            this.coloredButton1.Type = MILEDEX.WinCEControls.KeyType.General;
+            this.coloredButton1.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButton1.Click += new System.EventHandler(this.coloredButton1_Click);
             // 
             // coloredButtonControlSamples
@@ -127,7 +125,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonControlSamples.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(221)), ((System.Byte)(221)), ((System.Byte)(221)));
             this.coloredButtonControlSamples.BackColorControl = null;
             this.coloredButtonControlSamples.Blink = 0;
-            this.coloredButtonControlSamples.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Transparent_None;
+            this.coloredButtonControlSamples.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonControlSamples.LastControl = null;
             this.coloredButtonControlSamples.MultipleLines = false;
             this.coloredButtonControlSamples.Name = "coloredButtonControlSamples";
@@ -136,7 +134,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonControlSamples.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonControlSamples.PressedImage")));
             this.coloredButtonControlSamples.RepeatKey = false;
             this.coloredButtonControlSamples.Transparent = true;
-            this.coloredButtonControlSamples.Type = MILEDEX.WinCEControls.KeyType.General;
+            this.coloredButtonControlSamples.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonControlSamples.Click += new System.EventHandler(this.coloredButtonControlSamples_Click);
             // 
             // btnBatchAnalysis
@@ -145,7 +143,7 @@ namespace MILEDEX.UserGUI
             this.btnBatchAnalysis.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(221)), ((System.Byte)(221)), ((System.Byte)(221)));
             this.btnBatchAnalysis.BackColorControl = null;
             this.btnBatchAnalysis.Blink = 0;
-            this.btnBatchAnalysis.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Transparent_None;
+            this.btnBatchAnalysis.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnBatchAnalysis.LastControl = null;
             this.btnBatchAnalysis.MultipleLines = false;
             this.btnBatchAnalysis.Name = "btnBatchAnalysis";
@@ -154,7 +152,7 @@ namespace MILEDEX.UserGUI
             this.btnBatchAnalysis.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnBatchAnalysis.PressedImage")));
             this.btnBatchAnalysis.RepeatKey = false;
             this.btnBatchAnalysis.Transparent = true;
-            this.btnBatchAnalysis.Type = MILEDEX.WinCEControls.KeyType.General;
+            this.btnBatchAnalysis.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnBatchAnalysis.Click += new System.EventHandler(this.btnBatchAnalysis_Click);
             // 
             // coloredButtonNeedleOpen
@@ -163,7 +161,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonNeedleOpen.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(221)), ((System.Byte)(221)), ((System.Byte)(221)));
             this.coloredButtonNeedleOpen.BackColorControl = null;
             this.coloredButtonNeedleOpen.Blink = 0;
-            this.coloredButtonNeedleOpen.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Transparent_None;
+            this.coloredButtonNeedleOpen.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonNeedleOpen.LastControl = null;
             this.coloredButtonNeedleOpen.MultipleLines = false;
             this.coloredButtonNeedleOpen.Name = "coloredButtonNeedleOpen";
@@ -172,7 +170,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonNeedleOpen.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonNeedleOpen.PressedImage")));
             this.coloredButtonNeedleOpen.RepeatKey = false;
             this.coloredButtonNeedleOpen.Transparent = true;
-            this.coloredButtonNeedleOpen.Type = MILEDEX.WinCEControls.KeyType.General;
+            this.coloredButtonNeedleOpen.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonNeedleOpen.Click += new System.EventHandler(this.coloredButtonNeedleOpen_Click);
             // 
             // coloredButtonPrintServiceLog
@@ -181,7 +179,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonPrintServiceLog.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(221)), ((System.Byte)(221)), ((System.Byte)(221)));
             this.coloredButtonPrintServiceLog.BackColorControl = null;
             this.coloredButtonPrintServiceLog.Blink = 0;
-            this.coloredButtonPrintServiceLog.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Transparent_None;
+            this.coloredButtonPrintServiceLog.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonPrintServiceLog.LastControl = null;
             this.coloredButtonPrintServiceLog.MultipleLines = false;
             this.coloredButtonPrintServiceLog.Name = "coloredButtonPrintServiceLog";
@@ -190,7 +188,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonPrintServiceLog.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonPrintServiceLog.PressedImage")));
             this.coloredButtonPrintServiceLog.RepeatKey = false;
             this.coloredButtonPrintServiceLog.Transparent = true;
-            this.coloredButtonPrintServiceLog.Type = MILEDEX.WinCEControls.KeyType.General;
+            this.coloredButtonPrintServiceLog.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonPrintServiceLog.Click += new System.EventHandler(this.coloredButtonPrintServiceLog_Click);
             // 
             // coloredButtonService
@@ -199,7 +197,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonService.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(221)), ((System.Byte)(221)), ((System.Byte)(221)));
             this.coloredButtonService.BackColorControl = null;
             this.coloredButtonService.Blink = 0;
-            this.coloredButtonService.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Transparent_None;
+            this.coloredButtonService.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonService.LastControl = null;
             this.coloredButtonService.MultipleLines = false;
             this.coloredButtonService.Name = "coloredButtonService";
@@ -208,7 +206,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonService.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonService.PressedImage")));
             this.coloredButtonService.RepeatKey = false;
             this.coloredButtonService.Transparent = true;
-            this.coloredButtonService.Type = MILEDEX.WinCEControls.KeyType.General;
+            this.coloredButtonService.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonService.Click += new System.EventHandler(this.coloredButtonService_Click);
             // 
             // transparentLabelManualAction
@@ -231,7 +229,7 @@ namespace MILEDEX.UserGUI
             this.btnSetDateTime.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(221)), ((System.Byte)(221)), ((System.Byte)(221)));
             this.btnSetDateTime.BackColorControl = null;
             this.btnSetDateTime.Blink = 0;
-            this.btnSetDateTime.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Transparent_None;
+            this.btnSetDateTime.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnSetDateTime.LastControl = null;
             this.btnSetDateTime.MultipleLines = false;
             this.btnSetDateTime.Name = "btnSetDateTime";
@@ -240,14 +238,14 @@ namespace MILEDEX.UserGUI
             this.btnSetDateTime.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnSetDateTime.PressedImage")));
             this.btnSetDateTime.RepeatKey = false;
             this.btnSetDateTime.Transparent = true;
-            this.btnSetDateTime.Type = MILEDEX.WinCEControls.KeyType.General;
+            this.btnSetDateTime.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnSetDateTime.Click += new System.EventHandler(this.btnSetDateTime_Click);
             // 
             // transparentPanel1
             // 
             resources.ApplyResources(this.transparentPanel1, "transparentPanel1");
             this.transparentPanel1.BackColor = System.Drawing.Color.Gray;
-            this.transparentPanel1.Frame = MILEDEX.WinCEControls.FrameType.Full;
+            this.transparentPanel1.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel1.Framed = false;
             this.transparentPanel1.Name = "transparentPanel1";
             this.transparentPanel1.PenColor = System.Drawing.Color.Black;
@@ -272,7 +270,7 @@ namespace MILEDEX.UserGUI
             this.btnShowCLIALog.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(221)), ((System.Byte)(221)), ((System.Byte)(221)));
             this.btnShowCLIALog.BackColorControl = null;
             this.btnShowCLIALog.Blink = 0;
-            this.btnShowCLIALog.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Transparent_None;
+            this.btnShowCLIALog.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnShowCLIALog.LastControl = null;
             this.btnShowCLIALog.MultipleLines = false;
             this.btnShowCLIALog.Name = "btnShowCLIALog";
@@ -281,7 +279,7 @@ namespace MILEDEX.UserGUI
             this.btnShowCLIALog.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnShowCLIALog.PressedImage")));
             this.btnShowCLIALog.RepeatKey = false;
             this.btnShowCLIALog.Transparent = true;
-            this.btnShowCLIALog.Type = MILEDEX.WinCEControls.KeyType.General;
+            this.btnShowCLIALog.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnShowCLIALog.Click += new System.EventHandler(this.btnShowCLIALog_Click);
             // 
             // FormActions
@@ -354,9 +352,9 @@ namespace MILEDEX.UserGUI
             switch (formInitial.CLIAIsActive)
             {
                 case CLIAIsActive.Yes:
-                    if (!MILEDEX.OSAccess.CLIA.SendAuthorizationRequest(MILEDEX.OSAccess.AuthorizeCathegory.OpenDatabase, formInitial.formStatus.GetAnalyteCombination()))
+                    if (!MILEDEX.OSAccess.CLIA.SendAuthorizationRequest(MILEDEX.OSAccess.AuthorizeCathegory.DataBaseApplication, formInitial.formStatus.GetAnalyteCombination()))
                     {
-                        MILEDEX.OSAccess.CLIA.SendAuthorizationRequest(MILEDEX.OSAccess.AuthorizeCathegory.OpenDatabase, formInitial.formStatus.GetAnalyteCombination());
+                        MILEDEX.OSAccess.CLIA.SendAuthorizationRequest(MILEDEX.OSAccess.AuthorizeCathegory.DataBaseApplication, formInitial.formStatus.GetAnalyteCombination());
                         return;
                     }
                     break;
@@ -479,9 +477,9 @@ namespace MILEDEX.UserGUI
                     // be needed. Otherwise the code entry opens directly.
                     if (formQuestion.AccessCodeNeeded)
                     {
-                        if (!MILEDEX.OSAccess.CLIA.SendAuthorizationRequest(MILEDEX.OSAccess.AuthorizeCathegory.EnterServiceCode, formInitial.formStatus.GetAnalyteCombination()))
+                        if (!MILEDEX.OSAccess.CLIA.SendAuthorizationRequest(MILEDEX.OSAccess.AuthorizeCathegory.ChangeExternalStatusApplication, formInitial.formStatus.GetAnalyteCombination()))
                         {
-                            MILEDEX.OSAccess.CLIA.SendAuthorizationRequest(MILEDEX.OSAccess.AuthorizeCathegory.EnterServiceCode, formInitial.formStatus.GetAnalyteCombination());
+                            MILEDEX.OSAccess.CLIA.SendAuthorizationRequest(MILEDEX.OSAccess.AuthorizeCathegory.ChangeExternalStatusApplication, formInitial.formStatus.GetAnalyteCombination());
                             return;
                         }
                     }
@@ -584,13 +582,13 @@ namespace MILEDEX.UserGUI
             {
                 if (doPrint) 
                 {
-                    FormPrinterMessages.SelectFont(FontSize.Normal);
+                    FormPrinterMessages.SelectFont(FontSize.Points10);
                 }
                 AddStringToList(printStrings, 
                     string.Format("{0}:",formInitial.LocRM.GetString("strCalibrations")), doPrint);
                 if (doPrint) 
                 {
-                    FormPrinterMessages.SelectFont(FontSize.SmallBold);
+                    FormPrinterMessages.SelectFont(FontSize.Points8);
                 }
                 // The cassette code is regrouped into three blocks of three characters, e.g.
                 // "ABCDEFGHI" becomes "ABC DEF GHI". Substring requires the code to have at least
@@ -608,13 +606,13 @@ namespace MILEDEX.UserGUI
                 {
                     if (doPrint) 
                     {
-                        FormPrinterMessages.SelectFont(FontSize.Normal);
+                        FormPrinterMessages.SelectFont(FontSize.Points10);
                     }
                     AddStringToList(printStrings, 
                         string.Format("{0}:",formInitial.LocRM.GetString("strCalibrations")), doPrint);
                     if (doPrint) 
                     {
-                        FormPrinterMessages.SelectFont(FontSize.SmallBold);
+                        FormPrinterMessages.SelectFont(FontSize.Points8);
                     }
                     theString = formInitial.LocRM.GetString("strCustom");
                     AddStringToList(printStrings, 
@@ -631,7 +629,7 @@ namespace MILEDEX.UserGUI
                                 theString = formInitial.theCalibrator;
                             }
                                 break;
-                            case MILEDEX.WinCEControls.EnumReagentType.ControlHigh:
+                            case MILEDEX.WinCEControls.EnumReagentType.ControlElevated:
                             {
                                 theString = formInitial.LocRM.GetString("strControlHigh");
                             }
@@ -683,7 +681,7 @@ namespace MILEDEX.UserGUI
                                 break;
                         }
                         // "(*)" marks a vial whose linearity interval is still unadjusted.
-                        if(theRVS.LinearityInterval == MILEDEX.WinCEControls.LinearityIntervalEnum.UnadjustedInterval)
+                        if(theRVS.LinearityInterval == MILEDEX.WinCEControls.LinearityIntervalEnum.Normal)
                         {
                             theString += " (*)";
                         }
@@ -774,8 +772,8 @@ namespace MILEDEX.UserGUI
 
                                 // rejTot counts calibrations that were accepted despite outliers
                                 // or suspect blanks. It feeds the BB figure below.
-                                if ( (calibOutcome[i] == MILEDEX.ViewLibrary.Enumerations.CalibrationOutcome.AcceptedOutliers) || 
-                                     (calibOutcome[i] == MILEDEX.ViewLibrary.Enumerations.CalibrationOutcome.AcceptedSuspectBlanks) )
+                                if ( (calibOutcome[i] == MILEDEX.ViewLibrary.Enumerations.CalibrationOutcome.CalibrationFactorTooHigh) || 
+                                     (calibOutcome[i] == MILEDEX.ViewLibrary.Enumerations.CalibrationOutcome.InitialAbsorbanceTooHigh) )
                                 {
                                     rejTot++;
                                 }
@@ -845,6 +843,21 @@ namespace MILEDEX.UserGUI
                 FormPrinterMessages.PrintLine(s);
         }
 
+        /// <summary>
+        /// The water values of the detector (calibrations, samples and controls) with their time.
+        /// </summary>
+        private System.Collections.ArrayList PrintWaterLevels(bool doPrint)
+        {
+            System.Collections.ArrayList printStrings = new System.Collections.ArrayList();
+            AddStringToList(printStrings, string.Format("{0}:", formInitial.LocRM.GetString("strWaterLevels")), doPrint);
+            foreach (MILEDEX.ViewLibrary.DataClasses.WaterValueData wvd in formInitial.theIViewController.GetWaterValues(true, true, true))
+            {
+                AddStringToList(printStrings, string.Format("{0} {1} {2:F3} V", wvd.theTime.ToShortDateString(),
+                    wvd.theTime.ToString(MILEDEX.SeriesBase.MyCultureInfo.ShortTimeFormat), wvd.theWaterValueInVolt), doPrint);
+            }
+            return printStrings;
+        }
+
         private System.Collections.ArrayList PrintMachineInfo(bool doPrint)
         {
             System.Collections.ArrayList printStrings = new System.Collections.ArrayList();
@@ -854,16 +867,16 @@ namespace MILEDEX.UserGUI
             {
                 // The uptime counter is read as a tick count. If the value cannot be converted,
                 // uptime is taken as zero and the "TH" line is left out.
-                uptimeCounter = new TimeSpan(Convert.ToInt64(formInitial.theIViewController.GetMachineParameter(MILEDEX.ViewLibrary.Enumerations.MachineParameter.UptimeCounter)));
+                uptimeCounter = new TimeSpan(Convert.ToInt64(formInitial.theIViewController.GetMachineParameter(MILEDEX.ViewLibrary.Enumerations.MachineParameter.TotalUptime)));
             }
             catch
             {
                 uptimeCounter = new TimeSpan(0);
             }
-            string startups = formInitial.theIViewController.GetMachineParameter(MILEDEX.ViewLibrary.Enumerations.MachineParameter.Startups);
-            string analysisC = formInitial.theIViewController.GetMachineParameter(MILEDEX.ViewLibrary.Enumerations.MachineParameter.AnalysisCycles);
-            string rinseC = formInitial.theIViewController.GetMachineParameter(MILEDEX.ViewLibrary.Enumerations.MachineParameter.RinseCycles);
-            string rackC = formInitial.theIViewController.GetMachineParameter(MILEDEX.ViewLibrary.Enumerations.MachineParameter.RackCycles);
+            string startups = formInitial.theIViewController.GetMachineParameter(MILEDEX.ViewLibrary.Enumerations.MachineParameter.TotalStartups);
+            string analysisC = formInitial.theIViewController.GetMachineParameter(MILEDEX.ViewLibrary.Enumerations.MachineParameter.TotalAnalysisCycles);
+            string rinseC = formInitial.theIViewController.GetMachineParameter(MILEDEX.ViewLibrary.Enumerations.MachineParameter.TotalRinseCycles);
+            string rackC = formInitial.theIViewController.GetMachineParameter(MILEDEX.ViewLibrary.Enumerations.MachineParameter.NoOfCleaningWithRacks);
             string csv = "";
             if(startups != null)
             {
@@ -1236,7 +1249,7 @@ namespace MILEDEX.UserGUI
                 {
                     if (System.IO.Directory.Exists("\\Hard Disk\\"))
                     {
-                        formInitial.formStatus.SetExternalMedia(ExternalMedia.USB);
+                        formInitial.formStatus.SetExternalMedia(ExternalMedia.USBMemory);
                         DoTheActualSave(printStrings, PatientDataDeviceEnum.USB, prefix);
                     }
                 }
@@ -1251,7 +1264,7 @@ namespace MILEDEX.UserGUI
                     {
                         if (System.IO.Directory.Exists(IscusParameters.NetworkStore))
                         {
-                            formInitial.formStatus.SetExternalMedia(ExternalMedia.Network);
+                            formInitial.formStatus.SetExternalMedia(ExternalMedia.NetworkStore);
                             DoTheActualSave(printStrings, PatientDataDeviceEnum.Network, prefix); 
                         }
                     }
@@ -1424,12 +1437,12 @@ namespace MILEDEX.UserGUI
             {
                 // Fonts are switched so that headings print in the normal font and the body in
                 // small bold.
-                FormPrinterMessages.SelectFont(FontSize.SmallBold);
+                FormPrinterMessages.SelectFont(FontSize.Points8);
                 FormPrinterMessages.Print32Underlines();
                 
-                FormPrinterMessages.SelectFont(FontSize.Normal);
+                FormPrinterMessages.SelectFont(FontSize.Points10);
                 FormPrinterMessages.PrintLine(string.Format(formInitial.LocRM.GetString("strServiceLogHeader"), DateTime.Now.ToShortDateString()));
-                FormPrinterMessages.SelectFont(FontSize.SmallBold);
+                FormPrinterMessages.SelectFont(FontSize.Points8);
                 FormPrinterMessages.Print32Dashes();
                 FormPrinterMessages.PrintLine(formInitial.LocRM.GetString("strIscusID") + " " + formInitial.theIViewController.GetSerialNo());
                 FormPrinterMessages.PrintLine(string.Format("Main Board = {0}", formInitial.MainBoardIdentity));
@@ -1496,9 +1509,9 @@ namespace MILEDEX.UserGUI
                     PrintCalibrationData(true);
                 }
 
-                FormPrinterMessages.SelectFont(FontSize.Normal);
+                FormPrinterMessages.SelectFont(FontSize.Points10);
                 FormPrinterMessages.PrintLine(formInitial.LocRM.GetString("strEndServiceReport"));
-                FormPrinterMessages.SelectFont(FontSize.SmallBold);
+                FormPrinterMessages.SelectFont(FontSize.Points8);
                 FormPrinterMessages.Print32Underlines();
                 FormPrinterMessages.FeedPrintOut();
             }
@@ -1525,7 +1538,7 @@ namespace MILEDEX.UserGUI
             switch (formInitial.CLIAIsActive)
             {
                 case CLIAIsActive.Yes:
-                    MILEDEX.OSAccess.CLIA.SendAuthorizationRequest(MILEDEX.OSAccess.AuthorizeCathegory.BatchAnalysis, formInitial.formStatus.GetAnalyteCombination());
+                    MILEDEX.OSAccess.CLIA.SendAuthorizationRequest(MILEDEX.OSAccess.AuthorizeCathegory.BatchSamplesRunApplication, formInitial.formStatus.GetAnalyteCombination());
                     // With CLIA active, this screen only sends the authorisation request and hides
                     // itself. The batch form is not opened here.
                     Hide();

@@ -9,8 +9,7 @@ using MILEDEX.WinCEControls;
 using MILEDEX.ViewLibrary;
 using MILEDEX.ViewLibrary.Enumerations;
 
-using MILEDEX.Printer.XE_50.PrintCommands;
-using MILEDEX.Printer.XE_50.Functional;
+using FontSize = MILEDEX.Printer.XE_50.PrintCommands.FontSize;
 using MILEDEX.Common;
 using MILEDEX.OSAccess;
 
@@ -144,7 +143,7 @@ namespace MILEDEX.UserGUI
             {
                 if (Directory.Exists("\\SDMEM\\"))
                 {
-                    formInitial.formStatus.SetExternalMedia(ExternalMedia.SaveToSDCard);
+                    formInitial.formStatus.SetExternalMedia(ExternalMedia.SDCardSave);
                     // The SD card file gets no prefix and is overwritten on every save. The USB
                     // and network files carry the timestamp and serial prefix, so they accumulate.
                     DoTheActualSave(PatientDataDeviceEnum.SDCard);
@@ -163,7 +162,7 @@ namespace MILEDEX.UserGUI
             {
                 if (Directory.Exists("\\Hard Disk\\"))
                 {
-                    formInitial.formStatus.SetExternalMedia(ExternalMedia.SaveToUSB);
+                    formInitial.formStatus.SetExternalMedia(ExternalMedia.USBMemorySave);
                     DoTheActualSave(PatientDataDeviceEnum.USB, theFormattedDate);
                 }
             }
@@ -179,7 +178,7 @@ namespace MILEDEX.UserGUI
                 {
                     if (Directory.Exists(IscusParameters.NetworkStore))
                     {
-                        formInitial.formStatus.SetExternalMedia(ExternalMedia.SaveToNetwork);
+                        formInitial.formStatus.SetExternalMedia(ExternalMedia.MediaNetworkStoreSave);
                         DoTheActualSave(PatientDataDeviceEnum.Network, theFormattedDate);
                     }
                 }
@@ -198,10 +197,10 @@ namespace MILEDEX.UserGUI
                 try
                 {
                     // Transfer the control samples
-                    FormPrinterMessages.SelectFont(FontSize.Bold);
+                    FormPrinterMessages.SelectFont(FontSize.Points10);
                     FormPrinterMessages.PrintLine(formInitial.LocRM.GetString("strIscusID") + " " + formInitial.theIViewController.GetSerialNo());
                     FormPrinterMessages.PrintLine(formInitial.LocRM.GetString("strControlSamplesReport"));
-                    FormPrinterMessages.SelectFont(FontSize.Small);
+                    FormPrinterMessages.SelectFont(FontSize.Points8);
                     FormPrinterMessages.FeedLines(1);
 
                     for (int i = 0; i < listBoxControlSamples.Items.Count; i++)
@@ -257,12 +256,7 @@ namespace MILEDEX.UserGUI
         {
             switch (sampleStatus)
             {
-                case SampleStatusCode.Aborted:
-                case SampleStatusCode.Rerun:
-                case SampleStatusCode.OddEventsFound:
-                case SampleStatusCode.CalibrationError:
-                case SampleStatusCode.InterfererenceDetected:
-                case SampleStatusCode.LoadingError:
+                case SampleStatusCode.measurement_failed:
                     return true;
             }
 
@@ -312,7 +306,7 @@ namespace MILEDEX.UserGUI
 
             // When all usages are allowed, CLIA limits are never applied, whatever
             // formInitial.CLIAIsActive says.
-            if (formInitial.theIViewController.GetUsageFilter() == UsageOption.AllowAllUsages)
+            if (formInitial.theIViewController.GetUsageFilter() == UsageFilter.C_LIA_CHECK)
             {
                 cliaIsActive = false;
             }
@@ -326,7 +320,7 @@ namespace MILEDEX.UserGUI
                         cliaIsActive = true;
                         break;
                     case CLIAIsActive.No:
-                    case CLIAIsActive.Nedetermined:
+                    case CLIAIsActive.Unknown:
                     default:
                         cliaIsActive = false;
                         break;

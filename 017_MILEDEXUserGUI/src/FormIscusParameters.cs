@@ -1,18 +1,269 @@
 using System;
 using System.Windows.Forms;
-using MILEDEX.CMAXE50Access;
-using MILEDEX.Color;
-using MILEDEX.DomainLayer.Utils.Storage;
-using MILEDEX.Fonts;
-using MILEDEX.Shared.Exceptions;
-using MILEDEX.Shared.BusinessEntities;
-using MILEDEX.ViewLib_Iscus;
 using MILEDEX.WinCEControls;
+using MILEDEX.Common;
+using MILEDEX.ViewLibrary.Enumerations;
 
 namespace MILEDEX.UserGUI
 {
 	public partial class FormIscusParameters : FormWithTryAction, IForscusForms
 	{
+		#region Member variables
+		private FormInitial formInitial;
+		private System.Windows.Forms.ImageList imageList1;
+		private MILEDEX.WinCEControls.ColoredButton coloredButtonReturn;
+		private MILEDEX.WinCEControls.TabControlSound tabControl1;
+		private System.Windows.Forms.TabPage tabPageScaling;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel9;
+		private System.Windows.Forms.Label lblInstruction;
+		private MILEDEX.WinCEControls.TransparentLabel transparentLabel3;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel2;
+		private MILEDEX.WinCEControls.TransparentPanel panelNormalInterval;
+		internal MILEDEX.WinCEControls.SIPNumericBox sipNumericBoxNormalIntervalMax;
+		internal MILEDEX.WinCEControls.SIPNumericBox sipNumericBoxNormalIntervalMin;
+		internal MILEDEX.WinCEControls.SIPNumericBox sipNumericBoxYMin;
+		internal MILEDEX.WinCEControls.SIPNumericBox sipNumericBoxYMax;
+		private System.Windows.Forms.Label labelNormalIntervalMin;
+		private System.Windows.Forms.Label labelNormalIntervalMax;
+		internal MILEDEX.WinCEControls.CheckBoxSound checkBoxUseNormalInterval;
+		private MILEDEX.WinCEControls.ComboboxOwnerDrawn comboBoxCatheters;
+		private MILEDEX.WinCEControls.ComboboxOwnerDrawn comboBoxAnalytes;
+		private MILEDEX.WinCEControls.ComboboxOwnerDrawn cbTimeScale;
+		private System.Windows.Forms.Label labelAnalyte;
+		private System.Windows.Forms.Label labelCatheter;
+		private MILEDEX.WinCEControls.ColoredButton coloredButtonPrint;
+		private System.Windows.Forms.Label label9;
+		private System.Windows.Forms.Label labelYMin;
+		private System.Windows.Forms.Label labelYMax;
+		private System.Windows.Forms.Label labelYMinUnit;
+		private System.Windows.Forms.Label labelYMaxUnit;
+		private System.Windows.Forms.Label labelYAxisScale;
+		private System.Windows.Forms.TabPage tabPageUnits;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel4;
+		private MILEDEX.WinCEControls.ListBoxOwnerDrawn listBoxAnalytes;
+		private MILEDEX.WinCEControls.ComboboxOwnerDrawn comboBoxSoundUnit;
+		private System.Windows.Forms.Label label2;
+		private System.Windows.Forms.Label label4;
+		private System.Windows.Forms.TabPage tabPageCatheters;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel5;
+		private MILEDEX.WinCEControls.ListBoxOwnerDrawn listBoxCatheterLocations;
+		internal MILEDEX.WinCEControls.SIPTextBox sipTextBoxEdit;
+		private MILEDEX.WinCEControls.ColoredButton coloredButtonAdd;
+		private MILEDEX.WinCEControls.ColoredButton coloredButtonDelete;
+		private System.Windows.Forms.TabPage tabPagePrinting;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel10;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel11;
+		private MILEDEX.WinCEControls.CheckBoxSound checkBoxSoundAutomaticPrintOut;
+		private MILEDEX.WinCEControls.ColoredButton coloredButtonPrintAll;
+		private MILEDEX.WinCEControls.TransparentLabel transparentLabel8;
+		private MILEDEX.WinCEControls.TransparentLabel transparentLabel7;
+		private MILEDEX.WinCEControls.ComboboxOwnerDrawn comboBoxSoundDailyPrintTimeMinute;
+		private MILEDEX.WinCEControls.TransparentLabel transparentLabel2;
+		private MILEDEX.WinCEControls.ComboboxOwnerDrawn comboBoxSoundDailyPrintTimeHour;
+		private System.Windows.Forms.RadioButton rbPM;
+		private System.Windows.Forms.RadioButton rbAM;
+		private System.Windows.Forms.TabPage tabPageSound;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel12;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel15;
+		private MILEDEX.WinCEControls.CheckBoxSound cbLockAnalysisPositions;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel3;
+		private MILEDEX.WinCEControls.CheckBoxSound cbUseSIP;
+		private MILEDEX.WinCEControls.CheckBoxSound checkBoxSound;
+		private MILEDEX.WinCEControls.CheckBoxSound cbOutsideNormalIntervalIndicator;
+		private MILEDEX.WinCEControls.CheckBoxSound cbTrendReminder;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanelSoundChoices;
+		private MILEDEX.WinCEControls.RadioButtonSound radioButtonSoundMenuPopSound;
+		private MILEDEX.WinCEControls.RadioButtonSound radioButtonSoundMenuSelSound;
+		private System.Windows.Forms.TabPage tabPageNetwork;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel16;
+		internal MILEDEX.WinCEControls.SIPTextBox tbNetworkStorage;
+		internal MILEDEX.WinCEControls.CheckBoxSound cbNetworkStorage;
+		internal MILEDEX.WinCEControls.CheckBoxSound checkBoxSendLog;
+		internal MILEDEX.WinCEControls.TransparentPanel panelRemoteLogHost;
+		private System.Windows.Forms.Label label6;
+		internal MILEDEX.WinCEControls.SIPNumericBox sipTextBoxRemoteLogPort;
+		internal MILEDEX.WinCEControls.SIPTextBox sipTextBoxRemoteLogHost;
+		private System.Windows.Forms.Label label3;
+		private System.Windows.Forms.Label labelIP;
+		private MILEDEX.WinCEControls.TransparentPanel panelRemoteDataHost;
+		private System.Windows.Forms.Label label5;
+		internal MILEDEX.WinCEControls.SIPNumericBox sipTextBoxRemoteDataPort;
+		internal MILEDEX.WinCEControls.SIPTextBox sipTextBoxRemoteDataHost;
+		private System.Windows.Forms.Label label1;
+		private MILEDEX.WinCEControls.RadioButtonSound rbXML;
+		private System.Windows.Forms.Label label8;
+		private MILEDEX.WinCEControls.RadioButtonSound rbMiledexExt;
+		private MILEDEX.WinCEControls.RadioButtonSound rbASTM;
+		internal MILEDEX.WinCEControls.CheckBoxSound checkBoxSendData;
+		private System.Windows.Forms.TabPage tabPageSDCard;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel17;
+		private MILEDEX.WinCEControls.ColoredButton coloredButtonStoreSettings;
+		private MILEDEX.WinCEControls.ColoredButton coloredButtonLoadSettings;
+		private System.Windows.Forms.Label labelStoreOnSD;
+		private System.Windows.Forms.Panel panelLanguages;
+		private System.Windows.Forms.RadioButton radioButtonDE;
+		private System.Windows.Forms.RadioButton radioButtonDEAT;
+		private System.Windows.Forms.RadioButton radioButtonDELU;
+		private System.Windows.Forms.RadioButton radioButtonES;
+		private System.Windows.Forms.RadioButton radioButtonFR;
+		private System.Windows.Forms.RadioButton radioButtonIT;
+		private System.Windows.Forms.RadioButton radioButtonDK;
+		private System.Windows.Forms.RadioButton radioButtonNL;
+		private System.Windows.Forms.RadioButton radioButtonSV;
+		private System.Windows.Forms.RadioButton radioButtonEN;
+		private System.Windows.Forms.Panel panelApplications;
+		private System.Windows.Forms.ComboBox comboBoxApplications;
+		private System.Windows.Forms.Label label7;
+		private System.Windows.Forms.Label labelLoadFromSD;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanelMountSD;
+		private System.Windows.Forms.Label labelEnterSD;
+		private System.Windows.Forms.TabPage tabPageVialType;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel1;
+		private MILEDEX.WinCEControls.VialIndicator viMicrovial;
+		private MILEDEX.WinCEControls.TransparentLabel transparentLabel6;
+		private MILEDEX.WinCEControls.SIPNumUpDown udMultipleSampleInjections;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel7;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel13;
+		private MILEDEX.WinCEControls.VialIndicator viETH;
+		private MILEDEX.WinCEControls.VialIndicator viChromacol;
+		private MILEDEX.WinCEControls.TransparentLabel lblETH;
+		private MILEDEX.WinCEControls.TransparentLabel lblChromacol;
+		private MILEDEX.WinCEControls.TransparentLabel lblMicrovial;
+		private MILEDEX.WinCEControls.TransparentLabel transparentLabel4;
+		private MILEDEX.WinCEControls.CheckBoxSound cbUseVialID;
+		private MILEDEX.WinCEControls.CheckBoxSound cbMultipleSampleInjections;
+		private MILEDEX.WinCEControls.TransparentLabel transparentLabel20;
+		private MILEDEX.WinCEControls.RadioButtonSound rbAnalysisOrderTime;
+		private MILEDEX.WinCEControls.RadioButtonSound rbAnalysisOrderNormal;
+		private MILEDEX.WinCEControls.RadioButtonSound rbAnalysisOrderRandom;
+		private System.Windows.Forms.TabPage tabPageQA;
+		private MILEDEX.WinCEControls.TransparentPanel transparentPanel18;
+		private MILEDEX.WinCEControls.SIPNumUpDown udCalibrationinterval;
+		private MILEDEX.WinCEControls.TransparentLabel transparentLabel12;
+		private MILEDEX.WinCEControls.TransparentLabel transparentLabel10;
+		private MILEDEX.WinCEControls.ColoredButton btnRunAutoControlNow;
+		private MILEDEX.WinCEControls.CheckBoxSound cbRunAfterCalibration;
+		private MILEDEX.WinCEControls.TransparentLabel transparentLabel5;
+		private MILEDEX.WinCEControls.CheckBoxSound cbRunAtReagentChange;
+		private MILEDEX.WinCEControls.TransparentPanel pnlRunEveryXHour;
+		private MILEDEX.WinCEControls.SIPNumUpDown udHours;
+		private MILEDEX.WinCEControls.TransparentLabel lblHour;
+		private MILEDEX.WinCEControls.TransparentLabel transparentLabel9;
+		private Microsoft.WindowsCE.Forms.InputPanel inputPanel1;
+		/// <summary>
+		/// Marks whether the window has been set up for display.
+		/// </summary>
+		private bool isPrepared;
+		private ParameterCatheter[,] parameterCatheter;
+		private ParameterAnalyte[] parameterAnalyte;
+		private bool isReturnDirty;
+		/// <summary>
+		/// Set when a catheter is added or deleted, so the change can be handled when the window is
+		/// left.
+		/// </summary>
+		private bool catheterAddedOrDeleted = false;
+		private bool InitialSoundSetting;
+		private string ClickFile;
+		/// <summary>
+		/// Guards against reacting to control events while values are being written into the
+		/// controls by code.
+		/// </summary>
+		private bool settingAttribute = false;
+		private string PATIENT_DATA_DEVICE;
+		private string PATIENT_DATA_DIR;
+		/// <summary>
+		/// Starts empty, which means no sub folder has been chosen.
+		/// </summary>
+		private string selectedSubDir = "";
+		private bool RemoteHostChanged;
+		private bool RemoteLogChanged;
+		private bool temporaryCLIAOpened;
+		/// <summary>
+		/// The remote data client the core has, read when the form is activated.
+		/// </summary>
+		private string remoteClient;
+		private int port;
+		private ExportProtocolEnum eProt;
+		#endregion
+
+		public FormIscusParameters(FormInitial f)
+		{
+			InitializeComponent();
+			formInitial = f;
+			// Gives the return button the initial focus.
+			this.coloredButtonReturn.Focus();
+		}
+
+		public void SetLabel()
+		{
+		}
+
+		#region StopClose
+		/// <summary>
+		/// The result of the last non-null StopClose check, returned when no box is passed.
+		/// </summary>
+		private bool _stopClose = false;
+		/// <summary>
+		/// Tells whether closing must be blocked because a chart or normal range is inverted. With
+		/// a null box nothing is checked and the last stored result is returned. Otherwise the flag
+		/// is rebuilt from the current box values; with doSetAttributes only an edit to one box of
+		/// the inverted pair raises it.
+		/// </summary>
+		private bool StopClose(SIPNumericBox snb, bool doSetAttributes)
+		{
+			if (snb == null)
+			{
+				return (_stopClose);
+			}
+			_stopClose = false;
+
+			// The chart range needs YMin strictly below YMax.
+			if (sipNumericBoxYMin.Value >= sipNumericBoxYMax.Value)
+			{
+				if (!doSetAttributes || (snb == sipNumericBoxYMax) || (snb == sipNumericBoxYMin))
+				{
+					_stopClose = true;
+				}
+			}
+
+			// The normal range may have equal bounds. Only Min above Max blocks.
+			if (sipNumericBoxNormalIntervalMin.Value > sipNumericBoxNormalIntervalMax.Value)
+			{
+				if (!doSetAttributes || (snb == sipNumericBoxNormalIntervalMax) || (snb == sipNumericBoxNormalIntervalMin))
+				{
+					_stopClose = true;
+				}
+			}
+			return _stopClose;
+		}
+		#endregion
+
+		/// <summary>
+		/// The log must not go to the host and port that take the result data: the data host and
+		/// port are those entered when data is sent, else those the core has.
+		/// </summary>
+		private bool ConflictingPortNumber()
+		{
+			if (!checkBoxSendLog.Checked)
+			{
+				return false;
+			}
+			string dataHost = remoteClient;
+			int dataPort = port;
+			if (checkBoxSendData.Checked)
+			{
+				dataHost = sipTextBoxRemoteDataHost.Text;
+				dataPort = (int)sipTextBoxRemoteDataPort.Value;
+			}
+			if (dataHost == null || dataHost.Trim().ToUpper() != sipTextBoxRemoteLogHost.Text.Trim().ToUpper()
+				|| dataPort != (int)sipTextBoxRemoteLogPort.Value)
+			{
+				return false;
+			}
+			FormYesNo.ShowDialog(formInitial.LocRM.GetString("strConflictingPortNumber"));
+			return true;
+		}
+
 		/// <summary>
 		/// Designer-built layout; child panels suspend layout until every control is added, then
 		/// resume together.
@@ -211,7 +462,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonReturn.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.coloredButtonReturn.BackColorControl = null;
             this.coloredButtonReturn.Blink = 0;
-            this.coloredButtonReturn.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.RoundRect;
+            this.coloredButtonReturn.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonReturn.LastControl = null;
             this.coloredButtonReturn.MultipleLines = false;
             this.coloredButtonReturn.Name = "coloredButtonReturn";
@@ -221,7 +472,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonReturn.RepeatKey = false;
             this.coloredButtonReturn.TabStop = false;
             this.coloredButtonReturn.Transparent = true;
-            this.coloredButtonReturn.Type = MILEDEX.WinCEControls.KeyType.Return;
+            this.coloredButtonReturn.Type = MILEDEX.WinCEControls.KeyType.CloseKey;
             this.coloredButtonReturn.Click += new System.EventHandler(this.coloredButtonReturn_Click);
             // 
             // tabControl1
@@ -253,7 +504,7 @@ namespace MILEDEX.UserGUI
             this.transparentPanel9.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(248)))), ((int)(((byte)(248)))), ((int)(((byte)(248)))));
             this.transparentPanel9.Controls.Add(this.lblInstruction);
             this.transparentPanel9.Controls.Add(this.transparentLabel3);
-            this.transparentPanel9.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanel9.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel9.Framed = true;
             this.transparentPanel9.Name = "transparentPanel9";
             this.transparentPanel9.PenColor = System.Drawing.Color.FromArgb(((int)(((byte)(178)))), ((int)(((byte)(178)))), ((int)(((byte)(178)))));
@@ -296,7 +547,7 @@ namespace MILEDEX.UserGUI
             this.transparentPanel2.Controls.Add(this.labelYMinUnit);
             this.transparentPanel2.Controls.Add(this.labelYMaxUnit);
             this.transparentPanel2.Controls.Add(this.labelYAxisScale);
-            this.transparentPanel2.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanel2.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel2.Framed = false;
             this.transparentPanel2.Name = "transparentPanel2";
             this.transparentPanel2.PenColor = System.Drawing.Color.Black;
@@ -310,7 +561,7 @@ namespace MILEDEX.UserGUI
             this.panelNormalInterval.Controls.Add(this.sipNumericBoxNormalIntervalMin);
             this.panelNormalInterval.Controls.Add(this.labelNormalIntervalMin);
             this.panelNormalInterval.Controls.Add(this.labelNormalIntervalMax);
-            this.panelNormalInterval.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.panelNormalInterval.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.panelNormalInterval.Framed = true;
             this.panelNormalInterval.Name = "panelNormalInterval";
             this.panelNormalInterval.PenColor = System.Drawing.Color.Black;
@@ -498,7 +749,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonPrint.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.coloredButtonPrint.BackColorControl = null;
             this.coloredButtonPrint.Blink = 0;
-            this.coloredButtonPrint.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.RoundRect;
+            this.coloredButtonPrint.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonPrint.LastControl = null;
             this.coloredButtonPrint.MultipleLines = true;
             this.coloredButtonPrint.Name = "coloredButtonPrint";
@@ -508,7 +759,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonPrint.RepeatKey = false;
             this.coloredButtonPrint.TabStop = false;
             this.coloredButtonPrint.Transparent = true;
-            this.coloredButtonPrint.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.coloredButtonPrint.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonPrint.Click += new System.EventHandler(this.coloredButtonPrint_Click);
             // 
             // label9
@@ -561,7 +812,7 @@ namespace MILEDEX.UserGUI
             this.transparentPanel4.Controls.Add(this.comboBoxSoundUnit);
             this.transparentPanel4.Controls.Add(this.label2);
             this.transparentPanel4.Controls.Add(this.label4);
-            this.transparentPanel4.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanel4.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel4.Framed = false;
             this.transparentPanel4.Name = "transparentPanel4";
             this.transparentPanel4.PenColor = System.Drawing.Color.Black;
@@ -626,7 +877,7 @@ namespace MILEDEX.UserGUI
             this.transparentPanel5.Controls.Add(this.sipTextBoxEdit);
             this.transparentPanel5.Controls.Add(this.coloredButtonDelete);
             this.transparentPanel5.Controls.Add(this.coloredButtonAdd);
-            this.transparentPanel5.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanel5.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel5.Framed = false;
             this.transparentPanel5.Name = "transparentPanel5";
             this.transparentPanel5.PenColor = System.Drawing.Color.Black;
@@ -674,7 +925,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonAdd.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.coloredButtonAdd.BackColorControl = null;
             this.coloredButtonAdd.Blink = 0;
-            this.coloredButtonAdd.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.RoundRect;
+            this.coloredButtonAdd.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonAdd.LastControl = null;
             this.coloredButtonAdd.MultipleLines = false;
             this.coloredButtonAdd.Name = "coloredButtonAdd";
@@ -683,7 +934,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonAdd.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonAdd.PressedImage")));
             this.coloredButtonAdd.RepeatKey = false;
             this.coloredButtonAdd.Transparent = true;
-            this.coloredButtonAdd.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.coloredButtonAdd.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonAdd.Click += new System.EventHandler(this.coloredButtonAdd_Click);
             // 
             // coloredButtonDelete
@@ -692,7 +943,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonDelete.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.coloredButtonDelete.BackColorControl = null;
             this.coloredButtonDelete.Blink = 0;
-            this.coloredButtonDelete.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.RoundRect;
+            this.coloredButtonDelete.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonDelete.LastControl = null;
             this.coloredButtonDelete.MultipleLines = false;
             this.coloredButtonDelete.Name = "coloredButtonDelete";
@@ -701,7 +952,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonDelete.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonDelete.PressedImage")));
             this.coloredButtonDelete.RepeatKey = false;
             this.coloredButtonDelete.Transparent = true;
-            this.coloredButtonDelete.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.coloredButtonDelete.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonDelete.Click += new System.EventHandler(this.coloredButtonDelete_Click);
             // 
             // tabPagePrinting
@@ -724,7 +975,7 @@ namespace MILEDEX.UserGUI
             this.transparentPanel10.Controls.Add(this.comboBoxSoundDailyPrintTimeHour);
             this.transparentPanel10.Controls.Add(this.rbPM);
             this.transparentPanel10.Controls.Add(this.rbAM);
-            this.transparentPanel10.Frame = MILEDEX.WinCEControls.FrameType.None;
+            this.transparentPanel10.Frame = MILEDEX.WinCEControls.FrameType.NoFrame;
             this.transparentPanel10.Framed = false;
             this.transparentPanel10.Name = "transparentPanel10";
             this.transparentPanel10.PenColor = System.Drawing.Color.Black;
@@ -733,7 +984,7 @@ namespace MILEDEX.UserGUI
             // transparentPanel11
             // 
             resources.ApplyResources(this.transparentPanel11, "transparentPanel11");
-            this.transparentPanel11.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanel11.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel11.Framed = true;
             this.transparentPanel11.Name = "transparentPanel11";
             this.transparentPanel11.PenColor = System.Drawing.Color.FromArgb(((int)(((byte)(178)))), ((int)(((byte)(178)))), ((int)(((byte)(178)))));
@@ -755,7 +1006,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonPrintAll.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.coloredButtonPrintAll.BackColorControl = null;
             this.coloredButtonPrintAll.Blink = 0;
-            this.coloredButtonPrintAll.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.RoundRect;
+            this.coloredButtonPrintAll.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonPrintAll.LastControl = null;
             this.coloredButtonPrintAll.MultipleLines = true;
             this.coloredButtonPrintAll.Name = "coloredButtonPrintAll";
@@ -764,7 +1015,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonPrintAll.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonPrintAll.PressedImage")));
             this.coloredButtonPrintAll.RepeatKey = false;
             this.coloredButtonPrintAll.Transparent = true;
-            this.coloredButtonPrintAll.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.coloredButtonPrintAll.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonPrintAll.Click += new System.EventHandler(this.coloredButtonPrintAll_Click);
             // 
             // transparentLabel8
@@ -855,7 +1106,7 @@ namespace MILEDEX.UserGUI
             // transparentPanel12
             // 
             resources.ApplyResources(this.transparentPanel12, "transparentPanel12");
-            this.transparentPanel12.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanel12.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel12.Framed = true;
             this.transparentPanel12.Name = "transparentPanel12";
             this.transparentPanel12.PenColor = System.Drawing.Color.FromArgb(((int)(((byte)(178)))), ((int)(((byte)(178)))), ((int)(((byte)(178)))));
@@ -872,7 +1123,7 @@ namespace MILEDEX.UserGUI
             this.transparentPanel15.Controls.Add(this.cbOutsideNormalIntervalIndicator);
             this.transparentPanel15.Controls.Add(this.cbTrendReminder);
             this.transparentPanel15.Controls.Add(this.transparentPanelSoundChoices);
-            this.transparentPanel15.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanel15.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel15.Framed = false;
             this.transparentPanel15.Name = "transparentPanel15";
             this.transparentPanel15.PenColor = System.Drawing.Color.Black;
@@ -889,7 +1140,7 @@ namespace MILEDEX.UserGUI
             // transparentPanel3
             // 
             resources.ApplyResources(this.transparentPanel3, "transparentPanel3");
-            this.transparentPanel3.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanel3.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel3.Framed = true;
             this.transparentPanel3.Name = "transparentPanel3";
             this.transparentPanel3.PenColor = System.Drawing.Color.FromArgb(((int)(((byte)(178)))), ((int)(((byte)(178)))), ((int)(((byte)(178)))));
@@ -939,7 +1190,7 @@ namespace MILEDEX.UserGUI
             this.transparentPanelSoundChoices.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(234)))), ((int)(((byte)(234)))), ((int)(((byte)(234)))));
             this.transparentPanelSoundChoices.Controls.Add(this.radioButtonSoundMenuPopSound);
             this.transparentPanelSoundChoices.Controls.Add(this.radioButtonSoundMenuSelSound);
-            this.transparentPanelSoundChoices.Frame = MILEDEX.WinCEControls.FrameType.None;
+            this.transparentPanelSoundChoices.Frame = MILEDEX.WinCEControls.FrameType.NoFrame;
             this.transparentPanelSoundChoices.Framed = false;
             this.transparentPanelSoundChoices.Name = "transparentPanelSoundChoices";
             this.transparentPanelSoundChoices.PenColor = System.Drawing.Color.Black;
@@ -979,7 +1230,7 @@ namespace MILEDEX.UserGUI
             this.transparentPanel16.Controls.Add(this.labelIP);
             this.transparentPanel16.Controls.Add(this.panelRemoteDataHost);
             this.transparentPanel16.Controls.Add(this.checkBoxSendData);
-            this.transparentPanel16.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanel16.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel16.Framed = false;
             this.transparentPanel16.Name = "transparentPanel16";
             this.transparentPanel16.PenColor = System.Drawing.Color.Black;
@@ -1028,7 +1279,7 @@ namespace MILEDEX.UserGUI
             this.panelRemoteLogHost.Controls.Add(this.sipTextBoxRemoteLogPort);
             this.panelRemoteLogHost.Controls.Add(this.label3);
             this.panelRemoteLogHost.Controls.Add(this.sipTextBoxRemoteLogHost);
-            this.panelRemoteLogHost.Frame = MILEDEX.WinCEControls.FrameType.None;
+            this.panelRemoteLogHost.Frame = MILEDEX.WinCEControls.FrameType.NoFrame;
             this.panelRemoteLogHost.Framed = false;
             this.panelRemoteLogHost.Name = "panelRemoteLogHost";
             this.panelRemoteLogHost.PenColor = System.Drawing.Color.Black;
@@ -1104,7 +1355,7 @@ namespace MILEDEX.UserGUI
             this.panelRemoteDataHost.Controls.Add(this.label8);
             this.panelRemoteDataHost.Controls.Add(this.rbMiledexExt);
             this.panelRemoteDataHost.Controls.Add(this.rbASTM);
-            this.panelRemoteDataHost.Frame = MILEDEX.WinCEControls.FrameType.None;
+            this.panelRemoteDataHost.Frame = MILEDEX.WinCEControls.FrameType.NoFrame;
             this.panelRemoteDataHost.Framed = false;
             this.panelRemoteDataHost.Name = "panelRemoteDataHost";
             this.panelRemoteDataHost.PenColor = System.Drawing.Color.Black;
@@ -1218,7 +1469,7 @@ namespace MILEDEX.UserGUI
             this.transparentPanel17.Controls.Add(this.labelLoadFromSD);
             this.transparentPanel17.Controls.Add(this.coloredButtonLoadSettings);
             this.transparentPanel17.Controls.Add(this.transparentPanelMountSD);
-            this.transparentPanel17.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanel17.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel17.Framed = false;
             this.transparentPanel17.Name = "transparentPanel17";
             this.transparentPanel17.PenColor = System.Drawing.Color.Black;
@@ -1230,7 +1481,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonStoreSettings.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.coloredButtonStoreSettings.BackColorControl = null;
             this.coloredButtonStoreSettings.Blink = 0;
-            this.coloredButtonStoreSettings.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.RoundRect;
+            this.coloredButtonStoreSettings.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonStoreSettings.LastControl = null;
             this.coloredButtonStoreSettings.MultipleLines = false;
             this.coloredButtonStoreSettings.Name = "coloredButtonStoreSettings";
@@ -1239,7 +1490,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonStoreSettings.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonStoreSettings.PressedImage")));
             this.coloredButtonStoreSettings.RepeatKey = false;
             this.coloredButtonStoreSettings.Transparent = true;
-            this.coloredButtonStoreSettings.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.coloredButtonStoreSettings.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonStoreSettings.Click += new System.EventHandler(this.coloredButtonStoreSettings_Click);
             // 
             // coloredButtonLoadSettings
@@ -1248,7 +1499,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonLoadSettings.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.coloredButtonLoadSettings.BackColorControl = null;
             this.coloredButtonLoadSettings.Blink = 0;
-            this.coloredButtonLoadSettings.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.RoundRect;
+            this.coloredButtonLoadSettings.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonLoadSettings.LastControl = null;
             this.coloredButtonLoadSettings.MultipleLines = false;
             this.coloredButtonLoadSettings.Name = "coloredButtonLoadSettings";
@@ -1257,7 +1508,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonLoadSettings.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonLoadSettings.PressedImage")));
             this.coloredButtonLoadSettings.RepeatKey = false;
             this.coloredButtonLoadSettings.Transparent = true;
-            this.coloredButtonLoadSettings.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.coloredButtonLoadSettings.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonLoadSettings.Click += new System.EventHandler(this.coloredButtonLoadSettings_Click);
             // 
             // labelStoreOnSD
@@ -1366,7 +1617,7 @@ namespace MILEDEX.UserGUI
             resources.ApplyResources(this.transparentPanelMountSD, "transparentPanelMountSD");
             this.transparentPanelMountSD.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(234)))), ((int)(((byte)(234)))), ((int)(((byte)(234)))));
             this.transparentPanelMountSD.Controls.Add(this.labelEnterSD);
-            this.transparentPanelMountSD.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanelMountSD.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanelMountSD.Framed = true;
             this.transparentPanelMountSD.Name = "transparentPanelMountSD";
             this.transparentPanelMountSD.PenColor = System.Drawing.Color.Black;
@@ -1405,7 +1656,7 @@ namespace MILEDEX.UserGUI
             this.transparentPanel1.Controls.Add(this.rbAnalysisOrderTime);
             this.transparentPanel1.Controls.Add(this.rbAnalysisOrderNormal);
             this.transparentPanel1.Controls.Add(this.rbAnalysisOrderRandom);
-            this.transparentPanel1.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanel1.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel1.Framed = false;
             this.transparentPanel1.Name = "transparentPanel1";
             this.transparentPanel1.PenColor = System.Drawing.Color.Black;
@@ -1421,12 +1672,12 @@ namespace MILEDEX.UserGUI
             this.viMicrovial.Framed = true;
             this.viMicrovial.imageList = this.imageList1;
             this.viMicrovial.IsAvailable = false;
-            this.viMicrovial.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.Microvial;
+            this.viMicrovial.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtMicrovial;
             this.viMicrovial.Name = "viMicrovial";
             this.viMicrovial.PatientColor = System.Drawing.Color.White;
             this.viMicrovial.Position = 0;
             this.viMicrovial.Silent = false;
-            this.viMicrovial.Status = MILEDEX.WinCEControls.VialStatusEnum.Selected;
+            this.viMicrovial.Status = MILEDEX.WinCEControls.VialStatusEnum.Vial;
             this.viMicrovial.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.viMicrovial.VialID = "";
             this.viMicrovial.VialNr = 0;
@@ -1466,7 +1717,7 @@ namespace MILEDEX.UserGUI
             // transparentPanel7
             // 
             resources.ApplyResources(this.transparentPanel7, "transparentPanel7");
-            this.transparentPanel7.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanel7.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel7.Framed = true;
             this.transparentPanel7.Name = "transparentPanel7";
             this.transparentPanel7.PenColor = System.Drawing.Color.FromArgb(((int)(((byte)(178)))), ((int)(((byte)(178)))), ((int)(((byte)(178)))));
@@ -1475,7 +1726,7 @@ namespace MILEDEX.UserGUI
             // transparentPanel13
             // 
             resources.ApplyResources(this.transparentPanel13, "transparentPanel13");
-            this.transparentPanel13.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanel13.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel13.Framed = true;
             this.transparentPanel13.Name = "transparentPanel13";
             this.transparentPanel13.PenColor = System.Drawing.Color.FromArgb(((int)(((byte)(178)))), ((int)(((byte)(178)))), ((int)(((byte)(178)))));
@@ -1491,12 +1742,12 @@ namespace MILEDEX.UserGUI
             this.viETH.Framed = true;
             this.viETH.imageList = this.imageList1;
             this.viETH.IsAvailable = false;
-            this.viETH.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.ETH;
+            this.viETH.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtPreclinicalVials_ETH;
             this.viETH.Name = "viETH";
             this.viETH.PatientColor = System.Drawing.Color.White;
             this.viETH.Position = 0;
             this.viETH.Silent = false;
-            this.viETH.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.viETH.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.viETH.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.viETH.VialID = "";
             this.viETH.VialNr = 0;
@@ -1512,12 +1763,12 @@ namespace MILEDEX.UserGUI
             this.viChromacol.Framed = true;
             this.viChromacol.imageList = this.imageList1;
             this.viChromacol.IsAvailable = false;
-            this.viChromacol.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.Chromacol;
+            this.viChromacol.MicroVialType = MILEDEX.WinCEControls.VialTypeEnum.vtPreclinicalVials_Chromacol;
             this.viChromacol.Name = "viChromacol";
             this.viChromacol.PatientColor = System.Drawing.Color.White;
             this.viChromacol.Position = 0;
             this.viChromacol.Silent = false;
-            this.viChromacol.Status = MILEDEX.WinCEControls.VialStatusEnum.Empty;
+            this.viChromacol.Status = MILEDEX.WinCEControls.VialStatusEnum.NoVial;
             this.viChromacol.VialDateTime = new System.DateTime(2007, 1, 1, 0, 0, 0, 0);
             this.viChromacol.VialID = "";
             this.viChromacol.VialNr = 0;
@@ -1647,7 +1898,7 @@ namespace MILEDEX.UserGUI
             this.transparentPanel18.Controls.Add(this.transparentLabel5);
             this.transparentPanel18.Controls.Add(this.cbRunAtReagentChange);
             this.transparentPanel18.Controls.Add(this.pnlRunEveryXHour);
-            this.transparentPanel18.Frame = MILEDEX.WinCEControls.FrameType.Simple;
+            this.transparentPanel18.Frame = MILEDEX.WinCEControls.FrameType.Box;
             this.transparentPanel18.Framed = false;
             this.transparentPanel18.Name = "transparentPanel18";
             this.transparentPanel18.PenColor = System.Drawing.Color.Black;
@@ -1702,7 +1953,7 @@ namespace MILEDEX.UserGUI
             this.btnRunAutoControlNow.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.btnRunAutoControlNow.BackColorControl = null;
             this.btnRunAutoControlNow.Blink = 0;
-            this.btnRunAutoControlNow.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.RoundRect;
+            this.btnRunAutoControlNow.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnRunAutoControlNow.LastControl = null;
             this.btnRunAutoControlNow.MultipleLines = false;
             this.btnRunAutoControlNow.Name = "btnRunAutoControlNow";
@@ -1711,7 +1962,7 @@ namespace MILEDEX.UserGUI
             this.btnRunAutoControlNow.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnRunAutoControlNow.PressedImage")));
             this.btnRunAutoControlNow.RepeatKey = false;
             this.btnRunAutoControlNow.Transparent = true;
-            this.btnRunAutoControlNow.Type = MILEDEX.WinCEControls.KeyType.Normal;
+            this.btnRunAutoControlNow.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnRunAutoControlNow.Click += new System.EventHandler(this.btnRunAutoControlNow_Click);
             // 
             // cbRunAfterCalibration
@@ -1752,7 +2003,7 @@ namespace MILEDEX.UserGUI
             this.pnlRunEveryXHour.Controls.Add(this.udHours);
             this.pnlRunEveryXHour.Controls.Add(this.lblHour);
             this.pnlRunEveryXHour.Controls.Add(this.transparentLabel9);
-            this.pnlRunEveryXHour.Frame = MILEDEX.WinCEControls.FrameType.None;
+            this.pnlRunEveryXHour.Frame = MILEDEX.WinCEControls.FrameType.NoFrame;
             this.pnlRunEveryXHour.Framed = false;
             this.pnlRunEveryXHour.Name = "pnlRunEveryXHour";
             this.pnlRunEveryXHour.PenColor = System.Drawing.Color.Black;
