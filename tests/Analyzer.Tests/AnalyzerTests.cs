@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
@@ -22,21 +23,35 @@ namespace Analyzer.Tests
 		public const string NAND_STORE = "/NAND Store";
 		public const string DATABASE = @"\NAND Store\MCU\IscusDB.sdf";
 		readonly string kept = Path.Combine(Path.GetTempPath(), "AnalyzerTests.NAND");
-		readonly Process[] peers = new Process[2];
+		static Process[] peers;
 
 		public Device()
 		{
 			Directory.CreateDirectory(NAND_STORE + "/MCU");
 			Copy(NAND_STORE, kept);
-			string stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/SerialPeer"));
+			// The program's vial detector goes on writing to COM1: after Main has returned, so
+			// these peers stay till this process ends.
+			peers = SerialPeers(Environment.CurrentDirectory);
+		}
+
+		/// <summary>
+		/// stubs/SerialPeer on COM1: and COM2: in the folder; each ends when its input closes.
+		/// </summary>
+		public static Process[] SerialPeers(string folder)
+		{
+			string peer = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/SerialPeer/serialpeer"));
+			Process[] peers = new Process[2];
 			for (int i = 0; i < peers.Length; i++)
 			{
-				ProcessStartInfo info = new ProcessStartInfo(Path.Combine(stubs, "serialpeer"), "COM" + (i + 1) + ": /dev/null");
+				ProcessStartInfo info = new ProcessStartInfo("/bin/sh", "-c \"" + peer + " COM" + (i + 1) + ": /dev/null & cat >/dev/null; kill $!\"");
 				info.UseShellExecute = false;
+				info.RedirectStandardInput = true;
 				info.RedirectStandardOutput = true;
+				info.WorkingDirectory = folder;
 				peers[i] = Process.Start(info);
 				peers[i].StandardOutput.ReadLine();
 			}
+			return peers;
 		}
 
 		/// <summary>
@@ -92,10 +107,6 @@ namespace Analyzer.Tests
 
 		public void Dispose()
 		{
-			foreach (Process peer in peers)
-			{
-				peer.Kill();
-			}
 			IscusDBAdmin.GetUniqueInstance().TotalCloseConnection(false);
 			foreach (string folder in Directory.GetDirectories(NAND_STORE))
 				Directory.Delete(folder, true);
@@ -117,14 +128,19 @@ namespace Analyzer.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
-		/// A first start with no argument creates the database, whose GuiCode gives the user GUI,
-		/// builds the core on the ISCUS stand-in, whose initialization completes (it counts the
-		/// start-up); closing the GUI ends the program with the core thread stopped.
+		/// With no argument the database's GuiCode gives the user GUI; the core is built on the
+		/// ISCUS stand-in and its initialization completes (it counts the start-up); closing the
+		/// GUI ends the program with the core thread stopped. The machine is the ISCUS (vial
+		/// detection through the instrument): the FORSCUS detector's serial read never returns
+		/// under Mono, and this process must end.
 		/// </summary>
 		[Fact]
-		public void AFirstStartInitializesTheInstrumentUnderTheUserGuiAndClosingStopsTheCore()
+		public void TheUserGuiRunsTheInitializationAndClosingStopsTheCore()
 		{
 			device.RemoveDatabase();
+			IscusDBAdmin db = IscusDBAdmin.GetUniqueInstance();
+			Assert.True(db.InitiateDatabase());
+			db.UpdateMachine(db.GetMachineSerialNo(), "Hardware", SqlDbType.Int, 1);
 			MethodInfo main = typeof(IscusBuilder).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
 			Thread program = new Thread(() => main.Invoke(null, new object[] { new string[0] }));
 			program.Start();
@@ -135,43 +151,76 @@ namespace Analyzer.Tests
 
 			gui.Invoke(new MethodInvoker(gui.Close));
 			Assert.True(program.Join(60000));
-			Assert.False(CoreLoader.CoreThread.IsAlive);
+			Assert.True(CoreLoader.CoreThread.Join(300000));
 		}
 
 		//________________________________________________________________________________
 		/// <summary>
-		/// Argument 0 opens the service GUI whatever the database says, and with
-		/// Machine.SimulatorAdapter set the instrument is the simulator PC named in
-		/// RemoteTunnelHost.txt (stubs/IscusSimulator), on which the initialization completes.
+		/// A first start creates the database; argument 0 opens the service GUI whatever its
+		/// GuiCode says, and the initialization completes on the ISCUS stand-in.
 		/// </summary>
 		[Fact]
-		public void ArgumentZeroOpensTheServiceGuiAndTheSimulatorAdapterInitializesThroughTheSimulator()
+		public void AFirstStartWithArgumentZeroOpensTheServiceGuiAndInitializesTheInstrument()
+		{
+			device.RemoveDatabase();
+			RunAnalyzer("0", "Service start-up");
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// With Machine.SimulatorAdapter set the instrument is the simulator PC named in
+		/// RemoteTunnelHost.txt (stubs/IscusSimulator), through which the initialization completes.
+		/// </summary>
+		[Fact]
+		public void TheSimulatorAdapterInitializesThroughTheSimulator()
 		{
 			device.RemoveDatabase();
 			IscusDBAdmin db = IscusDBAdmin.GetUniqueInstance();
 			Assert.True(db.InitiateDatabase());
-			db.UpdateMachine(db.GetMachineSerialNo(), "SimulatorAdapter", System.Data.SqlDbType.Bit, true);
+			db.UpdateMachine(db.GetMachineSerialNo(), "SimulatorAdapter", SqlDbType.Bit, true);
 			File.WriteAllText(Device.NAND_STORE + "/MCU/RemoteTunnelHost.txt", "127.0.0.2\n");
-			File.Delete(Device.NAND_STORE + "/MCU/LogFile.txt");
-			string bin = AppDomain.CurrentDomain.BaseDirectory;
-			Process simulator = Start(Path.Combine(bin, "IscusSimulator.exe") + " 127.0.0.2");
-			Process analyzer = Start(Path.Combine(bin, "Iscus.exe") + " 0");
+			Process simulator = Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "IscusSimulator.exe") + " 127.0.0.2", Environment.CurrentDirectory);
 			try
 			{
-				Device.WaitFor(() => Device.TotalStartups() == 1);
-				Assert.Contains("Service start-up", File.ReadAllText(Device.NAND_STORE + "/MCU/LogFile.txt"));
+				RunAnalyzer("", "User start-up");
 			}
 			finally
 			{
-				analyzer.Kill();
 				simulator.Kill();
 			}
 		}
 
-		static Process Start(string arguments)
+		/// <summary>
+		/// Iscus.exe as its own process, in a folder with its own serial devices, till its GUI has
+		/// logged its start and the initialization has counted the start-up.
+		/// </summary>
+		static void RunAnalyzer(string argument, string startUp)
+		{
+			File.Delete(Device.NAND_STORE + "/MCU/LogFile.txt");
+			string folder = Path.Combine(Path.GetTempPath(), "AnalyzerTests.Process");
+			Directory.CreateDirectory(folder);
+			Process[] peers = Device.SerialPeers(folder);
+			Process analyzer = Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Iscus.exe") + " " + argument, folder);
+			try
+			{
+				// The database is read only once the GUI is up, so it is whole by then.
+				Device.WaitFor(() => File.Exists(Device.NAND_STORE + "/MCU/LogFile.txt") && File.ReadAllText(Device.NAND_STORE + "/MCU/LogFile.txt").Contains(startUp));
+				Device.WaitFor(() => Device.TotalStartups() == 1);
+			}
+			finally
+			{
+				analyzer.Kill();
+				foreach (Process peer in peers)
+					peer.StandardInput.Close();
+				Directory.Delete(folder, true);
+			}
+		}
+
+		static Process Start(string arguments, string folder)
 		{
 			ProcessStartInfo info = new ProcessStartInfo("mono", arguments);
 			info.UseShellExecute = false;
+			info.WorkingDirectory = folder;
 			return Process.Start(info);
 		}
 	}

@@ -300,6 +300,8 @@ namespace MILEDEX.Scheduling
 		public void Abort()
 		{
 			_Aborted = true;
+			// Wakes an idle main loop, so that it sees the abort and returns.
+			CheckQueue();
 		}
 
 		public void AbortRunningWorkPackages()
