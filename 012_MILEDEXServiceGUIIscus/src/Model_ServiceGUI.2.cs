@@ -49,7 +49,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 					if (runInfo is SimpleStatusInformationRI && (runInfo as SimpleStatusInformationRI).Message.Length > 0)
 					{
 						ShowRunInfo((runInfo as SimpleStatusInformationRI).Message);
-						FormTimedMessage.DisplayInfo((runInfo as SimpleStatusInformationRI).Message);
+						FormTimedMessage.DisplayInfo((runInfo as SimpleStatusInformationRI).Message, 5000);
 					}
 					if (runInfo is ManualControlRI && this.theFormManualControl != null)
 					{

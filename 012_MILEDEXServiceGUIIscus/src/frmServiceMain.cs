@@ -167,6 +167,7 @@ namespace MILEDEX.ServiceGUI_Iscus
             // frmServiceMain
             // 
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.BackColor = System.Drawing.Color.DarkGray;
             this.ClientSize = new System.Drawing.Size(800, 88);
             this.ControlBox = false;
@@ -188,6 +189,8 @@ namespace MILEDEX.ServiceGUI_Iscus
             // run 0 to 7: five steps, Service, Module Test, Info.
             tabControl.TabPages.RemoveAt(tabControl.TabPages.IndexOf(tabDevelopment));
             tabControl.SelectedIndex = 0;
+            // Step 1 is already the selected tab, so its form is shown here.
+            tabControl_SelectedIndexChanged(tabControl, EventArgs.Empty);
 
             // manualy Start Remote control
             OS_Access.StartWinVNC();
@@ -216,6 +219,7 @@ namespace MILEDEX.ServiceGUI_Iscus
                 Form theForm = theModel.GetFormFromIndex(tabControl.SelectedIndex);
 
                 //sets the position for each form.
+                theForm.StartPosition = FormStartPosition.Manual;
                 theForm.Bounds = new Rectangle(0, Height, 800, 568 - Height);
                 theForm.Show();
                 theForm.BringToFront();

@@ -1,0 +1,278 @@
+using System;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using IscusAdapter;
+using MILEDEX.Calculations;
+using MILEDEX.Common;
+using MILEDEX.CoreLibrary;
+using MILEDEX.DatabaseAdminCe;
+using MILEDEX.ServiceGUI_Iscus;
+using MILEDEX.ViewLibrary.Interfaces;
+using MILEDEX.WinCEControls;
+using ProductionService;
+using Xunit;
+
+namespace ServiceGUI.Tests
+{
+	/// <summary>
+	/// The service GUI joined to the core as the analyzer joins them for GUI code 0 (IscusBuilder):
+	/// a new database, the adapter on the ISCUS stand-in, CoreLoader.Build, the model attached as
+	/// the view, the core thread, then the main form with its message loop (on a thread of its
+	/// own). The production server is the stand-in, which the setting file points the web service at;
+	/// the printer's port (COM2:) is a serial peer.
+	/// </summary>
+	public class ServiceGuiFixture : IDisposable
+	{
+		const string URL_SETTING = @"\NAND Store\MCU\ProductionServiceUrl.txt";
+		public Model_ServiceGUI Model;
+		public Form MainForm;
+		public string StoreFolder;
+		ProductionServer theServer;
+		Process thePrinterPeer;
+
+		public ServiceGuiFixture()
+		{
+			TcpListener freePort = new TcpListener(IPAddress.Loopback, 0);
+			freePort.Start();
+			string url = "http://127.0.0.1:" + ((IPEndPoint)freePort.LocalEndpoint).Port + "/";
+			freePort.Stop();
+			StoreFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+			theServer = new ProductionServer(url, StoreFolder);
+			theServer.Start();
+			File.WriteAllText(URL_SETTING, url + "Production.asmx\n");
+			ProcessStartInfo peer = new ProcessStartInfo(Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/SerialPeer/serialpeer")), "COM2: " + Path.GetTempFileName());
+			peer.UseShellExecute = false;
+			peer.RedirectStandardOutput = true;
+			thePrinterPeer = Process.Start(peer);
+			thePrinterPeer.StandardOutput.ReadLine();
+
+			string data = Path.GetTempFileName();
+			File.WriteAllText(data, "inputs 0x30010\n");
+			Environment.SetEnvironmentVariable("ISCUS_DATA", data);
+			IscusDBAdmin db = IscusDBAdmin.GetUniqueInstance();
+			db.TotalCloseConnection(false);
+			File.Delete(@"\NAND Store\MCU\IscusDB.sdf");
+			Assert.True(db.InitiateDatabase());
+			db.UpdateMachine(db.GetMachineSerialNo(), "Hardware", SqlDbType.Int, 1);
+			CoreLoader loader = CoreLoader.GetUniqueInstance();
+			loader.AttachAdapter(new CoreAdapter());
+			loader.AttachDBHandler(db);
+			loader.AttachCalibrationFactory(new CalibrationFactory());
+			loader.Build();
+			CoreLoader.CoreThread = new Thread(new ThreadStart(loader.Run));
+			CoreLoader.CoreThread.IsBackground = true;
+
+			ManualResetEvent shown = new ManualResetEvent(false);
+			Exception failure = null;
+			Thread gui = new Thread(delegate()
+			{
+				try {
+				Model = new Model_ServiceGUI();
+				loader.AttachView(Model);
+				CoreLoader.CoreThread.Start();
+				MainForm = Model.GetMainForm();
+				FormYesNo.aFormToInvokeOn = MainForm;
+				MainForm.Shown += delegate { shown.Set(); };
+				Application.Run(MainForm);
+				} catch (Exception e) { failure = e; shown.Set(); }
+			});
+			gui.SetApartmentState(ApartmentState.STA);
+			gui.IsBackground = true;
+			gui.Start();
+			Assert.True(shown.WaitOne(60000));
+			Assert.Null(failure);
+		}
+
+		/// <summary>
+		/// Ends as the analyzer ends: the main form closed, the view detached, the core aborted.
+		/// </summary>
+		public void Dispose()
+		{
+			CoreLoader.GetUniqueInstance().DetachView(Model);
+			MainForm.Invoke(new Action(MainForm.Close));
+			CoreLoader.GetUniqueInstance().AbortCoreThread();
+			File.Delete(URL_SETTING);
+			theServer.Stop();
+			thePrinterPeer.Kill();
+		}
+
+		public T Ui<T>(Func<T> f)
+		{
+			return (T)MainForm.Invoke(f);
+		}
+
+		public static T Field<T>(object o, string name)
+		{
+			return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+		}
+
+		public IViewController Controller
+		{
+			get { return Field<IViewController>(Model, "theIViewController"); }
+		}
+
+		/// <summary>
+		/// Picks the tab and returns the screen shown for it.
+		/// </summary>
+		public Form Tab(int index)
+		{
+			return Ui(() =>
+			{
+				Field<TabControl>(MainForm, "tabControl").SelectedIndex = index;
+				return (Form)typeof(Model_ServiceGUI).GetMethod("GetFormFromIndex", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Model, new object[] { index });
+			});
+		}
+
+		/// <summary>
+		/// Clicks the button of the screen on the GUI thread and returns at once.
+		/// </summary>
+		public void Click(Form form, string button)
+		{
+			MainForm.BeginInvoke(new Action(() => Field<ColoredButton>(form, button).DoClick()));
+		}
+
+		/// <summary>
+		/// Types the code into step 1's service code box, presses OK and returns what it unlocked.
+		/// </summary>
+		public string EnterCode(string code)
+		{
+			Form step1 = Tab(0);
+			return Ui(() =>
+			{
+				Field<SIPTextBox>(step1, "txtServiceCode").Text = code;
+				Field<ColoredButton>(step1, "btnServiceCode").DoClick();
+				return Field<Label>(step1, "lblServiceLevel").Text;
+			});
+		}
+
+		/// <summary>
+		/// Waits, up to three minutes, until the condition holds on the GUI thread.
+		/// </summary>
+		public void WaitUntil(Func<bool> condition)
+		{
+			DateTime end = DateTime.Now.AddMinutes(3);
+			while (!Ui(condition))
+			{
+				Assert.True(DateTime.Now < end, "timed out");
+				Thread.Sleep(200);
+			}
+		}
+	}
+
+	public class ServiceGUITests : IClassFixture<ServiceGuiFixture>
+	{
+		readonly ServiceGuiFixture gui;
+
+		public ServiceGUITests(ServiceGuiFixture aGui)
+		{
+			gui = aGui;
+		}
+
+		static bool Enabled(Form form, string control)
+		{
+			return ServiceGuiFixture.Field<Control>(form, control).Enabled;
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// Each service code unlocks its groups on every screen, in any letter case: "xzgear" only
+		/// D, locking A to C; an unknown code locks D and leaves A to C as they are; "1a2b3" adds
+		/// C, "main" A to C.
+		/// </summary>
+		[Fact]
+		public void AServiceCodeUnlocksTheGroupsItIsCodedFor()
+		{
+			Form step1 = gui.Tab(0);
+			Form service = gui.Tab(5);
+
+			Assert.Equal("Unlocked: D", gui.EnterCode("xzgear"));
+			Assert.True(gui.Ui(() => Enabled(step1, "pnlSetXZGear") && !Enabled(step1, "panelAdjustReagentAnalysisPosition") && !Enabled(service, "pnlTests")));
+			Assert.Equal("Unlocked:", gui.EnterCode("1234"));
+			Assert.Equal("Unlocked: C", gui.EnterCode("1a2b3"));
+			Assert.True(gui.Ui(() => Enabled(step1, "btnControlPanel") && !Enabled(step1, "panelSetSerial") && !Enabled(step1, "pnlSetXZGear")
+				&& Enabled(service, "pnlSensors") && !Enabled(service, "pnlMechanical")));
+			Assert.Equal("Unlocked: A B C", gui.EnterCode("MAIN"));
+			Assert.True(gui.Ui(() => Enabled(step1, "panelSetSerial") && Enabled(service, "pnlDatabase") && Enabled(service, "pnlTests")));
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// The core's run info of a reagent analysis position adjustment reaches step 1: ready to
+		/// adjust, then, once stopped, the position one step further as the new position to
+		/// apply; applied, it is stored and shown as the current offset.
+		/// </summary>
+		[Fact]
+		public void AnAdjustedReagentPositionReachesStep1ToBeApplied()
+		{
+			gui.EnterCode("main");
+			Form step1 = gui.Tab(0);
+			int stored = (int)gui.Controller.GetXYZPosition("ReagentAnalysis").ReaPosition;
+
+			gui.Click(step1, "btnAdjustReagentAnalysisPositionStart");
+			gui.WaitUntil(() => ServiceGuiFixture.Field<Label>(step1, "lblAdjustReagentAnalysisPosition").Visible);
+			gui.Click(step1, "btnAdjustReagentAnalysisPositionIncrease");
+			Thread.Sleep(1000);
+			gui.Click(step1, "btnAdjustReagentAnalysisPositionMeasure");
+			gui.WaitUntil(() => Enabled(step1, "btnAdjustReagentAnalysisPositionApply"));
+
+			int proposed = ServiceGuiFixture.Field<int>(gui.Model, "_proposedReagentAnalysisPosition");
+			Assert.Equal(stored + ServiceGuiFixture.Field<int>(gui.Model, "XZGearStep"), proposed);
+			Assert.True(gui.Ui(() => ServiceGuiFixture.Field<Label>(step1, "lblReagentOffsetDegrees").Visible));
+			gui.Click(step1, "btnAdjustReagentAnalysisPositionApply");
+			gui.WaitUntil(() => ServiceGuiFixture.Field<Label>(step1, "lblCurrentReagentOffsetDegrees").Visible);
+			Assert.Equal(proposed, (int)gui.Controller.GetXYZPosition("ReagentAnalysis").ReaPosition);
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// Submit Result (step 5) gets a machine identifier from the production server and uploads
+		/// every table of the database to it.
+		/// </summary>
+		[Fact]
+		public void SubmitResultUploadsEveryTableToTheProductionServer()
+		{
+			gui.EnterCode("main");
+			Form step5 = gui.Tab(4);
+
+			gui.Click(step5, "_btnSubmitResult");
+			gui.WaitUntil(() =>
+			{
+				foreach (Form form in Application.OpenForms)
+				{
+					if (form is FormYesNo && form.Visible)
+					{
+						ServiceGuiFixture.Field<ColoredButton>(form, "coloredButtonYes").DoClick();
+						return true;
+					}
+				}
+				return false;
+			});
+			string ended = null;
+			gui.WaitUntil(() =>
+			{
+				foreach (Form form in Application.OpenForms)
+				{
+					string text = form is FormTimedMessage ? ServiceGuiFixture.Field<Label>(form, "lblInfo").Text : "";
+					if (text == "Copy database ended." || text == "Upload FAILED.")
+						ended = text;
+				}
+				return ended != null;
+			});
+
+			Assert.Equal("Copy database ended.", ended);
+			string submission = Assert.Single(Directory.GetDirectories(gui.StoreFolder));
+			Assert.StartsWith(gui.Controller.GetSerialNo(), Path.GetFileName(submission));
+			foreach (string table in IscusDBAdmin.GetUniqueInstance().GetTablesInUpdateOrder(uint.MaxValue))
+			{
+				Assert.True(File.Exists(Path.Combine(submission, table + ".xml")), table);
+			}
+			Assert.Contains(gui.Controller.GetSerialNo(), File.ReadAllText(Path.Combine(submission, "Machine.xml")));
+		}
+	}
+}
