@@ -13,19 +13,17 @@ namespace MILEDEX.Common.GUI
 		public string MessageString;
 		public int MessageNr;
 		/// <summary>
-		/// Shows the time and the kind before the text.
+		/// Shows the kind and the number too.
 		/// </summary>
 		public bool ExtendedInformation;
 		private DateTime theTime = DateTime.Now;
 
-		/// <summary>
-		/// The class index (RunInfoTypeClassIndex in the user GUI) is not kept: nothing reads it back.
-		/// </summary>
-		public RunInfoListBox(int infoTypeClassIndex, string infoType, bool isRunInfo, string messageString)
+		public RunInfoListBox(int aMessageNr, string anInfoType, bool isRunInfo, string aMessageString)
 		{
-			InfoType = infoType;
+			MessageNr = aMessageNr;
+			InfoType = anInfoType;
 			IsRunInfo = isRunInfo;
-			MessageString = messageString;
+			MessageString = aMessageString;
 		}
 
 		public override string ToString()
@@ -33,13 +31,17 @@ namespace MILEDEX.Common.GUI
 			return ToString(ExtendedInformation);
 		}
 
+		/// <summary>
+		/// The time and the text; extended adds the kind and the number.
+		/// </summary>
 		public string ToString(bool extended)
 		{
+			string time = theTime.ToShortDateString() + " " + theTime.ToLongTimeString() + " ";
 			if (!extended)
 			{
-				return MessageString;
+				return time + MessageString;
 			}
-			return theTime.ToShortDateString() + " " + theTime.ToLongTimeString() + " " + InfoType + ": " + MessageString;
+			return time + InfoType + " (" + MessageNr + "): " + MessageString;
 		}
 	}
 }

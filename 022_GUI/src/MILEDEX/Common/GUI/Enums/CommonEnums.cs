@@ -53,6 +53,10 @@ namespace MILEDEX.Common.GUI.Enums
         /// <summary>
         /// SD Card
         /// </summary>
-        SDCard
+        SDCard,
+        /// <summary>
+        /// Network store
+        /// </summary>
+        Network
     }
 }
