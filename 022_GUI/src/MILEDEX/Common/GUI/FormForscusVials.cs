@@ -17,6 +17,10 @@ namespace MILEDEX.Common.GUI
 		#region Fields
 
 		private const int CLOSE_AFTER_INACTIVITY_TIME_IN_SECONDS = 6000;
+		/// <summary>
+		/// The patient position of a vial with no patient (the indicators start at it).
+		/// </summary>
+		public const int POSITION_NOT_SET = 0;
 
 		private MILEDEX.ViewLibrary.Interfaces.IViewController theIViewController;
 		private MILEDEX.WinCEControls.ColoredButton coloredButtonClose;
