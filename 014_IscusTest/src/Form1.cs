@@ -6,7 +6,6 @@ using System.Text;
 using System.Net.Sockets;
 using System.IO.Ports;
 
-using AdapterLib_Iscus;
 
 using MILEDEX.Commands;
 using MILEDEX.Common;
@@ -66,7 +65,7 @@ namespace IscusTest
             }
         }
 
-        private static Thread threadDetectorSignal;
+        private Thread threadDetectorSignal;
 
         public const string threadXZAlive = "XZ Motors Thread is alive";
         public const string threadSyrAlive = "Syringe Motor Thread is alive";
@@ -115,54 +114,6 @@ namespace IscusTest
         private MILEDEX.Commands.GetMotorPositionCommand gx = new MILEDEX.Commands.GetMotorPositionCommand();
         private MILEDEX.Commands.GetMotorPositionCommand gv = new MILEDEX.Commands.GetMotorPositionCommand();
 
-        private System.Windows.Forms.Panel panel1;
-        private System.Windows.Forms.RadioButton rbUV;
-        private System.Windows.Forms.RadioButton rbVIS;
-        private System.Windows.Forms.RadioButton rbBlack;
-        private System.Windows.Forms.Label labelWavelength;
-        private System.Windows.Forms.Panel panel5;
-        private System.Windows.Forms.Label label4;
-        private System.Windows.Forms.Panel panel2;
-        public System.Windows.Forms.RadioButton rbMix;
-        public System.Windows.Forms.RadioButton rbAnalysis;
-        public System.Windows.Forms.RadioButton rbLoad;
-        private System.Windows.Forms.Label label2;
-        private System.Windows.Forms.Panel panel3;
-        public System.Windows.Forms.RadioButton rbVialAnalysis;
-        public System.Windows.Forms.RadioButton rbVialLoad;
-        private System.Windows.Forms.Label label3;
-        private System.Windows.Forms.Button btnMoveZToHome;
-        private System.Windows.Forms.Label label5;
-        private System.Windows.Forms.NumericUpDown numericUpDownZmm;
-        private System.Windows.Forms.Button btnMoveZTo;
-        private System.Windows.Forms.Label label6;
-        private System.Windows.Forms.Label label7;
-        private System.Windows.Forms.Button btnMoveXToHome;
-        private System.Windows.Forms.Label label8;
-        private System.Windows.Forms.NumericUpDown numericUpDownXmm;
-        private System.Windows.Forms.Button btnMoveXTo;
-        private System.Windows.Forms.Button btnGoToCalibrator;
-        private NumericUpDown numericUpDownGoToReagent;
-        private Button btnGoToReagent;
-        private NumericUpDown numericUpDownGoToVial;
-        private Button btnGoToVial;
-        private Panel panel7;
-        private Label label9;
-        private NumericUpDown numericUpDownFlushVolume;
-        private Button btnFlush;
-        private Label label10;
-        private Button btnEmptySyringe;
-        private NumericUpDown numericUpDownAnalysisPump;
-        private Button btnDispense;
-        private Button btnAspirate;
-        private Label label11;
-        private Button btnGetReading;
-        private Button btnStartReading;
-        private Panel panel9;
-        private Label label12;
-        private Button btnStatusX;
-        private Button btnStatusZ;
-        private Button btnMoveToSensor;
         public FanControl fanControl1;
         public bool isTesting;
         public bool tryingToBreak;
@@ -211,139 +162,23 @@ namespace IscusTest
             {
                 switch (wavelength)
                 {
-                    case WavelengthNames.NoLed:
+                    case WavelengthNames.WavelengthBlack:
                         dc.SendText("No LED\r\n");
                         break;
-                    case WavelengthNames.Vis:
+                    case WavelengthNames.WavelengthVIS:
                         dc.SendText("LED VIS\r\n");
                         break;
-                    case WavelengthNames.Uv:
+                    case WavelengthNames.WavelengthUV:
                         dc.SendText("LED UV\r\n");
                         break;
                 }
             }
         }
 
-        private Button buttonGoToWashBin;
-        private Button buttonGetBinaryIn;
-        private Button buttonGetVersion;
-        private Label label13;
-        private Button buttonEmptyWash;
-        private Button buttonDispenseWash;
-        private Button buttonAspirateWash;
-        private NumericUpDown numericUpDownWashPumpVolume;
-        private Panel panel12;
-        private Label label15;
-        private CheckBox checkBoxWashValve;
-        private Panel panel13;
-        private ComboBox comboBoxSource;
-        private Label label16;
-        private Button buttonMix;
-        private Button buttonGetAnalogSignal;
-        private Button buttonInitialize;
-        private Button buttonCalibrate;
-        private Panel panel14;
-        private Label label17;
-        private Button buttonMoveToDefinedPosition;
-        private ComboBox comboBoxDefinedPosition;
-        private Button buttonZenrarioTest;
-        private Button buttonZSpeedRamp;
-        private Button buttonXSpeedRamp;
-        private Button buttonSyrSpeedRamp;
-        private Button buttonWashSpeedRamp;
-        private Button buttonWasteSpeed;
-        private Button buttonPrint;
-        private Button buttonVialRackSpeed;
-        private Label labelSensorStatus;
-        private System.Windows.Forms.Timer timer1;
-        private Button buttonIscusMix;
-        private Panel panel15;
-        private Button buttonLCDDarker;
-        private Button buttonLCDLighter;
-        private Label labelLCDBacklight;
-        private NumericUpDown numericUpDownSampleFactor;
-        private Button buttonStatusSyringePump;
-        private Button buttonWashPumpStatus;
-        private CheckBox checkBoxAutoreadTemperature;
-        private Button buttonReset;
-        private Button buttonLogAD;
-        private Panel panelCannula;
-        private Panel panelX;
-        private Panel panelPipettingPump;
-        private Panel panelRinsePump;
-        private Button buttonStatusReagentRack;
-        private Button button1;
-        private Label label1;
-        private Label label18;
-        private Label label19;
-        private Button buttonWashIdle;
-        private Button buttonPipettingSetIdle;
-        private Button buttonRecordMacro;
-        private Panel panelRecordMacro;
-        private Button buttonPlayMacro;
-        private Button buttonZSetIdle;
-        private Button buttonXSetIdle;
-        private Button buttonVialSetIdle;
-        private CheckBox checkBoxBinaryIn;
-        private Button buttonReagentSetIdle;
-        public RadioButton rbVialLock;
-        private NumericUpDown numericUpDownReagentLoadPosition;
-        private Label label14;
-        private Label label20;
-        private NumericUpDown numericUpDownVialLoadPosition;
-        private Panel panel4;
-        private Label label21;
-        private Label label23;
-        private NumericUpDown numericUpDownMixPosition;
         PrintCommands printer;
         private string CommBuffer;
-        private Button buttonRS232Test;
         public SerialPort comm;
-        private Button buttonResetPrinter;
-        private CheckBox checkBoxDTR;
-        private CheckBox checkBoxRTS;
-        private CheckBox checkBoxCTS;
-        private CheckBox checkBoxDSR;
-        private Button buttonResetRTS;
-        private Button btnVialRackHome;
-        private Button btnReagentHome;
-        private TransparentPanel transparentPanelReagentIndicators;
-        private ReagentVialStatus reagentVialStatus1;
-        private ReagentVialStatus reagentVialStatus2;
-        private ReagentVialStatus reagentVialStatus3;
-        private ReagentVialStatus reagentVialStatus4;
-        private ReagentVialStatus reagentVialStatus5;
-        private ReagentVialStatus reagentVialStatus6;
-        private ReagentVialStatus reagentVialStatus7;
-        private ReagentVialStatus reagentVialStatus8;
-        private TransparentPanel transparentPanelVials;
-        protected VialStatus vialStatus9;
-        protected VialStatus vialStatus10;
-        protected VialStatus vialStatus11;
-        protected VialStatus vialStatus12;
-        protected VialStatus vialStatus13;
-        protected VialStatus vialStatus14;
-        protected VialStatus vialStatus15;
-        protected VialStatus vialStatus16;
-        protected VialStatus vialStatus8;
-        protected VialStatus vialStatus7;
-        protected VialStatus vialStatus6;
-        protected VialStatus vialStatus5;
-        protected VialStatus vialStatus4;
-        protected VialStatus vialStatus1;
-        protected VialStatus vialStatus2;
-        protected VialStatus vialStatus3;
-        private CheckBox cbTemperatureSerial;
         private VialDetector _theVialDetector;
-        private SIPTextBox textRemoteHost;
-        private Button btnSetRemoteHost;
-        private Label lblCycles;
-        private Button btnNoise;
-        private Button btnShowTestImage;
-        private Button btnSetXZGear;
-        private Panel panelSetXZGear;
-        private Label lblXZGear;
-        private Button btnDevelopmentForm;
         private frmDevelopment formDevelopment;
         private bool XZGearOldType = true;
 
@@ -381,7 +216,7 @@ namespace IscusTest
             // start out in a known state.
             this.btnSetXZGear_Click(this, System.EventArgs.Empty);
             // The VIS filter is the default selection at startup.
-            this.SetFilter(WavelengthNames.Vis);
+            this.SetFilter(WavelengthNames.WavelengthVIS);
         }
 
 
