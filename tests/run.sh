@@ -6,8 +6,11 @@ dotnet build MILEDEX.sln -nologo -v q -clp:ErrorsOnly || exit 1
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
 export MONO_IOMAP=all LD_PRELOAD=$PWD/stubs/SerialPeer/libserialshim.so
 passed=0; failed=0
+log=$(mktemp)
 for dll in tests/*/bin/Debug/*.Tests.dll; do
-  out=$(xvfb-run -a -s "-screen 0 1024x768x24" mono "$runner" "$dll" -parallel none -noshadow 2>&1)
+  # Through a file: a process a test leaves behind must not hold up the run.
+  xvfb-run -a -s "-screen 0 1024x768x24" mono "$runner" "$dll" -parallel none -noshadow > "$log" 2>&1
+  out=$(cat "$log")
   echo "$out" | grep -vE '^\s*$' | tail -n 40
   line=$(echo "$out" | grep -E 'Total: [0-9]+' | tail -n 1)
   if [ -z "$line" ]; then failed=$((failed + 1)); continue; fi

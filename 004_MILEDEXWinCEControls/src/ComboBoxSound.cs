@@ -72,6 +72,9 @@ namespace MILEDEX.WinCEControls
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
+            // A native combo box (the device, .NET) raises OnPaint only when it is user-painted; Mono's raises it always.
+            if (!GetStyle(ControlStyles.UserPaint))
+                return;
 
             // A circle as wide as the control is high, holding the 1-based selection number; with
             // no selection it shows 0.
