@@ -64,6 +64,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 					if (this.theFormService != null) this.theFormService.DisplayRunInfo(runInfo);
 					if (this.theFormModuleTest != null) this.theFormModuleTest.DisplayRunInfo(runInfo);
 					if (this.theFormDevelopment != null) this.theFormDevelopment.DisplayRunInfo(runInfo);
+					if (this.formReagents != null) this.formReagents.DisplayRunInfo(runInfo);
 				}
 			}
 		}

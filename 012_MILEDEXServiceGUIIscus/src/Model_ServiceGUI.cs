@@ -348,6 +348,10 @@ namespace MILEDEX.ServiceGUI_Iscus
 			OS_Access.SetAsTopmost(theFormStatusBar);
 
 		    CommonGui.GetUniqueInstance(theIViewController);
+			// The settings the screens read and write (IscusParameters) are loaded as the user GUI
+			// loads them.
+			IscusParameters.GetUniqueInstance(FormIscusParameters.GetUniqueInstance(theIViewController).GetCatheterLocationsSorted(), theIViewController);
+			IscusParameters.ReadXML(XMLSource.SMC);
 
 			_proposedReagentAnalysisPosition = (int)this.DEFAULT_REAGENT_ANALYSIS_POSITION_IN_DB;
 			_proposedReagentMixPosition = (int)this.DEFAULT_REAGENT_MIX_POSITION_IN_DB;
