@@ -148,6 +148,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// panelAdjustXZOffset
 			// 
 			this.panelAdjustXZOffset.BackColor = System.Drawing.Color.Moccasin;
+			this.panelAdjustXZOffset.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.panelAdjustXZOffset.Controls.Add(this.label6);
 			this.panelAdjustXZOffset.Controls.Add(this.rbtnXZModeCannula);
 			this.panelAdjustXZOffset.Controls.Add(this.rbtnXZModeReagent1);
@@ -207,7 +208,6 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// btnAdjustXZOffsetStart
 			// 
 			this.btnAdjustXZOffsetStart.BackColor = System.Drawing.Color.CadetBlue;
-			this.btnAdjustXZOffsetStart.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustXZOffsetStart.Location = new System.Drawing.Point(8, 112);
 			this.btnAdjustXZOffsetStart.Size = new System.Drawing.Size(72, 24);
 			this.btnAdjustXZOffsetStart.Text = "Start";
@@ -217,7 +217,6 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// 
 			this.btnAdjustXZOffsetMeasure.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnAdjustXZOffsetMeasure.Enabled = false;
-			this.btnAdjustXZOffsetMeasure.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustXZOffsetMeasure.Location = new System.Drawing.Point(88, 112);
 			this.btnAdjustXZOffsetMeasure.Size = new System.Drawing.Size(80, 24);
 			this.btnAdjustXZOffsetMeasure.Text = "Stop";
@@ -227,7 +226,6 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// 
 			this.btnAdjustXOffsetDecrease.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnAdjustXOffsetDecrease.Enabled = false;
-			this.btnAdjustXOffsetDecrease.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustXOffsetDecrease.Location = new System.Drawing.Point(256, 8);
 			this.btnAdjustXOffsetDecrease.Size = new System.Drawing.Size(56, 24);
 			this.btnAdjustXOffsetDecrease.Text = "X -";
@@ -237,7 +235,6 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// 
 			this.btnAdjustXOffsetIncrease.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnAdjustXOffsetIncrease.Enabled = false;
-			this.btnAdjustXOffsetIncrease.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustXOffsetIncrease.Location = new System.Drawing.Point(256, 40);
 			this.btnAdjustXOffsetIncrease.Size = new System.Drawing.Size(56, 24);
 			this.btnAdjustXOffsetIncrease.Text = "X +";
@@ -247,7 +244,6 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// 
 			this.btnAdjustZOffsetDecrease.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnAdjustZOffsetDecrease.Enabled = false;
-			this.btnAdjustZOffsetDecrease.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustZOffsetDecrease.Location = new System.Drawing.Point(320, 8);
 			this.btnAdjustZOffsetDecrease.Size = new System.Drawing.Size(56, 24);
 			this.btnAdjustZOffsetDecrease.Text = "Z -";
@@ -257,7 +253,6 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// 
 			this.btnAdjustZOffsetIncrease.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnAdjustZOffsetIncrease.Enabled = false;
-			this.btnAdjustZOffsetIncrease.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustZOffsetIncrease.Location = new System.Drawing.Point(320, 40);
 			this.btnAdjustZOffsetIncrease.Size = new System.Drawing.Size(56, 24);
 			this.btnAdjustZOffsetIncrease.Text = "Z +";
@@ -266,7 +261,6 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// btnResetXZOffset
 			// 
 			this.btnResetXZOffset.BackColor = System.Drawing.Color.CadetBlue;
-			this.btnResetXZOffset.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnResetXZOffset.Location = new System.Drawing.Point(320, 72);
 			this.btnResetXZOffset.Size = new System.Drawing.Size(56, 24);
 			this.btnResetXZOffset.Text = "0";
@@ -275,6 +269,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// panelAdjustVialPositions
 			// 
 			this.panelAdjustVialPositions.BackColor = System.Drawing.Color.Moccasin;
+			this.panelAdjustVialPositions.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.panelAdjustVialPositions.Controls.Add(this.label7);
 			this.panelAdjustVialPositions.Controls.Add(this.rbtnAdjustVialAnalysis);
 			this.panelAdjustVialPositions.Controls.Add(this.rbtnAdjustVialLock);
@@ -353,7 +348,6 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// btnAdjustVialPositionStart
 			// 
 			this.btnAdjustVialPositionStart.BackColor = System.Drawing.Color.CadetBlue;
-			this.btnAdjustVialPositionStart.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustVialPositionStart.Location = new System.Drawing.Point(8, 112);
 			this.btnAdjustVialPositionStart.Size = new System.Drawing.Size(72, 24);
 			this.btnAdjustVialPositionStart.Text = "Start";
@@ -363,7 +357,6 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// 
 			this.btnAdjustVialPositionMeasure.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnAdjustVialPositionMeasure.Enabled = false;
-			this.btnAdjustVialPositionMeasure.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustVialPositionMeasure.Location = new System.Drawing.Point(88, 112);
 			this.btnAdjustVialPositionMeasure.Size = new System.Drawing.Size(80, 24);
 			this.btnAdjustVialPositionMeasure.Text = "Stop";
@@ -373,7 +366,6 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// 
 			this.btnAdjustVialPositionApply.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnAdjustVialPositionApply.Enabled = false;
-			this.btnAdjustVialPositionApply.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustVialPositionApply.Location = new System.Drawing.Point(176, 112);
 			this.btnAdjustVialPositionApply.Size = new System.Drawing.Size(72, 24);
 			this.btnAdjustVialPositionApply.Text = "Apply";
@@ -382,7 +374,6 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// btnAdjustVialPositionDecrease
 			// 
 			this.btnAdjustVialPositionDecrease.BackColor = System.Drawing.Color.CadetBlue;
-			this.btnAdjustVialPositionDecrease.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustVialPositionDecrease.Location = new System.Drawing.Point(320, 8);
 			this.btnAdjustVialPositionDecrease.Size = new System.Drawing.Size(56, 24);
 			this.btnAdjustVialPositionDecrease.Text = "-";
@@ -391,7 +382,6 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// btnAdjustVialPositionIncrease
 			// 
 			this.btnAdjustVialPositionIncrease.BackColor = System.Drawing.Color.CadetBlue;
-			this.btnAdjustVialPositionIncrease.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustVialPositionIncrease.Location = new System.Drawing.Point(320, 40);
 			this.btnAdjustVialPositionIncrease.Size = new System.Drawing.Size(56, 24);
 			this.btnAdjustVialPositionIncrease.Text = "+";
@@ -400,7 +390,6 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// btnResetVialPosition
 			// 
 			this.btnResetVialPosition.BackColor = System.Drawing.Color.CadetBlue;
-			this.btnResetVialPosition.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnResetVialPosition.Location = new System.Drawing.Point(320, 72);
 			this.btnResetVialPosition.Size = new System.Drawing.Size(56, 24);
 			this.btnResetVialPosition.Text = "0.0°";
@@ -409,7 +398,6 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// btnTestVialLockPosition
 			// 
 			this.btnTestVialLockPosition.BackColor = System.Drawing.Color.CadetBlue;
-			this.btnTestVialLockPosition.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnTestVialLockPosition.Location = new System.Drawing.Point(256, 112);
 			this.btnTestVialLockPosition.Size = new System.Drawing.Size(120, 24);
 			this.btnTestVialLockPosition.Text = "Test Lock";
@@ -418,6 +406,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// panelAdjustHatchClosePosition
 			// 
 			this.panelAdjustHatchClosePosition.BackColor = System.Drawing.Color.Moccasin;
+			this.panelAdjustHatchClosePosition.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.panelAdjustHatchClosePosition.Controls.Add(this.label8);
 			this.panelAdjustHatchClosePosition.Controls.Add(this.lblCurrentHatchCloseOffset);
 			this.panelAdjustHatchClosePosition.Controls.Add(this.lblHatchCloseOffset);
@@ -463,7 +452,6 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// btnAdjustHatchClosePositionStart
 			// 
 			this.btnAdjustHatchClosePositionStart.BackColor = System.Drawing.Color.CadetBlue;
-			this.btnAdjustHatchClosePositionStart.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustHatchClosePositionStart.Location = new System.Drawing.Point(8, 88);
 			this.btnAdjustHatchClosePositionStart.Size = new System.Drawing.Size(72, 24);
 			this.btnAdjustHatchClosePositionStart.Text = "Start";
@@ -473,7 +461,6 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// 
 			this.btnAdjustHatchClosePositionMeasure.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnAdjustHatchClosePositionMeasure.Enabled = false;
-			this.btnAdjustHatchClosePositionMeasure.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustHatchClosePositionMeasure.Location = new System.Drawing.Point(88, 88);
 			this.btnAdjustHatchClosePositionMeasure.Size = new System.Drawing.Size(80, 24);
 			this.btnAdjustHatchClosePositionMeasure.Text = "Stop";
@@ -483,7 +470,6 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// 
 			this.btnAdjustHatchClosePositionApply.BackColor = System.Drawing.Color.CadetBlue;
 			this.btnAdjustHatchClosePositionApply.Enabled = false;
-			this.btnAdjustHatchClosePositionApply.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustHatchClosePositionApply.Location = new System.Drawing.Point(176, 88);
 			this.btnAdjustHatchClosePositionApply.Size = new System.Drawing.Size(72, 24);
 			this.btnAdjustHatchClosePositionApply.Text = "Apply";
@@ -492,7 +478,6 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// btnAdjustHatchClosePositionDecrease
 			// 
 			this.btnAdjustHatchClosePositionDecrease.BackColor = System.Drawing.Color.CadetBlue;
-			this.btnAdjustHatchClosePositionDecrease.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustHatchClosePositionDecrease.Location = new System.Drawing.Point(320, 8);
 			this.btnAdjustHatchClosePositionDecrease.Size = new System.Drawing.Size(56, 24);
 			this.btnAdjustHatchClosePositionDecrease.Text = "-";
@@ -501,7 +486,6 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// btnAdjustHatchClosePositionIncrease
 			// 
 			this.btnAdjustHatchClosePositionIncrease.BackColor = System.Drawing.Color.CadetBlue;
-			this.btnAdjustHatchClosePositionIncrease.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnAdjustHatchClosePositionIncrease.Location = new System.Drawing.Point(320, 40);
 			this.btnAdjustHatchClosePositionIncrease.Size = new System.Drawing.Size(56, 24);
 			this.btnAdjustHatchClosePositionIncrease.Text = "+";
@@ -510,7 +494,6 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// btnResetHatchClosePosition
 			// 
 			this.btnResetHatchClosePosition.BackColor = System.Drawing.Color.CadetBlue;
-			this.btnResetHatchClosePosition.Font = new System.Drawing.Font("Arial", 10F, System.Drawing.FontStyle.Bold);
 			this.btnResetHatchClosePosition.Location = new System.Drawing.Point(304, 72);
 			this.btnResetHatchClosePosition.Size = new System.Drawing.Size(72, 24);
 			this.btnResetHatchClosePosition.Text = "0.0 mm";
@@ -657,6 +640,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 			btnAdjustZOffsetDecrease.Enabled = theModel.theXZOffsetMode == XZOffsetAdjustMode.IscusX;
 			btnAdjustZOffsetIncrease.Enabled = theModel.theXZOffsetMode == XZOffsetAdjustMode.IscusX;
 			btnResetXZOffset.Enabled = false;
+			UpdateXZOffset();
 		}
 		//--------------------------------------------------------
 		private void btnAdjustXZOffsetMeasure_Click(object sender, System.EventArgs e)
