@@ -53,6 +53,11 @@ namespace MILEDEX.ServiceGUI_Iscus
         /// </summary>
         Queue theProgressHolderQueue = new Queue();
         Queue theInfoHolderQueue = new Queue();
+        /// <summary>
+        /// Serialises the callbacks' Invokes. Not the form itself: closing the form locks it while
+        /// it is disposed, and a callback holding that lock waits on the UI thread.
+        /// </summary>
+        object theInvokeLock = new object();
 
 
 
@@ -156,7 +161,7 @@ namespace MILEDEX.ServiceGUI_Iscus
             // The form may have closed after this callback was queued; Invoke on a closed form
             // would fail.
             if (!formExists) return;
-            lock (this)
+            lock (theInvokeLock)
             {
                 this.Invoke(new System.EventHandler(InvokedUpdateProgress));
             }
@@ -198,7 +203,9 @@ namespace MILEDEX.ServiceGUI_Iscus
 
         private void CallInvoke_UpdateInfo(object state)
         {
-            lock (this)
+            // As for the progress: the form may have closed after this callback was queued.
+            if (!formExists) return;
+            lock (theInvokeLock)
             {
                 this.Invoke(new System.EventHandler(InvokedUpdateInformation));
             }
