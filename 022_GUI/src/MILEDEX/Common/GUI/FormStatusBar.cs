@@ -864,6 +864,7 @@ namespace MILEDEX.Common.GUI
 			this.Controls.Add(this.labelRevision);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
 			this.Location = new System.Drawing.Point(0, 568);
+			this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
 			this.Name = "FormStatusBar";
