@@ -236,9 +236,7 @@ namespace MILEDEX.UserGUI
 			theIViewController = aViewController;
 			theHardware = theIViewController.GetHardware().MachineVersion;
 
-			// The parameters are read before the screens that show them are built.
 			IscusParameters.GetUniqueInstance(GetCatheterLocationsSorted(), this);
-			IscusParameters.ReadXML(XMLSource.SMC);
 
 			formStatus = new FormStatus(this);
 			formSIP = new FormSIP(this);
@@ -257,6 +255,9 @@ namespace MILEDEX.UserGUI
 			{
 				SetFormAttributes(f);
 			}
+			// The stored parameters, shown by the parameters screen.
+			IscusParameters.ReadXML(XMLSource.SMC);
+			formStatus.StartPosition = FormStartPosition.Manual;
 			formStatus.Bounds = new Rectangle(0, FORM_HEIGHT, 800, 600 - FORM_HEIGHT);
 			formCassetteCode.SetupHardware(theHardware);
 
@@ -278,14 +279,14 @@ namespace MILEDEX.UserGUI
 		public Form GetMainForm()
 		{
 			LogMaster.AppendServiceLog(string.Format("{0} - User start-up", DateTime.Now.ToString("yyMMdd HH:mm")));
-			CreateControl();
+			// The background first, the screens over it.
+			Show();
 			formStatus.Show();
 			OS_Access.SetAsTopmost(formStatus);
 			formStatus.Started = true;
 			formStatus.EnableDialogSelector(true);
 			SetRemote(true, true);
 			SetAutoControl();
-			ForceGetDataDevice();
 			DoShow(DialogForm.DialogFormPatient);
 
 			timerClock = new Timer();
@@ -1071,7 +1072,11 @@ namespace MILEDEX.UserGUI
 			PATIENT_DATA_DEVICE = device;
 			PATIENT_DATA_DIR = (device == "") ? "" : Path.Combine(device, "Data");
 			formIscusParameters.SetDataDevice(device);
-			formDatabase.SetDataDevice(device, device == PATIENT_DATA_DEVICE_USB, device == PATIENT_DATA_DEVICE_SDMEM, changed);
+			// The database screen scans the medium from its first showing on.
+			if (formDatabase.IsHandleCreated)
+			{
+				formDatabase.SetDataDevice(device, device == PATIENT_DATA_DEVICE_USB, device == PATIENT_DATA_DEVICE_SDMEM, changed);
+			}
 		}
 
 		public XMLSource GetDataSource(string dataDevice)

@@ -246,6 +246,7 @@ namespace MILEDEX.UserGUI
 		public IscusParameters(string[] catheterLocations, FormInitial f)
 		{
 			// Prepare the constructor of the singleton instance
+			IscusParameters.formInitial = f;
 
 			parameterAnalyte = new ParameterAnalyte[Analytes.Name.Length];
 

@@ -1,0 +1,200 @@
+using System;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using MILEDEX.Calculations;
+using MILEDEX.Common;
+using MILEDEX.CoreLibrary;
+using MILEDEX.DatabaseAdminCe;
+using MILEDEX.DeviceProxies;
+using MILEDEX.IscusErrors;
+using MILEDEX.OSAccess;
+using MILEDEX.UserGUI;
+using MILEDEX.ViewLibrary.Enumerations;
+using Xunit;
+using Message = Microsoft.WindowsCE.Forms.Message;
+using MessageWindow = Microsoft.WindowsCE.Forms.MessageWindow;
+
+namespace UserGUI.Tests
+{
+	/// <summary>
+	/// The user GUI joined to the core as the analyzer does it (IscusBuilder): a new database, the
+	/// instrument adapter on the ISCUS stand-in, FormInitial as the view, the calibration factory,
+	/// CoreLoader.Build, the core thread, then GetMainForm on the GUI's own thread. The machine is
+	/// an ISCUS (the FORSCUS vial detector needs COM1 at even parity, which the serial stand-in
+	/// can't give); the XE-50 printer is a serial peer on COM2.
+	/// </summary>
+	public class GuiFixture : IDisposable
+	{
+		public FormInitial Gui;
+		public IscusDBAdmin DB;
+		private Process printer;
+
+		public GuiFixture()
+		{
+			string stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/SerialPeer"));
+			ProcessStartInfo info = new ProcessStartInfo(Path.Combine(stubs, "serialpeer"), "COM2: " + Path.GetTempFileName());
+			info.UseShellExecute = false;
+			info.RedirectStandardOutput = true;
+			printer = Process.Start(info);
+			printer.StandardOutput.ReadLine();
+
+			DB = IscusDBAdmin.GetUniqueInstance();
+			DB.TotalCloseConnection(false);
+			File.Delete(@"\NAND Store\MCU\IscusDB.sdf");
+			Assert.True(DB.InitiateDatabase());
+			DB.UpdateMachine(DB.GetMachineSerialNo(), "Hardware", SqlDbType.Int, 1);
+
+			ManualResetEvent started = new ManualResetEvent(false);
+			Thread ui = new Thread(delegate ()
+			{
+				CoreLoader loader = CoreLoader.GetUniqueInstance();
+				loader.AttachAdapter(new IscusAdapter.CoreAdapter());
+				loader.AttachDBHandler(DB);
+				Gui = new FormInitial();
+				loader.AttachCalibrationFactory(new CalibrationFactory());
+				loader.Build();
+				CoreLoader.CoreThread = new Thread(new ThreadStart(loader.Run));
+				CoreLoader.CoreThread.IsBackground = true;
+				loader.AttachView(Gui);
+				CoreLoader.CoreThread.Start();
+				Form main = Gui.GetMainForm();
+				FormYesNo.aFormToInvokeOn = main;
+				main.BeginInvoke((MethodInvoker)delegate { started.Set(); });
+				Application.Run(main);
+			});
+			ui.IsBackground = true;
+			ui.SetApartmentState(ApartmentState.STA);
+			ui.Start();
+			Assert.True(started.WaitOne(120000));
+		}
+
+		/// <summary>
+		/// Runs on the GUI's thread, as the GUI's own events do.
+		/// </summary>
+		public T OnGui<T>(Func<T> f)
+		{
+			return (T)Gui.Invoke(f);
+		}
+
+		/// <summary>
+		/// As the analyzer ends: the main form closes, the view is detached and the core stopped.
+		/// </summary>
+		public void Dispose()
+		{
+			OnGui(delegate { Gui.Close(); return 0; });
+			CoreLoader.GetUniqueInstance().DetachView(Gui);
+			CoreLoader.GetUniqueInstance().AbortCoreThread();
+			TcpDataDispatchCentral.CloseAll();
+			printer.Kill();
+		}
+	}
+
+	public class UserGUITests : IClassFixture<GuiFixture>
+	{
+		readonly GuiFixture gui;
+
+		public UserGUITests(GuiFixture aGui)
+		{
+			gui = aGui;
+		}
+
+		/// <summary>
+		/// A tap on the status bar's tab picture (patient 0-43, actions 44-87, graphs 88-134).
+		/// </summary>
+		void TapTab(int x)
+		{
+			gui.OnGui(delegate
+			{
+				Control tabs = (Control)typeof(FormStatus).GetField("pBoxDialogIndicator", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(gui.Gui.formStatus);
+				MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, x, 15, 0);
+				MethodInfo raise = typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance);
+				raise.Invoke(tabs, new object[] { e });
+				return 0;
+			});
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// The status bar switches between the patient, actions and graphs screens; leaving the
+		/// patient screen registers the patient typed in, whom the core then keeps in the database.
+		/// </summary>
+		[Fact]
+		public void TheStatusBarSwitchesScreensAndAPatientReachesTheDatabase()
+		{
+			FormInitial f = gui.Gui;
+			TapTab(20);
+			Assert.Equal(DialogForm.DialogFormPatient, gui.OnGui(() => f.GetLastDialog()));
+			gui.OnGui(delegate
+			{
+				f.formPatient.textBoxIDNumber.Text = "P4711";
+				f.formPatient.textBoxFirstName.Text = "Ann";
+				f.formPatient.textBoxLastName.Text = "Lind";
+				return 0;
+			});
+
+			TapTab(60);
+			Assert.Equal(DialogForm.DialogFormActions, gui.OnGui(() => f.GetLastDialog()));
+			Assert.True(gui.OnGui(() => f.formActions.Visible && !f.formPatient.Visible));
+			Assert.Equal("Lind", gui.DB.GetSingle("Patient", "LastName", "PatientID", SqlDbType.NVarChar, 50, "P4711"));
+
+			TapTab(110);
+			Assert.Equal(DialogForm.DialogFormGraphs, gui.OnGui(() => f.GetLastDialog()));
+			Assert.True(gui.OnGui(() => f.formGraphs.Visible && !f.formActions.Visible));
+
+			TapTab(20);
+			Assert.Equal(DialogForm.DialogFormPatient, gui.OnGui(() => f.GetLastDialog()));
+			Assert.True(gui.OnGui(() => f.formPatient.Visible && !f.formGraphs.Visible));
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// The chassis temperature the core measures appears on the status bar.
+		/// </summary>
+		[Fact]
+		public void TheCoresTemperatureIsShownOnTheStatusBar()
+		{
+			DateTime end = DateTime.Now.AddMinutes(2);
+			string text = "";
+			while (DateTime.Now < end && !text.EndsWith(" °C"))
+			{
+				Thread.Sleep(500);
+				text = gui.OnGui(() => gui.Gui.formStatus.labelTemperature.Text);
+			}
+			Assert.Matches(@"^-?\d+\.\d °C$", text);
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// An error the core reports comes up in the status messages.
+		/// </summary>
+		[Fact]
+		public void AnErrorOfTheCoreComesUpInTheStatusMessages()
+		{
+			MixingError error = new MixingError();
+			MILEDEX.ViewLibrary.ErrorHandler.GetUniqueInstance().AddErrorReport(error, this);
+			Assert.Equal(error.DebugString(), gui.OnGui(() => gui.Gui.formStatusMessages.LastIscusError));
+			Assert.True(gui.OnGui(() => gui.Gui.formStatusMessages.Visible));
+			gui.OnGui(delegate { gui.Gui.formStatusMessages.Hide(); return 0; });
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// When the CLIA module answers that opening the database is authorized, the database
+		/// screen opens; a refusal leaves it closed.
+		/// </summary>
+		[Theory]
+		[InlineData(0, false)]
+		[InlineData(1, true)]
+		public void TheCLIAAnswerRunsTheAuthorizedAction(int authorized, bool opened)
+		{
+			Message answer = Message.Create(new IntPtr(CLIA.mainHandle), 1066, new IntPtr((int)AuthorizeCathegory.DataBaseApplication), new IntPtr(authorized));
+			MessageWindow.SendMessage(ref answer);
+			Assert.Equal(opened, gui.OnGui(() => gui.Gui.formDatabase.Visible));
+			gui.OnGui(delegate { gui.Gui.DoShow(gui.Gui.formActions); return 0; });
+		}
+	}
+}
