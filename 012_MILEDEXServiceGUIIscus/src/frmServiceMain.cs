@@ -35,6 +35,22 @@ namespace MILEDEX.ServiceGUI_Iscus
         private IViewController theIViewController;
         Model_ServiceGUI theModel;
 
+        // Tab indexes, in the order the tabs are added to tabControl.
+        internal const int INDEX_FORM_STEP1 = 0;
+        internal const int INDEX_FORM_STEP2 = 1;
+        internal const int INDEX_FORM_STEP3 = 2;
+        internal const int INDEX_FORM_STEP4 = 3;
+        internal const int INDEX_FORM_STEP5 = 4;
+        internal const int INDEX_FORM_SERVICE = 5;
+        internal const int INDEX_FORM_MODULE_TEST = 6;
+        internal const int INDEX_FORM_INFO = 7;
+        internal const int INDEX_FORM_DEVELOPMENT = 8;
+
+        /// <summary>
+        /// The open parameters form, cleared by the form when it closes.
+        /// </summary>
+        internal FormParameters frmParameters;
+
         public Form GetMainForm()
         {
             return this;
@@ -46,7 +62,7 @@ namespace MILEDEX.ServiceGUI_Iscus
         public void AttachViewController(IViewController aViewController)
         {
             theIViewController = aViewController;
-            theIViewController.SetGUI(EnumGUIType.ISCUS_Branded);
+            theIViewController.SetGUI(Model_ServiceGUI.USER_GUI);
 
         }
 
@@ -151,6 +167,7 @@ namespace MILEDEX.ServiceGUI_Iscus
             // frmServiceMain
             // 
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.BackColor = System.Drawing.Color.DarkGray;
             this.ClientSize = new System.Drawing.Size(800, 88);
             this.ControlBox = false;
@@ -172,6 +189,8 @@ namespace MILEDEX.ServiceGUI_Iscus
             // run 0 to 7: five steps, Service, Module Test, Info.
             tabControl.TabPages.RemoveAt(tabControl.TabPages.IndexOf(tabDevelopment));
             tabControl.SelectedIndex = 0;
+            // Step 1 is already the selected tab, so its form is shown here.
+            tabControl_SelectedIndexChanged(tabControl, EventArgs.Empty);
 
             // manualy Start Remote control
             OS_Access.StartWinVNC();
@@ -200,6 +219,7 @@ namespace MILEDEX.ServiceGUI_Iscus
                 Form theForm = theModel.GetFormFromIndex(tabControl.SelectedIndex);
 
                 //sets the position for each form.
+                theForm.StartPosition = FormStartPosition.Manual;
                 theForm.Bounds = new Rectangle(0, Height, 800, 568 - Height);
                 theForm.Show();
                 theForm.BringToFront();
