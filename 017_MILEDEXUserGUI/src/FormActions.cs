@@ -1036,7 +1036,7 @@ namespace MILEDEX.UserGUI
         private void DoTheActualSave( System.Collections.ArrayList printStrings, 
                                         PatientDataDeviceEnum dataDevice, string prefix)
         {
-            string fileName = System.IO.Path.Combine("\\NAND Store\\", "logfile.txt");
+            string fileName = System.IO.Path.Combine("\\NAND Store\\", "Logfile.txt");
             // resultDirectory and outDirectory come from the same device, with the flag selecting
             // the variant. Nothing is written when the device yields no path.
             string resultDirectory = FormInitial.GetStoragePath(dataDevice, false);
