@@ -260,6 +260,7 @@ namespace MILEDEX.UserGUI
 			formStatus.StartPosition = FormStartPosition.Manual;
 			formStatus.Bounds = new Rectangle(0, FORM_HEIGHT, 800, 600 - FORM_HEIGHT);
 			formCassetteCode.SetupHardware(theHardware);
+			formGraphs.SetAnalytesInComboBoxes();
 
 			// The patients of the last session, from the settings FormPatient has read.
 			lastPatient = new Patient[IscusParameters.NrOfPatientPositions];
