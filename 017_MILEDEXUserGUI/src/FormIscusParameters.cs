@@ -722,6 +722,11 @@ namespace MILEDEX.UserGUI
             this.cbTimeScale.BackColor = System.Drawing.Color.White;
             this.cbTimeScale.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
             this.cbTimeScale.Indicator = MILEDEX.WinCEControls.IndicatorEnum.None;
+            this.cbTimeScale.Items.Add(resources.GetString("cbTimeScale.Items"));
+            this.cbTimeScale.Items.Add(resources.GetString("cbTimeScale.Items1"));
+            this.cbTimeScale.Items.Add(resources.GetString("cbTimeScale.Items2"));
+            this.cbTimeScale.Items.Add(resources.GetString("cbTimeScale.Items3"));
+            this.cbTimeScale.Items.Add(resources.GetString("cbTimeScale.Items4"));
             this.cbTimeScale.MaxShownItems = 8;
             this.cbTimeScale.Name = "cbTimeScale";
             this.cbTimeScale.SelectedIndex = -1;
