@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using MILEDEX.WinCEControls;
+using MILEDEX.DateTimeFix2016;
 
 namespace MILEDEX.UserGUI
 {
