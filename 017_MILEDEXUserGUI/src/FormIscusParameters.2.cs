@@ -7,14 +7,11 @@ using System.Resources;
 using System.Windows.Forms;
 
 using MILEDEX.Common;
-using MILEDEX.Common.Languages;
 using MILEDEX.Common.GUI.Enums;
-using MILEDEX.Utils.CustomException;
-using MILEDEX.Utils.General;
-using MILEDEX.Utils.IO;
 using MILEDEX.ViewLibrary;
 using MILEDEX.ViewLibrary.Enumerations;
 using MILEDEX.WinCEControls;
+using MILEDEX.Common.GUI;
 
 namespace MILEDEX.UserGUI
 {
@@ -55,13 +52,13 @@ namespace MILEDEX.UserGUI
                 switch (xmlSource)
                 {
                     case XMLSource.SDCard:
-                        formInitial.formStatus.SetExternalMedia(ExternalMedia.ProcessingSD);
+                        formInitial.formStatus.SetExternalMedia(ExternalMedia.SDCardSave);
                         break;
                     case XMLSource.USB:
-                        formInitial.formStatus.SetExternalMedia(ExternalMedia.ProcessingUSB);
+                        formInitial.formStatus.SetExternalMedia(ExternalMedia.USBMemorySave);
                         break;
                     case XMLSource.NetworkStore:
-                        formInitial.formStatus.SetExternalMedia(ExternalMedia.ProcessingNetwork);
+                        formInitial.formStatus.SetExternalMedia(ExternalMedia.MediaNetworkStoreSave);
                         break;
                 }
                 IscusParameters.WriteXML(subSDDir, xmlSource);
@@ -512,7 +509,7 @@ namespace MILEDEX.UserGUI
         private void coloredButtonStoreSettings_Click(object sender, EventArgs e)
         {
             XMLSource xmlSource = formInitial.GetDataSource(this.PATIENT_DATA_DEVICE);
-            if (formInitial.theIViewController.GetUsageFilter() != UsageFilter.ISCUSdialyse)
+            if (formInitial.theIViewController.GetUsageFilter() != UsageFilter.CLIA)
             {
                 // Store default positions in XML format.
                 try
@@ -710,20 +707,20 @@ namespace MILEDEX.UserGUI
         }
 
         /// <summary>
-        /// The vial shown with Red status is the selected type. If none is Red, the result falls
+        /// The vial shown with Vial status is the selected type. If none is, the result falls
         /// back to "MicroVial".
         /// </summary>
         private string MicrovialType()
         {
-            if (this.viMicrovial.Status == VialStatusEnum.Red)
+            if (this.viMicrovial.Status == VialStatusEnum.Vial)
             {
                 return "MicroVial";
             }
-            if (this.viChromacol.Status == VialStatusEnum.Red)
+            if (this.viChromacol.Status == VialStatusEnum.Vial)
             {
                 return "Chromacol";
             }
-            if (this.viETH.Status == VialStatusEnum.Red)
+            if (this.viETH.Status == VialStatusEnum.Vial)
             {
                 return "ETH";
             }
@@ -731,39 +728,39 @@ namespace MILEDEX.UserGUI
         }
 
         /// <summary>
-        /// Marks exactly one vial Red and greys the other labels. It also passes the choice to the
+        /// Marks exactly one vial as chosen and greys the other labels. It also passes the choice to the
         /// controller right away, not on save.
         /// </summary>
         private void SetMicrovialType(VialTypeEnum microvialType)
         {
             switch (microvialType)
             {
-                case VialTypeEnum.MicroVial:
+                case VialTypeEnum.vtMicrovial:
                     this.lblMicrovial.ForeColor = SystemColors.ControlText;
-                    this.viMicrovial.Status = VialStatusEnum.Red;
+                    this.viMicrovial.Status = VialStatusEnum.Vial;
                     this.lblChromacol.ForeColor = SystemColors.GrayText;
-                    this.viChromacol.Status = VialStatusEnum.Green;
+                    this.viChromacol.Status = VialStatusEnum.NoVial;
                     this.lblETH.ForeColor = SystemColors.GrayText;
-                    this.viETH.Status = VialStatusEnum.Green;
-                    this.formInitial.theIViewController.SetVialType(VialTypeEnum.MicroVial);
+                    this.viETH.Status = VialStatusEnum.NoVial;
+                    this.formInitial.theIViewController.SetVialType(VialTypeEnum.vtMicrovial);
                     break;
-                case VialTypeEnum.Chromacol:
+                case VialTypeEnum.vtPreclinicalVials_Chromacol:
                     this.lblMicrovial.ForeColor = SystemColors.GrayText;
-                    this.viMicrovial.Status = VialStatusEnum.Green;
+                    this.viMicrovial.Status = VialStatusEnum.NoVial;
                     this.lblChromacol.ForeColor = SystemColors.ControlText;
-                    this.viChromacol.Status = VialStatusEnum.Red;
+                    this.viChromacol.Status = VialStatusEnum.Vial;
                     this.lblETH.ForeColor = SystemColors.GrayText;
-                    this.viETH.Status = VialStatusEnum.Green;
-                    this.formInitial.theIViewController.SetVialType(VialTypeEnum.Chromacol);
+                    this.viETH.Status = VialStatusEnum.NoVial;
+                    this.formInitial.theIViewController.SetVialType(VialTypeEnum.vtPreclinicalVials_Chromacol);
                     break;
-                case VialTypeEnum.ETH:
+                case VialTypeEnum.vtPreclinicalVials_ETH:
                     this.lblMicrovial.ForeColor = SystemColors.GrayText;
-                    this.viMicrovial.Status = VialStatusEnum.Green;
+                    this.viMicrovial.Status = VialStatusEnum.NoVial;
                     this.lblChromacol.ForeColor = SystemColors.GrayText;
-                    this.viChromacol.Status = VialStatusEnum.Green;
+                    this.viChromacol.Status = VialStatusEnum.NoVial;
                     this.lblETH.ForeColor = SystemColors.ControlText;
-                    this.viETH.Status = VialStatusEnum.Red;
-                    this.formInitial.theIViewController.SetVialType(VialTypeEnum.ETH);
+                    this.viETH.Status = VialStatusEnum.Vial;
+                    this.formInitial.theIViewController.SetVialType(VialTypeEnum.vtPreclinicalVials_ETH);
                     break;
             }
         }

@@ -5,6 +5,8 @@ using System.Windows.Forms;
 
 using MILEDEX.WinCEControls;
 using MILEDEX.SeriesBase;
+using MILEDEX.Common.GUI;
+using MILEDEX.Common.GUI.Enums;
 
 namespace MILEDEX.UserGUI
 {
@@ -96,7 +98,7 @@ namespace MILEDEX.UserGUI
             resources.ApplyResources(this.transparentLabel1, "transparentLabel1");
             this.transparentLabel1.AutoSize = false;
             this.transparentLabel1.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(221)))), ((int)(((byte)(221)))), ((int)(((byte)(221)))));
-            this.transparentLabel1.Blink = MILEDEX.WinCEControls.BlinkSpeedEnum.NoBlinking;
+            this.transparentLabel1.Blink = 0;
             this.transparentLabel1.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(57)))), ((int)(((byte)(57)))), ((int)(((byte)(57)))));
             this.transparentLabel1.FrameColor = System.Drawing.Color.Black;
             this.transparentLabel1.Framed = false;
@@ -109,8 +111,8 @@ namespace MILEDEX.UserGUI
             resources.ApplyResources(this.coloredButtonOK, "coloredButtonOK");
             this.coloredButtonOK.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.coloredButtonOK.BackColorControl = null;
-            this.coloredButtonOK.Blink = MILEDEX.WinCEControls.BlinkSpeedEnum.NoBlinking;
-            this.coloredButtonOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Cmyk;
+            this.coloredButtonOK.Blink = 0;
+            this.coloredButtonOK.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonOK.LastControl = null;
             this.coloredButtonOK.MultipleLines = false;
             this.coloredButtonOK.Name = "coloredButtonOK";
@@ -119,7 +121,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonOK.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonOK.PressedImage")));
             this.coloredButtonOK.RepeatKey = false;
             this.coloredButtonOK.Transparent = true;
-            this.coloredButtonOK.Type = MILEDEX.WinCEControls.KeyType.XKey;
+            this.coloredButtonOK.Type = MILEDEX.WinCEControls.KeyType.CloseKey;
             this.coloredButtonOK.Click += new System.EventHandler(this.coloredButtonOK_Click);
             // 
             // coloredButtonPrint
@@ -127,8 +129,8 @@ namespace MILEDEX.UserGUI
             resources.ApplyResources(this.coloredButtonPrint, "coloredButtonPrint");
             this.coloredButtonPrint.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.coloredButtonPrint.BackColorControl = null;
-            this.coloredButtonPrint.Blink = MILEDEX.WinCEControls.BlinkSpeedEnum.NoBlinking;
-            this.coloredButtonPrint.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Cmyk;
+            this.coloredButtonPrint.Blink = 0;
+            this.coloredButtonPrint.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonPrint.LastControl = null;
             this.coloredButtonPrint.MultipleLines = false;
             this.coloredButtonPrint.Name = "coloredButtonPrint";
@@ -137,7 +139,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonPrint.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonPrint.PressedImage")));
             this.coloredButtonPrint.RepeatKey = false;
             this.coloredButtonPrint.Transparent = true;
-            this.coloredButtonPrint.Type = MILEDEX.WinCEControls.KeyType.NormalKey;
+            this.coloredButtonPrint.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonPrint.Click += new System.EventHandler(this.coloredButtonPrint_Click);
             // 
             // coloredButtonAlarmOff
@@ -145,8 +147,8 @@ namespace MILEDEX.UserGUI
             resources.ApplyResources(this.coloredButtonAlarmOff, "coloredButtonAlarmOff");
             this.coloredButtonAlarmOff.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.coloredButtonAlarmOff.BackColorControl = null;
-            this.coloredButtonAlarmOff.Blink = MILEDEX.WinCEControls.BlinkSpeedEnum.NoBlinking;
-            this.coloredButtonAlarmOff.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Cmyk;
+            this.coloredButtonAlarmOff.Blink = 0;
+            this.coloredButtonAlarmOff.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.coloredButtonAlarmOff.LastControl = null;
             this.coloredButtonAlarmOff.MultipleLines = false;
             this.coloredButtonAlarmOff.Name = "coloredButtonAlarmOff";
@@ -155,7 +157,7 @@ namespace MILEDEX.UserGUI
             this.coloredButtonAlarmOff.PressedImage = ((System.Drawing.Image)(resources.GetObject("coloredButtonAlarmOff.PressedImage")));
             this.coloredButtonAlarmOff.RepeatKey = false;
             this.coloredButtonAlarmOff.Transparent = true;
-            this.coloredButtonAlarmOff.Type = MILEDEX.WinCEControls.KeyType.NormalKey;
+            this.coloredButtonAlarmOff.Type = MILEDEX.WinCEControls.KeyType.None;
             this.coloredButtonAlarmOff.Click += new System.EventHandler(this.coloredButtonAlarmOff_Click);
             // 
             // checkBoxSoundExtendedInformation
@@ -171,8 +173,8 @@ namespace MILEDEX.UserGUI
             resources.ApplyResources(this.btnUpdate, "btnUpdate");
             this.btnUpdate.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(204)))), ((int)(((byte)(153)))));
             this.btnUpdate.BackColorControl = null;
-            this.btnUpdate.Blink = MILEDEX.WinCEControls.BlinkSpeedEnum.NoBlinking;
-            this.btnUpdate.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Cmyk;
+            this.btnUpdate.Blink = 0;
+            this.btnUpdate.DrawStyle = MILEDEX.WinCEControls.DrawStyleEnum.Normal;
             this.btnUpdate.LastControl = null;
             this.btnUpdate.MultipleLines = false;
             this.btnUpdate.Name = "btnUpdate";
@@ -181,7 +183,7 @@ namespace MILEDEX.UserGUI
             this.btnUpdate.PressedImage = ((System.Drawing.Image)(resources.GetObject("btnUpdate.PressedImage")));
             this.btnUpdate.RepeatKey = false;
             this.btnUpdate.Transparent = true;
-            this.btnUpdate.Type = MILEDEX.WinCEControls.KeyType.NormalKey;
+            this.btnUpdate.Type = MILEDEX.WinCEControls.KeyType.None;
             this.btnUpdate.Click += new System.EventHandler(this.btnUpdate_Click);
             // 
             // listBoxStatusMessage
@@ -192,7 +194,7 @@ namespace MILEDEX.UserGUI
             this.listBoxStatusMessage.BorderColor = System.Drawing.Color.Black;
             this.listBoxStatusMessage.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.listBoxStatusMessage.ForeColor = System.Drawing.Color.Black;
-            this.listBoxStatusMessage.Indicator = MILEDEX.WinCEControls.IndicatorEnum.Firstline;
+            this.listBoxStatusMessage.Indicator = MILEDEX.WinCEControls.IndicatorEnum.None;
             this.listBoxStatusMessage.InhibitIndexChangeDelegate = false;
             this.listBoxStatusMessage.LoosingFocus = false;
             this.listBoxStatusMessage.MarkedIndex = -1;
@@ -293,7 +295,7 @@ namespace MILEDEX.UserGUI
 				return false;
 
 			btnUpdate.Visible = false;
-			btnUpdate.Blink = BlinkSpeedEnum.NoBlinking;
+			btnUpdate.Blink = 0;
 			if (theAddedLines.Count == 0)
 				return false;
 
@@ -547,7 +549,7 @@ namespace MILEDEX.UserGUI
 			{
 				if (System.IO.Directory.Exists("\\Hard Disk\\") == true)
 				{
-					formInitial.formStatus.SetExternalMedia(MILEDEX.Common.GUI.Enums.ExternalMedia.USB);
+					formInitial.formStatus.SetExternalMedia(MILEDEX.Common.GUI.Enums.ExternalMedia.USBMemory);
 					DoTheActualSave(statusMessages,PatientDataDeviceEnum.USB);
 				}
 			}
@@ -563,7 +565,7 @@ namespace MILEDEX.UserGUI
 				{
 					if (System.IO.Directory.Exists(IscusParameters.NetworkStore) == true)
 					{
-						formInitial.formStatus.SetExternalMedia(MILEDEX.Common.GUI.Enums.ExternalMedia.Network);
+						formInitial.formStatus.SetExternalMedia(MILEDEX.Common.GUI.Enums.ExternalMedia.NetworkStore);
 						DoTheActualSave(statusMessages,PatientDataDeviceEnum.Network);
 					}
 				}
@@ -579,11 +581,11 @@ namespace MILEDEX.UserGUI
 			try
 			{
 				FormPrinterMessages.Query(false);
-				FormPrinterMessages.SelectFont(MILEDEX.Printer.XE_50.PrintCommands.FontSize.BIG);
+				FormPrinterMessages.SelectFont(MILEDEX.Printer.XE_50.PrintCommands.FontSize.Points10);
 
 				FormPrinterMessages.PrintLine(formInitial.LocRM.GetString("strStatusMessageReport"));
 				FormPrinterMessages.PrintLine(DateTime.Now.ToShortDateString()+" "+DateTime.Now.ToString(MyCultureInfo.ShortTimeFormat));
-				FormPrinterMessages.SelectFont(MILEDEX.Printer.XE_50.PrintCommands.FontSize.Medium);
+				FormPrinterMessages.SelectFont(MILEDEX.Printer.XE_50.PrintCommands.FontSize.Points8);
 				RunInfoListBox ri;
 				for (int i=0;i<listBoxStatusMessage.Items.Count;i++)
 				{

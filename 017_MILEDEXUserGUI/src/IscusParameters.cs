@@ -9,8 +9,8 @@ using System.Xml.XPath;
 using MILEDEX;
 using MILEDEX.SeriesBase;
 using MILEDEX.ViewLibrary.Enumerations;
-using MILEDEX.ViewLibrary.Logics;
 using MILEDEX.WinCEControls;
+using MILEDEX.Common.GUI;
 
 namespace MILEDEX.UserGUI
 {
@@ -67,7 +67,7 @@ namespace MILEDEX.UserGUI
 		public static bool UseSIP = true;
 		public static bool LockAnalysisPositions = false;
 		public static bool ConfirmBottle = false;
-		public static ExportProtocolEnum Protocol = ExportProtocolEnum.epXml;
+		public static ExportProtocolEnum Protocol = ExportProtocolEnum.XML;
 		public static bool AutoControlRunAtReagentChange = true;
 		public static bool AutoControlRunAfterCalibration = true;
 		public static TimeSpan _autoControlRunRegularlyInterval = TimeSpan.FromHours(6.0);
@@ -158,7 +158,7 @@ namespace MILEDEX.UserGUI
 		public static bool AirGapIssueProcess = false;
 		public static int ScreenSaver = 0;
 		public static bool QCDataLog = false;
-		public static LinearityIntervalEnum DefaultLinearityIntervalPyruvate = LinearityIntervalEnum.Preclinical;
+		public static LinearityIntervalEnum DefaultLinearityIntervalPyruvate = LinearityIntervalEnum.Low;
 		public static uint ArchiveLimitMonths = 6;
 		public static bool ASTMQC = false;
 		public static bool HideReturnPumpRI = true;
@@ -246,6 +246,7 @@ namespace MILEDEX.UserGUI
 		public IscusParameters(string[] catheterLocations, FormInitial f)
 		{
 			// Prepare the constructor of the singleton instance
+			IscusParameters.formInitial = f;
 
 			parameterAnalyte = new ParameterAnalyte[Analytes.Name.Length];
 
@@ -814,14 +815,14 @@ namespace MILEDEX.UserGUI
 								{
 									// Unknown protocol names fall back to epXml.
 									default:
-									case "epXml":
-										Protocol = ExportProtocolEnum.epXml;
+									case "XML":
+										Protocol = ExportProtocolEnum.XML;
 										break;
-									case "epMiledexExt":
-										Protocol = ExportProtocolEnum.epMiledexExt;
+									case "MILEDEXExt":
+										Protocol = ExportProtocolEnum.MILEDEXExt;
 										break;
-									case "epASTM":
-										Protocol = ExportProtocolEnum.epASTM;
+									case "ASTM":
+										Protocol = ExportProtocolEnum.ASTM;
 										break;
 								}
 								break;
@@ -1736,15 +1737,15 @@ namespace MILEDEX.UserGUI
 							case "DefaultLinearityIntervalPyruvate":
 								try
 								{
-									IscusParameters.DefaultLinearityIntervalPyruvate = LinearityIntervalEnum.Preclinical;
-									if (elem.FirstChild.Value.Equals(LinearityIntervalEnum.Clinical.ToString()))
+									IscusParameters.DefaultLinearityIntervalPyruvate = LinearityIntervalEnum.Low;
+									if (elem.FirstChild.Value.Equals(LinearityIntervalEnum.Normal.ToString()))
 									{
-										IscusParameters.DefaultLinearityIntervalPyruvate = LinearityIntervalEnum.Clinical;
+										IscusParameters.DefaultLinearityIntervalPyruvate = LinearityIntervalEnum.Normal;
 									}
 								}
 								catch
 								{
-									IscusParameters.DefaultLinearityIntervalPyruvate = LinearityIntervalEnum.Preclinical;
+									IscusParameters.DefaultLinearityIntervalPyruvate = LinearityIntervalEnum.Low;
 								}
 								break;
 
