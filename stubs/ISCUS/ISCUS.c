@@ -10,8 +10,8 @@
  * - binary inputs (013 Parameters.cs bits): the home bits of motors at 0, Z top at 0, the cannula
  *   sensor at or below the liquid surface; the other bits (rack, bottles, door, levels) and the vial
  *   bits come from the data file.
- * - analog readings, in volts: the detector by the LED chosen with SetWaveLength, the cell at 37 C,
- *   the chassis warmer as the fan runs slower, the supply rails at their nominal divided values;
+ * - analog readings, in volts: the detector by the LED chosen with SetWaveLength, the detector at 37 C,
+ *   the chassis (in the ISCUS board's tenths of a degree) warmer as the fan runs slower, the supply rails at their nominal divided values;
  *   any channel given in the data file returns the file's values in turn instead.
  *
  * Data file: named by the environment variable ISCUS_DATA (none: the model alone). Read at
@@ -94,11 +94,10 @@ static void ReloadIfChanged(void)
 		|| st.st_mtim.tv_sec != fileStat.st_mtim.tv_sec || st.st_mtim.tv_nsec != fileStat.st_mtim.tv_nsec)) LoadDataFile();
 }
 
-/* Volts that the board's resistance bridge gives for a Pt100 at the temperature (inverse of CoreAdapter.ToTemperature). */
-static double TemperatureVolts(double celsius)
+/* Volts that give the value through CoreAdapter.ToTemperature's linear map (its inverse). */
+static double TemperatureVolts(double value)
 {
-	double ohm = 100.0 * (1 + 0.00385 * celsius);
-	return (5 - (ohm - 80.7938) / -17.3518) / 4.703703703703703;
+	return (5 - (value - 80.7938) / -17.3518) / 4.703703703703703;
 }
 
 static double ModelVolts(int channel)
@@ -108,7 +107,8 @@ static double ModelVolts(int channel)
 	{
 		case CH_DETECTOR: return ledVolts[led];
 		case CH_DETECTORTEMP: return TemperatureVolts(37.0);
-		case CH_TEMP: return TemperatureVolts(25.0 + 15.0 * (100 - fan) / 100.0);
+		/* The ISCUS board's chassis sensor reads in tenths of a degree after the map (Machine.MeasureTemperature). */
+		case CH_TEMP: return TemperatureVolts((25.0 + 15.0 * (100 - fan) / 100.0) / 10);
 		case CH_REF: return 2.5;
 		case CH_5V: return 5.0 / 4;
 		case CH_24V: return 24.0 / 12;
