@@ -49,7 +49,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 					if (runInfo is SimpleStatusInformationRI && (runInfo as SimpleStatusInformationRI).Message.Length > 0)
 					{
 						ShowRunInfo((runInfo as SimpleStatusInformationRI).Message);
-						FormTimedMessage.DisplayInfo((runInfo as SimpleStatusInformationRI).Message);
+						FormTimedMessage.DisplayInfo((runInfo as SimpleStatusInformationRI).Message, 5000);
 					}
 					if (runInfo is ManualControlRI && this.theFormManualControl != null)
 					{
@@ -64,6 +64,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 					if (this.theFormService != null) this.theFormService.DisplayRunInfo(runInfo);
 					if (this.theFormModuleTest != null) this.theFormModuleTest.DisplayRunInfo(runInfo);
 					if (this.theFormDevelopment != null) this.theFormDevelopment.DisplayRunInfo(runInfo);
+					if (this.formReagents != null) this.formReagents.DisplayRunInfo(runInfo);
 				}
 			}
 		}
