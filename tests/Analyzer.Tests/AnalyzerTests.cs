@@ -15,43 +15,32 @@ namespace Analyzer.Tests
 {
 	/// <summary>
 	/// The device around the analyzer: \NAND Store as it was found (kept aside and put back at the
-	/// end), no database in it, and the serial devices on COM1: (vial detector) and COM2: (printer)
-	/// served by stubs/SerialPeer in the working folder.
+	/// end), and the XE-50 printer on COM2: served by stubs/SerialPeer in the working folder.
 	/// </summary>
 	public class Device : IDisposable
 	{
 		public const string NAND_STORE = "/NAND Store";
 		public const string DATABASE = @"\NAND Store\MCU\IscusDB.sdf";
 		readonly string kept = Path.Combine(Path.GetTempPath(), "AnalyzerTests.NAND");
-		static Process[] peers;
+		readonly Process printer;
 
 		public Device()
 		{
 			Directory.CreateDirectory(NAND_STORE + "/MCU");
 			Copy(NAND_STORE, kept);
-			// The program's vial detector goes on writing to COM1: after Main has returned, so
-			// these peers stay till this process ends.
-			peers = SerialPeers(Environment.CurrentDirectory);
+			printer = Printer(Environment.CurrentDirectory);
 		}
 
-		/// <summary>
-		/// stubs/SerialPeer on COM1: and COM2: in the folder; each ends when its input closes.
-		/// </summary>
-		public static Process[] SerialPeers(string folder)
+		public static Process Printer(string folder)
 		{
 			string peer = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/SerialPeer/serialpeer"));
-			Process[] peers = new Process[2];
-			for (int i = 0; i < peers.Length; i++)
-			{
-				ProcessStartInfo info = new ProcessStartInfo("/bin/sh", "-c \"" + peer + " COM" + (i + 1) + ": /dev/null & cat >/dev/null; kill $!\"");
-				info.UseShellExecute = false;
-				info.RedirectStandardInput = true;
-				info.RedirectStandardOutput = true;
-				info.WorkingDirectory = folder;
-				peers[i] = Process.Start(info);
-				peers[i].StandardOutput.ReadLine();
-			}
-			return peers;
+			ProcessStartInfo info = new ProcessStartInfo(peer, "COM2: /dev/null");
+			info.UseShellExecute = false;
+			info.RedirectStandardOutput = true;
+			info.WorkingDirectory = folder;
+			Process printer = Process.Start(info);
+			printer.StandardOutput.ReadLine();
+			return printer;
 		}
 
 		/// <summary>
@@ -107,6 +96,7 @@ namespace Analyzer.Tests
 
 		public void Dispose()
 		{
+			printer.Kill();
 			IscusDBAdmin.GetUniqueInstance().TotalCloseConnection(false);
 			foreach (string folder in Directory.GetDirectories(NAND_STORE))
 				Directory.Delete(folder, true);
@@ -128,19 +118,14 @@ namespace Analyzer.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
-		/// With no argument the database's GuiCode gives the user GUI; the core is built on the
-		/// ISCUS stand-in and its initialization completes (it counts the start-up); closing the
-		/// GUI ends the program with the core thread stopped. The machine is the ISCUS (vial
-		/// detection through the instrument): the FORSCUS detector's serial read never returns
-		/// under Mono, and this process must end.
+		/// A first start with no argument creates the database, whose GuiCode gives the user GUI;
+		/// the core is built on the ISCUS stand-in and its initialization completes (it counts the
+		/// start-up); closing the GUI ends the program with the core thread stopped.
 		/// </summary>
 		[Fact]
-		public void TheUserGuiRunsTheInitializationAndClosingStopsTheCore()
+		public void AFirstStartRunsTheInitializationUnderTheUserGuiAndClosingStopsTheCore()
 		{
 			device.RemoveDatabase();
-			IscusDBAdmin db = IscusDBAdmin.GetUniqueInstance();
-			Assert.True(db.InitiateDatabase());
-			db.UpdateMachine(db.GetMachineSerialNo(), "Hardware", SqlDbType.Int, 1);
 			MethodInfo main = typeof(IscusBuilder).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
 			Thread program = new Thread(() => main.Invoke(null, new object[] { new string[0] }));
 			program.Start();
@@ -156,11 +141,11 @@ namespace Analyzer.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
-		/// A first start creates the database; argument 0 opens the service GUI whatever its
-		/// GuiCode says, and the initialization completes on the ISCUS stand-in.
+		/// Argument 0 opens the service GUI whatever the database's GuiCode says, and the
+		/// initialization completes on the ISCUS stand-in.
 		/// </summary>
 		[Fact]
-		public void AFirstStartWithArgumentZeroOpensTheServiceGuiAndInitializesTheInstrument()
+		public void ArgumentZeroOpensTheServiceGuiAndInitializesTheInstrument()
 		{
 			device.RemoveDatabase();
 			RunAnalyzer("0", "Service start-up");
@@ -191,15 +176,15 @@ namespace Analyzer.Tests
 		}
 
 		/// <summary>
-		/// Iscus.exe as its own process, in a folder with its own serial devices, till its GUI has
-		/// logged its start and the initialization has counted the start-up.
+		/// Iscus.exe as its own process, in a folder with its own printer, till its GUI has logged
+		/// its start and the initialization has counted the start-up.
 		/// </summary>
 		static void RunAnalyzer(string argument, string startUp)
 		{
 			File.Delete(Device.NAND_STORE + "/MCU/LogFile.txt");
 			string folder = Path.Combine(Path.GetTempPath(), "AnalyzerTests.Process");
 			Directory.CreateDirectory(folder);
-			Process[] peers = Device.SerialPeers(folder);
+			Process printer = Device.Printer(folder);
 			Process analyzer = Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Iscus.exe") + " " + argument, folder);
 			try
 			{
@@ -210,8 +195,7 @@ namespace Analyzer.Tests
 			finally
 			{
 				analyzer.Kill();
-				foreach (Process peer in peers)
-					peer.StandardInput.Close();
+				printer.Kill();
 				Directory.Delete(folder, true);
 			}
 		}
