@@ -411,6 +411,9 @@ namespace MILEDEX.ServiceGUI_Iscus
 			MILEDEX.Common.LogMaster.AppendServiceLog(string.Format("{0} - Service start-up", DateTime.Now.ToString("yyMMdd HH:mm")));
 			this.mainForm = new frmServiceMain(this);
 			this.mainForm.AttachViewController(theIViewController);
+			// Windows CE creates a form's window with the form; here it is made now, so that the
+			// run info and errors of the core can be invoked on it before the form is shown.
+			IntPtr mainWindow = this.mainForm.Handle;
 			// The log entry and the form are created before the core starts, so the form exists
 			// when the first RunInfo or error arrives.
 			this.theIViewController.StartCore();
