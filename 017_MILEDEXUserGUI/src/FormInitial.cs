@@ -344,14 +344,7 @@ namespace MILEDEX.UserGUI
 					}
 					ri = (RunInfo)runInfoQueue.Dequeue();
 				}
-				try
-				{
-					ShowRunInfo(ri);
-				}
-				catch (Exception ex)
-				{
-					LogMaster.AppendServiceLog(string.Format("{0} - {1}: {2}", DateTime.Now.ToString("yyMMdd HH:mm"), ri.GetType().Name, ex.Message));
-				}
+				ShowRunInfo(ri);
 			}
 		}
 
@@ -1109,24 +1102,6 @@ namespace MILEDEX.UserGUI
 					return IscusParameters.NetworkStore.Trim("\\".ToCharArray());
 			}
 			return "";
-		}
-
-		/// <summary>
-		/// Whether the card can be written: false when it is locked or full.
-		/// </summary>
-		public bool SDMemUnlocked(string path)
-		{
-			try
-			{
-				string testFile = Path.Combine(path, "~write.tmp");
-				File.WriteAllText(testFile, "");
-				File.Delete(testFile);
-				return true;
-			}
-			catch
-			{
-				return false;
-			}
 		}
 		#endregion
 	}
