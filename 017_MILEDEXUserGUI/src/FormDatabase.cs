@@ -1021,7 +1021,7 @@ namespace MILEDEX.UserGUI
 				{
 					// An SD card that is not unlocked ends the store silently; the outer finally
 					// still restores scanning.
-					if (!formInitial.SDMemUnlocked(PATIENT_DATA_DIR + "\\"))  // need trailing "\" for GetDiskFreeSpaceEx()
+					if (!CommonGui.SDMemUnlocked(PATIENT_DATA_DIR + "\\"))  // need trailing "\" for GetDiskFreeSpaceEx()
 						return;
 				}
 

@@ -539,7 +539,7 @@ namespace MILEDEX.UserGUI
                 // The in-memory parameters are updated even when the SD card turns out to be
                 // locked and nothing is stored.
                 SetIscusParameters();
-                if (xmlSource == XMLSource.SDCard && !formInitial.SDMemUnlocked(@"\SDMEM\"))
+                if (xmlSource == XMLSource.SDCard && !CommonGui.SDMemUnlocked(@"\SDMEM\"))
                 {
                     return;
                 }
