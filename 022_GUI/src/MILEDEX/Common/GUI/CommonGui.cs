@@ -17,8 +17,6 @@ namespace MILEDEX.Common.GUI
 		private static CommonGui uniqueInstance;
 		private ResourceManager LocRM;
 
-		//_________________________________________________________________________________________
-
 		private CommonGui(IViewController anIViewController)
 		{
 			LocRM = new ResourceManager(typeof(CommonGui));
@@ -35,8 +33,6 @@ namespace MILEDEX.Common.GUI
 			}
 			return uniqueInstance;
 		}
-
-		//_________________________________________________________________________________________
 
 		/// <summary>
 		/// The text stored under the key in the string table (null for a key it lacks).
