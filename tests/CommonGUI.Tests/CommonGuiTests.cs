@@ -29,7 +29,6 @@ namespace CommonGUI.Tests
 	{
 		public IViewController Controller;
 		public BlockingCollection<RunInfo> RunInfos = new BlockingCollection<RunInfo>();
-		public FormStatusBar StatusBar;
 
 		public CoreFixture()
 		{
@@ -54,7 +53,7 @@ namespace CommonGUI.Tests
 			CoreLoader.CoreThread.Start();
 			loader.Start();
 			WaitFor<InitializingRI>(ri => ri.Ready);
-			StatusBar = new FormStatusBar(Controller, 8, Controller.GetHardware().NoOfVials);
+			new FormStatusBar(Controller, 8, Controller.GetHardware().NoOfVials);
 			IscusParameters.GetUniqueInstance(FormIscusParameters.GetUniqueInstance(Controller).GetCatheterLocationsSorted(), Controller);
 			IscusParameters.ReadXML(XMLSource.SMC);
 		}
