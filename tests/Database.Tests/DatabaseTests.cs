@@ -84,14 +84,7 @@ namespace Database.Tests
                 theDB.CloseConnection();
             }
             Assert.Equal("P1", theDB.GetSingle("Admission", "Patient", "UniqueID", SqlDbType.NVarChar, 50, uniqueID));
-        }
-
-        [Fact]
-        public void GetSingleWithAWhereColumnGivesTheRowsValueOrNullForNoRow()
-        {
-            FirstStart();
-            Assert.IsType<int>(theDB.GetSingle("XYZPosition", "ID", "Name", SqlDbType.NVarChar, 50, "Washbin"));
-            Assert.Null(theDB.GetSingle("XYZPosition", "ID", "Name", SqlDbType.NVarChar, 50, "No such position"));
+            Assert.Null(theDB.GetSingle("Patient", "PatientID", "PatientID", SqlDbType.NVarChar, 50, "P2"));
         }
 
         [Fact]
