@@ -334,6 +334,17 @@ namespace MILEDEX.Printer.XE_50
 
         }
 
+        /// <summary>
+        /// Feeds the printout out of the printer: 8 blank lines, as many as the user GUI feeds.
+        /// </summary>
+        public void FeedPrintOut()
+        {
+            for (int i = 0; i < 8; i++)
+            {
+                SendLine("");
+            }
+        }
+
         public void PutByteArray(byte[] b)
         {
             if (WaitForCTS())

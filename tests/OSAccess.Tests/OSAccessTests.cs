@@ -39,6 +39,29 @@ namespace OSAccess.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
+		/// A key set under a section, and one at top level, are read back after saving.
+		/// </summary>
+		[Fact]
+		public void IniFileSavesAKeyAndReadsItBack()
+		{
+			MemoryStream stream = new MemoryStream();
+			IniFile iniFile = new IniFile();
+			iniFile.AddKey("ControlSamples");
+			iniFile.SetValue("ControlSamples", "Lot", "T1234");
+			iniFile.SetValue("UsingReagentKit", "1");
+			StreamWriter writer = new StreamWriter(stream);
+			iniFile.Save(writer);
+			writer.Flush();
+			stream.Position = 0;
+
+			IniFile readBack = new IniFile(new StreamReader(stream));
+			Assert.Equal("T1234", readBack.GetValue("ControlSamples", "Lot"));
+			Assert.Equal("1", readBack.GetValue("UsingReagentKit"));
+			Assert.Null(readBack.GetValue("ControlSamples", "ExpireDate"));
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
 		/// Only one instance runs: a second one is refused until the first has ended.
 		/// </summary>
 		[Fact]

@@ -297,9 +297,7 @@ namespace MILEDEX.Common.GUI
 						Printer.PrintLine("");
 					}
 				}
-				// Feeds the printout out of the printer: blank lines, 8 as the user GUI feeds.
-				for (int n = 0; n < 8; n++)
-					Printer.SendLine("");
+				Printer.FeedPrintOut();
 			}
 			catch(Exception ex)
 			{
