@@ -36,7 +36,6 @@ namespace MILEDEX.UserGUI
 		/// The form area above the status bar (FormStatus is pinned at Top 559).
 		/// </summary>
 		private const int FORM_HEIGHT = 559;
-		private const string CLIA_MODULE_WINDOW = "ISCUSflexCLIAModule";
 		private const int WM_AUTHORIZED_ACTION = 1066;
 		private const int WM_SHOW_CLIA_LOG = 1067;
 		private const int WM_CLIA_IS_ACTIVE = 1069;
@@ -586,7 +585,7 @@ namespace MILEDEX.UserGUI
 		/// </summary>
 		public bool IsCLIAActive()
 		{
-			return SendToCLIAModule(WM_CLIA_IS_ACTIVE, 0);
+			return CLIA.SendToCLIAModule(WM_CLIA_IS_ACTIVE, 0, CLIA.mainHandle);
 		}
 
 		/// <summary>
@@ -594,23 +593,11 @@ namespace MILEDEX.UserGUI
 		/// </summary>
 		public void ViewCLIALog()
 		{
-			if (!SendToCLIAModule(WM_SHOW_CLIA_LOG, 0))
+			if (!CLIA.SendToCLIAModule(WM_SHOW_CLIA_LOG, 0, CLIA.mainHandle))
 			{
 				formActions.Enabled = true;
 				formStatus.EnableDialogSelector(true);
 			}
-		}
-
-		private bool SendToCLIAModule(int msg, int wParam)
-		{
-			IntPtr hWnd = MessageWindow.FindWindow(CLIA_MODULE_WINDOW);
-			if (hWnd == IntPtr.Zero)
-			{
-				return false;
-			}
-			Message aMessage = Message.Create(hWnd, msg, new IntPtr(wParam), new IntPtr(CLIA.mainHandle));
-			MessageWindow.SendMessage(ref aMessage);
-			return true;
 		}
 
 		/// <summary>

@@ -108,7 +108,7 @@ namespace MILEDEX.OSAccess
 			SendToMain(WM_REPORTABLE_RANGES_UPDATE, 0, 0);
 		}
 
-		private static bool SendToCLIAModule(int msg, int wParam, int lParam)
+		public static bool SendToCLIAModule(int msg, int wParam, int lParam)
 		{
 			IntPtr hWnd = MessageWindow.FindWindow(CLIA_MODULE_WINDOW);
 			if (hWnd == IntPtr.Zero)
