@@ -43,8 +43,7 @@ static UINT32 timeSlot[CHANNELS] = { 200, 200, 200, 200, 200, 200, 200 };
 static double values[CHANNELS][MAX_VALUES];
 static int valueCount[CHANNELS], nextValue[CHANNELS];
 static UINT32 inputs = 0x30000, vials, surface = 15360, lastVials;
-static UINT32 led, fan = 100, gain = 75, backlight = 100;
-static BOOL valve;
+static UINT32 led, fan = 100, backlight = 100;
 /* The board's clock in ms: each reading takes its channel's time slot. */
 static UINT32 boardClock;
 static struct stat fileStat;
@@ -225,9 +224,6 @@ UINT32 SetIdleWash(void) { return 0; }
 UINT32 SetIdleReagent(void) { return 0; }
 UINT32 SetIdleVial(void) { return 0; }
 
-UINT32 SetGain(UINT32 aGain) { gain = aGain; return 0; }
-UINT32 GetGain(UINT32 *aGain) { *aGain = gain; return 0; }
-
 UINT32 ConfigDetecSig(UINT32 slot) { timeSlot[CH_DETECTOR] = slot; return 0; }
 UINT32 ConfigDetecTemp(UINT32 slot) { timeSlot[CH_DETECTORTEMP] = slot; return 0; }
 UINT32 ConfigRefVoltage(UINT32 slot) { timeSlot[CH_REF] = slot; return 0; }
@@ -278,8 +274,7 @@ UINT32 GetVialStatus(UINT32 *bitpattern)
 }
 
 UINT32 RunWastePump(UINT32 speed, UINT32 timeout) { return 0; }
-UINT32 SetMagneticValve(BOOL active) { valve = active; return 0; }
-UINT32 GetMagneticValve(BOOL *active) { *active = valve; return 0; }
+UINT32 SetMagneticValve(BOOL active) { return 0; }
 
 UINT32 GetBinaryIn(UINT32 *bitpattern)
 {
@@ -311,6 +306,5 @@ UINT32 Abort(UINT32 device) { return 0; }
 UINT32 Reset(void) { return LoadDataFile(); }
 UINT32 Initialize(void) { return LoadDataFile(); }
 UINT32 Calibrate(void) { return 0; }
-UINT32 UpdateConfigFiles(void) { return LoadDataFile(); }
 UINT32 SetLCDBacklight(UINT32 percentage) { backlight = percentage; return 0; }
 UINT32 GetLCDBacklight(UINT32 *percentage) { *percentage = backlight; return 0; }

@@ -21,11 +21,6 @@ int main(int argc, char **argv)
 	FILE *capture;
 	struct termios settings;
 
-	if (argc != 3)
-	{
-		fprintf(stderr, "usage: serialpeer <port-name> <capture-file>\n");
-		return 2;
-	}
 	master = posix_openpt(O_RDWR | O_NOCTTY);
 	if (master < 0 || grantpt(master) || unlockpt(master))
 	{

@@ -88,12 +88,6 @@ int ioctl(int fd, unsigned long request, ...)
 	case TIOCMSET:
 		outputLines = *(int *)argument & (TIOCM_RTS | TIOCM_DTR);
 		break;
-	case TIOCMBIS:
-		outputLines |= *(int *)argument & (TIOCM_RTS | TIOCM_DTR);
-		break;
-	case TIOCMBIC:
-		outputLines &= ~*(int *)argument;
-		break;
 	default:
 		return result;
 	}

@@ -2,17 +2,15 @@
  * Stand-in for the Windows CE system library coredll.dll (not the project's code), found by Mono as libcoredll.so.
  * Only the calls the project makes are here.
  * PlaySound: the device's speaker. This machine plays nothing; the call succeeds as on a device with sound.
- * EnumSystemLocales: the locales of this machine's C library (the list in /usr/share/i18n/SUPPORTED; with
- * LCID_INSTALLED only those that can be loaded), each locale identifier once, as four hex digits ("0407").
+ * EnumSystemLocales: the locales of this machine's C library (the list in /usr/share/i18n/SUPPORTED), each
+ * locale identifier once, as four hex digits ("0407").
  * The identifiers come from ICU (libicuuc), opened at run time so that the build needs no extra library.
  */
 #include <dlfcn.h>
-#include <locale.h>
 #include <stdio.h>
 #include <string.h>
 #include <unicode/uloc.h>
 
-#define LCID_INSTALLED 0x1
 /* ICU's functions carry its version in their names (uloc_getLCID is uloc_getLCID_72): its own macros give them. */
 #define ICU_NAME(function) ICU_STRING(function)
 #define ICU_STRING(function) #function
@@ -32,7 +30,6 @@ int EnumSystemLocales(LOCALE_ENUMPROC callback, unsigned int flags)
 	int32_t (*canonicalize)(const char *, char *, int32_t, UErrorCode *);
 	uint32_t (*getLCID)(const char *);
 	FILE *supported;
-	locale_t loaded;
 	UErrorCode error;
 	unsigned int lcid;
 
@@ -47,13 +44,6 @@ int EnumSystemLocales(LOCALE_ENUMPROC callback, unsigned int flags)
 	{
 		if (sscanf(line, "%255s", name) != 1 || name[0] == '#')
 			continue;
-		if (flags & LCID_INSTALLED)
-		{
-			loaded = newlocale(LC_ALL_MASK, name, (locale_t)0);
-			if (!loaded)
-				continue;
-			freelocale(loaded);
-		}
 		error = U_ZERO_ERROR;
 		canonicalize(name, canonical, sizeof canonical, &error);
 		lcid = U_FAILURE(error) ? 0 : getLCID(canonical) & 0xffff;

@@ -1,6 +1,6 @@
 // Stand-in for the Compact Framework's Microsoft.WindowsCE.Forms.InputPanel (the soft input panel,
 // an on-screen keyboard of the device). This machine has a real keyboard and no SIP: the panel
-// only keeps whether it is shown and the rectangle it covers.
+// only keeps the rectangle it covers.
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -12,13 +12,11 @@ namespace Microsoft.WindowsCE.Forms
     /// </summary>
     public class InputPanel : Component
     {
-        private bool _enabled;
         private Rectangle _bounds = new Rectangle(0, System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height - 80, 240, 80);
 
         public bool Enabled
         {
-            get { return _enabled; }
-            set { _enabled = value; }
+            set { }
         }
 
         /// <summary>

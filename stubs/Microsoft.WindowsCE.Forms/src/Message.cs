@@ -15,25 +15,21 @@ namespace Microsoft.WindowsCE.Forms
         public IntPtr HWnd
         {
             get { return _hWnd; }
-            set { _hWnd = value; }
         }
 
         public int Msg
         {
             get { return _msg; }
-            set { _msg = value; }
         }
 
         public IntPtr WParam
         {
             get { return _wParam; }
-            set { _wParam = value; }
         }
 
         public IntPtr LParam
         {
             get { return _lParam; }
-            set { _lParam = value; }
         }
 
         public IntPtr Result

@@ -36,17 +36,10 @@ namespace System.Data.SqlServerCe
 
         public void Open()
         {
-            try
+            theConnection.Open();
+            using (SqlCeCommand cmd = new SqlCeCommand("PRAGMA foreign_keys = ON", this))
             {
-                theConnection.Open();
-                using (SqlCeCommand cmd = new SqlCeCommand("PRAGMA foreign_keys = ON", this))
-                {
-                    cmd.ExecuteNonQuery();
-                }
-            }
-            catch (SqliteException e)
-            {
-                throw new SqlCeException(e);
+                cmd.ExecuteNonQuery();
             }
         }
 

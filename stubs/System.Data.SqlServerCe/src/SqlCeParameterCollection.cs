@@ -69,7 +69,6 @@ namespace System.Data.SqlServerCe
         /// </summary>
         public object Value
         {
-            get { return theParameter.Value; }
             set
             {
                 if (value is SqlGuid)
