@@ -78,7 +78,7 @@ namespace MILEDEX.Adapter
 
 		public double DoubleFromDetector(uint counts)
 		{
-			return 0;
+			return new IscusAdapter.CoreAdapter().DoubleFromDetector(counts);
 		}
 
 		public void RunCommand(Command aCommand)

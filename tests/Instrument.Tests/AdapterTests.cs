@@ -102,13 +102,15 @@ namespace Instrument.Tests
 		//________________________________________________________________________________
 		/// <summary>
 		/// In simulator mode a command goes through the tunnel to the simulator PC, which runs it
-		/// on its instrument and sends back the results.
+		/// on its instrument and sends back the results; the detector counts give their volts as
+		/// on the instrument (1.85 V is 0, 2.48 V is 5).
 		/// </summary>
 		[Fact]
 		public void RemoteHWAdapterGetsTheSimulatorsReply()
 		{
 			string dataFile = UseDataFile("detector 1.85 2.48");
-			ProcessStartInfo start = new ProcessStartInfo("mono", "IscusSimulator.exe 127.0.0.1");
+			// The simulator on 127.0.0.2, as README starts it: the tunnel listens on this machine's first address, which may be 127.0.0.1.
+			ProcessStartInfo start = new ProcessStartInfo("mono", "IscusSimulator.exe 127.0.0.2");
 			start.WorkingDirectory = Path.GetDirectoryName(typeof(AdapterTests).Assembly.Location);
 			start.UseShellExecute = false;
 			start.RedirectStandardOutput = true;
@@ -118,13 +120,14 @@ namespace Instrument.Tests
 				try
 				{
 					Assert.StartsWith("IscusSimulator listening", simulator.StandardOutput.ReadLine());
-					RemoteHWAdapter adapter = new RemoteHWAdapter("127.0.0.1");
+					RemoteHWAdapter adapter = new RemoteHWAdapter("127.0.0.2");
 					GetMeasurementCommand g = new GetMeasurementCommand();
 					g.theMeasurementSource = MeasurementSource.detector_signal_sensor;
 					g.NoOfReadings = 3;
 					Assert.True(Task.Run(() => adapter.RunCommand(g)).Wait(60000));
 					Assert.Equal(0u, g.errorcode);
 					Assert.Equal(new uint[] { 1500000, 3000000, 1500000 }, g.Values);
+					Assert.Equal(5.0, adapter.DoubleFromDetector(g.Values[1]), 6);
 				}
 				finally
 				{
