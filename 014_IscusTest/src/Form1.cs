@@ -115,6 +115,7 @@ namespace IscusTest
         private MILEDEX.Commands.GetMotorPositionCommand gv = new MILEDEX.Commands.GetMotorPositionCommand();
 
         public FanControl fanControl1;
+        private StatusControl[] statusControlVials;
         public bool isTesting;
         public bool tryingToBreak;
         
@@ -210,6 +211,16 @@ namespace IscusTest
             // The fan control is created here, outside the designer code, so it has to be added to
             // panel5 by hand to appear on screen.
             panel5.Controls.Add(fanControl1);
+            // One StatusControl per vial of the vial status pattern, made here as well, in the free
+            // row at the bottom of the form.
+            statusControlVials = new StatusControl[MILEDEX.AdapterLibrary.Parameters.POSITION_VIAL_PATTERNS.Length];
+            for (int i = 0; i < statusControlVials.Length; i++)
+            {
+                statusControlVials[i] = new StatusControl();
+                statusControlVials[i].Caption = "Vial" + (i + 1);
+                statusControlVials[i].Location = new System.Drawing.Point(3 + i * 72, 528);
+                this.Controls.Add(statusControlVials[i]);
+            }
             formSpeedRamp = new FormSpeedRamp();
             this.printer = new MILEDEX.Printer.XE_50.PrintCommands(2);
             // Runs the gear toggle handler once at startup so the XZ gear setting and its label
@@ -251,9 +262,19 @@ namespace IscusTest
 
         #region helpers
         public void UpdateStatusControlVialsDynamic(uint pattern)
-        { }
+        {
+            for (int i = 0; i < statusControlVials.Length; i++)
+            {
+                statusControlVials[i].DynamicStatus = (pattern & MILEDEX.AdapterLibrary.Parameters.POSITION_VIAL_PATTERNS[i]) != 0;
+            }
+        }
         public void UpdateStatusControlVialsStatic(uint pattern)
-        { }
+        {
+            for (int i = 0; i < statusControlVials.Length; i++)
+            {
+                statusControlVials[i].StaticStatus = (pattern & MILEDEX.AdapterLibrary.Parameters.POSITION_VIAL_PATTERNS[i]) != 0;
+            }
+        }
 
 
         /// <summary>

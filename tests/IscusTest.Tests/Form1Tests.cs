@@ -145,6 +145,28 @@ namespace IscusTest.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
+		/// Hatch "Close" shows, one StatusControl a vial, the vials present and those that changed
+		/// while the hatch was open.
+		/// </summary>
+		[Fact]
+		public void CloseShowsTheVialsPresentAndChanged()
+		{
+			string data = Path.GetTempFileName();
+			File.WriteAllText(data, "vials 0x800\n");
+			Environment.SetEnvironmentVariable("ISCUS_DATA", data);
+			Form1 form = NewForm();
+			Get<RadioButton>(form, "rbVialLoad").Checked = true;
+			Finish(form, "threadVialsMotor");
+			File.WriteAllText(data, "vials 0x1800 # vial 2 put in\n");
+			Get<RadioButton>(form, "rbVialAnalysis").Checked = true;
+			Finish(form, "threadVialsMotor");
+			StatusControl[] vials = Get<StatusControl[]>(form, "statusControlVials");
+			Assert.Equal(new bool[] { true, true, false, false }, Array.ConvertAll(vials, v => v.StaticStatus));
+			Assert.Equal(new bool[] { false, true, false, false }, Array.ConvertAll(vials, v => v.DynamicStatus));
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
 		/// The detector log (Start Log, Noise) reads the detector once per cycle, also past the first
 		/// 30-reading fit window when no noise form is open.
 		/// </summary>
