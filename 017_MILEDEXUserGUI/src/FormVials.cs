@@ -191,7 +191,7 @@ namespace MILEDEX.UserGUI
 			{
 				if (aVialIndicator.IsAvailable)
 				{
-					bool[] analyzed = formInitial.theIViewController.AnalyzedVials();
+					bool[] analyzed = formInitial.theIViewController.AnalyzedVials(true);
 					if (analyzed[vial - 1] && ! setStatus)
 					{
 						aVialIndicator.Status = VialStatusEnum.Ready;
@@ -590,8 +590,15 @@ namespace MILEDEX.UserGUI
 
 		private void coloredButtonClose_Click(object sender, System.EventArgs e)
 		{
-			// The chosen time is handed over before DoCancel hides the form and closes the rack.
-			formInitial.theIViewController.SetSampleDateTime (newSampleTime);
+			// The chosen time is handed to each catheter vial that takes it (its label is editable)
+			// before DoCancel hides the form, resets the labels and closes the rack.
+			for (int vial = 1; vial <= 3; vial++)
+			{
+				if (IsEditable (FindIndicator (vial)))
+				{
+					formInitial.theIViewController.SetSampleDateTime (vial, newSampleTime);
+				}
+			}
 			DoCancel();
 		}
 
@@ -599,12 +606,12 @@ namespace MILEDEX.UserGUI
 		private void FormVials_LostFocus(object sender, System.EventArgs e)
 		{
 			formInitial.ActivateStatusMessages();
-			formInitial.SetLastDialog(3);
+			formInitial.SetLastDialog(DialogForm.DialogFormGraphs);
 		}
 
 		public void SetupVialsFromStatus()
 		{
-			for (int i= 0; i < formInitial.theIViewController.NoOfVials(); i++)
+			for (int i= 0; i < formInitial.theIViewController.GetHardware().NoOfVials; i++)
 			{
 				// NoOfVials must not exceed four, or the lookup fails and this throws.
 				VialIndicator v = FindIndicator (i + 1);
@@ -773,7 +780,7 @@ namespace MILEDEX.UserGUI
 				sampleTime = formInitial.theIViewController.GetVialRackEjectRequestTime();
 				newSampleTime = sampleTime;
 				formInitial.ActivateStatusMessages();
-				formInitial.SetLastDialog(31);
+				formInitial.SetLastDialog(DialogForm.DialogFormForscusVials);
 				transparentPanelNewSampleTime.Visible = false;
 				ResetIndicatorStyle (vialIndicator1);
 				ResetIndicatorStyle (vialIndicator2);
