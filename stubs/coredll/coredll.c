@@ -3,7 +3,8 @@
  * Only the calls the project makes are here.
  * PlaySound: the device's speaker. This machine plays nothing; the call succeeds as on a device with sound.
  * EnumSystemLocales: the locales of this machine's C library (the list in /usr/share/i18n/SUPPORTED), each
- * locale identifier once, as four hex digits ("0407").
+ * locale identifier once, as four hex digits ("0407"). The CE system knows Serbian in Latin script only as Serbia and
+ * Montenegro's (sr-Latn-CS, "081a"), so this machine's sr_RS@latin is given under that identifier.
  * The identifiers come from ICU (libicuuc), opened at run time so that the build needs no extra library.
  */
 #include <dlfcn.h>
@@ -44,6 +45,8 @@ int EnumSystemLocales(LOCALE_ENUMPROC callback, unsigned int flags)
 	{
 		if (sscanf(line, "%255s", name) != 1 || name[0] == '#')
 			continue;
+		if (strcmp(name, "sr_RS@latin") == 0)
+			strcpy(name, "sr_Latn_CS");
 		error = U_ZERO_ERROR;
 		canonicalize(name, canonical, sizeof canonical, &error);
 		lcid = U_FAILURE(error) ? 0 : getLCID(canonical) & 0xffff;

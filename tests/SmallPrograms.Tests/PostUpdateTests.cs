@@ -20,7 +20,7 @@ namespace SmallPrograms.Tests
 		public void BackupsAreRestoredAndTheChosenLanguageIsCopied()
 		{
 			string nand = "/NAND Store/", mcu = "/NAND Store/MCU/";
-			List<string> changed = new List<string> { nand + "CLIA", mcu + "CLIA", mcu + "de", nand + "Logfile.txt", "/Hard Disk/TalleVio" };
+			List<string> changed = new List<string> { nand + "CLIA", mcu + "CLIA", mcu + "sr", nand + "Logfile.txt", "/Hard Disk/TalleVio" };
 			foreach (string name in new string[] { "IscusDB.sdf", "IscusDB.bak", "ActivityLog.txt", "AirGapLog.txt",
 				"TemperatureLog.txt", "CellTemperatureLog.txt", "ProdLog.txt", "AllProdLog.txt", "QCData.txt" })
 			{
@@ -34,12 +34,12 @@ namespace SmallPrograms.Tests
 				File.WriteAllText(nand + "IscusDB.sdf", "database");
 				File.WriteAllText(nand + "IscusDB.bak", "backup");
 				File.WriteAllText(nand + "ActivityLog.txt", "activity");
-				Directory.CreateDirectory("/Hard Disk/TalleVio/de");
-				File.WriteAllText("/Hard Disk/TalleVio/de/UserGUI.resources.dll", "texts");
+				Directory.CreateDirectory("/Hard Disk/TalleVio/sr");
+				File.WriteAllText("/Hard Disk/TalleVio/sr/UserGUI.resources.dll", "texts");
 
-				// The operator takes Central Europe, where German is offered: this machine
-				// supports the locale and the medium has the folder.
-				bool germanOffered = false;
+				// The operator takes Eastern Europe, where Serbian is offered: this machine
+				// supports the locale (sr_RS@latin) and the medium has the folder.
+				bool serbianOffered = false;
 				Timer timer = new Timer();
 				timer.Interval = 300;
 				timer.Tick += delegate
@@ -50,8 +50,8 @@ namespace SmallPrograms.Tests
 						if (languages != null && languages.Visible)
 						{
 							timer.Stop();
-							germanOffered = languages.cbGerman.Enabled && languages.cbGerman.Checked;
-							languages.cbCentralEurope.Checked = true;
+							serbianOffered = languages.cbSerbian.Enabled && languages.cbSerbian.Checked;
+							languages.cbEasternEurope.Checked = true;
 							((Button)languages.Controls.Find("btnOK", true)[0]).PerformClick();
 							break;
 						}
@@ -60,8 +60,8 @@ namespace SmallPrograms.Tests
 				timer.Start();
 				typeof(Controller).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] });
 
-				Assert.True(germanOffered);
-				Assert.Equal("texts", File.ReadAllText(mcu + "de/UserGUI.resources.dll"));
+				Assert.True(serbianOffered);
+				Assert.Equal("texts", File.ReadAllText(mcu + "sr/UserGUI.resources.dll"));
 				Assert.Equal("users", File.ReadAllText(mcu + "CLIA/Users.dat"));
 				Assert.False(Directory.Exists(nand + "CLIA"));
 				Assert.Equal("database", File.ReadAllText(mcu + "IscusDB.sdf"));

@@ -196,7 +196,7 @@ namespace PostUpdate
                 case "041a": // hr hr
                 case "0424": // sl sl
                 case "0816": // pt-PT pt
-                case "081A": // sr-Latn-CS
+                case "081a": // sr-Latn-CS
                     return cbEasternEurope;
                 default:
                     return null;
@@ -248,7 +248,7 @@ namespace PostUpdate
                     return cbNorwegian;
                 case "0816":
                     return cbPortuguese;
-                case "081A":
+                case "081a":
                     return cbSerbian;
                 case "0c0a":
                     return cbSpanish;
