@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -11,13 +12,14 @@ namespace SmallPrograms.Tests
 		//________________________________________________________________________________
 		/// <summary>
 		/// FormHosts lists the hosts table of the registry as name|ip, and Add Host Name writes a
-		/// new host with its address bytes.
+		/// new host with its address bytes. The hosts key is made as README's start makes it.
 		/// </summary>
 		[Fact]
 		public void HostsAreListedAndAdded()
 		{
 			string added = new string[] { "Comm", @"Comm\Tcpip", @"Comm\Tcpip\Hosts" }.FirstOrDefault(key => Registry.LocalMachine.OpenSubKey(key) == null);
-			RegistryKey hosts = Registry.LocalMachine.CreateSubKey(@"Comm\Tcpip\Hosts");
+			Directory.CreateDirectory("/etc/mono/registry/LocalMachine/comm/tcpip/hosts");
+			RegistryKey hosts = Registry.LocalMachine.OpenSubKey(@"Comm\Tcpip\Hosts", true);
 			hosts.CreateSubKey("psmall-a").SetValue("ipaddr", new byte[] { 10, 0, 0, 1 });
 			try
 			{
