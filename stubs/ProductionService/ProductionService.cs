@@ -36,19 +36,13 @@ namespace ProductionService
 			new Thread(Serve) { IsBackground = true }.Start();
 		}
 
-		public void Stop()
-		{
-			theListener.Close();
-		}
-
 		static void Main(string[] args)
 		{
 			ProductionServer server = new ProductionServer(args.Length > 0 ? args[0] : "http://127.0.0.1:18012/",
 				args.Length > 1 ? args[1] : "ProductionStore");
 			server.Start();
-			Console.WriteLine("Production service stand-in listening; Enter stops it.");
-			Console.ReadLine();
-			server.Stop();
+			Console.WriteLine("Production service stand-in listening until it is stopped.");
+			Thread.Sleep(Timeout.Infinite);
 		}
 
 		void Serve()

@@ -15,7 +15,6 @@ using MILEDEX.DatabaseAdminCe;
 using MILEDEX.ServiceGUI_Iscus;
 using MILEDEX.ViewLibrary.Interfaces;
 using MILEDEX.WinCEControls;
-using ProductionService;
 using Xunit;
 
 namespace ServiceGUI.Tests
@@ -24,8 +23,9 @@ namespace ServiceGUI.Tests
 	/// The service GUI joined to the core as the analyzer joins them for GUI code 0 (IscusBuilder):
 	/// a new database, the adapter on the ISCUS stand-in, CoreLoader.Build, the model attached as
 	/// the view, the core thread, then the main form with its message loop (on a thread of its
-	/// own). The production server is the stand-in, which the setting file points the web service at;
-	/// the printer's port (COM2:) is a serial peer.
+	/// own). The production server is the stand-in, started as README says (in the background, its
+	/// input ended), which the setting file points the web service at; the printer's port (COM2:) is a
+	/// serial peer.
 	/// </summary>
 	public class ServiceGuiFixture : IDisposable
 	{
@@ -33,7 +33,7 @@ namespace ServiceGUI.Tests
 		public Model_ServiceGUI Model;
 		public Form MainForm;
 		public string StoreFolder;
-		ProductionServer theServer;
+		Process theServer;
 		Process thePrinterPeer;
 
 		public ServiceGuiFixture()
@@ -43,8 +43,13 @@ namespace ServiceGUI.Tests
 			string url = "http://127.0.0.1:" + ((IPEndPoint)freePort.LocalEndpoint).Port + "/";
 			freePort.Stop();
 			StoreFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-			theServer = new ProductionServer(url, StoreFolder);
-			theServer.Start();
+			ProcessStartInfo server = new ProcessStartInfo("mono", "\"" + Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/ProductionService/bin/Debug/ProductionService.exe")) + "\" " + url + " " + StoreFolder);
+			server.UseShellExecute = false;
+			server.RedirectStandardInput = true;
+			server.RedirectStandardOutput = true;
+			theServer = Process.Start(server);
+			theServer.StandardInput.Close();
+			theServer.StandardOutput.ReadLine();
 			File.WriteAllText(URL_SETTING, url + "Production.asmx\n");
 			ProcessStartInfo peer = new ProcessStartInfo(Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/SerialPeer/serialpeer")), "COM2: " + Path.GetTempFileName());
 			peer.UseShellExecute = false;
@@ -98,7 +103,7 @@ namespace ServiceGUI.Tests
 			MainForm.Invoke(new Action(MainForm.Close));
 			CoreLoader.GetUniqueInstance().AbortCoreThread();
 			File.Delete(URL_SETTING);
-			theServer.Stop();
+			theServer.Kill();
 			thePrinterPeer.Kill();
 		}
 
