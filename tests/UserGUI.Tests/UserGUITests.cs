@@ -12,8 +12,10 @@ using MILEDEX.DatabaseAdminCe;
 using MILEDEX.DeviceProxies;
 using MILEDEX.IscusErrors;
 using MILEDEX.OSAccess;
+using MILEDEX.SeriesBase;
 using MILEDEX.UserGUI;
 using MILEDEX.ViewLibrary.Enumerations;
+using MILEDEX.WinCEControls;
 using Xunit;
 using Message = Microsoft.WindowsCE.Forms.Message;
 using MessageWindow = Microsoft.WindowsCE.Forms.MessageWindow;
@@ -148,6 +150,40 @@ namespace UserGUI.Tests
 			TapTab(20);
 			Assert.Equal(DialogForm.DialogFormPatient, gui.OnGui(() => f.GetLastDialog()));
 			Assert.True(gui.OnGui(() => f.formPatient.Visible && !f.formGraphs.Visible));
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// Event on the graphs screen opens the events screen of the patient shown; an event
+		/// added there (New, a text, OK) is stored in the database and listed.
+		/// </summary>
+		[Fact]
+		public void TheEventsScreenOpensFromTheGraphsAndStoresAnEvent()
+		{
+			FormInitial f = gui.Gui;
+			TapTab(20);
+			gui.OnGui(delegate
+			{
+				f.formPatient.textBoxIDNumber.Text = "P4711";
+				f.formPatient.textBoxFirstName.Text = "Ann";
+				f.formPatient.textBoxLastName.Text = "Lind";
+				return 0;
+			});
+			TapTab(110);
+			gui.OnGui(delegate { f.formGraphs.btnEvent.DoClick(); return 0; });
+			FormEvents events = gui.OnGui(() => f.formGraphs.frmEvents);
+			Assert.True(gui.OnGui(() => events.Visible));
+
+			gui.OnGui(delegate
+			{
+				((ColoredButton)events.Controls["btnNew"]).DoClick();
+				events.Controls.Find("tboxText", true)[0].Text = "Drain changed";
+				((ColoredButton)events.Controls.Find("btnOK", true)[0]).DoClick();
+				return 0;
+			});
+			Assert.Equal("Drain changed", gui.DB.GetSingle("Events", "Text", "Text", SqlDbType.NVarChar, 255, "Drain changed"));
+			Assert.Contains(gui.OnGui(() => events.GetEventItems("P4711")).ToArray(), p => ((EventPoint)p).EventText == "Drain changed");
+			gui.OnGui(delegate { ((ColoredButton)events.Controls["btnClose"]).DoClick(); return 0; });
 		}
 
 		//________________________________________________________________________________
