@@ -493,6 +493,8 @@ namespace MILEDEX.UserGUI
 			this.MinimizeBox = false;
 			this.Name = "FormChangeNeedle";
 			this.Activated += new System.EventHandler(this.FormChangeNeedle_Activated);
+			// Mono raises no Activated on this form: run it when shown.
+			this.VisibleChanged += new System.EventHandler(this.FormChangeNeedle_Activated);
 			this.Click += new System.EventHandler(this.pictureBoxLarge_Click);
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.FormChangeNeedle_Closing);
 			this.panelTexts.ResumeLayout(false);

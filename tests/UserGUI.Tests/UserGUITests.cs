@@ -14,6 +14,7 @@ using MILEDEX.IscusErrors;
 using MILEDEX.OSAccess;
 using MILEDEX.UserGUI;
 using MILEDEX.ViewLibrary.Enumerations;
+using MILEDEX.WinCEControls;
 using Xunit;
 using Message = Microsoft.WindowsCE.Forms.Message;
 using MessageWindow = Microsoft.WindowsCE.Forms.MessageWindow;
@@ -179,6 +180,63 @@ namespace UserGUI.Tests
 			Assert.Equal(error.DebugString(), gui.OnGui(() => gui.Gui.formStatusMessages.LastIscusError));
 			Assert.True(gui.OnGui(() => gui.Gui.formStatusMessages.Visible));
 			gui.OnGui(delegate { gui.Gui.formStatusMessages.Hide(); return 0; });
+		}
+
+		/// <summary>
+		/// A private control of a form, as the form's own code reaches it.
+		/// </summary>
+		static T Field<T>(object form, string name)
+		{
+			return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+		}
+
+		/// <summary>
+		/// Polls until the condition holds, at most three minutes.
+		/// </summary>
+		static void WaitFor(Func<bool> condition)
+		{
+			DateTime end = DateTime.Now.AddMinutes(3);
+			while (!condition())
+			{
+				Assert.True(DateTime.Now < end, "timed out");
+				Thread.Sleep(200);
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// Change needle (Actions, Maintenance): Open has the core move the needle out; when the
+		/// core reports it out, Done is enabled; Done has the core put it back, and when the core
+		/// reports that, the screen closes to the actions.
+		/// </summary>
+		[Fact]
+		public void TheChangeNeedleScreenGoesThroughItsStepsToDone()
+		{
+			FormInitial f = gui.Gui;
+			gui.OnGui(delegate
+			{
+				f.DoShow(f.formActions);
+				Field<CheckBox>(f.formActions, "cbMaintenance").Checked = true;
+				Field<ColoredButton>(f.formActions, "coloredButtonNeedleOpen").DoClick();
+				return 0;
+			});
+			FormChangeNeedle form = gui.OnGui(() => f.formActions.theChangeNeedleForm);
+			ColoredButton done = Field<ColoredButton>(form, "coloredButtonDone");
+
+			gui.OnGui(delegate { Field<ColoredButton>(form, "coloredButtonOpen").DoClick(); return 0; });
+			try
+			{
+				Assert.False(gui.OnGui(() => done.Enabled));
+				WaitFor(() => gui.OnGui(() => done.Enabled));
+
+				gui.OnGui(delegate { done.DoClick(); return 0; });
+				WaitFor(() => gui.OnGui(() => form.IsDisposed && f.formActions.Visible));
+			}
+			finally
+			{
+				// A screen left open is cancelled, so that the core's change-needle work ends.
+				gui.OnGui(delegate { if (!form.IsDisposed) form.DoCancel(); return 0; });
+			}
 		}
 
 		//________________________________________________________________________________
