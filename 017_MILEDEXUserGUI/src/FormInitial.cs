@@ -515,11 +515,15 @@ namespace MILEDEX.UserGUI
 					error = (IscusError)errorQueue.Dequeue();
 				}
 				formStatusMessages.LastIscusError = error.DebugString();
-				AddToStatusMessages(new RunInfoListBox((int)error.ErrorLevel, error.GetType().Name, false, error.DebugString()));
-				if (error is WashWasteError)
+				// The status messages hold back while the override dialog is open and come up after it;
+				// a sensor error reported while it is open goes to the list only.
+				if (error is WashWasteError && !formSelectOverridenSensors.Visible)
 				{
+					formStatusMessages.ModalDialog = true;
 					OverrideSensors();
+					formStatusMessages.ModalDialog = false;
 				}
+				AddToStatusMessages(new RunInfoListBox((int)error.ErrorLevel, error.GetType().Name, false, error.DebugString()));
 			}
 		}
 

@@ -241,6 +241,41 @@ namespace UserGUI.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
+		/// A waste sensor error opens the sensor-override dialog while the status messages hold
+		/// back; the sensor ticked and Ok, the core overrides it and the status messages come up.
+		/// </summary>
+		[Fact]
+		public void AWasteSensorErrorAsksForTheOverrideBeforeTheStatusMessages()
+		{
+			FormInitial f = gui.Gui;
+			FormSelectOverridenSensors dialog = Field<FormSelectOverridenSensors>(f, "formSelectOverridenSensors");
+			gui.OnGui(delegate { f.formStatusMessages.Hide(); return 0; });
+			// The status messages come up again only 3 s after they last did.
+			WaitFor(() => DateTime.Now - Field<DateTime>(f.formStatusMessages, "lastShowTime") > TimeSpan.FromSeconds(3));
+			Thread core = new Thread(() => MILEDEX.ViewLibrary.ErrorHandler.GetUniqueInstance().AddErrorReport(new WasteBottleNotPresentError(), this));
+			core.Start();
+
+			WaitFor(() => gui.OnGui(() => dialog.Visible));
+			bool heldBack = gui.OnGui(() => !f.formStatusMessages.Visible);
+			gui.OnGui(delegate
+			{
+				dialog.cbWasteBottlePresentSensor.Checked = true;
+				dialog.btnOk.DoClick();
+				return 0;
+			});
+			Assert.True(core.Join(30000));
+			bool overridden = f.theIViewController.GetOverriddenSensor(SensorEnum.WasteBottlePresent);
+			bool shown = gui.OnGui(() => f.formStatusMessages.Visible);
+			f.theIViewController.OverrideSensor(SensorEnum.WasteBottlePresent, false);
+			gui.OnGui(delegate { f.formStatusMessages.Hide(); return 0; });
+
+			Assert.True(heldBack);
+			Assert.True(overridden);
+			Assert.True(shown);
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
 		/// When the CLIA module answers that opening the database is authorized, the database
 		/// screen opens; a refusal leaves it closed.
 		/// </summary>
