@@ -278,7 +278,6 @@ namespace MILEDEX.UserGUI
 		/// </summary>
 		public Form GetMainForm()
 		{
-			LogMaster.AppendServiceLog(string.Format("{0} - User start-up", DateTime.Now.ToString("yyMMdd HH:mm")));
 			// The background first, the screens over it.
 			Show();
 			formStatus.Show();
@@ -286,6 +285,7 @@ namespace MILEDEX.UserGUI
 			formStatus.Started = true;
 			formStatus.EnableDialogSelector(true);
 			SetRemote(true, true);
+			LogMaster.AppendServiceLog(string.Format("{0} - User start-up", DateTime.Now.ToString("yyMMdd HH:mm")));
 			SetAutoControl();
 			DoShow(DialogForm.DialogFormPatient);
 

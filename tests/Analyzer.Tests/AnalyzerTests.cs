@@ -2,7 +2,10 @@ using System;
 using System.Data;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Iscus;
@@ -172,6 +175,48 @@ namespace Analyzer.Tests
 			finally
 			{
 				simulator.Kill();
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// With a remote log host in the stored parameters, the user GUI's "User start-up" line
+		/// reaches it.
+		/// </summary>
+		[Fact]
+		public void TheUserStartUpLineReachesTheRemoteLogHost()
+		{
+			TcpListener host = new TcpListener(IPAddress.Loopback, 0);
+			host.Start();
+			string parameters = Device.NAND_STORE + "/IscusParameters.xml";
+			File.WriteAllText(parameters, string.Format("<IscusParameters><SendLogToHost>True</SendLogToHost><RemoteLogHost>127.0.0.1</RemoteLogHost><RemoteLogPort>{0}</RemoteLogPort></IscusParameters>", ((IPEndPoint)host.LocalEndpoint).Port));
+			string folder = Path.Combine(Path.GetTempPath(), "AnalyzerTests.Process");
+			Directory.CreateDirectory(folder);
+			Process printer = Device.Printer(folder);
+			Process analyzer = Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Iscus.exe") + " 1", folder);
+			try
+			{
+				Device.WaitFor(() => host.Pending());
+				using (TcpClient log = host.AcceptTcpClient())
+				{
+					NetworkStream stream = log.GetStream();
+					MemoryStream received = new MemoryStream();
+					byte[] buffer = new byte[4096];
+					Device.WaitFor(delegate
+					{
+						while (stream.DataAvailable)
+							received.Write(buffer, 0, stream.Read(buffer, 0, buffer.Length));
+						return Encoding.Unicode.GetString(received.ToArray()).Contains("User start-up");
+					});
+				}
+			}
+			finally
+			{
+				analyzer.Kill();
+				printer.Kill();
+				host.Stop();
+				File.Delete(parameters);
+				Directory.Delete(folder, true);
 			}
 		}
 
