@@ -217,6 +217,98 @@ namespace UserGUI.Tests
 			gui.OnGui(delegate { gui.Gui.formStatusMessages.Hide(); return 0; });
 		}
 
+		/// <summary>
+		/// A private control of a form, as the form's own code reaches it.
+		/// </summary>
+		static T Field<T>(object form, string name)
+		{
+			return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+		}
+
+		/// <summary>
+		/// Polls until the condition holds, at most three minutes.
+		/// </summary>
+		static void WaitFor(Func<bool> condition)
+		{
+			DateTime end = DateTime.Now.AddMinutes(3);
+			while (!condition())
+			{
+				Assert.True(DateTime.Now < end, "timed out");
+				Thread.Sleep(200);
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// Change needle (Actions, Maintenance): Open has the core move the needle out; when the
+		/// core reports it out, Done is enabled; Done has the core put it back, and when the core
+		/// reports that, the screen closes to the actions.
+		/// </summary>
+		[Fact]
+		public void TheChangeNeedleScreenGoesThroughItsStepsToDone()
+		{
+			FormInitial f = gui.Gui;
+			gui.OnGui(delegate
+			{
+				f.DoShow(f.formActions);
+				Field<CheckBox>(f.formActions, "cbMaintenance").Checked = true;
+				Field<ColoredButton>(f.formActions, "coloredButtonNeedleOpen").DoClick();
+				return 0;
+			});
+			FormChangeNeedle form = gui.OnGui(() => f.formActions.theChangeNeedleForm);
+			ColoredButton done = Field<ColoredButton>(form, "coloredButtonDone");
+
+			gui.OnGui(delegate { Field<ColoredButton>(form, "coloredButtonOpen").DoClick(); return 0; });
+			try
+			{
+				Assert.False(gui.OnGui(() => done.Enabled));
+				WaitFor(() => gui.OnGui(() => done.Enabled));
+
+				gui.OnGui(delegate { done.DoClick(); return 0; });
+				WaitFor(() => gui.OnGui(() => form.IsDisposed && f.formActions.Visible));
+			}
+			finally
+			{
+				// A screen left open is cancelled, so that the core's change-needle work ends.
+				gui.OnGui(delegate { if (!form.IsDisposed) form.DoCancel(); return 0; });
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// A waste sensor error opens the sensor-override dialog while the status messages hold
+		/// back; the sensor ticked and Ok, the core overrides it and the status messages come up.
+		/// </summary>
+		[Fact]
+		public void AWasteSensorErrorAsksForTheOverrideBeforeTheStatusMessages()
+		{
+			FormInitial f = gui.Gui;
+			FormSelectOverridenSensors dialog = Field<FormSelectOverridenSensors>(f, "formSelectOverridenSensors");
+			gui.OnGui(delegate { f.formStatusMessages.Hide(); return 0; });
+			// The status messages come up again only 3 s after they last did.
+			WaitFor(() => DateTime.Now - Field<DateTime>(f.formStatusMessages, "lastShowTime") > TimeSpan.FromSeconds(3));
+			Thread core = new Thread(() => MILEDEX.ViewLibrary.ErrorHandler.GetUniqueInstance().AddErrorReport(new WasteBottleNotPresentError(), this));
+			core.Start();
+
+			WaitFor(() => gui.OnGui(() => dialog.Visible));
+			bool heldBack = gui.OnGui(() => !f.formStatusMessages.Visible);
+			gui.OnGui(delegate
+			{
+				dialog.cbWasteBottlePresentSensor.Checked = true;
+				dialog.btnOk.DoClick();
+				return 0;
+			});
+			Assert.True(core.Join(30000));
+			bool overridden = f.theIViewController.GetOverriddenSensor(SensorEnum.WasteBottlePresent);
+			bool shown = gui.OnGui(() => f.formStatusMessages.Visible);
+			f.theIViewController.OverrideSensor(SensorEnum.WasteBottlePresent, false);
+			gui.OnGui(delegate { f.formStatusMessages.Hide(); return 0; });
+
+			Assert.True(heldBack);
+			Assert.True(overridden);
+			Assert.True(shown);
+		}
+
 		//________________________________________________________________________________
 		/// <summary>
 		/// When the CLIA module answers that opening the database is authorized, the database
