@@ -16,6 +16,7 @@ using MILEDEX.OSAccess;
 using MILEDEX.Printer.XE_50;
 using MILEDEX.RunInformation;
 using MILEDEX.ViewLibrary;
+using MILEDEX.ViewLibrary.DataClasses;
 using MILEDEX.ViewLibrary.Enumerations;
 using MILEDEX.ViewLibrary.Interfaces;
 using MILEDEX.WinCEControls;
@@ -378,6 +379,11 @@ namespace MILEDEX.UserGUI
 				AnalyzingAutoControlSampleRI aacri = (AnalyzingAutoControlSampleRI)ri;
 				formStatus.SetIsAnalyzing(formStatus.GetReagentVial(aacri.Position), aacri.Analyzing);
 			}
+			else if (ri is CalibratingRI)
+			{
+				CalibratingRI cri = (CalibratingRI)ri;
+				formStatus.SetIsAnalyzing(formStatus.FindReagentIndicator(cri.ReagentCode), cri.Calibrating);
+			}
 			else if (ri is MDVialPositionRI)
 			{
 				MDVialPositionRI vpri = (MDVialPositionRI)ri;
@@ -387,6 +393,13 @@ namespace MILEDEX.UserGUI
 			{
 				BottlePositionRI bpri = (BottlePositionRI)ri;
 				formStatus.SetReagentsInfo(bpri.Position, bpri.Content, bpri.IsEmpty);
+				// A bottle the sensor found in a vacant position opens the selection of its content.
+				formCassetteCode.SetReagentsInfo(bpri.Position, bpri.Content, bpri.IsEmpty, bpri.bottlePositionStatus == BottlePositionStatus.Vacant);
+				if (bpri.Content is BottleInfo_ReagentComposite)
+				{
+					string analyte = ((BottleInfo_ReagentComposite)bpri.Content).analyteCode;
+					formCassetteCode.SetLinearityIntervalForIndicators(bpri.Position, analyte, theIViewController.GetLinearityInterval(analyte));
+				}
 				if (bpri.IsEmpty && formCassetteCode.theSelectBottlesForm != null)
 				{
 					formCassetteCode.theSelectBottlesForm.CloseOnRemoval(bpri.Position);
@@ -399,11 +412,13 @@ namespace MILEDEX.UserGUI
 			}
 			else if (ri is RackInsertedRI)
 			{
+				formCassetteCode.NoReagentRack = !((RackInsertedRI)ri).RackAllowed;
 				formCassetteCode.UpdateCassetteInformation();
 				formCassetteCode.CheckExpireDate();
 			}
 			else if (ri is NoRackRI || ri is RackEjectedRI)
 			{
+				formCassetteCode.NoReagentRack = true;
 				formCassetteCode.ClearAllReagentIndicators();
 			}
 			else if (ri is RackHolderRI)
@@ -412,6 +427,10 @@ namespace MILEDEX.UserGUI
 				if (rhri.Code == (uint)RackModule.SAMPLE_RACK)
 				{
 					formGraphs.VialRackHolder(rhri.Ejected);
+				}
+				else if (rhri.Code == (uint)RackModule.Reagent)
+				{
+					formCassetteCode.ReagentRackIsOut = rhri.Ejected;
 				}
 			}
 			else if (ri is ChangeNeedleRI)
