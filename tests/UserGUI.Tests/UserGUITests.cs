@@ -14,6 +14,7 @@ using MILEDEX.IscusErrors;
 using MILEDEX.OSAccess;
 using MILEDEX.UserGUI;
 using MILEDEX.ViewLibrary.Enumerations;
+using MILEDEX.WinCEControls;
 using Xunit;
 using Message = Microsoft.WindowsCE.Forms.Message;
 using MessageWindow = Microsoft.WindowsCE.Forms.MessageWindow;
@@ -179,6 +180,71 @@ namespace UserGUI.Tests
 			Assert.Equal(error.DebugString(), gui.OnGui(() => gui.Gui.formStatusMessages.LastIscusError));
 			Assert.True(gui.OnGui(() => gui.Gui.formStatusMessages.Visible));
 			gui.OnGui(delegate { gui.Gui.formStatusMessages.Hide(); return 0; });
+		}
+
+		/// <summary>
+		/// Polls on the GUI's thread until the condition holds, at most two minutes.
+		/// </summary>
+		void WaitOnGui(Func<bool> condition)
+		{
+			DateTime end = DateTime.Now.AddMinutes(2);
+			while (!gui.OnGui(condition))
+			{
+				Assert.True(DateTime.Now < end, "timed out");
+				Thread.Sleep(200);
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// A reagent change from the actions screen: the core moves the reagent rack out and the
+		/// cassette screen lets the bottles be set; a bottle set there comes back from the core
+		/// onto the status bar's tile with its analyte; Return moves the rack in and the
+		/// calibration of the new reagent starts. Then an analysis from the graphs screen opens the
+		/// vial rack and the vials screen's Close moves it in again.
+		/// </summary>
+		[Fact]
+		public void AReagentChangeStartsTheCalibrationAndAnAnalysisMovesTheVialRack()
+		{
+			FormInitial f = gui.Gui;
+			// Return saves the parameters; the file is put back as it was.
+			string parameters = @"\NAND Store\IscusParameters.xml";
+			byte[] kept = File.Exists(parameters) ? File.ReadAllBytes(parameters) : null;
+			try
+			{
+				gui.OnGui(delegate
+				{
+					IscusParameters.UseCassetteCode = false;
+					f.formActions.coloredButtonReagentOpen.DoClick();
+					f.formCassetteCode.coloredButtonChangeReagentCassette.DoClick();
+					return 0;
+				});
+				WaitOnGui(() => f.formCassetteCode.ReagentRackIsOut);
+
+				gui.OnGui(delegate
+				{
+					f.formCassetteCode.SetBottlePositionContent(1, EnumReagentType.Glucose, true);
+					f.formCassetteCode.SetBottlePositionContent(6, EnumReagentType.Calibrator, true);
+					return 0;
+				});
+				WaitOnGui(() => f.formStatus.GetReagentVial(1).AnalyteCode == "Glucose");
+
+				gui.OnGui(delegate { f.formCassetteCode.coloredButtonReturn_Click(this, EventArgs.Empty); return 0; });
+				WaitOnGui(() => !f.formCassetteCode.ReagentRackIsOut && !f.formCassetteCode.Visible);
+				WaitOnGui(() => gui.DB.GetSingle("Calibration", "ReagentType", "ReagentType", SqlDbType.NVarChar, 50, "GlucoseReagent") != null);
+
+				gui.OnGui(delegate { f.formGraphs.ForscusAnalyzeClick(this, EventArgs.Empty); return 0; });
+				WaitOnGui(() => f.formGraphs.formForscusVials.VialRackIsOut);
+				gui.OnGui(delegate { f.formGraphs.formForscusVials.DoClose(); return 0; });
+				WaitOnGui(() => !f.formGraphs.formForscusVials.VialRackIsOut && f.formGraphs.Visible);
+			}
+			finally
+			{
+				if (kept == null)
+					File.Delete(parameters);
+				else
+					File.WriteAllBytes(parameters, kept);
+			}
 		}
 
 		//________________________________________________________________________________
