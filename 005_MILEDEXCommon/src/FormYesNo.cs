@@ -45,6 +45,8 @@ namespace MILEDEX.Common
 			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
+			// Mono's ShowDialog disables every open form, this one too if Show left it hidden but open (CE only the others): enable it when shown.
+			this.VisibleChanged += delegate { this.Enabled = true; };
 		}
 
 		/// <summary>
