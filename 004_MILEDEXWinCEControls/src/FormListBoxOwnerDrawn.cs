@@ -15,6 +15,8 @@ namespace MILEDEX.WinCEControls
         public FormListBoxOwnerDrawn()
         {
             InitializeComponent();
+            // Mono puts a form at a default place when first shown, unlike CE: keep the Location the combo sets.
+            this.StartPosition = FormStartPosition.Manual;
         }
 
         protected override void Dispose(bool disposing)

@@ -256,6 +256,8 @@ namespace MILEDEX.UserGUI
 			}
 			// The stored parameters, shown by the parameters screen.
 			IscusParameters.ReadXML(XMLSource.SMC);
+			// The patient screen's catheter boxes: "-", the catheter locations, control, new catheter.
+			formPatient.FixCombos();
 			formStatus.StartPosition = FormStartPosition.Manual;
 			formStatus.Bounds = new Rectangle(0, FORM_HEIGHT, 800, 600 - FORM_HEIGHT);
 			formCassetteCode.SetupHardware(theHardware);
