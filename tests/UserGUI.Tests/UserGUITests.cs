@@ -1,8 +1,10 @@
 using System;
 using System.Data;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using MILEDEX.Calculations;
@@ -14,6 +16,7 @@ using MILEDEX.IscusErrors;
 using MILEDEX.OSAccess;
 using MILEDEX.UserGUI;
 using MILEDEX.ViewLibrary.Enumerations;
+using MILEDEX.WinCEControls;
 using Xunit;
 using Message = Microsoft.WindowsCE.Forms.Message;
 using MessageWindow = Microsoft.WindowsCE.Forms.MessageWindow;
@@ -31,12 +34,13 @@ namespace UserGUI.Tests
 	{
 		public FormInitial Gui;
 		public IscusDBAdmin DB;
+		public string PrinterFile = Path.GetTempFileName();
 		private Process printer;
 
 		public GuiFixture()
 		{
 			string stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/SerialPeer"));
-			ProcessStartInfo info = new ProcessStartInfo(Path.Combine(stubs, "serialpeer"), "COM2: " + Path.GetTempFileName());
+			ProcessStartInfo info = new ProcessStartInfo(Path.Combine(stubs, "serialpeer"), "COM2: " + PrinterFile);
 			info.UseShellExecute = false;
 			info.RedirectStandardOutput = true;
 			printer = Process.Start(info);
@@ -115,6 +119,169 @@ namespace UserGUI.Tests
 				raise.Invoke(tabs, new object[] { e });
 				return 0;
 			});
+		}
+
+		/// <summary>
+		/// The pointer through the X server to a point of a control, once the control's form is the
+		/// window on top there (a form just shown may come up under the others for a moment).
+		/// </summary>
+		void PointAt(Control control, int x, int y)
+		{
+			Point point = gui.OnGui(() => control.PointToScreen(new Point(x, y)));
+			Form form = gui.OnGui(() => control.FindForm());
+			Xdotool(string.Format("mousemove {0} {1}", point.X, point.Y));
+			DateTime end = DateTime.Now.AddMinutes(1);
+			while (gui.OnGui(() => WindowAtPointer()) != form)
+			{
+				Assert.True(DateTime.Now < end, "not on top");
+				Thread.Sleep(100);
+			}
+		}
+
+		/// <summary>
+		/// The form of the X window under the pointer ("x:.. y:.. screen:.. window:N").
+		/// </summary>
+		static Form WindowAtPointer()
+		{
+			string location = Xdotool("getmouselocation").Trim();
+			Control window = Control.FromHandle(new IntPtr(long.Parse(location.Substring(location.LastIndexOf(':') + 1))));
+			return (window == null) ? null : window.FindForm();
+		}
+
+		/// <summary>
+		/// A tap at a point of a control, as the touch screen gives it.
+		/// </summary>
+		void Tap(Control control, int x, int y)
+		{
+			PointAt(control, x, y);
+			Xdotool("click 1");
+		}
+
+		void Tap(Control control)
+		{
+			Size size = gui.OnGui(() => control.Size);
+			Tap(control, size.Width / 2, size.Height / 2);
+		}
+
+		static string Xdotool(string arguments)
+		{
+			Process xdotool = Process.Start(new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false, RedirectStandardOutput = true });
+			string output = xdotool.StandardOutput.ReadToEnd();
+			Assert.True(xdotool.WaitForExit(30000));
+			return output;
+		}
+
+		/// <summary>
+		/// Polls on the GUI's thread until the condition holds, at most a minute.
+		/// </summary>
+		void WaitFor(Func<bool> condition)
+		{
+			DateTime end = DateTime.Now.AddMinutes(1);
+			while (!gui.OnGui(condition))
+			{
+				Assert.True(DateTime.Now < end, "timed out");
+				Thread.Sleep(200);
+			}
+		}
+
+		static T Find<T>(Control parent, string name) where T : Control
+		{
+			return (T)parent.Controls.Find(name, true)[0];
+		}
+
+		/// <summary>
+		/// The form of the given type on screen, else null.
+		/// </summary>
+		static T Shown<T>() where T : Form
+		{
+			foreach (Form aForm in Application.OpenForms)
+			{
+				if (aForm is T && aForm.Visible)
+				{
+					return (T)aForm;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Print on the print screen; gives the "Print now?" dialog.
+		/// </summary>
+		Form PrintNow()
+		{
+			Tap(Find<Control>(gui.OnGui(() => Shown<FormPrint>()), "coloredButtonPrint"));
+			WaitFor(() => Shown<FormYesNo>() != null);
+			return gui.OnGui(() => Shown<FormYesNo>());
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// Dialogs opened by a tap, after the patient registration's "please wait" note has come and
+		/// gone, answer a tap on their button and the Return key: with printing asked for, Print on the
+		/// print screen of the graphs' Print all asks "Print now?", and Yes sends the patient's
+		/// printout to the XE-50 each time.
+		/// </summary>
+		[Fact]
+		public void DialogsOpenedByATapAnswerATapAndTheReturnKey()
+		{
+			FormInitial f = gui.Gui;
+			bool ask = IscusParameters.PrinterAskBeforePrinting;
+			IscusParameters.PrinterAskBeforePrinting = true;
+			try
+			{
+				Control tabs = Find<Control>(f.formStatus, "pBoxDialogIndicator");
+				Tap(tabs, 20, 15);
+				WaitFor(() => f.formPatient.Visible);
+				gui.OnGui(delegate { f.formPatient.textBoxIDNumber.Text = "P4711"; return 0; });
+				Tap(tabs, 110, 15);
+				WaitFor(() => f.formGraphs.Visible);
+				int printouts = Regex.Matches(File.ReadAllText(gui.PrinterFile), "Patient ID: P4711").Count;
+
+				Tap(f.formGraphs.coloredButtonPrintAll);
+				WaitFor(() => Shown<FormPrint>() != null);
+				Form dialog = PrintNow();
+				Tap(Find<Control>(dialog, "coloredButtonYes"));
+				WaitFor(() => !dialog.Visible && Regex.Matches(File.ReadAllText(gui.PrinterFile), "Patient ID: P4711").Count == printouts + 1);
+
+				dialog = PrintNow();
+				PointAt(dialog, 0, 0);
+				Xdotool("key Return");
+				WaitFor(() => !dialog.Visible && Regex.Matches(File.ReadAllText(gui.PrinterFile), "Patient ID: P4711").Count == printouts + 2);
+				Tap(Find<Control>(gui.OnGui(() => Shown<FormPrint>()), "coloredButtonOK"));
+			}
+			finally
+			{
+				IscusParameters.PrinterAskBeforePrinting = ask;
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// The first vial's catheter box opens its list under it, as wide as it; the list's last row, the
+		/// new catheter, asks for a name on the on-screen keyboard, which becomes a catheter location
+		/// in the database and the vial's catheter.
+		/// </summary>
+		[Fact]
+		public void ACatheterNamedFromTheCatheterListIsStoredForTheVial()
+		{
+			FormInitial f = gui.Gui;
+			ComboboxOwnerDrawn box = f.formPatient.comboBoxCatheter1Position;
+			Tap(Find<Control>(f.formStatus, "pBoxDialogIndicator"), 20, 15);
+			WaitFor(() => f.formPatient.Visible);
+			Tap(box, 20, 10);
+			WaitFor(() => Shown<FormListBoxOwnerDrawn>() != null);
+			Form list = gui.OnGui(() => Shown<FormListBoxOwnerDrawn>());
+			Rectangle bounds = gui.OnGui(() => list.Bounds);
+			Assert.Equal(gui.OnGui(() => new Rectangle(box.PointToScreen(new Point(0, box.Height + 2)), new Size(box.Width, bounds.Height))), bounds);
+
+			Tap(list, bounds.Width / 2, bounds.Height - 5);
+			WaitFor(() => f.formSIP.Visible);
+			PointAt(Find<Control>(f.formSIP, "sipTextBoxEdit"), 5, 5);
+			Xdotool("type C0815");
+			Tap(Find<Control>(f.formSIP, "btOK"));
+			WaitFor(() => !f.formSIP.Visible);
+			Assert.Equal("C0815", gui.DB.GetSingle("CatheterLocation", "Name", "Name", SqlDbType.NVarChar, 50, "C0815"));
+			Assert.Equal("C0815", gui.OnGui(() => f.formStatus.GetVialCatheterLocation(1)));
 		}
 
 		//________________________________________________________________________________
