@@ -1841,7 +1841,8 @@ namespace MILEDEX.UserGUI
                     {
                         sourcePath = sourcePath.Substring(0, xmlFilesIndex);
                     }
-                    sourcePathArray = sourcePath.Split(@"\".ToCharArray());
+                    // Mono's Path.Combine joins with '/' where Windows CE joins with '\': split on both.
+                    sourcePathArray = sourcePath.Split(@"\/".ToCharArray());
                     // A network source splits as "", "", server, ...; two empty leading parts mark
                     // it as network.
                     if (sourcePathArray.Length >= 3)	// [0]="", [1]="", [2]=drive/network, [n]=dir
@@ -1897,7 +1898,8 @@ namespace MILEDEX.UserGUI
 								}
 								dir = sourcePathArray[sourcePathArray.Length-1];
 								destinationPath = Path.Combine(destinationPath, dir);
-								string[] destinationPathArray = destinationPath.Split(@"\".ToCharArray());
+								// Mono's Path.Combine joins with '/' where Windows CE joins with '\': split on both.
+								string[] destinationPathArray = destinationPath.Split(@"\/".ToCharArray());
 								if (!isArchiveOnNetwork)
 								{
 									if ((destinationPathArray[0].Equals("")) && (destinationPathArray[1].Equals("")))	// destination is on network

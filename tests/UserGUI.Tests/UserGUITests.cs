@@ -196,5 +196,96 @@ namespace UserGUI.Tests
 			Assert.Equal(opened, gui.OnGui(() => gui.Gui.formDatabase.Visible));
 			gui.OnGui(delegate { gui.Gui.DoShow(gui.Gui.formActions); return 0; });
 		}
+
+		static T Field<T>(object o, string name)
+		{
+			return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
+		}
+
+		/// <summary>
+		/// Waits, up to a minute, until the condition holds on the GUI thread.
+		/// </summary>
+		void WaitUntil(Func<bool> condition)
+		{
+			DateTime end = DateTime.Now.AddMinutes(1);
+			while (!gui.OnGui(condition))
+			{
+				Assert.True(DateTime.Now < end, "timed out");
+				Thread.Sleep(200);
+			}
+		}
+
+		/// <summary>
+		/// Presses the button of the message box once the box shows it.
+		/// </summary>
+		void Answer(string button)
+		{
+			WaitUntil(delegate
+			{
+				foreach (Form form in Application.OpenForms)
+				{
+					if (form is FormYesNo && form.Visible && Field<Control>(form, button).Visible)
+					{
+						Field<MILEDEX.WinCEControls.ColoredButton>(form, button).DoClick();
+						return true;
+					}
+				}
+				return false;
+			});
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// A patient stored to the SD card from the database screen gets its admission file and
+		/// its events file in its folder under \SDMEM\Data; its admission being older than the
+		/// archive limit, Archive (answered Yes) moves the folder into \SDMEM\Archive, under its year.
+		/// </summary>
+		[Fact]
+		public void APatientStoredToTheSDCardIsWrittenThereAndArchived()
+		{
+			string[] made = Array.FindAll(new string[] { @"\SDMEM", @"\SDMEM\Data", @"\SDMEM\Archive", @"\SDMEM\Archive\2020" }, d => !Directory.Exists(d));
+			Directory.CreateDirectory(@"\SDMEM");
+			Guid id;
+			gui.DB.AddPatient("S22", "Sam", "Berg");
+			gui.DB.AddAdmission(gui.DB.GetMachineSerialNo(), "S22", new DateTime(2020, 5, 1, 8, 0, 0), out id, null);
+			gui.DB.UpdateAdmissionEndDate(id, new DateTime(2020, 5, 2, 8, 0, 0));
+			FormDatabase screen = gui.Gui.formDatabase;
+			try
+			{
+				gui.OnGui(delegate
+				{
+					gui.Gui.formActions.DoOpenDatabase();
+					Field<RadioButton>(screen, "rbtnSDCard").Checked = true;
+					MILEDEX.WinCEControls.ListBoxOwnerDrawn patients = Field<MILEDEX.WinCEControls.ListBoxOwnerDrawn>(screen, "listBoxPatients");
+					patients.SelectedIndex = Array.FindIndex(patients.Items.ToArray(), p => Field<string>(p, "PatientID") == "S22");
+					screen.coloredButtonStore.DoClick();
+					return 0;
+				});
+				Assert.Contains("<PatientID>S22</PatientID>", File.ReadAllText(Path.Combine(@"\SDMEM\Data\S22", id + ".xml")));
+				Assert.True(File.Exists(@"\SDMEM\Data\S22\Events.xml"));
+
+				WaitUntil(() => Array.Exists(Field<MILEDEX.WinCEControls.ListBoxOwnerDrawn>(screen, "listBoxSoundSDPatients").Items.ToArray(), g => g.ToString().Contains("S22")));
+				screen.BeginInvoke(new Action(screen.btnArchive.DoClick));
+				Answer("coloredButtonYes");
+				Answer("coloredButtonOK");
+				Assert.True(File.Exists(Path.Combine(@"\SDMEM\Archive\2020\S22", id + ".xml")));
+				Assert.False(Directory.Exists(@"\SDMEM\Data\S22"));
+			}
+			finally
+			{
+				gui.OnGui(delegate { gui.Gui.DoShow(gui.Gui.formActions); return 0; });
+				foreach (string folder in new string[] { @"\SDMEM\Data\S22", @"\SDMEM\Archive\2020\S22" })
+				{
+					if (Directory.Exists(folder))
+						Directory.Delete(folder, true);
+				}
+				Array.Reverse(made);
+				foreach (string folder in made)
+				{
+					if (Directory.Exists(folder))
+						Directory.Delete(folder, true);
+				}
+			}
+		}
 	}
 }

@@ -769,7 +769,8 @@ namespace MILEDEX.CoreLibrary
         {
             // A path is split on backslashes, so a leading "\" gives an empty first part and "\\"
             // gives two empty parts.
-            string[] pathContents = fullFileName.Split('\\');
+            // Mono's Path.Combine joins with '/' where Windows CE joins with '\': split on both.
+            string[] pathContents = fullFileName.Split('\\', '/');
             // For the SDMEM and Hard Disk roots (matched regardless of case), only the top-level
             // folder is checked, for example "\SDMEM" for "\SDMEM\123\".
             if (pathContents.Length > 1 && pathContents[0].Length == 0 
