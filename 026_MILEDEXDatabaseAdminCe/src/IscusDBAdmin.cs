@@ -873,8 +873,12 @@ namespace MILEDEX.DatabaseAdminCe
             int id = Insert("INSERT INTO MDMeasurement (Recording, Calibration, MeasurementTimestamp, InjectionTime, Attempt, VialID, Concentration, MeasurementStatus,"
                 + " WaterValue, [Offset], A, B, C, D, CurveData, Hidden) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12, @p13, @p14, 0)",
                 recording, setCalibrationToNull ? (object)DBNull.Value : calibration, measurementTime, injectionTime, attempt, vialID, theConcentration, measurementStatus,
-                waterValue, offset, A, B, C, D, theSamples.Length > 0);
-            AddPoints("MDMeasurementPoint", "MDMeasurementID", id, theSamples, theTimes);
+                waterValue, offset, A, B, C, D, theSamples != null && theSamples.Length > 0);
+            // A measurement read back from a medium comes without its curve (null).
+            if (theSamples != null)
+            {
+                AddPoints("MDMeasurementPoint", "MDMeasurementID", id, theSamples, theTimes);
+            }
         }
 
         public void SetMDMeasurementHidden(int recording, DateTime measurementTime, UInt32 attempt, bool hidden)

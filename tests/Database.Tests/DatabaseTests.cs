@@ -88,6 +88,18 @@ namespace Database.Tests
         }
 
         [Fact]
+        public void AMeasurementReadBackWithoutItsCurveIsStored()
+        {
+            FirstStart();
+            int admission = theDB.AddAdmission(theDB.GetMachineSerialNo(), null, DateTime.Now, Guid.NewGuid(), null);
+            int recording = theDB.AddRecording(admission, "Glucose", "Liver", DateTime.Now);
+
+            theDB.AddMDMeasurementAndSamples(recording, -1, DateTime.Now, DateTime.Now, 1, "V1", 1.8, 0, 0, 0, 0, 0, 0, 0, null, null, true);
+
+            Assert.Equal(1.8, (double)theDB.GetSingle("MDMeasurement", "Concentration", "Recording", SqlDbType.Int, 0, recording));
+        }
+
+        [Fact]
         public void TransmitDatabaseHandsEveryTableToItsCallback()
         {
             FirstStart();
