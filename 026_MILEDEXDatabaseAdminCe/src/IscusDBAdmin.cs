@@ -377,18 +377,24 @@ namespace MILEDEX.DatabaseAdminCe
         }
 
         /// <summary>
-        /// This build knows one structure of the database (Machine.DBRevision 1), so there is
-        /// nothing to update.
+        /// Brings the database (the one file this class opens) to the structure of IscusDB.sql,
+        /// Machine.DBRevision 2: revision 1 lacks Machine.KitVersion.
         /// </summary>
         public bool UpdateDatabaseStructure(String dbFullFileName)
         {
-            return false;
+            if ((int)GetSingle("Machine", "DBRevision") >= 2)
+            {
+                return false;
+            }
+            Execute("ALTER TABLE Machine ADD KitVersion int NOT NULL DEFAULT 1");
+            Execute("UPDATE Machine SET DBRevision = @p0", 2);
+            return true;
         }
 
         /// <summary>
         /// Run at each start until it succeeds: makes a requested backup, creates the database on
-        /// the first start and proves it can be read. Returns false while another program holds
-        /// the file.
+        /// the first start, updates the structure of an older one and proves it can be read.
+        /// Returns false while another program holds the file.
         /// </summary>
         public bool InitiateDatabase()
         {
@@ -404,6 +410,7 @@ namespace MILEDEX.DatabaseAdminCe
                 {
                     CreateBlankDatabase();
                 }
+                UpdateDatabaseStructure(DATABASE_FILE);
                 GetMachineSerialNo();
                 return true;
             }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.SqlServerCe;
 using System.IO;
 using System.Text;
 using System.Xml;
@@ -85,6 +86,24 @@ namespace Database.Tests
             }
             Assert.Equal("P1", theDB.GetSingle("Admission", "Patient", "UniqueID", SqlDbType.NVarChar, 50, uniqueID));
             Assert.Null(theDB.GetSingle("Patient", "PatientID", "PatientID", SqlDbType.NVarChar, 50, "P2"));
+        }
+
+        [Fact]
+        public void ADatabaseOfTheFirstStructureGetsTheKitVersionAtTheNextStart()
+        {
+            FirstStart();
+            theDB.TotalCloseConnection(false);
+            SqlCeConnection old = new SqlCeConnection("Data Source=" + DATABASE_FILE);
+            old.Open();
+            new SqlCeCommand("ALTER TABLE Machine DROP COLUMN KitVersion", old).ExecuteNonQuery();
+            SqlCeCommand revision = new SqlCeCommand("UPDATE Machine SET DBRevision = @p0", old);
+            revision.Parameters.AddWithValue("@p0", 1);
+            revision.ExecuteNonQuery();
+            old.Close();
+
+            Assert.True(theDB.InitiateDatabase());
+            Assert.Equal(1, (int)theDB.GetSingle("Machine", "KitVersion"));
+            Assert.Equal(2, (int)theDB.GetSingle("Machine", "DBRevision"));
         }
 
         [Fact]

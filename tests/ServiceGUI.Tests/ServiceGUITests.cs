@@ -231,6 +231,19 @@ namespace ServiceGUI.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
+		/// Step 3 opens with the current load position offsets, which need the machine's kit
+		/// version from the database.
+		/// </summary>
+		[Fact]
+		public void Step3OpensWithItsCurrentOffsets()
+		{
+			Form step3 = gui.Tab(2);
+
+			Assert.Matches(@"^Current: -?\d+\.\d°$", gui.Ui(() => ServiceGuiFixture.Field<Label>(step3, "lblCurrentReagentLoadOffset").Text));
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
 		/// Submit Result (step 5) gets a machine identifier from the production server and uploads
 		/// every table of the database to it.
 		/// </summary>

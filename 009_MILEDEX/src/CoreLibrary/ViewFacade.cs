@@ -2257,6 +2257,9 @@ namespace MILEDEX.CoreLibrary
                 case MachineParameter.SensorOffsetETH:
                     columnName = "SensorOffsetETH";
                     break;
+                case MachineParameter.KitVersion:
+                    columnName = "KitVersion";
+                    break;
 				default:
 					columnName = null;
 					break;
