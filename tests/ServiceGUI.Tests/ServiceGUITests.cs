@@ -231,6 +231,31 @@ namespace ServiceGUI.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
+		/// The vial analysis position adjustment (step 2) turns the holder back a step with "-":
+		/// once stopped, the stored position one step less is proposed; applied, it is stored.
+		/// </summary>
+		[Fact]
+		public void AVialAnalysisPositionTurnedBackIsProposedAndApplied()
+		{
+			gui.EnterCode("main");
+			Form step2 = gui.Tab(1);
+			int stored = (int)gui.Controller.GetXYZPosition("VialAnalysis").ReaPosition;
+
+			gui.Click(step2, "btnAdjustVialPositionStart");
+			gui.WaitUntil(() => ServiceGuiFixture.Field<Label>(step2, "lblAdjustVialPosition").Visible);
+			gui.Click(step2, "btnAdjustVialPositionDecrease");
+			Thread.Sleep(1000);
+			gui.Click(step2, "btnAdjustVialPositionMeasure");
+			gui.WaitUntil(() => Enabled(step2, "btnAdjustVialPositionApply"));
+
+			int proposed = ServiceGuiFixture.Field<int>(gui.Model, "_proposedVialAnalysisPosition");
+			Assert.Equal(stored - ServiceGuiFixture.Field<int>(gui.Model, "XZGearStep"), proposed);
+			gui.Click(step2, "btnAdjustVialPositionApply");
+			gui.WaitUntil(() => (int)gui.Controller.GetXYZPosition("VialAnalysis").ReaPosition == proposed);
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
 		/// Step 3 opens with the current load position offsets, which need the machine's kit
 		/// version from the database.
 		/// </summary>

@@ -61,7 +61,7 @@ namespace MILEDEX.WorkPackages
                     // during the move waits and is applied next round rather than lost.
                     if (deltaStepsToMove != 0)
                     {
-                        theMachine.theCannula.AdjustMotorPos(deltaStepsToMove, MovementDirection.DirectionHatchMotor);
+                        theMachine.theCannula.AdjustMotorPos(deltaStepsToMove, MovementDirection.DirectionReaMotor);
                         // MeasuredOffset is the running sum of applied deltas, e.g. +40 then -15
                         // gives 25.
                         MeasuredOffset += deltaStepsToMove;
