@@ -377,18 +377,24 @@ namespace MILEDEX.DatabaseAdminCe
         }
 
         /// <summary>
-        /// This build knows one structure of the database (Machine.DBRevision 1), so there is
-        /// nothing to update.
+        /// Brings the database (the one file this class opens) to the structure of IscusDB.sql,
+        /// Machine.DBRevision 2: revision 1 lacks Machine.KitVersion.
         /// </summary>
         public bool UpdateDatabaseStructure(String dbFullFileName)
         {
-            return false;
+            if ((int)GetSingle("Machine", "DBRevision") >= 2)
+            {
+                return false;
+            }
+            Execute("ALTER TABLE Machine ADD KitVersion int NOT NULL DEFAULT 1");
+            Execute("UPDATE Machine SET DBRevision = @p0", 2);
+            return true;
         }
 
         /// <summary>
         /// Run at each start until it succeeds: makes a requested backup, creates the database on
-        /// the first start and proves it can be read. Returns false while another program holds
-        /// the file.
+        /// the first start, updates the structure of an older one and proves it can be read.
+        /// Returns false while another program holds the file.
         /// </summary>
         public bool InitiateDatabase()
         {
@@ -404,6 +410,7 @@ namespace MILEDEX.DatabaseAdminCe
                 {
                     CreateBlankDatabase();
                 }
+                UpdateDatabaseStructure(DATABASE_FILE);
                 GetMachineSerialNo();
                 return true;
             }
@@ -873,8 +880,12 @@ namespace MILEDEX.DatabaseAdminCe
             int id = Insert("INSERT INTO MDMeasurement (Recording, Calibration, MeasurementTimestamp, InjectionTime, Attempt, VialID, Concentration, MeasurementStatus,"
                 + " WaterValue, [Offset], A, B, C, D, CurveData, Hidden) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12, @p13, @p14, 0)",
                 recording, setCalibrationToNull ? (object)DBNull.Value : calibration, measurementTime, injectionTime, attempt, vialID, theConcentration, measurementStatus,
-                waterValue, offset, A, B, C, D, theSamples.Length > 0);
-            AddPoints("MDMeasurementPoint", "MDMeasurementID", id, theSamples, theTimes);
+                waterValue, offset, A, B, C, D, theSamples != null && theSamples.Length > 0);
+            // A measurement read back from a medium comes without its curve (null).
+            if (theSamples != null)
+            {
+                AddPoints("MDMeasurementPoint", "MDMeasurementID", id, theSamples, theTimes);
+            }
         }
 
         public void SetMDMeasurementHidden(int recording, DateTime measurementTime, UInt32 attempt, bool hidden)
