@@ -173,11 +173,11 @@ namespace UserGUI.Tests
 		}
 
 		/// <summary>
-		/// Polls on the GUI's thread until the condition holds, at most a minute.
+		/// Polls on the GUI's thread until the condition holds, at most three minutes.
 		/// </summary>
 		void WaitFor(Func<bool> condition)
 		{
-			DateTime end = DateTime.Now.AddMinutes(1);
+			DateTime end = DateTime.Now.AddMinutes(3);
 			while (!gui.OnGui(condition))
 			{
 				Assert.True(DateTime.Now < end, "timed out");
@@ -383,27 +383,6 @@ namespace UserGUI.Tests
 			gui.OnGui(delegate { gui.Gui.formStatusMessages.Hide(); return 0; });
 		}
 
-		/// <summary>
-		/// A private control of a form, as the form's own code reaches it.
-		/// </summary>
-		static T Field<T>(object form, string name)
-		{
-			return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-		}
-
-		/// <summary>
-		/// Polls until the condition holds, at most three minutes.
-		/// </summary>
-		static void WaitFor(Func<bool> condition)
-		{
-			DateTime end = DateTime.Now.AddMinutes(3);
-			while (!condition())
-			{
-				Assert.True(DateTime.Now < end, "timed out");
-				Thread.Sleep(200);
-			}
-		}
-
 		//________________________________________________________________________________
 		/// <summary>
 		/// Change needle (Actions, Maintenance): Open has the core move the needle out; when the
@@ -428,10 +407,10 @@ namespace UserGUI.Tests
 			try
 			{
 				Assert.False(gui.OnGui(() => done.Enabled));
-				WaitFor(() => gui.OnGui(() => done.Enabled));
+				WaitFor(() => done.Enabled);
 
 				gui.OnGui(delegate { done.DoClick(); return 0; });
-				WaitFor(() => gui.OnGui(() => form.IsDisposed && f.formActions.Visible));
+				WaitFor(() => form.IsDisposed && f.formActions.Visible);
 			}
 			finally
 			{
@@ -456,7 +435,7 @@ namespace UserGUI.Tests
 			Thread core = new Thread(() => MILEDEX.ViewLibrary.ErrorHandler.GetUniqueInstance().AddErrorReport(new WasteBottleNotPresentError(), this));
 			core.Start();
 
-			WaitFor(() => gui.OnGui(() => dialog.Visible));
+			WaitFor(() => dialog.Visible);
 			bool heldBack = gui.OnGui(() => !f.formStatusMessages.Visible);
 			gui.OnGui(delegate
 			{
@@ -499,7 +478,7 @@ namespace UserGUI.Tests
 					f.formCassetteCode.coloredButtonChangeReagentCassette.DoClick();
 					return 0;
 				});
-				WaitFor(() => gui.OnGui(() => f.formCassetteCode.ReagentRackIsOut));
+				WaitFor(() => f.formCassetteCode.ReagentRackIsOut);
 
 				gui.OnGui(delegate
 				{
@@ -507,16 +486,16 @@ namespace UserGUI.Tests
 					f.formCassetteCode.SetBottlePositionContent(6, EnumReagentType.Calibrator, true);
 					return 0;
 				});
-				WaitFor(() => gui.OnGui(() => f.formStatus.GetReagentVial(1).AnalyteCode == "Glucose"));
+				WaitFor(() => f.formStatus.GetReagentVial(1).AnalyteCode == "Glucose");
 
 				gui.OnGui(delegate { f.formCassetteCode.coloredButtonReturn_Click(this, EventArgs.Empty); return 0; });
-				WaitFor(() => gui.OnGui(() => !f.formCassetteCode.ReagentRackIsOut && !f.formCassetteCode.Visible));
-				WaitFor(() => gui.OnGui(() => gui.DB.GetSingle("Calibration", "ReagentType", "ReagentType", SqlDbType.NVarChar, 50, "GlucoseReagent") != null));
+				WaitFor(() => !f.formCassetteCode.ReagentRackIsOut && !f.formCassetteCode.Visible);
+				WaitFor(() => gui.DB.GetSingle("Calibration", "ReagentType", "ReagentType", SqlDbType.NVarChar, 50, "GlucoseReagent") != null);
 
 				gui.OnGui(delegate { f.formGraphs.ForscusAnalyzeClick(this, EventArgs.Empty); return 0; });
-				WaitFor(() => gui.OnGui(() => f.formGraphs.formForscusVials.VialRackIsOut));
+				WaitFor(() => f.formGraphs.formForscusVials.VialRackIsOut);
 				gui.OnGui(delegate { f.formGraphs.formForscusVials.DoClose(); return 0; });
-				WaitFor(() => gui.OnGui(() => !f.formGraphs.formForscusVials.VialRackIsOut && f.formGraphs.Visible));
+				WaitFor(() => !f.formGraphs.formForscusVials.VialRackIsOut && f.formGraphs.Visible);
 			}
 			finally
 			{
@@ -549,24 +528,11 @@ namespace UserGUI.Tests
 		}
 
 		/// <summary>
-		/// Waits, up to a minute, until the condition holds on the GUI thread.
-		/// </summary>
-		void WaitUntil(Func<bool> condition)
-		{
-			DateTime end = DateTime.Now.AddMinutes(1);
-			while (!gui.OnGui(condition))
-			{
-				Assert.True(DateTime.Now < end, "timed out");
-				Thread.Sleep(200);
-			}
-		}
-
-		/// <summary>
 		/// Presses the button of the message box once the box shows it.
 		/// </summary>
 		void Answer(string button)
 		{
-			WaitUntil(delegate
+			WaitFor(delegate
 			{
 				foreach (Form form in Application.OpenForms)
 				{
@@ -610,7 +576,7 @@ namespace UserGUI.Tests
 				Assert.Contains("<PatientID>S22</PatientID>", File.ReadAllText(Path.Combine(@"\SDMEM\Data\S22", id + ".xml")));
 				Assert.True(File.Exists(@"\SDMEM\Data\S22\Events.xml"));
 
-				WaitUntil(() => Array.Exists(Field<MILEDEX.WinCEControls.ListBoxOwnerDrawn>(screen, "listBoxSoundSDPatients").Items.ToArray(), g => g.ToString().Contains("S22")));
+				WaitFor(() => Array.Exists(Field<MILEDEX.WinCEControls.ListBoxOwnerDrawn>(screen, "listBoxSoundSDPatients").Items.ToArray(), g => g.ToString().Contains("S22")));
 				screen.BeginInvoke(new Action(screen.btnArchive.DoClick));
 				Answer("coloredButtonYes");
 				Answer("coloredButtonOK");
