@@ -285,6 +285,8 @@ namespace MILEDEX.UserGUI
 			OS_Access.SetAsTopmost(formStatus);
 			formStatus.Started = true;
 			formStatus.EnableDialogSelector(true);
+			// Hands the usage filter to the core, which makes the auto-control strategy SetAutoControl sets.
+			formStatus.SetUsage(true);
 			SetRemote(true, true);
 			SetAutoControl();
 			DoShow(DialogForm.DialogFormPatient);

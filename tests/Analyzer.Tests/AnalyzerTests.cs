@@ -175,6 +175,20 @@ namespace Analyzer.Tests
 			}
 		}
 
+		//________________________________________________________________________________
+		/// <summary>
+		/// With Machine.UsageFilter 1 (CLIA) the user GUI starts and the initialization completes.
+		/// </summary>
+		[Fact]
+		public void TheUserGuiStartsUnderTheCLIAUsageFilter()
+		{
+			device.RemoveDatabase();
+			IscusDBAdmin db = IscusDBAdmin.GetUniqueInstance();
+			Assert.True(db.InitiateDatabase());
+			db.UpdateMachine(db.GetMachineSerialNo(), "UsageFilter", SqlDbType.Int, 1);
+			RunAnalyzer("1", "User start-up");
+		}
+
 		/// <summary>
 		/// Iscus.exe as its own process, in a folder with its own printer, till its GUI has logged
 		/// its start and the initialization has counted the start-up.
