@@ -287,7 +287,8 @@ namespace MILEDEX.UserGUI
 			formStatus.EnableDialogSelector(true);
 			// Hands the usage filter to the core, which makes the auto-control strategy SetAutoControl sets.
 			formStatus.SetUsage(true);
-			SetRemote(true, true);
+			// The core has read the export client configured on the device, which goes before the stored parameters.
+			SetRemote(false, true);
 			SetAutoControl();
 			DoShow(DialogForm.DialogFormPatient);
 

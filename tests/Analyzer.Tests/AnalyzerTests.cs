@@ -2,7 +2,10 @@ using System;
 using System.Data;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Iscus;
@@ -187,6 +190,40 @@ namespace Analyzer.Tests
 			Assert.True(db.InitiateDatabase());
 			db.UpdateMachine(db.GetMachineSerialNo(), "UsageFilter", SqlDbType.Int, 1);
 			RunAnalyzer("1", "User start-up");
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// An export client configured on the device (Machine.RemoteDataClient, XML) is kept at a
+		/// start whose stored parameters send no data, and the client connects to it.
+		/// </summary>
+		[Fact]
+		public void TheExportClientOfTheDeviceConnectsAtTheNextStart()
+		{
+			device.RemoveDatabase();
+			IscusDBAdmin db = IscusDBAdmin.GetUniqueInstance();
+			Assert.True(db.InitiateDatabase());
+			TcpListener host = new TcpListener(IPAddress.Loopback, 0);
+			host.Start();
+			try
+			{
+				db.UpdateMachine(db.GetMachineSerialNo(), "RemoteDataClient", SqlDbType.NVarChar, "127.0.0.1");
+				db.UpdateMachine(db.GetMachineSerialNo(), "RemoteDataClientPort", SqlDbType.Int, ((IPEndPoint)host.LocalEndpoint).Port);
+				RunAnalyzer("1", "User start-up");
+
+				Assert.Equal("127.0.0.1", db.GetSingle("Machine", "RemoteDataClient"));
+				Assert.True(host.Server.Poll(60000000, SelectMode.SelectRead));
+				using (TcpClient client = host.AcceptTcpClient())
+				{
+					byte[] buffer = new byte[4096];
+					int read = client.GetStream().Read(buffer, 0, buffer.Length);
+					Assert.Contains("<Connection>Open</Connection>", Encoding.Unicode.GetString(buffer, 0, read));
+				}
+			}
+			finally
+			{
+				host.Stop();
+			}
 		}
 
 		/// <summary>
