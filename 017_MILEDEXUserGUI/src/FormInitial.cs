@@ -1052,14 +1052,13 @@ namespace MILEDEX.UserGUI
 		public void ForceGetDataDevice()
 		{
 			string device = GetDataDevice();
-			bool changed = device != PATIENT_DATA_DEVICE;
 			PATIENT_DATA_DEVICE = device;
 			PATIENT_DATA_DIR = (device == "") ? "" : Path.Combine(device, "Data");
 			formIscusParameters.SetDataDevice(device);
-			// The database screen scans the medium from its first showing on.
+			// The database screen scans the medium from its first showing on, at each call.
 			if (formDatabase.IsHandleCreated)
 			{
-				formDatabase.SetDataDevice(device, device == PATIENT_DATA_DEVICE_USB, device == PATIENT_DATA_DEVICE_SDMEM, changed);
+				formDatabase.SetDataDevice(device, device == PATIENT_DATA_DEVICE_USB, device == PATIENT_DATA_DEVICE_SDMEM, true);
 			}
 		}
 

@@ -196,5 +196,86 @@ namespace UserGUI.Tests
 			Assert.Equal(opened, gui.OnGui(() => gui.Gui.formDatabase.Visible));
 			gui.OnGui(delegate { gui.Gui.DoShow(gui.Gui.formActions); return 0; });
 		}
+
+		static T Find<T>(Form form, string name) where T : Control
+		{
+			return (T)form.Controls.Find(name, true)[0];
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// With the medium on Automatic and an SD card in, the database screen scans the card when
+		/// it opens and lists the patient stored there, and stores a patient to the card without
+		/// an error.
+		/// </summary>
+		[Fact]
+		public void OnAutomaticTheDatabaseScreenScansTheSDCardAndStoresToIt()
+		{
+			FormInitial f = gui.Gui;
+			bool hadCard = Directory.Exists(@"\SDMEM");
+			bool hadData = Directory.Exists(@"\SDMEM\Data");
+			Directory.CreateDirectory(@"\SDMEM\Data");
+			MILEDEX.Data.PatientAdmission admission = f.theIViewController.BeginNewAdmission(new int[0]);
+			f.theIViewController.UpdateAdmission(admission, new MILEDEX.Data.Patient("P2103", "Eva", "Berg"), "");
+			f.theIViewController.SavePatientAdmissionsToFiles(new MILEDEX.Data.PatientAdmission[] { admission }, @"\SDMEM\Data", false);
+			Form database = f.formDatabase;
+			try
+			{
+				Wait(() => f.PATIENT_DATA_DEVICE == @"\SDMEM", "the SD card was not found");
+				gui.OnGui(delegate { Find<MILEDEX.WinCEControls.ColoredButton>(f.formActions, "coloredButtonDatabaseOpen").DoClick(); return 0; });
+				Wait(() => Find<MILEDEX.WinCEControls.ListBoxOwnerDrawn>(database, "listBoxSoundSDPatients").Items.Count > 0, "the SD card was not scanned");
+				Assert.Contains("P2103", gui.OnGui(() => Find<MILEDEX.WinCEControls.ListBoxOwnerDrawn>(database, "listBoxSoundSDPatients").Items[0].ToString()));
+
+				gui.OnGui(delegate
+				{
+					MILEDEX.WinCEControls.ListBoxOwnerDrawn patients = Find<MILEDEX.WinCEControls.ListBoxOwnerDrawn>(database, "listBoxPatients");
+					for (int i = 0; i < patients.Items.Count; i++)
+					{
+						if (patients.Items[i].ToString().Contains("P2103"))
+							patients.SelectedIndex = i;
+					}
+					return 0;
+				});
+				Assert.True(gui.OnGui(() => f.formDatabase.coloredButtonStore.Enabled));
+				f.BeginInvoke((MethodInvoker)delegate { f.formDatabase.coloredButtonStore.DoClick(); });
+				string error = null;
+				Wait(delegate
+				{
+					foreach (Form aForm in Application.OpenForms)
+					{
+						if (aForm is FormYesNo && aForm.Visible)
+						{
+							error = Find<Label>(aForm, "labelYesNoCancel").Text;
+							Find<MILEDEX.WinCEControls.ColoredButton>(aForm, "coloredButtonOK").DoClick();
+						}
+					}
+					return Find<MILEDEX.WinCEControls.ListBoxOwnerDrawn>(database, "listBoxPatients").SelectedIndex < 0;
+				}, "the store did not end");
+				Assert.Null(error);
+			}
+			finally
+			{
+				gui.OnGui(delegate { f.formDatabase.coloredButtonReturn.DoClick(); return 0; });
+				f.theIViewController.EndPatientAdmission(admission, false);
+				Directory.Delete(@"\SDMEM\Data\P2103", true);
+				if (!hadData)
+					Directory.Delete(@"\SDMEM\Data", true);
+				if (!hadCard)
+					Directory.Delete(@"\SDMEM", true);
+			}
+		}
+
+		/// <summary>
+		/// Polls the condition on the GUI thread, at most a minute.
+		/// </summary>
+		void Wait(Func<bool> condition, string failure)
+		{
+			DateTime end = DateTime.Now.AddMinutes(1);
+			while (!gui.OnGui(condition))
+			{
+				Assert.True(DateTime.Now < end, failure);
+				Thread.Sleep(200);
+			}
+		}
 	}
 }
