@@ -908,6 +908,8 @@ namespace MILEDEX.ServiceGUI_Iscus
 			this.Text = "FormManualControl";
 			this.Load += new System.EventHandler(this.FormManualControl_Load);
 			this.GotFocus += new System.EventHandler(this.FormManualControl_GotFocus);
+			// Mono raises no GotFocus on a form whose control takes the focus: run it when shown.
+			this.VisibleChanged += new System.EventHandler(this.FormManualControl_GotFocus);
 			this.panelManualControl.ResumeLayout(false);
 			this.panelManualRinse.ResumeLayout(false);
 			this.panelManualPipetting.ResumeLayout(false);
@@ -1136,6 +1138,8 @@ namespace MILEDEX.ServiceGUI_Iscus
 		/// </summary>
 		private void FormManualControl_GotFocus(object sender, System.EventArgs e)
 		{
+			// Not on hiding, which VisibleChanged also reports: Close has just stopped the timer.
+			if (!this.Visible) return;
 			timer1.Enabled = true;
 		}
 		

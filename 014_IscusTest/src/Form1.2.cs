@@ -2381,6 +2381,8 @@ namespace IscusTest
             this.Text = "ISCUSflex Test Application";
             this.Load += new System.EventHandler(this.Form1_Load);
             this.GotFocus += new System.EventHandler(this.Form1_GotFocus);
+            // Mono raises no GotFocus on a form whose control takes the focus: run it when shown.
+            this.VisibleChanged += new System.EventHandler(this.Form1_GotFocus);
             this.Closing += new System.ComponentModel.CancelEventHandler(this.Form1_Closing);
             this.panel1.ResumeLayout(false);
             this.panel5.ResumeLayout(false);

@@ -410,6 +410,8 @@ namespace MILEDEX.UserGUI {
             this.Name = "FormDateTime";
             this.Load += new System.EventHandler(this.FormDateTime_Load);
             this.Activated += new System.EventHandler(this.FormDateTime_Activated);
+            // Mono raises no Activated on this form: run it when shown.
+            this.VisibleChanged += new System.EventHandler(this.FormDateTime_Activated);
             this.GotFocus += new System.EventHandler(this.FormDateTime_GotFocus);
             this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.FormDateTime_MouseDown);
             this.panel1.ResumeLayout(false);

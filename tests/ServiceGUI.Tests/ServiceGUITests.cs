@@ -231,6 +231,72 @@ namespace ServiceGUI.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
+		/// The manual control screen (service tab) shows the board's sensor word and follows it
+		/// when the ISCUS data file changes its inputs.
+		/// </summary>
+		[Fact]
+		public void TheManualControlSensorLineFollowsTheBoardsInputs()
+		{
+			string data = Environment.GetEnvironmentVariable("ISCUS_DATA");
+			string kept = File.ReadAllText(data);
+			gui.EnterCode("main");
+			Form service = gui.Tab(5);
+			gui.Click(service, "btnManualControlStartStop");
+			Form manual = null;
+			Func<string> sensors = () => ServiceGuiFixture.Field<Label>(manual, "lblSensorStatus").Text;
+			try
+			{
+				gui.WaitUntil(() =>
+				{
+					manual = Application.OpenForms["FormManualControl"];
+					return manual != null && manual.Visible && sensors() != "0000 0000 0000 0000 0000 0000 0000 0000";
+				});
+				string before = gui.Ui(sensors);
+				File.WriteAllText(data, "inputs 0x30013\n");
+				gui.WaitUntil(() => sensors() != before);
+			}
+			finally
+			{
+				File.WriteAllText(data, kept);
+				if (manual != null)
+					gui.Click(manual, "btnClose");
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// The vials screen, opened by Eject Vials (step 4), offers the sample times counted back in
+		/// five-minute steps from the rack's eject request.
+		/// </summary>
+		[Fact]
+		public void TheVialsScreenOffersTheSampleTimesOfTheEjectRequest()
+		{
+			gui.EnterCode("main");
+			Form step4 = gui.Tab(3);
+			gui.Click(step4, "_btnEjectVials");
+			Form vials = null;
+			try
+			{
+				gui.WaitUntil(() =>
+				{
+					foreach (Form form in Application.OpenForms)
+					{
+						if (form.GetType().Name == "FormForscusVials" && form.Visible)
+							vials = form;
+					}
+					return vials != null;
+				});
+				Assert.Equal(145, gui.Ui(() => ServiceGuiFixture.Field<ComboBox>(vials, "comboBoxSoundNewSampleTime").Items.Count));
+			}
+			finally
+			{
+				if (vials != null)
+					gui.Click(vials, "coloredButtonClose");
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
 		/// Submit Result (step 5) gets a machine identifier from the production server and uploads
 		/// every table of the database to it.
 		/// </summary>

@@ -277,5 +277,51 @@ namespace UserGUI.Tests
 				Thread.Sleep(200);
 			}
 		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// The date and time screen, opened from the actions screen, shows the date now; Set with
+		/// the seconds changed hands that time to the system (SetLocalTime, which the OS stand-in
+		/// records in HostCalls.txt).
+		/// </summary>
+		[Fact]
+		public void TheDateTimeScreenShowsTheTimeNowAndSetsTheTimeEntered()
+		{
+			const string HOST_CALLS = @"\NAND Store\MCU\HostCalls.txt";
+			FormInitial f = gui.Gui;
+			string[] kept = File.Exists(HOST_CALLS) ? File.ReadAllLines(HOST_CALLS) : null;
+			try
+			{
+				DateTime now = DateTime.Now;
+				double[] shown = gui.OnGui(delegate
+				{
+					Find<MILEDEX.WinCEControls.ColoredButton>(f.formActions, "btnSetDateTime").DoClick();
+					return new double[] {
+						Find<MILEDEX.WinCEControls.SIPNumUpDown>(f.formDateTime, "numericUpDownYear").Value,
+						Find<MILEDEX.WinCEControls.SIPNumUpDown>(f.formDateTime, "numericUpDownMonth").Value,
+						Find<MILEDEX.WinCEControls.SIPNumUpDown>(f.formDateTime, "numericUpDownDay").Value };
+				});
+				Assert.Equal(new double[] { now.Year, now.Month, now.Day }, shown);
+
+				int second = (now.Second + 30) % 60;
+				gui.OnGui(delegate
+				{
+					Find<MILEDEX.WinCEControls.SIPNumUpDown>(f.formDateTime, "numericUpDownSeconds").Value = second;
+					Find<MILEDEX.WinCEControls.ColoredButton>(f.formDateTime, "coloredButtonSetDateTime").DoClick();
+					return 0;
+				});
+				string[] calls = File.ReadAllLines(HOST_CALLS);
+				Assert.StartsWith(string.Format("SetLocalTime {0:yyyy-MM-dd} ", now), calls[calls.Length - 1].Substring(calls[calls.Length - 1].IndexOf("SetLocalTime")));
+				Assert.EndsWith(string.Format(":{0:00}", second), calls[calls.Length - 1]);
+			}
+			finally
+			{
+				if (kept == null)
+					File.Delete(HOST_CALLS);
+				else
+					File.WriteAllLines(HOST_CALLS, kept);
+				gui.OnGui(delegate { f.DoShow(f.formActions); return 0; });
+			}
+		}
 	}
 }

@@ -1225,6 +1225,8 @@ namespace MILEDEX.Common.GUI
 			this.MaximizeBox = false;
 			this.Click += new System.EventHandler(this.panelVials_Click);
 			this.GotFocus += new System.EventHandler(this.FormForscusVials_GotFocus);
+			// Mono raises no GotFocus on a form whose control takes the focus: run it when shown.
+			this.VisibleChanged += new System.EventHandler(this.FormForscusVials_GotFocus);
 			this.LostFocus += new System.EventHandler(this.FormForscusVials_LostFocus);
 
 		}
