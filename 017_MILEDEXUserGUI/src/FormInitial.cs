@@ -287,7 +287,10 @@ namespace MILEDEX.UserGUI
 			OS_Access.SetAsTopmost(formStatus);
 			formStatus.Started = true;
 			formStatus.EnableDialogSelector(true);
-			SetRemote(true, true);
+			// Hands the usage filter to the core, which makes the auto-control strategy SetAutoControl sets.
+			formStatus.SetUsage(true);
+			// The core has read the export client configured on the device, which goes before the stored parameters.
+			SetRemote(false, true);
 			LogMaster.AppendServiceLog(string.Format("{0} - User start-up", DateTime.Now.ToString("yyMMdd HH:mm")));
 			SetAutoControl();
 			DoShow(DialogForm.DialogFormPatient);
@@ -1074,14 +1077,13 @@ namespace MILEDEX.UserGUI
 		public void ForceGetDataDevice()
 		{
 			string device = GetDataDevice();
-			bool changed = device != PATIENT_DATA_DEVICE;
 			PATIENT_DATA_DEVICE = device;
 			PATIENT_DATA_DIR = (device == "") ? "" : Path.Combine(device, "Data");
 			formIscusParameters.SetDataDevice(device);
-			// The database screen scans the medium from its first showing on.
+			// The database screen scans the medium from its first showing on, at each call.
 			if (formDatabase.IsHandleCreated)
 			{
-				formDatabase.SetDataDevice(device, device == PATIENT_DATA_DEVICE_USB, device == PATIENT_DATA_DEVICE_SDMEM, changed);
+				formDatabase.SetDataDevice(device, device == PATIENT_DATA_DEVICE_USB, device == PATIENT_DATA_DEVICE_SDMEM, true);
 			}
 		}
 

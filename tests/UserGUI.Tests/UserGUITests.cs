@@ -599,5 +599,114 @@ namespace UserGUI.Tests
 				}
 			}
 		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// With the medium on Automatic and an SD card in, the database screen scans the card when
+		/// it opens and lists the patient stored there, and stores a patient to the card without
+		/// an error.
+		/// </summary>
+		[Fact]
+		public void OnAutomaticTheDatabaseScreenScansTheSDCardAndStoresToIt()
+		{
+			FormInitial f = gui.Gui;
+			bool hadCard = Directory.Exists(@"\SDMEM");
+			bool hadData = Directory.Exists(@"\SDMEM\Data");
+			Directory.CreateDirectory(@"\SDMEM\Data");
+			MILEDEX.Data.PatientAdmission admission = f.theIViewController.BeginNewAdmission(new int[0]);
+			f.theIViewController.UpdateAdmission(admission, new MILEDEX.Data.Patient("P2103", "Eva", "Berg"), "");
+			f.theIViewController.SavePatientAdmissionsToFiles(new MILEDEX.Data.PatientAdmission[] { admission }, @"\SDMEM\Data", false);
+			Form database = f.formDatabase;
+			try
+			{
+				WaitFor(() => f.PATIENT_DATA_DEVICE == @"\SDMEM");
+				gui.OnGui(delegate { Find<MILEDEX.WinCEControls.ColoredButton>(f.formActions, "coloredButtonDatabaseOpen").DoClick(); return 0; });
+				WaitFor(() => Find<MILEDEX.WinCEControls.ListBoxOwnerDrawn>(database, "listBoxSoundSDPatients").Items.Count > 0);
+				Assert.Contains("P2103", gui.OnGui(() => Find<MILEDEX.WinCEControls.ListBoxOwnerDrawn>(database, "listBoxSoundSDPatients").Items[0].ToString()));
+
+				gui.OnGui(delegate
+				{
+					MILEDEX.WinCEControls.ListBoxOwnerDrawn patients = Find<MILEDEX.WinCEControls.ListBoxOwnerDrawn>(database, "listBoxPatients");
+					for (int i = 0; i < patients.Items.Count; i++)
+					{
+						if (patients.Items[i].ToString().Contains("P2103"))
+							patients.SelectedIndex = i;
+					}
+					return 0;
+				});
+				Assert.True(gui.OnGui(() => f.formDatabase.coloredButtonStore.Enabled));
+				f.BeginInvoke((MethodInvoker)delegate { f.formDatabase.coloredButtonStore.DoClick(); });
+				string error = null;
+				WaitFor(delegate
+				{
+					foreach (Form aForm in Application.OpenForms)
+					{
+						if (aForm is FormYesNo && aForm.Visible)
+						{
+							error = Find<Label>(aForm, "labelYesNoCancel").Text;
+							Find<MILEDEX.WinCEControls.ColoredButton>(aForm, "coloredButtonOK").DoClick();
+						}
+					}
+					return Find<MILEDEX.WinCEControls.ListBoxOwnerDrawn>(database, "listBoxPatients").SelectedIndex < 0;
+				});
+				Assert.Null(error);
+			}
+			finally
+			{
+				gui.OnGui(delegate { f.formDatabase.coloredButtonReturn.DoClick(); return 0; });
+				f.theIViewController.EndPatientAdmission(admission, false);
+				Directory.Delete(@"\SDMEM\Data\P2103", true);
+				if (!hadData)
+					Directory.Delete(@"\SDMEM\Data", true);
+				if (!hadCard)
+					Directory.Delete(@"\SDMEM", true);
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// The date and time screen, opened from the actions screen, shows the date now; Set with
+		/// the seconds changed hands that time to the system (SetLocalTime, which the OS stand-in
+		/// records in HostCalls.txt).
+		/// </summary>
+		[Fact]
+		public void TheDateTimeScreenShowsTheTimeNowAndSetsTheTimeEntered()
+		{
+			const string HOST_CALLS = @"\NAND Store\MCU\HostCalls.txt";
+			FormInitial f = gui.Gui;
+			string[] kept = File.Exists(HOST_CALLS) ? File.ReadAllLines(HOST_CALLS) : null;
+			try
+			{
+				DateTime now = DateTime.Now;
+				double[] shown = gui.OnGui(delegate
+				{
+					Find<MILEDEX.WinCEControls.ColoredButton>(f.formActions, "btnSetDateTime").DoClick();
+					return new double[] {
+						Find<MILEDEX.WinCEControls.SIPNumUpDown>(f.formDateTime, "numericUpDownYear").Value,
+						Find<MILEDEX.WinCEControls.SIPNumUpDown>(f.formDateTime, "numericUpDownMonth").Value,
+						Find<MILEDEX.WinCEControls.SIPNumUpDown>(f.formDateTime, "numericUpDownDay").Value };
+				});
+				Assert.Equal(new double[] { now.Year, now.Month, now.Day }, shown);
+
+				int second = (now.Second + 30) % 60;
+				gui.OnGui(delegate
+				{
+					Find<MILEDEX.WinCEControls.SIPNumUpDown>(f.formDateTime, "numericUpDownSeconds").Value = second;
+					Find<MILEDEX.WinCEControls.ColoredButton>(f.formDateTime, "coloredButtonSetDateTime").DoClick();
+					return 0;
+				});
+				string[] calls = File.ReadAllLines(HOST_CALLS);
+				Assert.StartsWith(string.Format("SetLocalTime {0:yyyy-MM-dd} ", now), calls[calls.Length - 1].Substring(calls[calls.Length - 1].IndexOf("SetLocalTime")));
+				Assert.EndsWith(string.Format(":{0:00}", second), calls[calls.Length - 1]);
+			}
+			finally
+			{
+				if (kept == null)
+					File.Delete(HOST_CALLS);
+				else
+					File.WriteAllLines(HOST_CALLS, kept);
+				gui.OnGui(delegate { f.DoShow(f.formActions); return 0; });
+			}
+		}
 	}
 }
