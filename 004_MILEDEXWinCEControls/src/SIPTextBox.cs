@@ -1475,5 +1475,23 @@ namespace MILEDEX.WinCEControls
 			// call the base
 			base.OnLostFocus (e);
 		}
+
+		/// <summary>
+		/// Handles the window messages
+		/// </summary>
+		/// <param name="m">the message</param>
+		protected override void WndProc(ref System.Windows.Forms.Message m)
+		{
+			// Mono's TextBox and Control each take the focus on a tap, so GotFocus ran twice: take it once, as CE does.
+			if (m.Msg == 0x0201 && CanFocus && !Focused)
+			{
+				Focus();
+				if (!Focused)
+				{
+					return;
+				}
+			}
+			base.WndProc(ref m);
+		}
 	}
 }

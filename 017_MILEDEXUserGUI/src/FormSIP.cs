@@ -762,6 +762,14 @@ namespace MILEDEX.UserGUI
                 SetServiceCodeAttributes(false);
         }
 
+        // Windows CE brings a form it shows to the front, Mono leaves it where it stood: bring it up once shown.
+        protected override void SetVisibleCore(bool value)
+        {
+            base.SetVisibleCore(value);
+            if (value)
+                BringToFront();
+        }
+
         void tboxTime_GotFocus(object sender, EventArgs e)
         {
             if (pnlTime.Visible)

@@ -188,6 +188,47 @@ namespace UserGUI.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
+		/// New on the events screen brings the on-screen keyboard up over it, also when it comes
+		/// a second time; a tap on the keyboard's time box (through the X server) opens its time
+		/// panel.
+		/// </summary>
+		[Fact]
+		public void TheKeyboardComesUpOverTheEventsScreenAndItsTimeBoxOpensTheTimePanel()
+		{
+			FormInitial f = gui.Gui;
+			TapTab(20);
+			gui.OnGui(delegate { f.formPatient.textBoxIDNumber.Text = "P4711"; return 0; });
+			TapTab(110);
+			Control box = Field<Control>(f.formSIP, "tboxTime");
+			Control panel = Field<Control>(f.formSIP, "pnlTime");
+			ColoredButton cancel = Field<ColoredButton>(f.formSIP, "btCancel");
+			for (int i = 0; i < 2; i++)
+			{
+				gui.OnGui(delegate
+				{
+					f.formGraphs.btnEvent.DoClick();
+					((ColoredButton)f.formGraphs.frmEvents.Controls["btnNew"]).DoClick();
+					return 0;
+				});
+				if (i == 0)
+				{
+					gui.OnGui(delegate { cancel.DoClick(); ((ColoredButton)f.formGraphs.frmEvents.Controls["btnClose"]).DoClick(); return 0; });
+				}
+			}
+			System.Drawing.Point tap = gui.OnGui(() => box.PointToScreen(new System.Drawing.Point(box.Width / 2, box.Height / 2)));
+			Process.Start(new ProcessStartInfo("xdotool", "mousemove " + tap.X + " " + tap.Y + " click 1") { UseShellExecute = false }).WaitForExit(30000);
+			try
+			{
+				WaitFor(() => gui.OnGui(() => panel.Visible));
+			}
+			finally
+			{
+				gui.OnGui(delegate { cancel.DoClick(); ((ColoredButton)f.formGraphs.frmEvents.Controls["btnClose"]).DoClick(); return 0; });
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
 		/// The chassis temperature the core measures appears on the status bar.
 		/// </summary>
 		[Fact]
