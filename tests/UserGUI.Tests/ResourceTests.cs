@@ -5,6 +5,8 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Reflection;
 using System.Resources;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
 using MILEDEX.UserGUI;
 using Xunit;
 
@@ -63,6 +65,63 @@ namespace UserGUI.Tests
 				}
 			}
 			Assert.Empty(faults);
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// Every control that a form resource of the user GUI (017), the shared screens (022)
+		/// and the service GUI (012) places, and does not hide, lies inside the client area of
+		/// its form or panel as InitializeComponent makes it, so the screen shows it.
+		/// </summary>
+		[Fact]
+		public void EveryControlAFormResourcePlacesLiesInsideItsParent()
+		{
+			List<string> faults = new List<string>();
+			foreach (Assembly assembly in new Assembly[] { typeof(FormInitial).Assembly, typeof(MILEDEX.Common.GUI.CommonGui).Assembly, typeof(MILEDEX.ServiceGUI_Iscus.FormStep1).Assembly })
+			{
+				foreach (Type type in assembly.GetTypes())
+				{
+					MethodInfo initialize = type.GetMethod("InitializeComponent", BindingFlags.Instance | BindingFlags.NonPublic);
+					// 017's vials screen (FormForscusVials.resx) is laid out on another branch of issue 19.
+					if (!typeof(Form).IsAssignableFrom(type) || initialize == null || assembly.GetManifestResourceInfo(type.FullName + ".resources") == null || type == typeof(FormForscusVials))
+					{
+						continue;
+					}
+					// The form as InitializeComponent makes it, without its constructor's joins to the core.
+					Form form = (Form)FormatterServices.GetUninitializedObject(type);
+					type.BaseType.GetConstructor(Type.EmptyTypes).Invoke(form, null);
+					initialize.Invoke(form, null);
+					CheckInside(form, form.ClientSize, new ComponentResourceManager(type), type.Name, faults);
+					form.Dispose();
+				}
+			}
+			Assert.True(faults.Count == 0, string.Join("\n", faults));
+		}
+
+		/// <summary>
+		/// Adds a fault for each placed, not hidden control of parent that does not lie inside area.
+		/// </summary>
+		static void CheckInside(Control parent, System.Drawing.Size area, ComponentResourceManager resources, string path, List<string> faults)
+		{
+			foreach (Control control in parent.Controls)
+			{
+				object visible = resources.GetObject(control.Name + ".Visible");
+				if (control.Name == "" || resources.GetObject(control.Name + ".Location") == null || (visible is bool && !(bool)visible))
+				{
+					continue;
+				}
+				// A tab control places its pages itself, on its display rectangle.
+				if (control is TabPage)
+				{
+					CheckInside(control, parent.DisplayRectangle.Size, resources, path + "." + control.Name, faults);
+					continue;
+				}
+				if (control.Left < 0 || control.Top < 0 || control.Right > area.Width || control.Bottom > area.Height)
+				{
+					faults.Add(path + "." + control.Name + " " + control.Bounds + " outside " + area);
+				}
+				CheckInside(control, control.ClientSize, resources, path + "." + control.Name, faults);
+			}
 		}
 	}
 }
