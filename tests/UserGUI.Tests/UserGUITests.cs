@@ -382,10 +382,10 @@ namespace UserGUI.Tests
 				}
 			}
 			System.Drawing.Point tap = gui.OnGui(() => box.PointToScreen(new System.Drawing.Point(box.Width / 2, box.Height / 2)));
-			Process.Start(new ProcessStartInfo("xdotool", "mousemove " + tap.X + " " + tap.Y + " click 1") { UseShellExecute = false }).WaitForExit(30000);
+			Xdotool("mousemove " + tap.X + " " + tap.Y + " click 1");
 			try
 			{
-				WaitFor(() => gui.OnGui(() => panel.Visible));
+				WaitFor(() => panel.Visible);
 			}
 			finally
 			{
