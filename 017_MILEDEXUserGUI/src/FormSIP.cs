@@ -139,6 +139,8 @@ namespace MILEDEX.UserGUI
         public FormSIP(FormInitial f)
         {
             InitializeComponent();
+            // Mono maps a form shown again at its old place in the stacking order (CE's Show puts it on top): raise it once mapped.
+            this.VisibleChanged += delegate { if (this.Visible) this.BeginInvoke(new MethodInvoker(this.BringToFront)); };
 
             pnPatient.Top = PANELS_TOP;
             pnPatient.Left = PANELS_LEFT;
