@@ -215,6 +215,19 @@ namespace UserGUI.Tests
 			return gui.OnGui(() => Shown<FormYesNo>());
 		}
 
+		/// <summary>
+		/// A form of this type that a failing test left on screen is closed with its button.
+		/// </summary>
+		void CloseIfShown<T>(string button) where T : Form
+		{
+			gui.OnGui(delegate
+			{
+				if (Shown<T>() != null)
+					Find<ColoredButton>(Shown<T>(), button).DoClick();
+				return 0;
+			});
+		}
+
 		//________________________________________________________________________________
 		/// <summary>
 		/// Dialogs opened by a tap, after the patient registration's "please wait" note has come and
@@ -252,6 +265,8 @@ namespace UserGUI.Tests
 			}
 			finally
 			{
+				CloseIfShown<FormYesNo>("coloredButtonNo");
+				CloseIfShown<FormPrint>("coloredButtonOK");
 				IscusParameters.PrinterAskBeforePrinting = ask;
 			}
 		}
@@ -276,11 +291,18 @@ namespace UserGUI.Tests
 			Assert.Equal(gui.OnGui(() => new Rectangle(box.PointToScreen(new Point(0, box.Height + 2)), new Size(box.Width, bounds.Height))), bounds);
 
 			Tap(list, bounds.Width / 2, bounds.Height - 5);
-			WaitFor(() => f.formSIP.Visible);
-			PointAt(Find<Control>(f.formSIP, "sipTextBoxEdit"), 5, 5);
-			Xdotool("type C0815");
-			Tap(Find<Control>(f.formSIP, "btOK"));
-			WaitFor(() => !f.formSIP.Visible);
+			try
+			{
+				WaitFor(() => f.formSIP.Visible);
+				PointAt(Find<Control>(f.formSIP, "sipTextBoxEdit"), 5, 5);
+				Xdotool("type C0815");
+				Tap(Find<Control>(f.formSIP, "btOK"));
+				WaitFor(() => !f.formSIP.Visible);
+			}
+			finally
+			{
+				CloseIfShown<FormSIP>("btCancel");
+			}
 			Assert.Equal("C0815", gui.DB.GetSingle("CatheterLocation", "Name", "Name", SqlDbType.NVarChar, 50, "C0815"));
 			Assert.Equal("C0815", gui.OnGui(() => f.formStatus.GetVialCatheterLocation(1)));
 		}
@@ -338,18 +360,27 @@ namespace UserGUI.Tests
 			TapTab(110);
 			gui.OnGui(delegate { f.formGraphs.btnEvent.DoClick(); return 0; });
 			FormEvents events = gui.OnGui(() => f.formGraphs.frmEvents);
-			Assert.True(gui.OnGui(() => events.Visible));
-
-			gui.OnGui(delegate
+			try
 			{
-				((ColoredButton)events.Controls["btnNew"]).DoClick();
-				events.Controls.Find("tboxText", true)[0].Text = "Drain changed";
-				((ColoredButton)events.Controls.Find("btnOK", true)[0]).DoClick();
-				return 0;
-			});
-			Assert.Equal("Drain changed", gui.DB.GetSingle("Events", "Text", "Text", SqlDbType.NVarChar, 255, "Drain changed"));
-			Assert.Contains(gui.OnGui(() => events.GetEventItems("P4711")).ToArray(), p => ((EventPoint)p).EventText == "Drain changed");
-			gui.OnGui(delegate { ((ColoredButton)events.Controls["btnClose"]).DoClick(); return 0; });
+				Assert.True(gui.OnGui(() => events.Visible));
+
+				// New opens the on-screen keyboard, which takes the text and OK.
+				gui.OnGui(delegate { ((ColoredButton)events.Controls["btnNew"]).DoClick(); return 0; });
+				WaitFor(() => f.formSIP.Visible);
+				gui.OnGui(delegate
+				{
+					Find<Control>(f.formSIP, "tboxText").Text = "Drain changed";
+					Find<ColoredButton>(f.formSIP, "btOK").DoClick();
+					return 0;
+				});
+				Assert.Equal("Drain changed", gui.DB.GetSingle("Events", "Text", "Text", SqlDbType.NVarChar, 255, "Drain changed"));
+				Assert.Contains(gui.OnGui(() => events.GetEventItems("P4711")).ToArray(), p => ((EventPoint)p).EventText == "Drain changed");
+			}
+			finally
+			{
+				CloseIfShown<FormSIP>("btCancel");
+				CloseIfShown<FormEvents>("btnClose");
+			}
 		}
 
 		//________________________________________________________________________________
