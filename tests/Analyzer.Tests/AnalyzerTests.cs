@@ -17,20 +17,17 @@ using Xunit;
 namespace Analyzer.Tests
 {
 	/// <summary>
-	/// The device around the analyzer: \NAND Store as it was found (kept aside and put back at the
+	/// The device around the analyzer: its folders as they were found (kept aside and put back at the
 	/// end), and the XE-50 printer on COM2: served by stubs/SerialPeer in the working folder.
 	/// </summary>
-	public class Device : IDisposable
+	public class Device : DeviceFolders
 	{
 		public const string NAND_STORE = "/NAND Store";
 		public const string DATABASE = @"\NAND Store\MCU\IscusDB.sdf";
-		readonly string kept = Path.Combine(Path.GetTempPath(), "AnalyzerTests.NAND");
 		readonly Process printer;
 
 		public Device()
 		{
-			Directory.CreateDirectory(NAND_STORE + "/MCU");
-			Copy(NAND_STORE, kept);
 			printer = Printer(Environment.CurrentDirectory);
 		}
 
@@ -82,31 +79,11 @@ namespace Analyzer.Tests
 			}
 		}
 
-		static void Copy(string from, string to)
-		{
-			Directory.CreateDirectory(to);
-			foreach (string file in Directory.GetFiles(from))
-			{
-				string target = Path.Combine(to, Path.GetFileName(file));
-				File.Copy(file, target, true);
-				File.SetLastWriteTime(target, File.GetLastWriteTime(file));
-			}
-			foreach (string folder in Directory.GetDirectories(from))
-			{
-				Copy(folder, Path.Combine(to, Path.GetFileName(folder)));
-			}
-		}
-
-		public void Dispose()
+		public override void Dispose()
 		{
 			printer.Kill();
 			IscusDBAdmin.GetUniqueInstance().TotalCloseConnection(false);
-			foreach (string folder in Directory.GetDirectories(NAND_STORE))
-				Directory.Delete(folder, true);
-			foreach (string file in Directory.GetFiles(NAND_STORE))
-				File.Delete(file);
-			Copy(kept, NAND_STORE);
-			Directory.Delete(kept, true);
+			base.Dispose();
 		}
 	}
 

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Base.Tests
 {
-	public class UpdateTests
+	public class UpdateTests : IClassFixture<DeviceFolders>
 	{
 		//________________________________________________________________________________
 		/// <summary>

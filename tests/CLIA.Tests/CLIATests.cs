@@ -12,7 +12,7 @@ using Xunit;
 
 namespace CLIAModule.Tests
 {
-	public class CLIATests
+	public class CLIATests : IClassFixture<DeviceFolders>
 	{
 		private const string CLIA_FOLDER = @"\NAND Store\MCU\CLIA\";
 		private const string PASSWORD = "Secret12";

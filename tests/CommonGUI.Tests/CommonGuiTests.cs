@@ -25,7 +25,7 @@ namespace CommonGUI.Tests
 	/// ISCUS stand-in, CoreLoader.Build, this view attached, the core thread started), an ISCUS
 	/// with a removable reagent cassette; then the status bar and the parameters, as the GUIs make them.
 	/// </summary>
-	public class CoreFixture : IView
+	public class CoreFixture : DeviceFolders, IView
 	{
 		public IViewController Controller;
 		public BlockingCollection<RunInfo> RunInfos = new BlockingCollection<RunInfo>();

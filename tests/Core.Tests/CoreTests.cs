@@ -30,7 +30,7 @@ namespace Core.Tests
 	/// removable reagent cassette (the FORSCUS vial detector would need COM1), the cassette's rack
 	/// sensor set in the stand-in's data file.
 	/// </summary>
-	public class CoreFixture : IView
+	public class CoreFixture : DeviceFolders, IView
 	{
 		public IViewController Controller;
 		public BlockingCollection<RunInfo> RunInfos = new BlockingCollection<RunInfo>();

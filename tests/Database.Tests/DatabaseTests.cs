@@ -15,7 +15,7 @@ namespace Database.Tests
     /// The database as the analyzer starts it (InitiateDatabase, then GetSingle) and as the core
     /// uses it, on the real file \NAND Store\MCU\IscusDB.sdf, which each test creates anew.
     /// </summary>
-    public class DatabaseTests
+    public class DatabaseTests : IClassFixture<DeviceFolders>
     {
         private const string DATABASE_FILE = @"\NAND Store\MCU\IscusDB.sdf";
         private const string BACKUP_FILE = @"\NAND Store\MCU\IscusDB.bak";

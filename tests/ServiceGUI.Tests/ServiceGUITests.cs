@@ -27,7 +27,7 @@ namespace ServiceGUI.Tests
 	/// input ended), which the setting file points the web service at; the printer's port (COM2:) is a
 	/// serial peer.
 	/// </summary>
-	public class ServiceGuiFixture : IDisposable
+	public class ServiceGuiFixture : DeviceFolders
 	{
 		const string URL_SETTING = @"\NAND Store\MCU\ProductionServiceUrl.txt";
 		public Model_ServiceGUI Model;
@@ -97,7 +97,7 @@ namespace ServiceGUI.Tests
 		/// <summary>
 		/// Ends as the analyzer ends: the main form closed, the view detached, the core aborted.
 		/// </summary>
-		public void Dispose()
+		public override void Dispose()
 		{
 			CoreLoader.GetUniqueInstance().DetachView(Model);
 			MainForm.Invoke(new Action(MainForm.Close));
@@ -105,6 +105,7 @@ namespace ServiceGUI.Tests
 			File.Delete(URL_SETTING);
 			theServer.Kill();
 			thePrinterPeer.Kill();
+			base.Dispose();
 		}
 
 		public T Ui<T>(Func<T> f)

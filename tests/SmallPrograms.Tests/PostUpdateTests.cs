@@ -8,7 +8,7 @@ using Xunit;
 
 namespace SmallPrograms.Tests
 {
-	public class PostUpdateTests
+	public class PostUpdateTests : IClassFixture<DeviceFolders>
 	{
 		//________________________________________________________________________________
 		/// <summary>

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace SmallPrograms.Tests
 {
-	public class StartTests
+	public class StartTests : IClassFixture<DeviceFolders>
 	{
 		//________________________________________________________________________________
 		/// <summary>

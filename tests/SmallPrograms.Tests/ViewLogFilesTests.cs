@@ -6,7 +6,7 @@ using Xunit;
 
 namespace SmallPrograms.Tests
 {
-	public class ViewLogFilesTests
+	public class ViewLogFilesTests : IClassFixture<DeviceFolders>
 	{
 		//________________________________________________________________________________
 		/// <summary>

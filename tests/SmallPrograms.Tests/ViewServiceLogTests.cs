@@ -11,7 +11,7 @@ using Xunit;
 
 namespace SmallPrograms.Tests
 {
-	public class ViewServiceLogTests
+	public class ViewServiceLogTests : IClassFixture<DeviceFolders>
 	{
 		//________________________________________________________________________________
 		/// <summary>

@@ -31,7 +31,7 @@ namespace UserGUI.Tests
 	/// an ISCUS (the FORSCUS vial detector needs COM1 at even parity, which the serial stand-in
 	/// can't give); the XE-50 printer is a serial peer on COM2.
 	/// </summary>
-	public class GuiFixture : IDisposable
+	public class GuiFixture : DeviceFolders
 	{
 		public FormInitial Gui;
 		public IscusDBAdmin DB;
@@ -88,13 +88,14 @@ namespace UserGUI.Tests
 		/// <summary>
 		/// As the analyzer ends: the main form closes, the view is detached and the core stopped.
 		/// </summary>
-		public void Dispose()
+		public override void Dispose()
 		{
 			OnGui(delegate { Gui.Close(); return 0; });
 			CoreLoader.GetUniqueInstance().DetachView(Gui);
 			CoreLoader.GetUniqueInstance().AbortCoreThread();
 			TcpDataDispatchCentral.CloseAll();
 			printer.Kill();
+			base.Dispose();
 		}
 	}
 
