@@ -310,6 +310,41 @@ namespace UserGUI.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
+		/// On the parameters screen's Catheters tab a tap on the name box, beside the list as wide as
+		/// it makes itself, asks for a name on the on-screen keyboard, which Add lists and stores as a
+		/// catheter location.
+		/// </summary>
+		[Fact]
+		public void ACatheterAddedOnTheParametersScreenIsListedAndStored()
+		{
+			FormInitial f = gui.Gui;
+			TapTab(60);
+			WaitFor(() => f.formActions.Visible);
+			Tap(Find<Control>(f.formActions, "coloredButton1"));
+			WaitFor(() => f.formIscusParameters.Visible);
+			try
+			{
+				gui.OnGui(delegate { Find<TabControl>(f.formIscusParameters, "tabControl1").SelectedTab = Find<TabPage>(f.formIscusParameters, "tabPageCatheters"); return 0; });
+				Tap(Find<Control>(f.formIscusParameters, "sipTextBoxEdit"));
+				WaitFor(() => f.formSIP.Visible);
+				PointAt(Find<Control>(f.formSIP, "sipTextBoxEdit"), 5, 5);
+				Xdotool("type C0816");
+				Tap(Find<Control>(f.formSIP, "btOK"));
+				WaitFor(() => !f.formSIP.Visible);
+				Tap(Find<Control>(f.formIscusParameters, "coloredButtonAdd"));
+				WaitFor(() => Find<ListBoxOwnerDrawn>(f.formIscusParameters, "listBoxCatheterLocations").Items.Contains("C0816"));
+			}
+			finally
+			{
+				CloseIfShown<FormSIP>("btCancel");
+				CloseIfShown<FormIscusParameters>("coloredButtonReturn");
+			}
+			Assert.Equal("C0816", gui.DB.GetSingle("CatheterLocation", "Name", "Name", SqlDbType.NVarChar, 50, "C0816"));
+		}
+
+
+		//________________________________________________________________________________
+		/// <summary>
 		/// The status bar switches between the patient, actions and graphs screens; leaving the
 		/// patient screen registers the patient typed in, whom the core then keeps in the database.
 		/// </summary>
