@@ -342,6 +342,35 @@ namespace UserGUI.Tests
 			Assert.Equal("C0816", gui.DB.GetSingle("CatheterLocation", "Name", "Name", SqlDbType.NVarChar, 50, "C0816"));
 		}
 
+		//________________________________________________________________________________
+		/// <summary>
+		/// Return on the date and time screen, opened from the actions' maintenance buttons, brings
+		/// the actions screen back.
+		/// </summary>
+		[Fact]
+		public void ReturnOnTheDateAndTimeScreenBringsBackTheActions()
+		{
+			FormInitial f = gui.Gui;
+			TapTab(60);
+			WaitFor(() => f.formActions.Visible);
+			CheckBox maintenance = Find<CheckBox>(f.formActions, "cbMaintenance");
+			Tap(maintenance);
+			WaitFor(() => f.formActions.Controls.Find("btnSetDateTime", true)[0].Visible);
+			try
+			{
+				Tap(Find<Control>(f.formActions, "btnSetDateTime"));
+				WaitFor(() => f.formDateTime.Visible);
+				Tap(f.formDateTime.coloredButtonReturn);
+				WaitFor(() => !f.formDateTime.Visible);
+				Assert.True(gui.OnGui(() => f.formActions.Visible));
+			}
+			finally
+			{
+				CloseIfShown<FormDateTime>("coloredButtonReturn");
+				gui.OnGui(delegate { f.DoShow(f.formActions); return 0; });
+				Tap(maintenance);
+			}
+		}
 
 		//________________________________________________________________________________
 		/// <summary>
