@@ -49,6 +49,14 @@ namespace MILEDEX.Common
 			this.VisibleChanged += delegate { this.Enabled = true; };
 		}
 
+		// Windows CE brings a form it shows to the front, Mono leaves it where it stood: bring it up once shown.
+		protected override void SetVisibleCore(bool value)
+		{
+			base.SetVisibleCore(value);
+			if (value)
+				BringToFront();
+		}
+
 		/// <summary>
 		/// Clean up any resources being used.
 		/// </summary>

@@ -1,3 +1,6 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
 using System.Windows.Forms;
 using MILEDEX.Common;
 using MILEDEX.WinCEControls;
@@ -34,6 +37,63 @@ namespace Common.Tests
 			timer.Start();
 			Assert.Equal(DialogResult.No, FormYesNo.ShowDialog("Remove the rack?", MessageBoxButtons.YesNo));
 			Assert.True(yesShown);
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// A question asked after the "please wait" note has come and gone comes up over the screen
+		/// shown since, where a tap reaches it.
+		/// </summary>
+		[Fact]
+		public void AQuestionAfterTheNoteComesUpOverTheScreenShownSince()
+		{
+			FormYesNo.Show("Please wait");
+			Application.DoEvents();
+			FormYesNo.DoHide();
+			Form screen = new Form();
+			screen.StartPosition = FormStartPosition.Manual;
+			screen.Bounds = new Rectangle(0, 0, 800, 600);
+			screen.Show();
+			screen.BringToFront();
+			Application.DoEvents();
+			Form atTap = null;
+			Timer timer = new Timer();
+			timer.Interval = 500;
+			timer.Tick += delegate
+			{
+				foreach (Form form in Application.OpenForms)
+				{
+					if (form is FormYesNo && form.Visible)
+					{
+						timer.Stop();
+						Point center = form.PointToScreen(new Point(form.ClientSize.Width / 2, form.ClientSize.Height / 2));
+						Xdotool(string.Format("mousemove {0} {1}", center.X, center.Y));
+						string location = Xdotool("getmouselocation").Trim();
+						Control window = Control.FromHandle(new IntPtr(long.Parse(location.Substring(location.LastIndexOf(':') + 1))));
+						atTap = (window == null) ? null : window.FindForm();
+						((ColoredButton)form.Controls["coloredButtonNo"]).DoClick();
+						break;
+					}
+				}
+			};
+			timer.Start();
+			try
+			{
+				FormYesNo.ShowDialog("Really shut down?", MessageBoxButtons.YesNo);
+				Assert.True(atTap is FormYesNo);
+			}
+			finally
+			{
+				screen.Dispose();
+			}
+		}
+
+		static string Xdotool(string arguments)
+		{
+			Process xdotool = Process.Start(new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false, RedirectStandardOutput = true });
+			string output = xdotool.StandardOutput.ReadToEnd();
+			xdotool.WaitForExit();
+			return output;
 		}
 	}
 }
