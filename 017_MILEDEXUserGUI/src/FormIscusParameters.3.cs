@@ -370,6 +370,9 @@ namespace MILEDEX.UserGUI
       if (rbMiledexExt.Checked) IscusParameters.Protocol = ExportProtocolEnum.MILEDEXExt;
       else if (rbASTM.Checked) IscusParameters.Protocol = ExportProtocolEnum.ASTM;
       else if (rbXML.Checked) IscusParameters.Protocol = ExportProtocolEnum.XML;
+      formInitial.theIViewController.GetRemoteClient(out this.remoteClient, out this.port, out this.eProt);
+      // Another protocol than the client's alone also makes the client start again with it.
+      RemoteHostChanged = RemoteHostChanged || (IscusParameters.Protocol != this.eProt);
 
       // Same ordering rule as for the data host: compute the flag before the assignments.
       RemoteLogChanged = 

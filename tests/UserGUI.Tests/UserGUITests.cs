@@ -3,6 +3,8 @@ using System.Data;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -779,6 +781,56 @@ namespace UserGUI.Tests
 					File.Delete(HOST_CALLS);
 				else
 					File.WriteAllLines(HOST_CALLS, kept);
+				gui.OnGui(delegate { f.DoShow(f.formActions); return 0; });
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// The parameters show the device's export client (ASTM to a listener here); the XML protocol
+		/// chosen there alone and saved with Yes starts the client again with XML.
+		/// </summary>
+		[Fact]
+		public void AnotherExportProtocolSavedInTheParametersStartsTheClientWithIt()
+		{
+			FormInitial f = gui.Gui;
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+			bool send = IscusParameters.SendDataToHost;
+			string host = IscusParameters.RemoteDataHost;
+			string dataPort = IscusParameters.RemoteDataPort;
+			ExportProtocolEnum protocol = IscusParameters.Protocol;
+			// As left by an earlier save of XML that did not reach the client.
+			IscusParameters.SendDataToHost = true;
+			IscusParameters.RemoteDataHost = "127.0.0.1";
+			IscusParameters.RemoteDataPort = port.ToString();
+			IscusParameters.Protocol = ExportProtocolEnum.XML;
+			try
+			{
+				f.theIViewController.SetRemoteClient("127.0.0.1", port, ExportProtocolEnum.ASTM);
+				gui.OnGui(delegate
+				{
+					f.DoShow(f.formIscusParameters);
+					Find<RadioButton>(f.formIscusParameters, "rbXML").Checked = true;
+					return 0;
+				});
+				f.BeginInvoke((MethodInvoker)delegate { Find<MILEDEX.WinCEControls.ColoredButton>(f.formIscusParameters, "coloredButtonReturn").DoClick(); });
+				Answer("coloredButtonYes");
+				WaitFor(() => !f.formIscusParameters.Visible);
+				string client;
+				ExportProtocolEnum eProt;
+				f.theIViewController.GetRemoteClient(out client, out port, out eProt);
+				Assert.Equal(ExportProtocolEnum.XML, eProt);
+			}
+			finally
+			{
+				f.theIViewController.SetRemoteClient("", 0, protocol);
+				IscusParameters.SendDataToHost = send;
+				IscusParameters.RemoteDataHost = host;
+				IscusParameters.RemoteDataPort = dataPort;
+				IscusParameters.Protocol = protocol;
+				listener.Stop();
 				gui.OnGui(delegate { f.DoShow(f.formActions); return 0; });
 			}
 		}
