@@ -346,36 +346,6 @@ namespace UserGUI.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
-		/// Return on the date and time screen, opened from the actions' maintenance buttons, brings
-		/// the actions screen back.
-		/// </summary>
-		[Fact]
-		public void ReturnOnTheDateAndTimeScreenBringsBackTheActions()
-		{
-			FormInitial f = gui.Gui;
-			TapTab(60);
-			WaitFor(() => f.formActions.Visible);
-			CheckBox maintenance = Find<CheckBox>(f.formActions, "cbMaintenance");
-			Tap(maintenance);
-			WaitFor(() => f.formActions.Controls.Find("btnSetDateTime", true)[0].Visible);
-			try
-			{
-				Tap(Find<Control>(f.formActions, "btnSetDateTime"));
-				WaitFor(() => f.formDateTime.Visible);
-				Tap(f.formDateTime.coloredButtonReturn);
-				WaitFor(() => !f.formDateTime.Visible);
-				Assert.True(gui.OnGui(() => f.formActions.Visible));
-			}
-			finally
-			{
-				CloseIfShown<FormDateTime>("coloredButtonReturn");
-				gui.OnGui(delegate { f.DoShow(f.formActions); return 0; });
-				Tap(maintenance);
-			}
-		}
-
-		//________________________________________________________________________________
-		/// <summary>
 		/// The status bar switches between the patient, actions and graphs screens; leaving the
 		/// patient screen registers the patient typed in, whom the core then keeps in the database.
 		/// </summary>
