@@ -21,6 +21,8 @@ namespace MILEDEX.UserGUI
             FocusTimer.Interval = 100;
             FocusTimer.Enabled = false;
             FocusTimer.Tick += new EventHandler(FocusTimer_Tick);
+            // Mono raises no GotFocus on a form whose control takes the focus: run it when shown.
+            this.VisibleChanged += new EventHandler(this.FormEnterCatheter_GotFocus);
         }
 
         //-------------------------------------------------------

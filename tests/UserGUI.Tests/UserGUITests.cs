@@ -310,6 +310,41 @@ namespace UserGUI.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
+		/// Without the on-screen keyboard, the second vial's new catheter is named in its own box,
+		/// which has the keyboard focus as it opens: the name typed at once and OK is stored.
+		/// </summary>
+		[Fact]
+		public void ACatheterNameTypedAsItsBoxOpensIsStored()
+		{
+			FormInitial f = gui.Gui;
+			bool sip = IscusParameters.UseSIP;
+			IscusParameters.UseSIP = false;
+			try
+			{
+				Tap(Find<Control>(f.formStatus, "pBoxDialogIndicator"), 20, 15);
+				WaitFor(() => f.formPatient.Visible);
+				Tap(f.formPatient.comboBoxCatheter2Position, 20, 10);
+				WaitFor(() => Shown<FormListBoxOwnerDrawn>() != null);
+				Form list = gui.OnGui(() => Shown<FormListBoxOwnerDrawn>());
+				Size size = gui.OnGui(() => list.Size);
+				Tap(list, size.Width / 2, size.Height - 5);
+				WaitFor(() => Shown<FormEnterCatheter>() != null);
+				FormEnterCatheter enter = gui.OnGui(() => Shown<FormEnterCatheter>());
+				WaitFor(() => enter.editNewCatheter.Focused);
+				Xdotool("type C4711");
+				Tap(enter.btnOK);
+				WaitFor(() => Shown<FormEnterCatheter>() == null);
+			}
+			finally
+			{
+				CloseIfShown<FormEnterCatheter>("btnCancel");
+				IscusParameters.UseSIP = sip;
+			}
+			Assert.Equal("C4711", gui.DB.GetSingle("CatheterLocation", "Name", "Name", SqlDbType.NVarChar, 50, "C4711"));
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
 		/// The status bar switches between the patient, actions and graphs screens; leaving the
 		/// patient screen registers the patient typed in, whom the core then keeps in the database.
 		/// </summary>
