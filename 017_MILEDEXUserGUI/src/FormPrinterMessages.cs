@@ -447,6 +447,14 @@ namespace MILEDEX.UserGUI
 			timer1.Enabled = false;
 			this.Hide();
 		}
+
+		// Windows CE brings a form it shows to the front, Mono leaves it where it stood: bring it up once shown.
+		protected override void SetVisibleCore(bool value)
+		{
+			base.SetVisibleCore(value);
+			if (value)
+				BringToFront();
+		}
 		
 		#endregion Methods
 	}

@@ -345,6 +345,44 @@ namespace UserGUI.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
+		/// The cassette screen's bottle selection (Change cassette, Edit position) comes up over
+		/// the cassette screen each time, also once that screen has been left and opened again.
+		/// </summary>
+		[Fact]
+		public void TheBottleSelectionComesUpOverTheCassetteScreenOpenedAgain()
+		{
+			FormInitial f = gui.Gui;
+			bool useCode = IscusParameters.UseCassetteCode;
+			try
+			{
+				for (int i = 0; i < 2; i++)
+				{
+					gui.OnGui(delegate
+					{
+						IscusParameters.UseCassetteCode = false;
+						f.formActions.coloredButtonReagentOpen.DoClick();
+						f.formCassetteCode.coloredButtonChangeReagentCassette.DoClick();
+						return 0;
+					});
+					WaitFor(() => f.formCassetteCode.ReagentRackIsOut);
+					Tap(Find<Control>(f.formCassetteCode, "btnEditPosition1"));
+					WaitFor(() => Shown<FormSelectBottles>() != null);
+					Tap(Find<Control>(gui.OnGui(() => Shown<FormSelectBottles>()), "btnCancel"));
+					WaitFor(() => Shown<FormSelectBottles>() == null);
+					gui.OnGui(delegate { f.formCassetteCode.DoCancel(); return 0; });
+					WaitFor(() => !f.formCassetteCode.ReagentRackIsOut && !f.formCassetteCode.Visible);
+				}
+			}
+			finally
+			{
+				CloseIfShown<FormSelectBottles>("btnCancel");
+				gui.OnGui(delegate { if (f.formCassetteCode.Visible) f.formCassetteCode.DoCancel(); return 0; });
+				IscusParameters.UseCassetteCode = useCode;
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
 		/// The status bar switches between the patient, actions and graphs screens; leaving the
 		/// patient screen registers the patient typed in, whom the core then keeps in the database.
 		/// </summary>
