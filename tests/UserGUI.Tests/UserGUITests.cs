@@ -531,9 +531,9 @@ namespace UserGUI.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
-		/// Change needle (Actions, Maintenance): Open has the core move the needle out; when the
-		/// core reports it out, Done is enabled; Done has the core put it back, and when the core
-		/// reports that, the screen closes to the actions.
+		/// Change needle (Actions, Maintenance): Done waits for Open, which has the core move the
+		/// needle out; when the core reports it out, Done is enabled; Done has the core put it back,
+		/// and when the core reports that, the screen closes to the actions.
 		/// </summary>
 		[Fact]
 		public void TheChangeNeedleScreenGoesThroughItsStepsToDone()
@@ -548,6 +548,7 @@ namespace UserGUI.Tests
 			});
 			FormChangeNeedle form = gui.OnGui(() => f.formActions.theChangeNeedleForm);
 			ColoredButton done = Field<ColoredButton>(form, "coloredButtonDone");
+			Assert.False(gui.OnGui(() => done.Enabled));
 
 			gui.OnGui(delegate { Field<ColoredButton>(form, "coloredButtonOpen").DoClick(); return 0; });
 			try
