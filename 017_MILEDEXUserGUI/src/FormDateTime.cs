@@ -584,6 +584,7 @@ namespace MILEDEX.UserGUI {
         private void coloredButtonReturn_Click(object sender, EventArgs e) {
             // Hiding the form hands the last-dialog marker back to the actions screen.
             formInitial.SetLastDialog(DialogForm.DialogFormActions);
+            formInitial.DoShow(DialogForm.DialogFormActions);
             Hide();
         }
 

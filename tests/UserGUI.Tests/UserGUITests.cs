@@ -814,7 +814,7 @@ namespace UserGUI.Tests
 		/// <summary>
 		/// The date and time screen, opened from the actions screen, shows the date now; Set with
 		/// the seconds changed hands that time to the system (SetLocalTime, which the OS stand-in
-		/// records in HostCalls.txt).
+		/// records in HostCalls.txt) and returns to the actions screen.
 		/// </summary>
 		[Fact]
 		public void TheDateTimeScreenShowsTheTimeNowAndSetsTheTimeEntered()
@@ -845,6 +845,7 @@ namespace UserGUI.Tests
 				string[] calls = File.ReadAllLines(HOST_CALLS);
 				Assert.StartsWith(string.Format("SetLocalTime {0:yyyy-MM-dd} ", now), calls[calls.Length - 1].Substring(calls[calls.Length - 1].IndexOf("SetLocalTime")));
 				Assert.EndsWith(string.Format(":{0:00}", second), calls[calls.Length - 1]);
+				Assert.True(gui.OnGui(() => f.formActions.Visible && !f.formDateTime.Visible));
 			}
 			finally
 			{
