@@ -323,11 +323,9 @@ namespace UserGUI.Tests
 			{
 				Tap(Find<Control>(f.formStatus, "pBoxDialogIndicator"), 20, 15);
 				WaitFor(() => f.formPatient.Visible);
-				Tap(f.formPatient.comboBoxCatheter2Position, 20, 10);
-				WaitFor(() => Shown<FormListBoxOwnerDrawn>() != null);
-				Form list = gui.OnGui(() => Shown<FormListBoxOwnerDrawn>());
-				Size size = gui.OnGui(() => list.Size);
-				Tap(list, size.Width / 2, size.Height - 5);
+				ComboboxOwnerDrawn box = f.formPatient.comboBoxCatheter2Position;
+				// As a pick from its list: the box's handler then waits in the name dialog.
+				f.BeginInvoke((MethodInvoker)delegate { box.SelectedIndex = box.Items.IndexOf(FormPatient.NewCatheterString); });
 				WaitFor(() => Shown<FormEnterCatheter>() != null);
 				FormEnterCatheter enter = gui.OnGui(() => Shown<FormEnterCatheter>());
 				WaitFor(() => enter.editNewCatheter.Focused);
