@@ -346,6 +346,77 @@ namespace UserGUI.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
+		/// Without the on-screen keyboard, the second vial's new catheter is named in its own box,
+		/// which has the keyboard focus as it opens: the name typed at once and OK is stored.
+		/// </summary>
+		[Fact]
+		public void ACatheterNameTypedAsItsBoxOpensIsStored()
+		{
+			FormInitial f = gui.Gui;
+			bool sip = IscusParameters.UseSIP;
+			IscusParameters.UseSIP = false;
+			try
+			{
+				Tap(Find<Control>(f.formStatus, "pBoxDialogIndicator"), 20, 15);
+				WaitFor(() => f.formPatient.Visible);
+				ComboboxOwnerDrawn box = f.formPatient.comboBoxCatheter2Position;
+				// As a pick from its list: the box's handler then waits in the name dialog.
+				f.BeginInvoke((MethodInvoker)delegate { box.SelectedIndex = box.Items.IndexOf(FormPatient.NewCatheterString); });
+				WaitFor(() => Shown<FormEnterCatheter>() != null);
+				FormEnterCatheter enter = gui.OnGui(() => Shown<FormEnterCatheter>());
+				WaitFor(() => enter.editNewCatheter.Focused);
+				Xdotool("type C4711");
+				Tap(enter.btnOK);
+				WaitFor(() => Shown<FormEnterCatheter>() == null);
+			}
+			finally
+			{
+				CloseIfShown<FormEnterCatheter>("btnCancel");
+				IscusParameters.UseSIP = sip;
+			}
+			Assert.Equal("C4711", gui.DB.GetSingle("CatheterLocation", "Name", "Name", SqlDbType.NVarChar, 50, "C4711"));
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// The cassette screen's bottle selection (Change cassette, Edit position) comes up over
+		/// the cassette screen each time, also once that screen has been left and opened again.
+		/// </summary>
+		[Fact]
+		public void TheBottleSelectionComesUpOverTheCassetteScreenOpenedAgain()
+		{
+			FormInitial f = gui.Gui;
+			bool useCode = IscusParameters.UseCassetteCode;
+			try
+			{
+				for (int i = 0; i < 2; i++)
+				{
+					gui.OnGui(delegate
+					{
+						IscusParameters.UseCassetteCode = false;
+						f.formActions.coloredButtonReagentOpen.DoClick();
+						f.formCassetteCode.coloredButtonChangeReagentCassette.DoClick();
+						return 0;
+					});
+					WaitFor(() => f.formCassetteCode.ReagentRackIsOut);
+					Tap(Find<Control>(f.formCassetteCode, "btnEditPosition1"));
+					WaitFor(() => Shown<FormSelectBottles>() != null);
+					Tap(Find<Control>(gui.OnGui(() => Shown<FormSelectBottles>()), "btnCancel"));
+					WaitFor(() => Shown<FormSelectBottles>() == null);
+					gui.OnGui(delegate { f.formCassetteCode.DoCancel(); return 0; });
+					WaitFor(() => !f.formCassetteCode.ReagentRackIsOut && !f.formCassetteCode.Visible);
+				}
+			}
+			finally
+			{
+				CloseIfShown<FormSelectBottles>("btnCancel");
+				gui.OnGui(delegate { if (f.formCassetteCode.Visible) f.formCassetteCode.DoCancel(); return 0; });
+				IscusParameters.UseCassetteCode = useCode;
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
 		/// The status bar switches between the patient, actions and graphs screens; leaving the
 		/// patient screen registers the patient typed in, whom the core then keeps in the database.
 		/// </summary>
@@ -494,9 +565,9 @@ namespace UserGUI.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
-		/// Change needle (Actions, Maintenance): Open has the core move the needle out; when the
-		/// core reports it out, Done is enabled; Done has the core put it back, and when the core
-		/// reports that, the screen closes to the actions.
+		/// Change needle (Actions, Maintenance): Done waits for Open, which has the core move the
+		/// needle out; when the core reports it out, Done is enabled; Done has the core put it back,
+		/// and when the core reports that, the screen closes to the actions.
 		/// </summary>
 		[Fact]
 		public void TheChangeNeedleScreenGoesThroughItsStepsToDone()
@@ -511,6 +582,7 @@ namespace UserGUI.Tests
 			});
 			FormChangeNeedle form = gui.OnGui(() => f.formActions.theChangeNeedleForm);
 			ColoredButton done = Field<ColoredButton>(form, "coloredButtonDone");
+			Assert.False(gui.OnGui(() => done.Enabled));
 
 			gui.OnGui(delegate { Field<ColoredButton>(form, "coloredButtonOpen").DoClick(); return 0; });
 			try
