@@ -1047,9 +1047,7 @@ namespace MILEDEX.UserGUI
                                 formInitial.theIViewController.SavePatientAdmissionsToFiles(allAdmissions, PATIENT_DATA_DIR, true, makeXMLScrambled);
 								MILEDEX.Data.Patient p = new MILEDEX.Data.Patient(patientID, firstName, lastName);
 								MILEDEX.SeriesBase.EventSeries eventSeries = formInitial.theIViewController.GetEventSeries(new MILEDEX.SeriesBase.PatientIdentifier(p.PatientID));
-								// Events go to the form-level PATIENT_DATA_DIR of formInitial, not
-								// to the static one used for admissions.
-								formInitial.theIViewController.SavePatientEventsToFile(eventSeries, this.formInitial.PATIENT_DATA_DIR, p, makeXMLScrambled);
+								formInitial.theIViewController.SavePatientEventsToFile(eventSeries, PATIENT_DATA_DIR, p, makeXMLScrambled);
 
 								this.RefreshSDListBox();
 							}
