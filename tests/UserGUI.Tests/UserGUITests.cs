@@ -675,6 +675,69 @@ namespace UserGUI.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
+		/// With the SD card in and USB chosen on the database screen, a stored patient gets its
+		/// admission file and its events file in its folder under \Hard Disk\Data; Archive's
+		/// question, asked after an earlier note of the dialog, comes up over the screen, and a tap
+		/// on Yes moves the folder into the SD card's Archive, under its year.
+		/// </summary>
+		[Fact]
+		public void APatientStoredToUSBWithTheSDCardInIsWrittenThereAndArchivedByATap()
+		{
+			string[] made = Array.FindAll(new string[] { @"\SDMEM", @"\Hard Disk", @"\Hard Disk\Data", @"\SDMEM\Archive", @"\SDMEM\Archive\2020" }, d => !Directory.Exists(d));
+			Directory.CreateDirectory(@"\SDMEM");
+			Directory.CreateDirectory(@"\Hard Disk");
+			Guid id;
+			gui.DB.AddPatient("U22", "Ulla", "Holm");
+			gui.DB.AddAdmission(gui.DB.GetMachineSerialNo(), "U22", new DateTime(2020, 5, 1, 8, 0, 0), out id, null);
+			gui.DB.UpdateAdmissionEndDate(id, new DateTime(2020, 5, 2, 8, 0, 0));
+			FormDatabase screen = gui.Gui.formDatabase;
+			try
+			{
+				WaitFor(() => gui.Gui.PATIENT_DATA_DEVICE == @"\SDMEM");
+				gui.OnGui(delegate
+				{
+					FormYesNo.Show("Please wait");
+					FormYesNo.DoHide();
+					gui.Gui.formActions.DoOpenDatabase();
+					Field<RadioButton>(screen, "rbtnUSB").Checked = true;
+					MILEDEX.WinCEControls.ListBoxOwnerDrawn patients = Field<MILEDEX.WinCEControls.ListBoxOwnerDrawn>(screen, "listBoxPatients");
+					patients.SelectedIndex = Array.FindIndex(patients.Items.ToArray(), p => Field<string>(p, "PatientID") == "U22");
+					screen.coloredButtonStore.DoClick();
+					return 0;
+				});
+				Assert.Contains("<PatientID>U22</PatientID>", File.ReadAllText(Path.Combine(@"\Hard Disk\Data\U22", id + ".xml")));
+				Assert.True(File.Exists(@"\Hard Disk\Data\U22\Events.xml"));
+
+				WaitFor(() => Array.Exists(Field<MILEDEX.WinCEControls.ListBoxOwnerDrawn>(screen, "listBoxSoundSDPatients").Items.ToArray(), g => g.ToString().Contains("U22")));
+				screen.BeginInvoke(new Action(screen.btnArchive.DoClick));
+				Form question = null;
+				WaitFor(delegate { question = Shown<FormYesNo>(); return question != null && Field<Control>(question, "coloredButtonYes").Visible; });
+				Tap(Field<Control>(question, "coloredButtonYes"));
+				Answer("coloredButtonOK");
+				Assert.True(File.Exists(Path.Combine(@"\SDMEM\Archive\2020\U22", id + ".xml")));
+				Assert.False(Directory.Exists(@"\Hard Disk\Data\U22"));
+			}
+			finally
+			{
+				CloseIfShown<FormYesNo>("coloredButtonCancel");
+				gui.OnGui(delegate { Field<RadioButton>(screen, "rbtnAutoMedia").Checked = true; gui.Gui.DoShow(gui.Gui.formActions); return 0; });
+				gui.Gui.theIViewController.DeletePatient("U22");
+				foreach (string folder in new string[] { @"\Hard Disk\Data\U22", @"\SDMEM\Archive\2020\U22" })
+				{
+					if (Directory.Exists(folder))
+						Directory.Delete(folder, true);
+				}
+				Array.Reverse(made);
+				foreach (string folder in made)
+				{
+					if (Directory.Exists(folder))
+						Directory.Delete(folder, true);
+				}
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
 		/// With the medium on Automatic and an SD card in, the database screen scans the card when
 		/// it opens and lists the patient stored there, and stores a patient to the card without
 		/// an error.
