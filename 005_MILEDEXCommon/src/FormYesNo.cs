@@ -565,14 +565,6 @@ namespace MILEDEX.Common
 		{
 		}
 
-		// Windows CE brings a form it shows to the front, Mono leaves it where it stood: bring it up once shown.
-		protected override void SetVisibleCore(bool value)
-		{
-			base.SetVisibleCore(value);
-			if (value)
-				BringToFront();
-		}
-
 		private void FormYesNo_LostFocus(object sender, System.EventArgs e)
 		{
 
