@@ -10,15 +10,24 @@
  * - binary inputs (013 Parameters.cs bits): the home bits of motors at 0, Z top at 0, the cannula
  *   sensor at or below the liquid surface; the other bits (rack, bottles, door, levels) and the vial
  *   bits come from the data file.
- * - analog readings, in volts: the detector by the LED chosen with SetWaveLength, the detector at 37 C,
- *   the chassis (in the ISCUS board's tenths of a degree) warmer as the fan runs slower, the supply rails at their nominal divided values;
- *   any channel given in the data file returns the file's values in turn instead.
+ * - the measuring cell: the pipetting syringe draws liquid while the cannula is at or below the liquid
+ *   surface and air while it is above; a run of liquid becomes a plug, and the air drawn behind it moves
+ *   the plug into the cell. A plug of a sample and the reagent drawn after it has the reagent's colour and
+ *   reacts (first order, 20 s) toward the sample's end reading from the data file (none: it stays at the
+ *   reagent's); a plug of one liquid, and the system water after the syringe is emptied, are clear.
+ * - analog readings, in volts: the detector 1.90 with the LED off, 2.40 through a clear cell, 2.05 through
+ *   the reagent (its absorbance in mAbs, 1000 log10((2.40-1.90)/(V-1.90)), changes as the plug reacts);
+ *   a detector reading takes its time slot. The detector at 37 C, the chassis (in the ISCUS board's tenths
+ *   of a degree) warmer as the fan runs slower, the supply rails at their nominal divided values; any
+ *   channel given in the data file returns the file's values in turn instead.
  *
  * Data file: named by the environment variable ISCUS_DATA (none: the model alone). Read at
  * Initialize/Reset and again whenever it (or the name) changes. One setting per line, '#' starts a comment:
  *   inputs 0x30000        binary-input bits not set by the motors (default 0x30000: both bottles in)
  *   vials 0x1800          vial bits 0x800..0x4000 (GetVialStatus, GetBinaryIn)
  *   surface 15360         Z position where the cannula sensor fires (default 15360)
+ *   sample 1177600 2.35   the detector's volts at the end of the reaction of a plug whose sample was drawn
+ *                         with the cannula at that X position (one line per sample)
  *   detector 2.2 2.3 ...  volts for GetDetecSig, one per reading, taken in turn and repeated
  *   detectortemp 1.47     volts for GetDetecTemp; likewise temp (GetTemp), ref (GetRefVoltage),
  *                         5v (Get5V), 24v (Get24V), 0v (Get0V)
@@ -29,6 +38,8 @@
 #include <stdlib.h>
 #include <string.h>
 #include <sys/stat.h>
+#include <math.h>
+#include <unistd.h>
 
 typedef uint32_t UINT32;
 typedef int32_t BOOL;
@@ -37,6 +48,10 @@ enum { MX, MZ, MSYR, MWASH, MREA, MVIAL, MOTORS };
 enum { CH_DETECTOR, CH_DETECTORTEMP, CH_TEMP, CH_REF, CH_5V, CH_24V, CH_0V, CHANNELS };
 static const char *channelNames[CHANNELS] = { "detector", "detectortemp", "temp", "ref", "5v", "24v", "0v" };
 #define MAX_VALUES 4096
+#define MAX_SAMPLES 64
+#define DARK 1.90
+#define CLEAR 2.40
+#define REAGENT 2.05
 
 static UINT32 position[MOTORS];
 static UINT32 timeSlot[CHANNELS] = { 200, 200, 200, 200, 200, 200, 200 };
@@ -44,6 +59,11 @@ static double values[CHANNELS][MAX_VALUES];
 static int valueCount[CHANNELS], nextValue[CHANNELS];
 static UINT32 inputs = 0x30000, vials, surface = 15360, lastVials;
 static UINT32 led, fan = 100, backlight = 100;
+static UINT32 sampleX[MAX_SAMPLES];
+static double sampleEnd[MAX_SAMPLES];
+static int sampleCount;
+/* The plug being drawn (its first liquid's X, its liquids) and the plug in the cell (since the board clock). */
+static UINT32 plugX, plugLiquids, cellX, cellReagent, cellSince;
 /* The board's clock in ms: each reading takes its channel's time slot. */
 static UINT32 boardClock;
 static struct stat fileStat;
@@ -61,7 +81,7 @@ static UINT32 LoadDataFile(void)
 	f = fopen(path, "r");
 	if (f == NULL) return 20;
 	if (fstat(fileno(f), &st) == 0) fileStat = st;
-	inputs = 0x30000; vials = 0; surface = 15360;
+	inputs = 0x30000; vials = 0; surface = 15360; sampleCount = 0;
 	for (c = 0; c < CHANNELS; c++) valueCount[c] = nextValue[c] = 0;
 	while (fgets(line, sizeof line, f) != NULL)
 	{
@@ -73,6 +93,12 @@ static UINT32 LoadDataFile(void)
 		if (strcmp(word, "inputs") == 0 && rest != NULL) inputs = strtoul(rest, NULL, 0);
 		else if (strcmp(word, "vials") == 0 && rest != NULL) vials = strtoul(rest, NULL, 0);
 		else if (strcmp(word, "surface") == 0 && rest != NULL) surface = strtoul(rest, NULL, 0);
+		else if (strcmp(word, "sample") == 0 && rest != NULL && sampleCount < MAX_SAMPLES)
+		{
+			char *end;
+			sampleX[sampleCount] = strtoul(rest, &end, 0);
+			sampleEnd[sampleCount++] = atof(end);
+		}
 		else
 		{
 			for (c = 0; c < CHANNELS && strcmp(word, channelNames[c]) != 0; c++);
@@ -99,12 +125,29 @@ static double TemperatureVolts(double value)
 	return (5 - (value - 80.7938) / -17.3518) / 4.703703703703703;
 }
 
+static double Absorbance(double volts)
+{
+	return 1000 * log10((CLEAR - DARK) / (volts - DARK));
+}
+
+/* The detector through the cell: dark with the LED off, else as the cell's content lets the light through. */
+static double DetectorVolts(void)
+{
+	double start = Absorbance(REAGENT), end = start;
+	int i;
+	if (led == 0) return DARK;
+	if (!cellReagent) return CLEAR;
+	for (i = 0; i < sampleCount; i++)
+		if (sampleX[i] == cellX) end = Absorbance(sampleEnd[i]);
+	end += (start - end) * exp(-(double)(boardClock - cellSince) / 20000);
+	return DARK + (CLEAR - DARK) * pow(10, -end / 1000);
+}
+
 static double ModelVolts(int channel)
 {
-	static const double ledVolts[3] = { 2.30, 2.25, 2.20 };
 	switch (channel)
 	{
-		case CH_DETECTOR: return ledVolts[led];
+		case CH_DETECTOR: return DetectorVolts();
 		case CH_DETECTORTEMP: return TemperatureVolts(37.0);
 		/* The ISCUS board's chassis sensor reads in tenths of a degree after the map (Machine.MeasureTemperature). */
 		case CH_TEMP: return TemperatureVolts((25.0 + 15.0 * (100 - fan) / 100.0) / 10);
@@ -166,14 +209,25 @@ static UINT32 VialChanges(void)
 
 UINT32 GoToHomeX(UINT32 speed, UINT32 ramp, UINT32 stepsize) { position[MX] = 0; return 0; }
 UINT32 GoToHomeZ(UINT32 speed, UINT32 ramp, UINT32 stepsize) { position[MZ] = 0; return 0; }
-UINT32 GoToHomeSyr(UINT32 speed, UINT32 ramp, UINT32 stepsize) { position[MSYR] = 0; return 0; }
+UINT32 GoToHomeSyr(UINT32 speed, UINT32 ramp, UINT32 stepsize) { position[MSYR] = 0; plugLiquids = cellReagent = 0; return 0; }
 UINT32 GoToHomeWash(UINT32 speed, UINT32 ramp, UINT32 stepsize) { position[MWASH] = 0; return 0; }
 UINT32 GoToHomeReagent(UINT32 speed, UINT32 ramp, UINT32 stepsize) { position[MREA] = 0; return 0; }
 UINT32 GoToHomeVial(UINT32 speed, UINT32 ramp, UINT32 stepsize) { position[MVIAL] = 0; return 0; }
 
 UINT32 MoveRelativeX(UINT32 steps, UINT32 speed, UINT32 ramp, BOOL direction, UINT32 stepsize) { return Move(MX, steps, direction); }
 UINT32 MoveRelativeZ(UINT32 steps, UINT32 speed, UINT32 ramp, BOOL direction, UINT32 stepsize) { return Move(MZ, steps, direction); }
-UINT32 MoveRelativeSyr(UINT32 steps, UINT32 speed, UINT32 ramp, BOOL direction, UINT32 stepsize) { return Move(MSYR, steps, direction); }
+UINT32 MoveRelativeSyr(UINT32 steps, UINT32 speed, UINT32 ramp, BOOL direction, UINT32 stepsize)
+{
+	if (direction && position[MZ] >= surface && plugLiquids++ == 0) plugX = position[MX];
+	else if (direction && position[MZ] < surface && plugLiquids > 0)
+	{
+		cellX = plugX;
+		cellReagent = plugLiquids > 1;
+		cellSince = boardClock;
+		plugLiquids = 0;
+	}
+	return Move(MSYR, steps, direction);
+}
 UINT32 MoveRelativeWashPump(UINT32 steps, UINT32 speed, UINT32 ramp, BOOL direction, UINT32 stepsize) { return Move(MWASH, steps, direction); }
 UINT32 MoveRelativeReagent(UINT32 steps, UINT32 speed, UINT32 ramp, BOOL direction, UINT32 stepsize) { return Move(MREA, steps, direction); }
 
@@ -239,6 +293,7 @@ UINT32 GetDetecSig(double *average, UINT32 average_length, UINT32 *time)
 	for (UINT32 i = 0; i < average_length; i++)
 	{
 		average[i] = Reading(CH_DETECTOR);
+		usleep(timeSlot[CH_DETECTOR] * 1000);
 		boardClock += timeSlot[CH_DETECTOR];
 		time[i] = boardClock;
 	}
