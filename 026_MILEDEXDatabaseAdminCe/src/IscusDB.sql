@@ -292,8 +292,15 @@ INSERT INTO CalibratorResponseConstraint (CalibratorType, ReagentType, Linearity
 INSERT INTO CalibratorResponseConstraint (CalibratorType, ReagentType, LinearityInterval, ResponseLimitMax, ResponseLimitMin) VALUES ('AutoControlHigh', 'UreaReagent', 'PreClinical', 14.4, 9.6);
 
 -- Racks: 1 holds the eight custom bottle positions (reagents 1-5, calibrator, two auto-controls), 2 the sixteen vials.
+-- Rack type 1 is also the reagent cassette whose code the user types: the five reagents in 1-5 (glucose calibrated first) and the calibrator in 6.
 INSERT INTO RackType (Code, MILEDEXReference, Reusable, ProductionRack) VALUES (1, NULL, 1, 0);
 INSERT INTO RackType (Code, MILEDEXReference, Reusable, ProductionRack) VALUES (2, NULL, 1, 0);
+INSERT INTO RackTypeReagentCompositeTypeLnk (RackType, ReagentCompositeType, XYZPosition, PierceXYZPosition, Priority) VALUES (1, 'GlucoseReagentComposite', 0, 15, 5);
+INSERT INTO RackTypeReagentCompositeTypeLnk (RackType, ReagentCompositeType, XYZPosition, PierceXYZPosition, Priority) VALUES (1, 'LactateReagentComposite', 11, 16, 4);
+INSERT INTO RackTypeReagentCompositeTypeLnk (RackType, ReagentCompositeType, XYZPosition, PierceXYZPosition, Priority) VALUES (1, 'PyruvateReagentComposite', 12, 17, 3);
+INSERT INTO RackTypeReagentCompositeTypeLnk (RackType, ReagentCompositeType, XYZPosition, PierceXYZPosition, Priority) VALUES (1, 'GlycerolReagentComposite', 13, 18, 2);
+INSERT INTO RackTypeReagentCompositeTypeLnk (RackType, ReagentCompositeType, XYZPosition, PierceXYZPosition, Priority) VALUES (1, 'GlutamateReagentComposite', 14, 19, 1);
+INSERT INTO RackTypeCalibratorTypeLnk (RackType, CalibratorType, XYZPosition, PierceXYZPosition, Priority) VALUES (1, 'Calibrator1', 4, 20, 6);
 INSERT INTO BottlePosition (PositionNo, RackType, RemainingVolume, BlockedByReagentSet, XYZPosition, PierceXYZPosition, Priority, HasBeenPierced) VALUES (1, 1, 0, 0, 0, 15, 1, 0);
 INSERT INTO BottlePosition (PositionNo, RackType, RemainingVolume, BlockedByReagentSet, XYZPosition, PierceXYZPosition, Priority, HasBeenPierced) VALUES (2, 1, 0, 0, 11, 16, 2, 0);
 INSERT INTO BottlePosition (PositionNo, RackType, RemainingVolume, BlockedByReagentSet, XYZPosition, PierceXYZPosition, Priority, HasBeenPierced) VALUES (3, 1, 0, 0, 12, 17, 3, 0);
@@ -318,9 +325,9 @@ INSERT INTO VialLocation (ID, RackType, XYZPosition, IsControl) VALUES (13, 2, 3
 INSERT INTO VialLocation (ID, RackType, XYZPosition, IsControl) VALUES (14, 2, 39, 0);
 INSERT INTO VialLocation (ID, RackType, XYZPosition, IsControl) VALUES (15, 2, 40, 0);
 INSERT INTO VialLocation (ID, RackType, XYZPosition, IsControl) VALUES (16, 2, 41, 0);
--- Holders: 0 the wash bin, 1 the machine shell (reagent motor), 2 the MD shell (hatch motor).
+-- Holders: 0 the wash bin, 1 the machine shell (reagent motor) taking the removable reagent cassette, none in yet, 2 the MD shell (hatch motor).
 INSERT INTO RackHolder (Code, Machine, MotorCode, RackCanBeRemoved, Speed, LoadPos, BackPos, NormalPos) VALUES (0, '000000', 0, 0, 300, 8, 8, 8);
-INSERT INTO RackHolder (Code, Machine, MotorCode, RackTypeCode, RackCanBeRemoved, Speed, LoadPos, BackPos, NormalPos) VALUES (1, '000000', 1, 1, 0, 300, 3, 2, 1);
+INSERT INTO RackHolder (Code, Machine, MotorCode, RackCanBeRemoved, Speed, LoadPos, BackPos, NormalPos) VALUES (1, '000000', 1, 1, 300, 3, 2, 1);
 INSERT INTO RackHolder (Code, Machine, MotorCode, RackTypeCode, RackCanBeRemoved, Speed, LoadPos, BackPos, NormalPos) VALUES (2, '000000', 2, 2, 0, 300, 5, 7, 6);
 
 -- Production tests.
