@@ -125,6 +125,9 @@ namespace MILEDEX.UserGUI
 			//	
 			InitializeComponent();
 			formInitial = f;
+			// The reagent tiles name their analytes by reagent type, as the status bar's tiles do.
+			foreach (Control c in pnlReagentIndicators.Controls)
+				f.formStatus.SetReagentVialType((ReagentVialStatus)c, ((ReagentVialStatus)c).ReagentType);
 			vialTimer.Interval = 1000;
 			vialTimer.Tick += new EventHandler(vialTimer_Tick);
 			VialRackIsOut = false;
