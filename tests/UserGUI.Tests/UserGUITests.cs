@@ -49,6 +49,8 @@ namespace UserGUI.Tests
 			File.Delete(@"\NAND Store\MCU\IscusDB.sdf");
 			Assert.True(DB.InitiateDatabase());
 			DB.UpdateMachine(DB.GetMachineSerialNo(), "Hardware", SqlDbType.Int, 1);
+			// The stand-in's cell needs no warm-up.
+			DB.UpdateMachine(DB.GetMachineSerialNo(), "WarmupDelayInSeconds", SqlDbType.Int, 1);
 
 			ManualResetEvent started = new ManualResetEvent(false);
 			Thread ui = new Thread(delegate ()
@@ -226,11 +228,11 @@ namespace UserGUI.Tests
 		}
 
 		/// <summary>
-		/// Polls until the condition holds, at most three minutes.
+		/// Polls until the condition holds, at most the given minutes.
 		/// </summary>
-		static void WaitFor(Func<bool> condition)
+		static void WaitFor(Func<bool> condition, int minutes = 3)
 		{
-			DateTime end = DateTime.Now.AddMinutes(3);
+			DateTime end = DateTime.Now.AddMinutes(minutes);
 			while (!condition())
 			{
 				Assert.True(DateTime.Now < end, "timed out");
@@ -311,54 +313,96 @@ namespace UserGUI.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
-		/// A reagent change from the actions screen: the core moves the reagent rack out and the
-		/// cassette screen lets the bottles be set; a bottle set there comes back from the core
-		/// onto the status bar's tile with its analyte; Return moves the rack in and the
-		/// calibration of the new reagent starts. Then an analysis from the graphs screen opens the
-		/// vial rack and the vials screen's Close moves it in again.
+		/// A reagent change from the actions screen: the core moves the reagent rack out, the
+		/// cassette screen refuses a code with a wrong checksum and takes a valid one, Return moves
+		/// the cassette in and its reagents are calibrated on the instrument. Then an analysis from
+		/// the graphs screen: a vial put into the rack while it is out is analysed for the patient's
+		/// catheter when the vials screen closes, and its result is stored.
 		/// </summary>
 		[Fact]
 		public void AReagentChangeStartsTheCalibrationAndAnAnalysisMovesTheVialRack()
 		{
 			FormInitial f = gui.Gui;
+			// The cassette in its holder; the calibrator (bottle 6) and vial 1 as they react on the stand-in.
+			string data = Path.GetTempFileName();
+			File.WriteAllText(data, "inputs 0x30010\nsample 1177600 2.35\nsample 1475840 2.20\n");
+			Environment.SetEnvironmentVariable("ISCUS_DATA", data);
+			// The stand-in's pumps move at once, so its plug is in the cell within the measurement's first seconds.
+			f.theIViewController.SetGlucoseDelay(5);
 			// Return saves the parameters; the file is put back as it was.
 			string parameters = @"\NAND Store\IscusParameters.xml";
 			byte[] kept = File.Exists(parameters) ? File.ReadAllBytes(parameters) : null;
 			try
 			{
+				TapTab(20);
 				gui.OnGui(delegate
 				{
-					IscusParameters.UseCassetteCode = false;
+					f.formPatient.comboBoxCatheter1Position.SelectedIndex = f.formPatient.comboBoxCatheter1Position.Items.IndexOf(FormPatient.NewCatheterString);
+					Field<SIPTextBox>(f.formSIP, "sipTextBoxEdit").Text = "Femoral";
+					Field<ColoredButton>(f.formSIP, "btOK").DoClick();
+					f.formPatient.textBoxIDNumber.Text = "P4711";
+					f.formPatient.textBoxFirstName.Text = "Ann";
+					f.formPatient.textBoxLastName.Text = "Lind";
+					return 0;
+				});
+				TapTab(60);
+
+				gui.OnGui(delegate
+				{
 					f.formActions.coloredButtonReagentOpen.DoClick();
 					f.formCassetteCode.coloredButtonChangeReagentCassette.DoClick();
 					return 0;
 				});
 				WaitFor(() => gui.OnGui(() => f.formCassetteCode.ReagentRackIsOut));
-
+				string code;
+				DateTime expiry;
+				RackCodeConverter.Encode(1, new DateTime(2040, 1, 1), 4711, out code, out expiry);
+				TransparentLabel error = Field<TransparentLabel>(f.formCassetteCode, "transparentLabelCodeError");
 				gui.OnGui(delegate
 				{
-					f.formCassetteCode.SetBottlePositionContent(1, EnumReagentType.Glucose, true);
-					f.formCassetteCode.SetBottlePositionContent(6, EnumReagentType.Calibrator, true);
+					IscusParameters.UseSIP = false;
+					Field<RadioButtonSound>(f.formCassetteCode, "rbUseCode").PerformClick();
+					TypeCode(f, code.Substring(0, 8) + (code[8] == 'Z' ? 'Y' : 'Z'));
 					return 0;
 				});
-				WaitFor(() => gui.OnGui(() => f.formStatus.GetReagentVial(1).AnalyteCode == "Glucose"));
-
-				gui.OnGui(delegate { f.formCassetteCode.coloredButtonReturn_Click(this, EventArgs.Empty); return 0; });
-				WaitFor(() => gui.OnGui(() => !f.formCassetteCode.ReagentRackIsOut && !f.formCassetteCode.Visible));
-				WaitFor(() => gui.OnGui(() => gui.DB.GetSingle("Calibration", "ReagentType", "ReagentType", SqlDbType.NVarChar, 50, "GlucoseReagent") != null));
+				Assert.True(gui.OnGui(() => error.Visible));
+				Assert.Equal("Code is not correct", gui.OnGui(() => error.Text));
+				gui.OnGui(delegate
+				{
+					TypeCode(f, code);
+					f.formCassetteCode.coloredButtonReturn_Click(this, EventArgs.Empty);
+					return 0;
+				});
+				Assert.False(gui.OnGui(() => error.Visible));
+				WaitFor(() => true.Equals(gui.DB.GetSingle("Calibration", "Success", "ReagentType", SqlDbType.NVarChar, 50, "GlucoseReagent")), 6);
 
 				gui.OnGui(delegate { f.formGraphs.ForscusAnalyzeClick(this, EventArgs.Empty); return 0; });
 				WaitFor(() => gui.OnGui(() => f.formGraphs.formForscusVials.VialRackIsOut));
-				gui.OnGui(delegate { f.formGraphs.formForscusVials.DoClose(); return 0; });
+				File.WriteAllText(data, "inputs 0x30010\nvials 0x800\nsample 1177600 2.35\nsample 1475840 2.20\n");
+				WaitFor(() => gui.OnGui(() => f.formStatus.GetVialStatus(1) != VialStatusEnum.NoVial));
+				gui.OnGui(delegate { Field<ColoredButton>(f.formGraphs.formForscusVials, "coloredButtonClose").DoClick(); return 0; });
 				WaitFor(() => gui.OnGui(() => !f.formGraphs.formForscusVials.VialRackIsOut && f.formGraphs.Visible));
+				WaitFor(() => gui.DB.GetSingle("MDMeasurement", "Concentration", "MeasurementStatus", SqlDbType.Int, 4, (int)SampleStatusCode.measurement_OK) != null, 3);
 			}
 			finally
 			{
+				IscusParameters.UseSIP = true;
+				Environment.SetEnvironmentVariable("ISCUS_DATA", null);
 				if (kept == null)
 					File.Delete(parameters);
 				else
 					File.WriteAllBytes(parameters, kept);
 			}
+		}
+
+		/// <summary>
+		/// A cassette code typed into the cassette screen's three boxes.
+		/// </summary>
+		static void TypeCode(FormInitial f, string code)
+		{
+			f.formCassetteCode.textBoxReagentCassetteCode1.Text = code.Substring(0, 3);
+			f.formCassetteCode.textBoxReagentCassetteCode2.Text = code.Substring(3, 3);
+			f.formCassetteCode.textBoxReagentCassetteCode3.Text = code.Substring(6, 3);
 		}
 
 		//________________________________________________________________________________
