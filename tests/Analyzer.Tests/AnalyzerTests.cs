@@ -17,20 +17,17 @@ using Xunit;
 namespace Analyzer.Tests
 {
 	/// <summary>
-	/// The device around the analyzer: \NAND Store as it was found (kept aside and put back at the
+	/// The device around the analyzer: its folders as they were found (kept aside and put back at the
 	/// end), and the XE-50 printer on COM2: served by stubs/SerialPeer in the working folder.
 	/// </summary>
-	public class Device : IDisposable
+	public class Device : DeviceFolders
 	{
 		public const string NAND_STORE = "/NAND Store";
 		public const string DATABASE = @"\NAND Store\MCU\IscusDB.sdf";
-		readonly string kept = Path.Combine(Path.GetTempPath(), "AnalyzerTests.NAND");
 		readonly Process printer;
 
 		public Device()
 		{
-			Directory.CreateDirectory(NAND_STORE + "/MCU");
-			Copy(NAND_STORE, kept);
 			printer = Printer(Environment.CurrentDirectory);
 		}
 
@@ -82,31 +79,11 @@ namespace Analyzer.Tests
 			}
 		}
 
-		static void Copy(string from, string to)
-		{
-			Directory.CreateDirectory(to);
-			foreach (string file in Directory.GetFiles(from))
-			{
-				string target = Path.Combine(to, Path.GetFileName(file));
-				File.Copy(file, target, true);
-				File.SetLastWriteTime(target, File.GetLastWriteTime(file));
-			}
-			foreach (string folder in Directory.GetDirectories(from))
-			{
-				Copy(folder, Path.Combine(to, Path.GetFileName(folder)));
-			}
-		}
-
-		public void Dispose()
+		public override void Dispose()
 		{
 			printer.Kill();
 			IscusDBAdmin.GetUniqueInstance().TotalCloseConnection(false);
-			foreach (string folder in Directory.GetDirectories(NAND_STORE))
-				Directory.Delete(folder, true);
-			foreach (string file in Directory.GetFiles(NAND_STORE))
-				File.Delete(file);
-			Copy(kept, NAND_STORE);
-			Directory.Delete(kept, true);
+			base.Dispose();
 		}
 	}
 
@@ -217,6 +194,54 @@ namespace Analyzer.Tests
 				host.Stop();
 				File.Delete(parameters);
 				Directory.Delete(folder, true);
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// With Machine.UsageFilter 1 (CLIA) the user GUI starts and the initialization completes.
+		/// </summary>
+		[Fact]
+		public void TheUserGuiStartsUnderTheCLIAUsageFilter()
+		{
+			device.RemoveDatabase();
+			IscusDBAdmin db = IscusDBAdmin.GetUniqueInstance();
+			Assert.True(db.InitiateDatabase());
+			db.UpdateMachine(db.GetMachineSerialNo(), "UsageFilter", SqlDbType.Int, 1);
+			RunAnalyzer("1", "User start-up");
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// An export client configured on the device (Machine.RemoteDataClient, XML) is kept at a
+		/// start whose stored parameters send no data, and the client connects to it.
+		/// </summary>
+		[Fact]
+		public void TheExportClientOfTheDeviceConnectsAtTheNextStart()
+		{
+			device.RemoveDatabase();
+			IscusDBAdmin db = IscusDBAdmin.GetUniqueInstance();
+			Assert.True(db.InitiateDatabase());
+			TcpListener host = new TcpListener(IPAddress.Loopback, 0);
+			host.Start();
+			try
+			{
+				db.UpdateMachine(db.GetMachineSerialNo(), "RemoteDataClient", SqlDbType.NVarChar, "127.0.0.1");
+				db.UpdateMachine(db.GetMachineSerialNo(), "RemoteDataClientPort", SqlDbType.Int, ((IPEndPoint)host.LocalEndpoint).Port);
+				RunAnalyzer("1", "User start-up");
+
+				Assert.Equal("127.0.0.1", db.GetSingle("Machine", "RemoteDataClient"));
+				Assert.True(host.Server.Poll(60000000, SelectMode.SelectRead));
+				using (TcpClient client = host.AcceptTcpClient())
+				{
+					byte[] buffer = new byte[4096];
+					int read = client.GetStream().Read(buffer, 0, buffer.Length);
+					Assert.Contains("<Connection>Open</Connection>", Encoding.Unicode.GetString(buffer, 0, read));
+				}
+			}
+			finally
+			{
+				host.Stop();
 			}
 		}
 

@@ -27,7 +27,7 @@ namespace ServiceGUI.Tests
 	/// input ended), which the setting file points the web service at; the printer's port (COM2:) is a
 	/// serial peer.
 	/// </summary>
-	public class ServiceGuiFixture : IDisposable
+	public class ServiceGuiFixture : DeviceFolders
 	{
 		const string URL_SETTING = @"\NAND Store\MCU\ProductionServiceUrl.txt";
 		public Model_ServiceGUI Model;
@@ -97,7 +97,7 @@ namespace ServiceGUI.Tests
 		/// <summary>
 		/// Ends as the analyzer ends: the main form closed, the view detached, the core aborted.
 		/// </summary>
-		public void Dispose()
+		public override void Dispose()
 		{
 			CoreLoader.GetUniqueInstance().DetachView(Model);
 			MainForm.Invoke(new Action(MainForm.Close));
@@ -105,6 +105,7 @@ namespace ServiceGUI.Tests
 			File.Delete(URL_SETTING);
 			theServer.Kill();
 			thePrinterPeer.Kill();
+			base.Dispose();
 		}
 
 		public T Ui<T>(Func<T> f)
@@ -232,6 +233,110 @@ namespace ServiceGUI.Tests
 			gui.Click(step1, "btnAdjustReagentAnalysisPositionApply");
 			gui.WaitUntil(() => ServiceGuiFixture.Field<Label>(step1, "lblCurrentReagentOffsetDegrees").Visible);
 			Assert.Equal(proposed, (int)gui.Controller.GetXYZPosition("ReagentAnalysis").ReaPosition);
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// The vial analysis position adjustment (step 2) turns the holder back a step with "-":
+		/// once stopped, the stored position one step less is proposed; applied, it is stored.
+		/// </summary>
+		[Fact]
+		public void AVialAnalysisPositionTurnedBackIsProposedAndApplied()
+		{
+			gui.EnterCode("main");
+			Form step2 = gui.Tab(1);
+			int stored = (int)gui.Controller.GetXYZPosition("VialAnalysis").ReaPosition;
+
+			gui.Click(step2, "btnAdjustVialPositionStart");
+			gui.WaitUntil(() => ServiceGuiFixture.Field<Label>(step2, "lblAdjustVialPosition").Visible);
+			gui.Click(step2, "btnAdjustVialPositionDecrease");
+			Thread.Sleep(1000);
+			gui.Click(step2, "btnAdjustVialPositionMeasure");
+			gui.WaitUntil(() => Enabled(step2, "btnAdjustVialPositionApply"));
+
+			int proposed = ServiceGuiFixture.Field<int>(gui.Model, "_proposedVialAnalysisPosition");
+			Assert.Equal(stored - ServiceGuiFixture.Field<int>(gui.Model, "XZGearStep"), proposed);
+			gui.Click(step2, "btnAdjustVialPositionApply");
+			gui.WaitUntil(() => (int)gui.Controller.GetXYZPosition("VialAnalysis").ReaPosition == proposed);
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// Step 3 opens with the current load position offsets, which need the machine's kit
+		/// version from the database.
+		/// </summary>
+		[Fact]
+		public void Step3OpensWithItsCurrentOffsets()
+		{
+			Form step3 = gui.Tab(2);
+
+			Assert.Matches(@"^Current: -?\d+\.\d°$", gui.Ui(() => ServiceGuiFixture.Field<Label>(step3, "lblCurrentReagentLoadOffset").Text));
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// The manual control screen (service tab) shows the board's sensor word and follows it
+		/// when the ISCUS data file changes its inputs.
+		/// </summary>
+		[Fact]
+		public void TheManualControlSensorLineFollowsTheBoardsInputs()
+		{
+			string data = Environment.GetEnvironmentVariable("ISCUS_DATA");
+			string kept = File.ReadAllText(data);
+			gui.EnterCode("main");
+			Form service = gui.Tab(5);
+			gui.Click(service, "btnManualControlStartStop");
+			Form manual = null;
+			Func<string> sensors = () => ServiceGuiFixture.Field<Label>(manual, "lblSensorStatus").Text;
+			try
+			{
+				gui.WaitUntil(() =>
+				{
+					manual = Application.OpenForms["FormManualControl"];
+					return manual != null && manual.Visible && sensors() != "0000 0000 0000 0000 0000 0000 0000 0000";
+				});
+				string before = gui.Ui(sensors);
+				File.WriteAllText(data, "inputs 0x30013\n");
+				gui.WaitUntil(() => sensors() != before);
+			}
+			finally
+			{
+				File.WriteAllText(data, kept);
+				if (manual != null)
+					gui.Click(manual, "btnClose");
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// The vials screen, opened by Eject Vials (step 4), offers the sample times counted back in
+		/// five-minute steps from the rack's eject request.
+		/// </summary>
+		[Fact]
+		public void TheVialsScreenOffersTheSampleTimesOfTheEjectRequest()
+		{
+			gui.EnterCode("main");
+			Form step4 = gui.Tab(3);
+			gui.Click(step4, "_btnEjectVials");
+			Form vials = null;
+			try
+			{
+				gui.WaitUntil(() =>
+				{
+					foreach (Form form in Application.OpenForms)
+					{
+						if (form.GetType().Name == "FormForscusVials" && form.Visible)
+							vials = form;
+					}
+					return vials != null;
+				});
+				Assert.Equal(145, gui.Ui(() => ServiceGuiFixture.Field<ComboBox>(vials, "comboBoxSoundNewSampleTime").Items.Count));
+			}
+			finally
+			{
+				if (vials != null)
+					gui.Click(vials, "coloredButtonClose");
+			}
 		}
 
 		//________________________________________________________________________________

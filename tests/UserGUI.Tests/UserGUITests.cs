@@ -1,8 +1,10 @@
 using System;
 using System.Data;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using MILEDEX.Calculations;
@@ -29,16 +31,17 @@ namespace UserGUI.Tests
 	/// an ISCUS (the FORSCUS vial detector needs COM1 at even parity, which the serial stand-in
 	/// can't give); the XE-50 printer is a serial peer on COM2.
 	/// </summary>
-	public class GuiFixture : IDisposable
+	public class GuiFixture : DeviceFolders
 	{
 		public FormInitial Gui;
 		public IscusDBAdmin DB;
+		public string PrinterFile = Path.GetTempFileName();
 		private Process printer;
 
 		public GuiFixture()
 		{
 			string stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/SerialPeer"));
-			ProcessStartInfo info = new ProcessStartInfo(Path.Combine(stubs, "serialpeer"), "COM2: " + Path.GetTempFileName());
+			ProcessStartInfo info = new ProcessStartInfo(Path.Combine(stubs, "serialpeer"), "COM2: " + PrinterFile);
 			info.UseShellExecute = false;
 			info.RedirectStandardOutput = true;
 			printer = Process.Start(info);
@@ -87,13 +90,14 @@ namespace UserGUI.Tests
 		/// <summary>
 		/// As the analyzer ends: the main form closes, the view is detached and the core stopped.
 		/// </summary>
-		public void Dispose()
+		public override void Dispose()
 		{
 			OnGui(delegate { Gui.Close(); return 0; });
 			CoreLoader.GetUniqueInstance().DetachView(Gui);
 			CoreLoader.GetUniqueInstance().AbortCoreThread();
 			TcpDataDispatchCentral.CloseAll();
 			printer.Kill();
+			base.Dispose();
 		}
 	}
 
@@ -119,6 +123,191 @@ namespace UserGUI.Tests
 				raise.Invoke(tabs, new object[] { e });
 				return 0;
 			});
+		}
+
+		/// <summary>
+		/// The pointer through the X server to a point of a control, once the control's form is the
+		/// window on top there (a form just shown may come up under the others for a moment).
+		/// </summary>
+		void PointAt(Control control, int x, int y)
+		{
+			Point point = gui.OnGui(() => control.PointToScreen(new Point(x, y)));
+			Form form = gui.OnGui(() => control.FindForm());
+			Xdotool(string.Format("mousemove {0} {1}", point.X, point.Y));
+			DateTime end = DateTime.Now.AddMinutes(1);
+			while (gui.OnGui(() => WindowAtPointer()) != form)
+			{
+				Assert.True(DateTime.Now < end, "not on top");
+				Thread.Sleep(100);
+			}
+		}
+
+		/// <summary>
+		/// The form of the X window under the pointer ("x:.. y:.. screen:.. window:N").
+		/// </summary>
+		static Form WindowAtPointer()
+		{
+			string location = Xdotool("getmouselocation").Trim();
+			Control window = Control.FromHandle(new IntPtr(long.Parse(location.Substring(location.LastIndexOf(':') + 1))));
+			return (window == null) ? null : window.FindForm();
+		}
+
+		/// <summary>
+		/// A tap at a point of a control, as the touch screen gives it.
+		/// </summary>
+		void Tap(Control control, int x, int y)
+		{
+			PointAt(control, x, y);
+			Xdotool("click 1");
+		}
+
+		void Tap(Control control)
+		{
+			Size size = gui.OnGui(() => control.Size);
+			Tap(control, size.Width / 2, size.Height / 2);
+		}
+
+		static string Xdotool(string arguments)
+		{
+			Process xdotool = Process.Start(new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false, RedirectStandardOutput = true });
+			string output = xdotool.StandardOutput.ReadToEnd();
+			Assert.True(xdotool.WaitForExit(30000));
+			return output;
+		}
+
+		/// <summary>
+		/// Polls on the GUI's thread until the condition holds, at most three minutes.
+		/// </summary>
+		void WaitFor(Func<bool> condition)
+		{
+			DateTime end = DateTime.Now.AddMinutes(3);
+			while (!gui.OnGui(condition))
+			{
+				Assert.True(DateTime.Now < end, "timed out");
+				Thread.Sleep(200);
+			}
+		}
+
+		static T Find<T>(Control parent, string name) where T : Control
+		{
+			return (T)parent.Controls.Find(name, true)[0];
+		}
+
+		/// <summary>
+		/// The form of the given type on screen, else null.
+		/// </summary>
+		static T Shown<T>() where T : Form
+		{
+			foreach (Form aForm in Application.OpenForms)
+			{
+				if (aForm is T && aForm.Visible)
+				{
+					return (T)aForm;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Print on the print screen; gives the "Print now?" dialog.
+		/// </summary>
+		Form PrintNow()
+		{
+			Tap(Find<Control>(gui.OnGui(() => Shown<FormPrint>()), "coloredButtonPrint"));
+			WaitFor(() => Shown<FormYesNo>() != null);
+			return gui.OnGui(() => Shown<FormYesNo>());
+		}
+
+		/// <summary>
+		/// A form of this type that a failing test left on screen is closed with its button.
+		/// </summary>
+		void CloseIfShown<T>(string button) where T : Form
+		{
+			gui.OnGui(delegate
+			{
+				if (Shown<T>() != null)
+					Find<ColoredButton>(Shown<T>(), button).DoClick();
+				return 0;
+			});
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// Dialogs opened by a tap, after the patient registration's "please wait" note has come and
+		/// gone, answer a tap on their button and the Return key: with printing asked for, Print on the
+		/// print screen of the graphs' Print all asks "Print now?", and Yes sends the patient's
+		/// printout to the XE-50 each time.
+		/// </summary>
+		[Fact]
+		public void DialogsOpenedByATapAnswerATapAndTheReturnKey()
+		{
+			FormInitial f = gui.Gui;
+			bool ask = IscusParameters.PrinterAskBeforePrinting;
+			IscusParameters.PrinterAskBeforePrinting = true;
+			try
+			{
+				Control tabs = Find<Control>(f.formStatus, "pBoxDialogIndicator");
+				Tap(tabs, 20, 15);
+				WaitFor(() => f.formPatient.Visible);
+				gui.OnGui(delegate { f.formPatient.textBoxIDNumber.Text = "P4711"; return 0; });
+				Tap(tabs, 110, 15);
+				WaitFor(() => f.formGraphs.Visible);
+				int printouts = Regex.Matches(File.ReadAllText(gui.PrinterFile), "Patient ID: P4711").Count;
+
+				Tap(f.formGraphs.coloredButtonPrintAll);
+				WaitFor(() => Shown<FormPrint>() != null);
+				Form dialog = PrintNow();
+				Tap(Find<Control>(dialog, "coloredButtonYes"));
+				WaitFor(() => !dialog.Visible && Regex.Matches(File.ReadAllText(gui.PrinterFile), "Patient ID: P4711").Count == printouts + 1);
+
+				dialog = PrintNow();
+				PointAt(dialog, 0, 0);
+				Xdotool("key Return");
+				WaitFor(() => !dialog.Visible && Regex.Matches(File.ReadAllText(gui.PrinterFile), "Patient ID: P4711").Count == printouts + 2);
+				Tap(Find<Control>(gui.OnGui(() => Shown<FormPrint>()), "coloredButtonOK"));
+			}
+			finally
+			{
+				CloseIfShown<FormYesNo>("coloredButtonNo");
+				CloseIfShown<FormPrint>("coloredButtonOK");
+				IscusParameters.PrinterAskBeforePrinting = ask;
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// The first vial's catheter box opens its list under it, as wide as it; the list's last row, the
+		/// new catheter, asks for a name on the on-screen keyboard, which becomes a catheter location
+		/// in the database and the vial's catheter.
+		/// </summary>
+		[Fact]
+		public void ACatheterNamedFromTheCatheterListIsStoredForTheVial()
+		{
+			FormInitial f = gui.Gui;
+			ComboboxOwnerDrawn box = f.formPatient.comboBoxCatheter1Position;
+			Tap(Find<Control>(f.formStatus, "pBoxDialogIndicator"), 20, 15);
+			WaitFor(() => f.formPatient.Visible);
+			Tap(box, 20, 10);
+			WaitFor(() => Shown<FormListBoxOwnerDrawn>() != null);
+			Form list = gui.OnGui(() => Shown<FormListBoxOwnerDrawn>());
+			Rectangle bounds = gui.OnGui(() => list.Bounds);
+			Assert.Equal(gui.OnGui(() => new Rectangle(box.PointToScreen(new Point(0, box.Height + 2)), new Size(box.Width, bounds.Height))), bounds);
+
+			Tap(list, bounds.Width / 2, bounds.Height - 5);
+			try
+			{
+				WaitFor(() => f.formSIP.Visible);
+				PointAt(Find<Control>(f.formSIP, "sipTextBoxEdit"), 5, 5);
+				Xdotool("type C0815");
+				Tap(Find<Control>(f.formSIP, "btOK"));
+				WaitFor(() => !f.formSIP.Visible);
+			}
+			finally
+			{
+				CloseIfShown<FormSIP>("btCancel");
+			}
+			Assert.Equal("C0815", gui.DB.GetSingle("CatheterLocation", "Name", "Name", SqlDbType.NVarChar, 50, "C0815"));
+			Assert.Equal("C0815", gui.OnGui(() => f.formStatus.GetVialCatheterLocation(1)));
 		}
 
 		//________________________________________________________________________________
@@ -174,18 +363,68 @@ namespace UserGUI.Tests
 			TapTab(110);
 			gui.OnGui(delegate { f.formGraphs.btnEvent.DoClick(); return 0; });
 			FormEvents events = gui.OnGui(() => f.formGraphs.frmEvents);
-			Assert.True(gui.OnGui(() => events.Visible));
-
-			gui.OnGui(delegate
+			try
 			{
-				((ColoredButton)events.Controls["btnNew"]).DoClick();
-				events.Controls.Find("tboxText", true)[0].Text = "Drain changed";
-				((ColoredButton)events.Controls.Find("btnOK", true)[0]).DoClick();
-				return 0;
-			});
-			Assert.Equal("Drain changed", gui.DB.GetSingle("Events", "Text", "Text", SqlDbType.NVarChar, 255, "Drain changed"));
-			Assert.Contains(gui.OnGui(() => events.GetEventItems("P4711")).ToArray(), p => ((EventPoint)p).EventText == "Drain changed");
-			gui.OnGui(delegate { ((ColoredButton)events.Controls["btnClose"]).DoClick(); return 0; });
+				Assert.True(gui.OnGui(() => events.Visible));
+
+				// New opens the on-screen keyboard, which takes the text and OK.
+				gui.OnGui(delegate { ((ColoredButton)events.Controls["btnNew"]).DoClick(); return 0; });
+				WaitFor(() => f.formSIP.Visible);
+				gui.OnGui(delegate
+				{
+					Find<Control>(f.formSIP, "tboxText").Text = "Drain changed";
+					Find<ColoredButton>(f.formSIP, "btOK").DoClick();
+					return 0;
+				});
+				Assert.Equal("Drain changed", gui.DB.GetSingle("Events", "Text", "Text", SqlDbType.NVarChar, 255, "Drain changed"));
+				Assert.Contains(gui.OnGui(() => events.GetEventItems("P4711")).ToArray(), p => ((EventPoint)p).EventText == "Drain changed");
+			}
+			finally
+			{
+				CloseIfShown<FormSIP>("btCancel");
+				CloseIfShown<FormEvents>("btnClose");
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// New on the events screen brings the on-screen keyboard up over it, also when it comes
+		/// a second time; a tap on the keyboard's time box (through the X server) opens its time
+		/// panel.
+		/// </summary>
+		[Fact]
+		public void TheKeyboardComesUpOverTheEventsScreenAndItsTimeBoxOpensTheTimePanel()
+		{
+			FormInitial f = gui.Gui;
+			TapTab(20);
+			gui.OnGui(delegate { f.formPatient.textBoxIDNumber.Text = "P4711"; return 0; });
+			TapTab(110);
+			Control box = Field<Control>(f.formSIP, "tboxTime");
+			Control panel = Field<Control>(f.formSIP, "pnlTime");
+			ColoredButton cancel = Field<ColoredButton>(f.formSIP, "btCancel");
+			for (int i = 0; i < 2; i++)
+			{
+				gui.OnGui(delegate
+				{
+					f.formGraphs.btnEvent.DoClick();
+					((ColoredButton)f.formGraphs.frmEvents.Controls["btnNew"]).DoClick();
+					return 0;
+				});
+				if (i == 0)
+				{
+					gui.OnGui(delegate { cancel.DoClick(); ((ColoredButton)f.formGraphs.frmEvents.Controls["btnClose"]).DoClick(); return 0; });
+				}
+			}
+			System.Drawing.Point tap = gui.OnGui(() => box.PointToScreen(new System.Drawing.Point(box.Width / 2, box.Height / 2)));
+			Xdotool("mousemove " + tap.X + " " + tap.Y + " click 1");
+			try
+			{
+				WaitFor(() => panel.Visible);
+			}
+			finally
+			{
+				gui.OnGui(delegate { cancel.DoClick(); ((ColoredButton)f.formGraphs.frmEvents.Controls["btnClose"]).DoClick(); return 0; });
+			}
 		}
 
 		//________________________________________________________________________________
@@ -219,27 +458,6 @@ namespace UserGUI.Tests
 			gui.OnGui(delegate { gui.Gui.formStatusMessages.Hide(); return 0; });
 		}
 
-		/// <summary>
-		/// A private control of a form, as the form's own code reaches it.
-		/// </summary>
-		static T Field<T>(object form, string name)
-		{
-			return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-		}
-
-		/// <summary>
-		/// Polls until the condition holds, at most the given minutes.
-		/// </summary>
-		static void WaitFor(Func<bool> condition, int minutes = 3)
-		{
-			DateTime end = DateTime.Now.AddMinutes(minutes);
-			while (!condition())
-			{
-				Assert.True(DateTime.Now < end, "timed out");
-				Thread.Sleep(200);
-			}
-		}
-
 		//________________________________________________________________________________
 		/// <summary>
 		/// Change needle (Actions, Maintenance): Open has the core move the needle out; when the
@@ -264,10 +482,10 @@ namespace UserGUI.Tests
 			try
 			{
 				Assert.False(gui.OnGui(() => done.Enabled));
-				WaitFor(() => gui.OnGui(() => done.Enabled));
+				WaitFor(() => done.Enabled);
 
 				gui.OnGui(delegate { done.DoClick(); return 0; });
-				WaitFor(() => gui.OnGui(() => form.IsDisposed && f.formActions.Visible));
+				WaitFor(() => form.IsDisposed && f.formActions.Visible);
 			}
 			finally
 			{
@@ -292,7 +510,7 @@ namespace UserGUI.Tests
 			Thread core = new Thread(() => MILEDEX.ViewLibrary.ErrorHandler.GetUniqueInstance().AddErrorReport(new WasteBottleNotPresentError(), this));
 			core.Start();
 
-			WaitFor(() => gui.OnGui(() => dialog.Visible));
+			WaitFor(() => dialog.Visible);
 			bool heldBack = gui.OnGui(() => !f.formStatusMessages.Visible);
 			gui.OnGui(delegate
 			{
@@ -353,7 +571,7 @@ namespace UserGUI.Tests
 					f.formCassetteCode.coloredButtonChangeReagentCassette.DoClick();
 					return 0;
 				});
-				WaitFor(() => gui.OnGui(() => f.formCassetteCode.ReagentRackIsOut));
+				WaitFor(() => f.formCassetteCode.ReagentRackIsOut);
 				string code;
 				DateTime expiry;
 				RackCodeConverter.Encode(1, new DateTime(2040, 1, 1), 4711, out code, out expiry);
@@ -374,15 +592,15 @@ namespace UserGUI.Tests
 					return 0;
 				});
 				Assert.False(gui.OnGui(() => error.Visible));
-				WaitFor(() => true.Equals(gui.DB.GetSingle("Calibration", "Success", "ReagentType", SqlDbType.NVarChar, 50, "GlucoseReagent")), 6);
+				WaitFor(() => true.Equals(gui.DB.GetSingle("Calibration", "Success", "ReagentType", SqlDbType.NVarChar, 50, "GlucoseReagent")));
 
 				gui.OnGui(delegate { f.formGraphs.ForscusAnalyzeClick(this, EventArgs.Empty); return 0; });
-				WaitFor(() => gui.OnGui(() => f.formGraphs.formForscusVials.VialRackIsOut));
+				WaitFor(() => f.formGraphs.formForscusVials.VialRackIsOut);
 				File.WriteAllText(data, "inputs 0x30010\nvials 0x800\nsample 1177600 2.35\nsample 1475840 2.20\n");
-				WaitFor(() => gui.OnGui(() => f.formStatus.GetVialStatus(1) != VialStatusEnum.NoVial));
+				WaitFor(() => f.formStatus.GetVialStatus(1) != VialStatusEnum.NoVial);
 				gui.OnGui(delegate { Field<ColoredButton>(f.formGraphs.formForscusVials, "coloredButtonClose").DoClick(); return 0; });
-				WaitFor(() => gui.OnGui(() => !f.formGraphs.formForscusVials.VialRackIsOut && f.formGraphs.Visible));
-				WaitFor(() => gui.DB.GetSingle("MDMeasurement", "Concentration", "MeasurementStatus", SqlDbType.Int, 4, (int)SampleStatusCode.measurement_OK) != null, 3);
+				WaitFor(() => !f.formGraphs.formForscusVials.VialRackIsOut && f.formGraphs.Visible);
+				WaitFor(() => gui.DB.GetSingle("MDMeasurement", "Concentration", "MeasurementStatus", SqlDbType.Int, 4, (int)SampleStatusCode.measurement_OK) != null);
 			}
 			finally
 			{
@@ -419,6 +637,193 @@ namespace UserGUI.Tests
 			MessageWindow.SendMessage(ref answer);
 			Assert.Equal(opened, gui.OnGui(() => gui.Gui.formDatabase.Visible));
 			gui.OnGui(delegate { gui.Gui.DoShow(gui.Gui.formActions); return 0; });
+		}
+
+		static T Field<T>(object o, string name)
+		{
+			return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
+		}
+
+		/// <summary>
+		/// Presses the button of the message box once the box shows it.
+		/// </summary>
+		void Answer(string button)
+		{
+			WaitFor(delegate
+			{
+				foreach (Form form in Application.OpenForms)
+				{
+					if (form is FormYesNo && form.Visible && Field<Control>(form, button).Visible)
+					{
+						Field<MILEDEX.WinCEControls.ColoredButton>(form, button).DoClick();
+						return true;
+					}
+				}
+				return false;
+			});
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// A patient stored to the SD card from the database screen gets its admission file and
+		/// its events file in its folder under \SDMEM\Data; its admission being older than the
+		/// archive limit, Archive (answered Yes) moves the folder into \SDMEM\Archive, under its year.
+		/// </summary>
+		[Fact]
+		public void APatientStoredToTheSDCardIsWrittenThereAndArchived()
+		{
+			string[] made = Array.FindAll(new string[] { @"\SDMEM", @"\SDMEM\Data", @"\SDMEM\Archive", @"\SDMEM\Archive\2020" }, d => !Directory.Exists(d));
+			Directory.CreateDirectory(@"\SDMEM");
+			Guid id;
+			gui.DB.AddPatient("S22", "Sam", "Berg");
+			gui.DB.AddAdmission(gui.DB.GetMachineSerialNo(), "S22", new DateTime(2020, 5, 1, 8, 0, 0), out id, null);
+			gui.DB.UpdateAdmissionEndDate(id, new DateTime(2020, 5, 2, 8, 0, 0));
+			FormDatabase screen = gui.Gui.formDatabase;
+			try
+			{
+				gui.OnGui(delegate
+				{
+					gui.Gui.formActions.DoOpenDatabase();
+					Field<RadioButton>(screen, "rbtnSDCard").Checked = true;
+					MILEDEX.WinCEControls.ListBoxOwnerDrawn patients = Field<MILEDEX.WinCEControls.ListBoxOwnerDrawn>(screen, "listBoxPatients");
+					patients.SelectedIndex = Array.FindIndex(patients.Items.ToArray(), p => Field<string>(p, "PatientID") == "S22");
+					screen.coloredButtonStore.DoClick();
+					return 0;
+				});
+				Assert.Contains("<PatientID>S22</PatientID>", File.ReadAllText(Path.Combine(@"\SDMEM\Data\S22", id + ".xml")));
+				Assert.True(File.Exists(@"\SDMEM\Data\S22\Events.xml"));
+
+				WaitFor(() => Array.Exists(Field<MILEDEX.WinCEControls.ListBoxOwnerDrawn>(screen, "listBoxSoundSDPatients").Items.ToArray(), g => g.ToString().Contains("S22")));
+				screen.BeginInvoke(new Action(screen.btnArchive.DoClick));
+				Answer("coloredButtonYes");
+				Answer("coloredButtonOK");
+				Assert.True(File.Exists(Path.Combine(@"\SDMEM\Archive\2020\S22", id + ".xml")));
+				Assert.False(Directory.Exists(@"\SDMEM\Data\S22"));
+			}
+			finally
+			{
+				gui.OnGui(delegate { gui.Gui.DoShow(gui.Gui.formActions); return 0; });
+				foreach (string folder in new string[] { @"\SDMEM\Data\S22", @"\SDMEM\Archive\2020\S22" })
+				{
+					if (Directory.Exists(folder))
+						Directory.Delete(folder, true);
+				}
+				Array.Reverse(made);
+				foreach (string folder in made)
+				{
+					if (Directory.Exists(folder))
+						Directory.Delete(folder, true);
+				}
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// With the medium on Automatic and an SD card in, the database screen scans the card when
+		/// it opens and lists the patient stored there, and stores a patient to the card without
+		/// an error.
+		/// </summary>
+		[Fact]
+		public void OnAutomaticTheDatabaseScreenScansTheSDCardAndStoresToIt()
+		{
+			FormInitial f = gui.Gui;
+			bool hadCard = Directory.Exists(@"\SDMEM");
+			bool hadData = Directory.Exists(@"\SDMEM\Data");
+			Directory.CreateDirectory(@"\SDMEM\Data");
+			MILEDEX.Data.PatientAdmission admission = f.theIViewController.BeginNewAdmission(new int[0]);
+			f.theIViewController.UpdateAdmission(admission, new MILEDEX.Data.Patient("P2103", "Eva", "Berg"), "");
+			f.theIViewController.SavePatientAdmissionsToFiles(new MILEDEX.Data.PatientAdmission[] { admission }, @"\SDMEM\Data", false);
+			Form database = f.formDatabase;
+			try
+			{
+				WaitFor(() => f.PATIENT_DATA_DEVICE == @"\SDMEM");
+				gui.OnGui(delegate { Find<MILEDEX.WinCEControls.ColoredButton>(f.formActions, "coloredButtonDatabaseOpen").DoClick(); return 0; });
+				WaitFor(() => Find<MILEDEX.WinCEControls.ListBoxOwnerDrawn>(database, "listBoxSoundSDPatients").Items.Count > 0);
+				Assert.Contains("P2103", gui.OnGui(() => Find<MILEDEX.WinCEControls.ListBoxOwnerDrawn>(database, "listBoxSoundSDPatients").Items[0].ToString()));
+
+				gui.OnGui(delegate
+				{
+					MILEDEX.WinCEControls.ListBoxOwnerDrawn patients = Find<MILEDEX.WinCEControls.ListBoxOwnerDrawn>(database, "listBoxPatients");
+					for (int i = 0; i < patients.Items.Count; i++)
+					{
+						if (patients.Items[i].ToString().Contains("P2103"))
+							patients.SelectedIndex = i;
+					}
+					return 0;
+				});
+				Assert.True(gui.OnGui(() => f.formDatabase.coloredButtonStore.Enabled));
+				f.BeginInvoke((MethodInvoker)delegate { f.formDatabase.coloredButtonStore.DoClick(); });
+				string error = null;
+				WaitFor(delegate
+				{
+					foreach (Form aForm in Application.OpenForms)
+					{
+						if (aForm is FormYesNo && aForm.Visible)
+						{
+							error = Find<Label>(aForm, "labelYesNoCancel").Text;
+							Find<MILEDEX.WinCEControls.ColoredButton>(aForm, "coloredButtonOK").DoClick();
+						}
+					}
+					return Find<MILEDEX.WinCEControls.ListBoxOwnerDrawn>(database, "listBoxPatients").SelectedIndex < 0;
+				});
+				Assert.Null(error);
+			}
+			finally
+			{
+				gui.OnGui(delegate { f.formDatabase.coloredButtonReturn.DoClick(); return 0; });
+				f.theIViewController.EndPatientAdmission(admission, false);
+				Directory.Delete(@"\SDMEM\Data\P2103", true);
+				if (!hadData)
+					Directory.Delete(@"\SDMEM\Data", true);
+				if (!hadCard)
+					Directory.Delete(@"\SDMEM", true);
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// The date and time screen, opened from the actions screen, shows the date now; Set with
+		/// the seconds changed hands that time to the system (SetLocalTime, which the OS stand-in
+		/// records in HostCalls.txt).
+		/// </summary>
+		[Fact]
+		public void TheDateTimeScreenShowsTheTimeNowAndSetsTheTimeEntered()
+		{
+			const string HOST_CALLS = @"\NAND Store\MCU\HostCalls.txt";
+			FormInitial f = gui.Gui;
+			string[] kept = File.Exists(HOST_CALLS) ? File.ReadAllLines(HOST_CALLS) : null;
+			try
+			{
+				DateTime now = DateTime.Now;
+				double[] shown = gui.OnGui(delegate
+				{
+					Find<MILEDEX.WinCEControls.ColoredButton>(f.formActions, "btnSetDateTime").DoClick();
+					return new double[] {
+						Find<MILEDEX.WinCEControls.SIPNumUpDown>(f.formDateTime, "numericUpDownYear").Value,
+						Find<MILEDEX.WinCEControls.SIPNumUpDown>(f.formDateTime, "numericUpDownMonth").Value,
+						Find<MILEDEX.WinCEControls.SIPNumUpDown>(f.formDateTime, "numericUpDownDay").Value };
+				});
+				Assert.Equal(new double[] { now.Year, now.Month, now.Day }, shown);
+
+				int second = (now.Second + 30) % 60;
+				gui.OnGui(delegate
+				{
+					Find<MILEDEX.WinCEControls.SIPNumUpDown>(f.formDateTime, "numericUpDownSeconds").Value = second;
+					Find<MILEDEX.WinCEControls.ColoredButton>(f.formDateTime, "coloredButtonSetDateTime").DoClick();
+					return 0;
+				});
+				string[] calls = File.ReadAllLines(HOST_CALLS);
+				Assert.StartsWith(string.Format("SetLocalTime {0:yyyy-MM-dd} ", now), calls[calls.Length - 1].Substring(calls[calls.Length - 1].IndexOf("SetLocalTime")));
+				Assert.EndsWith(string.Format(":{0:00}", second), calls[calls.Length - 1]);
+			}
+			finally
+			{
+				if (kept == null)
+					File.Delete(HOST_CALLS);
+				else
+					File.WriteAllLines(HOST_CALLS, kept);
+				gui.OnGui(delegate { f.DoShow(f.formActions); return 0; });
+			}
 		}
 	}
 }
