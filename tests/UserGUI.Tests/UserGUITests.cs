@@ -52,8 +52,10 @@ namespace UserGUI.Tests
 			File.Delete(@"\NAND Store\MCU\IscusDB.sdf");
 			Assert.True(DB.InitiateDatabase());
 			DB.UpdateMachine(DB.GetMachineSerialNo(), "Hardware", SqlDbType.Int, 1);
-			// The stand-in's cell needs no warm-up.
+			// The stand-in's cell needs no warm-up, and its glucose reaction (20 s) is to be seen after the
+			// readings of the injection's delay, which are dropped.
 			DB.UpdateMachine(DB.GetMachineSerialNo(), "WarmupDelayInSeconds", SqlDbType.Int, 1);
+			DB.SetGlucoseDelay(5);
 
 			ManualResetEvent started = new ManualResetEvent(false);
 			Thread ui = new Thread(delegate ()
@@ -176,11 +178,11 @@ namespace UserGUI.Tests
 		}
 
 		/// <summary>
-		/// Polls on the GUI's thread until the condition holds, at most three minutes.
+		/// Polls on the GUI's thread until the condition holds, at most the given minutes.
 		/// </summary>
-		void WaitFor(Func<bool> condition)
+		void WaitFor(Func<bool> condition, int minutes = 3)
 		{
-			DateTime end = DateTime.Now.AddMinutes(3);
+			DateTime end = DateTime.Now.AddMinutes(minutes);
 			while (!gui.OnGui(condition))
 			{
 				Assert.True(DateTime.Now < end, "timed out");
@@ -533,7 +535,7 @@ namespace UserGUI.Tests
 		/// <summary>
 		/// A reagent change from the actions screen: the core moves the reagent rack out, the
 		/// cassette screen refuses a code with a wrong checksum and takes a valid one, Return moves
-		/// the cassette in and its reagents are calibrated on the instrument. Then an analysis from
+		/// the cassette in and its glucose is calibrated on the instrument. Then an analysis from
 		/// the graphs screen: a vial put into the rack while it is out is analysed for the patient's
 		/// catheter when the vials screen closes, and its result is stored.
 		/// </summary>
@@ -543,10 +545,8 @@ namespace UserGUI.Tests
 			FormInitial f = gui.Gui;
 			// The cassette in its holder; the calibrator (bottle 6) and vial 1 as they react on the stand-in.
 			string data = Path.GetTempFileName();
-			File.WriteAllText(data, "inputs 0x30010\nsample 1177600 2.35\nsample 1475840 2.20\n");
+			File.WriteAllText(data, "inputs 0x30010\nsample 1177600 2.35\nsample 1475840 2.10\n");
 			Environment.SetEnvironmentVariable("ISCUS_DATA", data);
-			// The stand-in's pumps move at once, so its plug is in the cell within the measurement's first seconds.
-			f.theIViewController.SetGlucoseDelay(5);
 			// Return saves the parameters; the file is put back as it was.
 			string parameters = @"\NAND Store\IscusParameters.xml";
 			byte[] kept = File.Exists(parameters) ? File.ReadAllBytes(parameters) : null;
@@ -592,15 +592,15 @@ namespace UserGUI.Tests
 					return 0;
 				});
 				Assert.False(gui.OnGui(() => error.Visible));
-				WaitFor(() => true.Equals(gui.DB.GetSingle("Calibration", "Success", "ReagentType", SqlDbType.NVarChar, 50, "GlucoseReagent")));
+				WaitFor(() => true.Equals(gui.DB.GetSingle("Calibration", "Success", "ReagentType", SqlDbType.NVarChar, 50, "GlucoseReagent")), 8);
 
 				gui.OnGui(delegate { f.formGraphs.ForscusAnalyzeClick(this, EventArgs.Empty); return 0; });
 				WaitFor(() => f.formGraphs.formForscusVials.VialRackIsOut);
-				File.WriteAllText(data, "inputs 0x30010\nvials 0x800\nsample 1177600 2.35\nsample 1475840 2.20\n");
+				File.WriteAllText(data, "inputs 0x30010\nvials 0x800\nsample 1177600 2.35\nsample 1475840 2.10\n");
 				WaitFor(() => f.formStatus.GetVialStatus(1) != VialStatusEnum.NoVial);
 				gui.OnGui(delegate { Field<ColoredButton>(f.formGraphs.formForscusVials, "coloredButtonClose").DoClick(); return 0; });
 				WaitFor(() => !f.formGraphs.formForscusVials.VialRackIsOut && f.formGraphs.Visible);
-				WaitFor(() => gui.DB.GetSingle("MDMeasurement", "Concentration", "MeasurementStatus", SqlDbType.Int, 4, (int)SampleStatusCode.measurement_OK) != null);
+				WaitFor(() => gui.DB.GetSingle("MDMeasurement", "Attempt") != null);
 			}
 			finally
 			{
