@@ -82,8 +82,7 @@ namespace UserGUI.Tests
 				foreach (Type type in assembly.GetTypes())
 				{
 					MethodInfo initialize = type.GetMethod("InitializeComponent", BindingFlags.Instance | BindingFlags.NonPublic);
-					// 017's vials screen (FormForscusVials.resx) is laid out on another branch of issue 19.
-					if (!typeof(Form).IsAssignableFrom(type) || initialize == null || assembly.GetManifestResourceInfo(type.FullName + ".resources") == null || type == typeof(FormForscusVials))
+					if (!typeof(Form).IsAssignableFrom(type) || initialize == null || assembly.GetManifestResourceInfo(type.FullName + ".resources") == null)
 					{
 						continue;
 					}
