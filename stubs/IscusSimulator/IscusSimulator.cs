@@ -42,10 +42,11 @@ namespace IscusSimulator
 		{
 			lock (theAdapter)
 			{
-				if (remoteHost != remoteEP.Address.ToString())
+				// A new connection is a new analyzer: answering it over the last one's connection would lose the answer.
+				if (remoteHost != remoteEP.ToString())
 				{
-					remoteHost = remoteEP.Address.ToString();
-					theSender.SetRemoteHost(remoteHost, COMMAND_TUNNEL_SERVICE_PORT_NUMBER, "");
+					remoteHost = remoteEP.ToString();
+					theSender.SetRemoteHost(remoteEP.Address.ToString(), COMMAND_TUNNEL_SERVICE_PORT_NUMBER, "");
 				}
 				string[] parts = Regex.Split(waitingText + s, @"(?=<\?xml)");
 				waitingText = "";

@@ -1,6 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading.Tasks;
 using IscusAdapter;
 using MILEDEX.Adapter;
@@ -101,6 +104,31 @@ namespace Instrument.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
+		/// An analyzer that started before, exited once the simulator had answered it: its tunnel
+		/// (this machine's first address, port 12345) sends a command and takes the answer.
+		/// </summary>
+		static void AnswerAnEarlierAnalyzer()
+		{
+			IPAddress address = IPAddress.Parse(MILEDEXListener.LocalAddresses()[0]);
+			TcpListener tunnel = new TcpListener(address, 12345);
+			tunnel.Start();
+			using (TcpClient sender = new TcpClient(new IPEndPoint(address, 0)))
+			{
+				sender.Connect("127.0.0.2", 12345);
+				byte[] command = Encoding.Unicode.GetBytes(CommandFactory.Serialize(new GetBinaryInCommand(), 0));
+				sender.GetStream().Write(command, 0, command.Length);
+				Task<TcpClient> accepted = tunnel.AcceptTcpClientAsync();
+				Assert.True(accepted.Wait(30000));
+				using (TcpClient answer = accepted.Result)
+				{
+					Assert.True(answer.GetStream().Read(new byte[4096], 0, 4096) > 0);
+				}
+			}
+			tunnel.Stop();
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
 		/// In simulator mode a command goes through the tunnel to the simulator PC, which runs it
 		/// on its instrument and sends back the results; the detector counts give their volts as
 		/// on the instrument (1.85 V is 0, 2.48 V is 5).
@@ -120,6 +148,7 @@ namespace Instrument.Tests
 				try
 				{
 					Assert.StartsWith("IscusSimulator listening", simulator.StandardOutput.ReadLine());
+					AnswerAnEarlierAnalyzer();
 					RemoteHWAdapter adapter = new RemoteHWAdapter("127.0.0.2");
 					GetMeasurementCommand g = new GetMeasurementCommand();
 					g.theMeasurementSource = MeasurementSource.detector_signal_sensor;
