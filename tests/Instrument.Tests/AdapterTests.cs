@@ -114,7 +114,12 @@ namespace Instrument.Tests
 			tunnel.Start();
 			using (TcpClient sender = new TcpClient(new IPEndPoint(address, 0)))
 			{
-				sender.Connect("127.0.0.2", 12345);
+				// The simulator says it listens before its listener thread has bound the port.
+				for (int i = 0; !sender.Connected; i++)
+				{
+					try { sender.Connect("127.0.0.2", 12345); }
+					catch (SocketException) { if (i == 100) throw; System.Threading.Thread.Sleep(100); }
+				}
 				byte[] command = Encoding.Unicode.GetBytes(CommandFactory.Serialize(new GetBinaryInCommand(), 0));
 				sender.GetStream().Write(command, 0, command.Length);
 				Task<TcpClient> accepted = tunnel.AcceptTcpClientAsync();
