@@ -811,17 +811,22 @@ namespace UserGUI.Tests
 			finally
 			{
 				gui.OnGui(delegate { gui.Gui.DoShow(gui.Gui.formActions); return 0; });
-				foreach (string folder in new string[] { @"\SDMEM\Data\S22", @"\SDMEM\Archive\2020\S22" })
-				{
-					if (Directory.Exists(folder))
-						Directory.Delete(folder, true);
-				}
+				DeleteFolders(new string[] { @"\SDMEM\Data\S22", @"\SDMEM\Archive\2020\S22" });
 				Array.Reverse(made);
-				foreach (string folder in made)
-				{
-					if (Directory.Exists(folder))
-						Directory.Delete(folder, true);
-				}
+				DeleteFolders(made);
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// Deletes those of the folders that exist, with what they hold.
+		/// </summary>
+		static void DeleteFolders(string[] folders)
+		{
+			foreach (string folder in folders)
+			{
+				if (Directory.Exists(folder))
+					Directory.Delete(folder, true);
 			}
 		}
 
@@ -874,17 +879,9 @@ namespace UserGUI.Tests
 				CloseIfShown<FormYesNo>("coloredButtonCancel");
 				gui.OnGui(delegate { Field<RadioButton>(screen, "rbtnAutoMedia").Checked = true; gui.Gui.DoShow(gui.Gui.formActions); return 0; });
 				gui.Gui.theIViewController.DeletePatient("U22");
-				foreach (string folder in new string[] { @"\Hard Disk\Data\U22", @"\SDMEM\Archive\2020\U22" })
-				{
-					if (Directory.Exists(folder))
-						Directory.Delete(folder, true);
-				}
+				DeleteFolders(new string[] { @"\Hard Disk\Data\U22", @"\SDMEM\Archive\2020\U22" });
 				Array.Reverse(made);
-				foreach (string folder in made)
-				{
-					if (Directory.Exists(folder))
-						Directory.Delete(folder, true);
-				}
+				DeleteFolders(made);
 			}
 		}
 
