@@ -12,9 +12,10 @@
  *   bits come from the data file.
  * - the measuring cell: the pipetting syringe draws liquid while the cannula is at or below the liquid
  *   surface and air while it is above; a run of liquid becomes a plug, and the air drawn behind it moves
- *   the plug into the cell. A plug of a sample and the reagent drawn after it has the reagent's colour and
- *   reacts (first order, 20 s) toward the sample's end reading from the data file (none: it stays at the
- *   reagent's); a plug of one liquid, and the system water after the syringe is emptied, are clear.
+ *   the plug into the cell. A plug of a sample and the reagent drawn after it has the reagent's colour; from
+ *   the reagent's draw its absorbance changes at a steady rate (a saturated enzyme, the same with every
+ *   reagent) that takes it to the sample's reading from the data file 60 s after the draw (none: it stays at
+ *   the reagent's); a plug of one liquid, and the system water after the syringe is emptied, are clear.
  * - analog readings, in volts: the detector 1.90 with the LED off, 2.40 through a clear cell, 2.05 through
  *   the reagent (its absorbance in mAbs, 1000 log10((2.40-1.90)/(V-1.90)), changes as the plug reacts);
  *   a detector reading takes its time slot. The detector at 37 C, the chassis (in the ISCUS board's tenths
@@ -26,8 +27,8 @@
  *   inputs 0x30000        binary-input bits not set by the motors (default 0x30000: both bottles in)
  *   vials 0x1800          vial bits 0x800..0x4000 (GetVialStatus, GetBinaryIn)
  *   surface 15360         Z position where the cannula sensor fires (default 15360)
- *   sample 1177600 2.35   the detector's volts at the end of the reaction of a plug whose sample was drawn
- *                         with the cannula at that X position (one line per sample)
+ *   sample 1177600 2.09   the detector's volts 60 s after the reagent's draw onto a sample drawn with the
+ *                         cannula at that X position (one line per sample)
  *   detector 2.2 2.3 ...  volts for GetDetecSig, one per reading, taken in turn and repeated
  *   detectortemp 1.47     volts for GetDetecTemp; likewise temp (GetTemp), ref (GetRefVoltage),
  *                         5v (Get5V), 24v (Get24V), 0v (Get0V)
@@ -62,8 +63,8 @@ static UINT32 led, fan = 100, backlight = 100;
 static UINT32 sampleX[MAX_SAMPLES];
 static double sampleEnd[MAX_SAMPLES];
 static int sampleCount;
-/* The plug being drawn (its first liquid's X, its liquids) and the plug in the cell (since the board clock). */
-static UINT32 plugX, plugLiquids, cellX, cellReagent, cellSince;
+/* The plug being drawn (its first liquid's X, its liquids, its reagent's draw on the board clock) and the plug in the cell. */
+static UINT32 plugX, plugLiquids, plugReaction, cellX, cellReagent, cellSince;
 /* The board's clock in ms: each reading takes its channel's time slot. */
 static UINT32 boardClock;
 static struct stat fileStat;
@@ -139,7 +140,7 @@ static double DetectorVolts(void)
 	if (!cellReagent) return CLEAR;
 	for (i = 0; i < sampleCount; i++)
 		if (sampleX[i] == cellX) end = Absorbance(sampleEnd[i]);
-	end += (start - end) * exp(-(double)(boardClock - cellSince) / 20000);
+	end = start + (end - start) * (boardClock - cellSince) / 60000;
 	return DARK + (CLEAR - DARK) * pow(10, -end / 1000);
 }
 
@@ -218,12 +219,13 @@ UINT32 MoveRelativeX(UINT32 steps, UINT32 speed, UINT32 ramp, BOOL direction, UI
 UINT32 MoveRelativeZ(UINT32 steps, UINT32 speed, UINT32 ramp, BOOL direction, UINT32 stepsize) { return Move(MZ, steps, direction); }
 UINT32 MoveRelativeSyr(UINT32 steps, UINT32 speed, UINT32 ramp, BOOL direction, UINT32 stepsize)
 {
-	if (direction && position[MZ] >= surface && plugLiquids++ == 0) plugX = position[MX];
+	if (direction && position[MZ] >= surface && ++plugLiquids == 1) plugX = position[MX];
+	else if (direction && position[MZ] >= surface && plugLiquids == 2) plugReaction = boardClock;
 	else if (direction && position[MZ] < surface && plugLiquids > 0)
 	{
 		cellX = plugX;
 		cellReagent = plugLiquids > 1;
-		cellSince = boardClock;
+		cellSince = plugReaction;
 		plugLiquids = 0;
 	}
 	return Move(MSYR, steps, direction);

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlServerCe;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -54,10 +55,15 @@ namespace UserGUI.Tests
 			File.Delete(@"\NAND Store\MCU\IscusDB.sdf");
 			Assert.True(DB.InitiateDatabase());
 			DB.UpdateMachine(DB.GetMachineSerialNo(), "Hardware", SqlDbType.Int, 1);
-			// The stand-in's cell needs no warm-up, and its glucose reaction (20 s) is to be seen after the
-			// readings of the injection's delay, which are dropped.
+			// The stand-in's cell needs no warm-up, and its plug is in the cell at once: each injection
+			// drops the readings of 5 intervals instead of 96, and its time zero moves with them.
 			DB.UpdateMachine(DB.GetMachineSerialNo(), "WarmupDelayInSeconds", SqlDbType.Int, 1);
-			DB.SetGlucoseDelay(5);
+			DB.TotalCloseConnection(false);
+			SqlCeConnection connection = new SqlCeConnection(@"Data Source=\NAND Store\MCU\IscusDB.sdf");
+			connection.Open();
+			new SqlCeCommand("UPDATE ReagentType SET DelayTimeInIntervals = 5", connection).ExecuteNonQuery();
+			new SqlCeCommand("UPDATE ReagentTypeLinearityData SET TimeZeroOffset = 6", connection).ExecuteNonQuery();
+			connection.Close();
 
 			ManualResetEvent started = new ManualResetEvent(false);
 			Thread ui = new Thread(delegate ()
@@ -653,7 +659,7 @@ namespace UserGUI.Tests
 			FormInitial f = gui.Gui;
 			// The cassette in its holder; the calibrator (bottle 6) and vial 1 as they react on the stand-in.
 			string data = Path.GetTempFileName();
-			File.WriteAllText(data, "inputs 0x30010\nsample 1177600 2.35\nsample 1475840 2.10\n");
+			File.WriteAllText(data, "inputs 0x30010\nsample 1177600 2.09\nsample 1475840 2.07\n");
 			Environment.SetEnvironmentVariable("ISCUS_DATA", data);
 			// Return saves the parameters; the file is put back as it was.
 			string parameters = @"\NAND Store\IscusParameters.xml";
@@ -704,11 +710,12 @@ namespace UserGUI.Tests
 
 				gui.OnGui(delegate { f.formGraphs.ForscusAnalyzeClick(this, EventArgs.Empty); return 0; });
 				WaitFor(() => f.formGraphs.formForscusVials.VialRackIsOut);
-				File.WriteAllText(data, "inputs 0x30010\nvials 0x800\nsample 1177600 2.35\nsample 1475840 2.10\n");
+				File.WriteAllText(data, "inputs 0x30010\nvials 0x800\nsample 1177600 2.09\nsample 1475840 2.07\n");
 				WaitFor(() => f.formStatus.GetVialStatus(1) != VialStatusEnum.NoVial);
 				gui.OnGui(delegate { Field<ColoredButton>(f.formGraphs.formForscusVials, "coloredButtonClose").DoClick(); return 0; });
 				WaitFor(() => !f.formGraphs.formForscusVials.VialRackIsOut && f.formGraphs.Visible);
-				WaitFor(() => gui.DB.GetSingle("MDMeasurement", "Attempt") != null);
+				WaitFor(() => gui.DB.GetSingle("MDMeasurement", "MeasurementStatus") != null, 12);
+				Assert.Equal((int)SampleStatusCode.measurement_OK, gui.DB.GetSingle("MDMeasurement", "MeasurementStatus"));
 			}
 			finally
 			{
