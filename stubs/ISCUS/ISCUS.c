@@ -16,7 +16,7 @@
  *   the reagent's draw its absorbance changes at a steady rate (a saturated enzyme, the same with every
  *   reagent) that takes it to the sample's reading from the data file 60 s after the draw (none: it stays at
  *   the reagent's); a plug of one liquid, and the system water after the syringe is emptied, are clear.
- * - analog readings, in volts: the detector 1.90 with the LED off, 2.40 through a clear cell, 2.05 through
+ * - analog readings, in volts: the detector 1.90 with the LED off, 2.40 through a clear cell, 2.20 through
  *   the reagent (its absorbance in mAbs, 1000 log10((2.40-1.90)/(V-1.90)), changes as the plug reacts);
  *   a detector reading takes its time slot. The detector at 37 C, the chassis (in the ISCUS board's tenths
  *   of a degree) warmer as the fan runs slower, the supply rails at their nominal divided values; any
@@ -27,7 +27,7 @@
  *   inputs 0x30000        binary-input bits not set by the motors (default 0x30000: both bottles in)
  *   vials 0x1800          vial bits 0x800..0x4000 (GetVialStatus, GetBinaryIn)
  *   surface 15360         Z position where the cannula sensor fires (default 15360)
- *   sample 1177600 2.09   the detector's volts 60 s after the reagent's draw onto a sample drawn with the
+ *   sample 1177600 2.28   the detector's volts 60 s after the reagent's draw onto a sample drawn with the
  *                         cannula at that X position (one line per sample)
  *   detector 2.2 2.3 ...  volts for GetDetecSig, one per reading, taken in turn and repeated
  *   detectortemp 1.47     volts for GetDetecTemp; likewise temp (GetTemp), ref (GetRefVoltage),
@@ -41,6 +41,7 @@
 #include <sys/stat.h>
 #include <math.h>
 #include <unistd.h>
+#include <time.h>
 
 typedef uint32_t UINT32;
 typedef int32_t BOOL;
@@ -52,7 +53,7 @@ static const char *channelNames[CHANNELS] = { "detector", "detectortemp", "temp"
 #define MAX_SAMPLES 64
 #define DARK 1.90
 #define CLEAR 2.40
-#define REAGENT 2.05
+#define REAGENT 2.20
 
 static UINT32 position[MOTORS];
 static UINT32 timeSlot[CHANNELS] = { 200, 200, 200, 200, 200, 200, 200 };
@@ -65,8 +66,13 @@ static double sampleEnd[MAX_SAMPLES];
 static int sampleCount;
 /* The plug being drawn (its first liquid's X, its liquids, its reagent's draw on the board clock) and the plug in the cell. */
 static UINT32 plugX, plugLiquids, plugReaction, cellX, cellReagent, cellSince;
-/* The board's clock in ms: each reading takes its channel's time slot. */
-static UINT32 boardClock;
+/* The board's clock in ms, which runs in real time. */
+static UINT32 BoardClock(void)
+{
+	struct timespec now;
+	clock_gettime(CLOCK_MONOTONIC, &now);
+	return (UINT32)(now.tv_sec * 1000 + now.tv_nsec / 1000000);
+}
 static struct stat fileStat;
 
 /* Reads the data file; returns the driver's error code (0, 19 bad format, 20 not opened). */
@@ -140,7 +146,7 @@ static double DetectorVolts(void)
 	if (!cellReagent) return CLEAR;
 	for (i = 0; i < sampleCount; i++)
 		if (sampleX[i] == cellX) end = Absorbance(sampleEnd[i]);
-	end = start + (end - start) * (boardClock - cellSince) / 60000;
+	end = start + (end - start) * (BoardClock() - cellSince) / 60000;
 	return DARK + (CLEAR - DARK) * pow(10, -end / 1000);
 }
 
@@ -170,8 +176,7 @@ static UINT32 ReadSingle(int channel, double *average, UINT32 *time)
 {
 	ReloadIfChanged();
 	*average = Reading(channel);
-	boardClock += timeSlot[channel];
-	*time = boardClock;
+	*time = BoardClock();
 	return 0;
 }
 
@@ -220,7 +225,7 @@ UINT32 MoveRelativeZ(UINT32 steps, UINT32 speed, UINT32 ramp, BOOL direction, UI
 UINT32 MoveRelativeSyr(UINT32 steps, UINT32 speed, UINT32 ramp, BOOL direction, UINT32 stepsize)
 {
 	if (direction && position[MZ] >= surface && ++plugLiquids == 1) plugX = position[MX];
-	else if (direction && position[MZ] >= surface && plugLiquids == 2) plugReaction = boardClock;
+	else if (direction && position[MZ] >= surface && plugLiquids == 2) plugReaction = BoardClock();
 	else if (direction && position[MZ] < surface && plugLiquids > 0)
 	{
 		cellX = plugX;
@@ -296,8 +301,7 @@ UINT32 GetDetecSig(double *average, UINT32 average_length, UINT32 *time)
 	{
 		average[i] = Reading(CH_DETECTOR);
 		usleep(timeSlot[CH_DETECTOR] * 1000);
-		boardClock += timeSlot[CH_DETECTOR];
-		time[i] = boardClock;
+		time[i] = BoardClock();
 	}
 	return 0;
 }

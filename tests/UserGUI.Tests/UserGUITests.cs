@@ -659,7 +659,7 @@ namespace UserGUI.Tests
 			FormInitial f = gui.Gui;
 			// The cassette in its holder; the calibrator (bottle 6) and vial 1 as they react on the stand-in.
 			string data = Path.GetTempFileName();
-			File.WriteAllText(data, "inputs 0x30010\nsample 1177600 2.09\nsample 1475840 2.07\n");
+			File.WriteAllText(data, "inputs 0x30010\nsample 1177600 2.28\nsample 1475840 2.24\n");
 			Environment.SetEnvironmentVariable("ISCUS_DATA", data);
 			// Return saves the parameters; the file is put back as it was.
 			string parameters = @"\NAND Store\IscusParameters.xml";
@@ -706,11 +706,11 @@ namespace UserGUI.Tests
 					return 0;
 				});
 				Assert.False(gui.OnGui(() => error.Visible));
-				WaitFor(() => true.Equals(gui.DB.GetSingle("Calibration", "Success", "ReagentType", SqlDbType.NVarChar, 50, "GlucoseReagent")), 8);
+				WaitFor(() => true.Equals(gui.DB.GetSingle("Calibration", "Success", "ReagentType", SqlDbType.NVarChar, 50, "GlucoseReagent")), 10);
 
 				gui.OnGui(delegate { f.formGraphs.ForscusAnalyzeClick(this, EventArgs.Empty); return 0; });
 				WaitFor(() => f.formGraphs.formForscusVials.VialRackIsOut);
-				File.WriteAllText(data, "inputs 0x30010\nvials 0x800\nsample 1177600 2.09\nsample 1475840 2.07\n");
+				File.WriteAllText(data, "inputs 0x30010\nvials 0x800\nsample 1177600 2.28\nsample 1475840 2.24\n");
 				WaitFor(() => f.formStatus.GetVialStatus(1) != VialStatusEnum.NoVial);
 				gui.OnGui(delegate { Field<ColoredButton>(f.formGraphs.formForscusVials, "coloredButtonClose").DoClick(); return 0; });
 				WaitFor(() => !f.formGraphs.formForscusVials.VialRackIsOut && f.formGraphs.Visible);
