@@ -114,16 +114,16 @@ namespace Core.Tests
 		}
 		//________________________________________________________________________________
 		/// <summary>
-		/// One reading a second for 29 seconds, as the detector gives them: 300 + b t + c t^2 + d t^3.
+		/// One reading a second for 29 seconds, as the detector gives them: 300 + a + b t + c t^2 + d t^3.
 		/// </summary>
-		static double[] Curve(double b, double c, double d, out uint[] times)
+		static double[] Curve(double a, double b, double c, double d, out uint[] times)
 		{
 			double[] values = new double[29];
 			times = new uint[29];
 			for (int t = 0; t < 29; t++)
 			{
 				times[t] = (uint)(1000 * t);
-				values[t] = 300 + ((d * t + c) * t + b) * t;
+				values[t] = 300 + a + ((d * t + c) * t + b) * t;
 			}
 			return values;
 		}
@@ -138,12 +138,13 @@ namespace Core.Tests
 		}
 
 		/// <summary>
-		/// A blank drifts a little; a calibrator curve falls at the given initial slope and levels off.
+		/// A blank drifts a little; a calibrator curve, which began falling at time zero 97 s before its
+		/// first reading, falls at the given initial slope and levels off.
 		/// </summary>
 		static bool Inject(Calibration calibration, bool blank, double slope)
 		{
 			uint[] times;
-			double[] values = blank ? Curve(0, 0.01, -0.0003, out times) : Curve(slope, 0.6, -0.005, out times);
+			double[] values = blank ? Curve(0, 0, 0.01, -0.0003, out times) : Curve(97 * slope, slope, 0.02, -0.0005, out times);
 			bool approved;
 			double a, b, c, d, res2Sum;
 			if (blank)
@@ -164,26 +165,26 @@ namespace Core.Tests
 			Calibration calibration = NewGlucoseCalibration();
 			Assert.True(Inject(calibration, true, 0));
 			Assert.True(calibration.NeedAnotherCalibrationInjection());
-			Inject(calibration, false, -40);
-			Assert.True(Inject(calibration, false, -41));
+			Inject(calibration, false, -1.6);
+			Assert.True(Inject(calibration, false, -1.64));
 			Assert.True(calibration.Valid());
-			Assert.Equal(40.5, calibration.CalibrationFactor, 3);
+			Assert.Equal(1.62, calibration.CalibrationFactor, 3);
 		}
 
 		//________________________________________________________________________________
 		/// <summary>
 		/// A second calibrator response more than 5 % from the first, or below the calibrator's
-		/// response limit (16 for 10 mM glucose), leaves the calibration invalid and asks for
+		/// response limit (0.4 for 10 mM glucose), leaves the calibration invalid and asks for
 		/// another calibrator injection.
 		/// </summary>
 		[Theory]
-		[InlineData(-44)]
-		[InlineData(-12)]
+		[InlineData(-1.8)]
+		[InlineData(-0.3)]
 		public void ACalibrationIsNotValidWithAnOffLimitsResponse(double secondSlope)
 		{
 			Calibration calibration = NewGlucoseCalibration();
 			Inject(calibration, true, 0);
-			Inject(calibration, false, -40);
+			Inject(calibration, false, -1.6);
 			Inject(calibration, false, secondSlope);
 			Assert.False(calibration.Valid());
 			Assert.True(calibration.NeedAnotherCalibrationInjection());
@@ -202,7 +203,7 @@ namespace Core.Tests
 			Recording recording = dataHandler.GetRecording(admission, "Femoral", "Glucose");
 			DateTime sampleTime = new DateTime(2024, 3, 1, 10, 30, 0);
 			uint[] times;
-			uint[] points = Array.ConvertAll(Curve(-10, 0.2, 0, out times), v => (uint)v);
+			uint[] points = Array.ConvertAll(Curve(0, -10, 0.2, 0, out times), v => (uint)v);
 
 			dataHandler.AddMDMeasurement(recording.IdentityDB, null, "Glucose", "mM", sampleTime, sampleTime.AddMinutes(2), 1,
 				"V3", 3, "op", 5.2, SampleStatusCode.measurement_OK, 1000, 20, 0, -10, 0, 0, points, times);

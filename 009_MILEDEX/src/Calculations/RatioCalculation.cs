@@ -90,7 +90,7 @@ namespace MILEDEX.Calculations
             denominator.BeginLock();
             try
             {
-                foreach (XYPoint n in numerator.theXYPoints)
+                foreach (XYPointMD n in numerator.theXYPoints)
                 {
                     if (n.Hidden || n.SampleStatus != SampleStatusCode.measurement_OK)
                         continue;
@@ -105,7 +105,7 @@ namespace MILEDEX.Calculations
                     }
                     if (nearest != null)
                     {
-                        ratio.theXYPoints.Add(new XYPoint(n.Time, n.Concentration / (factor * nearest.Concentration), n.AttemptNo, SampleStatusCode.measurement_OK));
+                        ratio.theXYPoints.Add(new XYPointMD(n.Time, n.Concentration / (factor * nearest.Concentration), "", n.AttemptNo, SampleStatusCode.measurement_OK, n.RecordingIdentityDB, n.VialID));
                     }
                 }
             }

@@ -277,6 +277,11 @@ namespace Microsoft.WindowsCE.Forms
             {
                 return null;
             }
+            catch (FormatException)
+            {
+                // An entry that its window is writing at this moment.
+                return null;
+            }
             catch (ArgumentException)
             {
                 File.Delete(file);
