@@ -3022,9 +3022,9 @@ namespace MILEDEX.UserGUI
     }
 
     /// <summary>
-    /// Only acts when both SaveInDB and EntireVials are set. Points matching thePoint's exact time
-    /// are hidden or shown in every analyte series and stored; ratio series are updated in memory
-    /// only.
+    /// Only acts when SaveInDB is set: thePoint alone is stored, or with EntireVials the points
+    /// matching thePoint's exact time are hidden or shown in every analyte series and stored; ratio
+    /// series are updated in memory only.
     /// </summary>
     public void SetHiddenAttributesForPoint(PatientIdentifier patientIdentifier, string catheter,
                                       XYPointMD thePoint, bool SaveInDB, bool EntireVials)
@@ -3073,6 +3073,10 @@ namespace MILEDEX.UserGUI
               }
             }
           }
+        }
+        else
+        {
+          formInitial.theIViewController.SetMDMeasurementHidden(thePoint.RecordingIdentityDB, thePoint.Time, thePoint.AttemptNo, thePoint.Hidden);
         }
       }
     }

@@ -645,7 +645,8 @@ namespace UserGUI.Tests
 		/// cassette screen refuses a code with a wrong checksum and takes a valid one, Return moves
 		/// the cassette in and its glucose is calibrated on the instrument. Then an analysis from
 		/// the graphs screen: a vial put into the rack while it is out is analysed for the patient's
-		/// catheter when the vials screen closes, and its result is stored.
+		/// catheter when the vials screen closes, and its result is stored. A tap on its point in the
+		/// graph and on the value shown opens the points screen, where the point hidden is stored.
 		/// </summary>
 		[Fact]
 		public void AReagentChangeStartsTheCalibrationAndAnAnalysisMovesTheVialRack()
@@ -709,6 +710,20 @@ namespace UserGUI.Tests
 				gui.OnGui(delegate { Field<ColoredButton>(f.formGraphs.formForscusVials, "coloredButtonClose").DoClick(); return 0; });
 				WaitFor(() => !f.formGraphs.formForscusVials.VialRackIsOut && f.formGraphs.Visible);
 				WaitFor(() => gui.DB.GetSingle("MDMeasurement", "Attempt") != null);
+
+				gui.OnGui(delegate
+				{
+					f.DoShow(f.formGraphs);
+					CEGraphics graph = Field<CEGraphics>(f.formGraphs, "ceGraphics1");
+					XYPoint point = (XYPoint)graph.theXYSeries.theSeries.theXYPoints[0];
+					MouseEventArgs tap = new MouseEventArgs(MouseButtons.Left, 1, graph.xAxis.GetPixelFromValue(point.Time), 60, 0);
+					typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(graph.theXYSeries, new object[] { tap });
+					typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Field<Control>(f.formGraphs, "valueDisplay1"), new object[] { EventArgs.Empty });
+					Field<RadioButtonSound>(f.formGraphs.frmMDPoints, "rbHidePoint").PerformClick();
+					Field<ColoredButton>(f.formGraphs.frmMDPoints, "btnOK").DoClick();
+					return 0;
+				});
+				Assert.NotNull(gui.DB.GetSingle("MDMeasurement", "Attempt", "Hidden", SqlDbType.Bit, 1, true));
 			}
 			finally
 			{
