@@ -256,6 +256,7 @@ namespace MILEDEX.UserGUI
         {
             switch (sampleStatus)
             {
+                case SampleStatusCode.measurement_OK:
                 case SampleStatusCode.measurement_failed:
                     return true;
             }
