@@ -22,8 +22,9 @@ namespace CommonGUI.Tests
 {
 	/// <summary>
 	/// The core joined as the analyzer joins it (a new database, the instrument adapter on the
-	/// ISCUS stand-in, CoreLoader.Build, this view attached, the core thread started), an ISCUS
-	/// with a removable reagent cassette; then the status bar and the parameters, as the GUIs make them.
+	/// ISCUS stand-in, CoreLoader.Build, this view attached, the core thread started by StartCore as
+	/// the GUIs start it), an ISCUS with a removable reagent cassette; then the status bar and the
+	/// parameters, as the GUIs make them.
 	/// </summary>
 	public class CoreFixture : DeviceFolders, IView
 	{
@@ -51,7 +52,7 @@ namespace CommonGUI.Tests
 			CoreLoader.CoreThread.IsBackground = true;
 			loader.AttachView(this);
 			CoreLoader.CoreThread.Start();
-			loader.Start();
+			Controller.StartCore();
 			WaitFor<InitializingRI>(ri => ri.Ready);
 			new FormStatusBar(Controller, 8, Controller.GetHardware().NoOfVials);
 			IscusParameters.GetUniqueInstance(FormIscusParameters.GetUniqueInstance(Controller).GetCatheterLocationsSorted(), Controller);

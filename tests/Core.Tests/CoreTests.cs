@@ -26,9 +26,10 @@ namespace Core.Tests
 	/// <summary>
 	/// The core as the analyzer joins and starts it (IscusBuilder): a new database, the instrument
 	/// adapter on the ISCUS stand-in, the calibration factory, CoreLoader.Build, a view attached,
-	/// then the core thread, which initializes the machine. The machine is an ISCUS with a
-	/// removable reagent cassette (the FORSCUS vial detector would need COM1), the cassette's rack
-	/// sensor set in the stand-in's data file.
+	/// then the core thread, which initializes the machine, started as the GUIs start it (StartCore
+	/// also hands on the run information the build queued before the view came). The machine is an
+	/// ISCUS with a removable reagent cassette (the FORSCUS vial detector would need COM1), the
+	/// cassette's rack sensor set in the stand-in's data file.
 	/// </summary>
 	public class CoreFixture : DeviceFolders, IView
 	{
@@ -56,7 +57,7 @@ namespace Core.Tests
 			CoreLoader.CoreThread.IsBackground = true;
 			loader.AttachView(this);
 			CoreLoader.CoreThread.Start();
-			loader.Start();
+			Controller.StartCore();
 			Assert.True(WaitFor<InitializingRI>(ri => ri.Ready).Success);
 		}
 
