@@ -303,12 +303,12 @@ INSERT INTO RackTypeReagentCompositeTypeLnk (RackType, ReagentCompositeType, XYZ
 INSERT INTO RackTypeReagentCompositeTypeLnk (RackType, ReagentCompositeType, XYZPosition, PierceXYZPosition, Priority) VALUES (1, 'GlycerolReagentComposite', 13, 18, 2);
 INSERT INTO RackTypeReagentCompositeTypeLnk (RackType, ReagentCompositeType, XYZPosition, PierceXYZPosition, Priority) VALUES (1, 'GlutamateReagentComposite', 14, 19, 1);
 INSERT INTO RackTypeCalibratorTypeLnk (RackType, CalibratorType, XYZPosition, PierceXYZPosition, Priority) VALUES (1, 'Calibrator1', 4, 20, 6);
-INSERT INTO BottlePosition (PositionNo, RackType, RemainingVolume, BlockedByReagentSet, XYZPosition, PierceXYZPosition, Priority, HasBeenPierced) VALUES (1, 1, 0, 0, 0, 15, 1, 0);
-INSERT INTO BottlePosition (PositionNo, RackType, RemainingVolume, BlockedByReagentSet, XYZPosition, PierceXYZPosition, Priority, HasBeenPierced) VALUES (2, 1, 0, 0, 11, 16, 2, 0);
-INSERT INTO BottlePosition (PositionNo, RackType, RemainingVolume, BlockedByReagentSet, XYZPosition, PierceXYZPosition, Priority, HasBeenPierced) VALUES (3, 1, 0, 0, 12, 17, 3, 0);
-INSERT INTO BottlePosition (PositionNo, RackType, RemainingVolume, BlockedByReagentSet, XYZPosition, PierceXYZPosition, Priority, HasBeenPierced) VALUES (4, 1, 0, 0, 13, 18, 4, 0);
-INSERT INTO BottlePosition (PositionNo, RackType, RemainingVolume, BlockedByReagentSet, XYZPosition, PierceXYZPosition, Priority, HasBeenPierced) VALUES (5, 1, 0, 0, 14, 19, 5, 0);
-INSERT INTO BottlePosition (PositionNo, RackType, RemainingVolume, BlockedByReagentSet, XYZPosition, PierceXYZPosition, Priority, HasBeenPierced) VALUES (6, 1, 0, 0, 4, 20, 6, 0);
+INSERT INTO BottlePosition (PositionNo, RackType, RemainingVolume, BlockedByReagentSet, XYZPosition, PierceXYZPosition, Priority, HasBeenPierced) VALUES (1, 1, 0, 1, 0, 15, 1, 0);
+INSERT INTO BottlePosition (PositionNo, RackType, RemainingVolume, BlockedByReagentSet, XYZPosition, PierceXYZPosition, Priority, HasBeenPierced) VALUES (2, 1, 0, 1, 11, 16, 2, 0);
+INSERT INTO BottlePosition (PositionNo, RackType, RemainingVolume, BlockedByReagentSet, XYZPosition, PierceXYZPosition, Priority, HasBeenPierced) VALUES (3, 1, 0, 1, 12, 17, 3, 0);
+INSERT INTO BottlePosition (PositionNo, RackType, RemainingVolume, BlockedByReagentSet, XYZPosition, PierceXYZPosition, Priority, HasBeenPierced) VALUES (4, 1, 0, 1, 13, 18, 4, 0);
+INSERT INTO BottlePosition (PositionNo, RackType, RemainingVolume, BlockedByReagentSet, XYZPosition, PierceXYZPosition, Priority, HasBeenPierced) VALUES (5, 1, 0, 1, 14, 19, 5, 0);
+INSERT INTO BottlePosition (PositionNo, RackType, RemainingVolume, BlockedByReagentSet, XYZPosition, PierceXYZPosition, Priority, HasBeenPierced) VALUES (6, 1, 0, 1, 4, 20, 6, 0);
 INSERT INTO BottlePosition (PositionNo, RackType, RemainingVolume, BlockedByReagentSet, XYZPosition, PierceXYZPosition, Priority, HasBeenPierced) VALUES (7, 1, 0, 0, 22, 24, 7, 0);
 INSERT INTO BottlePosition (PositionNo, RackType, RemainingVolume, BlockedByReagentSet, XYZPosition, PierceXYZPosition, Priority, HasBeenPierced) VALUES (8, 1, 0, 0, 23, 25, 8, 0);
 INSERT INTO VialLocation (ID, RackType, XYZPosition, IsControl) VALUES (1, 2, 26, 0);
@@ -327,10 +327,12 @@ INSERT INTO VialLocation (ID, RackType, XYZPosition, IsControl) VALUES (13, 2, 3
 INSERT INTO VialLocation (ID, RackType, XYZPosition, IsControl) VALUES (14, 2, 39, 0);
 INSERT INTO VialLocation (ID, RackType, XYZPosition, IsControl) VALUES (15, 2, 40, 0);
 INSERT INTO VialLocation (ID, RackType, XYZPosition, IsControl) VALUES (16, 2, 41, 0);
--- Holders: 0 the wash bin, 1 the machine shell (reagent motor) taking the removable reagent cassette, none in yet, 2 the MD shell (hatch motor).
+-- Holders: 0 the wash bin, 1 the machine shell (reagent motor) taking the removable reagent cassette, none in yet, 2 the MD shell (hatch motor),
+-- 3 the bottle positions that stay on the reagent motor beside a cassette (1-6 blocked while one is in, so 7-8 keep the auto-controls).
 INSERT INTO RackHolder (Code, Machine, MotorCode, RackCanBeRemoved, Speed, LoadPos, BackPos, NormalPos) VALUES (0, '000000', 0, 0, 300, 8, 8, 8);
 INSERT INTO RackHolder (Code, Machine, MotorCode, RackCanBeRemoved, Speed, LoadPos, BackPos, NormalPos) VALUES (1, '000000', 1, 1, 300, 3, 2, 1);
 INSERT INTO RackHolder (Code, Machine, MotorCode, RackTypeCode, RackCanBeRemoved, Speed, LoadPos, BackPos, NormalPos) VALUES (2, '000000', 2, 2, 0, 300, 5, 7, 6);
+INSERT INTO RackHolder (Code, Machine, MotorCode, RackTypeCode, RackCanBeRemoved, Speed, LoadPos, BackPos, NormalPos) VALUES (3, '000000', 1, 1, 0, 300, 3, 2, 1);
 
 -- Production tests.
 INSERT INTO MajorTest (Name, Description) VALUES ('StrayLight', 'StrayLight');

@@ -653,6 +653,7 @@ namespace UserGUI.Tests
 		/// the graphs screen: a vial put into the rack while it is out is analysed for the patient's
 		/// catheter when the vials screen closes, and its result is stored. A tap on its point in the
 		/// graph and on the value shown opens the points screen, where the point hidden is stored.
+		/// A control bottle set in the free position 7 beside the cassette while it is out is kept.
 		/// </summary>
 		[Fact]
 		public void AReagentChangeStartsTheCalibrationAndAnAnalysisMovesTheVialRack()
@@ -700,12 +701,18 @@ namespace UserGUI.Tests
 				});
 				Assert.True(gui.OnGui(() => error.Visible));
 				Assert.Equal("Code is not correct", gui.OnGui(() => error.Text));
+				gui.OnGui(delegate { TypeCode(f, code); return 0; });
+				Tap(Find<Control>(f.formCassetteCode, "btnEditPosition7"));
+				WaitFor(() => Shown<FormSelectBottles>() != null);
 				gui.OnGui(delegate
 				{
-					TypeCode(f, code);
-					f.formCassetteCode.coloredButtonReturn_Click(this, EventArgs.Empty);
+					FormSelectBottles bottles = Shown<FormSelectBottles>();
+					Field<ComboboxOwnerDrawn>(bottles, "cbSelectBottle").SelectedIndex = (int)EnumReagentType.ControlNormal;
+					Field<ColoredButton>(bottles, "btnOK").DoClick();
 					return 0;
 				});
+				Assert.Equal("AutoControlMedium", gui.DB.GetSingle("BottlePosition", "CalibratorType", "PositionNo", SqlDbType.Int, 4, 7));
+				gui.OnGui(delegate { f.formCassetteCode.coloredButtonReturn_Click(this, EventArgs.Empty); return 0; });
 				Assert.False(gui.OnGui(() => error.Visible));
 				WaitFor(() => true.Equals(gui.DB.GetSingle("Calibration", "Success", "ReagentType", SqlDbType.NVarChar, 50, "GlucoseReagent")), 10);
 
