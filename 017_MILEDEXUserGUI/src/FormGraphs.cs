@@ -694,6 +694,8 @@ namespace MILEDEX.UserGUI
             if (ceGraphics1 != null && ceGraphics1.xAxis != null)
             {
                 ceGraphics1.xAxis.XInterval = xie;
+                // The window and the scroll steps take the new span at the scroll bar's place.
+                SetAllGraphs(false, false);
             }
         }
 

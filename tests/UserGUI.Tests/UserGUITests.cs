@@ -460,6 +460,33 @@ namespace UserGUI.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
+		/// On the graphs screen scrolled to the latest (>|), the 12 h button shows the last 12 hours:
+		/// the graphs' window takes the new span where the scroll bar stands, so now stays in view.
+		/// </summary>
+		[Fact]
+		public void TheTwelveHourViewOfTheGraphsEndsAtTheLatest()
+		{
+			FormInitial f = gui.Gui;
+			XAxis axis = Field<CEGraphics>(f.formGraphs, "ceGraphics1").xAxis;
+			TapTab(20);
+			gui.OnGui(delegate { f.formPatient.textBoxIDNumber.Text = "P4711"; return 0; });
+			TapTab(110);
+			WaitFor(() => f.formGraphs.Visible);
+			try
+			{
+				Tap(Field<Control>(f.formGraphs, "btnScrollEnd"));
+				Tap(Field<Control>(f.formGraphs, "btn12hInterval"));
+				WaitFor(() => axis.XInterval == XIntervalEnum.hours12);
+				Assert.True(gui.OnGui(() => axis.BeginValue <= DateTime.Now && DateTime.Now < axis.EndValue));
+			}
+			finally
+			{
+				gui.OnGui(delegate { f.formGraphs.SetTimeScale(XIntervalEnum.hours24); return 0; });
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
 		/// Event on the graphs screen opens the events screen of the patient shown; an event
 		/// added there (New, a text, OK) is stored in the database and listed.
 		/// </summary>
