@@ -293,14 +293,16 @@ UINT32 Config24V(UINT32 slot) { timeSlot[CH_24V] = slot; return 0; }
 UINT32 Config0V(UINT32 slot) { timeSlot[CH_0V] = slot; return 0; }
 UINT32 ConfigTemp(UINT32 slot) { timeSlot[CH_TEMP] = slot; return 0; }
 
-/* One detector reading per time slot; time[i] is the board's clock at the end of slot i. */
+/* One detector reading per time slot; time[i] is the board's clock at the end of slot i. A signal ends a
+ * sleep early (Mono stops every thread with one for its garbage collection), so the rest of the slot is slept. */
 UINT32 GetDetecSig(double *average, UINT32 average_length, UINT32 *time)
 {
 	ReloadIfChanged();
 	for (UINT32 i = 0; i < average_length; i++)
 	{
+		struct timespec slot = { timeSlot[CH_DETECTOR] / 1000, timeSlot[CH_DETECTOR] % 1000 * 1000000L };
 		average[i] = Reading(CH_DETECTOR);
-		usleep(timeSlot[CH_DETECTOR] * 1000);
+		while (nanosleep(&slot, &slot) != 0);
 		time[i] = BoardClock();
 	}
 	return 0;
