@@ -1210,7 +1210,7 @@ namespace MILEDEX.UserGUI {
 							formInitial.FormStatusEnable(false);
 							string lbCathNameStr = string.Format(formInitial.LocRM.GetString("strEnterANewCatheterName"), CatheterString);
 							formInitial.formSIP.lbCathName.Text = lbCathNameStr;
-							formInitial.formSIP.tboxText.Text ="";
+							formInitial.formSIP.sipTextBoxEdit.Text ="";
 							formInitial.formSIP.lbFunc.Visible=false;
 							formInitial.formSIP.pnCatheter.BringToFront();
 							formInitial.formSIP.lbFunc.BringToFront();

@@ -322,6 +322,41 @@ namespace UserGUI.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
+		/// The keyboard box for a new catheter opens empty, also after a catheter was named in it: the
+		/// third vial's and then the fourth vial's.
+		/// </summary>
+		[Fact]
+		public void ANewCatheterIsNamedInAnEmptyKeyboardBox()
+		{
+			FormInitial f = gui.Gui;
+			Tap(Find<Control>(f.formStatus, "pBoxDialogIndicator"), 20, 15);
+			WaitFor(() => f.formPatient.Visible);
+			ComboboxOwnerDrawn[] boxes = { f.formPatient.comboBoxCatheter3Position, f.formPatient.comboBoxCatheter4Position };
+			SIPTextBox name = Field<SIPTextBox>(f.formSIP, "sipTextBoxEdit");
+			try
+			{
+				for (int i = 0; i < boxes.Length; i++)
+				{
+					ComboboxOwnerDrawn box = boxes[i];
+					gui.OnGui(delegate { box.SelectedIndex = box.Items.IndexOf(FormPatient.NewCatheterString); return 0; });
+					WaitFor(() => f.formSIP.Visible);
+					Assert.Equal("", gui.OnGui(() => name.Text));
+					Tap(name, 5, 5);
+					Xdotool("type C" + (i + 3) + "817");
+					Tap(Find<Control>(f.formSIP, "btOK"));
+					WaitFor(() => !f.formSIP.Visible);
+				}
+			}
+			finally
+			{
+				// The vials go back to no catheter, so that the graphs choose none of these.
+				CloseIfShown<FormSIP>("btCancel");
+				gui.OnGui(delegate { boxes[0].SelectedIndex = 0; boxes[1].SelectedIndex = 0; return 0; });
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
 		/// On the parameters screen's Catheters tab a tap on the name box, beside the list as wide as
 		/// it makes itself, asks for a name on the on-screen keyboard, which Add lists and stores as a
 		/// catheter location.
