@@ -524,6 +524,14 @@ namespace MILEDEX.UserGUI
 			base.Dispose(disposing);
 		}
 
+		// Windows CE brings a form it shows to the front, Mono leaves it where it stood: bring it up once shown.
+		protected override void SetVisibleCore(bool value)
+		{
+			base.SetVisibleCore(value);
+			if (value)
+				BringToFront();
+		}
+
 
 		#region Windows Form Designer generated code
 
