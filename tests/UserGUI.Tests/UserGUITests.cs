@@ -326,7 +326,7 @@ namespace UserGUI.Tests
 		/// third vial's and then the fourth vial's.
 		/// </summary>
 		[Fact]
-		public void ANewCatheterIsNamedInAnEmptyKeyboardBox()
+		public void EachNewCatheterIsNamedInAnEmptyKeyboardBox()
 		{
 			FormInitial f = gui.Gui;
 			Tap(Find<Control>(f.formStatus, "pBoxDialogIndicator"), 20, 15);
