@@ -104,6 +104,12 @@ namespace MILEDEX.WinCEControls
             set
             {
                 _reagentType = value;
+                // A bottle of no analyte is drawn as what it holds (the OtherUse statuses, a control by its results);
+                // an analyte's status comes from its calibration.
+                if (value >= EnumReagentType.Calibrator)
+                    _status = (value == EnumReagentType.Calibrator) ? ReagentStatus.OtherUseCalibrator : (value <= EnumReagentType.ControlElevated) ? ReagentStatus.OtherUseControl : (value <= EnumReagentType.Production_Calib) ? ReagentStatus.OtherUseProduction : ReagentStatus.OtherUseCleaning;
+                else if (_status >= ReagentStatus.OtherUseCalibrator)
+                    _status = ReagentStatus.NotUsed;
                 this.Invalidate();
             }
         }

@@ -476,6 +476,26 @@ namespace MILEDEX.UserGUI
 			else if (ri is AbstractControlSampleRI || ri is ControlSamplePointAddedRI)
 			{
 				formControlSamples.DisplayRefreshNeeded(true);
+				AutoControlSampleRI acri = ri as AutoControlSampleRI;
+				// The final result of an auto control sets its analyte's slot on the indicators of the bottles holding that control.
+				if (acri != null && acri.LastSampleResult)
+				{
+					EnumReagentType ert = acri.AutoControlSampleType == "AutoControlLow" ? EnumReagentType.ControlLow : (acri.AutoControlSampleType == "AutoControlHigh" ? EnumReagentType.ControlElevated : EnumReagentType.ControlNormal);
+					AutoControlStatusEnum acs = acri.AutoControlResult == AutoControlResultEnum.ResultOK ? AutoControlStatusEnum.OK : (acri.AutoControlResult == AutoControlResultEnum.ResultTooLow ? AutoControlStatusEnum.TooLow : (acri.AutoControlResult == AutoControlResultEnum.ResultTooHigh ? AutoControlStatusEnum.TooHigh : AutoControlStatusEnum.Failed));
+					for (int pos = 1; pos <= NR_OF_REAGENT_VIALS; pos++)
+					{
+						foreach (ReagentVialStatus rvs in new ReagentVialStatus[] { formStatus.GetReagentVial(pos), formCassetteCode.GetReagentIndicator(pos) })
+						{
+							for (int i = 0; i < rvs.ACStatus.GetLength(); i++)
+							{
+								if (rvs.ReagentType == ert && rvs.GetOrderedReagent(i) == acri.AnalyteCode)
+								{
+									rvs.ACStatus[i] = acs;
+								}
+							}
+						}
+					}
+				}
 			}
 			else if (ri is MeasurementPointAddedRI)
 			{

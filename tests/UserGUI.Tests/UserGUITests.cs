@@ -750,6 +750,37 @@ namespace UserGUI.Tests
 			}
 		}
 
+		//________________________________________________________________________________
+		/// <summary>
+		/// The final result of an auto control that the core sends reaches the indicators of the
+		/// bottle holding that control, on the status bar and on the cassette screen: its analyte's
+		/// slot takes the result, and the bottle is drawn as a failing control.
+		/// </summary>
+		[Fact]
+		public void AnAutoControlResultOfTheCoreMarksItsAnalyteOnTheControlBottle()
+		{
+			FormInitial f = gui.Gui;
+			gui.OnGui(delegate { f.formCassetteCode.SetBottlePositionContent(8, EnumReagentType.ControlElevated, true, false); return 0; });
+			try
+			{
+				MILEDEX.RunInformation.AutoControlSampleRI result = new MILEDEX.RunInformation.AutoControlSampleRI();
+				result.AnalyteCode = "Glucose";
+				result.AutoControlSampleType = "AutoControlHigh";
+				result.AutoControlResult = AutoControlResultEnum.ResultTooHigh;
+				result.LastSampleResult = true;
+				// As the core's view facade hands it on, from a thread of its own.
+				f.DispatchInfo(result);
+				Assert.Equal(AutoControlStatusEnum.TooHigh, gui.OnGui(() => f.formStatus.GetReagentVial(8).ACStatus[0]));
+				Assert.Equal(AutoControlStatusEnum.TooHigh, gui.OnGui(() => f.formCassetteCode.GetReagentIndicator(8).ACStatus[0]));
+				Assert.Equal(ReagentStatus.OtherUseControl, gui.OnGui(() => f.formStatus.GetReagentVial(8).Status));
+				Assert.Equal(2, gui.OnGui(() => f.formStatus.GetReagentVial(8).FailingLevel()));
+			}
+			finally
+			{
+				gui.OnGui(delegate { f.formCassetteCode.SetBottlePositionContent(8, EnumReagentType.Unknown, true, false); return 0; });
+			}
+		}
+
 		/// <summary>
 		/// A cassette code typed into the cassette screen's three boxes.
 		/// </summary>
