@@ -106,8 +106,14 @@ namespace MILEDEX.WinCEControls
                 _reagentType = value;
                 // A bottle of no analyte is drawn as what it holds (the OtherUse statuses, a control by its results);
                 // an analyte's status comes from its calibration.
-                if (value >= EnumReagentType.Calibrator)
-                    _status = (value == EnumReagentType.Calibrator) ? ReagentStatus.OtherUseCalibrator : (value <= EnumReagentType.ControlElevated) ? ReagentStatus.OtherUseControl : (value <= EnumReagentType.Production_Calib) ? ReagentStatus.OtherUseProduction : ReagentStatus.OtherUseCleaning;
+                if (value == EnumReagentType.Calibrator)
+                    _status = ReagentStatus.OtherUseCalibrator;
+                else if (value >= EnumReagentType.ControlLow && value <= EnumReagentType.ControlElevated)
+                    _status = ReagentStatus.OtherUseControl;
+                else if (value >= EnumReagentType.Production_Amidoblack && value <= EnumReagentType.Production_Calib)
+                    _status = ReagentStatus.OtherUseProduction;
+                else if (value >= EnumReagentType.CleaningFluid_Hypoclorite)
+                    _status = ReagentStatus.OtherUseCleaning;
                 else if (_status >= ReagentStatus.OtherUseCalibrator)
                     _status = ReagentStatus.NotUsed;
                 this.Invalidate();

@@ -480,8 +480,27 @@ namespace MILEDEX.UserGUI
 				// The final result of an auto control sets its analyte's slot on the indicators of the bottles holding that control.
 				if (acri != null && acri.LastSampleResult)
 				{
-					EnumReagentType ert = acri.AutoControlSampleType == "AutoControlLow" ? EnumReagentType.ControlLow : (acri.AutoControlSampleType == "AutoControlHigh" ? EnumReagentType.ControlElevated : EnumReagentType.ControlNormal);
-					AutoControlStatusEnum acs = acri.AutoControlResult == AutoControlResultEnum.ResultOK ? AutoControlStatusEnum.OK : (acri.AutoControlResult == AutoControlResultEnum.ResultTooLow ? AutoControlStatusEnum.TooLow : (acri.AutoControlResult == AutoControlResultEnum.ResultTooHigh ? AutoControlStatusEnum.TooHigh : AutoControlStatusEnum.Failed));
+					EnumReagentType ert = EnumReagentType.ControlNormal;
+					if (acri.AutoControlSampleType == "AutoControlLow")
+						ert = EnumReagentType.ControlLow;
+					else if (acri.AutoControlSampleType == "AutoControlHigh")
+						ert = EnumReagentType.ControlElevated;
+					AutoControlStatusEnum acs;
+					switch (acri.AutoControlResult)
+					{
+						case AutoControlResultEnum.ResultOK:
+							acs = AutoControlStatusEnum.OK;
+							break;
+						case AutoControlResultEnum.ResultTooLow:
+							acs = AutoControlStatusEnum.TooLow;
+							break;
+						case AutoControlResultEnum.ResultTooHigh:
+							acs = AutoControlStatusEnum.TooHigh;
+							break;
+						default:
+							acs = AutoControlStatusEnum.Failed;
+							break;
+					}
 					for (int pos = 1; pos <= NR_OF_REAGENT_VIALS; pos++)
 					{
 						foreach (ReagentVialStatus rvs in new ReagentVialStatus[] { formStatus.GetReagentVial(pos), formCassetteCode.GetReagentIndicator(pos) })
