@@ -425,7 +425,7 @@ namespace MILEDEX.Scheduling
             }
             else if (aWorkPackage is MILEDEX.WorkPackages.TransportModeWP)
             {
-                if ((aWorkPackage as MILEDEX.WorkPackages.TransportModeWP).TransportMode == TransportModeEnum.UnLoadRack)
+                if ((aWorkPackage as MILEDEX.WorkPackages.TransportModeWP).TransportMode == TransportModeEnum.eTransportMovePositionerRight)
                 {
                     theMachine.UpdateTotalUptime(true);
                 }
