@@ -52,7 +52,8 @@ namespace MILEDEX.WorkPackages
 				case RackPosition_enum.analysis_position:
 					theMachine.theCannula.GotoPosition(theRackHolder.NormalPosition);
 					break;
-				case RackPosition_enum.unknown_position:
+				case RackPosition_enum.mix_position:
+				case RackPosition_enum.lock_position:
 					theMachine.theCannula.GotoPosition(theRackHolder.BackPosition);
 					break;
 				// Any other enum value goes to the back position and then to the load position.
