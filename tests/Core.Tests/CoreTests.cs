@@ -193,6 +193,31 @@ namespace Core.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
+		/// A sample curve that its cubic fits is a measured result; the same curve with readings
+		/// that jump about it (a fourth difference, which leaves the fit and its slopes as they
+		/// were), so that the residual sum and the sum over the slope are past their limits, is a
+		/// failed measurement.
+		/// </summary>
+		[Fact]
+		public void ASampleWhoseFitFailsTheResidualCheckIsAFailedMeasurement()
+		{
+			Calibration calibration = NewGlucoseCalibration();
+			Inject(calibration, true, 0);
+			Inject(calibration, false, -1.6);
+			Inject(calibration, false, -1.64);
+			uint[] times;
+			double[] values = Curve(97 * -0.8, -0.8, 0.01, -0.00025, out times);
+			double concentration, a, b, c, d;
+
+			Assert.Equal(SampleStatusCode.measurement_OK, calibration.SampleInjection(values, times, out concentration, out a, out b, out c, out d, false, 0.5, false));
+			double[] jump = { 10, -40, 60, -40, 10 };
+			for (int i = 0; i < jump.Length; i++)
+				values[12 + i] += jump[i];
+			Assert.Equal(SampleStatusCode.measurement_failed, calibration.SampleInjection(values, times, out concentration, out a, out b, out c, out d, false, 0.5, false));
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
 		/// An MD result goes into the database under its recording and into the series the GUI
 		/// draws, in the analyte's presentation unit.
 		/// </summary>
