@@ -35,6 +35,8 @@ namespace MILEDEX.WinCEControls
         public ColoredButton()
         {
             SetStyle(ControlStyles.StandardClick, false);
+            // Mono gives a tapped control the focus (CE leaves it where it was): a tap doesn't take it here.
+            SetStyle(ControlStyles.Selectable, false);
             blinkTimer.Tick += new EventHandler(blinkTimer_Tick);
             repeatTimer.Tick += new EventHandler(repeatTimer_Tick);
         }

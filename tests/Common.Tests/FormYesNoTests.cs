@@ -88,6 +88,36 @@ namespace Common.Tests
 			}
 		}
 
+		//________________________________________________________________________________
+		/// <summary>
+		/// Return on a question answers Yes, also after No was tapped on the question before.
+		/// </summary>
+		[Fact]
+		public void ReturnAnswersYesAfterATappedNo()
+		{
+			Timer timer = new Timer();
+			timer.Interval = 500;
+			timer.Tick += delegate
+			{
+				foreach (Form form in Application.OpenForms)
+				{
+					if (form is FormYesNo && form.Visible)
+					{
+						Control no = form.Controls["coloredButtonNo"];
+						Point center = no.PointToScreen(new Point(no.Width / 2, no.Height / 2));
+						Xdotool(timer.Tag == null ? string.Format("mousemove {0} {1} click 1", center.X, center.Y) : "key Return");
+						timer.Tag = "tapped";
+						break;
+					}
+				}
+			};
+			timer.Start();
+			Assert.Equal(DialogResult.No, FormYesNo.ShowDialog("Print now?", MessageBoxButtons.YesNo));
+			DialogResult second = FormYesNo.ShowDialog("Print now?", MessageBoxButtons.YesNo);
+			timer.Stop();
+			Assert.Equal(DialogResult.Yes, second);
+		}
+
 		static string Xdotool(string arguments)
 		{
 			Process xdotool = Process.Start(new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false, RedirectStandardOutput = true });
