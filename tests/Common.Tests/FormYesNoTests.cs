@@ -95,6 +95,7 @@ namespace Common.Tests
 		[Fact]
 		public void ReturnAnswersYesAfterATappedNo()
 		{
+			bool tapped = false;
 			Timer timer = new Timer();
 			timer.Interval = 500;
 			timer.Tick += delegate
@@ -105,8 +106,8 @@ namespace Common.Tests
 					{
 						Control no = form.Controls["coloredButtonNo"];
 						Point center = no.PointToScreen(new Point(no.Width / 2, no.Height / 2));
-						Xdotool(timer.Tag == null ? string.Format("mousemove {0} {1} click 1", center.X, center.Y) : "key Return");
-						timer.Tag = "tapped";
+						Xdotool(tapped ? "key Return" : string.Format("mousemove {0} {1} click 1", center.X, center.Y));
+						tapped = true;
 						break;
 					}
 				}
