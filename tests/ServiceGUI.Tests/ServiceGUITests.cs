@@ -384,5 +384,44 @@ namespace ServiceGUI.Tests
 			}
 			Assert.Contains(gui.Controller.GetSerialNo(), File.ReadAllText(Path.Combine(submission, "Machine.xml")));
 		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// View Curves (service tab) displays the solvent blanks: each calibration injection the
+		/// core has stored is a point of the graph.
+		/// </summary>
+		[Fact]
+		public void TheSolventBlanksGraphShowsEveryCalibrationInjection()
+		{
+			IscusDBAdmin db = IscusDBAdmin.GetUniqueInstance();
+			int calibration = db.AddCalibration("GlucoseReagent", "Normal", DateTime.Now, 0);
+			for (int i = 0; i < 3; i++)
+				db.AddCalibrationInjection(calibration, i == 0, DateTime.Now.AddMinutes(-i), 1800000, 110, new uint[0], new uint[0], true, 0, 0, 0, 0, 0);
+			gui.EnterCode("main");
+			gui.Click(gui.Tab(5), "cbtnViewCurves");
+			FormServiceGraph graph = null;
+			gui.WaitUntil(() =>
+			{
+				foreach (Form form in Application.OpenForms)
+				{
+					if (form is FormServiceGraph && form.Visible)
+						graph = (FormServiceGraph)form;
+				}
+				return graph != null;
+			});
+			try
+			{
+				gui.Click(graph, "btnDisplay");
+				Assert.Equal(3, gui.Ui(() =>
+				{
+					XYSeries shown = ServiceGuiFixture.Field<CEGraphics>(graph, "graphMain").theXYSeries;
+					return shown == null ? 0 : shown.theSeries.theXYPoints.Count;
+				}));
+			}
+			finally
+			{
+				gui.Click(graph, "cbtnClose");
+			}
+		}
 	}
 }

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace MILEDEX.ViewLibrary.DataClasses
 {
-    public class WaterValueData
+    public class WaterValueData : IComparable<WaterValueData>
     {
         public DateTime theTime;
         private int _theWaterValue;
@@ -33,6 +33,14 @@ namespace MILEDEX.ViewLibrary.DataClasses
                 theWaterValueInVolt = ((double)_theWaterValue / 300000) - 5;
 
             }
+        }
+
+        /// <summary>
+        /// Ordered by time, as the other points of the service graphs.
+        /// </summary>
+        public int CompareTo(WaterValueData other)
+        {
+            return theTime.CompareTo(other.theTime);
         }
     }
 }
