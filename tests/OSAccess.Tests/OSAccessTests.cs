@@ -5,7 +5,7 @@ using Xunit;
 
 namespace OSAccess.Tests
 {
-	public class OSAccessTests
+	public class OSAccessTests : IClassFixture<DeviceFolders>
 	{
 		//________________________________________________________________________________
 		/// <summary>
@@ -15,26 +15,10 @@ namespace OSAccess.Tests
 		public void MigrateFileFromCopiesIntoNandStore()
 		{
 			string migrateFolder = Path.Combine(OS_Access.SDMEM_CARD, OS_Access.MIGRATE_FOLDER);
-			string createdFolder = Directory.Exists(OS_Access.SDMEM_CARD)
-				? (Directory.Exists(migrateFolder) ? null : migrateFolder) : OS_Access.SDMEM_CARD;
-			string fileName = "OSAccessTest" + Guid.NewGuid().ToString("N") + ".xml";
-			string migrated = @"\NAND Store\" + fileName;
 			Directory.CreateDirectory(migrateFolder);
-			try
-			{
-				File.WriteAllText(Path.Combine(migrateFolder, fileName), "<Aliases/>");
-				OS_Access.MigrateFileFrom(OS_Access.SDMEM_CARD, fileName);
-				Assert.Equal("<Aliases/>", File.ReadAllText(migrated));
-			}
-			finally
-			{
-				File.Delete(migrated);
-				File.Delete(Path.Combine(migrateFolder, fileName));
-				if (createdFolder != null)
-				{
-					Directory.Delete(createdFolder, true);
-				}
-			}
+			File.WriteAllText(Path.Combine(migrateFolder, "Aliases.xml"), "<Aliases/>");
+			OS_Access.MigrateFileFrom(OS_Access.SDMEM_CARD, "Aliases.xml");
+			Assert.Equal("<Aliases/>", File.ReadAllText(@"\NAND Store\Aliases.xml"));
 		}
 
 		//________________________________________________________________________________
