@@ -67,7 +67,8 @@ CREATE TABLE RackHolder (Code int NOT NULL PRIMARY KEY, Machine nvarchar(50) NOT
 CREATE TABLE CatheterLocation (Name nvarchar(50) NOT NULL PRIMARY KEY);
 CREATE TABLE Patient (PatientID nvarchar(50) NOT NULL PRIMARY KEY, FirstName nvarchar(50) NOT NULL, LastName nvarchar(50) NOT NULL, Sex nvarchar(50) NULL,
  DateOfBirth datetime NULL);
-CREATE TABLE Admission (ID int IDENTITY(1,1) PRIMARY KEY, Machine nvarchar(50) NOT NULL, Patient nvarchar(50) NULL, AdmissionDate datetime NOT NULL,
+CREATE TABLE Admission (ID int IDENTITY(1,1) PRIMARY KEY, Machine nvarchar(50) NOT NULL,
+ Patient nvarchar(50) NULL REFERENCES Patient (PatientID) ON DELETE CASCADE ON UPDATE CASCADE, AdmissionDate datetime NOT NULL,
  AdmissionMachine nvarchar(50) NULL, UniqueID uniqueidentifier NOT NULL, Note nvarchar(50) NULL, EndDate datetime NULL, MDDataReduced bit NULL);
 CREATE TABLE Recording (ID int IDENTITY(1,1) PRIMARY KEY, Admission int NOT NULL REFERENCES Admission (ID) ON DELETE CASCADE,
  CatheterLocation nvarchar(50) NOT NULL, Analyte nvarchar(50) NOT NULL, Start datetime NOT NULL);
