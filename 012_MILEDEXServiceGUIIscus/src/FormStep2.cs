@@ -542,7 +542,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 						lblCurrentVialAnalysisOffset.Text = String.Format("Current: {0:f2}°", (int)(position.ReaPosition - theModel.DEFAULT_VIAL_ANALYSIS_POSITION_IN_DB) * theModel.DEGREES_PER_uSTEP);
 						break;
 					case "VialLock":
-						lblCurrentVialLockOffset.Text = String.Format("Current: {0:f2}°", (int)(position.ReaPosition - theModel.DEFAULT_VIAL_LOCK_POSITION_IN_DB) * theModel.DEGREES_PER_uSTEP);
+						lblCurrentVialLockOffset.Text = String.Format("Current: {0:f2}°", (int)(position.HatchPosition - theModel.DEFAULT_VIAL_LOCK_POSITION_IN_DB) * theModel.DEGREES_PER_uSTEP);
 						break;
 					case "Normal":
 						lblCurrentHatchCloseOffset.Text = String.Format("Current: {0:f1} mm", (int)(position.HatchPosition - theModel.DEFAULT_HATCH_CLOSE_POSITION_IN_DB) * Model_ServiceGUI.MM_PER_uSTEP_Hatch);

@@ -99,7 +99,7 @@ namespace MILEDEX.ServiceGUI_Iscus
 					_proposedVialAnalysisPosition = (int)theIViewController.GetXYZPosition("VialAnalysis").ReaPosition + adjusted.Offset;
 					break;
 				case StepperMotorPosition.VialLock:
-					_proposedVialLockPosition = (int)theIViewController.GetXYZPosition("VialLock").ReaPosition + adjusted.Offset;
+					_proposedVialLockPosition = (int)theIViewController.GetXYZPosition("VialLock").HatchPosition + adjusted.Offset;
 					break;
 				case StepperMotorPosition.Hatch:
 					_proposedHatchClosePosition = (int)theIViewController.GetXYZPosition("Normal").HatchPosition + adjusted.Offset;

@@ -212,7 +212,7 @@ namespace MILEDEX.WorkPackages
 
           case StepperMotorPosition.VialLock:
             {
-              UpdateAllKnownPoints("VialLock", MotorPosToUpdate_enum.rea, newValue);
+              UpdateAllKnownPoints("VialLock", MotorPosToUpdate_enum.hatch, newValue);
             }
             break;
 
