@@ -23,12 +23,13 @@ namespace CommonGUI.Tests
 	/// <summary>
 	/// The core joined as the analyzer joins it (a new database, the instrument adapter on the
 	/// ISCUS stand-in, CoreLoader.Build, this view attached, the core thread started by StartCore as
-	/// the GUIs start it), an ISCUS with a removable reagent cassette; then the status bar and the
-	/// parameters, as the GUIs make them.
+	/// the GUIs start it), an ISCUS with a removable reagent cassette; then the status bar, the
+	/// parameters and the reagent screen (made once), as the GUIs make them.
 	/// </summary>
 	public class CoreFixture : DeviceFolders, IView
 	{
 		public IViewController Controller;
+		public FormCassetteCode Reagents;
 		public BlockingCollection<RunInfo> RunInfos = new BlockingCollection<RunInfo>();
 
 		public CoreFixture()
@@ -57,6 +58,7 @@ namespace CommonGUI.Tests
 			new FormStatusBar(Controller, 8, Controller.GetHardware().NoOfVials);
 			IscusParameters.GetUniqueInstance(FormIscusParameters.GetUniqueInstance(Controller).GetCatheterLocationsSorted(), Controller);
 			IscusParameters.ReadXML(XMLSource.SMC);
+			Reagents = new FormCassetteCode(Controller, true);
 		}
 
 		/// <summary>
@@ -105,7 +107,7 @@ namespace CommonGUI.Tests
 			string code;
 			DateTime expiry;
 			RackCodeConverter.Encode(1, DateTime.Now.AddMonths(7), 815, out code, out expiry);
-			FormCassetteCode form = new FormCassetteCode(core.Controller, true);
+			FormCassetteCode form = core.Reagents;
 			form.Show();
 
 			Get<ColoredButton>(form, "coloredButtonChangeReagentCassette").DoClick();
@@ -118,6 +120,49 @@ namespace CommonGUI.Tests
 			Assert.Equal(expiry.ToShortDateString(), Get<Label>(form, "labelExpireDate").Text);
 			Assert.Equal(expiry, core.WaitFor<RackInsertedRI>(ri => true).ExpireDate);
 			Assert.False(form.Visible);
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// With a new cassette in, a tap on the button of the full glucose bottle asks whether to
+		/// recalibrate glucose, rather than refusing the bottle as empty.
+		/// </summary>
+		[Fact]
+		public void ATapOnAFullReagentOffersRecalibration()
+		{
+			string code;
+			DateTime expiry;
+			RackCodeConverter.Encode(1, DateTime.Now.AddMonths(7), 816, out code, out expiry);
+			FormCassetteCode form = core.Reagents;
+			form.Show();
+			Get<ColoredButton>(form, "coloredButtonChangeReagentCassette").DoClick();
+			form.DisplayRunInfo(core.WaitFor<RackHolderRI>(ri => ri.Code == 1 && ri.Ejected));
+			Get<SIPTextBox>(form, "textBoxReagentCassetteCode1").Text = code.Substring(0, 3);
+			Get<SIPTextBox>(form, "textBoxReagentCassetteCode2").Text = code.Substring(3, 3);
+			Get<SIPTextBox>(form, "textBoxReagentCassetteCode3").Text = code.Substring(6, 3);
+			Get<ColoredButton>(form, "coloredButtonReturn").DoClick();
+			bool inserted = false;
+			core.WaitFor<RunInfo>(ri => { form.DisplayRunInfo(ri); inserted |= ri is RackInsertedRI; return inserted && !form.ReagentRackIsOut; });
+
+			string asked = null;
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 300;
+			timer.Tick += delegate
+			{
+				foreach (Form aForm in Application.OpenForms)
+				{
+					if (aForm is FormYesNo && aForm.Visible)
+					{
+						timer.Stop();
+						asked = Get<Label>(aForm, "labelYesNoCancel").Text;
+						Get<ColoredButton>(aForm, Get<Control>(aForm, "coloredButtonNo").Visible ? "coloredButtonNo" : "coloredButtonOK").DoClick();
+						break;
+					}
+				}
+			};
+			timer.Start();
+			Get<ColoredButton>(form, "btnEditPosition1").DoClick();
+			Assert.Equal("Recalibrate glucose?", asked);
 		}
 	}
 }

@@ -513,7 +513,7 @@ namespace MILEDEX.Common.GUI
             this.reagentVialStatus8.Location = new System.Drawing.Point(1, 200);
             this.reagentVialStatus8.Position = 8;
             this.reagentVialStatus8.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
-            this.reagentVialStatus8.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
+            this.reagentVialStatus8.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
             this.reagentVialStatus8.Size = new System.Drawing.Size(22, 22);
             this.reagentVialStatus8.Status = MILEDEX.WinCEControls.ReagentStatus.NotCalibrated;
             this.reagentVialStatus8.Click += new System.EventHandler(this.reagentIndicator_Click);
@@ -526,7 +526,7 @@ namespace MILEDEX.Common.GUI
             this.reagentVialStatus7.Location = new System.Drawing.Point(1, 172);
             this.reagentVialStatus7.Position = 7;
             this.reagentVialStatus7.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
-            this.reagentVialStatus7.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
+            this.reagentVialStatus7.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
             this.reagentVialStatus7.Size = new System.Drawing.Size(22, 22);
             this.reagentVialStatus7.Status = MILEDEX.WinCEControls.ReagentStatus.NotCalibrated;
             this.reagentVialStatus7.Click += new System.EventHandler(this.reagentIndicator_Click);
@@ -539,7 +539,7 @@ namespace MILEDEX.Common.GUI
             this.reagentVialStatus6.Location = new System.Drawing.Point(1, 144);
             this.reagentVialStatus6.Position = 6;
             this.reagentVialStatus6.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
-            this.reagentVialStatus6.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
+            this.reagentVialStatus6.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
             this.reagentVialStatus6.Size = new System.Drawing.Size(22, 22);
             this.reagentVialStatus6.Status = MILEDEX.WinCEControls.ReagentStatus.NotCalibrated;
             this.reagentVialStatus6.Click += new System.EventHandler(this.reagentIndicator_Click);
@@ -552,7 +552,7 @@ namespace MILEDEX.Common.GUI
             this.reagentVialStatus5.Location = new System.Drawing.Point(1, 116);
             this.reagentVialStatus5.Position = 5;
             this.reagentVialStatus5.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
-            this.reagentVialStatus5.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
+            this.reagentVialStatus5.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
             this.reagentVialStatus5.Size = new System.Drawing.Size(22, 22);
             this.reagentVialStatus5.Status = MILEDEX.WinCEControls.ReagentStatus.NotCalibrated;
             this.reagentVialStatus5.Click += new System.EventHandler(this.reagentIndicator_Click);
@@ -565,7 +565,7 @@ namespace MILEDEX.Common.GUI
             this.reagentVialStatus4.Location = new System.Drawing.Point(1, 88);
             this.reagentVialStatus4.Position = 4;
             this.reagentVialStatus4.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
-            this.reagentVialStatus4.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
+            this.reagentVialStatus4.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
             this.reagentVialStatus4.Size = new System.Drawing.Size(22, 22);
             this.reagentVialStatus4.Status = MILEDEX.WinCEControls.ReagentStatus.NotCalibrated;
             this.reagentVialStatus4.Click += new System.EventHandler(this.reagentIndicator_Click);
@@ -578,7 +578,7 @@ namespace MILEDEX.Common.GUI
             this.reagentVialStatus3.Location = new System.Drawing.Point(1, 60);
             this.reagentVialStatus3.Position = 3;
             this.reagentVialStatus3.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
-            this.reagentVialStatus3.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
+            this.reagentVialStatus3.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
             this.reagentVialStatus3.Size = new System.Drawing.Size(22, 22);
             this.reagentVialStatus3.Status = MILEDEX.WinCEControls.ReagentStatus.NotCalibrated;
             this.reagentVialStatus3.Click += new System.EventHandler(this.reagentIndicator_Click);
@@ -591,7 +591,7 @@ namespace MILEDEX.Common.GUI
             this.reagentVialStatus2.Location = new System.Drawing.Point(1, 32);
             this.reagentVialStatus2.Position = 2;
             this.reagentVialStatus2.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
-            this.reagentVialStatus2.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
+            this.reagentVialStatus2.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
             this.reagentVialStatus2.Size = new System.Drawing.Size(22, 22);
             this.reagentVialStatus2.Status = MILEDEX.WinCEControls.ReagentStatus.NotCalibrated;
             this.reagentVialStatus2.Click += new System.EventHandler(this.reagentIndicator_Click);
@@ -604,7 +604,7 @@ namespace MILEDEX.Common.GUI
             this.reagentVialStatus1.Location = new System.Drawing.Point(1, 4);
             this.reagentVialStatus1.Position = 1;
             this.reagentVialStatus1.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
-            this.reagentVialStatus1.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
+            this.reagentVialStatus1.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
             this.reagentVialStatus1.Size = new System.Drawing.Size(22, 22);
             this.reagentVialStatus1.Status = MILEDEX.WinCEControls.ReagentStatus.NotCalibrated;
             this.reagentVialStatus1.Click += new System.EventHandler(this.reagentIndicator_Click);
@@ -1762,7 +1762,7 @@ namespace MILEDEX.Common.GUI
                 {
                     if (rvs.Status == MILEDEX.WinCEControls.ReagentStatus.Calibrated)
                     {
-                        rvs.Remaining = WinCEControls.RemainingReagentEnum.Full;
+                        rvs.Remaining = WinCEControls.RemainingReagentEnum.Empty;
                     }
                 }
             }
@@ -2897,7 +2897,7 @@ namespace MILEDEX.Common.GUI
                 case WinCEControls.EnumReagentType.Pyruvate:
                 case WinCEControls.EnumReagentType.Glutamate:
                 case WinCEControls.EnumReagentType.Urea:
-                    if (ri.Remaining == RemainingReagentEnum.Full)
+                    if (ri.Remaining == RemainingReagentEnum.Empty)
 					{
 						FormYesNo.ShowDialog(string.Format(theCommonGui.GetString("strReagentVialIsEmpty"), theCommonGui.GetString("strgen" + ri.AnalyteCode)), theCommonGui.GetString("strCalibrations"));
 					}
