@@ -1559,8 +1559,8 @@ namespace MILEDEX.UserGUI
         }
         
         /// <summary>
-        /// Maps calibration remaining parts to indicator levels. NotUsed becomes Empty, Alarm
-        /// becomes Last and Last becomes First. Any other value shows as Plenty.
+        /// Maps calibration remaining parts to indicator levels, one to one. Any other value shows
+        /// as Full.
         /// </summary>
         public RemainingReagentEnum RemainingReagentFromRemainingPartEnum(MILEDEX.ViewLibrary.CalibrationStatus.RemainingPartEnum rp)
         {
@@ -1571,11 +1571,11 @@ namespace MILEDEX.UserGUI
                 case MILEDEX.ViewLibrary.CalibrationStatus.RemainingPartEnum.Full:
                     return RemainingReagentEnum.Full;
                 case MILEDEX.ViewLibrary.CalibrationStatus.RemainingPartEnum.ThreeQuarters:
-                    return RemainingReagentEnum.HalfFull;
+                    return RemainingReagentEnum.AlmostFull;
                 case MILEDEX.ViewLibrary.CalibrationStatus.RemainingPartEnum.Quarter:
                     return RemainingReagentEnum.AlmostEmpty;
                 case MILEDEX.ViewLibrary.CalibrationStatus.RemainingPartEnum.Part_1_2:
-                    return RemainingReagentEnum.AlmostFull;
+                    return RemainingReagentEnum.HalfFull;
             }
 
             return RemainingReagentEnum.Full;
