@@ -130,9 +130,9 @@ namespace MILEDEX.UserGUI
             }
         
 
-            // A LowerControl bottle never shows the interval panel. This branch leaves
+            // A calibrator bottle never shows the interval panel. This branch leaves
             // allowLowLinearityInterval as the first pass left it.
-            if (ReagentType == EnumReagentType.ControlLow)
+            if (ReagentType == EnumReagentType.Calibrator)
             {
                 panelLinearityInterval.Visible = false;
             }
@@ -564,7 +564,7 @@ namespace MILEDEX.UserGUI
             }
             if (s == frmCassetteCode.formInitial.theCalibrator)
             {
-                return EnumReagentType.ControlLow;
+                return EnumReagentType.Calibrator;
             }
             if (s == rm.GetString("strControlLow"))
             {
