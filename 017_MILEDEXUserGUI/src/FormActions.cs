@@ -772,8 +772,8 @@ namespace MILEDEX.UserGUI
 
                                 // rejTot counts calibrations that were accepted despite outliers
                                 // or suspect blanks. It feeds the BB figure below.
-                                if ( (calibOutcome[i] == MILEDEX.ViewLibrary.Enumerations.CalibrationOutcome.CalibrationFactorTooHigh) || 
-                                     (calibOutcome[i] == MILEDEX.ViewLibrary.Enumerations.CalibrationOutcome.InitialAbsorbanceTooHigh) )
+                                if ( (calibOutcome[i] == MILEDEX.ViewLibrary.Enumerations.CalibrationOutcome.AcceptedOutliers) || 
+                                     (calibOutcome[i] == MILEDEX.ViewLibrary.Enumerations.CalibrationOutcome.AcceptedSuspectBlanks) )
                                 {
                                     rejTot++;
                                 }

@@ -74,7 +74,8 @@ namespace MILEDEX.ViewLibrary.Enumerations
 	}
 
 	/// <summary>
-	/// Approved is the default value and the only outcome of an accepted fit.
+	/// Approved is the default value; AcceptedOutliers and AcceptedSuspectBlanks mark a calibration
+	/// accepted despite outliers or suspect blanks.
 	/// </summary>
 	public enum CalibrationOutcome
 	{
@@ -93,7 +94,9 @@ namespace MILEDEX.ViewLibrary.Enumerations
 		FailedRes2Sum,
 		FailedRes2SumNorm,
 		IllegalCalibrationConcentration,
-		MinMaxCheckFails
+		MinMaxCheckFails,
+		AcceptedOutliers,
+		AcceptedSuspectBlanks
 	}
 
 	public enum AbsorptionCurveEnum
