@@ -87,7 +87,8 @@ namespace MILEDEX.WinCEControls
         Vial,
         Ready,
         NoVial,
-        NotAvailable
+        NotAvailable,
+        unknown
     }
 
     /// <summary>

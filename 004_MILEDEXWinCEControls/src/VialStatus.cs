@@ -152,6 +152,7 @@ namespace MILEDEX.WinCEControls
                     case VialStatusEnum.Ready:
                     case VialStatusEnum.NoVial:
                     case VialStatusEnum.NotAvailable:
+                    case VialStatusEnum.unknown:
                         // Leaving Analysing stops the blink, and the Blink setter forces the
                         // control visible again so it is never left hidden mid-cycle.
                         Blink = false;
@@ -292,8 +293,9 @@ namespace MILEDEX.WinCEControls
                         (r.Width - size.Width) / 2 - 1, (r.Height - size.Height) / 2);
                     break;
                 case VialStatusEnum.NoVial:
-                    // An empty slot fills with the parent background so only the ring and caption
-                    // show.
+                case VialStatusEnum.unknown:
+                    // An empty slot, or one of unknown state, fills with the parent background so
+                    // only the ring and caption show.
                     if (Parent != null)
                         e.Graphics.FillEllipse(new System.Drawing.SolidBrush(Parent.BackColor),
                             2, 2, r.Width - 5, r.Height - 5);

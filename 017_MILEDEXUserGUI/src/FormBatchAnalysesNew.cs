@@ -2627,7 +2627,7 @@ namespace MILEDEX.UserGUI
 
     internal VialStatusEnum SetVial(int vial, bool isEmpty, bool setStatus, AnalysingVial analysingVial)
     {
-      VialStatusEnum theStatus = VialStatusEnum.NoVial;
+      VialStatusEnum theStatus = VialStatusEnum.unknown;
       VialStatus aVial = this.GetVialStatusComponent(vial);
       if (aVial != null)
       {
@@ -2650,7 +2650,7 @@ namespace MILEDEX.UserGUI
         // was not one.
         if(isEmpty)
         {
-            if(aVial.Status == VialStatusEnum.NoVial || !aVial.Visible)
+            if(aVial.Status == VialStatusEnum.unknown || !aVial.Visible)
             {
                 aVial.Status = VialStatusEnum.NoVial;
                 if(aVial.BatchVial)
@@ -2709,7 +2709,7 @@ namespace MILEDEX.UserGUI
           }
           else
           {
-            theStatus = VialStatusEnum.NoVial;
+            theStatus = VialStatusEnum.unknown;
           }
           aVial.Status = theStatus;
           if (setStatus)
@@ -3058,7 +3058,7 @@ namespace MILEDEX.UserGUI
           aVial.Name = "";
           // A cleared vial that already had a status needs the rack out, so the vials-out handler
           // is run instead of only fixing positions.
-          if (aVial.Status != VialStatusEnum.NoVial && aVial.Status != VialStatusEnum.NoVial)
+          if (aVial.Status != VialStatusEnum.unknown && aVial.Status != VialStatusEnum.NoVial)
           {
             doFix = true;
           }
