@@ -233,7 +233,13 @@ namespace MILEDEX.WinCEControls
                     break;
 
                 case ReagentStatus.NotCalibrated:
+                case ReagentStatus.WaitingForCalibration:
                     mainIndicatorBrush = new SolidBrush(Color.Yellow);
+                    break;
+
+                // A bottle found in its position (hardware test), white as VialStatus draws a vial.
+                case ReagentStatus.Closed:
+                    mainIndicatorBrush = new SolidBrush(Color.White);
                     break;
                 
                 case ReagentStatus.OtherUseCalibrator:
@@ -320,7 +326,8 @@ namespace MILEDEX.WinCEControls
             if (_status == ReagentStatus.Calibrated ||
                 _status == ReagentStatus.CalibrationFailed ||
                 _status == ReagentStatus.CalibrationFailedThusBlocked ||
-                _status == ReagentStatus.NotCalibrated)
+                _status == ReagentStatus.NotCalibrated ||
+                _status == ReagentStatus.WaitingForCalibration)
             {
                 int indicatorSize;
                 switch (_linearityInterval)

@@ -696,7 +696,7 @@ namespace IscusTest
 		}
 
 		/// <summary>
-		/// Bottles 1 to 8 are mapped, limited by BottleCount. Empty sets Empty, otherwise Closed.
+		/// Bottles 1 to 8 are mapped, limited by BottleCount. Empty sets NotUsed, otherwise Closed.
 		/// </summary>
 		public void SetBottlePosition(int position, bool empty)
 		{
@@ -707,7 +707,7 @@ namespace IscusTest
 					if(empty == true)
 						bottleStatus.Status = ReagentStatus.NotUsed;
 					else
-						bottleStatus.Status = ReagentStatus.NotUsed;
+						bottleStatus.Status = ReagentStatus.Closed;
 			}
 		}
 

@@ -1902,7 +1902,7 @@ namespace MILEDEX.UserGUI
 
             // Warning and Last states are never overwritten here. Resetting or clearing a bottle
             // through this method leaves those alarms visible.
-            if (rvs.Status == ReagentStatus.NotCalibrated || rvs.Status == ReagentStatus.CalibrationFailedThusBlocked)
+            if (rvs.Status == ReagentStatus.Warning || rvs.Status == ReagentStatus.Last)
             {
                 return;
             }

@@ -515,7 +515,7 @@ namespace MILEDEX.Common.GUI
             this.reagentVialStatus8.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
             this.reagentVialStatus8.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
             this.reagentVialStatus8.Size = new System.Drawing.Size(22, 22);
-            this.reagentVialStatus8.Status = MILEDEX.WinCEControls.ReagentStatus.NotCalibrated;
+            this.reagentVialStatus8.Status = MILEDEX.WinCEControls.ReagentStatus.WaitingForCalibration;
             this.reagentVialStatus8.Click += new System.EventHandler(this.reagentIndicator_Click);
             // 
             // reagentVialStatus7
@@ -528,7 +528,7 @@ namespace MILEDEX.Common.GUI
             this.reagentVialStatus7.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
             this.reagentVialStatus7.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Empty;
             this.reagentVialStatus7.Size = new System.Drawing.Size(22, 22);
-            this.reagentVialStatus7.Status = MILEDEX.WinCEControls.ReagentStatus.NotCalibrated;
+            this.reagentVialStatus7.Status = MILEDEX.WinCEControls.ReagentStatus.WaitingForCalibration;
             this.reagentVialStatus7.Click += new System.EventHandler(this.reagentIndicator_Click);
             // 
             // reagentVialStatus6
@@ -541,7 +541,7 @@ namespace MILEDEX.Common.GUI
             this.reagentVialStatus6.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
             this.reagentVialStatus6.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
             this.reagentVialStatus6.Size = new System.Drawing.Size(22, 22);
-            this.reagentVialStatus6.Status = MILEDEX.WinCEControls.ReagentStatus.NotCalibrated;
+            this.reagentVialStatus6.Status = MILEDEX.WinCEControls.ReagentStatus.WaitingForCalibration;
             this.reagentVialStatus6.Click += new System.EventHandler(this.reagentIndicator_Click);
             // 
             // reagentVialStatus5
@@ -554,7 +554,7 @@ namespace MILEDEX.Common.GUI
             this.reagentVialStatus5.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
             this.reagentVialStatus5.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
             this.reagentVialStatus5.Size = new System.Drawing.Size(22, 22);
-            this.reagentVialStatus5.Status = MILEDEX.WinCEControls.ReagentStatus.NotCalibrated;
+            this.reagentVialStatus5.Status = MILEDEX.WinCEControls.ReagentStatus.WaitingForCalibration;
             this.reagentVialStatus5.Click += new System.EventHandler(this.reagentIndicator_Click);
             // 
             // reagentVialStatus4
@@ -567,7 +567,7 @@ namespace MILEDEX.Common.GUI
             this.reagentVialStatus4.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
             this.reagentVialStatus4.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
             this.reagentVialStatus4.Size = new System.Drawing.Size(22, 22);
-            this.reagentVialStatus4.Status = MILEDEX.WinCEControls.ReagentStatus.NotCalibrated;
+            this.reagentVialStatus4.Status = MILEDEX.WinCEControls.ReagentStatus.WaitingForCalibration;
             this.reagentVialStatus4.Click += new System.EventHandler(this.reagentIndicator_Click);
             // 
             // reagentVialStatus3
@@ -580,7 +580,7 @@ namespace MILEDEX.Common.GUI
             this.reagentVialStatus3.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
             this.reagentVialStatus3.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
             this.reagentVialStatus3.Size = new System.Drawing.Size(22, 22);
-            this.reagentVialStatus3.Status = MILEDEX.WinCEControls.ReagentStatus.NotCalibrated;
+            this.reagentVialStatus3.Status = MILEDEX.WinCEControls.ReagentStatus.WaitingForCalibration;
             this.reagentVialStatus3.Click += new System.EventHandler(this.reagentIndicator_Click);
             // 
             // reagentVialStatus2
@@ -593,7 +593,7 @@ namespace MILEDEX.Common.GUI
             this.reagentVialStatus2.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
             this.reagentVialStatus2.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
             this.reagentVialStatus2.Size = new System.Drawing.Size(22, 22);
-            this.reagentVialStatus2.Status = MILEDEX.WinCEControls.ReagentStatus.NotCalibrated;
+            this.reagentVialStatus2.Status = MILEDEX.WinCEControls.ReagentStatus.WaitingForCalibration;
             this.reagentVialStatus2.Click += new System.EventHandler(this.reagentIndicator_Click);
             // 
             // reagentVialStatus1
@@ -606,7 +606,7 @@ namespace MILEDEX.Common.GUI
             this.reagentVialStatus1.ReagentType = MILEDEX.WinCEControls.EnumReagentType.Unknown;
             this.reagentVialStatus1.Remaining = MILEDEX.WinCEControls.RemainingReagentEnum.Full;
             this.reagentVialStatus1.Size = new System.Drawing.Size(22, 22);
-            this.reagentVialStatus1.Status = MILEDEX.WinCEControls.ReagentStatus.NotCalibrated;
+            this.reagentVialStatus1.Status = MILEDEX.WinCEControls.ReagentStatus.WaitingForCalibration;
             this.reagentVialStatus1.Click += new System.EventHandler(this.reagentIndicator_Click);
             // 
             // labelBottle8
@@ -1754,13 +1754,13 @@ namespace MILEDEX.Common.GUI
             for (int i = 0; i < 8; i++)
             {
                 MILEDEX.WinCEControls.ReagentVialStatus rvs = GetReagentVialStatusComponent(i + 1);
-                if (rvs.Status != WinCEControls.ReagentStatus.Calibrated)
+                if (rvs.Status != WinCEControls.ReagentStatus.ThawedAndCalibrated && rvs.Status != WinCEControls.ReagentStatus.ManualReagent)
                 {
                     SetReagentsInfo(i + 1, MILEDEX.WinCEControls.EnumReagentType.Unknown, "");
                 }
                 else
                 {
-                    if (rvs.Status == MILEDEX.WinCEControls.ReagentStatus.Calibrated)
+                    if (rvs.Status == MILEDEX.WinCEControls.ReagentStatus.ThawedAndCalibrated)
                     {
                         rvs.Remaining = WinCEControls.RemainingReagentEnum.Empty;
                     }
@@ -2613,21 +2613,21 @@ namespace MILEDEX.Common.GUI
         {
             // Do not clear the indicator if the status is blinking (= during recalibrate)
             if (reagentVialStatus1.Blink == false)
-                reagentVialStatus1.Status = ReagentStatus.NotCalibrated;
+                reagentVialStatus1.Status = ReagentStatus.WaitingForCalibration;
             if (reagentVialStatus2.Blink == false)
-                reagentVialStatus2.Status = ReagentStatus.NotCalibrated;
+                reagentVialStatus2.Status = ReagentStatus.WaitingForCalibration;
             if (reagentVialStatus3.Blink == false)
-                reagentVialStatus3.Status = ReagentStatus.NotCalibrated;
+                reagentVialStatus3.Status = ReagentStatus.WaitingForCalibration;
             if (reagentVialStatus4.Blink == false)
-                reagentVialStatus4.Status = ReagentStatus.NotCalibrated;
+                reagentVialStatus4.Status = ReagentStatus.WaitingForCalibration;
             if (reagentVialStatus5.Blink == false)
-                reagentVialStatus5.Status = ReagentStatus.NotCalibrated;
+                reagentVialStatus5.Status = ReagentStatus.WaitingForCalibration;
             if (reagentVialStatus6.Blink == false)
-                reagentVialStatus6.Status = ReagentStatus.NotCalibrated;
+                reagentVialStatus6.Status = ReagentStatus.WaitingForCalibration;
             if (reagentVialStatus7.Blink == false)
-                reagentVialStatus7.Status = ReagentStatus.NotCalibrated;
+                reagentVialStatus7.Status = ReagentStatus.WaitingForCalibration;
             if (reagentVialStatus8.Blink == false)
-                reagentVialStatus8.Status = ReagentStatus.NotCalibrated;
+                reagentVialStatus8.Status = ReagentStatus.WaitingForCalibration;
         }
 
         private void ShowReagentIndicators(bool visible)
@@ -2651,8 +2651,9 @@ namespace MILEDEX.Common.GUI
         /// <param name="rvs">the indicator</param>
         private void UnblockReagentIndicator(ReagentVialStatus rvs)
         {
-            if ((rvs.Status != ReagentStatus.NotCalibrated) &&
-                (rvs.Status != ReagentStatus.Calibrated))
+            if ((rvs.Status != ReagentStatus.WaitingForCalibration) &&
+                (rvs.Status != ReagentStatus.ManualReagent) &&
+                (rvs.Status != ReagentStatus.ThawedAndCalibrated))
                 rvs.Status = ReagentStatus.CalibrationFailed;
         }
 
