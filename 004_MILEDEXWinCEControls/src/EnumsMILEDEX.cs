@@ -65,6 +65,12 @@ namespace MILEDEX.WinCEControls
         NotCalibrated,
         CalibrationFailed,
         CalibrationFailedThusBlocked,
+        WaitingForCalibration,
+        ManualReagent,
+        ThawedAndCalibrated,
+        Warning,
+        Last,
+        Closed,
         OtherUseCalibrator,
         OtherUseControl,
         OtherUseProduction,
@@ -87,7 +93,8 @@ namespace MILEDEX.WinCEControls
         Vial,
         Ready,
         NoVial,
-        NotAvailable
+        NotAvailable,
+        unknown
     }
 
     /// <summary>
