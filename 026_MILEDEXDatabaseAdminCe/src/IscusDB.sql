@@ -297,6 +297,14 @@ INSERT INTO CalibratorResponseConstraint (CalibratorType, ReagentType, Linearity
 -- Rack type 1 is also the reagent cassette whose code the user types: the five reagents in 1-5 (glucose calibrated first) and the calibrator in 6.
 INSERT INTO RackType (Code, MILEDEXReference, Reusable, ProductionRack) VALUES (1, NULL, 1, 0);
 INSERT INTO RackType (Code, MILEDEXReference, Reusable, ProductionRack) VALUES (2, NULL, 1, 0);
+-- Rack type 0 is the production rack (Step 4's production code): the test solutions in the cassette's slots 1-6.
+INSERT INTO RackType (Code, MILEDEXReference, Reusable, ProductionRack) VALUES (0, NULL, 1, 1);
+INSERT INTO ServiceCompositeType (Name, RackType, XYZPosition, CompositeType, TypeExtra1, TypeExtra2, Capacity) VALUES ('Amidoblack', 0, 0, 'Amidoblack', NULL, NULL, NULL);
+INSERT INTO ServiceCompositeType (Name, RackType, XYZPosition, CompositeType, TypeExtra1, TypeExtra2, Capacity) VALUES ('NO2', 0, 11, 'NO2', NULL, NULL, NULL);
+INSERT INTO ServiceCompositeType (Name, RackType, XYZPosition, CompositeType, TypeExtra1, TypeExtra2, Capacity) VALUES ('H2O', 0, 12, 'H2O', NULL, NULL, NULL);
+INSERT INTO ServiceCompositeType (Name, RackType, XYZPosition, CompositeType, TypeExtra1, TypeExtra2, Capacity) VALUES ('H2O_limited', 0, 13, 'H2O_limited', NULL, NULL, NULL);
+INSERT INTO ServiceCompositeType (Name, RackType, XYZPosition, CompositeType, TypeExtra1, TypeExtra2, Capacity) VALUES ('GlucoseReag', 0, 14, 'GlucoseReag', 'GlucoseReagent', 'GlucoseReagentComposite', NULL);
+INSERT INTO ServiceCompositeType (Name, RackType, XYZPosition, CompositeType, TypeExtra1, TypeExtra2, Capacity) VALUES ('Calibrator', 0, 4, 'Calibrator', 'Calibrator1', NULL, NULL);
 INSERT INTO RackTypeReagentCompositeTypeLnk (RackType, ReagentCompositeType, XYZPosition, PierceXYZPosition, Priority) VALUES (1, 'GlucoseReagentComposite', 0, 15, 5);
 INSERT INTO RackTypeReagentCompositeTypeLnk (RackType, ReagentCompositeType, XYZPosition, PierceXYZPosition, Priority) VALUES (1, 'LactateReagentComposite', 11, 16, 4);
 INSERT INTO RackTypeReagentCompositeTypeLnk (RackType, ReagentCompositeType, XYZPosition, PierceXYZPosition, Priority) VALUES (1, 'PyruvateReagentComposite', 12, 17, 3);

@@ -46,6 +46,8 @@ namespace Core.Tests
 			File.Delete(@"\NAND Store\MCU\IscusDB.sdf");
 			Assert.True(db.InitiateDatabase());
 			db.UpdateMachine(db.GetMachineSerialNo(), "Hardware", SqlDbType.Int, 1);
+			// The stand-in's cell needs no warm-up before the production tests.
+			db.UpdateMachine(db.GetMachineSerialNo(), "WarmupDelayInSeconds", SqlDbType.Int, 1);
 			db.UpdateTable("RackHolder", "RackCanBeRemoved", "Code", SqlDbType.Bit, SqlDbType.Int, 0, 0, true, 1);
 			db.UpdateRackHolder(1);
 			CoreLoader loader = CoreLoader.GetUniqueInstance();
@@ -112,6 +114,26 @@ namespace Core.Tests
 			uint type, individual;
 			Assert.True(core.Controller.CurrentReagentSet(out expiry, out type, out individual));
 			Assert.Equal(codedExpiry, expiry);
+		}
+		//________________________________________________________________________________
+		/// <summary>
+		/// The production rack's code (type 0, as the cassette screen's Production button makes it)
+		/// closed into the reagent holder makes Run Tests schedule the optical tests on its
+		/// solutions, and the first reports its result.
+		/// </summary>
+		[Fact]
+		public void TheProductionTestsRunOnAProductionRack()
+		{
+			string code;
+			DateTime codedExpiry;
+			RackCodeConverter.Encode(0, DateTime.Now.AddMonths(6), 1, out code, out codedExpiry);
+			core.Controller.CloseReagentRack(code);
+			Assert.True(core.WaitFor<RackInsertedRI>(ri => true).RackAllowed);
+
+			core.Controller.ResetProductionTest(true, false, false, false, false, false);
+
+			Assert.Equal(2, core.WaitFor<ProductionTestScheduledRI>(ri => true).theParts.Count);
+			Assert.Equal("Optical (VIS)", core.WaitFor<ProductionStatusRI>(ri => true).Name);
 		}
 		//________________________________________________________________________________
 		/// <summary>
