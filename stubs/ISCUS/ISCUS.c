@@ -16,8 +16,11 @@
  *   the reagent's draw its absorbance changes at a steady rate (a saturated enzyme, the same with every
  *   reagent) that takes it to the sample's reading from the data file 60 s after the draw (none: it stays at
  *   the reagent's); a plug of one liquid, and the system water after the syringe is emptied, are clear.
+ *   The cell's centre lies 90.05 ul of draw behind the tip: it reads air once the air drawn behind the plug
+ *   passes that, or while the air gap drawn before the plug lies there (a dispense takes back air first).
  * - analog readings, in volts: the detector 1.90 with the LED off, 2.40 through a clear cell, 2.20 through
- *   the reagent (its absorbance in mAbs, 1000 log10((2.40-1.90)/(V-1.90)), changes as the plug reacts);
+ *   the reagent (its absorbance in mAbs, 1000 log10((2.40-1.90)/(V-1.90)), changes as the plug reacts),
+ *   2.00 through air;
  *   a detector reading takes its time slot. The detector at 37 C, the chassis (in the ISCUS board's tenths
  *   of a degree) warmer as the fan runs slower, the supply rails at their nominal divided values; any
  *   channel given in the data file returns the file's values in turn instead.
@@ -54,6 +57,9 @@ static const char *channelNames[CHANNELS] = { "detector", "detectortemp", "temp"
 #define DARK 1.90
 #define CLEAR 2.40
 #define REAGENT 2.20
+#define AIR 2.00
+/* The cell's centre: 90.05 ul of draw behind the cannula tip, in syringe steps (7256.69 a ul, the seed's factor). */
+#define CELL 653465
 
 static UINT32 position[MOTORS];
 static UINT32 timeSlot[CHANNELS] = { 200, 200, 200, 200, 200, 200, 200 };
@@ -66,6 +72,8 @@ static double sampleEnd[MAX_SAMPLES];
 static int sampleCount;
 /* The plug being drawn (its first liquid's X, its liquids, its reagent's draw on the board clock) and the plug in the cell. */
 static UINT32 plugX, plugLiquids, plugReaction, cellX, cellReagent, cellSince;
+/* Syringe steps of air drawn since the last liquid, and the length and the air gap before it of the plug being drawn and of the plug moved in. */
+static UINT32 air, plugLength, plugGap, cellLength, cellGap;
 /* The board's clock in ms, which runs in real time. */
 static UINT32 BoardClock(void)
 {
@@ -143,6 +151,8 @@ static double DetectorVolts(void)
 	double start = Absorbance(REAGENT), end = start;
 	int i;
 	if (led == 0) return DARK;
+	/* Air at the cell: the air drawn behind the plug once it has carried the plug past, or the gap before the plug short of it. */
+	if (plugLiquids == 0 && (air > CELL || (air + cellLength <= CELL && air + cellLength + cellGap > CELL))) return AIR;
 	if (!cellReagent) return CLEAR;
 	for (i = 0; i < sampleCount; i++)
 		if (sampleX[i] == cellX) end = Absorbance(sampleEnd[i]);
@@ -215,7 +225,7 @@ static UINT32 VialChanges(void)
 
 UINT32 GoToHomeX(UINT32 speed, UINT32 ramp, UINT32 stepsize) { position[MX] = 0; return 0; }
 UINT32 GoToHomeZ(UINT32 speed, UINT32 ramp, UINT32 stepsize) { position[MZ] = 0; return 0; }
-UINT32 GoToHomeSyr(UINT32 speed, UINT32 ramp, UINT32 stepsize) { position[MSYR] = 0; plugLiquids = cellReagent = 0; return 0; }
+UINT32 GoToHomeSyr(UINT32 speed, UINT32 ramp, UINT32 stepsize) { position[MSYR] = 0; plugLiquids = cellReagent = air = cellLength = cellGap = 0; return 0; }
 UINT32 GoToHomeWash(UINT32 speed, UINT32 ramp, UINT32 stepsize) { position[MWASH] = 0; return 0; }
 UINT32 GoToHomeReagent(UINT32 speed, UINT32 ramp, UINT32 stepsize) { position[MREA] = 0; return 0; }
 UINT32 GoToHomeVial(UINT32 speed, UINT32 ramp, UINT32 stepsize) { position[MVIAL] = 0; return 0; }
@@ -224,15 +234,20 @@ UINT32 MoveRelativeX(UINT32 steps, UINT32 speed, UINT32 ramp, BOOL direction, UI
 UINT32 MoveRelativeZ(UINT32 steps, UINT32 speed, UINT32 ramp, BOOL direction, UINT32 stepsize) { return Move(MZ, steps, direction); }
 UINT32 MoveRelativeSyr(UINT32 steps, UINT32 speed, UINT32 ramp, BOOL direction, UINT32 stepsize)
 {
-	if (direction && position[MZ] >= surface && ++plugLiquids == 1) plugX = position[MX];
+	if (direction && position[MZ] >= surface && ++plugLiquids == 1) { plugX = position[MX]; plugGap = air; plugLength = 0; }
 	else if (direction && position[MZ] >= surface && plugLiquids == 2) plugReaction = BoardClock();
 	else if (direction && position[MZ] < surface && plugLiquids > 0)
 	{
 		cellX = plugX;
 		cellReagent = plugLiquids > 1;
 		cellSince = plugReaction;
+		cellLength = plugLength;
+		cellGap = plugGap;
 		plugLiquids = 0;
 	}
+	if (direction && position[MZ] >= surface) { plugLength += steps; air = 0; }
+	else if (direction) air += steps;
+	else air = steps < air ? air - steps : 0;
 	return Move(MSYR, steps, direction);
 }
 UINT32 MoveRelativeWashPump(UINT32 steps, UINT32 speed, UINT32 ramp, BOOL direction, UINT32 stepsize) { return Move(MWASH, steps, direction); }
