@@ -145,6 +145,8 @@ namespace MILEDEX.WinCEControls
 
         public TransparentLabel()
         {
+            // Mono gives a shown form's first control or a tapped one the focus (CE leaves it on the form): a label takes none.
+            SetStyle(ControlStyles.Selectable, false);
             timer.Enabled = false;
             timer.Tick += new EventHandler(timer_Tick);
             // Text changes repaint the label, since the text is owner-drawn.

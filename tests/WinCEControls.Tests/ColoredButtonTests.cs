@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.Drawing;
 using System.Windows.Forms;
 using MILEDEX.WinCEControls;
 using Xunit;
@@ -36,6 +38,36 @@ namespace WinCEControls.Tests
 				MILEDEX.WinCEControls.SendKeys.Send(((char)27).ToString());
 				Pump(() => clicked == "OK Cancel ");
 				Assert.Equal("OK Cancel ", clicked);
+			}
+			finally
+			{
+				form.Close();
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// Escape typed on a shown FormWithTryAction that holds a label (as the Transport mode
+		/// screen) reaches the form and clicks its Cancel key.
+		/// </summary>
+		[Fact]
+		public void EscapeTypedOnAFormWithALabelClicksItsCancelKey()
+		{
+			FormWithTryAction form = new FormWithTryAction();
+			form.Controls.Add(new TransparentLabel());
+			ColoredButton cancel = new ColoredButton();
+			cancel.Type = KeyType.CancelKey;
+			form.Controls.Add(cancel);
+			bool clicked = false;
+			cancel.Click += delegate { clicked = true; };
+			form.Show();
+			try
+			{
+				Pump(() => false);
+				Point center = form.PointToScreen(new Point(form.ClientSize.Width / 2, form.ClientSize.Height / 2));
+				Process.Start("xdotool", string.Format("mousemove {0} {1} key Escape", center.X, center.Y)).WaitForExit();
+				Pump(() => clicked);
+				Assert.True(clicked);
 			}
 			finally
 			{
