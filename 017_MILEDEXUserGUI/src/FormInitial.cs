@@ -393,6 +393,8 @@ namespace MILEDEX.UserGUI
 			{
 				MDVialPositionRI vpri = (MDVialPositionRI)ri;
 				formStatus.SetVialInfo(false, vpri.Position, vpri.IsEmpty);
+				// The open vials screen follows it: a vial put in there takes the rack's eject time.
+				formGraphs.formForscusVials.SetVial(vpri.Position, vpri.IsEmpty, true);
 			}
 			else if (ri is BottlePositionRI)
 			{

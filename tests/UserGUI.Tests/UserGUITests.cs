@@ -843,6 +843,47 @@ namespace UserGUI.Tests
 			}
 		}
 
+		//________________________________________________________________________________
+		/// <summary>
+		/// A vial swapped for a new one while the vials screen is open (the core reports it taken
+		/// out and put in) is given the rack's eject time, as a vial put into an empty position is,
+		/// not the time of the earlier sample that stood there.
+		/// </summary>
+		[Fact]
+		public void AVialSwappedWhileTheVialsScreenIsOpenTakesTheEjectTime()
+		{
+			FormInitial f = gui.Gui;
+			FormForscusVials vials = f.formGraphs.formForscusVials;
+			MILEDEX.RunInformation.MDVialPositionRI taken = new MILEDEX.RunInformation.MDVialPositionRI();
+			taken.Position = 3;
+			taken.IsEmpty = true;
+			MILEDEX.RunInformation.MDVialPositionRI put = new MILEDEX.RunInformation.MDVialPositionRI();
+			put.Position = 3;
+			TapTab(20);
+			gui.OnGui(delegate { f.formPatient.textBoxIDNumber.Text = "P4711"; return 0; });
+			TapTab(110);
+			WaitFor(() => f.formGraphs.Visible);
+			gui.OnGui(delegate
+			{
+				VialStatus held = f.formStatus.FindVialStatus(3);
+				held.Position = 1;
+				held.Status = VialStatusEnum.Vial;
+				held.VialDateTime = DateTime.Now.AddHours(-1);
+				// No cassette code in use: the vials screen opens without asking for the cassette.
+				f.formCassetteCode.UseCassetteCode = false;
+				f.formGraphs.ForscusAnalyzeClick(this, EventArgs.Empty);
+				return 0;
+			});
+			WaitFor(() => vials.VialRackIsOut && vials.Visible);
+			// As the core's view facade hands them on, from a thread of its own.
+			f.DispatchInfo(taken);
+			f.DispatchInfo(put);
+			gui.OnGui(delegate { Field<ColoredButton>(vials, "coloredButtonClose").DoClick(); return 0; });
+			WaitFor(() => !vials.VialRackIsOut && f.formGraphs.Visible);
+			f.DispatchInfo(taken);
+			Assert.Equal(f.theIViewController.GetVialRackEjectRequestTime(), gui.OnGui(() => f.formStatus.FindVialStatus(3).VialDateTime));
+		}
+
 		/// <summary>
 		/// A cassette code typed into the cassette screen's three boxes.
 		/// </summary>
