@@ -863,8 +863,10 @@ namespace UserGUI.Tests
 			gui.OnGui(delegate { f.formPatient.textBoxIDNumber.Text = "P4711"; return 0; });
 			TapTab(110);
 			WaitFor(() => f.formGraphs.Visible);
+			bool useCode = gui.OnGui(() => f.formCassetteCode.UseCassetteCode);
 			gui.OnGui(delegate
 			{
+				// Vial 3 holds the patient's sample of an hour ago.
 				VialStatus held = f.formStatus.FindVialStatus(3);
 				held.Position = 1;
 				held.Status = VialStatusEnum.Vial;
@@ -881,6 +883,7 @@ namespace UserGUI.Tests
 			gui.OnGui(delegate { Field<ColoredButton>(vials, "coloredButtonClose").DoClick(); return 0; });
 			WaitFor(() => !vials.VialRackIsOut && f.formGraphs.Visible);
 			f.DispatchInfo(taken);
+			gui.OnGui(delegate { f.formCassetteCode.UseCassetteCode = useCode; return 0; });
 			Assert.Equal(f.theIViewController.GetVialRackEjectRequestTime(), gui.OnGui(() => f.formStatus.FindVialStatus(3).VialDateTime));
 		}
 
