@@ -95,6 +95,25 @@ namespace CommonGUI.Tests
 			return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
 		}
 
+		/// <summary>
+		/// Shows the cassette screen, taps Change cassette and, with the drawer out, types the code of
+		/// cassette number into the three boxes and taps Return; gives the code's expiry.
+		/// </summary>
+		DateTime TypeCassetteCode(FormCassetteCode form, uint number)
+		{
+			string code;
+			DateTime expiry;
+			RackCodeConverter.Encode(1, DateTime.Now.AddMonths(7), number, out code, out expiry);
+			form.Show();
+			Get<ColoredButton>(form, "coloredButtonChangeReagentCassette").DoClick();
+			form.DisplayRunInfo(core.WaitFor<RackHolderRI>(ri => ri.Code == 1 && ri.Ejected));
+			Get<SIPTextBox>(form, "textBoxReagentCassetteCode1").Text = code.Substring(0, 3);
+			Get<SIPTextBox>(form, "textBoxReagentCassetteCode2").Text = code.Substring(3, 3);
+			Get<SIPTextBox>(form, "textBoxReagentCassetteCode3").Text = code.Substring(6, 3);
+			Get<ColoredButton>(form, "coloredButtonReturn").DoClick();
+			return expiry;
+		}
+
 		//________________________________________________________________________________
 		/// <summary>
 		/// Change cassette opens the reagent drawer; with the drawer out, the code typed in the three
@@ -104,18 +123,8 @@ namespace CommonGUI.Tests
 		[Fact]
 		public void ATypedReagentCassetteCodeShowsItsExpiry()
 		{
-			string code;
-			DateTime expiry;
-			RackCodeConverter.Encode(1, DateTime.Now.AddMonths(7), 815, out code, out expiry);
 			FormCassetteCode form = core.Reagents;
-			form.Show();
-
-			Get<ColoredButton>(form, "coloredButtonChangeReagentCassette").DoClick();
-			form.DisplayRunInfo(core.WaitFor<RackHolderRI>(ri => ri.Code == 1 && ri.Ejected));
-			Get<SIPTextBox>(form, "textBoxReagentCassetteCode1").Text = code.Substring(0, 3);
-			Get<SIPTextBox>(form, "textBoxReagentCassetteCode2").Text = code.Substring(3, 3);
-			Get<SIPTextBox>(form, "textBoxReagentCassetteCode3").Text = code.Substring(6, 3);
-			Get<ColoredButton>(form, "coloredButtonReturn").DoClick();
+			DateTime expiry = TypeCassetteCode(form, 815);
 
 			Assert.Equal(expiry.ToShortDateString(), Get<Label>(form, "labelExpireDate").Text);
 			Assert.Equal(expiry, core.WaitFor<RackInsertedRI>(ri => true).ExpireDate);
@@ -130,17 +139,8 @@ namespace CommonGUI.Tests
 		[Fact]
 		public void ATapOnAFullReagentOffersRecalibration()
 		{
-			string code;
-			DateTime expiry;
-			RackCodeConverter.Encode(1, DateTime.Now.AddMonths(7), 816, out code, out expiry);
 			FormCassetteCode form = core.Reagents;
-			form.Show();
-			Get<ColoredButton>(form, "coloredButtonChangeReagentCassette").DoClick();
-			form.DisplayRunInfo(core.WaitFor<RackHolderRI>(ri => ri.Code == 1 && ri.Ejected));
-			Get<SIPTextBox>(form, "textBoxReagentCassetteCode1").Text = code.Substring(0, 3);
-			Get<SIPTextBox>(form, "textBoxReagentCassetteCode2").Text = code.Substring(3, 3);
-			Get<SIPTextBox>(form, "textBoxReagentCassetteCode3").Text = code.Substring(6, 3);
-			Get<ColoredButton>(form, "coloredButtonReturn").DoClick();
+			TypeCassetteCode(form, 816);
 			bool inserted = false;
 			core.WaitFor<RunInfo>(ri => { form.DisplayRunInfo(ri); inserted |= ri is RackInsertedRI; return inserted && !form.ReagentRackIsOut; });
 
