@@ -395,6 +395,9 @@ namespace MILEDEX.UserGUI
 				formStatus.SetVialInfo(false, vpri.Position, vpri.IsEmpty);
 				// The open vials screen follows it: a vial put in there takes the rack's eject time.
 				formGraphs.formForscusVials.SetVial(vpri.Position, vpri.IsEmpty, true);
+				// So does the open batch screen.
+				if (formActions.theNewBatchForm != null && formActions.theNewBatchForm.Visible)
+					formActions.theNewBatchForm.SetVial(vpri.Position, vpri.IsEmpty, true);
 			}
 			else if (ri is BottlePositionRI)
 			{

@@ -888,6 +888,30 @@ namespace UserGUI.Tests
 		}
 
 		/// <summary>
+		/// A free vial put in while the batch screen is open (the rack closed) joins the batch
+		/// there; taken out, it shows empty.
+		/// </summary>
+		[Fact]
+		public void AVialPutInAndTakenOutWhileTheBatchScreenIsOpenShowsThere()
+		{
+			FormInitial f = gui.Gui;
+			MILEDEX.RunInformation.MDVialPositionRI put = new MILEDEX.RunInformation.MDVialPositionRI();
+			put.Position = 4;
+			MILEDEX.RunInformation.MDVialPositionRI taken = new MILEDEX.RunInformation.MDVialPositionRI();
+			taken.Position = 4;
+			taken.IsEmpty = true;
+			gui.OnGui(delegate { f.formActions.DoBatchAnalysis(); return 0; });
+			FormBatchAnalysesNew batch = gui.OnGui(() => f.formActions.theNewBatchForm);
+			VialStatus vial = Field<VialStatus>(batch, "vialStatus4");
+			f.DispatchInfo(put);
+			Assert.Equal(VialStatusEnum.Vial, gui.OnGui(() => vial.Status));
+			Assert.True(gui.OnGui(() => vial.BatchVial));
+			f.DispatchInfo(taken);
+			Assert.Equal(VialStatusEnum.NoVial, gui.OnGui(() => vial.Status));
+			gui.OnGui(delegate { Field<ColoredButton>(batch, "btnCancel").DoClick(); return 0; });
+		}
+
+		/// <summary>
 		/// A cassette code typed into the cassette screen's three boxes.
 		/// </summary>
 		static void TypeCode(FormInitial f, string code)
