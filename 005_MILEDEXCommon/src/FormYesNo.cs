@@ -570,7 +570,8 @@ namespace MILEDEX.Common
 
 			// Losing focus within 5 seconds of showing is ignored. After that, any focus loss
 			// returns Cancel.
-			if (theShowTime.AddSeconds(5) < System.DateTime.Now)
+			// Mono destroys a closed dialog's window (CE hides it) and raises LostFocus then: only a question still shown is cancelled.
+			if (Visible && theShowTime.AddSeconds(5) < System.DateTime.Now)
 			{
 				this.DialogResult = DialogResult.Cancel;
 			}

@@ -119,6 +119,29 @@ namespace Common.Tests
 			Assert.Equal(DialogResult.Yes, second);
 		}
 
+		//________________________________________________________________________________
+		/// <summary>
+		/// A question answered (Yes tapped) more than 5 s after it opened returns the answer given.
+		/// </summary>
+		[Fact]
+		public void AQuestionAnsweredAfter5SecondsReturnsTheAnswerGiven()
+		{
+			Timer timer = new Timer();
+			timer.Interval = 6000;
+			timer.Tick += delegate
+			{
+				timer.Stop();
+				foreach (Form form in Application.OpenForms)
+					if (form is FormYesNo && form.Visible)
+					{
+						Point yes = form.Controls["coloredButtonYes"].PointToScreen(new Point(50, 20));
+						Xdotool(string.Format("mousemove {0} {1} click 1", yes.X, yes.Y));
+					}
+			};
+			timer.Start();
+			Assert.Equal(DialogResult.Yes, FormYesNo.ShowDialog("Delete patient?", MessageBoxButtons.YesNo));
+		}
+
 		static string Xdotool(string arguments)
 		{
 			Process xdotool = Process.Start(new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false, RedirectStandardOutput = true });
