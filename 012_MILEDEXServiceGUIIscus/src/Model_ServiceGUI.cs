@@ -404,6 +404,9 @@ namespace MILEDEX.ServiceGUI_Iscus
 			// first.
 			Initialize();
 			theFormStep4 = new FormStep4(theIViewController, this);
+			// The reagent screen is made before the core starts, so the bottles and calibrations
+			// the core reports at start reach it.
+			CreateFormCassetteCode();
 		}
 
 		public System.Windows.Forms.Form GetMainForm()

@@ -21,9 +21,9 @@ namespace ServiceGUI.Tests
 {
 	/// <summary>
 	/// The service GUI joined to the core as the analyzer joins them for GUI code 0 (IscusBuilder):
-	/// a new database, the adapter on the ISCUS stand-in, CoreLoader.Build, the model attached as
-	/// the view, the core thread, then the main form with its message loop (on a thread of its
-	/// own). The production server is the stand-in, started as README says (in the background, its
+	/// a new database with a reagent cassette in, the adapter on the ISCUS stand-in, CoreLoader.Build,
+	/// the model attached as the view, the core thread, then the main form with its message loop (on
+	/// a thread of its own). The production server is the stand-in, started as README says (in the background, its
 	/// input ended), which the setting file points the web service at; the printer's port (COM2:) is a
 	/// serial peer.
 	/// </summary>
@@ -65,6 +65,10 @@ namespace ServiceGUI.Tests
 			File.Delete(@"\NAND Store\MCU\IscusDB.sdf");
 			Assert.True(db.InitiateDatabase());
 			db.UpdateMachine(db.GetMachineSerialNo(), "Hardware", SqlDbType.Int, 1);
+			// A reagent cassette (type 1, mixed and pierced) was left in at the last run.
+			DateTime expiry = new DateTime(DateTime.Now.Year + 1, 1, 1);
+			db.AddRack(1, 1, expiry, db.GetMachineSerialNo(), DateTime.Now, true, true);
+			db.UpdateRackHolder(1, 1, 1, expiry);
 			CoreLoader loader = CoreLoader.GetUniqueInstance();
 			loader.AttachAdapter(new CoreAdapter());
 			loader.AttachDBHandler(db);
@@ -337,6 +341,38 @@ namespace ServiceGUI.Tests
 				if (vials != null)
 					gui.Click(vials, "coloredButtonClose");
 			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// After a start with the cassette in, once the status bar shows its bottles, Reagents (step 4)
+		/// shows them too; a tap on the full glucose bottle offers its recalibration.
+		/// </summary>
+		[Fact]
+		public void TheReagentScreenShowsTheCassetteInAtTheStart()
+		{
+			gui.WaitUntil(() => MILEDEX.Common.GUI.FormStatusBar.GetUniqueInstance().GetReagentVial(1).ReagentType == EnumReagentType.Glucose);
+			gui.Click(gui.Tab(3), "_btnEjectReagentRack");
+			Form reagents = null;
+			gui.WaitUntil(() => (reagents = ServiceGuiFixture.Field<Form>(gui.Model, "formReagents")) != null && reagents.Visible);
+			Assert.Equal("Glucose", gui.Ui(() => ServiceGuiFixture.Field<Label>(reagents, "labelBottle1").Text));
+			gui.Click(reagents, "btnEditPosition1");
+			string asked = null;
+			gui.WaitUntil(() =>
+			{
+				foreach (Form form in Application.OpenForms)
+				{
+					if (form is FormYesNo && form.Visible)
+					{
+						asked = ServiceGuiFixture.Field<Label>(form, "labelYesNoCancel").Text;
+						ServiceGuiFixture.Field<ColoredButton>(form, "coloredButtonNo").DoClick();
+						return true;
+					}
+				}
+				return false;
+			});
+			Assert.Equal("Recalibrate glucose?", asked);
+			gui.Click(reagents, "coloredButtonReturn");
 		}
 
 		//________________________________________________________________________________
