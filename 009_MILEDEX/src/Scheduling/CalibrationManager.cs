@@ -1153,7 +1153,8 @@ namespace MILEDEX.Scheduling
 		/// </summary>
 		public override void PerformAction(WorkPackage aWorkPackage)
 		{
-			try
+			// The package leaves the active list as it starts, so that a retry or an abort that requests it again keeps it there.
+			WorkPackageHasBeenCompleted(aWorkPackage);
 			{
 				if (aWorkPackage is InjectionWP)
 				{
@@ -1229,13 +1230,6 @@ namespace MILEDEX.Scheduling
 				{
 					aWorkPackage.Execute();
 				}
-			}
-			finally
-			{
-				// The work package always leaves the active list, even when it was just requeued;
-				// NewWorkPackageActive ran before this, so a retried package is removed here while
-				// still scheduled.
-				WorkPackageHasBeenCompleted(aWorkPackage);
 			}
 		}
 
