@@ -322,7 +322,8 @@ namespace MILEDEX.WinCEControls
             aVialStatus.Blink = Blink;
             aVialStatus.Caption = Caption;
             aVialStatus.Catheter = Catheter;
-            aVialStatus.Enabled = Enabled;
+            // Mono's Enabled is false for every control on a disabled form (CE's is the control's own): a tile there is copied enabled.
+            aVialStatus.Enabled = Enabled || (Parent != null && !Parent.Enabled);
             aVialStatus.BatchVial = BatchVial;
             aVialStatus.Name = Name;
             aVialStatus.PatientColor = PatientColor;

@@ -437,6 +437,9 @@ namespace MILEDEX.UserGUI
 				if (rhri.Code == (uint)RackModule.SAMPLE_RACK)
 				{
 					formGraphs.VialRackHolder(rhri.Ejected);
+					// So does the batch screen's Vials out, which opens this rack.
+					if (formActions.theNewBatchForm != null)
+						formActions.theNewBatchForm.RackStatus(rhri.Ejected);
 				}
 				else if (rhri.Code == (uint)RackModule.Reagent)
 				{

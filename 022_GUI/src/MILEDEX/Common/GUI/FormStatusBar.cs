@@ -1414,12 +1414,12 @@ namespace MILEDEX.Common.GUI
 
 		public void SetReagentIndicator(ReagentVialStatus ri, CalibrationState calibState)
 		{
-			SetReagentIndicator( ri, calibState, RemainingPartEnum.Empty);
+			SetReagentIndicator( ri, calibState, RemainingPartEnum.Full);
 		}
 
 		/// <summary>
 		/// Calibration states without a case leave Status unchanged, but Remaining is always
-		/// overwritten, and becomes Empty when rp is omitted.
+		/// overwritten, and becomes Full when rp is omitted.
 		/// </summary>
 		public void SetReagentIndicator(ReagentVialStatus ri, CalibrationState calibState, RemainingPartEnum rp)
 		{
@@ -1445,7 +1445,7 @@ namespace MILEDEX.Common.GUI
 
 		public void SetReagentIndicator(ReagentVialStatus ri, ReagentStatus status)
 		{
-			SetReagentIndicator( ri, status, RemainingPartEnum.Empty);
+			SetReagentIndicator( ri, status, RemainingPartEnum.Full);
 		}
 
 		public void SetReagentIndicator(ReagentVialStatus ri, ReagentStatus status, RemainingPartEnum rp)
