@@ -912,6 +912,27 @@ namespace UserGUI.Tests
 		}
 
 		/// <summary>
+		/// After Vials out on the batch screen, left with the rack out, the hidden vials screen closes
+		/// the rack as its inactivity timer does; the next batch screen offers Vials out again.
+		/// </summary>
+		[Fact]
+		public void TheBatchScreenOffersVialsOutAgainOnceTheVialRackIsClosed()
+		{
+			FormInitial f = gui.Gui;
+			FormForscusVials vials = gui.OnGui(() => f.formGraphs.formForscusVials);
+			gui.OnGui(delegate { f.formActions.DoBatchAnalysis(); return 0; });
+			FormBatchAnalysesNew batch = gui.OnGui(() => f.formActions.theNewBatchForm);
+			gui.OnGui(delegate { batch.btnVialsOut.DoClick(); return 0; });
+			WaitFor(() => vials.VialRackIsOut);
+			gui.OnGui(delegate { Field<ColoredButton>(batch, "btnCancel").DoClick(); Field<ColoredButton>(vials, "coloredButtonClose").DoClick(); return 0; });
+			// The core's RackHolderRI of the closed rack, handed on by its view facade.
+			WaitFor(() => !vials.VialRackIsOut);
+			gui.OnGui(delegate { f.formActions.DoBatchAnalysis(); return 0; });
+			Assert.True(gui.OnGui(() => batch.btnVialsOut.Visible));
+			gui.OnGui(delegate { Field<ColoredButton>(batch, "btnCancel").DoClick(); return 0; });
+		}
+
+		/// <summary>
 		/// A cassette code typed into the cassette screen's three boxes.
 		/// </summary>
 		static void TypeCode(FormInitial f, string code)
