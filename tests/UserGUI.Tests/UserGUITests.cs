@@ -912,6 +912,24 @@ namespace UserGUI.Tests
 		}
 
 		/// <summary>
+		/// On the batch screen a tap on a free vial other than the one selected at opening selects
+		/// it: the arrow moves to it.
+		/// </summary>
+		[Fact]
+		public void ATapOnAFreeVialOfTheBatchScreenSelectsIt()
+		{
+			FormInitial f = gui.Gui;
+			gui.OnGui(delegate { f.formActions.DoBatchAnalysis(); return 0; });
+			FormBatchAnalysesNew batch = gui.OnGui(() => f.formActions.theNewBatchForm);
+			VialStatus vial = Field<VialStatus>(batch, "vialStatus" + FormPatient.NR_OF_VIALS);
+			Control arrow = Field<Control>(batch, "picArrow");
+			Assert.NotEqual(gui.OnGui(() => vial.Left + 4), gui.OnGui(() => arrow.Left));
+			Tap(vial);
+			WaitFor(() => arrow.Left == vial.Left + 4, 1);
+			gui.OnGui(delegate { Field<ColoredButton>(batch, "btnCancel").DoClick(); return 0; });
+		}
+
+		/// <summary>
 		/// A cassette code typed into the cassette screen's three boxes.
 		/// </summary>
 		static void TypeCode(FormInitial f, string code)
