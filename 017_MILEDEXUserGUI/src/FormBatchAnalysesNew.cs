@@ -2999,7 +2999,7 @@ namespace MILEDEX.UserGUI
     {
       // An ejected rack is closed; otherwise a pending rack opening is cancelled, the reagent rack
       // first and the vial rack only if that fails.
-      if (frmInitial.theIViewController.RackHolderIsEjected(RackModule.Reagent))
+      if (frmInitial.theIViewController.RackHolderIsEjected(RackModule.SAMPLE_RACK))
       {
         frmInitial.theIViewController.CloseVialRack();
       }
