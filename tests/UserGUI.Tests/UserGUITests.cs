@@ -912,8 +912,8 @@ namespace UserGUI.Tests
 		}
 
 		/// <summary>
-		/// After Vials out on the batch screen, left with the rack out, the hidden vials screen closes
-		/// the rack as its inactivity timer does; the next batch screen offers Vials out again.
+		/// After Vials out on the batch screen, Cancel closes the vial rack again; the next batch screen
+		/// offers Vials out again.
 		/// </summary>
 		[Fact]
 		public void TheBatchScreenOffersVialsOutAgainOnceTheVialRackIsClosed()
@@ -924,9 +924,10 @@ namespace UserGUI.Tests
 			FormBatchAnalysesNew batch = gui.OnGui(() => f.formActions.theNewBatchForm);
 			gui.OnGui(delegate { batch.btnVialsOut.DoClick(); return 0; });
 			WaitFor(() => vials.VialRackIsOut);
-			gui.OnGui(delegate { Field<ColoredButton>(batch, "btnCancel").DoClick(); Field<ColoredButton>(vials, "coloredButtonClose").DoClick(); return 0; });
-			// The core's RackHolderRI of the closed rack, handed on by its view facade.
-			WaitFor(() => !vials.VialRackIsOut);
+			gui.OnGui(delegate { Field<ColoredButton>(batch, "btnCancel").DoClick(); return 0; });
+			// The core's RackHolderRI of the closed rack, handed on by its view facade, before the vials
+			// screen's own 2-minute close.
+			WaitFor(() => !vials.VialRackIsOut, 1);
 			gui.OnGui(delegate { f.formActions.DoBatchAnalysis(); return 0; });
 			Assert.True(gui.OnGui(() => batch.btnVialsOut.Visible));
 			gui.OnGui(delegate { Field<ColoredButton>(batch, "btnCancel").DoClick(); return 0; });
