@@ -12,7 +12,9 @@ using MILEDEX.Calculations;
 using MILEDEX.Common;
 using MILEDEX.CoreLibrary;
 using MILEDEX.DatabaseAdminCe;
+using MILEDEX.RunInformation;
 using MILEDEX.ServiceGUI_Iscus;
+using MILEDEX.ViewLibrary;
 using MILEDEX.ViewLibrary.Interfaces;
 using MILEDEX.WinCEControls;
 using Xunit;
@@ -373,6 +375,25 @@ namespace ServiceGUI.Tests
 			});
 			Assert.Equal("Recalibrate glucose?", asked);
 			gui.Click(reagents, "coloredButtonReturn");
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// A calibration that ends (the core's CalibrationChangeRI, handed to the view as ViewFacade's
+		/// worker does; the reagent screen passes it on to the status bar) leaves its bottle there
+		/// calibrated and full.
+		/// </summary>
+		[Fact]
+		public void AnEndedCalibrationLeavesItsBottleFull()
+		{
+			ReagentVialStatus glucose = MILEDEX.Common.GUI.FormStatusBar.GetUniqueInstance().GetReagentVial(1);
+			gui.WaitUntil(() => glucose.ReagentType == EnumReagentType.Glucose);
+			CalibrationStatus calibrated = new CalibrationStatus();
+			calibrated.AnalyteCode = "Glucose";
+			calibrated.Status = CalibrationStatus.CalibrationState.Calibrated;
+			gui.Model.DispatchInfo(new CalibrationChangeRI(calibrated, double.NaN));
+			gui.WaitUntil(() => glucose.Status == ReagentStatus.Calibrated);
+			Assert.Equal(RemainingReagentEnum.Full, gui.Ui(() => glucose.Remaining));
 		}
 
 		//________________________________________________________________________________
