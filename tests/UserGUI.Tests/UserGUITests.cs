@@ -887,6 +887,7 @@ namespace UserGUI.Tests
 			Assert.Equal(f.theIViewController.GetVialRackEjectRequestTime(), gui.OnGui(() => f.formStatus.FindVialStatus(3).VialDateTime));
 		}
 
+		//________________________________________________________________________________
 		/// <summary>
 		/// A free vial put in while the batch screen is open (the rack closed) joins the batch
 		/// there; taken out, it shows empty.
@@ -911,6 +912,7 @@ namespace UserGUI.Tests
 			gui.OnGui(delegate { Field<ColoredButton>(batch, "btnCancel").DoClick(); return 0; });
 		}
 
+		//________________________________________________________________________________
 		/// <summary>
 		/// After Vials out on the batch screen, Cancel closes the vial rack again; the next batch screen
 		/// offers Vials out again.
@@ -933,6 +935,7 @@ namespace UserGUI.Tests
 			gui.OnGui(delegate { Field<ColoredButton>(batch, "btnCancel").DoClick(); return 0; });
 		}
 
+		//________________________________________________________________________________
 		/// <summary>
 		/// On the batch screen a tap on a free vial other than the one selected at opening selects
 		/// it: the arrow moves to it.
