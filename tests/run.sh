@@ -8,8 +8,9 @@ export MONO_IOMAP=all LD_PRELOAD=$PWD/stubs/SerialPeer/libserialshim.so
 passed=0; failed=0
 log=$(mktemp)
 for dll in tests/*/bin/Debug/*.Tests.dll; do
-  # Through a file: a process a test leaves behind must not hold up the run.
-  xvfb-run -a -s "-screen 0 1024x768x24" mono "$runner" "$dll" -parallel none -noshadow > "$log" 2>&1
+  # Through a file: a process a test leaves behind must not hold up the run. -noreset: Xvfb resets when its last
+  # client leaves, and WinForms opens its display just after a short first connection of the same process ends.
+  xvfb-run -a -s "-screen 0 1024x768x24 -noreset" mono "$runner" "$dll" -parallel none -noshadow > "$log" 2>&1
   out=$(cat "$log")
   echo "$out" | grep -vE '^\s*$' | tail -n 40
   line=$(echo "$out" | grep -E 'Total: [0-9]+' | tail -n 1)

@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.Drawing;
+using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using MILEDEX.WinCEControls;
 using Xunit;
@@ -60,6 +62,7 @@ namespace WinCEControls.Tests
 			form.Controls.Add(cancel);
 			bool clicked = false;
 			cancel.Click += delegate { clicked = true; };
+			OpenInputMethod();
 			form.Show();
 			try
 			{
@@ -72,6 +75,26 @@ namespace WinCEControls.Tests
 			finally
 			{
 				form.Close();
+			}
+		}
+
+		/// <summary>
+		/// Mono reads the pointer XSetLocaleModifiers returns as a bool from its low byte, so in
+		/// about one process of 16 it takes success for failure and opens no X input method; without
+		/// one, a typed Escape gives no KeyPress. This opens it as Mono meant to, before the form's
+		/// windows are made.
+		/// </summary>
+		static void OpenInputMethod()
+		{
+			object keyboard = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUIX11")
+				.GetField("Keyboard", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			FieldInfo xim = keyboard.GetType().GetField("xim", BindingFlags.NonPublic | BindingFlags.Instance);
+			MethodInfo setupXim = keyboard.GetType().GetMethod("SetupXIM", BindingFlags.NonPublic | BindingFlags.Instance);
+			// Each try holds a new block, so that the next modifiers string lands elsewhere.
+			for (int i = 0; i < 16 && (IntPtr)xim.GetValue(keyboard) == IntPtr.Zero; i++)
+			{
+				Marshal.AllocHGlobal(1);
+				setupXim.Invoke(keyboard, null);
 			}
 		}
 
