@@ -1161,7 +1161,7 @@ namespace CLIAModule
 				aFile.Read(theData, 0, (int)aFile.Length);
 				theUsers.Clear();
 				lbUsers.Items.Clear();
-				for (int i = 0;i < aFile.Length - 40;i += 49)
+				for (int i = 0;i <= aFile.Length - 43;i += 49)
 				{
 					aUser = GetAUser(theData, i);
 					theUsers.Add(aUser);
@@ -1174,6 +1174,7 @@ namespace CLIAModule
 				FormYesNo.ShowDialog(string.Format("Unable to read user data, recreating USERS.DAT ({0} records found)", theUsers.Count));
 
 				theUsers.Clear();
+				lbUsers.Items.Clear();
 				aUser = new TUser("<ADM>");
 				aUser.Password = "AdminCLIA";
 				
@@ -1191,6 +1192,7 @@ namespace CLIAModule
 				theUsers.Add(aUser);
 				lbUsers.Items.Add(aUser.UserName);
 	
+				if (!File.Exists(USERS_FILENAME))
 			   SaveUsers();
 			}
 
