@@ -1724,6 +1724,7 @@ namespace CLIAModule
 
         private void btnCancel_Click(object sender, System.EventArgs e)
         {
+            CLIA.UpdateControlLevels();
             DoClose();
         }
 
@@ -2993,8 +2994,8 @@ namespace CLIAModule
 
         /// <summary>
         /// Adds one section for the selected level. It holds the five nominals, then glucose again
-        /// in both units. The mmol/L value is mg/dL ÷ 18.02; for example, 180.20 gives 10.00. The
-        /// box must hold mg/dL for this to hold.
+        /// in both units. The mmol/L value is mg/dL ÷ 18.02; for example, 180.20 gives 10.00. When
+        /// the unit setting is mmol/L, the box holds mmol/L and the mg/dL value is box × 18.02.
         /// </summary>
         private void AddRemainingStrings()
         {
@@ -3008,8 +3009,16 @@ namespace CLIAModule
             readStrings.Add(string.Format("{0}={1}", "Glycerol", tbGlycerolNominal.Text));
             readStrings.Add(string.Format("{0}={1}", "Glutamate", tbGlutamateNominal.Text));
             value = InvariantParse.DoParse(tbGlucoseNominal.Text);
-            readStrings.Add(string.Format("{0}={1}", CLIA.GlucosemMName, (value / 18.02).ToString("F")));
-            readStrings.Add(string.Format("{0}={1}", CLIA.GlucosemgName, tbGlucoseNominal.Text));
+            if (CLIA.GlucoseUnit.Equals(GlucoseUnitEnum.mg_dL))
+            {
+                readStrings.Add(string.Format("{0}={1}", CLIA.GlucosemMName, (value / 18.02).ToString("F")));
+                readStrings.Add(string.Format("{0}={1}", CLIA.GlucosemgName, tbGlucoseNominal.Text));
+            }
+            else
+            {
+                readStrings.Add(string.Format("{0}={1}", CLIA.GlucosemMName, tbGlucoseNominal.Text));
+                readStrings.Add(string.Format("{0}={1}", CLIA.GlucosemgName, (value * 18.02).ToString("F")));
+            }
         }
 
         /// <summary>
