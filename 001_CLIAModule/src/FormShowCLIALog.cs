@@ -198,7 +198,7 @@ namespace CLIAModule
         {
             if (!Details)
             {
-                // Any read failure leaves the list empty or partly filled, with no message.
+                // A read failure empties the list, reports it and disables Copy and Clear.
                 try
                 {
                     lbCLIALog.Font = SmallFont;
@@ -216,9 +216,15 @@ namespace CLIAModule
                     {
                         lbCLIALog.SelectedIndex = 0;
                     }
+                    btnCopy.Enabled = true;
+                    btnClear.Enabled = Administer;
                 }
                 catch
                 {
+                    lbCLIALog.Items.Clear();
+                    btnCopy.Enabled = false;
+                    btnClear.Enabled = false;
+                    MILEDEX.Common.FormYesNo.ShowDialog("Unable to read the CLIA log file");
                 }
             }
             else
