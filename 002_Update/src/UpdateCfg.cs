@@ -229,16 +229,23 @@ namespace Update
 			// the chosen device.
 			if (System.IO.Directory.Exists(PRE_UPDATE_DIRECTORY))
 			{
-				if (System.IO.Directory.Exists(ISCUS_DIRECTORY))
-				{
-					// The installed folder is removed before copying. If the copy then fails, the
-					// folder stays partial or empty, and the run still goes on to the backups.
-					System.IO.Directory.Delete(ISCUS_DIRECTORY, true);
-				}
-
+				// The staged folder is first copied next to the installed one. The installed folder
+				// is removed and replaced only after that copy succeeds, so a failed copy leaves it
+				// untouched.
+				string newIscusDirectory = ISCUS_DIRECTORY + ".new";
 				try
 				{
-					CopyDirectory(PRE_UPDATE_DIRECTORY, ISCUS_DIRECTORY, true);
+					if (System.IO.Directory.Exists(newIscusDirectory))
+					{
+						System.IO.Directory.Delete(newIscusDirectory, true);
+					}
+					CopyDirectory(PRE_UPDATE_DIRECTORY, newIscusDirectory, true);
+
+					if (System.IO.Directory.Exists(ISCUS_DIRECTORY))
+					{
+						System.IO.Directory.Delete(ISCUS_DIRECTORY, true);
+					}
+					System.IO.Directory.Move(newIscusDirectory, ISCUS_DIRECTORY);
 				}
 				catch 
 				{
@@ -452,8 +459,10 @@ namespace Update
                 RemoveLanguageFolder(TurkishFolder);
             }
 
-            // The Greek folder is removed whatever the current language is.
-            RemoveLanguageFolder(GreekFolder);
+            if (excludeLanguage != "el")
+            {
+                RemoveLanguageFolder(GreekFolder);
+            }
         }
 
 
