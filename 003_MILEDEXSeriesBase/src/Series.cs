@@ -41,11 +41,11 @@ namespace MILEDEX.SeriesBase
 			return false;
 		}
 		/// <summary>
-		/// Returns the reference-based hash, so two identifiers that are equal under Equals can
-		/// still hash differently. Hash-based collections will not match them.
+		/// Hashes the string id when it is non-empty, otherwise the admission Guid, matching the
+		/// fields that Equals compares.
 		/// </summary>
 		public override int GetHashCode()
-		{return base.GetHashCode();}
+		{return !String.IsNullOrEmpty(patientID) ? patientID.GetHashCode() : admissionGuid.GetHashCode();}
 		/// <summary>
 		/// Keeps whichever form is set: the string id when it is non-empty, otherwise the admission
 		/// Guid.
@@ -208,8 +208,8 @@ namespace MILEDEX.SeriesBase
 		{
 			Series newInstance = this.MemberwiseClone() as Series;
 			newInstance.theXYPoints = theXYPoints.Clone() as ArrayList;
-			// Throws NullReferenceException if no patient identifier has been set.
-			newInstance._patientIdentifier = _patientIdentifier.Clone();
+			// Leaves the identifier null if no patient identifier has been set.
+			newInstance._patientIdentifier = _patientIdentifier == null ? null : _patientIdentifier.Clone();
 			return newInstance;
 		}
 		#endregion
@@ -256,8 +256,8 @@ namespace MILEDEX.SeriesBase
         {
             EventSeries newInstance = this.MemberwiseClone() as EventSeries;
             newInstance.theEventPoints = theEventPoints.Clone() as ArrayList;
-            // Throws NullReferenceException if no patient identifier has been set.
-            newInstance._patientIdentifier = _patientIdentifier.Clone();
+            // Leaves the identifier null if no patient identifier has been set.
+            newInstance._patientIdentifier = _patientIdentifier == null ? null : _patientIdentifier.Clone();
             return newInstance;
         }
         #endregion
