@@ -115,7 +115,10 @@ namespace MILEDEX.WinCEControls
                 if ( Math.Abs(minpix)>Math.Abs(xpix) )
                 {
                   if ( Math.Abs(xpix)>100 )
+                  {
+                    theRetPoint = null;
                     break;
+                  }
 
                   xPixel = xAxis.GetPixelFromValue( theRetPoint.Time ) ;
                   yPixel = yAxis.GetPixelFromValue( ((XYPoint)theRetPoint).Concentration ) ;
@@ -123,7 +126,10 @@ namespace MILEDEX.WinCEControls
                 }
 
                 if ( Math.Abs(minpix)>100 )
+                {
+                  theRetPoint = null;
                   break;
+                }
 
                 xPixel = xAxis.GetPixelFromValue( thePrePoint.Time ) ;
                 yPixel = yAxis.GetPixelFromValue( ((XYPoint)thePrePoint).Concentration ) ;
