@@ -861,8 +861,8 @@ namespace MILEDEX.WinCEControls
 				// Maps data to pixels linearly. With XMin 0, XMax 100, _xStart 0 and _xEnd 200, x
 				// = 25 maps to pixel 50. Y is inverted so YMax lands at _yStart. XMin equal to
 				// XMax, or YMin equal to YMax, divides by zero.
-				pts[i] = new Point((int)(xValues[i]*(_xEnd - _xStart)/(XMax - XMin) + _xStart),
-					(int)((YMax - yValues[i])*(_yStart - _yEnd)/(YMax - YMin) + _yEnd));
+				pts[i] = new Point((int)((xValues[i] - XMin)*(_xEnd - _xStart)/(XMax - XMin) + _xStart),
+					(int)((yValues[i] - YMin)*(_yStart - _yEnd)/(YMax - YMin) + _yEnd));
 			}
 			Pen pen = new Pen(color);
 			// Draws segments between neighbouring points, so fewer than two values draw nothing.
