@@ -78,8 +78,13 @@ namespace MILEDEX.WinCEControls
 
             // A circle as wide as the control is high, holding the 1-based selection number; with
             // no selection it shows 0.
-            e.Graphics.FillEllipse(new SolidBrush(Color.Yellow), 0, 0, this.Height, this.Height);
-            e.Graphics.DrawString((this.SelectedIndex + 1).ToString(), new Font("Verdana", this.Font.Size, this.Font.Style), new SolidBrush(Color.Black), 2, 2);
+            using (Brush yellow = new SolidBrush(Color.Yellow))
+            using (Brush black = new SolidBrush(Color.Black))
+            using (Font f = new Font("Verdana", this.Font.Size, this.Font.Style))
+            {
+                e.Graphics.FillEllipse(yellow, 0, 0, this.Height, this.Height);
+                e.Graphics.DrawString((this.SelectedIndex + 1).ToString(), f, black, 2, 2);
+            }
         }
 
         protected override void OnPaintBackground(PaintEventArgs e)
@@ -89,6 +94,7 @@ namespace MILEDEX.WinCEControls
             // Insets the fill by 5 pixels on each side, leaving a band of the base background as a
             // frame.
             e.Graphics.FillRectangle(b, 5, 5, this.Width - 10, this.Height - 10);
+            b.Dispose();
         }
     }
 }
