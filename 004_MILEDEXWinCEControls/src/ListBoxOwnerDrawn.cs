@@ -61,12 +61,18 @@ namespace MILEDEX.WinCEControls
 			{
 				return;
 			}
+			int theSelected = theControl.SelectedIndex;
 			base.RemoveAt(index);
-			// Only a removal at or after the last position resets the selection; an earlier
-			// removal leaves SelectedIndex on the same number, which now names the next item.
-			if (index >= this.Count)
+			// Removing the selected item resets the selection; an earlier removal moves
+			// SelectedIndex down so it keeps naming the same item.
+			if (index == theSelected)
 			{ 
 				theControl.SelectedIndex = -1;
+			}
+			else if (index < theSelected)
+			{
+				theControl.InhibitIndexChangeDelegate = true;
+				theControl.SelectedIndex = theSelected - 1;
 			}
 			theControl.SetScrollbarProperties();
 			theControl.SetSize();
@@ -77,7 +83,13 @@ namespace MILEDEX.WinCEControls
 		//Insert
 		public override void Insert(int index, object value)
 		{
+			int theSelected = theControl.SelectedIndex;
 			base.Insert(index, value);
+			if (theSelected > -1 && index <= theSelected)
+			{
+				theControl.InhibitIndexChangeDelegate = true;
+				theControl.SelectedIndex = theSelected + 1;
+			}
 			theControl.SetScrollbarProperties();
 			theControl.SetSize();
 			theControl._needFullRepaint = true;
