@@ -114,12 +114,13 @@ namespace MILEDEX.WinCEControls.SIP
             {
                 case "CZE":
                 case "CES":
-                case "DEL":
                 case "CSY":
                     return KeyLayout.ButtonLayout.layoutCzech;
                 case "DAN":
                     return KeyLayout.ButtonLayout.layoutDanish;
                 case "DEU":
+                case "DEL":
+                case "DEA":
                     return KeyLayout.ButtonLayout.layoutGermanAustrian;
                 case "DUT":
                 case "ENG":
@@ -129,7 +130,6 @@ namespace MILEDEX.WinCEControls.SIP
                     return KeyLayout.ButtonLayout.layoutFrench;
                 case "GRE":
                 case "ELL":
-                case "ESV":
                     return KeyLayout.ButtonLayout.layoutGreek;
                 case "NLD":
                     return KeyLayout.ButtonLayout.layoutDutch;
@@ -142,13 +142,13 @@ namespace MILEDEX.WinCEControls.SIP
                     return KeyLayout.ButtonLayout.layoutRussian;
                 case "SPA":
                 case "ESN":
+                case "ESV":
                     return KeyLayout.ButtonLayout.layoutSpanish;
                 case "SWE":
                 case "SVE":
                 case "SVF":
                     return KeyLayout.ButtonLayout.layoutSwedishFinnish;
                 case "TUR":
-                case "DEA":
                 case "TRK":
                     return KeyLayout.ButtonLayout.layoutTurkish;
                 case "NUM":
@@ -412,20 +412,26 @@ namespace MILEDEX.WinCEControls.SIP
         {
             // Each touch event creates a Graphics for the key layout to draw press feedback
             // directly.
-            Graphics canvas = CreateGraphics();
-            keyLayout.DoMouseDown(canvas, e.X, e.Y);
+            using (Graphics canvas = CreateGraphics())
+            {
+                keyLayout.DoMouseDown(canvas, e.X, e.Y);
+            }
         }
 
         private void SipControl1_MouseMove(object sender, MouseEventArgs e)
         {
-            Graphics canvas = CreateGraphics();
-            keyLayout.DoMouseMove(canvas, e.X, e.Y);
+            using (Graphics canvas = CreateGraphics())
+            {
+                keyLayout.DoMouseMove(canvas, e.X, e.Y);
+            }
         }
 
         private void SipControl1_MouseUp(object sender, MouseEventArgs e)
         {
-            Graphics canvas = CreateGraphics();
-            keyLayout.DoMouseUp(canvas, e.X, e.Y);
+            using (Graphics canvas = CreateGraphics())
+            {
+                keyLayout.DoMouseUp(canvas, e.X, e.Y);
+            }
         }
 
         protected override void OnResize(EventArgs e)
