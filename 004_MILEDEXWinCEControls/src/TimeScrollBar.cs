@@ -151,7 +151,7 @@ namespace MILEDEX.WinCEControls
                 if (Value == Maximum - LargeChange + SmallChange)
                     lastValueChangeTime = DateTime.Now;
                 else
-                    Value = Maximum;
+                    Value = Maximum - LargeChange + SmallChange;
                 return;
             }
             Value += hours;
