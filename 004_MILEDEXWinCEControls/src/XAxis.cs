@@ -567,8 +567,8 @@ namespace MILEDEX.WinCEControls
           {
             // Taking the value modulo a day makes labels wrap past midnight. Only the time of day
             // is formatted, so the date part does not matter.
-            dateTimeValue = DateTime.Today.AddMinutes(timeMinutesBegin%(24*60));
-            e.Graphics.DrawString( dateTimeValue.ToString(MyCultureInfo.ShortTimeFormat),f,b,xPixel-15,6);
+            dateTimeValue = ( _interval < TimeSpan.FromHours(1).Ticks ) ? _beginValue.AddTicks(_interval * (i - iBeginTick) / nrOfTicks) : DateTime.Today.AddMinutes(timeMinutesBegin%(24*60));
+            e.Graphics.DrawString( ( _interval < TimeSpan.FromHours(1).Ticks ) ? dateTimeValue.ToLongTimeString() : dateTimeValue.ToString(MyCultureInfo.ShortTimeFormat),f,b,xPixel-15,6);
           }
         }
         else if ( ( timeMinutesBegin % tickWidth ) == 0 )
@@ -576,8 +576,8 @@ namespace MILEDEX.WinCEControls
           e.Graphics.DrawLine( pen, xPixel, AxisPosition, xPixel, AxisPosition + 3 );
           if ( _showTime == true )
           {
-            dateTimeValue = DateTime.Today.AddMinutes(timeMinutesBegin%(24*60));
-            e.Graphics.DrawString( dateTimeValue.ToString(MyCultureInfo.ShortTimeFormat),f,b,xPixel-15,6);
+            dateTimeValue = ( _interval < TimeSpan.FromHours(1).Ticks ) ? _beginValue.AddTicks(_interval * (i - iBeginTick) / nrOfTicks) : DateTime.Today.AddMinutes(timeMinutesBegin%(24*60));
+            e.Graphics.DrawString( ( _interval < TimeSpan.FromHours(1).Ticks ) ? dateTimeValue.ToLongTimeString() : dateTimeValue.ToString(MyCultureInfo.ShortTimeFormat),f,b,xPixel-15,6);
           }
         }
         else
