@@ -502,12 +502,20 @@ namespace MILEDEX.WinCEControls
 				return retv;
 			}
 
+			theSeries.BeginLock();
+			try
+			{
 			foreach (XYPoint currXYPoint in theSeries.theXYPoints)
 			{
                 if (currXYPoint.Concentration>retv)
 				{
                     retv=currXYPoint.Concentration;
 				}
+			}
+			}
+			finally
+			{
+				theSeries.EndLock();
 			}
 
 			return retv;
@@ -529,12 +537,20 @@ namespace MILEDEX.WinCEControls
 				return retv;
 			}
 
+			theSeries.BeginLock();
+			try
+			{
             foreach (XYPoint currXYPoint in theSeries.theXYPoints)
 			{
 				if (currXYPoint.Concentration<retv)
 				{
                     retv=currXYPoint.Concentration;
 				}
+			}
+			}
+			finally
+			{
+				theSeries.EndLock();
 			}
 
 			return retv;
