@@ -232,10 +232,10 @@ namespace MILEDEX.WinCEControls
             
             if (bWideAxis)
             {
-                // Left-pad then keep only the last six characters, so long values are cut from the
-                // left; e.g. "123.4567" shows as "4.4567".
+                // Left-pad to six characters; longer values are shown whole, so only padding is
+                // removed.
                 s = "     " + EndValue.ToString();
-                s = s.Remove(0, s.Length - 6);
+                s = s.Remove(0, Math.Min(5, s.Length - 6));
                 if (RedScale)
                     e.Graphics.DrawString(s, f2, redBrush, 0, 0);
                 else
@@ -246,7 +246,7 @@ namespace MILEDEX.WinCEControls
                     e.Graphics.DrawString(s, f2, blackBrush, 0, 0);
                 }
                 s = "     " + BeginValue.ToString();
-                s = s.Remove(0, s.Length - 6);
+                s = s.Remove(0, Math.Min(5, s.Length - 6));
                 if (RedScale)
                     e.Graphics.DrawString(s, f2, redBrush, 0, EndPixel - 10);
                 else
@@ -388,12 +388,15 @@ namespace MILEDEX.WinCEControls
                 }
                 RedScale = false;
             }
-            // The begin value is reassigned here whichever branch ran, so the AutoZero assignment
-            // above is overridden by the data minimum.
-            if (this.AutoZero)
-                this.BeginValue = minValue;
-            else
-                this.BeginValue = 0;
+            // On the fitted scale the begin value is zero with AutoZero, otherwise the data
+            // minimum when it lies below the end value.
+            if (RedScale)
+            {
+                if (!this.AutoZero && minValue < EndValue)
+                    this.BeginValue = minValue;
+                else
+                    this.BeginValue = 0;
+            }
             
             ((CEGraphics)Parent).CEGraphics_OnTouchYAxis(); 
         }
