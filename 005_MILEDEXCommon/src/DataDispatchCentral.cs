@@ -191,11 +191,12 @@ namespace MILEDEX.Common
 				{
 					_SyncGuard.WaitOne();
 					
-					// After a failed connect and the 20-second pause the loop waits for the next
-					// signal, so a retry comes only with a new package or an abort.
+					// After a failed connect and the 20-second pause the loop signals itself,
+					// so the connect is retried without waiting for a new package.
 					if (!Connect())
 					{
 						System.Threading.Thread.Sleep(FAILED_CONNECT_SLEEP_INTERVAL);
+						_SyncGuard.Set();
 						continue;
 					}
 
