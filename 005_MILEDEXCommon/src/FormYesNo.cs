@@ -350,15 +350,16 @@ namespace MILEDEX.Common
 				texts.RemoveAt(0);
 			}
 			// The default InvokeShowDialog passes exactly SHOW_DIALOG_TIMEOUT and selects a plain
-			// OK dialog. Any other value selects the buttonless AbortRetryIgnore layout. Both
-			// branches reset showDialogTime to 0 before showing.
+			// OK dialog. Any other value selects the buttonless AbortRetryIgnore layout. The
+			// default branch resets showDialogTime to 0 before showing; the other keeps the requested time.
 			if (showDialogTime == SHOW_DIALOG_TIMEOUT)
 			{
 				ShowDialog(s);
 			}
 			else
 			{
-				ShowDialog(s, MessageBoxButtons.AbortRetryIgnore);
+				theFormYesNo.timer1.Enabled = true;
+				ShowDialog(s, "", MessageBoxButtons.AbortRetryIgnore, LabelType.Dynamic);
 			}
 
 		}
@@ -405,6 +406,7 @@ namespace MILEDEX.Common
 		public static DialogResult ShowDialog(String text, String text2, MessageBoxButtons mbButtons, LabelType labelType)
 		{
 			DialogResult dr = DialogResult.OK;
+			bool cursorHidden = false;
 			// Serialises modal calls. A second caller waits until the first dialog has returned.
 			lock (locker)
 			{
@@ -415,19 +417,24 @@ namespace MILEDEX.Common
 					theLabelType = labelType;
 					theFormYesNo.Activate(mbButtons);
 					theShowTime = System.DateTime.Now;
-					// Paired with Cursor.Show below, which only runs if ShowDialog returns without
-					// throwing.
+					// Paired with Cursor.Show below, which also runs in the catch if anything
+					// throws.
 					Cursor.Hide();
+					cursorHidden = true;
 					ShowDialogType = true;
 					theFormYesNo.labelYesNoCancel.TextAlign = System.Drawing.ContentAlignment.TopCenter;
 					// Blocks until a button, the timer or a focus loss sets DialogResult. If
-					// anything throws, the exception is swallowed and the caller gets OK.
+					// anything throws, the exception is swallowed and the caller gets Cancel.
 					dr = theFormYesNo.ShowDialog();
 					theFormYesNo.timer1.Enabled = false;
 					Cursor.Show();
+					cursorHidden = false;
 				}
 				catch (Exception)
 				{
+					theFormYesNo.timer1.Enabled = false;
+					if (cursorHidden) Cursor.Show();
+					dr = DialogResult.Cancel;
 				}
 			}
 			return dr; // Result
