@@ -98,6 +98,9 @@ namespace MILEDEX.Common
 				{
 					System.Net.IPEndPoint aRemoteEP = client.RemoteEndPoint as System.Net.IPEndPoint;
 					byte[] byteBuffer = new byte[BUFFER_SIZE];
+					// The decoder keeps a trailing odd byte until the next read completes it
+					System.Text.Decoder decoder = System.Text.Encoding.Unicode.GetDecoder();
+					char[] charBuffer = new char[BUFFER_SIZE];
 					// Receive all data
 					try
 					{
@@ -114,14 +117,23 @@ namespace MILEDEX.Common
 								while ((iRx = client.Available) > 0)
 								{
 									if (iRx > BUFFER_SIZE) iRx = BUFFER_SIZE;
-									client.Receive(byteBuffer, iRx, System.Net.Sockets.SocketFlags.None);
-									sb.Append(System.Text.Encoding.Unicode.GetString(byteBuffer, 0, iRx));
+									iRx = client.Receive(byteBuffer, iRx, System.Net.Sockets.SocketFlags.None);
+									int iChars = decoder.GetChars(byteBuffer, 0, iRx, charBuffer, 0);
+									sb.Append(charBuffer, 0, iChars);
 								}
 								dataBuffer = sb.ToString();
-								SendPart(dataBuffer, aRemoteEP);
+								if (dataBuffer.Length > 0) SendPart(dataBuffer, aRemoteEP);
+							}
+							else if (client.Poll(0, System.Net.Sockets.SelectMode.SelectRead) && client.Available == 0)
+							{
+								// readable with nothing to read: the peer closed the connection
+								break;
 							}
 							System.Threading.Thread.Sleep(100);
 						}
+					}
+					catch (System.Net.Sockets.SocketException)
+					{
 					}
 					finally
 					{
@@ -191,12 +203,12 @@ namespace MILEDEX.Common
 			public void MainLoop(object o)
 			{
 				System.Net.Sockets.TcpListener aListener = new System.Net.Sockets.TcpListener(_address, _port);
-				aListener.Start();
 				try
 				{
 					// main listening loop
 					try
 					{
+						aListener.Start();
 						while (!aborted)
 						{
 							// Pending is polled once a second so the aborted flag is rechecked;
