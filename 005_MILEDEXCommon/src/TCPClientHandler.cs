@@ -192,6 +192,8 @@ namespace MILEDEX.Common
 				{
 					EndPoint remoteEndPoint = client.RemoteEndPoint;
 					byte[] buffer = new byte[BUFFER_SIZE];
+					System.Text.Decoder decoder = System.Text.Encoding.Unicode.GetDecoder();
+					char[] chars = new char[BUFFER_SIZE];
 					
 					try
 					{
@@ -207,8 +209,8 @@ namespace MILEDEX.Common
 							{
 								// Next timeout from now
 								timeStamp = DateTime.Now;
-								// Reads at most 10 × 1024 bytes per pass. A read size that is odd
-								// can cut a UTF-16 character in two.
+								// Reads at most 10 × 1024 bytes per pass. A byte left over from an
+								// odd read size is kept by the decoder for the next read.
 								while (loopCounter > 0 && (n = client.Available) > 0)
 								{
 									if (n > BUFFER_SIZE)
@@ -216,7 +218,8 @@ namespace MILEDEX.Common
 										n = BUFFER_SIZE;
 									}
 									client.Receive(buffer, n, SocketFlags.None);
-									StringData.Append(System.Text.Encoding.Unicode.GetString(buffer, 0, n));
+									int charCount = decoder.GetChars(buffer, 0, n, chars, 0);
+									StringData.Append(chars, 0, charCount);
 									loopCounter--;
 								}
 								theXmlExtractHandler.Input (StringData.ToString());
@@ -245,6 +248,9 @@ namespace MILEDEX.Common
 						// activeClients through OnClientEnded.
 						client.Close();
 					}				
+				}
+				catch (SocketException)
+				{
 				}
 				finally
 				{
@@ -461,7 +467,7 @@ namespace MILEDEX.Common
 			{
 				string hostName = Dns.GetHostName();
 				IPHostEntry host = Dns.GetHostByName(hostName);
-				string localIP = host.AddressList[0].Address.ToString();
+				string localIP = host.AddressList[0].ToString();
 				// False when the first address of the host is loopback, or when the DNS lookup
 				// throws.
 				_isConnected = (localIP != IPAddress.Parse("127.0.0.1").ToString());
