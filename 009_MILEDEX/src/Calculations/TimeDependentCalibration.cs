@@ -797,8 +797,8 @@ namespace MILEDEX.Calculations
 						if (NeedAnotherCalibInj1 == false)
 						{
 							CalibrationFactor = (CalibrationOptimum[0] + aValue)/2;
-							// approved is set true before the deviation checks, so the out value
-							// can read true while CalibrationStatus is a rejection.
+							// approved is set true before the deviation checks, and each rejection
+							// below sets it back to false.
 							approved = true;
 							if (NewCalibDeviatesTooMuch(CalibrationFactor, out tryToExcludePreviousCalibration))
 							{
@@ -806,6 +806,7 @@ namespace MILEDEX.Calculations
 									(CalibrationOptimum[0] + aValue)/2, tryToExcludePreviousCalibration, theReagent.theReagentType.theAnalyte.Code));
 								sb.Append(String.Format("based on {0} calibrations\r\n", ValidCalibrations()));
 								NeedAnotherCalibInj1 = true;
+								approved = false;
 								CalibrationStatus = ViewLibrary.Enumerations.CalibrationOutcome.CalibrationFactorTooHigh;
 							}
 							else
@@ -818,6 +819,7 @@ namespace MILEDEX.Calculations
 								{
 									sb.Append(String.Format("{0} calibration injections deviate too much\r\n", theReagent.theReagentType.theAnalyte.Code));
 									NeedAnotherCalibInj1 = true;
+									approved = false;
 									CalibrationStatus = ViewLibrary.Enumerations.CalibrationOutcome.CalibratorResponseDeviationTooLarge;
 								}
 								else
@@ -828,6 +830,7 @@ namespace MILEDEX.Calculations
 									{
 										NeedAnotherCalibInj1 = true;
 										CalibrationStatus = ViewLibrary.Enumerations.CalibrationOutcome.MMRCtooLarge;
+										approved = false;
                                         sb.Append(String.Format("Needs another calibration since (Abs(mmrc1/mmrc2)-1 > MMRC_Level) {0}/{1}-1 = {2} > {3}",
                                             mmrc1, mmrc2, Math.Abs(mmrc1/mmrc2) - 1, MMRC_LEVEL));
 									}
