@@ -27,6 +27,8 @@ namespace MILEDEX.CannulaStop
 		public override XYZPosition GetPosition()
 		{
 			// Returns a shallow clone so callers cannot move the stored sample location.
+			if (_sampleLocation == null)
+				return null;
 			return _sampleLocation.ShallowClone(true);
 		}
 
