@@ -45,7 +45,7 @@ namespace MILEDEX.CannulaStop
         public override CannulaStop.XYZPosition GetPosition()
         {
             // A copy is returned, so callers cannot move the stored location.
-            return _sampleLocation.ShallowClone(true);
+            return _sampleLocation == null ? null : _sampleLocation.ShallowClone(true);
         }
 
         public override AbstractSynthesizedSolution Clone()
