@@ -50,7 +50,7 @@ namespace MILEDEX.Chemistry
 
     public override Int32 GetHashCode()
     {
-      return base.GetHashCode();
+      return (Code == null) ? 0 : StringComparer.CurrentCulture.GetHashCode(Code);
     }
 
     public Boolean Enabled(Int32 currentUsageFilter)
