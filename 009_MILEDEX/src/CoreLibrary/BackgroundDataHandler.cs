@@ -268,8 +268,11 @@ namespace MILEDEX.CoreLibrary
         {
             XmlCodec xmlCodec = new XmlCodec(theAdmissions, aPatient, theRecordings, theConcreteSeries, machineSerialNo, XmlCodecThreadEnded, updateSemaphore, null);
             // The encoder is added to the list before it is queued, so it cannot finish and remove
-            // itself before the add. The add itself does not take the lock.
-            activeThreads.Add(xmlCodec);
+            // itself before the add. The add takes the same lock as the removal.
+            lock (activeThreads)
+            {
+                activeThreads.Add(xmlCodec);
+            }
             ThreadPool.QueueUserWorkItem(new WaitCallback(xmlCodec.Run));
             if (synchronous)
             {
@@ -294,7 +297,10 @@ namespace MILEDEX.CoreLibrary
         public void EncodePatient(List<PatientAdmission> theAdmissions, Patient aPatient, List<Recording> theRecordings, List<ConcreteSeries> theConcreteSeries, String machineSerialNo, Mutex updateSemaphore, SendMDDocumentDelegate OnSendMDDocument)
         {
             XmlCodec xmlCodec = new XmlCodec(theAdmissions, aPatient, theRecordings, theConcreteSeries, machineSerialNo, XmlCodecThreadEnded, updateSemaphore, OnSendMDDocument);
-            activeThreads.Add(xmlCodec);
+            lock (activeThreads)
+            {
+                activeThreads.Add(xmlCodec);
+            }
             ThreadPool.QueueUserWorkItem(new WaitCallback(xmlCodec.Run));
         }
 
@@ -407,9 +413,8 @@ namespace MILEDEX.CoreLibrary
                     {
                         if (theRecording.AdmissionCodeDB.Equals(_patientAdmission.IdentityDB))
                         {
-                            // Here _patient is used without a null check, although the Patient
-                            // element above allows it to be null.
-                            ConcreteSeries theSeries = GetSeries(_patient.PatientID, theRecording);
+                            // When _patient is null the admission's own patient ID is used.
+                            ConcreteSeries theSeries = GetSeries(_patient != null ? _patient.PatientID : _patientAdmission.PatientID, theRecording);
                             // Series without points produce no Recording element. A series that
                             // has points but none for this recording still produces an empty
                             // Recording element.
