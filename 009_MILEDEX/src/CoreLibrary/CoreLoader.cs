@@ -63,8 +63,10 @@ namespace MILEDEX.CoreLibrary {
 		/// </summary>
 		public void Run() {
 			// Setup waits here so the core does not start before the test configuration is done.
-			startSemaphore.WaitOne();
-			startSemaphore = null;
+			if (startSemaphore != null) {
+				startSemaphore.WaitOne();
+				startSemaphore = null;
+			}
 
 
 			Scheduler theScheduler = Scheduler.GetUniqueInstance();
