@@ -553,6 +553,7 @@ namespace MILEDEX.CoreLibrary
                             XYPointMD ptMD = s.theXYPoints[ptIndex] as XYPointMD;
                             if (ptMD.RecordingIdentityDB != currentRecordingDBID || !isInRecList)
                             {
+                                isInRecList = false;
                                 foreach (Recording r in theRecordings)
                                 {
                                     if (r.IdentityDB.Equals(ptMD.RecordingIdentityDB))
