@@ -57,7 +57,8 @@ namespace MILEDEX.CoreLibrary
             _port = port;
 
             theClientHandler.OnDataRequest += new OnDataRequestDelegate(theClientHandler_OnDataRequest);
-            IPAddress theIPAddress = System.Net.Dns.GetHostEntry(System.Net.Dns.GetHostName()).AddressList[0];
+            IPAddress[] theAddresses = System.Net.Dns.GetHostEntry(System.Net.Dns.GetHostName()).AddressList;
+            IPAddress theIPAddress = Array.Find(theAddresses, delegate(IPAddress a) { return a.AddressFamily == AddressFamily.InterNetwork; }) ?? theAddresses[0];
             theClientHandler.Start(theIPAddress, port);
         }
         ~DataRequestServer()
