@@ -325,16 +325,18 @@ namespace MILEDEX.CoreLibrary
                             using (StreamWriter fileStreamWriter = new StreamWriter(outFile)) {
                                 // Works line by line on text instead of parsing the XML. It relies
                                 // on the attribute being written exactly as Admission final="No"
-                                // on one line.
+                                // or Admission final="Yes" on one line.
                                 while (!fileStreamReader.EndOfStream)
                                 {
                                     line = fileStreamReader.ReadLine();
 
                                     // Find admission tag and update it once.
+                                    string fromCode = final ? ADMISSION_FINAL_CODE_No : ADMISSION_FINAL_CODE_Yes;
+                                    string toCode = final ? ADMISSION_FINAL_CODE_Yes : ADMISSION_FINAL_CODE_No;
                                     if (!updated &&
-                                        line.IndexOf("Admission final=\""+ADMISSION_FINAL_CODE_No+"\"") > -1)
+                                        line.IndexOf("Admission final=\""+fromCode+"\"") > -1)
                                     {
-                                        line = line.Replace("Admission final=\""+ADMISSION_FINAL_CODE_No+"\"", "Admission final=\""+ADMISSION_FINAL_CODE_Yes+"\"");
+                                        line = line.Replace("Admission final=\""+fromCode+"\"", "Admission final=\""+toCode+"\"");
                                         updated = true;
                                     }
 
@@ -346,6 +348,12 @@ namespace MILEDEX.CoreLibrary
                         }
                     }
                 }
+
+                // Replace original file
+                // Between the delete and the move only the .tmp file exists. If the move fails,
+                // the archive is left under the .tmp name.
+                File.Delete(fileName);
+                File.Move(fileName + ".tmp", fileName);
             }
                 // Failed
             catch
@@ -354,22 +362,9 @@ namespace MILEDEX.CoreLibrary
             }
             finally
             {
-                // The lock is released before the delete and move, so another thread can take the
+                // The lock is held through the delete and move, so no other thread can take the
                 // file between the rewrite and the swap.
                 PatientXMLDataHandler.ReleaseLockOnFile(fileName);
-            }
-
-            // Replace original file
-            try
-            {
-                // Between the delete and the move only the .tmp file exists. If the move fails,
-                // the archive is left under the .tmp name.
-                File.Delete(fileName);
-                File.Move(fileName + ".tmp", fileName);
-            }
-            catch
-            {
-                return false;
             }
 
             return true;
