@@ -371,7 +371,7 @@ namespace MILEDEX.CoreLibrary
                                         // The admission takes its patient ID from the Patient
                                         // block. Patient must therefore come before Recording,
                                         // because the admission is stored with
-                                        // thePatient.PatientID.
+                                        // theAdmission.PatientID.
                                         theAdmission.PatientID = thePatient.PatientID;
                                         break;
                                     case XML_TAG_FirstName:
@@ -388,7 +388,7 @@ namespace MILEDEX.CoreLibrary
                                         if (!admissionSaved) {
                                             theAdmission.IdentityDB = theDBController.AddPatientAdmission(
                                                 Machine.GetUniqueInstance().SerialNo,		
-                                                thePatient.PatientID,
+                                                theAdmission.PatientID,
                                                 theAdmission.AdmissionDate,
                                                 theAdmission.UniqueID,
                                                 theAdmission.CreatedByMachine);
