@@ -34,6 +34,7 @@ namespace MILEDEX.CoreLibrary
 		/// We need to share runinfos between core and ui to avoid races.
 		/// </summary>
                 private Queue runInfoQueue = new Queue();
+                private bool dispatching = false;
 
 		private static ViewFacade uniqueInstance;
 		private IView theIView; // as in Bridge pattern
@@ -58,7 +59,7 @@ namespace MILEDEX.CoreLibrary
                 }
 
 		/// <summary>
-		/// Drains the queue on a pool thread until it is empty. Each item is taken under the queue
+		/// Drains the queue on a pool thread until it is empty or no view is attached. Each item is taken under the queue
 		/// lock, but DispatchInfo is called outside it, so the core can keep enqueueing while the
 		/// view handles an item. Items reach the view in the order they were queued.
 		/// </summary>
@@ -67,20 +68,24 @@ namespace MILEDEX.CoreLibrary
 			while (true)
 			{
 				RunInfo runInfo = null;
+				IView view = null;
 
 				lock (runInfoQueue)
 				{
 					// The queue holds only RunInfo objects. The "as" cast turns anything else into
 					// null, which ends the loop just as an empty queue does.
-					if (runInfoQueue.Count > 0)
+					view = theIView;
+					if (runInfoQueue.Count > 0 && null != view)
 						runInfo = runInfoQueue.Dequeue() as RunInfo;
+					if (null == runInfo)
+						dispatching = false;
 				}
 
 				if (null == runInfo)
 				{
 					return;
 				}
-				theIView.DispatchInfo(runInfo);
+				view.DispatchInfo(runInfo);
 			}
                 }
 
@@ -96,11 +101,12 @@ namespace MILEDEX.CoreLibrary
 			{
 				runInfoQueue.Enqueue(runInfo);
 
-				// A worker is started only when this item made the queue non-empty and a view is
+				// A worker is started only when none is running and a view is
 				// attached. Items queued while no view is attached wait until StartCore starts a
-				// worker or a later first item does.
-				if ((null != theIView) && (1 == runInfoQueue.Count))
+				// worker or a later item does.
+				if ((null != theIView) && !dispatching)
 				{
+					dispatching = true;
 					ThreadPool.QueueUserWorkItem(new WaitCallback(DoDispatchRunInfo));
 				}
 			}
@@ -154,7 +160,14 @@ namespace MILEDEX.CoreLibrary
                         coreLoader.Start();
 			// Start core dispatch activity thread (if the ui happend
 			// to launch between the time when a job was queued up).
-			ThreadPool.QueueUserWorkItem(new WaitCallback(DoDispatchRunInfo));
+			lock (runInfoQueue)
+			{
+				if (!dispatching)
+				{
+					dispatching = true;
+					ThreadPool.QueueUserWorkItem(new WaitCallback(DoDispatchRunInfo));
+				}
+			}
                 }
 
 		public void CreateBlankDatabase()
@@ -2384,10 +2397,12 @@ namespace MILEDEX.CoreLibrary
 				case SqlDbType.Bit:
 					parsedValue = bool.Parse(value);
 					break;
+				case SqlDbType.Float:
+					parsedValue = double.Parse(value);
+					break;
 				case SqlDbType.Binary:
 				case SqlDbType.Char:
 				case SqlDbType.Decimal:
-				case SqlDbType.Float:
 				case SqlDbType.Image:
 				case SqlDbType.Money:
 				case SqlDbType.NChar:
