@@ -857,6 +857,7 @@ namespace MILEDEX.DeviceProxies
 #region Rea servo angle handlers
 
     private bool servoActive;
+    private int servoGeneration;
     private bool _servoActivated;
     internal bool ServoActivated
     {
@@ -924,8 +925,9 @@ namespace MILEDEX.DeviceProxies
       // The reference is taken once when the servo starts. All later drift is measured against it,
       // not against the last correction.
       uint encoder = GetReaEncoderPos(out position); //microsteps
+      int generation = (int)obj;
 
-      while ( servoActive )
+      while ( servoActive && generation == servoGeneration )
       {
         //actually moved encoder value in microsteps
         uint currentEncoder;
@@ -938,7 +940,7 @@ namespace MILEDEX.DeviceProxies
         // compensate any movement in encoder direction (e.g. caused by drive of Z)
         double dif = ENCODER_TO_uSteps * ((int)encoder - (int)currentEncoder);
 
-        if (Math.Abs(dif) > SERVO_LIMIT_uSteps && servoActive)
+        if (Math.Abs(dif) > SERVO_LIMIT_uSteps && servoActive && generation == servoGeneration)
         {
           _servoActivated = true;
           MoveCannulaRelativeCommand theCommand = new MoveCannulaRelativeCommand();
@@ -956,7 +958,7 @@ namespace MILEDEX.DeviceProxies
             HardwareCommandResult result = HardwareCommandResult.All_OK;
             // servoActive is checked again, so a stop requested during the 200 ms sleep prevents
             // the move.
-            if (servoActive)
+            if (servoActive && generation == servoGeneration)
             {
               theMachineController.RunCommand(theCommand, 0, ref result);
             }
@@ -983,7 +985,8 @@ namespace MILEDEX.DeviceProxies
         {
           servoActive = true;
           _servoActivated = false;
-          System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(DoServo));
+          servoGeneration++;
+          System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(DoServo), servoGeneration);
         }
       }
     }
