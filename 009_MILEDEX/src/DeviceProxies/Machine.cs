@@ -248,8 +248,8 @@ namespace MILEDEX.DeviceProxies
         /// <summary>
         /// Folds elapsed time into the total and persists it. Without forceUpdate it does nothing
         /// until more than 30 minutes have passed. A gap of one hour or more is neither added nor
-        /// saved, and lastUpdate is not moved, so a gap that large is never counted, even on a
-        /// later call.
+        /// saved; lastUpdate is moved past it, so that gap is dropped and later calls count
+        /// normally.
         /// </summary>
         internal void UpdateTotalUptime(bool forceUpdate)
         {
@@ -270,6 +270,10 @@ namespace MILEDEX.DeviceProxies
                     this._totalUptime = this._totalUptime.Add(DateTime.Now - this.lastUpdateOfTotalUptime);
                     this.lastUpdateOfTotalUptime = DateTime.Now;
                     this.theDBController.UpdateUptimeData(_totalUptime);
+                }
+                else
+                {
+                    this.lastUpdateOfTotalUptime = DateTime.Now;
                 }
             }
         }
