@@ -381,13 +381,16 @@ namespace MILEDEX.DeviceProxies
         /// </summary>
         internal void AttachAutoControl(CannulaStop.AutoControlLocation location, AutoControlSample autoControl)
         {
-            if (theRackHolder != null)
+            if (autoControl != null)
             {
-                autoControl.Timestamp = theRackHolder.RackChangeRequestTime;
-            }
-            else
-            {
-                autoControl.Timestamp = System.DateTime.Now;
+                if (theRackHolder != null)
+                {
+                    autoControl.Timestamp = theRackHolder.RackChangeRequestTime;
+                }
+                else
+                {
+                    autoControl.Timestamp = System.DateTime.Now;
+                }
             }
             if (!fAutoControlLocations.Contains(location))
             {
