@@ -48,6 +48,7 @@ namespace MILEDEX.Scheduling
                     {
                         if (!_running)
                         {
+                            _running = true;
                             break;
                         }
                     }
