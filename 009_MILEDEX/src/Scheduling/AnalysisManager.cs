@@ -166,6 +166,8 @@ namespace MILEDEX.Scheduling
                                 // Air-gap errors count toward the limit only when
                                 // ProcessAirGapIssues is set; otherwise the package is requeued
                                 // without raising AttemptNo.
+                                if (execException is WorkPackageAbortedException)
+                                    throw;
                                 if (!(execException is WorkPackageAbortedException))
                                 {
                                     if (execException is AirGapIssueException)
