@@ -615,9 +615,8 @@ namespace MILEDEX.Scheduling
 			ibwp.Priority = aCalibration.PriorityDelta + 3060;
 
 			ibwp.ShallRunInProductionState = aCalibration.ShallRunInProduction;
-			// Uses the first calibrator present that is not an auto control, which may differ from
-			// the calibrator the calibration was created with; it can be null if none is present.
-			ibwp.theSample = GetCalibrator();
+			// Uses the calibrator the calibration was created with.
+			ibwp.theSample = aCalibration.theCalibrator;
 			NewWorkPackageActive(ibwp);
 			LogMaster.AddToLog(262144, string.Format("CalibratorInjectionWP requested {0}", aCalibration.theReagent.theReagentType.Code));
 			theScheduler.RequestWork(ibwp, GetUniqueInstance());
@@ -769,9 +768,8 @@ namespace MILEDEX.Scheduling
 								mut.WaitOne();
 								try
 								{
-									// Only the Hours component of the interval is used, so an
-									// interval of 1 day 2 hours adds just 2 hours.
-									if (DateTime.Now > calibration.timestamp.AddHours(calibration.theReagent.theReagentType.CalibrationInterval.Hours))
+									// The whole calibration interval is added.
+									if (DateTime.Now > calibration.timestamp.Add(calibration.theReagent.theReagentType.CalibrationInterval))
 										return false;
 									else
 										return !userRequestedReagentCalibrations.Contains(aReagent);
@@ -1219,6 +1217,18 @@ namespace MILEDEX.Scheduling
 							NewWorkPackageActive(aWorkPackage);
 							theScheduler.RequestWork(aWorkPackage, this);
 							LogMaster.AddToLog(512, string.Format("Requested InjectionWP again. Reagent Code = {0}, attempt no = {1}", ((InjectionWP)aWorkPackage).theReagent.theReagentType.theAnalyte.Code, aWorkPackage.AttemptNo.ToString()));
+						}
+						else if (theMachine.ProcessAirGapIssues || !(e is AirGapIssueException))
+						{
+							mut.WaitOne();
+							try
+							{
+								requestedReagentCalibrations.Remove(((InjectionWP)aWorkPackage).theReagent);
+							}
+							finally
+							{
+								mut.ReleaseMutex();
+							}
 						}
 					}
 					finally
