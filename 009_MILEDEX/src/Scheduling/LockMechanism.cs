@@ -26,11 +26,12 @@ namespace MILEDEX.Scheduling
 		{
 			foreach (LockReferenceHolder lockHolder in _requestedLocks)
 			{
-				// Raises the count of a matching entry, and the new entry below is added anyway,
-				// so one item can have several entries.
+				// Raises the count of a matching entry; a new entry is added only when none
+				// matches, so one item has at most one entry per package.
 				if (lockHolder.lockedObject == singleItem && lockHolder.lockRequestedBy == requestedBy)
 				{
 					lockHolder.LockCount++;
+					return;
 				}
 			}
 			_requestedLocks.Add(new LockReferenceHolder(requestedBy, singleItem));
