@@ -184,12 +184,12 @@ namespace MILEDEX.Scheduling
             {
                 foreach (AutoControlLocation position in aRack.fAutoControlLocations)
                 {
-                    if (position.theAutoControlSample != null)
+                    if (position.theAutoControlSample != null && !_autoControlSamples.Contains(position.theAutoControlSample))
                         _autoControlSamples.Add(position.theAutoControlSample);
                 }
                 foreach (BottlePosition pos in aRack.fCustomBottleLocations)
                 {
-                    if (pos.PresentSolution != null && pos.PresentSolution is AutoControlSample)
+                    if (pos.PresentSolution != null && pos.PresentSolution is AutoControlSample && !_autoControlSamples.Contains((AutoControlSample)pos.PresentSolution))
                         _autoControlSamples.Add((AutoControlSample)pos.PresentSolution);
                 }
             }
@@ -752,9 +752,9 @@ namespace MILEDEX.Scheduling
                         {
                             foreach (Analyte anAnalyte in Analyte.availableAnalytes)
                             {
-                                sample.AddWaitingAnalysis();
                                 if (sample.AnalyteShallBeAnalyzed(anAnalyte))
                                 {
+                                    sample.AddWaitingAnalysis();
                                     ControlSampleInjectionWP wp = new ControlSampleInjectionWP();
                                     wp.theSample = sample;
                                     wp.theAnalyte = anAnalyte;
