@@ -172,9 +172,14 @@ namespace MILEDEX.Scheduling
 						LogMaster.AddToLog(2ul, "Before PrepareAction for " + wp);
 						// PrepareAction presumably takes the resource locks; the locks are
 						// released again below if a restart was requested meanwhile.
-						if (wp.theIssuer.PrepareAction(wp) && !_Aborted)
+						if (wp.theIssuer.PrepareAction(wp))
 						{
-							if (ShallRestart)
+							if (_Aborted)
+							{
+								// Aborting: the package is not started, so its locks are given back.
+								LockMechanism.UnlockAll(wp);
+							}
+							else if (ShallRestart)
 							{
 								// The queue changed during preparation, so the locks are given
 								// back and the package stays queued to be chosen again in priority
