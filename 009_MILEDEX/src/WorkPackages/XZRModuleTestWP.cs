@@ -404,6 +404,7 @@ namespace MILEDEX.WorkPackages
                     {
                         hadError |= CheckResult(theCannula.GotoPosition(aBP), string.Format("Failed going to reagent {0}(on first attempt)",aBP.BottleNumber));
                     }
+                    if (vialRackHolder.theRack != null)
                     foreach (VialLocation aVP in vialRackHolder.theRack.fVialLocations)
                     {
                         hadError |= CheckResult(theCannula.GotoPosition(aVP), string.Format("Failed going to vial {0} (on first attempt)",aVP.VialNumber));
