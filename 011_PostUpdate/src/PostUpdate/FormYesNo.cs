@@ -208,7 +208,14 @@ namespace PostUpdate
                     coloredButtonNo.Left = 152;
                     labelType.Text = "?";
                     break;
-                // Every value other than OK and YesNoCancel is shown as Yes/No.
+                case MessageBoxButtons.OKCancel:
+                    coloredButtonCancel.Visible = true;
+                    coloredButtonOK.Visible = true;
+                    coloredButtonYes.Visible = false;
+                    coloredButtonNo.Visible = false;
+                    labelType.Text = "?";
+                    break;
+                // Every value other than OK, OKCancel and YesNoCancel is shown as Yes/No.
                 default:	// MessageBoxButtons.YesNo
                     coloredButtonCancel.Visible = false;
                     coloredButtonOK.Visible = false;
