@@ -394,8 +394,8 @@ namespace MILEDEX.ServiceGUI_Iscus
                     progressFillDataInDB.Value = percentage;
                 }
                 // On reaching 100 the click handler is called to toggle the button. It only fires
-                // while the text reads "Start".
-                if (percentage >= 100 && btnFillDataInDB.Text.Equals("Start"))
+                // while the text reads "Stop".
+                if (percentage >= 100 && btnFillDataInDB.Text.Equals("Stop"))
                 {
                     btnFillDataInDB_Click(this, null);
                 }
