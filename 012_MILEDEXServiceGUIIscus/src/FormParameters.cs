@@ -114,7 +114,14 @@ namespace MILEDEX.ServiceGUI_Iscus
                 // This replaces the array but keeps currentXYZPosition, so a shorter array leaves
                 // the index out of range until Next wraps it or UpdateParameters falls into its
                 // catch.
-                theXYZPositions = theViewController.GetXYZPositions();
+                try
+                {
+                    theXYZPositions = theViewController.GetXYZPositions();
+                }
+                catch
+                {
+                    // The previous positions are kept; UpdateParameters handles a missing array.
+                }
                 // Parameter reads fail independently of the position read: if any single read
                 // throws, the whole list is cleared and no parameter can be selected or saved.
                 try
