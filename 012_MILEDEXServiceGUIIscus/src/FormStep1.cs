@@ -1058,6 +1058,9 @@ namespace MILEDEX.ServiceGUI_Iscus
 				switch (position.Name)
 				{
 					case "ReagentAnalysis":
+						lblCurrentReagentOffsetDegrees.Text = String.Format("Current: {0:f2}°", (int)(position.ReaPosition - theModel.DEFAULT_REAGENT_ANALYSIS_POSITION_IN_DB) * theModel.DEGREES_PER_uSTEP);
+						break;
+
 					case "Reagent 1":
 					case "Reagent 2":
 					case "Reagent 3":
@@ -1074,7 +1077,6 @@ namespace MILEDEX.ServiceGUI_Iscus
 					case "ExtraBottlePosition2":
 					case "ExtraBottlePosition1Pierce":
 					case "ExtraBottlePosition2Pierce":
-						lblCurrentReagentOffsetDegrees.Text = String.Format("Current: {0:f2}°", (int)(position.ReaPosition - theModel.DEFAULT_REAGENT_ANALYSIS_POSITION_IN_DB) * theModel.DEGREES_PER_uSTEP);
 						break;
 
 					case "ReagentMix":
