@@ -851,6 +851,7 @@ namespace MILEDEX.ServiceGUI_Iscus {
 		private void btnAdjustSyringes_Click(object sender, EventArgs e) {
 			theIViewController.AbortRunningWorkPackages();
 			ReplaceSyringes_Step_AdjustOnly();
+			btnAdjustSyringes.Enabled = true;
 			panelAdjustSyringes.BackColor = Color.Silver;
 		}
 
