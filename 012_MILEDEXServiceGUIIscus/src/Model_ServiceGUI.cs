@@ -1143,9 +1143,10 @@ namespace MILEDEX.ServiceGUI_Iscus
 			public EventHandler OnCompleted;
 			public string machineIdentifier;
 			public bool running = true;
+			public Exception failure;
 
 			/// <summary>
-			/// Runs on a worker thread. Transfer exceptions are swallowed, and OnCompleted is
+			/// Runs on a worker thread. Transfer exceptions are kept in failure, and OnCompleted is
 			/// always raised, so the status form is closed even after a failure.
 			/// </summary>
 			public void Run()
@@ -1154,8 +1155,9 @@ namespace MILEDEX.ServiceGUI_Iscus
 				{
 					this.theIViewController.TransmitDatabase(machineIdentifier, OnTableXmlData, OnDbTransmitProgress);
 				}
-				catch
+				catch (Exception exception)
 				{
+					failure = exception;
 				}
 				finally
 				{
@@ -1177,6 +1179,11 @@ namespace MILEDEX.ServiceGUI_Iscus
 						this.swSaveDbToSdCard = null;
 					}
 				}
+			}
+			ThreadContainer container = sender as ThreadContainer;
+			if (container != null && container.failure != null)
+			{
+				this.theFormStatus.UpdateInformation(string.Format("Copy database failed...{0}", container.failure.Message), true);
 			}
 			// Invoke blocks this worker thread until the UI thread has finished the end handling.
 			this.mainForm.Invoke(new EventHandler(this.Invoked_EndSendDatabaseToServer));
