@@ -109,8 +109,12 @@ namespace MILEDEX.Commands {
 								fieldInfo.SetValue(theCommand, bool.Parse(tr.Value));
 								break;
 							case "String":
-								tr.Read();
-								fieldInfo.SetValue(theCommand, tr.Value);
+								if (tr.IsEmptyElement) {
+									fieldInfo.SetValue(theCommand, string.Empty);
+								} else {
+									tr.Read();
+									fieldInfo.SetValue(theCommand, tr.Value);
+								}
 								break;
 							default:
 								theCommand.DecodeSpecial(fieldName, tr.ReadInnerXml());
@@ -196,7 +200,7 @@ namespace MILEDEX.Commands {
 						}
 						v = f.GetValue(aCommand);
 						if (v == null)
-							vs = f.ToString();
+							continue;
 						else
 							vs = v.ToString();
 						xWtr.WriteElementString(
