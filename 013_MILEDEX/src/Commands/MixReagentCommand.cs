@@ -9,6 +9,7 @@ namespace MILEDEX.Commands {
 		protected override void AssignTo(Command dest) {
 			((dest as MixReagentCommand)).Timeout = this.Timeout;
 			((dest as MixReagentCommand)).Speed = this.Speed;
+			((dest as MixReagentCommand)).Ramp = this.Ramp;
 			((dest as MixReagentCommand)).Tilts = this.Tilts;
 			base.AssignTo(dest);
 		}
