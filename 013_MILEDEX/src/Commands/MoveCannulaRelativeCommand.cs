@@ -26,6 +26,7 @@ namespace MILEDEX.Commands {
 		protected override void AssignTo(Command dest) {
 			((dest as MoveCannulaRelativeCommand)).ChangeNotificationPattern = this.ChangeNotificationPattern;
 			((dest as MoveCannulaRelativeCommand)).Distance = this.Distance;
+			((dest as MoveCannulaRelativeCommand)).SetHatchIdle = this.SetHatchIdle;
 			base.AssignTo(dest);
 		}
 
