@@ -2,6 +2,7 @@ using System;
 using System.Xml;
 using System.Net;
 using System.Text.RegularExpressions;
+using System.Diagnostics;
 using MILEDEX.Common;
 using MILEDEX.Commands;
 
@@ -26,9 +27,13 @@ namespace MILEDEX.TcpTunnel {
 						XmlDocument xmldoc = new XmlDocument();
 						xmldoc.XmlResolver = null;
 						xmldoc.LoadXml(s);
+					} catch { return false; }
+					try {
 						OnXmlDocument(s);
-						return true;
-					} catch { }
+					} catch (Exception ex) {
+						Trace.TraceError("Command tunnel: failed to handle command document: " + ex);
+					}
+					return true;
 				}
 				return false;
 			}
