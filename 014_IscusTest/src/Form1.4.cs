@@ -670,7 +670,7 @@ namespace IscusTest
 					int i;
 					// With the 30-sample window full, every older entry shifts down one place, so
 					// the fit always covers the newest 30 samples.
-					if (xi == 29)
+					if (xi == 29 && ret.Count > 29)
 					{
 						xt[0] = 0;
 						for (i = 0; i < 29; i++)
@@ -843,14 +843,18 @@ namespace IscusTest
 				string stringResult = "";
 				double countedSum = 0;
 				double maxSum = Double.MinValue;
+				int countedItems = 0;
 
 				for (int i = 0; i < theResult.Count; i++)
 				{
+					if (double.IsNaN(theResult[i].Res2Sum))
+						continue;
+					++countedItems;
 					if (theResult[i].Res2Sum > maxSum)
 						maxSum = theResult[i].Res2Sum;
 					countedSum = countedSum + theResult[i].Res2Sum;
 				}
-				countedSum = countedSum / theResult.Count;
+				countedSum = countedSum / countedItems;
 				stringResult = stringResult + String.Format("Mean = {0}\r\nMax = {1}\r\n", countedSum.ToString("F4"), maxSum.ToString("F4"));
 
 				if (dc != null)
