@@ -603,8 +603,8 @@ namespace IscusTest
 
             /// <summary>
             /// Unlike XZ.GoToX, this reads the current X from the motor each time instead of
-            /// trusting a cache. Only the move's error code is returned; a failed position read is
-            /// not reported.
+            /// trusting a cache. A failed position read returns its error code without moving;
+            /// otherwise the move's error code is returned.
             /// </summary>
             public static ErrorCodes GoToX(uint position)
             {
@@ -612,6 +612,10 @@ namespace IscusTest
                 GetMotorPositionCommand cmd1 = new GetMotorPositionCommand();
                 cmd1.motor = Motors.DirectionXMotor;
                 DoRunCommand(cmd1);
+                if (cmd1.errorcode != 0)
+                {
+                    return (ErrorCodes)cmd1.errorcode;
+                }
                 cPos = (int)cmd1.Position;
 
                 MoveCannulaRelativeCommand cmd = new MoveCannulaRelativeCommand();
