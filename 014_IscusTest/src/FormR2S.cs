@@ -237,8 +237,8 @@ namespace IscusTest
 
         private List<Res2SumObject> ProcessMeasurements(string columnNameMean, string columnNameMax)
         {
-            // Taken before the samples are read; saved raw data times are relative to this moment,
-            // and each filter overwrites it.
+            // Taken before the samples are read; each filter overwrites it, and a run restores the
+            // VIS start before saving raw data, whose times are relative to that moment.
             this.dateTimeStart = DateTime.Now;
 
             List<Res2SumObject> res2Sums = theHeadForm.NoiseRes2Sums(NR_OF_MEASUREMENTS, MeasurementSource.detector_signal_sensor);
@@ -404,6 +404,7 @@ namespace IscusTest
                 // The VIS result is kept for saving raw data; the UV and Black lists are only
                 // shown in the table.
                 MeasuredRes2Sums = MeasureVIS();
+                DateTime visStart = this.dateTimeStart;
 
                 if (Form1.autoStart)
                 {
@@ -416,6 +417,7 @@ namespace IscusTest
                 {
                     MeasureUV();
                     MeasureBlack();
+                    this.dateTimeStart = visStart;
                 }
 
                 this.btnStart.Text = "Wait";
