@@ -41,6 +41,7 @@ namespace ViewLogFiles
         private string theNetworkPath = "";
         private string LogFolder = NandStorePath;
         private string FileName = "";
+        private bool skipActivatedReload = false;
 
     	public ViewLogFiles()
         {
@@ -353,6 +354,7 @@ namespace ViewLogFiles
                 }
                 catch
                 {
+                    skipActivatedReload = true;
                     MessageBox.Show(String.Format("The file {0} not possible to read", fileName), "Unable to read", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                 }
                 finally
@@ -440,6 +442,8 @@ namespace ViewLogFiles
                 rbTemperatureLog_CheckedChanged(sender, e);
             else if (rbCellTemperatureLog.Checked)
                 rbCellTemperatureLog_CheckedChanged(sender, e);
+            else
+                cboxSelectLogfile_SelectedIndexChanged(sender, e);
             else
                 cboxSelectLogfile_SelectedIndexChanged(sender, e);
         }
@@ -674,11 +678,16 @@ namespace ViewLogFiles
         }
 
         /// <summary>
-        /// Reloads the selected log every time the form is activated, so coming back to it shows
-        /// the file's current contents.
+        /// Reloads the selected log when the form is activated, except right after the read
+        /// warning closes, so coming back to it shows the file's current contents.
         /// </summary>
         private void ViewLogFiles_Activated(object sender, EventArgs e)
         {
+            if (skipActivatedReload)
+            {
+                skipActivatedReload = false;
+                return;
+            }
             cboxSelectLogfile_SelectedIndexChanged(null, new EventArgs());
         }
 
