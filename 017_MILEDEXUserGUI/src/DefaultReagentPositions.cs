@@ -320,7 +320,7 @@ namespace MILEDEX.UserGUI
 												catch {}
 												break;
 											case "Content":
-												theContent = child.FirstChild.Value;
+												theContent = (child.FirstChild != null) ? child.FirstChild.Value : "";
 												// Out-of-range positions in the file are ignored, so
 												// a file never grows or shrinks the array. It keeps
 												// its eight slots.
