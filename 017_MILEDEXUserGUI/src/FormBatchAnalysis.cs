@@ -958,12 +958,15 @@ namespace MILEDEX.UserGUI
     }
 
     /// <summary>
-    /// The day spinner allows 1..31 for every month, so a date such as 31 February throws here from
-    /// the DateTime constructor.
+    /// The day spinner allows 1..31 for every month, so a day past the end of the month, such as
+    /// 31 February, is taken as the last day of that month.
     /// </summary>
     private DateTime GetDateTime()
     {
-      return new DateTime( (int)numericUpDownYear.Value, (int)numericUpDownMonth.Value, (int)numericUpDownDay.Value,
+      int year  = (int)numericUpDownYear.Value;
+      int month = (int)numericUpDownMonth.Value;
+      int day   = Math.Min( (int)numericUpDownDay.Value, DateTime.DaysInMonth( year, month ) );
+      return new DateTime( year, month, day,
                            (int)numericUpDownHours.Value, (int)numericUpDownMinutes.Value, (int)numericUpDownSeconds.Value );    
     }
 
