@@ -1599,9 +1599,10 @@ namespace MILEDEX.UserGUI
                                 }
                                 else
                                 {
-                                    string path = pag.thePatientAdmissionPaths[0].ToString();
+                                    int a = 0;
                                     foreach (object o in pag.thePatientAdmissions)
                                     {
+                                        string path = pag.thePatientAdmissionPaths[a++].ToString();
                                         if (o is MILEDEX.Data.PatientAdmission)
                                         {
                                             // Passes !pag.Final, which is true here, so every
