@@ -516,7 +516,7 @@ namespace MILEDEX.UserGUI {
                     }
                 }
 
-                if (numericUpDownHours.Value != hour) numericUpDownHours.Value = hour;
+                if (numericUpDownHours.Value != hour) { LastHourValue = -1; numericUpDownHours.Value = hour; }
                 if (numericUpDownMinutes.Value != (double)dt.Minute) numericUpDownMinutes.Value = (double)dt.Minute;
                 if (numericUpDownSeconds.Value != (double)dt.Second) numericUpDownSeconds.Value = (double)dt.Second;
                 // The periodic refresh passes onlyTime, so the date fields are filled only on
