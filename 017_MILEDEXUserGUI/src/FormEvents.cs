@@ -669,10 +669,20 @@ namespace MILEDEX.UserGUI
 			{
 				LastChangePoint = (MILEDEX.SeriesBase.EventPoint)lbEvents.SelectedItem;
 				tboxText.Text = LastChangePoint.EventText;
-				// The 24-hour hour is set here without changing AM/PM. In AM/PM mode the spinner
-				// range is 1..12, so the value relies on how the spinner handles out-of-range
-				// input.
-				udHours.Value = LastChangePoint.Time.Hour;
+				// In AM/PM mode the 24-hour hour is mapped to the 1..12 spinner range and AM/PM is
+				// set to match.
+				LastHourValue = -1;
+				int hour = LastChangePoint.Time.Hour;
+				if (FormInitial.theAMstring == "")
+					udHours.Value = hour;
+				else
+				{
+					udHours.Value = (hour % 12 == 0) ? 12 : hour % 12;
+					if (hour >= 12)
+						rbPM.Checked = true;
+					else
+						rbAM.Checked = true;
+				}
 				udMinutes.Value = LastChangePoint.Time.Minute;
 				dtPick.Value = LastChangePoint.Time.Date;
 				// This keeps tboxTime in step with the spinners before the edit panel opens.
@@ -943,6 +953,7 @@ namespace MILEDEX.UserGUI
 				}
 			}
 				
+			LastHourValue = -1;
 			udHours.Value = newtime.Hour;
 			udMinutes.Value = newtime.Minute;
 			// The display is refreshed by hand, because setting the values may not raise
