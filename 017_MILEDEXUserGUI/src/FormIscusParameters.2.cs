@@ -136,13 +136,13 @@ namespace MILEDEX.UserGUI
                         if ((i2 < IscusParameters.parameterCatheter.GetLength(1)) && (j2 < this.parameterCatheter.GetLength(1)) && IscusParameters.parameterCatheter[analyteIndex, i2].Name == parameterCatheter[analyteIndex, j2].Name)
                         {
                             found = true;
-                            index = i2;
+                            index = j2;
                             break;
                         }
                     }
                     if (found)
                     {
-                        pc[analyteIndex, i2] = IscusParameters.parameterCatheter[analyteIndex, index];
+                        pc[analyteIndex, i2] = this.parameterCatheter[analyteIndex, index];
                     }
                     else
                     {
