@@ -199,9 +199,9 @@ namespace MILEDEX.UserGUI
       // The whole interval is shown in hours. For example, 2 days 2 hours shows as 50. Minutes are
       // dropped.
       udHours.Value                     = IscusParameters.AutoControlRunRegularlyInterval.Days*24 + IscusParameters.AutoControlRunRegularlyInterval.Hours;
-      // Only the Hours component is read, so a calibration interval of a day or more loses its
-      // days. For example, 1 day 3 hours shows as 3.
-      udCalibrationinterval.Value = IscusParameters.CalibrationInterval.Hours;
+      // The calibration interval is also shown in whole hours, days included. For example, 1 day
+      // 3 hours shows as 27.
+      udCalibrationinterval.Value = IscusParameters.CalibrationInterval.Days*24 + IscusParameters.CalibrationInterval.Hours;
 
       cbUseVialID.Checked = IscusParameters.UseVialID;
 
