@@ -733,8 +733,8 @@ namespace MILEDEX.UserGUI
                 this.parameterCatheter[analyte, aCatheter].YScaleMax *= factor;
                 this.parameterCatheter[analyte, aCatheter].YScaleMin *= factor;
             }
-            // Called with the raw combo index, with no UREA correction.
-            this.PopulateScalingFields(comboBoxAnalytes.SelectedIndex, comboBoxCatheters.SelectedIndex);
+            // Called with the combo index corrected for a filtered UREA.
+            this.PopulateScalingFields(GetAnalyteIndex(), comboBoxCatheters.SelectedIndex);
         }
 
         /// <summary>
@@ -742,9 +742,10 @@ namespace MILEDEX.UserGUI
         /// </summary>
         private void comboBoxSoundUnit_SelectedIndexChanged(object sender, System.EventArgs e)
         {
-            // The analyte index comes from the list box on the Units tab, which lists analytes in
-            // the same order as parameterAnalyte.
-            int aAnalyte = listBoxAnalytes.SelectedIndex;
+            // The analyte index is looked up by the storage name of the item selected in the list
+            // box on the Units tab, since that list may leave some analytes out.
+            int listIndex = listBoxAnalytes.SelectedIndex;
+            int aAnalyte = listIndex >= 0 ? IscusParameters.FindAnalyte(((AnalyteListItem)listBoxAnalytes.SelectedItem).StorageName) : -1;
             if (aAnalyte >= 0 && aAnalyte < this.parameterAnalyte.GetLength(0) && comboBoxSoundUnit.SelectedIndex >= 0)
             {
                 UnitListItem unit = comboBoxSoundUnit.SelectedItem as UnitListItem;
@@ -763,9 +764,9 @@ namespace MILEDEX.UserGUI
                                                                 this.parameterAnalyte[aAnalyte].Unit, formInitial.TranslateUnit(this.parameterAnalyte[aAnalyte].Unit));
                     // The item is replaced at the same position so that the list shows the new
                     // unit, then it is selected again.
-                    listBoxAnalytes.Items.RemoveAt(aAnalyte);
-                    listBoxAnalytes.Items.Insert(aAnalyte, aItem);
-                    listBoxAnalytes.SelectedIndex = aAnalyte;
+                    listBoxAnalytes.Items.RemoveAt(listIndex);
+                    listBoxAnalytes.Items.Insert(listIndex, aItem);
+                    listBoxAnalytes.SelectedIndex = listIndex;
                     listBoxAnalytes.Refresh();
                     // The unit labels on the Scaling tab only change if that tab shows the same
                     // analyte.
