@@ -164,9 +164,9 @@ namespace MILEDEX.UserGUI {
 			for(int i = 0; i < MAX_NR_OF_PATIENTS; i++) {
 				for(int j = 0; j < NR_OF_VIALS; j++) {
 					cat = LastSettings.Position[i].Catheter[j];
-					// "-" marks an unassigned vial. Such vials keep whatever the status form
+					// "-" or an empty entry marks an unassigned vial. Such vials keep whatever the status form
 					// already holds.
-					if(cat != "-"){
+					if(cat != "-" && cat != ""){
 						formInitial.formStatus.SetVialCatheterLocation(j + 1, cat);
 						// 999 is the patient-position marker for a control-sample vial. The same
 						// value is tested in FixVialLocations, UpdateLastSettings and
