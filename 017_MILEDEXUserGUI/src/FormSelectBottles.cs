@@ -148,6 +148,7 @@ namespace MILEDEX.UserGUI
             }
 
             BottleInserted = bottleIsIn;
+            cbNewBottle.Checked = false;
             return;
         }
 
