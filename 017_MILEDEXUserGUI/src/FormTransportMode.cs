@@ -324,8 +324,8 @@ namespace MILEDEX.UserGUI
 			catch (Exception ex)
 			{
 				MILEDEX.Common.FormYesNo.ShowDialog(string.Format("Iscus prepare for transportation error = {0}", ex.Message));
-				// After an error the form stays in phaseAfterDone, with both buttons disabled.
-				SetPhase(TransportModePhases.phaseAfterDone);
+				// After an error the form returns to phaseRacksAreOut, so Done and Cancel are enabled again.
+				SetPhase(TransportModePhases.phaseRacksAreOut);
 			}
 		}
 
