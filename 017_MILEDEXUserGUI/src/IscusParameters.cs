@@ -503,20 +503,20 @@ namespace MILEDEX.UserGUI
 							writer.WriteElementString("UseCassetteCode", UseCassetteCode.ToString());
 							writer.WriteElementString("AutoControlRunAtReagentChange", AutoControlRunAtReagentChange.ToString());
 							writer.WriteElementString("AutoControlRunAfterCalibration", AutoControlRunAfterCalibration.ToString());
-							// Only the Hours component of the TimeSpan is written. Example: 30
-							// hours is saved as 6, and 1.5 hours as 1. The backing field is
+							// Whole hours of the TimeSpan are written. Example: 30 hours is
+							// saved as 30, and 1.5 hours as 1. The backing field is
 							// written so that the zero returned by the getter when
 							// AutoControlRunAfterCalibration is true is not saved.
-							writer.WriteElementString("AutoControlRunRegularlyInterval", IscusParameters._autoControlRunRegularlyInterval.Hours.ToString());
+							writer.WriteElementString("AutoControlRunRegularlyInterval", ((int)IscusParameters._autoControlRunRegularlyInterval.TotalHours).ToString());
 							writer.WriteElementString("UseVialID", UseVialID.ToString());
 							writer.WriteElementString("LogErrors", LogErrors.ToString());
 							writer.WriteElementString("LogRunInfo", LogRunInfo.ToString());
 							writer.WriteElementString("UseSIP", UseSIP.ToString());
 							writer.WriteElementString("LockAnalysisPositions", LockAnalysisPositions.ToString());
 							writer.WriteElementString("ConfirmBottle", ConfirmBottle.ToString());
-							// Same rule as above: only TimeSpan.Hours is saved, so intervals of a
-							// day or more lose whole days.
-							writer.WriteElementString("CalibrationInterval", CalibrationInterval.Hours.ToString());
+							// Same rule as above: only whole hours are saved, so fractions of an
+							// hour are lost.
+							writer.WriteElementString("CalibrationInterval", ((int)CalibrationInterval.TotalHours).ToString());
 							writer.WriteElementString("StartInRemoteMode", StartInRemoteMode.ToString());
 							writer.WriteElementString("StartFTP", StartFTP.ToString());
 							writer.WriteElementString("TemperatureInCelsius", TemperatureInCelsius.ToString());
@@ -712,7 +712,7 @@ namespace MILEDEX.UserGUI
 			bool catheterChanged = false;
 
 			// The NAND Store path is also the result for NetworkStore when UseNetworkStore is
-			// false. USB ignores subSDDir here, although WriteXML honours it.
+			// false. SDCard and USB honour subSDDir here, as WriteXML does.
 			string fileName = Path.Combine("\\NAND Store\\", XML_FILE);
 			switch (xmlSource)
 			{
@@ -727,7 +727,14 @@ namespace MILEDEX.UserGUI
 					}
 					break;
 				case XMLSource.USB:
-					fileName = Path.Combine("\\Hard Disk\\", XML_FILE);
+					if (subSDDir != "")
+					{
+						fileName = Path.Combine(subSDDir, XML_FILE);
+					}
+					else
+					{
+						fileName = Path.Combine("\\Hard Disk\\", XML_FILE);
+					}
 					break;
 				case XMLSource.NetworkStore:
 					if (UseNetworkStore == true)
