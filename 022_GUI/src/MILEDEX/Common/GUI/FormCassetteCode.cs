@@ -2007,10 +2007,10 @@ namespace MILEDEX.Common.GUI
             }
             else
             {
+                remainingInjections = 0;
                 if (coloredButtonChangeReagentCassette.Blink != 1000)
                 {
                     labelExpireDate.ForeColor = System.Drawing.Color.Red;
-                    remainingInjections = 0;
                     coloredButtonChangeReagentCassette.Blink = 1000;
                 }
             }
@@ -2256,10 +2256,12 @@ namespace MILEDEX.Common.GUI
         {
             if (UseCassetteCodes)
             {
+                rbUseCode.Checked = true;
                 rbUseCode_Click(this, new EventArgs());
             }
             else
             {
+                rbCustom.Checked = true;
                 rbCustom_Click(this, new EventArgs());
             }
         } 
