@@ -222,7 +222,7 @@ namespace MILEDEX.Common.GUI
                         if (IscusParameters.parameterCatheter[i, j].Name == parameterCatheter[i, k].Name)
                         {
                             found2 = true;
-                            index = j;
+                            index = k;
 
                             break;
                         }
@@ -230,7 +230,7 @@ namespace MILEDEX.Common.GUI
 
                     if (found2)
                     {
-                        parameterCatheterTmp[i, j] = IscusParameters.parameterCatheter[i, index];
+                        parameterCatheterTmp[i, j] = parameterCatheter[i, index];
                     }
                     else
                     {
