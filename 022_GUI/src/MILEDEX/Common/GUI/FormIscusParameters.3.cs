@@ -391,7 +391,8 @@ namespace MILEDEX.Common.GUI
 
             for (int i = 0; i < comboBoxAnalytes.Items.Count; i++)
             {
-                theIViewController.SetDisplayUnitForAnalyte(((AnalyteListItem)comboBoxAnalytes.Items[i]).StorageName, parameterAnalyte[i].Unit, false);
+                string storageName = ((AnalyteListItem)comboBoxAnalytes.Items[i]).StorageName;
+                theIViewController.SetDisplayUnitForAnalyte(storageName, parameterAnalyte[Array.IndexOf(Analytes.Name, storageName)].Unit, false);
 
             }
 
