@@ -616,9 +616,9 @@ namespace MILEDEX.Common.GUI
 
         private void cbTrendReminder_CheckStateChanged(object sender, EventArgs e)
         {
-            // Dirty only while the box differs from the stored value. Because this assigns false,
-            // toggling it back also clears dirtiness set by other controls.
-            isReturnDirty = (cbTrendReminder.Checked == IscusParameters.TrendReminder) ? false : true;
+            // Marks dirty when the box differs from the stored value. Toggling it back keeps
+            // dirtiness set by other controls.
+            isReturnDirty = isReturnDirty || (cbTrendReminder.Checked != IscusParameters.TrendReminder);
         }
 
 		private void viETH_MyClick(object sender, EventArgs e)
@@ -640,7 +640,7 @@ namespace MILEDEX.Common.GUI
 
         private void cbOutsideNormalIntervalIndicator_CheckStateChanged(object sender, EventArgs e)
         {
-            isReturnDirty = (cbOutsideNormalIntervalIndicator.Checked == IscusParameters.OutsideNormalIntervalIndicator) ? false : true;
+            isReturnDirty = isReturnDirty || (cbOutsideNormalIntervalIndicator.Checked != IscusParameters.OutsideNormalIntervalIndicator);
         }
 
         private void cbTimeScale_SelectedIndexChanged(object sender, EventArgs e)
