@@ -95,7 +95,7 @@ namespace MILEDEX.Common.GUI
 			{
 				panelLinearityInterval.Visible = false;
 			}
-			else
+			else if( ! isUSA )
 			{
 				SetLinearityPanelVisibility( selection ); 
 			}
