@@ -262,14 +262,14 @@ namespace MILEDEX.Common.GUI
                         textWriter.WriteElementString("AutoControlRunAfterCalibration", AutoControlRunAfterCalibration.ToString());
                         // Only whole hours are stored. For example, 6h30m is written as 6 and read
                         // back as 6 hours.
-                        textWriter.WriteElementString("AutoControlRunRegularlyInterval", AutoControlRunRegularlyInterval.Hours.ToString());
+                        textWriter.WriteElementString("AutoControlRunRegularlyInterval", ((int)AutoControlRunRegularlyInterval.TotalHours).ToString());
                         textWriter.WriteElementString("UseVialID", UseVialID.ToString());
                         textWriter.WriteElementString("LogErrors", LogErrors.ToString());
                         textWriter.WriteElementString("LogRunInfo", LogRunInfo.ToString());
                         textWriter.WriteElementString("UseSIP", UseSIP.ToString());
                         textWriter.WriteElementString("LockAnalysisPositions", LockAnalysisPositions.ToString());
                         textWriter.WriteElementString("ConfirmBottle", ConfirmBottle.ToString());
-                        textWriter.WriteElementString("CalibrationInterval", CalibrationInterval.Hours.ToString());
+                        textWriter.WriteElementString("CalibrationInterval", ((int)CalibrationInterval.TotalHours).ToString());
                         textWriter.WriteElementString("StartInRemoteMode", StartInRemoteMode.ToString());
                         textWriter.WriteElementString("StartFTP", StartFTP.ToString());
                         textWriter.WriteElementString("TemperatureInCelsius", TemperatureInCelsius.ToString());
@@ -352,13 +352,13 @@ namespace MILEDEX.Common.GUI
                                     textWriter.WriteElementString("Catheter", parameterCatheter[a, j].Name);
                                     if (j >= 0)
                                     {
-                                        // These doubles use the current culture, while DoReadXML
-                                        // parses them with InvariantParse.
-                                        textWriter.WriteElementString("YScaleMin", parameterCatheter[a, j].YScaleMin.ToString());
-                                        textWriter.WriteElementString("YScaleMax", parameterCatheter[a, j].YScaleMax.ToString());
+                                        // These doubles use the invariant culture, matching how
+                                        // DoReadXML parses them with InvariantParse.
+                                        textWriter.WriteElementString("YScaleMin", parameterCatheter[a, j].YScaleMin.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                                        textWriter.WriteElementString("YScaleMax", parameterCatheter[a, j].YScaleMax.ToString(System.Globalization.CultureInfo.InvariantCulture));
                                         textWriter.WriteElementString("UseNormalInterval", parameterCatheter[a, j].UseNormalInterval.ToString());
-                                        textWriter.WriteElementString("NormalIntervalMin", parameterCatheter[a, j].NormalIntervalMin.ToString());
-                                        textWriter.WriteElementString("NormalIntervalMax", parameterCatheter[a, j].NormalIntervalMax.ToString());
+                                        textWriter.WriteElementString("NormalIntervalMin", parameterCatheter[a, j].NormalIntervalMin.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                                        textWriter.WriteElementString("NormalIntervalMax", parameterCatheter[a, j].NormalIntervalMax.ToString(System.Globalization.CultureInfo.InvariantCulture));
                                     }
                                     textWriter.WriteEndElement();
                                 }
