@@ -149,17 +149,16 @@ namespace MILEDEX.Printer.XE_50
             byte highByte = 0;
             int column = 0;
             // Walks stride bytes but skips any index not below the width, so padding bytes at the
-            // end of a row are never decoded. The read uses i as the row and j as the column (i *
-            // Stride + 2 * j), so it assumes a square bitmap; for other shapes the rgb array is
-            // indexed [column, j] with mismatched bounds.
+            // end of a row are never decoded. The read uses i as the column and j as the row (j *
+            // Stride + 2 * i), and the rgb array is indexed [column, j].
             for (int i = 0; i < bmpData.Stride; i++)
             {
                 for (int j = 0; j < bitmap_height; j++)
                 {
                     if (i < bitmap_width)
                     {
-                        lowByte = rgbValues[i * bmpData.Stride + 2 * j];
-                        highByte = rgbValues[i * bmpData.Stride + 2 * j + 1];
+                        lowByte = rgbValues[j * bmpData.Stride + 2 * i];
+                        highByte = rgbValues[j * bmpData.Stride + 2 * i + 1];
                         // RGB565 unpack, low byte first: red 5 bits (0-31), green 6 bits split
                         // across both bytes (0-63), blue 5 bits (0-31). For example low=0xE0 and
                         // high=0x07 gives green = 7 + (7 << 3) = 63.
@@ -420,8 +419,8 @@ namespace MILEDEX.Printer.XE_50
                 }
                 else if (cl == lineLength)
                 {
-                    SendString(current);
-                    current = words[l];
+                    PrintLine(current.Length > 0 ? current + " " + words[l] : words[l]);
+                    current = "";
                 }
 
                 else
@@ -464,6 +463,7 @@ namespace MILEDEX.Printer.XE_50
 
             // Not Greek chars
             GreekCharacters = false;
+            bool sCedilla = false;
 
             foreach (char c in s)
             {
@@ -483,8 +483,6 @@ namespace MILEDEX.Printer.XE_50
                     case 'ň':
                     case 'Ř':
                     case 'ř':
-                    case 'Ş':
-                    case 'ş':
                     case 'Š':
                     case 'š':
                     case 'Ţ':
@@ -498,6 +496,11 @@ namespace MILEDEX.Printer.XE_50
                         // Czech and Romanian letters select Latin-2. The first match decides, so a
                         // line mixing them with Turkish letters gets whichever comes first.
                         return SymbolSet.ISO8859_2;
+                    case 'Ş':
+                    case 'ş':
+                        // S-cedilla has the same byte in Latin-2 and Latin-3, so it does not decide.
+                        sCedilla = true;
+                        break;
                     case 'Ğ':
                     case 'ğ':
                     case 'İ':
@@ -506,6 +509,10 @@ namespace MILEDEX.Printer.XE_50
                         // switch (Ğ=171, İ=169, ş=186...) are the Latin-3 code points.
                         return SymbolSet.ISO8859_3;
                 }
+            }
+            if (sCedilla)
+            {
+                return SymbolSet.ISO8859_2;
             }
             // Plain Latin and empty strings fall back to Latin-1; the cast (byte)s[i] only matches
             // Latin-1 for characters up to U+00FF.
@@ -704,6 +711,16 @@ namespace MILEDEX.Printer.XE_50
                             break;
                         case 'µ':
                             outputBytes[i] = (byte)172;
+                            break;
+                        case '\u0392':
+                            outputBytes[i] = (byte)'B';
+                            break;
+                        case '\u0388':
+                        case '\u0395':
+                            outputBytes[i] = (byte)'E';
+                            break;
+                        case '\u0396':
+                            outputBytes[i] = (byte)'Z';
                             break;
                         default:
                             outputBytes[i] = (byte)s[i];
@@ -967,9 +984,9 @@ namespace MILEDEX.Printer.XE_50
                 String replypart;
 
                 replies = CommBuffer.Split("\n".ToCharArray());
-                // The whole buffer is cleared, including any text after the last newline, so a
-                // reply split across two reads loses its unfinished tail.
-                CommBuffer = "";
+                // Text after the last newline is kept in the buffer for the next read.
+                CommBuffer = replies[replies.Length - 1];
+                replies[replies.Length - 1] = "";
 
                 CommEventArgs anArgs;
                 String s1 = "";
