@@ -1161,7 +1161,7 @@ namespace CLIAModule
 				aFile.Read(theData, 0, (int)aFile.Length);
 				theUsers.Clear();
 				lbUsers.Items.Clear();
-				for (int i = 0;i <= aFile.Length - 43;i += 49)
+				for (int i = 0;i <= aFile.Length - 43;i += TUser.Size)
 				{
 					aUser = GetAUser(theData, i);
 					theUsers.Add(aUser);
@@ -1273,9 +1273,9 @@ namespace CLIAModule
 		{
 			try
 			{
-				byte[] theData = new byte[theUsers.Count * 49];
+				byte[] theData = new byte[theUsers.Count * TUser.Size];
 				for (int i = 0;i < theUsers.Count;i++)
-					SetAUser(theData, i*49, (TUser)(theUsers[i]));
+					SetAUser(theData, i*TUser.Size, (TUser)(theUsers[i]));
 				FileStream aFile = new FileStream(USERS_FILENAME, FileMode.Create, FileAccess.Write);
 				aFile.Write(theData, 0, theData.Length);
 				aFile.Close();
@@ -1602,6 +1602,7 @@ namespace CLIAModule
 		
 				lbUsers.Items.RemoveAt(j);
 				lbUsers.Items.Insert(j, editName.Text);
+				lbUsers.SelectedIndex = j;
 
 			}
 			SaveUsers();

@@ -198,7 +198,8 @@ namespace CLIAModule
         {
             if (!Details)
             {
-                // A read failure empties the list, reports it and disables Copy and Clear.
+                // A missing log leaves the list empty. Any other read failure empties the list,
+                // reports it and disables Copy and Clear.
                 try
                 {
                     lbCLIALog.Font = SmallFont;
@@ -218,6 +219,9 @@ namespace CLIAModule
                     }
                     btnCopy.Enabled = true;
                     btnClear.Enabled = Administer;
+                }
+                catch (FileNotFoundException)
+                {
                 }
                 catch
                 {

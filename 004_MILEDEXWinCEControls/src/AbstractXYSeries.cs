@@ -138,8 +138,8 @@ namespace MILEDEX.WinCEControls
               }
               minpix = xpix;
 
-              // At the last point nothing is to the right, so its pixels are reported when it is
-              // within 100 px. The point itself is returned at the end.
+              // At the last point nothing is to the right, so it is returned at the end with its
+              // pixels when it is within 100 px, and no point otherwise.
               if ( i== theSeries.theXYPoints.Count-1 )
               {
                 if ( Math.Abs(xpix) <= 100 )
@@ -147,6 +147,8 @@ namespace MILEDEX.WinCEControls
                   xPixel = xAxis.GetPixelFromValue( theRetPoint.Time ) ;
                   yPixel = yAxis.GetPixelFromValue( ((XYPoint)theRetPoint).Concentration ) ;
                 }
+                else
+                  theRetPoint = null;
               }
             }
           }

@@ -191,12 +191,13 @@ namespace MILEDEX.Common
 				{
 					_SyncGuard.WaitOne();
 					
-					// After a failed connect and the 20-second pause the loop signals itself,
-					// so the connect is retried without waiting for a new package.
+					// After a failed connect and the 20-second pause the loop signals itself
+					// while packages are queued, so the connect is retried without waiting for
+					// a new package.
 					if (!Connect())
 					{
 						System.Threading.Thread.Sleep(FAILED_CONNECT_SLEEP_INTERVAL);
-						_SyncGuard.Set();
+						if (theQueue.Count > 0) _SyncGuard.Set();
 						continue;
 					}
 

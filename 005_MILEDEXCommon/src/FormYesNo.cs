@@ -15,7 +15,7 @@ namespace MILEDEX.Common
 		/// <summary>
 		/// Seconds before a modal dialog closes itself with Cancel. 0 disables the automatic close.
 		/// </summary>
-		public static int showDialogTime = 120;
+		public static int showDialogTime = SHOW_DIALOG_TIMEOUT;
 
 		private const int CAPTION_HEIGHT = 34;
 		private const int BORDER_WIDTH = 8;

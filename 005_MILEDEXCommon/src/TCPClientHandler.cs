@@ -320,9 +320,9 @@ namespace MILEDEX.Common
 			public void MainListenerLoop (object o)
 			{
 				System.Net.Sockets.TcpListener tcpListener = new System.Net.Sockets.TcpListener (_address, _port);
-				tcpListener.Start ();
 				try
 				{
+					tcpListener.Start ();
 					while (!aborted)
 					{
 						// Checking Pending and sleeping keeps AcceptSocket from blocking, so the

@@ -717,8 +717,8 @@ namespace MILEDEX.ServiceGUI_Iscus
 			{
 				XYZPositionInfo reagent1 = theIViewController.GetXYZPosition(Model_ServiceGUI.REAGENT1_POSITION_NAME_IN_DB);
 				XYZPositionInfo reagent1Pierce = theIViewController.GetXYZPosition(Model_ServiceGUI.REAGENT1_PIERCE_POSITION_NAME_IN_DB);
-				reagent1.XPosition = (uint)Model_ServiceGUI.DEFAULT_POSITION_IN_DB_X_Reagent1;
-				reagent1Pierce.XPosition = (uint)Model_ServiceGUI.DEFAULT_POSITION_IN_DB_X_Reagent1Pierce;
+				reagent1.XPosition = Model_ServiceGUI.DEFAULT_POSITION_IN_DB_X_Reagent1;
+				reagent1Pierce.XPosition = Model_ServiceGUI.DEFAULT_POSITION_IN_DB_X_Reagent1Pierce;
 				theIViewController.SetReagent1Pos(reagent1, reagent1Pierce);
 			}
 			else if (rbtnXZModeWashBin.Checked)

@@ -1115,9 +1115,10 @@ namespace MILEDEX.ServiceGUI_Iscus
 
 		private void Invoked_EndSendDatabaseToServer(object sender, EventArgs e)
 		{
+			ThreadContainer container = sender as ThreadContainer;
 			try
 			{
-				if (this.theFormStatus.ThereWereUploadErrors())
+				if (this.theFormStatus.ThereWereUploadErrors() || (container != null && container.failure != null))
 				{
 					// A duration of 0 is passed for the failure message, unlike the 20 seconds
 					// used for the success message.
@@ -1180,13 +1181,8 @@ namespace MILEDEX.ServiceGUI_Iscus
 					}
 				}
 			}
-			ThreadContainer container = sender as ThreadContainer;
-			if (container != null && container.failure != null)
-			{
-				this.theFormStatus.UpdateInformation(string.Format("Copy database failed...{0}", container.failure.Message), true);
-			}
 			// Invoke blocks this worker thread until the UI thread has finished the end handling.
-			this.mainForm.Invoke(new EventHandler(this.Invoked_EndSendDatabaseToServer));
+			this.mainForm.Invoke(new EventHandler(this.Invoked_EndSendDatabaseToServer), new object[] { sender, e });
 		}
 
 		internal void OpenVials()

@@ -165,7 +165,7 @@ namespace ViewLogFiles
             int cycleValMin = 0, cycleValMax = 0;
             int Cycles = 1;
             int AgOkCount = 0, DoubleAgCount = 0, NoAgCount = 0;
-            int startupvalMin = 0, startupvalMax = 0, numbanaMin = 0, numbanaMax = 0;
+            int startupvalMin = 0, startupvalMax = 0, analysisvalMin = 0, analysisvalMax = 0;
             int rinsevalMin = 0, rinsevalMax = 0, cleanvalMin = 0, cleanvalMax = 0;
             double UppTimeMax = 0.0, UppTimeMin = 0.0;
 
@@ -235,8 +235,8 @@ namespace ViewLogFiles
                     fieldcount = 0;
                     startupvalMin = 0;
                     startupvalMax = 0;
-                    numbanaMin = 0;
-                    numbanaMax = 0;
+                    analysisvalMin = 0;
+                    analysisvalMax = 0;
                     rinsevalMin = 0;
                     rinsevalMax = 0;
                     cleanvalMin = 0;
@@ -256,13 +256,13 @@ namespace ViewLogFiles
                             {
                                 timestampMin = fields[0];
                                 startupvalMin = Int32.Parse(fields[1]);
-                                numbanaMin = Int32.Parse(fields[2]);
+                                analysisvalMin = Int32.Parse(fields[2]);
                                 rinsevalMin = Int32.Parse(fields[3]);
                                 cleanvalMin = Int32.Parse(fields[4]);
                                 UppTimeMin = GetDouble(fields[5], -1);
                             }
                             startupvalMax = Int32.Parse(fields[1]);
-                            numbanaMax = Int32.Parse(fields[2]);
+                            analysisvalMax = Int32.Parse(fields[2]);
                             rinsevalMax = Int32.Parse(fields[3]);
                             cleanvalMax = Int32.Parse(fields[4]);
                             UppTimeMax = GetDouble(fields[5], -1);
@@ -273,7 +273,7 @@ namespace ViewLogFiles
                     tbLogfile.Text = "Date/Time\tStartups\tAnalyses\tRinse\tCleaning\tUptime\r\n" + tbLogfile.Text;
                     tbLogfile.Text += String.Format("\r\nTime interval = {0} - {1}\r\n", timestampMin, timestampMax);
                     // Uptime prints with F0, so 1234.6 minus 1200.2 shows as 34 hours.
-                    tbLogfile.Text += String.Format("Startups = {0}\tAnalyses={1}\tRinses={2}\tCleaning={3}\tUptime={4:F0} hours\r\n", startupvalMax - startupvalMin, numbanaMax - numbanaMin, rinsevalMax - rinsevalMin, cleanvalMax - cleanvalMin, UppTimeMax - UppTimeMin);
+                    tbLogfile.Text += String.Format("Startups = {0}\tAnalyses={1}\tRinses={2}\tCleaning={3}\tUptime={4:F0} hours\r\n", startupvalMax - startupvalMin, analysisvalMax - analysisvalMin, rinsevalMax - rinsevalMin, cleanvalMax - cleanvalMin, UppTimeMax - UppTimeMin);
                     tbLogfile.SelectionStart = tbLogfile.Text.Length;
                     tbLogfile.ScrollToCaret();
                     break;
@@ -442,8 +442,6 @@ namespace ViewLogFiles
                 rbTemperatureLog_CheckedChanged(sender, e);
             else if (rbCellTemperatureLog.Checked)
                 rbCellTemperatureLog_CheckedChanged(sender, e);
-            else
-                cboxSelectLogfile_SelectedIndexChanged(sender, e);
             else
                 cboxSelectLogfile_SelectedIndexChanged(sender, e);
         }

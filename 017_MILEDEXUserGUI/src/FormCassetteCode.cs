@@ -1637,7 +1637,7 @@ namespace MILEDEX.UserGUI
 		public void SetReagentsInfo(int position, AbstractBottleInfo abi, bool isEmpty, bool openBottleDialog)
 		{
 			EnumReagentType ert = EnumReagentType.Unknown;
-			string reagentNarcoticCode = "";
+			string reagentCode = "";
 			ReagentVialStatus rvs = GetReagentVialStatusComponent(position);
 
 			if(abi is BottleInfo_AutoControl)
@@ -1669,27 +1669,27 @@ namespace MILEDEX.UserGUI
 				{
 					case "GlucoseReagentComposite":
 						ert = EnumReagentType.Glucose;
-						reagentNarcoticCode = "GlucoseReagent";
+						reagentCode = "GlucoseReagent";
 						break;
 					case "LactateReagentComposite":
 						ert = EnumReagentType.Lactate;
-						reagentNarcoticCode = "LactateReagent";
+						reagentCode = "LactateReagent";
 						break;
 					case "PyruvateReagentComposite":
 						ert = EnumReagentType.Pyruvate;
-						reagentNarcoticCode = "PyruvateReagent";
+						reagentCode = "PyruvateReagent";
 						break;
 					case "GlycerolReagentComposite":
 						ert = EnumReagentType.Glycerol;
-						reagentNarcoticCode = "GlycerolReagent";
+						reagentCode = "GlycerolReagent";
 						break;
 					case "GlutamateReagentComposite":
 						ert = EnumReagentType.Glutamate;
-						reagentNarcoticCode = "GlutamateReagent";
+						reagentCode = "GlutamateReagent";
 						break;
 					case "UreaReagentComposite":
 						ert = EnumReagentType.Urea;
-						reagentNarcoticCode = "UreaReagent";
+						reagentCode = "UreaReagent";
 						break;
 				}
 				// Must always set the type
@@ -1748,7 +1748,7 @@ namespace MILEDEX.UserGUI
 				formInitial.formStatus.SetReagentVialType(position, ert);
 			}
 
-			SetReagentsInfo(position, ert, reagentNarcoticCode);
+			SetReagentsInfo(position, ert, reagentCode);
 			
 			// When requested, the selection dialog follows for the position, with the empty flag
 			// passed on.
@@ -3465,7 +3465,7 @@ namespace MILEDEX.UserGUI
 				s = formInitial.LocRM.GetString("strBottleExtendedInfo");
 				string remVol = formInitial.LocRM.GetString("strRemainingVolume");
 				remInjections = "";
-				bool glcrldh = false;
+				bool isReagent = false;
 				string posInfo;
 
 				if (bei.Code.Equals("Calibrator1"))
@@ -3494,7 +3494,7 @@ namespace MILEDEX.UserGUI
 
 					posInfo = String.Format(formInitial.LocRM.GetString("strReagentBottleDetailedInfo"), formInitial.LocRM.GetString("str"+rvs.AnalyteCode), sLinearityInterval);
 
-					glcrldh = true;
+					isReagent = true;
 				}
 
 				// A past expiry replaces the expiry caption with the expired text.
@@ -3503,7 +3503,7 @@ namespace MILEDEX.UserGUI
 					expires = formInitial.LocRM.GetString("strExpired");
 				}
 
-				if (glcrldh == true)
+				if (isReagent == true)
 				{
 					// The reagent format has an extra slot for remaining injections.
 					// RemainingVolume is shown divided by 10.

@@ -671,7 +671,6 @@ namespace MILEDEX.UserGUI
 				tboxText.Text = LastChangePoint.EventText;
 				// In AM/PM mode the 24-hour hour is mapped to the 1..12 spinner range and AM/PM is
 				// set to match.
-				LastHourValue = -1;
 				int hour = LastChangePoint.Time.Hour;
 				if (FormInitial.theAMstring == "")
 					udHours.Value = hour;
@@ -953,7 +952,7 @@ namespace MILEDEX.UserGUI
 				}
 			}
 				
-			LastHourValue = -1;
+			LastHourValue = newtime.Hour;
 			udHours.Value = newtime.Hour;
 			udMinutes.Value = newtime.Minute;
 			// The display is refreshed by hand, because setting the values may not raise

@@ -1918,7 +1918,7 @@ namespace MILEDEX.UserGUI
         {
           formInitial.formStatus.ShowPrintingIndicator(true);
           Application.DoEvents();
-          printingOK = DoPrintalaUrban(startTime, stopTime);
+          printingOK = PrintToPrinter(startTime, stopTime);
           formInitial.formStatus.ShowPrintingIndicator(false);
         }
         isPrinting = false;
@@ -1972,18 +1972,18 @@ namespace MILEDEX.UserGUI
         int[] nrOfDecimals = new int[3];
         printStrings.Add("");
         stringTmp = "";
-        String internatekValue = "";
+        String unitRow = "";
         String unit = "";
         bool gridRowExists = false;
         for (int n = 0; n < theCatheterLocationsSorted.Length; n++) // Catheter
         {
-          internatekValue = "";
+          unitRow = "";
           gridRowExists = false;
           String analyteStr = FormPatient.CatheterString + ": " + theCatheterLocationsSorted[n];
           for (int k = 0; k < 3; k++)
           {
             stringTmp = (formInitial.LocRM.GetString("stringAnalyte") + ":").PadRight(12);
-            internatekValue = (formInitial.LocRM.GetString("strUnit") + ":").PadRight(12);
+            unitRow = (formInitial.LocRM.GetString("strUnit") + ":").PadRight(12);
             for (int m = 0; m < theSeries.Length; m++) // 3 Analytes
             {
               // The grid has three rows (k) of three columns (m). Row 0 holds analytes 0..2, row 1
@@ -1995,7 +1995,7 @@ namespace MILEDEX.UserGUI
                 if (theSeries[m] != null && theSeries[m].theXYPoints.Count != 0)
                 {
                   stringTmp += " L/G  ";
-                  internatekValue += "      ";
+                  unitRow += "      ";
                   // Ratio decimals come from parameterCatheter rows 7 (L/G) and 6 (L/P); the
                   // catheter column index is the position in the sorted location list, n.
                   nrOfDecimals[m] = IscusParameters.parameterCatheter[7, n].Decimals;
@@ -2012,7 +2012,7 @@ namespace MILEDEX.UserGUI
                 if (theSeries[m] != null && theSeries[m].theXYPoints.Count != 0)
                 {
                   stringTmp += " L/P  ";
-                  internatekValue += "      ";
+                  unitRow += "      ";
                   nrOfDecimals[m] = IscusParameters.parameterCatheter[6, n].Decimals;
                   gridRowExists = true;
                 }
@@ -2031,7 +2031,7 @@ namespace MILEDEX.UserGUI
                 if (theSeries[m] == null)
                 {
                   stringTmp += "      ";
-                  internatekValue += "      ";
+                  unitRow += "      ";
                 }
                 else
                 {
@@ -2039,32 +2039,32 @@ namespace MILEDEX.UserGUI
                   switch (theSeries[m].AnalyteCode)
                   {
                     case "Glucose": stringTmp += formInitial.LocRM.GetString("strGLU").PadRight(6);
-                      internatekValue += unit.PadRight(6);
+                      unitRow += unit.PadRight(6);
                       nrOfDecimals[m] = IscusParameters.parameterCatheter[0, n].Decimals;
                       gridRowExists = true;
                       break;
                     case "Lactate": stringTmp += formInitial.LocRM.GetString("strLAC").PadRight(6);
-                      internatekValue += unit.PadRight(6);
+                      unitRow += unit.PadRight(6);
                       nrOfDecimals[m] = IscusParameters.parameterCatheter[1, n].Decimals;
                       gridRowExists = true;
                       break;
                     case "Pyruvate": stringTmp += formInitial.LocRM.GetString("strPYR").PadRight(6);
-                      internatekValue += unit.PadRight(6);
+                      unitRow += unit.PadRight(6);
                       nrOfDecimals[m] = IscusParameters.parameterCatheter[2, n].Decimals;
                       gridRowExists = true;
                       break;
                     case "Glycerol": stringTmp += formInitial.LocRM.GetString("strGLY").PadRight(6);
-                      internatekValue += unit.PadRight(6);
+                      unitRow += unit.PadRight(6);
                       nrOfDecimals[m] = IscusParameters.parameterCatheter[3, n].Decimals;
                       gridRowExists = true;
                       break;
                     case "Glutamate": stringTmp += formInitial.LocRM.GetString("strGLT").PadRight(6);
-                      internatekValue += unit.PadRight(6);
+                      unitRow += unit.PadRight(6);
                       nrOfDecimals[m] = IscusParameters.parameterCatheter[4, n].Decimals;
                       gridRowExists = true;
                       break;
                     case "Urea": stringTmp += formInitial.LocRM.GetString("strURE").PadRight(6);
-                      internatekValue += unit.PadRight(6);
+                      unitRow += unit.PadRight(6);
                       nrOfDecimals[m] = IscusParameters.parameterCatheter[5, n].Decimals;
                       gridRowExists = true;
                       break;
@@ -2077,8 +2077,8 @@ namespace MILEDEX.UserGUI
             {
               printStrings.Add(analyteStr);
               printStrings.Add(stringTmp);
-              printStrings.Add(internatekValue);
-              internatekValue = "";
+              printStrings.Add(unitRow);
+              unitRow = "";
               stringTmp = "";
 
               int[] counter = new int[3];
@@ -2097,7 +2097,7 @@ namespace MILEDEX.UserGUI
                 FindFirstInTime(theSeries, ref counter, ref isFirst, startDateTime);
                 found = false;
                 stringTmp = "";
-                internatekValue = "      ";
+                unitRow = "      ";
                 String tmpString = "";
                 for (int j = 0; j < theSeries.Length; j++)
                 {
@@ -2127,7 +2127,7 @@ namespace MILEDEX.UserGUI
                         // blank, keeping the columns aligned under the header.
                         for (int i = 0; i < j; i++)
                         {
-                          stringTmp += internatekValue;
+                          stringTmp += unitRow;
                         }
                       }
                       somethingStored = true;
@@ -2137,7 +2137,7 @@ namespace MILEDEX.UserGUI
                   }
                   else
                   {
-                    stringTmp += internatekValue;
+                    stringTmp += unitRow;
                   }
                 }
                 if (tmpString == "")
@@ -2182,7 +2182,7 @@ namespace MILEDEX.UserGUI
     /// Same table as PrintToArrayList sent directly to the printer, but empty blocks are not
     /// removed. Returns false when any step throws.
     /// </summary>
-    private bool DoPrintalaUrban(DateTime startDateTime, DateTime stopDateTime)
+    private bool PrintToPrinter(DateTime startDateTime, DateTime stopDateTime)
     {
       bool success = false;
       try
@@ -2229,7 +2229,7 @@ namespace MILEDEX.UserGUI
         }
         FormPrinterMessages.PrintLine("");
         stringTmp = "";
-        String internatekValue = "";
+        String unitRow = "";
         String unit = "";
         String analyteStr = "";
         bool gridRowExists = false;
@@ -2237,13 +2237,13 @@ namespace MILEDEX.UserGUI
         for (int n = 0; n < theCatheterLocationsSorted.Length; n++) // Catheter
         {
 
-          internatekValue = "";
+          unitRow = "";
           gridRowExists = false;
           analyteStr = FormPatient.CatheterString + ": " + theCatheterLocationsSorted[n];
           for (int k = 0; k < 3; k++)
           {
             stringTmp = (formInitial.LocRM.GetString("stringAnalyte") + ":").PadRight(12);
-            internatekValue = (formInitial.LocRM.GetString("strUnit") + ":").PadRight(12);
+            unitRow = (formInitial.LocRM.GetString("strUnit") + ":").PadRight(12);
             for (int m = 0; m < theSeries.Length; m++) // 3 Analytes
             {
               if (k == 2 && m == 1)
@@ -2252,7 +2252,7 @@ namespace MILEDEX.UserGUI
                 if (theSeries[m] != null && theSeries[m].theXYPoints.Count != 0)
                 {
                   stringTmp += " L/G  ";
-                  internatekValue += "      ";
+                  unitRow += "      ";
                   nrOfDecimals[m] = IscusParameters.parameterCatheter[7, n].Decimals;
                   gridRowExists = true;
                 }
@@ -2267,7 +2267,7 @@ namespace MILEDEX.UserGUI
                 if (theSeries[m] != null && theSeries[m].theXYPoints.Count != 0)
                 {
                   stringTmp += " L/P  ";
-                  internatekValue += "      ";
+                  unitRow += "      ";
                   nrOfDecimals[m] = IscusParameters.parameterCatheter[6, n].Decimals;
                   gridRowExists = true;
                 }
@@ -2286,7 +2286,7 @@ namespace MILEDEX.UserGUI
                 if (theSeries[m] == null)
                 {
                   stringTmp += "      ";
-                  internatekValue += "      ";
+                  unitRow += "      ";
                 }
                 else
                 {
@@ -2295,32 +2295,32 @@ namespace MILEDEX.UserGUI
                   switch (theSeries[m].AnalyteCode)
                   {
                     case "Glucose": stringTmp += formInitial.LocRM.GetString("strGLU").PadRight(6);
-                      internatekValue += unit;
+                      unitRow += unit;
                       nrOfDecimals[m] = IscusParameters.parameterCatheter[0, n].Decimals;
                       gridRowExists = true;
                       break;
                     case "Lactate": stringTmp += formInitial.LocRM.GetString("strLAC").PadRight(6);
-                      internatekValue += unit;
+                      unitRow += unit;
                       nrOfDecimals[m] = IscusParameters.parameterCatheter[1, n].Decimals;
                       gridRowExists = true;
                       break;
                     case "Pyruvate": stringTmp += formInitial.LocRM.GetString("strPYR").PadRight(6);
-                      internatekValue += unit;
+                      unitRow += unit;
                       nrOfDecimals[m] = IscusParameters.parameterCatheter[2, n].Decimals;
                       gridRowExists = true;
                       break;
                     case "Glycerol": stringTmp += formInitial.LocRM.GetString("strGLY").PadRight(6);
-                      internatekValue += unit;
+                      unitRow += unit;
                       nrOfDecimals[m] = IscusParameters.parameterCatheter[3, n].Decimals;
                       gridRowExists = true;
                       break;
                     case "Glutamate": stringTmp += formInitial.LocRM.GetString("strGLT").PadRight(6);
-                      internatekValue += unit;
+                      unitRow += unit;
                       nrOfDecimals[m] = IscusParameters.parameterCatheter[4, n].Decimals;
                       gridRowExists = true;
                       break;
                     case "Urea": stringTmp += formInitial.LocRM.GetString("strURE").PadRight(6);
-                      internatekValue += unit;
+                      unitRow += unit;
                       nrOfDecimals[m] = IscusParameters.parameterCatheter[5, n].Decimals;
                       gridRowExists = true;
                       break;
@@ -2333,8 +2333,8 @@ namespace MILEDEX.UserGUI
 
               FormPrinterMessages.PrintLine(analyteStr);
               FormPrinterMessages.PrintLine(stringTmp);
-              FormPrinterMessages.PrintLine(internatekValue);
-              internatekValue = "";
+              FormPrinterMessages.PrintLine(unitRow);
+              unitRow = "";
               stringTmp = "";
 
               int[] counter = new int[3];
@@ -2354,7 +2354,7 @@ namespace MILEDEX.UserGUI
                 found = false;
                 stringTmp = "";
 
-                internatekValue = "      ";
+                unitRow = "      ";
                 for (int j = 0; j < theSeries.Length; j++)
                 {
                   if (isFirst[j])
@@ -2374,7 +2374,7 @@ namespace MILEDEX.UserGUI
                         found = true;
                         for (int i = 0; i < j; i++)
                         {
-                          stringTmp += internatekValue;
+                          stringTmp += unitRow;
                         }
                       }
                       stringTmp += ((XYPointMD)theSeries[j].theXYPoints[counter[j]]).FormattedValue(nrOfDecimals[j], true).PadLeft(6, ' ');
@@ -2383,7 +2383,7 @@ namespace MILEDEX.UserGUI
                   }
                   else
                   {
-                    stringTmp += internatekValue;
+                    stringTmp += unitRow;
                   }
                 }
                 FormPrinterMessages.SendLine(stringTmp);

@@ -315,6 +315,7 @@ namespace MILEDEX.UserGUI
 				// repaints that row with its new hidden state.
 				lbMDPoints.Items.RemoveAt(index);
 				lbMDPoints.Items.Insert(index, xyPoint);
+				lbMDPoints.SelectedIndex = index;
 				lbMDPoints.Invalidate();
 
 			}
@@ -330,6 +331,7 @@ namespace MILEDEX.UserGUI
 
 				lbMDPoints.Items.RemoveAt(index);
 				lbMDPoints.Items.Insert(index, xyPoint);
+				lbMDPoints.SelectedIndex = index;
 			}
 		}
 

@@ -601,11 +601,11 @@ namespace MILEDEX.UserGUI
 										writer.WriteElementString("Catheter", parameterCatheter[iAnalyte, i].Name);
 										if (i >= 0)
 										{
-											writer.WriteElementString("YScaleMin", parameterCatheter[iAnalyte, i].YScaleMin.ToString());
-											writer.WriteElementString("YScaleMax", parameterCatheter[iAnalyte, i].YScaleMax.ToString());
+											writer.WriteElementString("YScaleMin", parameterCatheter[iAnalyte, i].YScaleMin.ToString(CultureInfo.InvariantCulture));
+											writer.WriteElementString("YScaleMax", parameterCatheter[iAnalyte, i].YScaleMax.ToString(CultureInfo.InvariantCulture));
 											writer.WriteElementString("UseNormalInterval", parameterCatheter[iAnalyte, i].UseNormalInterval.ToString());
-											writer.WriteElementString("NormalIntervalMin", parameterCatheter[iAnalyte, i].NormalIntervalMin.ToString());
-											writer.WriteElementString("NormalIntervalMax", parameterCatheter[iAnalyte, i].NormalIntervalMax.ToString());
+											writer.WriteElementString("NormalIntervalMin", parameterCatheter[iAnalyte, i].NormalIntervalMin.ToString(CultureInfo.InvariantCulture));
+											writer.WriteElementString("NormalIntervalMax", parameterCatheter[iAnalyte, i].NormalIntervalMax.ToString(CultureInfo.InvariantCulture));
 										}
 										writer.WriteEndElement();
 									}

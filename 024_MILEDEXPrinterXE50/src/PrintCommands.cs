@@ -637,6 +637,7 @@ namespace MILEDEX.Printer.XE_50
                         case 'ώ':
                             outputBytes[i] = (byte)'w';
                             break;
+                        case '\u0391':
                         case 'A':
                         case 'Ά':
                             outputBytes[i] = (byte)'A';

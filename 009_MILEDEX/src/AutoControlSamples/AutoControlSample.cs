@@ -52,6 +52,8 @@ namespace MILEDEX.AutoControlSamples
         /// <returns>Current position of this sample</returns>
         public override CannulaStop.XYZPosition GetPosition()
         {
+            if (_sampleLocation == null)
+                return null;
             return _sampleLocation.ShallowClone(true);
         }
 

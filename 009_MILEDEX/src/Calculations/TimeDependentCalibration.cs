@@ -118,7 +118,7 @@ namespace MILEDEX.Calculations
 			System.Text.StringBuilder sb = new System.Text.StringBuilder();
 			blankPolFit.Res2Sum = Res2Sum;
 			// 0 to 29 matches NrOfADs, the same x range that MinMaxInInterval checks.
-			blankPolFit.FindOptimum(0, 29, optimum);
+			blankPolFit.FindOptimum(0, NrOfADs, optimum);
 			CalibrationStatus = blankPolFit.ErrorSumsOK(0);
 
 			CoreLibrary.ReagentType rt = theReagent.theReagentType;
@@ -543,7 +543,7 @@ namespace MILEDEX.Calculations
             pf.theCoefficients.C = coeffC;
             pf.theCoefficients.D = coeffD;
             pf.Res2Sum = Res2Sum;
-			aValue = pf.FindOptimum(0,29, this.optimum);
+			aValue = pf.FindOptimum(0,NrOfADs, this.optimum);
 			// For the minimum search the response is negated, so the limits and the ratios below
 			// always work on a positive magnitude.
 			if (this.optimum == OptimumEnum.SearchMin)
@@ -945,7 +945,7 @@ namespace MILEDEX.Calculations
 			{
 				return false;
 			}
-			else if (min > 0 && (min < 29) && max < 29)
+			else if (min > 0 && (min < NrOfADs) && max < NrOfADs)
 			{
 				return true;
 			}

@@ -157,8 +157,8 @@ namespace MILEDEX.CoreLibrary
                 {
                     if (makeHidden)
                     {
-                        DirectoryInfo dixm = new DirectoryInfo(aFinalDir);
-                        dixm.Attributes = FileAttributes.Hidden | FileAttributes.Directory;
+                        DirectoryInfo finalDirInfo = new DirectoryInfo(aFinalDir);
+                        finalDirInfo.Attributes = FileAttributes.Hidden | FileAttributes.Directory;
                     }
                 }
 

@@ -388,7 +388,7 @@ namespace MILEDEX.CoreLibrary
                                         if (!admissionSaved) {
                                             theAdmission.IdentityDB = theDBController.AddPatientAdmission(
                                                 Machine.GetUniqueInstance().SerialNo,		
-                                                theAdmission.PatientID,
+                                                theAdmission.PatientID.Length > 0 ? theAdmission.PatientID : null,   // No Patient block: no patient
                                                 theAdmission.AdmissionDate,
                                                 theAdmission.UniqueID,
                                                 theAdmission.CreatedByMachine);

@@ -540,7 +540,7 @@ namespace MILEDEX.Scheduling
 
                         double theConcentration = (aWorkPackage as ControlSampleInjectionWP).MeasuredConcentration;
                         SampleStatusCode result2 = (aWorkPackage as ControlSampleInjectionWP).measurementStatus;
-                        Analyte analyteProbano = (aWorkPackage as ControlSampleInjectionWP).theAnalyte;
+                        Analyte theAnalyte = (aWorkPackage as ControlSampleInjectionWP).theAnalyte;
                         DateTime theTimeStamp = (aWorkPackage as ControlSampleInjectionWP).Timestamp;
                         bool isAutoControl = (aWorkPackage is AutoControlSampleInjectionWP);
 
@@ -550,7 +550,7 @@ namespace MILEDEX.Scheduling
                         else
                             aBottleNumber = (aWorkPackage as ControlSampleInjectionWP).theSample.SampleLocation.VialNumber;
 
-                        ControlSamplePointAddedRI sample = new ControlSamplePointAddedRI(theConcentration, result2, analyteProbano.Code,
+                        ControlSamplePointAddedRI sample = new ControlSamplePointAddedRI(theConcentration, result2, theAnalyte.Code,
                                 theTimeStamp, aBottleNumber, isAutoControl);
                         theViewController.DispatchRunInformation(sample);
                     }

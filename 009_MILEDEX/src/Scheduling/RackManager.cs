@@ -720,8 +720,8 @@ namespace MILEDEX.Scheduling
                                         RackIsChanging = true;
                                         try
                                         {
-                                            bool firstInjection;
-                                            Rack aRack = DBController.GetUniqueInstance().GetRack(out firstInjection, fabrikantCode, individualCode, expireDate);
+                                            bool oldRackFound;
+                                            Rack aRack = DBController.GetUniqueInstance().GetRack(out oldRackFound, fabrikantCode, individualCode, expireDate);
 
                                             if (aRack == null)
                                             {
@@ -745,8 +745,8 @@ namespace MILEDEX.Scheduling
                                                 }
 
                                                 // FirstUsage is stamped when the database reports
-                                                // firstInjection as false.
-                                                if (!firstInjection && aRack is ReagentSet)
+                                                // oldRackFound as false.
+                                                if (!oldRackFound && aRack is ReagentSet)
                                                     ((ReagentSet)aRack).FirstUsage = DateTime.Now;
 
                                                 aRack.SaveStatus();

@@ -171,7 +171,7 @@ namespace MILEDEX.Scheduling
 					{
 						LogMaster.AddToLog(2ul, "Before PrepareAction for " + wp);
 						// PrepareAction presumably takes the resource locks; the locks are
-						// released again below if a restart was requested meanwhile.
+						// released again below when aborting or if a restart was requested meanwhile.
 						if (wp.theIssuer.PrepareAction(wp))
 						{
 							if (_Aborted)

@@ -83,9 +83,7 @@ namespace MILEDEX.WorkPackages
 
             // Save new value to database
             DBController.GetUniqueInstance().UpdateMachine(theMachine.SerialNo, "ZSensorEmptyPos", SqlDbType.Int, (int)maxMes + (int)Z_TRIGGER_END_POSITION_MARGIN);
-            // Uses 256 directly, equal to Z_TRIGGER_END_POSITION_MARGIN; both must change
-            // together.
-            server.DispatchRunInformation(new SimpleFeedbackRI(string.Format("New value : {0} uSteps", (int)maxMes + 256)));
+            server.DispatchRunInformation(new SimpleFeedbackRI(string.Format("New value : {0} uSteps", (int)maxMes + (int)Z_TRIGGER_END_POSITION_MARGIN)));
 
             DoGotoSafeHaven(false);
         }

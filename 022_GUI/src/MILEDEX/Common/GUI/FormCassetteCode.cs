@@ -2007,10 +2007,10 @@ namespace MILEDEX.Common.GUI
             }
             else
             {
-                remainingInjections = 0;
                 if (coloredButtonChangeReagentCassette.Blink != 1000)
                 {
                     labelExpireDate.ForeColor = System.Drawing.Color.Red;
+                    remainingInjections = 0;
                     coloredButtonChangeReagentCassette.Blink = 1000;
                 }
             }

@@ -472,15 +472,17 @@ namespace MILEDEX.Common.GUI
             switch (xmlSource)
             {
                 case XMLSource.SDCard:
-                    // An SD card sub-directory replaces the root path entirely. The USB case
-                    // ignores subSDDir when reading.
+                    // A sub-directory replaces the root path entirely, for USB too.
                     if (subSDDir != "")
                         fileName = Path.Combine(subSDDir, XML_FILE);
                     else
                         fileName = Path.Combine(@"\SDMEM\", XML_FILE);
                     break;
                 case XMLSource.USB:
-                    fileName = Path.Combine(@"\Hard Disk\", XML_FILE);
+                    if (subSDDir != "")
+                        fileName = Path.Combine(subSDDir, XML_FILE);
+                    else
+                        fileName = Path.Combine(@"\Hard Disk\", XML_FILE);
                     break;
 
                 case XMLSource.NetworkStore:
