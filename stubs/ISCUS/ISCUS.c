@@ -45,6 +45,7 @@
 #include <math.h>
 #include <unistd.h>
 #include <time.h>
+#include <pthread.h>
 
 typedef uint32_t UINT32;
 typedef int32_t BOOL;
@@ -83,31 +84,34 @@ static UINT32 BoardClock(void)
 }
 static struct stat fileStat;
 
-/* Reads the data file; returns the driver's error code (0, 19 bad format, 20 not opened). */
+/* Reads the data file; returns the driver's error code (0, 19 bad format, 20 not opened). One reader at a time, and the
+ * inputs, vials and surface change in one step, so a caller on another thread never sees them half read. */
+static pthread_mutex_t dataLock = PTHREAD_MUTEX_INITIALIZER;
 static UINT32 LoadDataFile(void)
 {
 	const char *path = getenv("ISCUS_DATA");
 	char line[65536];
 	FILE *f;
 	struct stat st;
-	UINT32 result = 0;
+	UINT32 result = 0, newInputs = 0x30000, newVials = 0, newSurface = 15360;
 	int c;
 	if (path == NULL || *path == 0) return 0;
+	pthread_mutex_lock(&dataLock);
 	f = fopen(path, "r");
-	if (f == NULL) return 20;
+	if (f == NULL) { pthread_mutex_unlock(&dataLock); return 20; }
 	if (fstat(fileno(f), &st) == 0) fileStat = st;
-	inputs = 0x30000; vials = 0; surface = 15360; sampleCount = 0;
+	sampleCount = 0;
 	for (c = 0; c < CHANNELS; c++) valueCount[c] = nextValue[c] = 0;
 	while (fgets(line, sizeof line, f) != NULL)
 	{
-		char *hash = strchr(line, '#'), *word, *rest;
+		char *hash = strchr(line, '#'), *word, *rest, *save;
 		if (hash != NULL) *hash = 0;
-		word = strtok(line, " \t\r\n");
+		word = strtok_r(line, " \t\r\n", &save);
 		if (word == NULL) continue;
-		rest = strtok(NULL, "");
-		if (strcmp(word, "inputs") == 0 && rest != NULL) inputs = strtoul(rest, NULL, 0);
-		else if (strcmp(word, "vials") == 0 && rest != NULL) vials = strtoul(rest, NULL, 0);
-		else if (strcmp(word, "surface") == 0 && rest != NULL) surface = strtoul(rest, NULL, 0);
+		rest = strtok_r(NULL, "", &save);
+		if (strcmp(word, "inputs") == 0 && rest != NULL) newInputs = strtoul(rest, NULL, 0);
+		else if (strcmp(word, "vials") == 0 && rest != NULL) newVials = strtoul(rest, NULL, 0);
+		else if (strcmp(word, "surface") == 0 && rest != NULL) newSurface = strtoul(rest, NULL, 0);
 		else if (strcmp(word, "sample") == 0 && rest != NULL && sampleCount < MAX_SAMPLES)
 		{
 			char *end;
@@ -118,11 +122,13 @@ static UINT32 LoadDataFile(void)
 		{
 			for (c = 0; c < CHANNELS && strcmp(word, channelNames[c]) != 0; c++);
 			if (c == CHANNELS) { result = 19; continue; }
-			for (char *v = strtok(rest, " \t\r\n"); v != NULL && valueCount[c] < MAX_VALUES; v = strtok(NULL, " \t\r\n"))
+			for (char *v = strtok_r(rest, " \t\r\n", &save); v != NULL && valueCount[c] < MAX_VALUES; v = strtok_r(NULL, " \t\r\n", &save))
 				values[c][valueCount[c]++] = atof(v);
 		}
 	}
 	fclose(f);
+	inputs = newInputs; vials = newVials; surface = newSurface;
+	pthread_mutex_unlock(&dataLock);
 	return result;
 }
 
