@@ -159,6 +159,36 @@ namespace CLIAModule.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
+		/// A level typed into the control levels screen and left with Cancel is not taken: CLIA
+		/// keeps the level saved before.
+		/// </summary>
+		[Fact]
+		public void ControlLevelEditedAndCancelledIsNotKept()
+		{
+			File.Delete(CLIA_FOLDER + "ControlLevels.ini");
+			FormCLIA form = StartFormCLIA();
+			try
+			{
+				Find<ColoredButton>(form, "btnControlLevels").DoClick();
+				Form levels = Application.OpenForms["FormControlLevels"];
+				Find<SIPTextBox>(levels, "tbGlucoseLow").Text = "3.5";
+				Find<ColoredButton>(levels, "btnOK").DoClick();
+
+				Find<ColoredButton>(form, "btnControlLevels").DoClick();
+				levels = Application.OpenForms["FormControlLevels"];
+				Find<SIPTextBox>(levels, "tbGlucoseLow").Text = "9.5";
+				Find<ColoredButton>(levels, "btnCancel").DoClick();
+
+				Assert.Equal(3.5, CLIA.controlLevels.Low.Min.Glucose.Value);
+			}
+			finally
+			{
+				Close(form);
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
 		/// The analyzer's authorization request reaches the module running as its own process;
 		/// the operator's name and password typed into its authorization screen bring the
 		/// answer "authorized" for that category. The module answers the handshake with CLIA

@@ -1,5 +1,9 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using MILEDEX.Common;
 using Xunit;
 
@@ -70,6 +74,41 @@ namespace Common.Tests
 			{
 				LogMaster.ClearServiceLog();
 				LogMaster.ServiceLogFileName = "";
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// Text whose first piece ends inside a character (an odd number of bytes) reaches the
+		/// listener's subscribers whole.
+		/// </summary>
+		[Fact]
+		public void ListenerGivesTextSplitInsideACharacterWhole()
+		{
+			MILEDEXListener listener = new MILEDEXListener();
+			StringBuilder received = new StringBuilder();
+			listener.OnData += delegate(string s, IPEndPoint remoteEP, int referencePort) { lock (received) received.Append(s); };
+			listener.Start(IPAddress.Loopback, 12346);
+			try
+			{
+				Thread.Sleep(1000);
+				byte[] bytes = Encoding.Unicode.GetBytes("<Name>GetVersionCommand</Name>");
+				using (TcpClient client = new TcpClient())
+				{
+					client.Connect(IPAddress.Loopback, 12346);
+					client.GetStream().Write(bytes, 0, 7);
+					Thread.Sleep(500);
+					client.GetStream().Write(bytes, 7, bytes.Length - 7);
+					Thread.Sleep(1000);
+				}
+				lock (received)
+				{
+					Assert.Equal("<Name>GetVersionCommand</Name>", received.ToString());
+				}
+			}
+			finally
+			{
+				listener.Stop();
 			}
 		}
 	}

@@ -142,6 +142,30 @@ namespace Common.Tests
 			Assert.Equal(DialogResult.Yes, FormYesNo.ShowDialog("Delete patient?", MessageBoxButtons.YesNo));
 		}
 
+		//________________________________________________________________________________
+		/// <summary>
+		/// A question that cannot be shown, because the "please wait" note is still up, answers
+		/// Cancel, not OK.
+		/// </summary>
+		[Fact]
+		public void AQuestionThatCannotBeShownAnswersCancel()
+		{
+			FormYesNo.Show("Please wait");
+			Application.DoEvents();
+			Form note = null;
+			foreach (Form form in Application.OpenForms)
+				if (form is FormYesNo)
+					note = form;
+			try
+			{
+				Assert.Equal(DialogResult.Cancel, FormYesNo.ShowDialog("Delete patient?", MessageBoxButtons.YesNo));
+			}
+			finally
+			{
+				note.Hide();
+			}
+		}
+
 		static string Xdotool(string arguments)
 		{
 			Process xdotool = Process.Start(new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false, RedirectStandardOutput = true });

@@ -164,5 +164,32 @@ namespace CommonGUI.Tests
 			Get<ColoredButton>(form, "btnEditPosition1").DoClick();
 			Assert.Equal("Recalibrate glucose?", asked);
 		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// A calibration interval of a day, saved with the parameters and read back, is a day again.
+		/// </summary>
+		[Fact]
+		public void ACalibrationIntervalOfADayIsReadBackAsSaved()
+		{
+			string parameters = @"\NAND Store\IscusParameters.xml";
+			byte[] kept = File.Exists(parameters) ? File.ReadAllBytes(parameters) : null;
+			TimeSpan interval = IscusParameters.CalibrationInterval;
+			try
+			{
+				IscusParameters.CalibrationInterval = TimeSpan.FromHours(24);
+				IscusParameters.WriteXML(XMLSource.SMC);
+				IscusParameters.ReadXML(XMLSource.SMC);
+				Assert.Equal(TimeSpan.FromHours(24), IscusParameters.CalibrationInterval);
+			}
+			finally
+			{
+				IscusParameters.CalibrationInterval = interval;
+				if (kept == null)
+					File.Delete(parameters);
+				else
+					File.WriteAllBytes(parameters, kept);
+			}
+		}
 	}
 }

@@ -19,6 +19,7 @@ using MILEDEX.Scheduling;
 using MILEDEX.SeriesBase;
 using MILEDEX.ViewLibrary;
 using MILEDEX.ViewLibrary.Interfaces;
+using MILEDEX.WorkPackages;
 using Xunit;
 
 namespace Core.Tests
@@ -309,6 +310,62 @@ namespace Core.Tests
 			Series ratio = core.Controller.GetRatio(new PatientIdentifier(admission.UniqueID), "Brain", "LGRatio", "Lactate", "Glucose", 60);
 
 			Assert.Equal(0.5, ((XYPoint)Assert.Single(ratio.theXYPoints)).Concentration, 6);
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// A final admission's archive file, reopened in the database screen, is marked not final.
+		/// </summary>
+		[Fact]
+		public void AFinalAdmissionFileCanBeReopened()
+		{
+			string file = Path.GetTempFileName();
+			File.WriteAllText(file, "<Iscus version=\"1.0\">\n<Admission final=\"Yes\">\n</Admission>\n</Iscus>\n");
+
+			Assert.True(core.Controller.SetAdmissionsFinal(file, false));
+
+			Assert.Contains("<Admission final=\"No\">", File.ReadAllText(file));
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// A closed admission exported without a Patient block (its patient was not found) is
+		/// imported from the card with its recording.
+		/// </summary>
+		[Fact]
+		public void AnAdmissionFileWithoutPatientIsImported()
+		{
+			Guid id = Guid.NewGuid();
+			string file = Path.GetTempFileName();
+			File.WriteAllText(file, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<Iscus version=\"1.0\">\n<Admission final=\"Yes\">\n"
+				+ "<UniqueID>" + id + "</UniqueID>\n<Machine>M1</Machine>\n<AdmissionDate>2024-03-01T10:00:00</AdmissionDate>\n"
+				+ "<AdmissionEndDate>2024-03-02T10:00:00</AdmissionEndDate>\n<AdmissionNote></AdmissionNote>\n"
+				+ "<Recording Unit=\"mM\">\n<CatheterLocation>Femoral</CatheterLocation>\n<AnalyteCode>Glucose</AnalyteCode>\n"
+				+ "<Start>2024-03-01T10:00:00</Start>\n<Measurement>\n<TimeStamp>2024-03-01T10:30:00</TimeStamp>\n"
+				+ "<Concentration>5.2</Concentration>\n<AttemptNo>1</AttemptNo>\n<Hidden>false</Hidden>\n<Status>OK</Status>\n"
+				+ "</Measurement>\n</Recording>\n</Admission>\n</Iscus>\n");
+
+			Machine.GetUniqueInstance().theRemovableMediaHandler.ReadPatientAdmissionsFromRM(file);
+
+			Assert.NotNull(DBController.GetUniqueInstance().GetAdmission(id));
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// An item that one package's lock request lists twice stays locked until the package has
+		/// unlocked it twice.
+		/// </summary>
+		[Fact]
+		public void AnItemLockedTwiceByAPackageStaysLockedUntilUnlockedTwice()
+		{
+			LockableResource resource = new LockableResource();
+			CallbackWP package = new CallbackWP();
+			Assert.True(LockMechanism.LockItems(new List<LockableResource> { resource, resource }, package));
+
+			LockMechanism.UnlockItem(resource, package);
+			Assert.True(resource.Locked);
+			LockMechanism.UnlockItem(resource, package);
+			Assert.False(resource.Locked);
 		}
 	}
 }

@@ -101,13 +101,15 @@ namespace ServiceGUI.Tests
 		}
 
 		/// <summary>
-		/// Ends as the analyzer ends: the main form closed, the view detached, the core aborted.
+		/// Ends as the analyzer ends: the main form closed, the view detached, the core aborted and its
+		/// last package ended.
 		/// </summary>
 		public override void Dispose()
 		{
 			CoreLoader.GetUniqueInstance().DetachView(Model);
 			MainForm.Invoke(new Action(MainForm.Close));
 			CoreLoader.GetUniqueInstance().AbortCoreThread();
+			CoreLoader.CoreThread.Join(300000);
 			File.Delete(URL_SETTING);
 			theServer.Kill();
 			thePrinterPeer.Kill();
@@ -243,6 +245,30 @@ namespace ServiceGUI.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
+		/// Step 1's current reagent offset follows the reagent analysis position when it is set,
+		/// also on this hardware, whose extra bottle positions keep theirs.
+		/// </summary>
+		[Fact]
+		public void Step1ShowsTheReagentAnalysisPositionSet()
+		{
+			Form step1 = gui.Tab(0);
+			int stored = (int)gui.Controller.GetXYZPosition("ReagentAnalysis").ReaPosition;
+			Func<string> current = () => ServiceGuiFixture.Field<Label>(step1, "lblCurrentReagentOffsetDegrees").Text;
+			string before = gui.Ui(current);
+			gui.Controller.SetStepperMotorPosition(MILEDEX.ViewLibrary.Enumerations.StepperMotorPosition.Reagent, stored + 1000);
+			try
+			{
+				gui.WaitUntil(() => current() != before);
+			}
+			finally
+			{
+				gui.Controller.SetStepperMotorPosition(MILEDEX.ViewLibrary.Enumerations.StepperMotorPosition.Reagent, stored);
+				gui.WaitUntil(() => current() == before);
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
 		/// The vial analysis position adjustment (step 2) turns the holder back a step with "-":
 		/// once stopped, the stored position one step less is proposed; applied, it is stored.
 		/// </summary>
@@ -302,12 +328,15 @@ namespace ServiceGUI.Tests
 					return manual != null && manual.Visible && sensors() != "0000 0000 0000 0000 0000 0000 0000 0000";
 				});
 				string before = gui.Ui(sensors);
-				File.WriteAllText(data, "inputs 0x30013\n");
+				// The board's inputs change in one step: the stand-in never reads the file half written.
+				File.WriteAllText(data + ".new", "inputs 0x30013\n");
+				File.Replace(data + ".new", data, null);
 				gui.WaitUntil(() => sensors() != before);
 			}
 			finally
 			{
-				File.WriteAllText(data, kept);
+				File.WriteAllText(data + ".new", kept);
+				File.Replace(data + ".new", data, null);
 				if (manual != null)
 					gui.Click(manual, "btnClose");
 			}
@@ -387,7 +416,8 @@ namespace ServiceGUI.Tests
 		public void AnEndedCalibrationLeavesItsBottleFull()
 		{
 			ReagentVialStatus glucose = MILEDEX.Common.GUI.FormStatusBar.GetUniqueInstance().GetReagentVial(1);
-			gui.WaitUntil(() => glucose.ReagentType == EnumReagentType.Glucose);
+			// The core's own start-up report of the cassette ends with its rack inserted.
+			gui.WaitUntil(() => glucose.ReagentType == EnumReagentType.Glucose && !MILEDEX.Common.GUI.FormCassetteCode.GetUniqueInstance().NoReagentRack);
 			CalibrationStatus calibrated = new CalibrationStatus();
 			calibrated.AnalyteCode = "Glucose";
 			calibrated.Status = CalibrationStatus.CalibrationState.Calibrated;

@@ -98,13 +98,15 @@ namespace UserGUI.Tests
 		}
 
 		/// <summary>
-		/// As the analyzer ends: the main form closes, the view is detached and the core stopped.
+		/// As the analyzer ends: the main form closes, the view is detached and the core stopped once its
+		/// last package has ended.
 		/// </summary>
 		public override void Dispose()
 		{
 			OnGui(delegate { Gui.Close(); return 0; });
 			CoreLoader.GetUniqueInstance().DetachView(Gui);
 			CoreLoader.GetUniqueInstance().AbortCoreThread();
+			CoreLoader.CoreThread.Join(300000);
 			TcpDataDispatchCentral.CloseAll();
 			printer.Kill();
 			base.Dispose();
@@ -780,7 +782,9 @@ namespace UserGUI.Tests
 
 				gui.OnGui(delegate { f.formGraphs.ForscusAnalyzeClick(this, EventArgs.Empty); return 0; });
 				WaitFor(() => f.formGraphs.formForscusVials.VialRackIsOut);
-				File.WriteAllText(data, "inputs 0x30010\nvials 0x800\nsample 1177600 2.28\nsample 1475840 2.24\n");
+				// The vial goes in in one step: the stand-in never reads the file half written.
+				File.WriteAllText(data + ".new", "inputs 0x30010\nvials 0x800\nsample 1177600 2.28\nsample 1475840 2.24\n");
+				File.Replace(data + ".new", data, null);
 				WaitFor(() => f.formStatus.GetVialStatus(1) != VialStatusEnum.NoVial);
 				gui.OnGui(delegate { Field<ColoredButton>(f.formGraphs.formForscusVials, "coloredButtonClose").DoClick(); return 0; });
 				WaitFor(() => !f.formGraphs.formForscusVials.VialRackIsOut && f.formGraphs.Visible);
@@ -1275,6 +1279,37 @@ namespace UserGUI.Tests
 				IscusParameters.Protocol = protocol;
 				listener.Stop();
 				gui.OnGui(delegate { f.DoShow(f.formActions); return 0; });
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// A calibration interval of a day, saved with the parameters and read back, is a day again.
+		/// </summary>
+		[Fact]
+		public void ACalibrationIntervalOfADayIsReadBackAsSaved()
+		{
+			string parameters = @"\NAND Store\IscusParameters.xml";
+			byte[] kept = File.Exists(parameters) ? File.ReadAllBytes(parameters) : null;
+			TimeSpan interval = IscusParameters.CalibrationInterval;
+			try
+			{
+				IscusParameters.CalibrationInterval = TimeSpan.FromHours(24);
+				gui.OnGui(delegate
+				{
+					IscusParameters.WriteXML(MILEDEX.Common.GUI.XMLSource.SMC);
+					IscusParameters.ReadXML(MILEDEX.Common.GUI.XMLSource.SMC);
+					return 0;
+				});
+				Assert.Equal(TimeSpan.FromHours(24), IscusParameters.CalibrationInterval);
+			}
+			finally
+			{
+				IscusParameters.CalibrationInterval = interval;
+				if (kept == null)
+					File.Delete(parameters);
+				else
+					File.WriteAllBytes(parameters, kept);
 			}
 		}
 	}
