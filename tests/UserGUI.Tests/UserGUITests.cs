@@ -791,6 +791,13 @@ namespace UserGUI.Tests
 				WaitFor(() => gui.DB.GetSingle("MDMeasurement", "MeasurementStatus") != null, 12);
 				Assert.Equal((int)SampleStatusCode.measurement_OK, gui.DB.GetSingle("MDMeasurement", "MeasurementStatus"));
 
+				// The measurement reaches the graphs with the core's report, which can come after its row is stored.
+				WaitFor(delegate
+				{
+					f.DoShow(f.formGraphs);
+					CEGraphics shown = Field<CEGraphics>(f.formGraphs, "ceGraphics1");
+					return shown.theXYSeries != null && shown.theXYSeries.theSeries.theXYPoints.Count > 0;
+				});
 				gui.OnGui(delegate
 				{
 					f.DoShow(f.formGraphs);
