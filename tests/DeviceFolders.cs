@@ -40,15 +40,16 @@ public class DeviceFolders : IDisposable
 	{
 		foreach (string folder in FOLDERS)
 		{
-			if (!Directory.Exists(folder))
-				continue;
-			foreach (string inside in Directory.GetDirectories(folder))
-				Directory.Delete(inside, true);
-			foreach (string file in Directory.GetFiles(folder))
-				File.Delete(file);
+			if (Directory.Exists(folder))
+			{
+				foreach (string inside in Directory.GetDirectories(folder))
+					Directory.Delete(inside, true);
+				foreach (string file in Directory.GetFiles(folder))
+					File.Delete(file);
+			}
 			if (Directory.Exists(kept + folder))
 				Copy(kept + folder, folder);
-			else
+			else if (Directory.Exists(folder))
 				Directory.Delete(folder);
 		}
 		if (Directory.Exists(kept))

@@ -40,6 +40,12 @@ namespace ServiceGUI.Tests
 
 		public ServiceGuiFixture()
 		{
+			// No card or stick is in: the service screen deletes a plain \SDMEM folder (not a mounted card) and asks
+			// in a modal prompt to re-insert the card. A mounted folder (a sandbox's) stays.
+			foreach (string media in new string[] { "/SDMEM", "/Hard Disk" })
+			{
+				try { if (Directory.Exists(media)) Directory.Delete(media, true); } catch (IOException) { }
+			}
 			TcpListener freePort = new TcpListener(IPAddress.Loopback, 0);
 			freePort.Start();
 			string url = "http://127.0.0.1:" + ((IPEndPoint)freePort.LocalEndpoint).Port + "/";
