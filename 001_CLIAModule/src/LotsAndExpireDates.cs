@@ -127,8 +127,8 @@ namespace CLIAModule
 
 		/// <summary>
 		/// Overwrites the whole file and appends one compliance log line per entry under aUser. The
-		/// StreamWriter truncates the file on opening, so a failure before Save leaves it empty.
-		/// Log lines already written are not rolled back.
+		/// file is opened without truncating and emptied just before Save, so a failure before Save
+		/// leaves it as it was. Log lines already written are not rolled back.
 		/// </summary>
 		public void SetLotsAndExpireDates(string aUser)
 		{
@@ -136,7 +136,7 @@ namespace CLIAModule
 
 			try
 			{
-				using (StreamWriter sw = new StreamWriter(LotsAndExpireDatesIni))
+				using (StreamWriter sw = new StreamWriter(new FileStream(LotsAndExpireDatesIni, FileMode.OpenOrCreate)))
 				{
 					iniFile = new IniFile();
 					
@@ -224,7 +224,8 @@ namespace CLIAModule
 						MILEDEX.OSAccess.CLIA.AppendToCLIALog(string.Format("\"Rinsing Fluid\",\"Lot: T{0} Expire Date: {1}\"", this.RinsingFluid.Lot, this.RinsingFluid.ExpireDate.ToString("yyyy-MM")), aUser);
 
 					// Nothing reaches the file until this call. Everything before only builds the
-					// in-memory copy, so an exception earlier leaves the file empty.
+					// in-memory copy, so an exception earlier leaves the file as it was.
+					sw.BaseStream.SetLength(0);
 					iniFile.Save(sw);
 				}
 			}

@@ -189,6 +189,26 @@ namespace CLIAModule.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
+		/// A save that fails before writing (the lots were read from a file without a glutamate
+		/// section, whose lot is then missing) leaves the lots stored before in the file.
+		/// </summary>
+		[Fact]
+		public void LotsStoredAreKeptWhenASaveFails()
+		{
+			string expireDate = DateTime.Today.AddYears(1).ToShortDateString();
+			File.WriteAllText(CLIA_FOLDER + "LotsAndExpireDates.ini", "UsingReagentKit=1\n[ControlSamples]\nLot=C55\nExpireDate="
+				+ expireDate + "\n[ReagentKit]\nLot=1234\nExpireDate=" + expireDate + "\n");
+			LotsAndExpireDates lots = new LotsAndExpireDates();
+			lots.GetLotsAndExpireDates();
+			lots.SetLotsAndExpireDates("ADMIN");
+
+			LotsAndExpireDates readBack = new LotsAndExpireDates();
+			readBack.GetLotsAndExpireDates();
+			Assert.Equal("1234", readBack.ReagentKit.Lot);
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
 		/// The analyzer's authorization request reaches the module running as its own process;
 		/// the operator's name and password typed into its authorization screen bring the
 		/// answer "authorized" for that category. The module answers the handshake with CLIA
