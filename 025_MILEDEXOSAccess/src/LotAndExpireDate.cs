@@ -17,14 +17,9 @@ namespace CLIAModule
         public DateTime ExpireDate
         {
             get { return _expireDate; }
-            // A date that is not later than now is ignored, so a past expiry keeps the previous
-            // value, which is DateTime.MinValue when set from the constructor.
             set
             {
-                if (value.CompareTo(DateTime.Now) > 0)
-                {
-                    _expireDate = value;
-                }
+                _expireDate = value;
             }
         }
     }

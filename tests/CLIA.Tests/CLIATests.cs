@@ -189,6 +189,25 @@ namespace CLIAModule.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
+		/// A lot registered with an expiry date already past is saved with that date and read
+		/// back with it.
+		/// </summary>
+		[Fact]
+		public void LotWithAPastExpiryDateIsSavedAndReadBack()
+		{
+			DateTime expired = DateTime.Today.AddMonths(-1);
+			LotsAndExpireDates lots = new LotsAndExpireDates();
+			lots.ControlSamples.Lot = "C55";
+			lots.ControlSamples.ExpireDate = expired;
+			lots.SetLotsAndExpireDates("ADMIN");
+
+			LotsAndExpireDates readBack = new LotsAndExpireDates();
+			readBack.GetLotsAndExpireDates();
+			Assert.Equal(expired, readBack.ControlSamples.ExpireDate);
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
 		/// A save that fails before writing (the lots were read from a file without a glutamate
 		/// section, whose lot is then missing) leaves the lots stored before in the file.
 		/// </summary>
