@@ -70,5 +70,37 @@ namespace SmallPrograms.Tests
 				Assert.False(File.Exists(nand + "ActivityLog.txt"));
 			}
 		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// Chinese is offered, and with it the Asia region, when this machine supports the locale
+		/// (zh_CN) and the medium has the folder.
+		/// </summary>
+		[Fact]
+		public void ChineseIsOfferedWhenTheMediumHasItsFolder()
+		{
+			string source = Controller.LANGUAGE_SOURCE_DIRECTORY;
+			using (new SavedPaths("/Hard Disk/TalleVio"))
+			{
+				if (Directory.Exists("/Hard Disk/TalleVio"))
+				{
+					Directory.Delete("/Hard Disk/TalleVio", true);
+				}
+				Directory.CreateDirectory("/Hard Disk/TalleVio/zh-CN");
+				Controller.LANGUAGE_SOURCE_DIRECTORY = @"\Hard Disk\TalleVio\";
+				FormSelectLanguageGroup languages = new FormSelectLanguageGroup();
+				try
+				{
+					languages.Show();
+					Assert.True(languages.cbChinese.Enabled && languages.cbChinese.Checked);
+					Assert.True(languages.cbAsia.Enabled);
+				}
+				finally
+				{
+					languages.Close();
+					Controller.LANGUAGE_SOURCE_DIRECTORY = source;
+				}
+			}
+		}
 	}
 }

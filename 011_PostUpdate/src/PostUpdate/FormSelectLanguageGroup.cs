@@ -210,6 +210,8 @@ namespace PostUpdate
             switch (s)
             {
                     //Central Europe
+                case "0401":
+                    return cbArabic;
                 case "0405":
                     return cbCzech;
                 case "0406":
@@ -242,6 +244,8 @@ namespace PostUpdate
                     return cbTurkish;
                 case "0424":
                     return cbSlovenian;
+                case "0804":
+                    return cbChinese;
                 case "0809":
                     return null;
                 case "0814":
