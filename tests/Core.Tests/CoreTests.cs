@@ -367,5 +367,28 @@ namespace Core.Tests
 			LockMechanism.UnlockItem(resource, package);
 			Assert.False(resource.Locked);
 		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// The serial vial detector started while its port COM1: can't be opened (no device in the
+		/// working folder) shows its message, and its version query and Stop run on without the port.
+		/// </summary>
+		[Fact]
+		public void AVialDetectorWhosePortCannotBeOpenedStartsAndStops()
+		{
+			System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer();
+			ok.Interval = 100;
+			ok.Tick += delegate
+			{
+				for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
+					Application.OpenForms[i].Close();
+			};
+			ok.Start();
+			VialDetector_FORSCUS detector = VialDetector_FORSCUS.GetUniqueInstance();
+			detector.Start();
+			ok.Stop();
+			Thread.Sleep(1000);
+			detector.Stop();
+		}
 	}
 }

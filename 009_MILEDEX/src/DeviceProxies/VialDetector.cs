@@ -278,8 +278,9 @@ namespace MILEDEX.DeviceProxies
             }
             catch
             {
-                // A failure is shown to the user and not rethrown; theSerialPort may then be left
-                // unopened or null.
+                // A port that did not open is dropped, so nothing is sent to it or read from it;
+                // the failure is shown to the user and not rethrown.
+                theSerialPort = null;
                 MessageBox.Show("Unable to open internal serial port for vial detection");
             }
         }
@@ -474,8 +475,9 @@ namespace MILEDEX.DeviceProxies
             string immediateSkip;
             lock(this)
             {
-                // Throws if the port failed to open in OpenSerialPort, because theSerialPort is
-                // then null.
+                // Nothing to read if the port failed to open in OpenSerialPort.
+                if (theSerialPort == null)
+                    return;
                 immediateSkip = theSerialPort.ReadExisting();
                 byte[] buf = new System.Text.ASCIIEncoding().GetBytes(immediateSkip);
             }
