@@ -262,6 +262,7 @@ namespace MILEDEX.DeviceProxies
         protected const int BOTTLE_COUNT = 8;
         protected SerialPort theSerialPort = null;
         protected string CommBuffer = "";
+        protected object CommBufferLock = new object();
         protected bool FirstTime = true;
         internal void OpenSerialPort()
         {
@@ -401,9 +402,9 @@ namespace MILEDEX.DeviceProxies
             byte[] buf = new byte[theSerialPort.BytesToRead];
             theSerialPort.Read(buf,0,buf.Length);
             string s = ascii.GetString(buf,0,buf.Length);
-            // CommBuffer is reassigned inside this lock, so later events lock a different string
-            // object.
-            lock(CommBuffer)
+            // CommBuffer is reassigned inside this lock, so the lock is taken on an object of its
+            // own.
+            lock(CommBufferLock)
             {
                 CommBuffer = CommBuffer + s;
                 // Messages end with CR; line feeds are removed, and a trailing empty item means
