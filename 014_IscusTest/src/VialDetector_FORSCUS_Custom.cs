@@ -49,6 +49,7 @@ namespace IscusTest
 		// we can't model it, so we put custom code here
 
 		protected string CommBuffer = "";
+		protected object CommBufferLock = new object();
 
 		/// <summary>
 		/// Same scheme as CheckVials for the 8 bottle positions. The UI update happens per changed
@@ -148,7 +149,7 @@ namespace IscusTest
 			string result = ascii.GetString(retVal,0, retVal.Length);
 
             string[] theMessages;
-			lock(this.CommBuffer) {
+			lock(this.CommBufferLock) {
 				CommBuffer += result;
   				theMessages = (CommBuffer.Split('\r'));
 				for(int i = 0; i < theMessages.Length; i++) {
