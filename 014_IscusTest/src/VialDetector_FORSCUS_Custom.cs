@@ -203,18 +203,18 @@ namespace IscusTest
         }
         private void SendString(string s) {
             byte[] txData = ascii.GetBytes(s);
-            if (this.theSerialPort != null) {
-                lock(this) {
+            lock(this) {
+                if (this.theSerialPort != null) {
                     theSerialPort.Write(txData, 0, txData.Length);
                 }
             }
 		}
 
 		private void QueryVersion(object obj) {
-			if(theSerialPort == null) {
-				return;
-			}
 			lock(this) {
+				if(theSerialPort == null) {
+					return;
+				}
 				// Discards whatever is pending so stale input is not parsed.
 				ascii.GetBytes(this.theSerialPort.ReadExisting());
 			}

@@ -463,9 +463,9 @@ namespace MILEDEX.DeviceProxies
         private void SendString(string s)
         {
             byte[] data2send = ascii.GetBytes(s);
-            if (theSerialPort != null)
+            lock(this)
             {
-                lock(this)
+                if (theSerialPort != null)
                 {
                     theSerialPort.Write(data2send,0,data2send.Length);
                 }
