@@ -6,8 +6,10 @@ using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using IscusAdapter;
+using MILEDEX.AdapterLibrary;
 using MILEDEX.Calculations;
 using MILEDEX.CannulaStop;
+using MILEDEX.Commands;
 using MILEDEX.Common;
 using MILEDEX.CoreLibrary;
 using MILEDEX.Data;
@@ -18,6 +20,7 @@ using MILEDEX.RunInformation;
 using MILEDEX.Scheduling;
 using MILEDEX.SeriesBase;
 using MILEDEX.ViewLibrary;
+using MILEDEX.ViewLibrary.Enumerations;
 using MILEDEX.ViewLibrary.Interfaces;
 using MILEDEX.WorkPackages;
 using Xunit;
@@ -389,6 +392,84 @@ namespace Core.Tests
 			ok.Stop();
 			Thread.Sleep(1000);
 			detector.Stop();
+		}
+
+		/// <summary>
+		/// The board's adapter with a hook that sees each command first and can fail it (false) without running it.
+		/// </summary>
+		class HookedAdapter : IHardwareAdapter
+		{
+			readonly IHardwareAdapter board;
+			readonly Func<Command, bool> hook;
+			public DateTime LastCommand = DateTime.Now;
+
+			public HookedAdapter(IHardwareAdapter aBoard, Func<Command, bool> aHook)
+			{
+				board = aBoard;
+				hook = aHook;
+			}
+
+			public void RunCommand(Command aCommand)
+			{
+				LastCommand = DateTime.Now;
+				if (hook(aCommand))
+					board.RunCommand(aCommand);
+				else
+					aCommand.errorcode = 3;
+			}
+
+			public double DoubleFromDetector(uint counts) { return board.DoubleFromDetector(counts); }
+		}
+
+		static bool IsMove(Command aCommand, MovementDirection direction)
+		{
+			return aCommand is MoveCannulaRelativeCommand && ((MoveCannulaRelativeCommand)aCommand).direction == direction;
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// A step of the hatch close adjustment (step 2's "-") given while the hatch motor still
+		/// moves the step before returns at once, and both steps count in the offset measured.
+		/// </summary>
+		[Fact]
+		public void AHatchStepGivenDuringTheHatchMoveReturnsAtOnce()
+		{
+			MachineController controller = MachineController.GetUniqueInstance();
+			IHardwareAdapter board = controller.HardwareAdapter;
+			ManualResetEvent release = new ManualResetEvent(false);
+			int hatchMoves = 0;
+			controller.HardwareAdapter = new HookedAdapter(board, c =>
+			{
+				if (IsMove(c, MovementDirection.DirectionHatchMotor))
+				{
+					Interlocked.Increment(ref hatchMoves);
+					release.WaitOne();
+				}
+				return true;
+			});
+			try
+			{
+				core.Controller.AbortRunningWorkPackages();
+				Assert.True(core.Controller.HatchOffsetAdjust(true));
+				core.WaitFor<StepperMotorPositionReadyToAdjustRI>(ri => ri.theMotorPosition == StepperMotorPosition.Hatch);
+				core.Controller.MoveHolderPosition(2560);
+				Assert.True(SpinWait.SpinUntil(() => hatchMoves == 1, 30000));
+
+				Thread second = new Thread(() => core.Controller.MoveHolderPosition(2560));
+				second.Start();
+				bool returned = second.Join(5000);
+				release.Set();
+				Assert.True(returned);
+				Assert.True(SpinWait.SpinUntil(() => hatchMoves == 2, 30000));
+				Assert.True(core.Controller.HatchOffsetAdjust(false));
+				Assert.Equal(5120, core.WaitFor<StepperMotorPositionAdjustedRI>(ri => ri.theMotorPosition == StepperMotorPosition.Hatch).Offset);
+			}
+			finally
+			{
+				release.Set();
+				controller.HardwareAdapter = board;
+				core.Controller.HatchOffsetAdjust(false);
+			}
 		}
 	}
 }

@@ -44,27 +44,31 @@ namespace MILEDEX.WorkPackages
          
             while (!_aborted)
             {
+                // The pending delta is taken under the lock and moved outside it, so DoMoveDelta
+                // never waits for the motor.
+                int delta;
                 lock (this)
                 {
-                    if (deltaStepsToMove != 0)
+                    delta = deltaStepsToMove;
+                    deltaStepsToMove = 0;
+                }
+                if (delta != 0)
+                {
+                    // If the move throws, the cannula goes back to the rack position, and the
+                    // offset built so far is added to the pending delta and replayed on the
+                    // next pass.
+                    try
                     {
-                        // If the move throws, the cannula goes back to the rack position, and the
-                        // offset built so far becomes the pending delta and is replayed on the
-                        // next pass.
-                        try
-                        {
-                            theMachine.theCannula.AdjustMotorPos(deltaStepsToMove, MovementDirection.DirectionHatchMotor);
-                            // Accumulated only after a successful move, so MeasuredOffset matches
-                            // the hardware.
-                            MeasuredOffset += deltaStepsToMove;
-                            deltaStepsToMove = 0;
-                        }
-                        catch  
-                        {
-                            theMachine.theCannula.GotoPosition(theRackPosition);
-                            deltaStepsToMove = MeasuredOffset;
-                            MeasuredOffset = 0;
-                        }
+                        theMachine.theCannula.AdjustMotorPos(delta, MovementDirection.DirectionHatchMotor);
+                        // Accumulated only after a successful move, so MeasuredOffset matches
+                        // the hardware.
+                        MeasuredOffset += delta;
+                    }
+                    catch  
+                    {
+                        theMachine.theCannula.GotoPosition(theRackPosition);
+                        lock (this) deltaStepsToMove += MeasuredOffset;
+                        MeasuredOffset = 0;
                     }
                 }
                 System.Threading.Thread.Sleep(100);

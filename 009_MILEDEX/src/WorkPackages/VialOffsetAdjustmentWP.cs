@@ -55,18 +55,20 @@ namespace MILEDEX.WorkPackages
 
             while (!_aborted)
             {
+                // Takes and clears the pending delta inside the lock and moves outside it, so a
+                // nudge arriving during the move does not wait and is applied next round.
+                int delta;
                 lock (this)
                 {
-                    // Moves and clears the pending delta inside the lock, so a nudge arriving
-                    // during the move waits and is applied next round rather than lost.
-                    if (deltaStepsToMove != 0)
-                    {
-                        theMachine.theCannula.AdjustMotorPos(deltaStepsToMove, MovementDirection.DirectionReaMotor);
-                        // MeasuredOffset is the running sum of applied deltas, e.g. +40 then -15
-                        // gives 25.
-                        MeasuredOffset += deltaStepsToMove;
-                        deltaStepsToMove = 0;
-                    }
+                    delta = deltaStepsToMove;
+                    deltaStepsToMove = 0;
+                }
+                if (delta != 0)
+                {
+                    theMachine.theCannula.AdjustMotorPos(delta, MovementDirection.DirectionReaMotor);
+                    // MeasuredOffset is the running sum of applied deltas, e.g. +40 then -15
+                    // gives 25.
+                    MeasuredOffset += delta;
                 }
                 // Polls about ten times per second; the final offset is what remains when abort
                 // ends the loop.
