@@ -471,5 +471,65 @@ namespace Core.Tests
 				core.Controller.HatchOffsetAdjust(false);
 			}
 		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// A hatch step of the reagent load position adjustment (step 3) that fails after a reagent
+		/// step resets the cannula and puts the reagent holder back where that step left it, as
+		/// the offset measured says.
+		/// </summary>
+		[Fact]
+		public void AFailedHatchLoadStepKeepsTheReagentStepBefore()
+		{
+			MachineController controller = MachineController.GetUniqueInstance();
+			IHardwareAdapter board = controller.HardwareAdapter;
+			bool fail = false;
+			int reaMoves = 0, failures = 0;
+			HookedAdapter hooked = new HookedAdapter(board, c =>
+			{
+				if (IsMove(c, MovementDirection.DirectionReaMotor))
+					Interlocked.Increment(ref reaMoves);
+				if (fail && IsMove(c, MovementDirection.DirectionHatchMotor))
+				{
+					fail = false;
+					failures++;
+					return false;
+				}
+				return true;
+			});
+			Func<uint> reaPosition = () =>
+			{
+				GetMotorPositionCommand position = new GetMotorPositionCommand();
+				position.motor = Motors.ReagentHolderMotor;
+				board.RunCommand(position);
+				return position.Position;
+			};
+			Action settle = () => SpinWait.SpinUntil(() => (DateTime.Now - hooked.LastCommand).TotalSeconds > 1, 30000);
+			controller.HardwareAdapter = hooked;
+			try
+			{
+				core.Controller.AbortRunningWorkPackages();
+				Assert.True(core.Controller.DoorOpenPositionsAdjust(true, true));
+				core.WaitFor<StepperMotorPositionReadyToAdjustRI>(ri => ri.theMotorPosition == StepperMotorPosition.reaLoadPos);
+				core.Controller.MoveHolderPosition(true, 2000);
+				Assert.True(SpinWait.SpinUntil(() => reaMoves == 1, 30000));
+				settle();
+				uint stepped = reaPosition();
+
+				fail = true;
+				core.Controller.MoveHolderPosition(false, 2560);
+				Assert.True(SpinWait.SpinUntil(() => failures == 1, 30000));
+				settle();
+
+				Assert.Equal(stepped, reaPosition());
+				Assert.True(core.Controller.DoorOpenPositionsAdjust(true, false));
+				Assert.Equal(2000, core.WaitFor<StepperMotorPositionAdjustedRI>(ri => ri.theMotorPosition == StepperMotorPosition.reaLoadPos).Offset);
+			}
+			finally
+			{
+				controller.HardwareAdapter = board;
+				core.Controller.DoorOpenPositionsAdjust(true, false);
+			}
+		}
 	}
 }

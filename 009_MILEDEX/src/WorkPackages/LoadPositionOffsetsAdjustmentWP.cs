@@ -84,9 +84,10 @@ namespace MILEDEX.WorkPackages
 							theCannula.Reset();
 							theCannula.GotoPosition(theRackPosition);
 							theCannula.ReleaseXZ();
-							// After a reset, goes back to the start and reapplies the whole offset
-							// so far, since the failed step is not counted.
+							// After a reset, goes back to the start and reapplies the whole offsets
+							// so far of both motors, since the failed step is not counted.
 							theCannula.AdjustMotorPos(this.MeasuredOffset_Rea, MovementDirection.DirectionReaMotor);
+							theCannula.AdjustMotorPos(this.MeasuredOffset_Hatch, MovementDirection.DirectionHatchMotor);
 						}
 						deltaStepsToMove_Reagent = 0;
 					}
@@ -103,6 +104,7 @@ namespace MILEDEX.WorkPackages
 							theCannula.Reset();
 							theCannula.GotoPosition(theRackPosition);
 							theCannula.ReleaseXZ();
+							theCannula.AdjustMotorPos(this.MeasuredOffset_Rea, MovementDirection.DirectionReaMotor);
 							theCannula.AdjustMotorPos(this.MeasuredOffset_Hatch, MovementDirection.DirectionHatchMotor);
 						}
 
