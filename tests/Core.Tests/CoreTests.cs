@@ -531,5 +531,50 @@ namespace Core.Tests
 				core.Controller.DoorOpenPositionsAdjust(true, false);
 			}
 		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// A hatch close step that fails takes the hatch back to the rack position, then the
+		/// steps before are moved again, so the hatch stands where the offset measured says.
+		/// </summary>
+		[Fact]
+		public void AFailedHatchStepLeavesTheHatchAtTheOffsetMeasured()
+		{
+			MachineController controller = MachineController.GetUniqueInstance();
+			IHardwareAdapter board = controller.HardwareAdapter;
+			int hatchMoves = 0;
+			HookedAdapter hooked = new HookedAdapter(board, c => !(IsMove(c, MovementDirection.DirectionHatchMotor) && Interlocked.Increment(ref hatchMoves) == 2));
+			Func<uint> hatchPosition = () =>
+			{
+				GetMotorPositionCommand position = new GetMotorPositionCommand();
+				position.motor = Motors.VialHolderMotor;
+				board.RunCommand(position);
+				return position.Position;
+			};
+			controller.HardwareAdapter = hooked;
+			try
+			{
+				core.Controller.AbortRunningWorkPackages();
+				Assert.True(core.Controller.HatchOffsetAdjust(true));
+				core.WaitFor<StepperMotorPositionReadyToAdjustRI>(ri => ri.theMotorPosition == StepperMotorPosition.Hatch);
+				core.Controller.MoveHolderPosition(2560);
+				Assert.True(SpinWait.SpinUntil(() => hatchMoves == 1, 30000));
+				Thread.Sleep(1000);
+				uint stepped = hatchPosition();
+
+				core.Controller.MoveHolderPosition(2560);
+				Assert.True(SpinWait.SpinUntil(() => hatchMoves == 3, 30000));
+				Thread.Sleep(1000);
+
+				Assert.Equal(stepped, hatchPosition());
+				Assert.True(core.Controller.HatchOffsetAdjust(false));
+				Assert.Equal(2560, core.WaitFor<StepperMotorPositionAdjustedRI>(ri => ri.theMotorPosition == StepperMotorPosition.Hatch).Offset);
+			}
+			finally
+			{
+				controller.HardwareAdapter = board;
+				core.Controller.HatchOffsetAdjust(false);
+			}
+		}
 	}
 }

@@ -66,6 +66,9 @@ namespace MILEDEX.WorkPackages
                     }
                     catch  
                     {
+                        // The reset makes the cannula forget the rack position as its last
+                        // target, which the relative moves left untouched.
+                        theMachine.theCannula.Reset();
                         theMachine.theCannula.GotoPosition(theRackPosition);
                         lock (this) deltaStepsToMove += MeasuredOffset;
                         MeasuredOffset = 0;
