@@ -576,5 +576,32 @@ namespace Core.Tests
 				core.Controller.HatchOffsetAdjust(false);
 			}
 		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// Sorts with the comparer the random order sorts with.
+		/// </summary>
+		class PrioritizerByPriority : AnalysisOrderPrioritizer
+		{
+			internal PrioritizerByPriority(List<MDSampleInjectionWP> list) : base(list) { }
+			protected override void SortList() { theWorkPackageList.Sort(new WPComparerPrio(false, false)); }
+			internal void Sort() { SortList(); }
+		}
+
+		/// <summary>
+		/// Priorities from the whole int range, as the random order draws them, are sorted highest
+		/// first.
+		/// </summary>
+		[Fact]
+		public void PrioritiesFromTheWholeIntRangeAreSortedHighestFirst()
+		{
+			List<MDSampleInjectionWP> list = new List<MDSampleInjectionWP>();
+			foreach (int priority in new int[] { -2000000000, 2000000000, 0 })
+				list.Add(new MDSampleInjectionWP { Priority = priority });
+
+			new PrioritizerByPriority(list).Sort();
+
+			Assert.Equal(new int[] { 2000000000, 0, -2000000000 }, list.ConvertAll(wp => wp.Priority).ToArray());
+		}
 	}
 }

@@ -67,7 +67,7 @@ namespace MILEDEX.Scheduling
         else
         {
           // Primary comparison, the one being bigger should go first
-          return yWP.Priority - xWP.Priority;
+          return yWP.Priority.CompareTo(xWP.Priority);
         }
       }
     }
