@@ -603,5 +603,22 @@ namespace Core.Tests
 
 			Assert.Equal(new int[] { 2000000000, 0, -2000000000 }, list.ConvertAll(wp => wp.Priority).ToArray());
 		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// The order by time, set to analyze the newest first, puts the newer sample's package
+		/// first.
+		/// </summary>
+		[Fact]
+		public void TheOrderByTimeAnalyzesTheNewestFirstWhenSetSo()
+		{
+			List<MDSampleInjectionWP> list = new List<MDSampleInjectionWP>();
+			foreach (int hour in new int[] { 10, 11 })
+				list.Add(new MDSampleInjectionWP { theAnalyte = MILEDEX.Chemistry.Analyte.availableAnalytes[0], theSample = new MDSample { Timestamp = new DateTime(2024, 3, 1, hour, 0, 0) } });
+
+			new AnalysisOrderPrioritizer_Chronological(list, false).Prioritize();
+
+			Assert.Equal(11, list[0].theSample.Timestamp.Hour);
+		}
 	}
 }

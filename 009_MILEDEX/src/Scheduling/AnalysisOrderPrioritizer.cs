@@ -215,13 +215,25 @@ namespace MILEDEX.Scheduling
     // Greater than zero| x follows y in the sort order.
     protected class WPComparer : IComparer<MDSampleInjectionWP>
     {
+      private bool olderWPsFirst;
+
+      internal WPComparer(bool analyzeOlderWPsFirst)
+      {
+        olderWPsFirst = analyzeOlderWPsFirst;
+      }
+
       public int Compare(MDSampleInjectionWP xWP, MDSampleInjectionWP yWP)
       {
         // Dereferences theSample with no null check, unlike WPComparerPrio.
         if (!xWP.theSample.Timestamp.Equals(yWP.theSample.Timestamp))
         {
-          // Sort by timestamp (ascending)
-          return xWP.theSample.Timestamp.CompareTo(yWP.theSample.Timestamp);
+          // Sort by timestamp (ascending if oldest first, else descending)
+          if (olderWPsFirst)
+          {
+            return xWP.theSample.Timestamp.CompareTo(yWP.theSample.Timestamp);
+          }
+
+          return yWP.theSample.Timestamp.CompareTo(xWP.theSample.Timestamp);
         }
         else
         {
@@ -246,7 +258,7 @@ namespace MILEDEX.Scheduling
       // Runs the Normal calculation first, so Priority holds its value when used as the tie-break
       // below.
       base.SortList();
-      theWorkPackageList.Sort(new WPComparer());
+      theWorkPackageList.Sort(new WPComparer(_analyzeOldestFirst));
     }
 
     #endregion
