@@ -620,5 +620,21 @@ namespace Core.Tests
 
 			Assert.Equal(11, list[0].theSample.Timestamp.Hour);
 		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// The order by time also orders a package without a sample, by its priority.
+		/// </summary>
+		[Fact]
+		public void TheOrderByTimeTakesAPackageWithoutASample()
+		{
+			List<MDSampleInjectionWP> list = new List<MDSampleInjectionWP>();
+			list.Add(new MDSampleInjectionWP { theAnalyte = MILEDEX.Chemistry.Analyte.availableAnalytes[0], theSample = new MDSample { Timestamp = new DateTime(2024, 3, 1, 10, 0, 0) } });
+			list.Add(new MDSampleInjectionWP { theAnalyte = MILEDEX.Chemistry.Analyte.availableAnalytes[0] });
+
+			new AnalysisOrderPrioritizer_Chronological(list, true).Prioritize();
+
+			Assert.Equal(2, list.Count);
+		}
 	}
 }

@@ -224,8 +224,8 @@ namespace MILEDEX.Scheduling
 
       public int Compare(MDSampleInjectionWP xWP, MDSampleInjectionWP yWP)
       {
-        // Dereferences theSample with no null check, unlike WPComparerPrio.
-        if (!xWP.theSample.Timestamp.Equals(yWP.theSample.Timestamp))
+        // A null sample on either side skips the timestamp order, as in WPComparerPrio.
+        if (xWP.theSample != null && yWP.theSample != null && !xWP.theSample.Timestamp.Equals(yWP.theSample.Timestamp))
         {
           // Sort by timestamp (ascending if oldest first, else descending)
           if (olderWPsFirst)
