@@ -119,6 +119,31 @@ namespace Core.Tests
 			Assert.True(core.Controller.CurrentReagentSet(out expiry, out type, out individual));
 			Assert.Equal(codedExpiry, expiry);
 		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// A reagent set's status, saved, stores the remaining volume of each of its calibrators.
+		/// </summary>
+		[Fact]
+		public void TheRemainingVolumeOfEachCalibratorOfAReagentSetIsSaved()
+		{
+			ReagentSet rack = new ReagentSet();
+			rack.TypeCode = 1;
+			rack.IndividualCode = 4712;
+			rack.ExpireDate = new DateTime(2040, 1, 1);
+			rack.HasBeenPierced = true;
+			foreach (string type in new string[] { "Calibrator1", "AutoControlLow" })
+			{
+				Calibrator calibrator = new Calibrator();
+				calibrator.theCalibratorType = CalibratorType.GetCalibratorTypeFromCode(type);
+				calibrator.SetRemainingVolume(20000);
+				rack.AttachCalibrator(new CalibratorLocation(), calibrator);
+			}
+
+			rack.SaveStatus();
+
+			Assert.Equal(20000, IscusDBAdmin.GetUniqueInstance().GetSynthesizedSolutionRemainingVolume(1, 4712, new DateTime(2040, 1, 1), "AutoControlLow"));
+		}
 		//________________________________________________________________________________
 		/// <summary>
 		/// The production rack's code (type 0, as the cassette screen's Production button makes it)

@@ -168,10 +168,9 @@ namespace MILEDEX.DeviceProxies
 
 			foreach(CalibratorLocation theLoc in this.fCalibratorLocations) 
 			{
-                // Only the first calibrator location is ever handled; every path breaks out after
-                // one pass.
-                if (theLoc.calibrator == null) break;
-                if (theLoc.calibrator.DBUpdated) break;
+                // Like the composites, only calibrators not yet written are saved.
+                if (theLoc.calibrator == null) continue;
+                if (theLoc.calibrator.DBUpdated) continue;
 
                 theDB.UpdateCalibratorRemainingVolume((int)TypeCode
                     , (int)this.IndividualCode
@@ -180,8 +179,6 @@ namespace MILEDEX.DeviceProxies
                     , (int)theLoc.calibrator.RemainingVolume);
 
                 theLoc.calibrator.DBUpdated = true;
-
-                break;
 			}
 		}
 	}
