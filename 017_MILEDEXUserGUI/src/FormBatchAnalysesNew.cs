@@ -2171,11 +2171,11 @@ namespace MILEDEX.UserGUI
             }
             else
             {
-              allGood = false;
               if (frmInitial.theIViewController.GetAnalyseForAnalyte(aVial.VialNr,
                                                                      rvs.AnalyteCode))
               {
                 rvs.Remaining = RemainingReagentEnum.Full;
+                allGood = false;
               }
               else
               {

@@ -2140,10 +2140,10 @@ namespace MILEDEX.UserGUI
 						}
 						else
 						{
-							isReagentOk = false;
 							if (formInitial.theIViewController.GetAnalyseForAnalyte(aVial.VialNr, rvs.AnalyteCode))
 							{
 								rvs.Remaining = RemainingReagentEnum.Full;
+								isReagentOk = false;
 							}
 							else
 							{

@@ -965,6 +965,54 @@ namespace UserGUI.Tests
 			gui.OnGui(delegate { Field<ColoredButton>(batch, "btnCancel").DoClick(); return 0; });
 		}
 
+		//________________________________________________________________________________
+		/// <summary>
+		/// A vial put in while the batch screen is open, whose analytes are all deselected, shows
+		/// as analysed (nothing left to measure) when it is tapped.
+		/// </summary>
+		[Fact]
+		public void ABatchVialWithNoAnalyteSelectedShowsAnalysedWhenTapped()
+		{
+			FormInitial f = gui.Gui;
+			MILEDEX.RunInformation.MDVialPositionRI put = new MILEDEX.RunInformation.MDVialPositionRI();
+			put.Position = 5;
+			MILEDEX.RunInformation.MDVialPositionRI taken = new MILEDEX.RunInformation.MDVialPositionRI();
+			taken.Position = 5;
+			taken.IsEmpty = true;
+			string[] analytes = { "Glucose", "Lactate", "Pyruvate", "Glycerol", "Glutamate", "Urea" };
+			bool[] selected = new bool[analytes.Length];
+			gui.OnGui(delegate { f.formActions.DoBatchAnalysis(); return 0; });
+			FormBatchAnalysesNew batch = gui.OnGui(() => f.formActions.theNewBatchForm);
+			VialStatus vial = Field<VialStatus>(batch, "vialStatus5");
+			f.DispatchInfo(put);
+			try
+			{
+				Assert.Equal(VialStatusEnum.Vial, gui.OnGui(() => vial.Status));
+				gui.OnGui(delegate
+				{
+					for (int i = 0; i < analytes.Length; i++)
+					{
+						selected[i] = f.theIViewController.GetAnalyseForAnalyte(5, analytes[i]);
+						f.theIViewController.SetAnalyseForAnalyte(5, analytes[i], false);
+					}
+					return 0;
+				});
+				Tap(vial);
+				WaitFor(() => vial.Status == VialStatusEnum.Ready, 1);
+			}
+			finally
+			{
+				gui.OnGui(delegate
+				{
+					for (int i = 0; i < analytes.Length; i++)
+						f.theIViewController.SetAnalyseForAnalyte(5, analytes[i], selected[i]);
+					return 0;
+				});
+				f.DispatchInfo(taken);
+				gui.OnGui(delegate { Field<ColoredButton>(batch, "btnCancel").DoClick(); return 0; });
+			}
+		}
+
 		/// <summary>
 		/// A cassette code typed into the cassette screen's three boxes.
 		/// </summary>
