@@ -363,8 +363,8 @@ namespace MILEDEX.UserGUI
                         newBottle
                     );
                
-                    // The interval is written only when the last int-based visibility pass allowed
-                    // it, and only for the checked radio button.
+                    // The interval is written only when the last visibility pass allowed it, and
+                    // only for the checked radio button.
                     if (allowLowLinearityInterval)
                     {
                         if (rbNormalInterval.Checked)
@@ -468,11 +468,12 @@ namespace MILEDEX.UserGUI
         }
 
         /// <summary>
-        /// This overload only changes visibility and leaves allowLowLinearityInterval untouched.
-        /// After a combobox change, OK still follows the flag from the last Setup.
+        /// The flag follows the panel, so after a combobox change OK saves the interval shown and
+        /// none that is hidden.
         /// </summary>
         private void SetLinearityPanelVisibility(EnumReagentType reagentType)
         {
+            allowLowLinearityInterval = false;
             switch (reagentType)
             {
                 case EnumReagentType.Glucose:
@@ -480,6 +481,7 @@ namespace MILEDEX.UserGUI
                 case EnumReagentType.Pyruvate:
                 case EnumReagentType.Glycerol:
                     panelLinearityInterval.Visible = true;
+                    allowLowLinearityInterval = true;
                     break;
                 case EnumReagentType.Glutamate:
                 case EnumReagentType.Urea:

@@ -464,6 +464,56 @@ namespace UserGUI.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
+		/// In the bottle selection of a position without a reagent, glucose chosen in the list shows
+		/// the linearity interval; the preclinical interval picked there and OK is stored for glucose.
+		/// </summary>
+		[Fact]
+		public void AnIntervalShownAfterTheBottleIsChosenIsStored()
+		{
+			FormInitial f = gui.Gui;
+			bool useCode = IscusParameters.UseCassetteCode;
+			try
+			{
+				gui.OnGui(delegate
+				{
+					IscusParameters.UseCassetteCode = false;
+					f.formActions.coloredButtonReagentOpen.DoClick();
+					f.formCassetteCode.coloredButtonChangeReagentCassette.DoClick();
+					return 0;
+				});
+				WaitFor(() => f.formCassetteCode.ReagentRackIsOut);
+				Tap(Find<Control>(f.formCassetteCode, "btnEditPosition8"));
+				WaitFor(() => Shown<FormSelectBottles>() != null);
+				FormSelectBottles bottles = gui.OnGui(() => Shown<FormSelectBottles>());
+				Control panel = Field<Control>(bottles, "panelLinearityInterval");
+				Assert.False(gui.OnGui(() => panel.Visible));
+				gui.OnGui(delegate
+				{
+					Field<ComboboxOwnerDrawn>(bottles, "cbSelectBottle").SelectedIndex = (int)EnumReagentType.Glucose;
+					return 0;
+				});
+				Assert.True(gui.OnGui(() => panel.Visible));
+				Tap(Field<Control>(bottles, "rbPreclinicalInterval"));
+				WaitFor(() => Field<RadioButton>(bottles, "rbPreclinicalInterval").Checked, 1);
+				Tap(Find<Control>(bottles, "btnOK"));
+				WaitFor(() => Shown<FormSelectBottles>() == null);
+				Assert.Equal("PreClinical", gui.OnGui(() => f.theIViewController.GetLinearityInterval("Glucose")));
+			}
+			finally
+			{
+				CloseIfShown<FormSelectBottles>("btnCancel");
+				gui.OnGui(delegate
+				{
+					f.theIViewController.SetLinearityInterval("Glucose", "Normal");
+					if (f.formCassetteCode.Visible) f.formCassetteCode.DoCancel();
+					return 0;
+				});
+				IscusParameters.UseCassetteCode = useCode;
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
 		/// The status bar switches between the patient, actions and graphs screens; leaving the
 		/// patient screen registers the patient typed in, whom the core then keeps in the database.
 		/// </summary>
