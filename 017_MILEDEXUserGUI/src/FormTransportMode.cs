@@ -41,7 +41,7 @@ namespace MILEDEX.UserGUI
 		#region Constructor, Dispose and Layout
 		/// <summary>
 		/// The rack code is read once, when the form is built, and is reused for both the Done and
-		/// the End transport-mode calls.
+		/// the End transport-mode calls. The dialog shown then is the one DoClose returns to.
 		/// </summary>
 		public FormTransportMode(FormInitial f)
 		{
@@ -51,6 +51,7 @@ namespace MILEDEX.UserGUI
 			InitializeComponent();
 			formInitial = f;
 			currentRackCode = f.theIViewController.CurrentReagentSetCode();
+			lastDialog = f.GetLastDialog();
 
 			formInitial.SetFormAttributes(this, 517);
 			// The reagent and vial indicators stay disabled while this form exists;

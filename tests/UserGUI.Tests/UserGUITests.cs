@@ -726,6 +726,32 @@ namespace UserGUI.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
+		/// Shut down from the actions screen, answered Yes, opens transport mode; its Cancel, once
+		/// the core has moved the positioner back, closes it to the actions screen it came from.
+		/// </summary>
+		[Fact]
+		public void CancelledTransportModeReturnsToTheScreenItCameFrom()
+		{
+			FormInitial f = gui.Gui;
+			gui.OnGui(delegate { f.DoShow(f.formActions); return 0; });
+			Tap(Find<Control>(f.formStatus, "coloredButtonShutDown"));
+			Answer("coloredButtonYes");
+			WaitFor(() => f.formTransportMode != null && f.formTransportMode.Visible);
+			FormTransportMode form = gui.OnGui(() => f.formTransportMode);
+			try
+			{
+				Tap(Find<Control>(form, "coloredButtonCancel"));
+				WaitFor(() => form.IsDisposed);
+				Assert.True(gui.OnGui(() => f.formActions.Visible));
+			}
+			finally
+			{
+				gui.OnGui(delegate { if (!form.IsDisposed) form.DoCancel(); return 0; });
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
 		/// A waste sensor error opens the sensor-override dialog while the status messages hold
 		/// back; the sensor ticked and Ok, the core overrides it and the status messages come up.
 		/// </summary>
