@@ -2197,13 +2197,13 @@ namespace MILEDEX.UserGUI
         if (aVial.Status.Equals(VialStatusEnum.Vial))
         {
           aVial.Status = VialStatusEnum.Ready;
-          frmInitial.formStatus.SetVialStatus(aVial.Position, VialStatusEnum.Ready);
+          frmInitial.formStatus.SetVialStatus(aVial.VialNr, VialStatusEnum.Ready);
         }
       }
       else if (aVial.Status.Equals(VialStatusEnum.Ready))
       {
         aVial.Status = VialStatusEnum.Vial;
-        frmInitial.formStatus.SetVialStatus(aVial.Position, VialStatusEnum.Vial);
+        frmInitial.formStatus.SetVialStatus(aVial.VialNr, VialStatusEnum.Vial);
       }
     }
     private void CloseTimePanel(object sender, EventArgs e)
@@ -2551,13 +2551,13 @@ namespace MILEDEX.UserGUI
           if (LastVial.Status.Equals(VialStatusEnum.Vial))
           {
             LastVial.Status = VialStatusEnum.Ready;
-            frmInitial.formStatus.SetVialStatus(LastVial.Position, VialStatusEnum.Ready);
+            frmInitial.formStatus.SetVialStatus(LastVial.VialNr, VialStatusEnum.Ready);
           }
         }
         else if (LastVial.Status.Equals(VialStatusEnum.Ready))
         {
           LastVial.Status = VialStatusEnum.Vial;
-          frmInitial.formStatus.SetVialStatus(LastVial.Position, VialStatusEnum.Vial);
+          frmInitial.formStatus.SetVialStatus(LastVial.VialNr, VialStatusEnum.Vial);
         }
       }
     }

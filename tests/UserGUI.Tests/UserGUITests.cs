@@ -1044,7 +1044,7 @@ namespace UserGUI.Tests
 		//________________________________________________________________________________
 		/// <summary>
 		/// A vial put in while the batch screen is open, whose analytes are all deselected, shows
-		/// as analysed (nothing left to measure) when it is tapped.
+		/// as analysed (nothing left to measure) when it is tapped, there and in the status bar.
 		/// </summary>
 		[Fact]
 		public void ABatchVialWithNoAnalyteSelectedShowsAnalysedWhenTapped()
@@ -1075,6 +1075,7 @@ namespace UserGUI.Tests
 				});
 				Tap(vial);
 				WaitFor(() => vial.Status == VialStatusEnum.Ready, 1);
+				Assert.Equal(VialStatusEnum.Ready, gui.OnGui(() => f.formStatus.FindVialStatus(5).Status));
 			}
 			finally
 			{
