@@ -451,6 +451,14 @@ namespace Core.Tests
 			return aCommand is MoveCannulaRelativeCommand && ((MoveCannulaRelativeCommand)aCommand).direction == direction;
 		}
 
+		static uint MotorPosition(IHardwareAdapter board, Motors motor)
+		{
+			GetMotorPositionCommand position = new GetMotorPositionCommand();
+			position.motor = motor;
+			board.RunCommand(position);
+			return position.Position;
+		}
+
 		//________________________________________________________________________________
 		/// <summary>
 		/// A step of the hatch close adjustment (step 2's "-") given while the hatch motor still
@@ -522,13 +530,6 @@ namespace Core.Tests
 				}
 				return true;
 			});
-			Func<uint> reaPosition = () =>
-			{
-				GetMotorPositionCommand position = new GetMotorPositionCommand();
-				position.motor = Motors.ReagentHolderMotor;
-				board.RunCommand(position);
-				return position.Position;
-			};
 			Action settle = () => SpinWait.SpinUntil(() => (DateTime.Now - hooked.LastCommand).TotalSeconds > 1, 30000);
 			controller.HardwareAdapter = hooked;
 			try
@@ -539,14 +540,14 @@ namespace Core.Tests
 				core.Controller.MoveHolderPosition(true, 2000);
 				Assert.True(SpinWait.SpinUntil(() => reaMoves == 1, 30000));
 				settle();
-				uint stepped = reaPosition();
+				uint stepped = MotorPosition(board, Motors.ReagentHolderMotor);
 
 				fail = true;
 				core.Controller.MoveHolderPosition(false, 2560);
 				Assert.True(SpinWait.SpinUntil(() => failures == 1, 30000));
 				settle();
 
-				Assert.Equal(stepped, reaPosition());
+				Assert.Equal(stepped, MotorPosition(board, Motors.ReagentHolderMotor));
 				Assert.True(core.Controller.DoorOpenPositionsAdjust(true, false));
 				Assert.Equal(2000, core.WaitFor<StepperMotorPositionAdjustedRI>(ri => ri.theMotorPosition == StepperMotorPosition.reaLoadPos).Offset);
 			}
@@ -569,13 +570,6 @@ namespace Core.Tests
 			IHardwareAdapter board = controller.HardwareAdapter;
 			int hatchMoves = 0;
 			HookedAdapter hooked = new HookedAdapter(board, c => !(IsMove(c, MovementDirection.DirectionHatchMotor) && Interlocked.Increment(ref hatchMoves) == 2));
-			Func<uint> hatchPosition = () =>
-			{
-				GetMotorPositionCommand position = new GetMotorPositionCommand();
-				position.motor = Motors.VialHolderMotor;
-				board.RunCommand(position);
-				return position.Position;
-			};
 			controller.HardwareAdapter = hooked;
 			try
 			{
@@ -585,13 +579,13 @@ namespace Core.Tests
 				core.Controller.MoveHolderPosition(2560);
 				Assert.True(SpinWait.SpinUntil(() => hatchMoves == 1, 30000));
 				Thread.Sleep(1000);
-				uint stepped = hatchPosition();
+				uint stepped = MotorPosition(board, Motors.VialHolderMotor);
 
 				core.Controller.MoveHolderPosition(2560);
 				Assert.True(SpinWait.SpinUntil(() => hatchMoves == 3, 30000));
 				Thread.Sleep(1000);
 
-				Assert.Equal(stepped, hatchPosition());
+				Assert.Equal(stepped, MotorPosition(board, Motors.VialHolderMotor));
 				Assert.True(core.Controller.HatchOffsetAdjust(false));
 				Assert.Equal(2560, core.WaitFor<StepperMotorPositionAdjustedRI>(ri => ri.theMotorPosition == StepperMotorPosition.Hatch).Offset);
 			}
@@ -602,7 +596,6 @@ namespace Core.Tests
 			}
 		}
 
-		//________________________________________________________________________________
 		/// <summary>
 		/// Sorts with the comparer the random order sorts with.
 		/// </summary>
@@ -613,6 +606,7 @@ namespace Core.Tests
 			internal void Sort() { SortList(); }
 		}
 
+		//________________________________________________________________________________
 		/// <summary>
 		/// Priorities from the whole int range, as the random order draws them, are sorted highest
 		/// first.
