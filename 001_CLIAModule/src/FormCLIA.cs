@@ -1205,7 +1205,7 @@ namespace CLIAModule
 			string retVal = "";
 			for (int i = 0;i < astring.Length;i++)
 			{
-				retVal += (char)(((byte)astring[i]) * 2);
+				retVal += (char)(((byte)astring[i]) * 2 % 256 + ((byte)astring[i]) / 128);
 			}
 			return retVal;
 		}
@@ -1215,7 +1215,7 @@ namespace CLIAModule
 			string retVal = "";
 			for (int i = 0;i < astring.Length;i++)
 			{
-				retVal += (char)(((byte)astring[i]) / 2);
+				retVal += (char)(((byte)astring[i]) / 2 + ((byte)astring[i]) % 2 * 128);
 			}
 			return retVal;
 		}

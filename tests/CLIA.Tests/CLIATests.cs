@@ -126,6 +126,29 @@ namespace CLIAModule.Tests
 
 		//________________________________________________________________________________
 		/// <summary>
+		/// A user whose name has an accented letter (as the name box's diacritics make it) is
+		/// saved, and after the users are read back from Users.dat the name still matches.
+		/// </summary>
+		[Fact]
+		public void UserWithAnAccentedNameMatchesAfterReload()
+		{
+			FormCLIA form = StartFormCLIA();
+			AddUser(form, "ÉVA", false, DateTime.Now.AddYears(1));
+			Close(form);
+
+			form = StartFormCLIA();
+			try
+			{
+				Assert.Equal(AuthorizeResult.aurAuthorizeOK, form.Authorize(AuthorizeCathegory.NormalSamplesRunApplication, "éva", PASSWORD));
+			}
+			finally
+			{
+				Close(form);
+			}
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
 		/// Levels entered in the control levels screen and saved with OK are what CLIA reads
 		/// back from its files.
 		/// </summary>
