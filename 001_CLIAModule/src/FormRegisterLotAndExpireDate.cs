@@ -141,7 +141,8 @@ namespace CLIAModule
 			SetLotAndExpireDate(lots.ReagentGlutamate, tbGlutamate, dtGlutamate);
 			SetLotAndExpireDate(lots.ControlSamples, tbControlSamples, dtControlSamples);
 			SetLotAndExpireDate(lots.RinsingFluid, tbRinsingFluid, dtRinsingFluid);
-			lots.SetLotsAndExpireDates(formCLIA.AdministratorName);
+			if (!lots.SetLotsAndExpireDates(formCLIA.AdministratorName))
+				MILEDEX.Common.FormYesNo.ShowDialog("Unable to save lots and expire dates");
 			formCLIA.LotsAndExpireDateContinue();
 			DoClose();
 		}

@@ -128,9 +128,10 @@ namespace CLIAModule
 		/// <summary>
 		/// Overwrites the whole file and appends one compliance log line per entry under aUser. The
 		/// file is opened without truncating and emptied just before Save, so a failure before Save
-		/// leaves it as it was. Log lines already written are not rolled back.
+		/// leaves it as it was. Log lines already written are not rolled back. False when the save
+		/// failed.
 		/// </summary>
-		public void SetLotsAndExpireDates(string aUser)
+		public bool SetLotsAndExpireDates(string aUser)
 		{
 			IniFile iniFile;
 
@@ -228,9 +229,11 @@ namespace CLIAModule
 					sw.BaseStream.SetLength(0);
 					iniFile.Save(sw);
 				}
+				return true;
 			}
 			catch
 			{
+				return false;
 			}
 		}
 	}

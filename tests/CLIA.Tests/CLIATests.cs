@@ -69,6 +69,8 @@ namespace CLIAModule.Tests
 					if (aForm is FormYesNo && aForm.Visible)
 					{
 						((ColoredButton)aForm.Controls.Find("coloredButtonOK", true)[0]).DoClick();
+						// OK closes the box, which changes OpenForms: going on would throw inside the box.
+						break;
 					}
 				}
 			};
@@ -247,6 +249,50 @@ namespace CLIAModule.Tests
 			LotsAndExpireDates readBack = new LotsAndExpireDates();
 			readBack.GetLotsAndExpireDates();
 			Assert.Equal("1234", readBack.ReagentKit.Lot);
+		}
+
+		//________________________________________________________________________________
+		/// <summary>
+		/// Lots registered with OK while the CLIA folder is missing, so that nothing can be
+		/// written, are not passed over as saved: a message says they were not.
+		/// </summary>
+		[Fact]
+		public void LotsThatCannotBeSavedAreReportedAsNotSaved()
+		{
+			string shown = null;
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 300;
+			timer.Tick += delegate
+			{
+				foreach (Form aForm in Application.OpenForms)
+				{
+					if (aForm is FormYesNo && aForm.Visible)
+					{
+						shown = Find<Label>(aForm, "labelYesNoCancel").Text;
+						Find<ColoredButton>(aForm, "coloredButtonOK").DoClick();
+						break;
+					}
+				}
+			};
+			FormCLIA form = StartFormCLIA();
+			try
+			{
+				form.OpenFormRegisterLotAndExpireDate();
+				Form register = Application.OpenForms["FormRegisterLotAndExpireDate"];
+				System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+				((SIPTextBox)typeof(FormRegisterLotAndExpireDate).GetField("tbReagentKit", flags).GetValue(register)).Text = "5678";
+				Directory.Move(@"\NAND Store\MCU\CLIA", @"\NAND Store\MCU\CLIA.away");
+				timer.Start();
+				((ColoredButton)typeof(FormRegisterLotAndExpireDate).GetField("btnOK", flags).GetValue(register)).DoClick();
+			}
+			finally
+			{
+				timer.Stop();
+				if (Directory.Exists(@"\NAND Store\MCU\CLIA.away"))
+					Directory.Move(@"\NAND Store\MCU\CLIA.away", @"\NAND Store\MCU\CLIA");
+				Close(form);
+			}
+			Assert.Equal("Unable to save lots and expire dates", shown);
 		}
 
 		//________________________________________________________________________________
