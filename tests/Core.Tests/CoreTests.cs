@@ -419,6 +419,41 @@ namespace Core.Tests
 			detector.Stop();
 		}
 
+		//________________________________________________________________________________
+		/// <summary>
+		/// Vial detection stopped and started again within its polling interval (the vial type
+		/// saved twice in the parameters) reads the vial sensors on one thread only, and that
+		/// thread does not keep the program alive once it closes.
+		/// </summary>
+		[Fact]
+		public void VialDetectionStoppedAndStartedAgainPollsOnOneThread()
+		{
+			MachineController controller = MachineController.GetUniqueInstance();
+			IHardwareAdapter board = controller.HardwareAdapter;
+			VialDetector detector = Machine.GetUniqueInstance().theVialDetector;
+			ConcurrentDictionary<Thread, bool> pollers = new ConcurrentDictionary<Thread, bool>();
+			// A polling thread holds the detector's lock while it reads the sensors.
+			controller.HardwareAdapter = new HookedAdapter(board, c =>
+			{
+				if (c is GetBinaryInCommand && Monitor.IsEntered(detector))
+					pollers[Thread.CurrentThread] = true;
+				return true;
+			});
+			try
+			{
+				detector.Stop();
+				detector.Start();
+				Thread.Sleep(2500);
+			}
+			finally
+			{
+				controller.HardwareAdapter = board;
+			}
+
+			Thread poller = Assert.Single(pollers.Keys);
+			Assert.True(poller.IsBackground);
+		}
+
 		/// <summary>
 		/// The board's adapter with a hook that sees each command first and can fail it (false) without running it.
 		/// </summary>

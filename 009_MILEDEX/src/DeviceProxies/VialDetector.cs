@@ -543,13 +543,14 @@ namespace MILEDEX.DeviceProxies
         protected const int CHECK_INTERVAL_INTENSE = 200;
         protected const int CHECK_INTERVAL_LOW = 2000;
         protected bool aborted = false;
+        protected Thread checkSensorsThread = null;
         internal void ReadVialSensors()
         {
             // Waits, checking once a second, until vial detection is started globally before it
             // reads any sensors.
             while (!VialDetectionStarted)
                 Thread.Sleep(1000);
-            while (!aborted)
+            while (!aborted && checkSensorsThread == Thread.CurrentThread)
             {
                 // Read the sensors
                 uint data;
@@ -582,10 +583,11 @@ namespace MILEDEX.DeviceProxies
         protected override void DoStart()
         {
             aborted = false;
-            // A new thread is started on every Start; Stop only sets the abort flag for the loop
-            // to see.
+            // A new thread is started on every Start; a thread ends once Stop sets the abort flag
+            // or a later Start replaces it, and as a background thread it does not hold up exit.
             ThreadStart checkSensorsDelegate = new ThreadStart(ReadVialSensors);
-            Thread checkSensorsThread = new Thread(checkSensorsDelegate);
+            checkSensorsThread = new Thread(checkSensorsDelegate);
+            checkSensorsThread.IsBackground = true;
             checkSensorsThread.Start();
         }
     }
